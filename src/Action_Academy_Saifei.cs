@@ -1,0 +1,10 @@
+using UnityEngine;
+using Destiny.Framework;
+
+/// <summary>
+/// Uses the base behaviour unchanged; paths and idle target come from the inspector.
+/// </summary>
+public class Action_Academy_Saifei : RoomNPCAction
+{
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Destiny.Framework;
+
+public class Action_Shop_Frank : RoomNPCAction
+{
+}

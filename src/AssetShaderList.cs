@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssetShaderList : MonoBehaviour
+{
+    public Shader[] shdader;
+}

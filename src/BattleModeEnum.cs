@@ -1,0 +1,11 @@
+using Destiny.Game;
+
+/// <summary>
+/// Kinds of battle mode.
+/// </summary>
+public enum BattleModeEnum
+{
+    Normal,
+    Record,
+    Multiple
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ButtonReturn : MonoBehaviour {
+    public ReturnMode Mode;
+    public WindowType window;
+    public SceneType SceneName;
+
+	/// <summary>
+	/// Any Mode other than CLOSE loads SceneName.
+	/// </summary>
+	public void OnReturnClick()
+    {
+        if (Mode == ReturnMode.CLOSE)
+        {
+            WindowManager.CloseWindow(window);
+        }
+        else
+        {
+            LoadManager.LoadScene(SceneName);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Destiny.Framework;
+using Destiny.IO;
+using Destiny.Message;
+
+using UnityEngine;
+
+public class ChatMessageSprite : MonoBehaviour,IDataFill
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    /// <summary>
+    /// SetData ignores its argument.
+    /// </summary>
+    public void SetData(object obj)
+    {
+
+    }
+}

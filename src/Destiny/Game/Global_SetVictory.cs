@@ -1,0 +1,9 @@
+namespace Destiny.Game
+{
+    class Global_SetVictory
+    {
+        public static void Do(StoryControl story)
+        {
+        }
+    }
+}

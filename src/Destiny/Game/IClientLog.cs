@@ -1,0 +1,7 @@
+namespace Destiny.Game
+{
+    public interface IClientLog
+    {
+        void ToLog();
+    }
+}

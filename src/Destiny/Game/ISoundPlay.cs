@@ -1,0 +1,10 @@
+namespace Destiny.Game
+{
+    internal interface ISoundPlay
+    {
+        /// <summary>
+        /// Loads sounds ahead of playback.
+        /// </summary>
+        void PreLoadSound();
+    }
+}

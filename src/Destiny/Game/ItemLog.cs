@@ -1,0 +1,13 @@
+using ProtoBuf;
+using UnityEngine;
+
+namespace Destiny.Game
+{
+    /// <summary>
+    /// 物品日志，记录相关的操作日志
+    /// </summary>
+    public class ItemLog
+    {
+    }
+
+}

@@ -1,0 +1,13 @@
+namespace Destiny.Game
+{
+  /// <summary>
+  /// None = 0 is the default; GainFashion = 3.
+  /// </summary>
+  public enum ShareType
+  {
+    None,
+    GainHero,
+    ZoneClear,
+    GainFashion
+  }
+}

@@ -1,0 +1,10 @@
+// 对话
+namespace Destiny.Game
+{
+		internal class Dialogue_ShowBigDialog {
+			
+			public static void Do() {
+				// do nothing
+			}
+		}
+}

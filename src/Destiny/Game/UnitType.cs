@@ -1,0 +1,11 @@
+namespace Destiny.Game
+{
+  /// <summary>
+  /// Normal = 0 is the default; Trigger = 1.
+  /// </summary>
+  public enum UnitType
+  {
+    Normal,
+    Trigger
+  }
+}

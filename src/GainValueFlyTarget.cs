@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GainValueFlyTarget : MonoBehaviour
+{
+    public GameValueType Type;
+
+
+}

@@ -1,0 +1,16 @@
+using System;
+
+/// <summary>
+/// AllowMultiple lets one handler subscribe to several notification types.
+/// </summary>
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public class Observer : Attribute
+{
+    //想关注的通知类型
+    public GameLogType Type;
+
+    public Observer(GameLogType notifyType)
+    {
+        this.Type = notifyType;
+    }
+}
