@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Network.Message;
-using Destiny.Network.Common;
 
 public class AcademyCultureContent : MonoBehaviour
 {

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Math;
-using Destiny.Net;
-using Destiny.Proto.Protocol.Game.Client.Event;
-using Destiny.XObject;
 using UnityEngine;
 
 public class AcademyDecomposeContent : MonoBehaviour {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Proto.Protocol.Game.Client.Event;
-using Destiny.XObject;
 using UnityEngine;
 
 public class AcademyExchangeContent : MonoBehaviour {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Proto.Protocol.Game.Client.Event;
-using Destiny.XObject;
 using UnityEngine;
 
 public class AcademyHeroContent : EffectAnimator {

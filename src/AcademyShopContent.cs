@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Net;
-using Destiny.Proto.Protocol.Game.Client.Event;
 using UnityEngine;
 
 public class AcademyShopContent : MonoBehaviour {

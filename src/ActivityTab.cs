@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny;
 using Destiny.Game;
-using Destiny.Core.Network;
 using Destiny.Framework;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Destiny.Tool;
 
 /// <summary>
 /// An event name paired with a frame number.

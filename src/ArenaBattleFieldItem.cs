@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using Destiny.Game;
-using Destiny.Core.Net;
-using Destiny.StaticsData;
 using Destiny.Framework;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Destiny.Core.Net;
 using Destiny.Game;
 using UnityEngine;
 

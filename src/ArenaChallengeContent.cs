@@ -1,9 +1,7 @@
 using System.Linq;
 using Destiny;
-using Destiny.Characters;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Game.Structure;
 using UnityEngine;
 
 using System;

@@ -1,6 +1,4 @@
-using Destiny.Core.Net;
 using Destiny.Game;
-using Destiny.Util;
 using System;
 using UnityEngine;
 

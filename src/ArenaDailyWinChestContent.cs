@@ -1,7 +1,5 @@
 using System.Linq;
-using Destiny.Characters;
 using Destiny.Game;
-using Destiny.Game.Structure;
 using UnityEngine;
 
 using System;

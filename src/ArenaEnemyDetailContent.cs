@@ -4,9 +4,7 @@ using System;
 using System.Linq;
 using System.Text;
 using Destiny.Core;
-using Destiny.Core.Storage;
 using Destiny.Game;
-using Destiny.Unity;
 using Destiny.Framework;
 /// <summary>
 /// Summary: 竞技场对手信息界面

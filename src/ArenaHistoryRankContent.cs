@@ -1,9 +1,6 @@
 using Destiny.Core;
-using Destiny.Core.Events;
-using Destiny.Core.Net;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Unity;
 using UnityEngine;
 /// <summary>
 /// 竞技场历史排名界面

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Destiny.Core;
-using Destiny.Core.Storage;
 using Destiny.Game;
-using Destiny.Unity;
 using Destiny.Framework;
 
 /// <summary>

@@ -1,10 +1,6 @@
 using Destiny.Core;
-using Destiny.Core.Events;
-using Destiny.Core.Net;
-using Destiny.Core.Storage;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

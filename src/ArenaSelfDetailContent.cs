@@ -1,8 +1,6 @@
 using UnityEngine;
 using Destiny.Core;
-using Destiny.Core.Storage;
 using Destiny.Game;
-using Destiny.Unity;
 /// <summary>
 /// 我的竞技场界面
 /// </summary>

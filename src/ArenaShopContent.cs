@@ -1,12 +1,9 @@
 using Destiny;
-using Destiny.Core.Json;
-using Destiny.Core.Net;
 using Destiny.Game;
 using Destiny.Framework;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Destiny.StaticsData;
 
 
 /// <summary>

@@ -3,17 +3,9 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Data;
 using Destiny.Core;
 using Destiny.Game;
-using Destiny.Core.Unity;
-using Destiny.Game.UI;
-using Destiny.Core.Net.Simple;
-using Destiny.Core.Notification;
-using Destiny.Framework.Consts;
 using Destiny.Framework;
-using Destiny.Net;
-using Destiny.MessageHandler;
 
 
 /// <summary>

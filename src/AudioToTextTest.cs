@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 public class AudioToTextTest : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using Ctr;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

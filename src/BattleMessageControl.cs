@@ -1,15 +1,7 @@
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Game.Battle;
-using Destiny.Game.Charactor;
-using Destiny.Game.Formula;
-using Destiny.Game.Map;
-using Destiny.Game.NPC;
-using Destiny.Game.Scuffle;
-using Destiny.Game.Task;
 using Destiny.Mijing;
-using Destiny.Network;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.IO;
 using Destiny.Game;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Destiny.Core;
-using Destiny.Utils;
 using System;
 using Destiny.Game;
-using Destiny.Core.Net;
 using Destiny.Framework;
 
 /// <summary>

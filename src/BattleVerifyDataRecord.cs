@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System.Xml.Serialization;
 using Destiny.Game;
 using Destiny.Core;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game;
 
 /// <summary>
 /// The BoxCollider is what lets NGUI raycast this object and deliver OnClick to it.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Core;
 using Destiny;
-using Destiny.Core.Data;
 using Destiny.Framework;
 using Destiny.Game;
 

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using Destiny.Core.Unity;
-using Destiny.Core.Net;
-using Destiny.Data;
 using Destiny.Framework;
-using Destiny.IO;
-using Destiny.Net;
 using Destiny.Game;
 
 /// <summary>

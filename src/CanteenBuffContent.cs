@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using Destiny.Core.Unity;
-using Destiny.Core.Net;
 using Destiny.Framework;
 using Destiny.Game;
 

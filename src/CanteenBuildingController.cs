@@ -2,12 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Destiny.Core.Unity;
-using Destiny.IO;
 using Destiny.Framework;
 using Destiny.Game;
 using Destiny.Core;
-using Destiny.Core.Net;
 
 /// <summary>
 /// Canteen building screen: tab 0 is the kitchen, tab 1 the meal table, tab 2 the shop. Server

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Message;
 using UnityEngine;
 using System.Linq;
-using Game.D3;
-using Destiny.Common;
-using Destiny.Io;
 
 public static class CanteenUIHelper
 {

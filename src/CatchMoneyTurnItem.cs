@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Events;
 using Destiny.Framework;
-using Destiny.Net;
-using Destiny.Settings;
 using Destiny.Game;
 using UnityEngine;
 using System;

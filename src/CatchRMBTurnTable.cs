@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Events;
 using Destiny.Framework;
-using Destiny.Net;
-using Destiny.Settings;
 using Destiny.Game;
 using UnityEngine;
 

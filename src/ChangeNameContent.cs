@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Io;
-using Destiny.Message;
 using UnityEngine;
 using System.Linq;
 

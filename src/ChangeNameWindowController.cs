@@ -1,8 +1,6 @@
 using UnityEngine;
-using Destiny.IO;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Message;
 
 public class ChangeNameWindowController : WindowBase
 {

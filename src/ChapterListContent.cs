@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Collections;
 using Destiny.Core;
-using Destiny.Core.Notification;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
 using UnityEngine;
 
 public class ChapterListContent : MonoBehaviour

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Destiny.Common;
 using Destiny.Game;
-using Destiny.Message;
 using UnityEngine;
 
 /// <summary>

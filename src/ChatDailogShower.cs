@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny;
 using Destiny.Game;
-using Destiny.Security;
 using Destiny.Framework;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using Destiny.Framework;
-using Destiny.IO;
-using Destiny.Message;
 
 using UnityEngine;
 

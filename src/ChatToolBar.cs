@@ -4,7 +4,6 @@ using gcloud_voice;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Action bar for one chat entry: whisper, add friend, join guild, challenge, block or unblock, and

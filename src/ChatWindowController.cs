@@ -1,9 +1,6 @@
 using Destiny.Game;
-using Destiny.IO;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Message;
-using Destiny.Common;
 
 public class ChatWindowController : WindowBase
 {

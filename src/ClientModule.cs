@@ -2,12 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Game.Log;
-using Destiny.Data;
 using Destiny.Framework;
-using Destiny.Core.Notify;
-using Destiny.Io;
-using Destiny.Framework.Verify;
 using Destiny.Game;
 
 /// <summary>

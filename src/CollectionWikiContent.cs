@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.IO;
 
 using Destiny.Game;
 

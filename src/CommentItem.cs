@@ -3,8 +3,6 @@ using Destiny.Core;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Game.UI;
-using Destiny.Message;
 using System;
 
 

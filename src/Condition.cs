@@ -1,10 +1,5 @@
 using Destiny.Framework;
-using Destiny.Framework.Bundle;
-using Destiny.Framework.Core;
-using Destiny.Framework.GUI;
-using Destiny.Framework.Net;
 using Destiny.Game;
-using Destiny.Net.Protocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

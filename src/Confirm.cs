@@ -1,6 +1,4 @@
 using Destiny.Framework;
-using Destiny.Framework.Bundle;
-using Destiny.Framework.GUI;
 using Destiny.Game;
 using System;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Network.CommonTools;
 using UnityEngine;
 
 /// <summary>
@@ -479,12 +478,4 @@ public class ConfirmPanel : EffectAnimator
         NGUITools.SetActive(BtnConfirm, false);
         NGUITools.SetActive(BtnCancel, false);
     }
-}
-//ConfirmPanel End
-public enum ConfirmType
-{
-    Alert,
-    Confirm,
-    CheckBoxConfirm,
-    CountDownConfirm
 }

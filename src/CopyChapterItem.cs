@@ -1,7 +1,5 @@
 using Destiny;
-using Destiny.Collections;
 using Destiny.Game;
-using Destiny.IO;
 using UnityEngine;
 
 public class CopyChapterItem : MonoBehaviour

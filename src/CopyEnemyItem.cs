@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny;
 using Destiny.Game;
-using Destiny.IO;
-using Destiny.Collections;
 using Destiny.Framework;
 
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using Destiny;
 using Destiny.Game;
-using Destiny.IO;
 using Destiny.Core;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
 using UnityEngine;
 
 public class CopyRewardItem : MonoBehaviour, IDataFill

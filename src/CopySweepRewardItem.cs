@@ -3,7 +3,6 @@ using System.Linq;
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
 using UnityEngine;
 public class CopySweepRewardItem : MonoBehaviour, IDataFill
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny.Framework;
 using Destiny;
-using Destiny.Core.Net;
 using Destiny.Game;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using Destiny.Game;
 using UnityEngine;
-using Component = Destiny.Game.Component;
 
 public class CostItemIcon : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using Destiny.Framework;
 using Destiny.Game;
-using Component = Destiny.Game.Component;
 using UnityEngine;
 
 public class CostValueButton : MonoBehaviour

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Destiny.Core.UI;
-using Destiny.Core.CodeBehind;
 using Destiny.Core;
 using UnityEngine;
 using Destiny.Framework;

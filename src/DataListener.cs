@@ -4,18 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Destiny;
-using Destiny.Arena;
 using Destiny.Framework;
-using Destiny.Town;
-using Destiny.UI;
-using Destiny.AI;
-using Destiny.Configuration;
 using Destiny.Game;
-using Destiny.CutScene;
-using Destiny.Monitoring;
 using Destiny.Mijing;
-using Destiny.Systems.WorldQuest;
-using Destiny.TiledSystem;
 
 public class DataListener : MonoBehaviour 
 {

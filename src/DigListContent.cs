@@ -1,4 +1,3 @@
-using Destiny.Core.UI;
 using Destiny.Framework;
 using Destiny.Game;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using Destiny.Core.CodeBehind;
-using Destiny.Core.UI;
 using Destiny.Framework;
 using Destiny.Game;
 using System.Collections.Generic;

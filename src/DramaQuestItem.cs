@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny.Game;
 using System;
-using Destiny.Message;
 using Destiny.Framework;
 
 public class DramaQuestItem : MonoBehaviour, IDataFill

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using GameLogicTypeNamespace;
 using UnityEngine;
 
 //剧情任务列表页

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using GameLogicTypeNamespace;
 using UnityEngine;
 
 //剧情任务主界面

@@ -1,6 +1,5 @@
 using Destiny.Framework;
 using Destiny.Game;
-using GEngine;
 using UnityEngine;
 
 /// <summary>

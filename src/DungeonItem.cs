@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using GameLogicTypeNamespace;
 using UnityEngine;
 
 public class DungeonItem : MonoBehaviour, IDataFill

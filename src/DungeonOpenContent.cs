@@ -1,4 +1,3 @@
-using Destiny.Core.Notification;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

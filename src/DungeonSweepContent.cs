@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Destiny.Game;
 using UnityEngine;
 
-using Destiny.Core.Notification;
 
 /// <summary>
 /// Results panel for sweeps, with one reward row for each CopyAutoDrop.

@@ -2,7 +2,6 @@ using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
-using Destiny.Core.Notification;
 
  /// <summary>
  /// Window listing a town's dungeons; it hides the shared background while it is open.

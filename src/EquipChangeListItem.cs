@@ -1,13 +1,7 @@
 using System;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.Core.Log;
-using Destiny.Core.Display;
-using Destiny.Core.Sound;
-using Destiny.Core.Communication;
 using Destiny.Framework;
 using Destiny.Game;
 

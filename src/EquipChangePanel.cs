@@ -1,13 +1,6 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 
 using Destiny.Core;
-using Destiny.Core.Log;
-using Destiny.Core.Display;
-using Destiny.Core.Security;
-using Destiny.Core.Net;
-using Destiny.Core.Communication;
-using Destiny.Core.Sound;
 using Destiny.Framework;
 using Destiny.Game;
 

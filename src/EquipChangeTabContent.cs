@@ -1,14 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 using Destiny.Core;
-using Destiny.Core.Display;
-using Destiny.Core.Net;
-using Destiny.Core.Log;
-using Destiny.Core.Sound;
-using Destiny.Core.Communication;
 using Destiny.Framework;
 using Destiny.Game;
 

@@ -1,11 +1,6 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.Core.Log;
-using Destiny.Core.Display;
-using Destiny.Core.Communication;
 using Destiny.Framework;
 using Destiny.Game;
 

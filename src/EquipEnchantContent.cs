@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using UnityEngine.Assertions;
 
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.Core.Communication;
-using Destiny.Core.Sound;
-using Destiny.Core.Display;
-using Destiny.Core.Log;
 using Destiny.Framework;
 using Destiny.Game;
 

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Destiny.Core.Net;
 using Destiny.Game;
-using Destiny.Conf;
 using UnityEngine;
 using Destiny.Framework;
 using System.Linq;
 using Destiny;
+using Game = Destiny.Game;
 
 /// <summary>
 /// Refine and breakthrough panel for one equipment piece; it shows either the refine cost, the

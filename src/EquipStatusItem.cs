@@ -2,9 +2,6 @@ using Destiny.Framework;
 using Game = Destiny.Game;
 using UnityEngine;
 using ICSharpCode.SharpZipLib.Zip;
-using Destiny.Framework.UIAttribute;
-using Destiny.Core.UI;
-using Destiny.Conf;
 
 /// <summary>
 /// List entry for one bag equipment item, showing its stat change, a level lock, or how to obtain

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Destiny.Core.Net;
 using Destiny.Framework;
-using Destiny.Spec;
 using Game = Destiny.Game;
 using UnityEngine;
 

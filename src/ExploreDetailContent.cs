@@ -1,8 +1,5 @@
-using Destiny.Core.CodeBehind;
-using Destiny.Core.UI;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.LocalData.Resource;
 using System;
 using System.Collections.Generic;
 using System.Linq;

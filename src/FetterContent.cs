@@ -1,14 +1,10 @@
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
-using Destiny.Game.Troops;
-using Destiny.Collections.Generic;
-using Destiny.UI;
 
 /// <summary>
 /// 羁绊组件

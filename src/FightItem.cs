@@ -1,5 +1,4 @@
 using Destiny;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
 using System;

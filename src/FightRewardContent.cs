@@ -1,8 +1,6 @@
 using Destiny;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.UI;
 using System.Collections.Generic;
 using UnityEngine;
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Destiny;
-using Destiny.Core.Network;
 using Destiny.Core;
 using Destiny.Framework;using Destiny.Game;
 /// <summary>

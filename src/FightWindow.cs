@@ -1,6 +1,4 @@
 using Destiny;
-using Destiny.Core.Network;
-using Destiny.Game.Troops;
 using Destiny.Core;
 using Destiny.Framework;
 using System.Collections;

@@ -8,8 +8,6 @@ using XUPorterJSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
-using Sarcophagus;
 
 public class FirstLoad : MonoBehaviour
 {

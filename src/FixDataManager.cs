@@ -2,10 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using Destiny.Collections.Generic;
 using Destiny;
 using Destiny.Framework;
-using Destiny.Table;
 using Destiny.Game;
 using Destiny.Mijing;
 

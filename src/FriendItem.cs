@@ -1,7 +1,6 @@
 using System;
 using Destiny;
 using Destiny.Core;
-using Destiny.Frontend;
 using Destiny.Game;
 using UnityEngine;
 

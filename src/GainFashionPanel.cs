@@ -33,7 +33,7 @@ public class GainFashionPanel : EffectAnimator
 
         // The entry must be of the GainFashion type and match this fashion id; if none matches,
         // sharing this costume is not offered.
-        var share = SourceCache<ShareSource>.GetSourceList().FirstOrDefault(s=>s.ShareType == ShareType.GainFashion&&s.FashionID == fashionId);
+        var share = SourceCache<ShareSource>.GetSourceList().FirstOrDefault(s=>s.ShareType == Destiny.Game.ShareType.GainFashion&&s.FashionID == fashionId);
         if (share == null )
         {
             shareBtn.SetActive(false);

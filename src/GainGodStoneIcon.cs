@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Destiny.Game;
-using Off.UI.Animation;
 
 //石头目录和图鉴预制的头像控件统一
 public class GainGodStoneIcon : MonoBehaviour, IDataFill

@@ -168,7 +168,7 @@ public class GainHeroContent : EffectAnimator
 
         var sharesource = SourceCache<ShareSource>.GetSourceList();
         // The button shows only if a GainHero share entry exists for this exact hero ID.
-        var hasShare = sharesource.FirstOrDefault(s => s.ShareType == ShareType.GainHero && s.HeroID == heroData.HeroID);
+        var hasShare = sharesource.FirstOrDefault(s => s.ShareType == Destiny.Game.ShareType.GainHero && s.HeroID == heroData.HeroID);
         if (hasShare == null)
         {
             UnityHelper.SetGOActive(btnShare, false);

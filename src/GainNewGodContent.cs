@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Network.Request;
 using UnityEngine;
 
 public class GainNewGodContent : EffectAnimator

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny;
 using Destiny.Game;
-using Off.UI.Animation;
 
 /// <summary>
 /// Popup for a newly gained collection item; IsDisplay follows the enabled state.

@@ -1,9 +1,6 @@
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
-using Destiny.Net;
-using Framework.X3D.Utiliy;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny;
 using Destiny.Game;
-using Destiny.Core.Network;
 
 public class GameExit : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using Destiny.Framework;
 using Destiny.Game;
 using Destiny.Tools;
 using UnityEngine;
-using Component = Destiny.Game.Component;
 using UnityEngine;
 
 

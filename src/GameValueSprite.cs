@@ -4,8 +4,6 @@ using UnityEngine;
 using System;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
-using Destiny.Net;
 
 public class GameValueSprite : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
-using Destiny.Net;
 using System;
 using System.Text;
 using UnityEngine;

@@ -2,17 +2,10 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Core.Notifier;
 using Destiny.Core;
-using Destiny.Collections;
 using Destiny;
-using IXVONIX;
-using Destiny.Game.Player;
 using Destiny.Game;
-using Destiny.Game.Systems;
-using Destiny.Unity;
 using Destiny.Framework;
-using Destiny.Interface;
 	
 public class GamerInfoContent : MonoBehaviour 
 {

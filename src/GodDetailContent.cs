@@ -7,7 +7,6 @@ using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
 
-using Destiny.PT;
 
 /// <summary>
 /// Detail view for one deity. Owned deities go through RenewCurrentPet, and locked ones go through

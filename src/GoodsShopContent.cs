@@ -4,13 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Framework.UI.Web;
-using Destiny.Framework.UI.Native;
 using Destiny.Game;
-using Destiny.Data;
-using Destiny.Data.DomainModel;
-using Destiny.Data.DomainModel.SourceProvider;
-using Destiny.Utility;
 
 public class GoodsShopContent : WindowBase
 {

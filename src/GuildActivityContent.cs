@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Core;
-using Destiny.Core.Net;
 using Destiny.Framework;
 
 using Destiny.Game;

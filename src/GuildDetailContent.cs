@@ -2,13 +2,10 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Content;
 using Destiny.Game;
-using Destiny.IO;
 
 /// <summary>
 /// Panel for the player's own club: header data, member and join-request tabs, and lazily created

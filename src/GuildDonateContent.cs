@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Data;
-using Destiny.Core.Network;
 using Destiny.Game;
-using Destiny.I18N;
 
 /// <summary>
 /// Donation panel; HasCreate tells other code whether an instance exists.

@@ -4,9 +4,7 @@ using UnityEngine;
 using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Data;
 using Destiny.Game;
-using Destiny.I18N;
 
 /// <summary>
 /// Panel for asking club members for one selected map fragment, limited by daily times.

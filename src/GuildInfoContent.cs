@@ -5,12 +5,8 @@ using System.Linq;
 using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Data;
 using Destiny.Game;
-using Destiny.I18N;
-using Destiny.Core.Network;
 using Object = UnityEngine.Object;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Read-only view of any club with its member list paged in as the player scrolls.

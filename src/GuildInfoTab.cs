@@ -2,7 +2,6 @@
  * loop grid 无限列表是按照数据索引来赋值的, 本地缓存中的数据发生变化时索引也会改变, 会引发数据错乱
  * 目前的解决方案是如果是删除了一个成员, 则重新查询(数据量不会太大); 成员数据变化时, 有针对性地刷新
  */
-using Destiny.Core.Net;
 using Destiny.Game;
 using System;
 using System.Collections;
@@ -10,12 +9,8 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Destiny.iOS.Serialization;
-using Destiny.Core.Channels;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Collections;
-using Destiny.IO;
 
 public class GuildInfoTab : MonoBehaviour
 {

@@ -1,13 +1,7 @@
 using Destiny;
 using Destiny.Core;
-using Destiny.Content;
-using Destiny.Core.Network;
-using Destiny.Framework.IO;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Tables;
-using Destiny.I18N;
-using Destiny.Data;
 using UnityEngine;
 
 /// <summary>

@@ -4,12 +4,7 @@ using UnityEngine;
 using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Tables;
 using Destiny.Game;
-using Destiny.I18N;
-using Destiny.Core.Network;
-using Destiny.Data;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Paged list of all clubs; more pages load when dragged to the bottom.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

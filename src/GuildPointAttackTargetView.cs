@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Core.Net;
 
 /// <summary>
 /// Lists the defenders of a stronghold being attacked; one slot per defender, and slots beyond the

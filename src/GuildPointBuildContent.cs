@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Core.Net;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Destiny;
-using Destiny.Core.Threading;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

@@ -1,7 +1,4 @@
-using Cross;
 using Destiny;
-using Destiny.Content;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

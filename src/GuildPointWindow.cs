@@ -1,7 +1,6 @@
 using Destiny.Framework;
 using Destiny.Game;
 using System.Collections;
-using Destiny.Core.Net;
 using UnityEngine;
 using System.Collections.Generic;
 

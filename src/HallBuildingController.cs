@@ -2,18 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Destiny.Net;
 using Destiny.Game;
-using Destiny.Core.Items;
-using Destiny.Core.Security;
 using Destiny.Framework;
-using Destiny.Framework.Event;
-using Destiny.Framework.Observe;
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.Core.Notification;
-using Destiny.Core.Logging;
-using Destiny.Framework.Pattern;
 
 /// <summary>
 /// 大厅的控制器脚本.

@@ -1,11 +1,7 @@
 using System;
-using Destiny.Core.Notification;
 using Destiny.Framework;
-using Destiny.Framework.Pattern;
-using Destiny.Framework.UI;
 using Destiny.Game;
 using UnityEngine;
-using Destiny.State;
 
 /// <summary>
 /// MailItem

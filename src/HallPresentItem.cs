@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Framework.UI;
 using Destiny.Game;
 
 /// <summary>

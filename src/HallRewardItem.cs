@@ -1,6 +1,5 @@
 using Destiny.Game;
 using UnityEngine;
-using Destiny.Framework.UI;
 
 /// <summary>
 /// Hall reward item.

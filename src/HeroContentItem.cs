@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Destiny.Core.Net;
 using Destiny.Framework;
 using Destiny.Game;
 using Destiny;

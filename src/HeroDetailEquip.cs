@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Conf;
 using Destiny.Framework;
 using Destiny;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Destiny.Framework;
-using GameFramework;
 using Destiny.Game;
-using LuaInterface;
 
 /// <summary>
 /// Static handlers for hero, ability, equipment, bond and costume messages. Each one reads fields

@@ -1,17 +1,8 @@
 using UnityEngine;
 
 using Destiny.Core;
-using Destiny.Plot;
-using Destiny.Core.Net;
-using Destiny.IO;
-using Destiny.Effects;
-using Destiny.Fighting;
-using Destiny.Constants;
-using Destiny.Collections;
-using Destiny.Player;
 using System.Collections.Generic;
 
-using Destiny.Fighting.Skill;
 using Destiny.Game;
 using Destiny.Framework;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Destiny.Core.Net;
 using Destiny.Framework;
 using Destiny.Game;
 

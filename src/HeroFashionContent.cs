@@ -1,9 +1,6 @@
 using Destiny;
-using Destiny.Core.Net;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.States;
-using Destiny.States.StateController;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -300,7 +297,7 @@ public class HeroFashionContent : MonoBehaviour
             {
                 if (curItem.FashionID == 0)
                 {
-                    if (s.ShareType == ShareType.GainHero && s.HeroID == mHero.HeroID)
+                    if (s.ShareType == Destiny.Game.ShareType.GainHero && s.HeroID == mHero.HeroID)
                     {
                         shareSource = s;
                         break;
@@ -308,7 +305,7 @@ public class HeroFashionContent : MonoBehaviour
                 }
                 else
                 {
-                    if (s.ShareType == ShareType.GainFashion && s.FashionID == curItem.FashionID)
+                    if (s.ShareType == Destiny.Game.ShareType.GainFashion && s.FashionID == curItem.FashionID)
                     {
                         shareSource = s;
                         break;

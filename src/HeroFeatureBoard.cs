@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Destiny.Core.Net;
 using Destiny.Framework;
 using Destiny.Game;
 using System.Linq;

@@ -2,7 +2,6 @@ using Destiny;
 using Destiny.Framework;
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Core.Net;
 
 /// <summary>
 /// A roster row for a hero. An owned hero shows its name and red point, and a hero not yet owned

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
-using Game.Battle;
 
 /// <summary>
 /// Owned and not-yet-owned hero lists per tab. Each tab's list is cached, with a dirty flag per tab

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
 using Destiny.Game;
-using Destiny.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
 using Destiny.Framework;

@@ -1,9 +1,7 @@
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Notifier;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Utils;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Utils;
 using UnityEngine;
 
 /// <summary>

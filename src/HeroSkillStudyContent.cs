@@ -1,6 +1,5 @@
 using Destiny.Game;
 using System.Collections.Generic;
-using Destiny.Game.Sound;
 using Destiny.Framework;
 
 /// <summary>

@@ -3,7 +3,6 @@ using Destiny.Game;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Game.Sound;
 
 /// <summary>
 /// Panel for relearning a skill, which replaces it with a random result shown through the relearn

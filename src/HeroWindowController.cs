@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Destiny.Calendar;
 using UnityEngine;
-using Destiny.Collection;
 using Destiny.Framework;
 using Destiny.Game;
 

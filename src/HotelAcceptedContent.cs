@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Destiny.Data;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

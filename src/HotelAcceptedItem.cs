@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Data;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Destiny.Data;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using Destiny;
 using Destiny.Game;
-using Destiny.Game.UI;
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Game.EventCenter;
 using UnityEngine;
 
 /// <summary>

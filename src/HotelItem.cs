@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Data;
 
 public class HotelItem : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Destiny.Data;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Game.UI;
-using Destiny.Game.EventCenter;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Net;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,4 @@
-using Destiny.Events;
 using Destiny.Framework;
-using Destiny.Net;
-using Destiny.Settings;
 using UnityEngine;
 using Destiny.Game;
 using System.Collections.Generic;

@@ -3,15 +3,9 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Destiny.Collection;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Framework.Asset;
 using Destiny.Game;
-using Destiny.Tool;
-using KSFramework;
-using KSFramework.Collection;
-using KSFramework.Tool.MathEx;
 
 
 	/// <summary>

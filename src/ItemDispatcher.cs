@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Framework;
-using GameFramework;
 using Destiny.Game;
-using GExtension.Attribute;
 
 /// <summary>
 /// Static handlers for item messages that forward data to listeners without touching the local

@@ -1,8 +1,6 @@
 using Destiny.Framework;
 using UnityEngine;
-using Destiny.Message;
 using Destiny.Game;
-using Assets._Scripts_.Tools;
 
 /// <summary>
 /// Drags a new placeable item over the terrain and dispatches a DropItem event with the item's name

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Destiny;
 using Destiny.Framework;
-using Destiny.Util;
 using Destiny.Core;
-using Destiny.Core.Net;
 using Destiny.Game;
 /// <summary>
 /// Confirmation panel for the level investment purchase; it only sets its two translated labels.

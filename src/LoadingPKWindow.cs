@@ -1,7 +1,5 @@
 using UnityEngine;
 using Destiny;
-using Destiny.Collections;
-using Destiny.IO;
 using Destiny.Game;
 
 /// <summary>

@@ -1,6 +1,4 @@
-using DaGameLoad;
 using Destiny.Framework;
-using Destiny.Framework.Common;
 using UnityEngine;
 
 // loading

@@ -4,7 +4,6 @@ using System.Linq;
 using Destiny;
 using Destiny.Game;
 using Destiny.Mijing;
-using BrivaRio;
 using UnityEngine;
 
 /// <summary>

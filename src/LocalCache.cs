@@ -271,7 +271,7 @@ public static class LocalCache
 /// Local snapshot of the player's profile and owned data; it also serves as the IExpUser for
 /// experience and level handling.
 /// </summary>
-public class LocalGamer : IExpUser
+public partial class LocalGamer : IExpUser
 {
     /// <summary>
     /// Holds the encoded form, so read and write it only through Money; a direct write here would

@@ -1,12 +1,9 @@
 using Destiny;
-using Destiny.Common.Utility;
 using Destiny.Game;
-using Destiny.IO;
-using ExitGames.Client.Photon;
 using System;
 using System.Collections.Generic;
 
-public class LocalGamer
+public partial class LocalGamer
 {
 	/// <summary>
 	/// Copies server state into this object. Lists and data objects are assigned by reference, not
@@ -20,8 +17,6 @@ public class LocalGamer
 		this.TechBreakCoin = gamer.TechBreakCoin;
 		this.CanteenCoin = gamer.CanteenCoin;
 		this.SmithyCoin = gamer.SmithyCoin;
-		// AvatarList and AvatarAuraList have no initializer, so they stay null until SetGamer or
-		// the Lua setter assigns them.
 		this.AvatarList = gamer.AvatarList;
 		this.AvatarAuraList = gamer.AvatarAuraList;
 		this.Slogan = gamer.Slogan;
@@ -66,76 +61,4 @@ public class LocalGamer
 		this.PetData = gamer.PetData;
 		this.QuestData = gamer.QuestData;
 	}
-	public int TotalPowerSource;
-	public int TotalFashionCoin;
-	public int TechModule;
-	public int TechBreakCoin;
-	public int CanteenCoin;
-	public int SmithyCoin;
-	public List<int> AvatarList;
-	public List<int> AvatarAuraList;
-	public string Slogan;
-	public int Fighting;
-	public bool HasCreated;//新手流程中，当前角色是否已经创建名字
-	public bool HasMiJingInvite;//是否已经接受了挑战米精灵的邀请
-	/// <summary>
-	/// Until it is assigned, this holds DateTime.MinValue, not a real restore time.
-	/// </summary>
-	public DateTime NextEnergyRestoreTime;
-	public int DailyBuyEnergyTimes;
-	public int LoginDays;
-	public int AchievementPoint;
-	public int RankingPoint;
-	public int OmnesFragment;
-	public int PowerSource;
-	public int FashionCoin;
-	public int UnreadMailNumber;
-	public Dictionary<int, bool> ListWeiXinShared;
-
-	/// <summary>
-	/// These empty defaults only matter before SetGamer runs. After that they hold whatever the
-	/// gamer supplied.
-	/// </summary>
-	public List<Item> ItemList = new List<Item>();
-
-	public List<Hero> HeroList = new List<Hero>();
-
-	public List<QuestProgress> QuestList = new List<QuestProgress>();
-
-	public List<int> QuestHistoryList = new List<int>();
-
-	public List<CampaignHistory> CampaignHistoryList = new List<CampaignHistory>();
-
-	public List<CopyHistory> CopyHistoryList = new List<CopyHistory>();
-
-	public GamerAdventureData AdventureData = new GamerAdventureData();
-
-	public List<MoneyHouseData> MoneyHouseList = new List<MoneyHouseData>();
-
-	public GamerLotteryData LotteryData = new GamerLotteryData();
-
-	public List<Wiki> WikiList = new List<Wiki>();
-
-	public List<Formation> FormationList = new List<Formation>();
-
-	public List<FormationGroup> GroupList = new List<FormationGroup>();
-
-	public List<EventData> EventDataList = new List<EventData>();
-	public GamerAcademyData AcademyData = new GamerAcademyData();
-
-	public List<AcademyActivity> AcademyActivityList = new List<AcademyActivity>();
-
-	public List<int> AcademyFreeHeroList = new List<int>();
-	public DateTime AcademyNextRefreshFreeHeroTime;
-	public List<Shop> ShopList = new List<Shop>();
-	public GamerArenaData ArenaData = new GamerArenaData();
-	/// <summary>
-	/// ArenaShadowData and ArenaShadowDisplay start as null, unlike the other arena fields.
-	/// </summary>
-	public ArenaGamerData ArenaShadowData;
-	public ArenaGamerDisplay ArenaShadowDisplay;
-	public List<ArenaGamerDisplay> ArenaOpponentDisplayList = new List<ArenaGamerDisplay>();
-	public GamerHeroData HeroData = new GamerHeroData();
-	public GamerPetData PetData = new GamerPetData();
-	public GamerQuestData QuestData = new GamerQuestData();
 }

@@ -3,11 +3,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Collection;
 using Destiny.Framework;
-using Destiny.Framework.Asset;
 using Destiny.Game;
-using KSFramework;
 
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using Destiny;
 using Destiny.Framework;
-using Destiny.Net;
 using Destiny.Game;
 using UnityEngine;
 using System;

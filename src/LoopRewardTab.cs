@@ -6,7 +6,6 @@ using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using KSFramework;
 
 
 	/// <summary>

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Net;
 using Destiny.Framework;
 
-using Destiny.IO.TableEntries.Enums;
 using Destiny.Game;
 /// <summary>
 /// 扭蛋机次数按钮

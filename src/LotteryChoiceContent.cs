@@ -4,10 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Net;
 using Destiny.Framework;
 
-using Destiny.IO.TableEntries.Enums;
 using Destiny.Game;
 
 /// <summary>

@@ -1,11 +1,8 @@
-using Destiny_Common.Global1.Utils.File;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DestinyEngine;
 using System.Linq;
 
 /// <summary>

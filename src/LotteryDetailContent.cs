@@ -1,9 +1,7 @@
-using Legends;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Game;
-using Destiny.UI;
 using Destiny.Framework;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using Destiny.Game;
-using Destiny.UI;
-using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Destiny;
-using Destiny.IO;
 using Destiny.Core;
-using Destiny.Core.Effect;
-using Destiny.Core.Net;
 using Destiny.Game;
 using UnityEngine;
 using Destiny.Framework;
 using System.Diagnostics;
 using System.Reflection;
-using Destiny.I18N;
-using Destiny.Resource;
 public class MSGNotifyListener : MonoBehaviour
 {
     public float duration = 0.2f;

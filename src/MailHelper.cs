@@ -4,7 +4,6 @@ using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
 using System.Linq;
-using Destiny.IO;
 
 /// <summary>
 /// 用户相关缓存数据操作

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Core.Net;
-using Destiny.Core.Unity;
 using Destiny;
 using UnityEngine;
 

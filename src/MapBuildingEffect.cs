@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny;
-using Destiny.Core.Unity;
 
 /// <summary>
 /// Marks where a building effect goes.

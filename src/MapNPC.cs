@@ -7,7 +7,6 @@ using System.Collections;
 using Destiny.Game;
 using System.Collections.Generic;
 using System.Linq;
-using Destiny.Utility;
 
 [RequireComponent(typeof(NavMeshAgent))]
 public class MapNPC : MonoBehaviour

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.IO;
-using Destiny.TableMatch;
 using UnityEngine;
 
 public class MapTalkController

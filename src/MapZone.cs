@@ -1,8 +1,6 @@
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Network;
-using Destiny.Core.Net;
 using Destiny.Game;
 
 public class MapZone : MonoBehaviour {

@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Collections;
-using Destiny.Core.Protocols;
-using Destiny.Data;
-using Destiny.Core.Events;
 using Destiny.Core;
 using System;
 using Destiny.Framework;
-using Destiny.Iterators;
 using Destiny.Game;
 using System.Linq;
 

@@ -5,9 +5,7 @@ using MiJingMode = Destiny.Game.MiJingMode;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Activity;
 using System.Linq;
-using Destiny.Network.Jobs;
 
 /// <summary>
 /// Result screen: score breakdown, best score, rewards, the leaderboard, and the retry, leave and

@@ -4,7 +4,6 @@ using Destiny.Core;
 using Destiny;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Core.Network;
 using Destiny.Mijing;
 
 public class MijingShopContent : EffectAnimator

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Destiny.Core.UI;
 
 /// <summary>
 /// Holds only inspector references; it has no behaviour of its own.

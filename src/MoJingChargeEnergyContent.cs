@@ -1,10 +1,6 @@
 using UnityEngine;
 using Destiny.Core;
-using Destiny.IO;
-using Destiny.IO.DataBinding;
-using Destiny.Core.Events;
 using Destiny.Framework;
-using Destiny.Game.Data;
 using Destiny.Game;
 using System.Collections.Generic;
 

@@ -2,12 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Destiny;
 using Destiny.Game;
-using Destiny.Collections;
-using Destiny.IO;
-using Destiny.Runtime;
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.Core.Flow;
 using Destiny.Framework;
 
 /// <summary>

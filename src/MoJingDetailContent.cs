@@ -3,12 +3,7 @@ using System;
 using System.Collections.Generic;
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.IO;
-using Destiny.Runtime;
 using Destiny.Game;
-using Destiny.Core.Flow;
-using Destiny.Designer;
 using Destiny.Framework;
 
 /// <summary>

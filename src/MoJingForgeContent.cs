@@ -1,12 +1,10 @@
 using Destiny.Core;
 using Destiny.Game;
 using UnityEngine;
-using Destiny.Core.Notifier;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using Destiny.Framework;
-using Destiny.Game.Sounds;
 using UnityEngine;
 using System;
 

@@ -1,9 +1,5 @@
 using Destiny;
-using Destiny.Core.Notification;
 using Destiny.Game;
-using Destiny.Game.Avatar;
-using Destiny.Game.Effect;
-using Destiny.iOS;
 using System;
 using UnityEngine;
 

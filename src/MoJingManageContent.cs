@@ -1,17 +1,12 @@
 using Destiny;
 using Destiny.Core;
 using Destiny.Game;
-using Destiny.Core.Collection;
-using Destiny.Core.Notification;
-using Destiny.Core.Window;
 using Destiny.Framework;
-using Destiny.Fsm;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Destiny.iOS;
 
 public class MoJingManageContent : WindowBase {
     public GameObject bgTexure;

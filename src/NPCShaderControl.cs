@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
-using Destiny.Data;
 using Destiny.Framework;
 
 /// <summary>

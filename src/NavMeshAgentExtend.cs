@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Destiny.Core.SyncMessage.Combat;
 
 /// <summary>
 /// Steers one unit toward a target each frame. navMeshType picks the mode: 1 drives the

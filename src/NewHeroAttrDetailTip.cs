@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Data;
 public class NewHeroAttrDetailTip	: MonoBehaviour {
     public UILabel txtTitle;
     public UILabel txtDescription;

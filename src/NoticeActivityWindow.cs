@@ -1,22 +1,13 @@
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.TableDefine;
-using Destiny.Timer;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using Destiny.Item;
-using Destiny.EmbeddedAsset;
-using Destiny.Core.Result;
-using Destiny.GameDefine;
-using WindowsActivity;
-using WindowsActivity.ActivityFresh;
 
 /// <summary>
 /// Pages through the NoticeSource list passed as the first Prepare argument. Close steps to the

@@ -3,7 +3,6 @@ using Destiny.Game;
 using Destiny.Framework;
 using System;
 using System.Collections.Generic;
-using Destiny.Net;
 using Destiny;
 using System.Linq;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Destiny.Game;
 using UnityEngine;
 
-using Destiny.Graphics;
 
 /// <summary>
 /// Tutorial for casting the destiny skill at Index. The other two skills are disabled while it runs

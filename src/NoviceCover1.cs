@@ -4,14 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Destiny;
 using Destiny.Framework;
-using Destiny.Message;
 using Destiny.Game;
-using Destiny.Message.ProtocalData;
-using Destiny.CommandNo;
-using Codeplex.Data;
-using Destiny.Resource;
 using Destiny.Core;
-using Destiny.Game.Story;
 
 /// <summary>
 /// Dims the screen around a UI target, places the pointer, frame and click box on it, and sends

@@ -3,14 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny;
 using Destiny.Framework;
-using Destiny.Message;
 using Destiny.Game;
-using Destiny.Message.ProtocalData;
-using Destiny.CommandNo;
-using Codeplex.Data;
-using Destiny.Resource;
 using Destiny.Core;
-using Destiny.Game.Story;
 
 /// <summary>
 /// Moves a 3D target and its children to the Novice layer so the cover camera can show it.

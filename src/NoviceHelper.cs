@@ -8,7 +8,6 @@ using Destiny.Core;
 using Destiny.Game;
 using Destiny.Framework;
 using Destiny.Game.Novice;
-using Destiny.Core.Net;
 
 /// <summary>
 /// Runs tutorial steps as extension methods on NoviceStep and on condition lists. A step moves on

@@ -1,11 +1,8 @@
 using System;
 using Destiny;
-using Destiny.Game.Battle;
-using Destiny.Game.Stage;
 using ProtoBuf;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Core.Events;
 using Destiny.Game.Novice;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Events;
-using Destiny.Net;
-using Destiny.Settings;
 using Destiny.Game;
 using UnityEngine;
 using System;

@@ -1,7 +1,5 @@
 using Destiny;
 using Destiny.Framework;
-using Destiny.Net;
-using Destiny.Settings;
 using Destiny.Game;
 using UnityEngine;
 using System.Linq;

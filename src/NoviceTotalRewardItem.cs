@@ -1,8 +1,5 @@
-using Destiny.Events;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Net;
-using Destiny.Settings;
 using UnityEngine;
 
 public class NoviceTotalReward_UI

@@ -3,10 +3,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Collection;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Tool;
 
 
 	/// <summary>

@@ -1,9 +1,6 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Item;
 using Destiny;
-using Destiny.Core.Result;
-using Destiny.GameDefine;
 using System;
 using Destiny.Framework;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Settings;
 using UnityEngine;
 using System.Linq;
 

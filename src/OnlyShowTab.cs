@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Tool;
 
 
 	/// <summary>

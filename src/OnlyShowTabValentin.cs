@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny;
-using Destiny.Collection;
 using Destiny.Framework;
 using Destiny.Game;
-using KSFramework;
 
 
 	/// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using Destiny.Framework;
 using Destiny.Game;
 using System.Collections.Generic;
-using Destiny.Game.IO;
 
 /// <summary>
 /// 包裹窗口

@@ -1,11 +1,8 @@
 using UnityEngine;
 
 using Destiny;
-using Destiny.Collection;
 using Destiny.Framework;
-using Destiny.Framework.Asset;
 using Destiny.Game;
-using Destiny.Tool;
 
 
 	/// <summary>

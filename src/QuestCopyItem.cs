@@ -1,5 +1,4 @@
 using Destiny.Game;
-using GEngine;
 using UnityEngine;
 
 /// <summary>

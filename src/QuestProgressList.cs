@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.Core.Net;
-using Destiny.Core.Collections;
-using Destiny.Core.Charge;
 using Destiny.Game;
-using Destiny.Game.Tween;
 
 
 /// <summary>

@@ -2,24 +2,11 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using Destiny.Ecs;
 using System.Collections.Generic;
-using Destiny.Core.Net;
-using Destiny.Data;
-using Destiny.DataProvider;
-using Destiny.Fight;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Game.Skill.Skill;
-using Destiny.Game.Skill.Status;
-using Destiny.Graph;
-using Destiny.Network;
-using Destiny.Map;
-using Destiny.Tween;
 using UnityEngine;
-using ItemElement = Destiny.Game.ItemElement;
 using Random = UnityEngine.Random;
-using Vector2 = Destiny.Fight.Vector2;
 
 public static class QuestUIHelper
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using Destiny.Game;
-using Destiny.Data;
 using Destiny.Framework;
 
 

@@ -1,8 +1,5 @@
 using System;
-using Destiny.Pet;
 using Destiny.Game;
-using Destiny.Chat;
-using Destiny.VoidTest;
 using Destiny.Framework;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Framework.Utility.Provider;
 
 /// <summary>
 /// Shared content area for every ranking tab: it keeps one pooled item list per ladder kind plus a

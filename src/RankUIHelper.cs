@@ -1,6 +1,4 @@
 using System.Linq;
-using Destiny.Arena;
-using Destiny.Guild;
 
 using Destiny.Framework;
 using System;

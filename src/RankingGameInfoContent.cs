@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
-using Destiny.Network;
 using Destiny.Framework;
-using Destiny.Network.Service;
 
 /// <summary>
 /// Fills one tier's panel: its name, the rewards merged from its daily-win entries, and a table of

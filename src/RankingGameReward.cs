@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
-using Destiny.Network.Service;
-using Destiny.Network;
 using Destiny;
 using Destiny.Framework;
-using Destiny.Core.Net;
 
 /// <summary>
 /// Shows one daily win-count reward and lets the player claim it once the win count is reached.

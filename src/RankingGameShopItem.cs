@@ -1,7 +1,6 @@
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
-using Destiny.Framework.Utility.Provider;
 
 public class RankingGameShopItem : MonoBehaviour
 {

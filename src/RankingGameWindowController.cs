@@ -6,7 +6,6 @@ using UnityEngine;
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Network;
 using XLua;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Destiny;
 using Destiny.Framework;
-using Destiny.Util;
 using Destiny.Core;
-using Destiny.Core.Net;
 using System.Collections.Generic;
 using Destiny.Game;
 using System.Linq;

@@ -1,14 +1,10 @@
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GameEvents;
-using Destiny.Core.Resource;
-using Destiny.Core.Message;
 
 /// <summary>
 /// One component per dot; Type picks which feature it reflects. Every Refresh method exits early or

@@ -1,4 +1,3 @@
-using Destiny.Network;
 using UnityEngine;
 using XLua;
 using Destiny;

@@ -1,16 +1,6 @@
 using UnityEngine;
 using Destiny;
-using Destiny.Message;
-using Destiny.ClientNetwork;
 using Destiny.Game;
-using Destiny.Network.ClientNetwork;
-using Destiny.Network.Common;
-using Destiny.Message.AppServer;
-using Destiny.Plot;
-using Destiny.ClientNetwork.AppServer;
-using Destiny.Network.Server.Common;
-using Destiny.Network;
-using Destiny.Network.Server;
 using Destiny.Core;
 
 

@@ -1,10 +1,7 @@
 using UnityEngine;
 using Destiny;
 using Destiny.Game;
-using Destiny.Network.Service;
 using System.Collections;
-using Destiny.Reward;
-using Destiny.Game.Shop;
 using Destiny.Framework;
 using System.Collections.Generic;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
 using System.Linq;
-using Destiny.Data.DomainModel.SourceProvider;
 
 public static class ReputationUIHelper
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Destiny.Framework;
 using System.Linq;
-using DG.Tweening;
 
 
 /// <summary>

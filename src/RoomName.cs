@@ -1,5 +1,4 @@
 using UnityEngine;
-using Destiny.Data;
 using Destiny.Game;
 
 public class RoomName : MonoBehaviour {

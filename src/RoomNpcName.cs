@@ -1,5 +1,4 @@
 using UnityEngine;
-using Destiny.Data;
 using Destiny.Game;
 using Destiny.Framework;
 

@@ -5,8 +5,6 @@ using System;
 using System.Linq;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Voxel;
-using Destiny.Data;
 
 public class RoomUnit : MonoBehaviour {
     public int MobID;

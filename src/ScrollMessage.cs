@@ -1,6 +1,5 @@
 using System;
 using Destiny.Game;
-using Destiny.Game.Utilities;
 using UnityEngine;
 
 public class ScrollMessage : MonoBehaviour

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using Destiny.Framework;
 using Destiny.Game;
 using System;

@@ -1,8 +1,6 @@
 using Destiny;
-using Destiny.Collection;
 using Destiny.Core;
 using Destiny.Game;
-using Destiny.Language;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

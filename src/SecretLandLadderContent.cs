@@ -1,9 +1,7 @@
 using Destiny;
-using Destiny.Collection;
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Language;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

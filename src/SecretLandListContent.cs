@@ -1,7 +1,6 @@
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Language;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Framework.Services;
 using UnityEngine;
-using Destiny.Core.Data;
-using Destiny.Framework.Data;
 using Destiny.Game;
-using Destiny.Game.Talent;
-using Destiny.Game.GameData;
 using Destiny.Core;
-using Destiny.Framework.UI;
 
 public class SecretLandPointDetailBoard : MonoBehaviour
 {

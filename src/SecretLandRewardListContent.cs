@@ -2,7 +2,6 @@ using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Language;
 using System;
 using System.Collections;
 using System.Collections.Generic;

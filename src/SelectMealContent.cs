@@ -3,11 +3,8 @@ using System.Collections.Generic;
 
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Io;
 using UnityEngine;
 using System.Linq;
-using Game.D3;
-using Destiny.Message;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Game.UILogics;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Utility;
 
 public class ShopIcon : MonoBehaviour
 {

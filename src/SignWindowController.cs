@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Destiny.Collection;
-using Destiny.Data;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Destiny.Core.Net;
 using Destiny.Game;
 using Destiny.Framework;
 using System.Linq;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Linq;
 using Destiny.Game;
 using System;
-using Destiny.Collection;
 using Destiny.Framework;
 
 public class SmithyDecomposeItem : MonoBehaviour,IDataFill

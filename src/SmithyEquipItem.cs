@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Collection;
 
 /// <summary>
 /// Empty component with no members.

@@ -2,8 +2,6 @@ using UnityEngine;
 using Destiny.Game;
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Collection;
-using Destiny.Data;
 
 public class SmithyEquipListDrag : MonoBehaviour
 {

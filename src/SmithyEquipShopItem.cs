@@ -1,4 +1,3 @@
-using Destiny.Collection;
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Destiny.Collection;
-using Destiny.Data;
 using Destiny.Game;
 using System;
 using UnityEngine;

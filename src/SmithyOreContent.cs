@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Events;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Service;
-using Destiny.Util;
 using UnityEngine;
 
 /// <summary>

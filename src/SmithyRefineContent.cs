@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Destiny;
 using Destiny.Game;
-using Destiny.Util;
 using Destiny.Framework;
 
 /// <summary>

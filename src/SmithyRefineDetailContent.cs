@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Events;
 using Destiny.Game;
-using Destiny.Service;
-using Destiny.Util;
 using Destiny.Framework;
 
 /// <summary>

@@ -5,13 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Assets;
-using Destiny.Core.Events;
-using Destiny.Core.Net;
 using Destiny.Game;
-using Destiny.Game.Assets;
-using Destiny.Service;
-using Destiny.Util;
 using Destiny.Framework;
 
 #endregion

@@ -1,7 +1,4 @@
-using Destiny.Core.Events;
 using Destiny.Game;
-using Destiny.Service;
-using Destiny.Util;
 
 /// <summary>
 /// Shows how many forge coins were refunded.

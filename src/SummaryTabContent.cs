@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Data;
 
 //内藏界面Tab1：显示英雄资料与属性，培养
 public class SummaryTabContent : MonoBehaviour

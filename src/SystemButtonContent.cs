@@ -1,5 +1,3 @@
-using Destiny.Core.Notification;
-using Destiny.Core.Patterns.Observer;
 using Destiny.Game;
 using System.Collections;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Destiny;
-using Destiny.Collection;
 using Destiny.Game;
 using UnityEngine;
 

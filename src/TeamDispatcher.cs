@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Destiny.Game;
-using Destiny.Config;
 
 /// <summary>
 /// Drives one production line panel: idle shows the start button, busy counts down once per second,

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Config;
 
 /// <summary>
 /// Hosts both production line boards and redraws them whenever server or currency events arrive.

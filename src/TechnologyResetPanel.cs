@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Config;
 
 /// <summary>
 /// Confirm dialog for the paid tech reset; the price comes from GlobalVar.TechnologyResetRMB.

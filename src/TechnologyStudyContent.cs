@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Config;
 
 /// <summary>
 /// Study screen: current and next tech tiers, learned list, breakthrough and the one-time reset.

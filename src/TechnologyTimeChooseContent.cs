@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Config;
 
 /// <summary>
 /// Time picker for a production line; each option sends the line order and its own index.

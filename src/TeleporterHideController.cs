@@ -1,11 +1,7 @@
 using Destiny;
-using Destiny.ID;
-using Destiny.Common.Effect;
 using Destiny.Game;
-using Destiny.Manager;
 using UnityEngine;
 using System.Collections.Generic;
-using Soundpower;
 
 /// <summary>
 /// Hides any unit entering the trigger, once per collider, with a sound and an effect.

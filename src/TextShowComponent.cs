@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using System.Text;
 using System;
 using System.Collections.Generic;

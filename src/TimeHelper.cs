@@ -1,5 +1,4 @@
 using System;
-using Destiny.Net;
 
 /// <summary>
 /// Server-time helpers and localized time text. All countdown formatters take whole seconds and use

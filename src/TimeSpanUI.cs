@@ -1,6 +1,5 @@
 using Destiny.Game;
 using Destiny.Core;
-using Destiny.LendLease.Source;
 using System.Collections.Generic;
 using UnityEngine;
 

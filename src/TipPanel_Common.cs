@@ -1,10 +1,6 @@
 using System;
-using Destiny.Core.Net;
 using Destiny.Framework;
-using Destiny.Framework.Gfx;
-using Destiny.Framework.Language;
 using Destiny.Game;
-using Destiny.Net;
 using UnityEngine;
 
 

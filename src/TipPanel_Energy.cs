@@ -1,11 +1,6 @@
 using System;
-using Destiny.Core.Net;
 using Destiny.Framework;
-using Destiny.Framework.Gfx;
-using Destiny.Framework.Language;
-using Destiny.Framework.Notify;
 using Destiny.Game;
-using Destiny.Net;
 using UnityEngine;
 
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Framework.Gfx;
-using Destiny.Framework.Language;
 using Destiny.Game;
 using UnityEngine;
 

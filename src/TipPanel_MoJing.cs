@@ -8,15 +8,8 @@ using UnityEngine;
 
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Input;
-using Destiny.Core.Network;
 using Destiny.Framework;
-using Destiny.Framework.UI;
 using Destiny.Game;
-using Destiny.Net;
-using Destiny.Net.Packets;
-using Engine.Physics;
-using Engine.Utility;
 
 #endregion
 

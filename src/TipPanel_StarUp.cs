@@ -4,14 +4,8 @@ using UnityEngine;
 
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Input;
-using Destiny.Core.Network;
 using Destiny.Framework;
-using Destiny.Framework.UI;
 using Destiny.Game;
-using Destiny.Net;
-using Destiny.Net.Packets;
-using Destiny.Framework.Data;
 
 /// <summary>
 /// Tooltip for the hero's next star-rank step and the Strength, Agility and Intelligence growth it

@@ -2,8 +2,6 @@ using Destiny.Game;
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Framework;
-using UIFramework.Toolkit;
-using UIFramework;
 
 /// <summary>
 /// Fixed list of cumulative recharge reward items; the whole object is hidden while its activity is

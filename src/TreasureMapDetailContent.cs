@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
-using DestinyWorld;
 
 public class TreasureMapDetailContent : WindowBase
 {

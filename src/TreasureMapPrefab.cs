@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Destiny;
 using Destiny.Framework;
 using Destiny.Game;
-using DestinyWorld;
 
 public class TreasureMapPrefab : MonoBehaviour
 {

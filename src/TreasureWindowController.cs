@@ -5,7 +5,6 @@ using Destiny;
 using Destiny.Core;
 using Destiny.Game;
 using Destiny.Framework;
-using DestinyWorld;
 using System.Linq;
 
 public class TreasureWindowController : WindowBase

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Utils;
 using System;
 using System.Linq;
 using Destiny.Game;

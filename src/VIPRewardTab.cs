@@ -4,9 +4,6 @@ using Destiny.Framework;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
-using UIFramework;
-using UIFramework.Toolkit;
-using Destiny.Game.Packet;
 
 /// <summary>
 /// Tab for buying the one-time gift pack of a chosen VIP level, with arrows to step through the

@@ -2,9 +2,6 @@ using System;
 using Destiny.Game;
 using UnityEngine;
 using System.Collections.Generic;
-using UIFramework;
-using UIFramework.Toolkit;
-using Destiny.Game.Packet;
 using Destiny.Framework;
 
 /// <summary>

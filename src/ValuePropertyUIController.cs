@@ -1,8 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using DicAPI;
-using Boomlagoon.JSON;
-using Excel;
 
 /// <summary>
 /// Counts the special rule up to 100 and credits RuleCorrectCount once, when 100 is reached.

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Net;
 
 /// <summary>
 /// Window for the player's licence. Tab content beyond the overview is built lazily on first

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Core.Network;
 using System.Collections.Generic;
 
 public class VoidBuffContent : EffectAnimator

@@ -1,9 +1,6 @@
 using UnityEngine;
-using SysData = Destiny.Data.Systems;
 using Destiny.Core;
 using Destiny.Game;
-using Destiny.Data;
-using Destiny.Game.PVE;
 
 public class VoidBuffIcon : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Destiny;
 using Destiny.Game;
 using Destiny.Core;
-using Destiny.Core.Network;
 using Destiny.Framework;
 
 /// <summary>

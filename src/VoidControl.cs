@@ -1,7 +1,5 @@
-using Destiny.Core.Network;
 using Destiny.Game;
 using UnityEngine;
-using Observer = Destiny.Core.Network.ObserverAttribute;
 using Destiny.Framework;
 
 public class VoidControl : MonoBehaviour

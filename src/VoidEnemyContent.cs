@@ -1,7 +1,6 @@
 using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
-using Destiny.Core.Network;
 using System.Collections.Generic;
 using Destiny.Core;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Game;
-using Destiny.Core.Network;
 using Destiny;
 using Destiny.Framework;
 

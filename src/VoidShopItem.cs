@@ -2,7 +2,6 @@ using UnityEngine;
 using Destiny;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.I2;
 using System;
 
 public class VoidShopItem : MonoBehaviour, IDataFill

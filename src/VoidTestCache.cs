@@ -1,6 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Core.Network;
 using Destiny;
 using Destiny.Framework;
 

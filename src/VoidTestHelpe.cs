@@ -1,4 +1,3 @@
-using Destiny.Core.Network;
 using Destiny.Framework;
 using Destiny.Game;
 using System;

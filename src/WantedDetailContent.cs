@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Game;
 using Destiny.Mijing;
-using Destiny.ExtensionMethods;
 using Destiny.Framework;
 using System;
 using System.Linq;

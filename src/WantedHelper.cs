@@ -1,7 +1,6 @@
 using Destiny.Game;
 using Destiny.Framework;
 using Destiny.Mijing;
-using Destiny.ExtensionMethods;
 using System.Collections.Generic;
 using System.Linq;
 

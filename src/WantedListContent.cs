@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.QuestContext;
 
 /// <summary>
 /// Bounty board window: one tab per difficulty, a fixed row of enemy icons, a refresh countdown

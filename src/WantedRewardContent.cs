@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.IO;
-using Destiny.Core.Flow;
-using Destiny.Core.Net;
 using Destiny.Game;
 using UnityEngine;
 

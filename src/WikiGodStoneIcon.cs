@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Destiny.Game;
-using Off.UI.Animation;
 
 //石头图鉴
 public class WikiGodStoneIcon : LoopItem

@@ -1,9 +1,6 @@
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Network;
-using Destiny.Core.Net;
-using Destiny.Core.UI;
 using Destiny.Game;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
 using Destiny.Game;
-using Destiny.Core.Net;
-using Destiny.Framework.AssetBundle;
-using AssetBundles;
 using Destiny.Core;
 using System.Linq;
 using System.Text;

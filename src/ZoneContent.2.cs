@@ -1,12 +1,7 @@
 using Destiny;
 using Destiny.Core;
-using Destiny.Core.Net;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Effects;
-using Destiny.Offlines;
-using GameSystem;
-using LitJson;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

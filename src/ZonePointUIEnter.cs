@@ -1,10 +1,8 @@
 using System;
 
 using UnityEngine;
-using Destiny.Core.UI;
 
 using Destiny.Core;
-using Destiny.Core.Net;
 
 using Destiny.Game;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Destiny.Core.UI;
 
 using Destiny.Core;
-using Destiny.Core.Net;
 
 public class ZoneTalkBubble : MonoBehaviour {
 	public UILabel TalkingTxt;

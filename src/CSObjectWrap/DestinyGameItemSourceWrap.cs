@@ -4,7 +4,6 @@ using XLua;
 using Destiny.Game;
 using Destiny.Framework;
     using UnityEngine;
-    using UnityEngine.UI;
 
 namespace CSObjectWrap
 {

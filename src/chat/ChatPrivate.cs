@@ -7,7 +7,6 @@ using UnityEngine;
 using Destiny.Game;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.CommonLogic;
 
 namespace chat
 {

@@ -5,9 +5,7 @@ using System.IO;
 using System.Xml;
 using Destiny.Framework;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
-using UnityEngine.U2D;
 
 namespace Destiny.Framework
 {

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Filter;
-using Destiny.IoC;
 
 namespace Destiny.Game
 {

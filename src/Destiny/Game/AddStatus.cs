@@ -3,11 +3,8 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Filter;
-using Destiny.IoC;
 using Random = UnityEngine.Random;
 
-using Destiny.Data;
 
 namespace Destiny.Game
 {

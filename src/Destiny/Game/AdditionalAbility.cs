@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Filter;
-using Destiny.IoC;
 
 namespace Destiny.Game
 {

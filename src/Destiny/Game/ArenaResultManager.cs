@@ -1,4 +1,3 @@
-using Destiny.Battle;
 using Destiny.Framework;
 using System;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Resource;
-using Destiny.Resource.SourceModel;
-using Destiny.Data.Store;
 using Destiny.Framework;
 
 namespace Destiny.Game

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using PathologicalGames;
-using Destiny.Audio;
 using Destiny.Framework;
 
 namespace Destiny.Game

@@ -1,6 +1,4 @@
-using Assets.Scripts;
 using Destiny.Framework;
-using Destiny.GameLogic;
 using System.Collections.Generic;
 using UnityEngine;
 

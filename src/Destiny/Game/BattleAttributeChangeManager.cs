@@ -76,24 +76,4 @@ namespace Destiny.Game
             }
         }
     }
-
-    //改变属性数值记录
-    public class AttributeValue
-    {
-        public AttributeType Type;
-        public double valueTemp = 0;
-        public double value = 0;
-        public bool isPercent = false;
-         
-        /// <summary>
-        /// isPercent is stored as a bool; any nonzero int counts as a percentage.
-        /// </summary>
-        public AttributeValue(AttributeType type, double value, double valueTemp, int isPercent)
-        {
-            this.Type = type;
-            this.valueTemp = valueTemp;
-            this.value = value;
-            this.isPercent = isPercent!=0;
-        }
-    } 
 }

@@ -1,5 +1,4 @@
 using Destiny.Core;
-using Destiny.StateMachine;
 using UnityEngine;
 
 namespace Destiny.Game

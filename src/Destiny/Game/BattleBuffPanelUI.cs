@@ -1,6 +1,4 @@
 using Destiny.Core;
-using Destiny.DataSource;
-using Destiny.StateMachine;
 using System;
 using UnityEngine;
 

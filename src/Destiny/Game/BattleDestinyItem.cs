@@ -1,5 +1,4 @@
 using Destiny.Core;
-using Destiny.StateMachine;
 using System;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using Destiny;
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.IO;
 using System.Collections.Generic;
 
 namespace Destiny.Game

@@ -1,16 +1,5 @@
 using System.Collections.Generic;
-using Destiny.Events;
 using Destiny.Framework;
-using Destiny.Fx;
-using Destiny.Fx.Direction;
-using Destiny.Game.Model;
-using Destiny.Game.ClientLogic.Module;
-using Destiny.Game.ClientLogic.UI.View;
-using Destiny.Game.ClientLogic.UI.Controller;
-using Destiny.IO;
-using Destiny.Services;
-using Destiny.Services.Request;
-using Destiny.Utils;
 
 using System;
 

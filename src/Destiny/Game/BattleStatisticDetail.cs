@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Destiny.Message;
 using Destiny.Framework;
 using System;
-using Spring;
 
 namespace Destiny.Game
 {

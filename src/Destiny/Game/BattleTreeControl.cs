@@ -1,9 +1,6 @@
 using System;
 using Destiny.Framework;
 using UnityEngine;
-using Destiny.Data.Store;
-using Destiny.Resource;
-using Destiny.Common;
 
 namespace Destiny.Game
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Destiny.Utils;
 using Destiny.Game;
 
 namespace Destiny.Game

@@ -1,4 +1,3 @@
-using Destiny.Firefly;
 using Destiny.Framework;
 using UnityEngine;
 using System.Collections.Generic;

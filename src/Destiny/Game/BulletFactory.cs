@@ -1,9 +1,6 @@
 using System;
-using Destiny.MapResource;
 using UnityEngine;
 using Destiny.Framework;
-using DataTable;
-using Destiny.Core.Unit;
 namespace Destiny.Game
 {
     /// <summary>

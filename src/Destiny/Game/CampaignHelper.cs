@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Destiny.Framework;
 using UnityEngine;
 using System.Linq;
-using Destiny.Net;
 
 namespace Destiny.Game
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using System.Linq;
-using Destiny.Net;
 
 namespace Destiny.Game
 {

@@ -1,4 +1,3 @@
-using Destiny.IO.Converter;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

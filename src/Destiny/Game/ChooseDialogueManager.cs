@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Data;
 using Destiny.Core;
-using Destiny.Core.Net;
-using Destiny.Io;
-using Destiny.IO;
-using NetLib;
-using Destiny.Collections;
-using Destiny.Utilities;
 using Destiny.Framework;
 namespace Destiny.Game
 {

@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Destiny.Resource;
 using Destiny.Core;
-using Destiny.Core.Battle;
-using Destiny.Damage;
-using Destiny.Enum;
-using Destiny.Fishjoy.Net;
-using Destiny.Resource.SourceModel;
-using Destiny.Data.Store;
 using Destiny.Framework;
 using Destiny.Tools;
 

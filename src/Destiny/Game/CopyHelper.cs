@@ -3,7 +3,6 @@ namespace Destiny.Game
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using Destiny.Variable;
 	using Destiny.Framework;
 
 	public static class CopyHelper

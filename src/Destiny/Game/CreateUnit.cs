@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Destiny.Collections;
-using Destiny.Core.Events;
 using Destiny.Framework;
-using Destiny.Interface;
-using Destiny.Net.Events;
 using UnityEngine;
 
 namespace Destiny.Game

@@ -1,4 +1,3 @@
-using Destiny.ClientResourceData.Ability;
 using Destiny.Framework;
 using System;
 using System.Collections.Generic;

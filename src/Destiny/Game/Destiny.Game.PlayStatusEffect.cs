@@ -1,4 +1,3 @@
-using Destiny.Data;
 using Destiny.Framework;
 using System;
 using System.Collections.Generic;

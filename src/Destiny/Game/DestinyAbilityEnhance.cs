@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Interface;
 using UnityEngine;
-using Destiny.Net.Events;
 namespace Destiny.Game
 {
     class DestinyAbilityEnhance

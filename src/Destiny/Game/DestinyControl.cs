@@ -1,6 +1,5 @@
 using Destiny.Core;
 using Destiny.Framework;
-using Destiny.IO.PBReader;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Destiny.LendLease.Source;
 
 namespace Destiny.Game
 {

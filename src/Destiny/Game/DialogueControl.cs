@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Destiny.Framework;
-using Destiny.Component;
 
 /// <summary>
 /// 角色气泡对话控制器

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Destiny.Core.Decorators;
-using Destiny.MapResource;
 using UnityEngine;
 using Destiny.Framework;
 namespace Destiny.Game

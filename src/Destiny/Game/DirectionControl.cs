@@ -1,5 +1,4 @@
 using Destiny.Framework;
-using Destiny.IO.PBReader;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Destiny.Collections;
 using Destiny.Framework;
-using Destiny.Interface;
-using Destiny.IO;
 using UnityEngine;
 
 namespace Destiny.Game

@@ -3,10 +3,8 @@ using System.Linq;
 using Destiny.Core;
 using UnityEngine;
 using System.Collections;
-using Destiny.Message;
 using Destiny.Framework;
 using PathologicalGames;
-using Destiny.Core.UI;
 
 namespace Destiny.Game
 {

@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 using PathologicalGames;
-using Destiny.Collision;
 using Destiny.Framework;
-using Destiny.Data;
-using DataTable;
 namespace Destiny.Game
 {
     /// <summary>

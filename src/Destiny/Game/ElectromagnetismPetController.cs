@@ -3,10 +3,8 @@ namespace Destiny.Game
 	using System;
 	using System.Collections.Generic;
 	using Destiny.Framework;
-	using Destiny.IO;
 	using Destiny.Core;
 	using Destiny;
-	using Destiny.Sound;
 	using UnityEngine;
     /// <summary>
     /// Pet that teleports to targetPos, pulls every hero toward itself with lightning lines, then

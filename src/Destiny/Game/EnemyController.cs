@@ -1,4 +1,3 @@
-using com.fenrivex.Raft;
 using UnityEngine;
 
 namespace Destiny.Game

@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Battle;
 using Destiny.Core;
 using System;
 using System.Linq;
-using Destiny.Core.Net;
-using Destiny.Net;
 using Destiny;
 using UnityEngine.SceneManagement;
 using Destiny.Mijing;

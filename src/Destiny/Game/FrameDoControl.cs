@@ -1,5 +1,4 @@
 using Destiny.Core;
-using Destiny.IO.PBReader;
 using System.Collections.Generic;
 using UnityEngine;
 

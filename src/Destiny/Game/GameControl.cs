@@ -10,11 +10,6 @@ using Destiny.Framework;
 using Destiny.Core;
 using Destiny.Game;
 using Destiny.Mijing;
-using Destiny.UI;
-using Destiny.Emitter;
-using Destiny.DestinyBehavior;
-using Destiny.Net;
-using Destiny.Tower;
 
 namespace Destiny.Game
 {

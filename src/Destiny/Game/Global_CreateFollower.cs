@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
-using Destiny.Data;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Component;
 namespace Destiny.Game
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using Destiny.Collision;
-using Destiny.Core.Unit;
 using UnityEngine;
 using Destiny.Framework;
 namespace Destiny.Game

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityHelper = Destiny.Framework.UnityHelper;
 
 namespace Destiny.Game
 {

@@ -1,6 +1,5 @@
 using System;
 using Destiny.Framework;
-using Destiny.Game.Messages;
 
 namespace Destiny.Game
 {

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Destiny;
-using Destiny.DataContract;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Core.Fights;
-using Destiny.Effect;
-using Destiny.Effect.EffectTypes;
-using DestinyClient.Game.Core;
 using ProtoBuf;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Destiny.Game
 {

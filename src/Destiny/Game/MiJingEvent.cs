@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Destiny;
-using Destiny.DataContract;
 using Destiny.Framework;
 using Destiny.Game;
-using DestinyClient.Game;
-using DestinyClient.Game.EventData;
 using ProtoBuf;
 using UnityEngine;
 

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Destiny.IO;
 using System.Collections;
-using Destiny.Story;
-using Destiny.Xml;
 using Destiny.Framework;
 using Destiny;
-using Destiny.Collections;
 using UnityEngine;
 
 namespace Destiny.Game

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Zealot.Common.Entities;
 using Destiny.Core;
-using Config;
-using ClientConfig = Zealot.Common.ClientConfig;
 using System.Net.NetworkInformation;
 
 namespace Destiny.Game

@@ -1,10 +1,7 @@
-using GameCore;
 using System;
 using System.Collections.Generic;
-using DragonBones;
 using UnityEngine;
 using XLua;
-using Destiny.Player;
 using Destiny.Framework;
 namespace Destiny.Game
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using UnityEngine;
-using Destiny.IO;
-using Destiny.Collections;
 
 namespace Destiny.Game
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using UnityEngine;
-using sw;
 
 namespace Destiny.Game
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Net;
 namespace Destiny.Game
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using Destiny.Framework;
-using Destiny.Newbie.Guide;
 using UnityEngine;
 
 namespace Destiny.Game

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Definition;
 using System.Linq;
-using Destiny.Constants;
 namespace Destiny.Game
 {
     /// <summary>

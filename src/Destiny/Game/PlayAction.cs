@@ -1,4 +1,3 @@
-using Destiny.ClientResourceData.Ability;
 using Destiny.Framework;
 using System.Collections.Generic;
 using System.Text;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Destiny.ClientResourceData.Ability;
 using Destiny.Framework;
 using UnityEngine;
 namespace Destiny.Game

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ProtoBuf;
-using Destiny.Core.Net;
 
 namespace Destiny.Game
 {

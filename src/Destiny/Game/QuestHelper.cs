@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Destiny.Framework;
-using Destiny.ServiceEntity;
-using Destiny.Net.CommandDispatcher;
-using Destiny.UI;
 
 namespace Destiny.Game
 {

@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Destiny.Framework;
-using Destiny.Core.Net;
 using Destiny.Core;
 using ProtoBuf;
 using UnityEngine;
-using Destiny.Framework.Config;
-using Destiny.IO;
-using Destiny.Framework.Data;
-using Destiny.Core.Item;
-using Destiny.Framework.Localization;
-using Destiny.Core.Data;
 
 namespace Destiny.Game
 {

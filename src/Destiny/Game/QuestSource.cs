@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Core;
-using Destiny.Core.Net;
 using ProtoBuf;
-using Destiny.Framework.Config;
-using Destiny.Framework.Localization;
 
 namespace Destiny.Game
 {

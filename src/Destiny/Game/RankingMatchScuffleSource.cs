@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using ProtoBuf;
-using Destiny.Framework.Localization;
 
 namespace Destiny.Game
 {

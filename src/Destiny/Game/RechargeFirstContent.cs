@@ -4,7 +4,6 @@ using System.Collections;
 using Destiny.Framework;
 using System.Collections.Generic;
 using Destiny.Core;
-using Destiny.Core.Net;
 using System.Linq;
 namespace Destiny.Game
 {

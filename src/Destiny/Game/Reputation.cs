@@ -4,9 +4,7 @@ using System.Linq;
 using System.Text;
 
 using Destiny.Core;
-using Destiny.Core.Network;
 using Destiny.Framework;
-using Destiny.IO;
 
 using ProtoBuf;
 

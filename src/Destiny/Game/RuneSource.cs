@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Destiny.Core;
-using Destiny.Core.Network;
 using Destiny.Framework;
-using Destiny.IO;
 
 using ProtoBuf;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Destiny.Data;
-using LuaFramework;
 using Destiny.Core;
 
 namespace Destiny.Game

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ICSharpCode.SharpZipLib.GZip;
 using UnityEngine;
 using System.Linq;
-using Destiny.Core.Network;
 using Destiny.Framework;
 
 namespace Destiny.Game

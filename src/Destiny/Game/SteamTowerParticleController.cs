@@ -1,7 +1,5 @@
 using UnityEngine;
 using Destiny.Core;
-using Destiny.Data;
-using Destiny.Core.Path;
 
 namespace Destiny.Game
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
-using Destiny.Data;
 using System.Collections.Generic;
 using Destiny.Core;
-using Destiny.Core.Flow;
 
 namespace Destiny.Game
 {

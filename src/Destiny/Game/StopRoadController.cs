@@ -1,4 +1,3 @@
-using Destiny.Constants;
 using UnityEngine;
 
 namespace Destiny.Game

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Destiny.Battle;
 using UnityEngine;
 using System;
 using Destiny.Framework;

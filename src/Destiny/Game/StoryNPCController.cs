@@ -1,8 +1,6 @@
 using System;
-using Destiny.Constants;
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.Animation;
 
 namespace Destiny.Game
 {

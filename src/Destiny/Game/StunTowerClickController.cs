@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Destiny.Core;
-using Destiny.Data;
-using LuaFramework;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Destiny.Game
 {

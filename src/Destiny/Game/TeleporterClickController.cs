@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Destiny.Data;
 using System.Collections.Generic;
 using Destiny.Core;
 

@@ -1,4 +1,3 @@
-using Destiny.Asset;
 using Destiny.Framework;
 using System.Collections.Generic;
 using UnityEngine;

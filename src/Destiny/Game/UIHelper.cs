@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 
 using UnityEngine;
 using Destiny.Framework;
-using Destiny.WordFilter;
 
 namespace Destiny.Game
 {

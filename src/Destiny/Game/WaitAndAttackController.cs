@@ -1,5 +1,3 @@
-using Destiny.Definition;
-using Destiny.Constants;
 
 namespace Destiny.Game
 {

@@ -1,5 +1,4 @@
 using Destiny.Framework;
-using Destiny.Net.Protocol;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using UnityEngine.UI;
 using UnityEngine;
 using Destiny.Game;
 

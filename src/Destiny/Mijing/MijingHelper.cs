@@ -9,7 +9,6 @@ using Vector3 = UnityEngine.Vector3;
 using Vector4 = UnityEngine.Vector4;
 using Object = UnityEngine.Object;
 
-using Destiny.AI;
 using UnityEngine;
 
 namespace Destiny.Mijing

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EB;
 using Destiny.Mijing;
 using Destiny.Game;
 using Destiny;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EB;
 using Destiny.Game;
 using Destiny.Mijing;
 using Destiny.Framework;

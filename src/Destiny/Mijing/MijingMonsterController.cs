@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EB;
 using Destiny.Game;
 using Destiny.Mijing;
 using Destiny.Framework;

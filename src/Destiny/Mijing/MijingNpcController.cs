@@ -1,4 +1,3 @@
-using EB;
 using UnityEngine;
 using Destiny.Game;
 using Destiny.Mijing;

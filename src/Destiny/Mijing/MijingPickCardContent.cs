@@ -5,10 +5,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using Destiny;
 using Destiny.Game;
 using Destiny.Framework;
-using Destiny.Security;
-using Destiny.Activity;
 using System.Linq;
-using Destiny.Network.Botween;
 namespace Destiny.Mijing
 {
     /// <summary>

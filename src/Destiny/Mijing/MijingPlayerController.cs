@@ -2,7 +2,6 @@ using Destiny.Framework;
 using UnityEngine;
 using Destiny.Core;
 using Destiny;
-using Destiny.Core.Network;
 using Destiny.Mijing;
 
 namespace Destiny.Mijing

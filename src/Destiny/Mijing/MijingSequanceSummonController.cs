@@ -1,7 +1,6 @@
 using Destiny.Framework;
 using UnityEngine;
 using Destiny;
-using Destiny.Core.Network;
 using Destiny.Mijing;
 
 namespace Destiny.Mijing

@@ -1,9 +1,7 @@
 using Destiny.Framework;
 using UnityEngine;
 using Destiny;
-using Destiny.Core.Network;
 using Destiny.Mijing;
-using Destiny.StateMachine;
 using Destiny.Core;
 
 namespace Destiny.Mijing

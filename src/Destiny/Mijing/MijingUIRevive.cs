@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Destiny.Core.Flowchart;
 using Destiny.Game;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Destiny.Game;
-using Destiny.Core.Network;
 using Destiny.Framework;
 using UnityEngine;
 using Destiny.Core;

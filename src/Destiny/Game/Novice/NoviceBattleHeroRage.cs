@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Destiny.Core.Events;
 using Destiny.Framework;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using Destiny.Core.Events;
 using Destiny.Framework;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Destiny.Core.Events;
 using UnityEngine;
 
 namespace Destiny.Game.Novice

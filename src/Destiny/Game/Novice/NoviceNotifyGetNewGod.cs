@@ -1,4 +1,3 @@
-using Destiny.Core.Events;
 using Destiny.Framework;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Destiny.DataHelper.HeroData;
 using Destiny.Framework;
-using Destiny.Networking;
 using System.Collections;
 using Destiny.Core;
 using UnityEngine;

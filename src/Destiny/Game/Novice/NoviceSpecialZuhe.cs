@@ -1,6 +1,5 @@
 using Destiny.Framework;
 using System;
-using Destiny.Networking;
 using UnityEngine;
 namespace Destiny.Game.Novice
 {

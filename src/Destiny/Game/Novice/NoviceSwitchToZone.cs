@@ -1,4 +1,3 @@
-using Destiny.Core.Events;
 
 namespace Destiny.Game.Novice
 {

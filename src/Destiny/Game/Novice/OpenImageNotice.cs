@@ -1,4 +1,3 @@
-using Destiny.Core.Sina.libcore3.src;
 using Destiny.Framework;
 namespace Destiny.Game.Novice
 {

@@ -1,7 +1,6 @@
 using Destiny.Framework;
 using System.Collections.Generic;
 using System.Linq;
-using Destiny.Networking;
 using UnityEngine;
 namespace Destiny.Game.Novice
 {

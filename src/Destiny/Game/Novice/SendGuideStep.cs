@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Destiny.DataHelper.HeroData;
 using Destiny.Framework;
-using Destiny.Networking;
 using Destiny.Core;
 namespace Destiny.Game.Novice {
     public class SendGuideStep {
