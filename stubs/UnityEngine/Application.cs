@@ -1,0 +1,214 @@
+// Stands in for the engine's Application, Screen, SystemInfo, QualitySettings and Caching: the player on this machine.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = EngineHost.PersistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Program");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(dataPath, "StreamingAssets"); }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return Path.Combine(Path.GetTempPath(), "Program"); }
+        }
+
+        // The desktop player of the system the program runs on.
+        public static RuntimePlatform platform
+        {
+            get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static bool isMobilePlatform
+        {
+            get { return false; }
+        }
+
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static bool runInBackground { get; set; }
+
+        public static string version { get; set; } = "1.0";
+
+        public static string identifier { get; set; } = "com.company.program";
+
+        public static string bundleIdentifier
+        {
+            get { return identifier; }
+        }
+
+        public static string productName { get; set; } = "Program";
+
+        public static SystemLanguage systemLanguage
+        {
+            get { return CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "zh" ? SystemLanguage.Chinese : SystemLanguage.English; }
+        }
+
+        public static bool isLoadingLevel
+        {
+            get { return SceneManager.loading; }
+        }
+
+        public static string loadedLevelName
+        {
+            get { return SceneManager.GetActiveScene().name; }
+        }
+
+        public static int loadedLevel
+        {
+            get { return SceneManager.GetActiveScene().buildIndex; }
+        }
+
+        public static void LoadLevel(string name)
+        {
+            SceneManager.LoadScene(name);
+        }
+
+        public static void LoadLevel(int index)
+        {
+            SceneManager.LoadScene(index);
+        }
+
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            return SceneManager.LoadSceneAsync(levelName);
+        }
+
+        // Ends the host's run after this frame.
+        public static void Quit()
+        {
+            EngineHost.QuitRequested = true;
+        }
+
+        public static void OpenURL(string url)
+        {
+        }
+    }
+
+    public enum SystemLanguage
+    {
+        Chinese = 6,
+        English = 10,
+        ChineseSimplified = 40,
+        ChineseTraditional = 41,
+        Unknown = 42
+    }
+
+    // The screen of a landscape phone, sized by the host if it likes.
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+
+        public static int height { get; set; } = 720;
+
+        public static float dpi { get; set; } = 160f;
+
+        public static bool fullScreen { get; set; }
+
+        public static int sleepTimeout { get; set; }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel
+        {
+            get { return "PC"; }
+        }
+
+        public static string deviceName
+        {
+            get { return Environment.MachineName; }
+        }
+
+        public static string deviceUniqueIdentifier
+        {
+            get { return Environment.MachineName + "-" + Environment.UserName; }
+        }
+
+        public static string operatingSystem
+        {
+            get { return Environment.OSVersion.ToString(); }
+        }
+
+        public static int systemMemorySize
+        {
+            get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
+        }
+
+        public static int processorCount
+        {
+            get { return Environment.ProcessorCount; }
+        }
+    }
+
+    public static class QualitySettings
+    {
+        static int level;
+
+        public static int GetQualityLevel()
+        {
+            return level;
+        }
+
+        public static void SetQualityLevel(int index)
+        {
+            level = index;
+        }
+
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
+        {
+            level = index;
+        }
+    }
+
+    // The cache of downloaded bundles, which this player keeps none of.
+    public static class Caching
+    {
+        public static bool CleanCache()
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,112 @@
+// Stands in for the engine's serialized defaults and for prefabs that have no file (placeholder prefabs).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        // How deep placeholder children may make placeholder children of their own.
+        const int MaximumDepth = 4;
+        static int depth;
+
+        // Gives an added script the values the engine's serializer gives it (empty strings, arrays and lists,
+        // new [Serializable] objects) and, on a placeholder, a placeholder child for each empty reference to a game object,
+        // transform or component.
+        internal static void FillSerializedFields(Component component, bool placeholder)
+        {
+            if (component.GetType().Assembly == typeof(Object).Assembly)
+                return;
+            depth++;
+            try
+            {
+                for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (Cloner.IsSerialized(field) && field.GetValue(component) == null)
+                        {
+                            object value = DefaultValue(field.FieldType, field.Name, component.gameObject, placeholder);
+                            if (value != null)
+                                field.SetValue(component, value);
+                        }
+            }
+            finally
+            {
+                depth--;
+            }
+        }
+
+        static object DefaultValue(Type type, string name, GameObject gameObject, bool placeholder)
+        {
+            if (type == typeof(string))
+                return "";
+            if (type.IsArray && type.GetArrayRank() == 1)
+                return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                return Activator.CreateInstance(type);
+            if (typeof(Object).IsAssignableFrom(type))
+                return placeholder && depth <= MaximumDepth ? PlaceholderChild(type, name, gameObject) : null;
+            if (type.IsClass && !type.IsAbstract && !type.IsGenericType && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
+                return Cloner.NewInstance(type);
+            return null;
+        }
+
+        // A placeholder child named after the field, answering for a game object, a transform or a component.
+        static object PlaceholderChild(Type type, string name, GameObject parent)
+        {
+            bool component = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract;
+            if (type != typeof(GameObject) && !component)
+                return null;
+            GameObject child = new GameObject(name, parent.isAsset);
+            child.isPlaceholder = true;
+            child.transform.SetParentRaw(parent.transform);
+            if (type == typeof(GameObject))
+                return child;
+            return child.GetComponent(type);
+        }
+
+        // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
+        // (lines "path<TAB>TypeName").
+        static Dictionary<string, string> prefabComponents;
+
+        // A new placeholder prefab for a path with no file, carrying the component that Prefabs.txt names for it.
+        internal static GameObject NewPrefab(string path)
+        {
+            GameObject prefab = new GameObject(System.IO.Path.GetFileName(path), true);
+            prefab.isPlaceholder = true;
+            if (prefabComponents == null)
+            {
+                prefabComponents = new Dictionary<string, string>();
+                string listPath = System.IO.Path.Combine(Resources.RootPath, "Prefabs.txt");
+                if (System.IO.File.Exists(listPath))
+                    foreach (string line in System.IO.File.ReadAllLines(listPath))
+                    {
+                        string[] parts = line.Split('\t');
+                        if (parts.Length >= 2 && !line.StartsWith("#"))
+                            prefabComponents[parts[0].Trim()] = parts[1].Trim();
+                    }
+            }
+            if (prefabComponents.TryGetValue(path, out string typeName))
+            {
+                Type type = FindType(typeName);
+                if (type != null)
+                    prefab.AddComponent(type);
+                else
+                    Debug.LogError("Prefabs.txt names a type that no loaded assembly has: " + typeName);
+            }
+            return prefab;
+        }
+
+        static Type FindType(string typeName)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(typeName);
+                if (type != null)
+                    return type;
+            }
+            return null;
+        }
+    }
+}
