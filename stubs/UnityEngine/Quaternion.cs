@@ -21,9 +21,9 @@ namespace UnityEngine
             get
             {
                 Matrix4x4 m = Matrix4x4.Rotate(this);
-                float sinX = Mathf.Clamp(-m.m12, -1f, 1f);
-                float angleX = (float)Math.Asin(sinX), angleY, angleZ;
-                if (Math.Abs(sinX) < 0.9999f)
+                float cosX = Mathf.Sqrt(m.m02 * m.m02 + m.m22 * m.m22);
+                float angleX = (float)Math.Atan2(-m.m12, cosX), angleY, angleZ;
+                if (cosX > 1E-04f)
                 {
                     angleY = (float)Math.Atan2(m.m02, m.m22);
                     angleZ = (float)Math.Atan2(m.m10, m.m11);
@@ -41,7 +41,7 @@ namespace UnityEngine
         static float Positive(float degrees)
         {
             degrees %= 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
+            return degrees < 0f ? degrees + 360f : degrees + 0f;
         }
 
         public static Quaternion Euler(float x, float y, float z)
