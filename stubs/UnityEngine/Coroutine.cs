@@ -124,6 +124,10 @@ namespace UnityEngine
             if (!more)
             {
                 Finish(coroutine);
+                // A coroutine waiting for this one goes on in the same frame.
+                foreach (Coroutine waiting in running.ToArray())
+                    if (waiting.waitingFor == coroutine && !waiting.finished)
+                        Step(waiting);
                 return;
             }
             coroutine.stepFrame = Time.frameCount;

@@ -9,7 +9,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         // How deep placeholder children may make placeholder children of their own.
-        const int MaximumDepth = 4;
+        const int MaximumDepth = 2;
         static int depth;
 
         // Gives an added script the values the engine's serializer gives it (empty strings, arrays and lists,
