@@ -28,11 +28,6 @@ namespace UnityEngine
             get { return Path.Combine(dataPath, "StreamingAssets"); }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(Path.GetTempPath(), "Program"); }
-        }
-
         // The desktop player of the system the program runs on.
         public static RuntimePlatform platform
         {
@@ -54,30 +49,9 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public static bool isMobilePlatform
-        {
-            get { return false; }
-        }
-
         public static int targetFrameRate { get; set; } = -1;
 
-        public static bool runInBackground { get; set; }
-
         public static string version { get; set; } = "1.0";
-
-        public static string identifier { get; set; } = "com.company.program";
-
-        public static string bundleIdentifier
-        {
-            get { return identifier; }
-        }
-
-        public static string productName { get; set; } = "Program";
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "zh" ? SystemLanguage.Chinese : SystemLanguage.English; }
-        }
 
         public static bool isLoadingLevel
         {
@@ -87,26 +61,6 @@ namespace UnityEngine
         public static string loadedLevelName
         {
             get { return SceneManager.GetActiveScene().name; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return SceneManager.GetActiveScene().buildIndex; }
-        }
-
-        public static void LoadLevel(string name)
-        {
-            SceneManager.LoadScene(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            SceneManager.LoadScene(index);
-        }
-
-        public static AsyncOperation LoadLevelAsync(string levelName)
-        {
-            return SceneManager.LoadSceneAsync(levelName);
         }
 
         // Ends the host's run after this frame.
@@ -120,15 +74,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
-    }
-
     // The screen of a landscape phone, sized by the host if it likes.
     public static class Screen
     {
@@ -136,18 +81,6 @@ namespace UnityEngine
 
         public static int height { get; set; } = 720;
 
-        public static float dpi { get; set; } = 160f;
-
-        public static bool fullScreen { get; set; }
-
-        public static int sleepTimeout { get; set; }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
     }
 
     public static class SystemInfo
@@ -162,40 +95,16 @@ namespace UnityEngine
             get { return Environment.MachineName; }
         }
 
-        public static string deviceUniqueIdentifier
-        {
-            get { return Environment.MachineName + "-" + Environment.UserName; }
-        }
-
-        public static string operatingSystem
-        {
-            get { return Environment.OSVersion.ToString(); }
-        }
-
         public static int systemMemorySize
         {
             get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
         }
 
-        public static int processorCount
-        {
-            get { return Environment.ProcessorCount; }
-        }
     }
 
     public static class QualitySettings
     {
         static int level;
-
-        public static int GetQualityLevel()
-        {
-            return level;
-        }
-
-        public static void SetQualityLevel(int index)
-        {
-            level = index;
-        }
 
         public static void SetQualityLevel(int index, bool applyExpensiveChanges)
         {

@@ -65,21 +65,6 @@ namespace UnityEngine
             Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         }
 
-        public Color32[] GetPixels32()
-        {
-            return (Color32[])pixels.Clone();
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            pixels[y * width + x] = color;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return pixels[y * width + x];
-        }
-
         public void Apply()
         {
         }
@@ -102,10 +87,6 @@ namespace UnityEngine
             return new byte[0];
         }
 
-        public byte[] EncodeToPNG()
-        {
-            return new byte[0];
-        }
     }
 
     public class RenderTexture : Texture
@@ -190,11 +171,6 @@ namespace UnityEngine
         public void SetFloat(string propertyName, float value)
         {
             properties[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            return properties.TryGetValue(propertyName, out object value) && value is float number ? number : 0f;
         }
 
         public void SetTexture(string propertyName, Texture texture)

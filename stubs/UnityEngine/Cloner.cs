@@ -94,7 +94,7 @@ namespace UnityEngine
         // Public fields and [SerializeField] ones, not static, readonly or [NonSerialized].
         internal static bool IsSerialized(FieldInfo field)
         {
-            if (field.IsInitOnly || field.IsNotSerialized || field.IsStatic)
+            if (field.IsInitOnly || field.IsStatic || field.IsDefined(typeof(NonSerializedAttribute), false))
                 return false;
             return field.IsPublic || field.IsDefined(typeof(SerializeField), false);
         }

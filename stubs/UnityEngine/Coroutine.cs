@@ -63,8 +63,6 @@ namespace UnityEngine
     {
         internal bool done;
         internal float progressValue;
-        // Run when the operation is let finish (scene loads wait for allowSceneActivation).
-        internal Action complete;
 
         public bool isDone
         {

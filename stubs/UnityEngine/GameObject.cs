@@ -87,12 +87,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeSelfValue; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (activeSelfValue == value)
@@ -160,14 +154,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return (T)(object)GetComponent(typeof(T));
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component component in components)
-                if (component.GetType().Name == type && !component.destroyed)
-                    return component;
-            return null;
         }
 
         public Component[] GetComponents(Type type)
@@ -248,15 +234,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            for (Transform each = ownTransform; each != null; each = each.parentTransform)
-                if (includeInactive || each.owner.activeInHierarchy || isAsset)
-                    found.AddRange(each.owner.GetComponents<T>());
-            return found.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -281,15 +258,6 @@ namespace UnityEngine
                     received |= EngineHost.CallMethod(behaviour, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy)
-                return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in ownTransform.children.ToArray())
-                child.owner.BroadcastMessage(methodName, parameter, options);
         }
 
         // The active game object of that name, or at that path ("Root/Child").

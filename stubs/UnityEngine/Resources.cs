@@ -38,11 +38,6 @@ namespace UnityEngine
             return Load(path, typeof(Object));
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
         // A text or bytes file becomes a TextAsset, an image a blank texture; a path with no file is a placeholder prefab
         // (or a blank asset of the kind asked for).
         public static Object Load(string path, Type systemTypeInstance)
@@ -110,57 +105,6 @@ namespace UnityEngine
             return (Object)Activator.CreateInstance(type, true);
         }
 
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return Array.ConvertAll(LoadAll(path, typeof(T)), asset => (T)asset);
-        }
-
-        // Every file of the folder at the path that loads as the type.
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            List<Object> found = new List<Object>();
-            string folder = Path.Combine(RootPath, path);
-            if (Directory.Exists(folder))
-                foreach (string file in Directory.GetFiles(folder))
-                {
-                    Object asset = Load(Path.Combine(path, Path.GetFileNameWithoutExtension(file)), systemTypeInstance);
-                    if (asset != null && systemTypeInstance.IsInstanceOfType(asset))
-                        found.Add(asset);
-                }
-            return found.ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        // Finishes at the start of the next frame.
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest request = new ResourceRequest();
-            EngineHost.AtNextFrame(() =>
-            {
-                request.loadedAsset = Load(path, type);
-                request.done = true;
-            });
-            return request;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         // Forgets the loaded assets; what the game still holds stays as it is.
         public static AsyncOperation UnloadUnusedAssets()
         {
@@ -186,19 +130,5 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object
-        {
-            return Array.ConvertAll(FindObjectsOfTypeAll(typeof(T)), found => (T)found);
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object loadedAsset;
-
-        public Object asset
-        {
-            get { return loadedAsset; }
-        }
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
-
         public static int frameCount { get; private set; }
 
         internal static float levelLoadTime;

@@ -78,19 +78,6 @@ namespace UnityEngine
             return Find(name);
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform each = this; each != null; each = each.parentTransform)
-                if (each == parent)
-                    return true;
-            return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform != null ? parentTransform.children.IndexOf(this) : 0;
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null)
@@ -100,20 +87,9 @@ namespace UnityEngine
             siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-                child.SetParent(null, true);
         }
 
         public void SetParent(Transform parent)

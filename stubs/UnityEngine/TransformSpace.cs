@@ -90,22 +90,12 @@ namespace UnityEngine
             }
         }
 
-        public Matrix4x4 worldToLocalMatrix
-        {
-            get { return localToWorldMatrix.inverse; }
-        }
-
         // A point of this transform's local space in world space.
         public Vector3 TransformPoint(Vector3 point)
         {
             for (Transform each = this; each != null; each = each.parentTransform)
                 point = each.localRotationValue * Vector3.Scale(each.localScaleValue, point) + each.localPositionValue;
             return point;
-        }
-
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
@@ -115,30 +105,15 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(localRotationValue) * (point - localPositionValue), localScaleValue);
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         // A vector of local space in world space: rotated and scaled, not moved.
         public Vector3 TransformVector(Vector3 vector)
         {
             return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
         }
 
         static Vector3 Divide(Vector3 value, Vector3 scale)

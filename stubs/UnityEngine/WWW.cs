@@ -1,4 +1,4 @@
-// Stands in for the engine's WWW and WWWForm: real HTTP (and file://) requests a coroutine can wait for.
+// Stands in for the engine's WWW: real HTTP (and file://) requests a coroutine can wait for.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,46 +14,21 @@ namespace UnityEngine
         readonly Task<byte[]> request;
         string failure;
 
-        public WWW(string url) : this(url, null, null)
-        {
-        }
-
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
-        {
-        }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null)
-        {
-        }
-
-        // Starts the request at once; GET without data, POST with it.
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        // Starts the request at once.
+        public WWW(string url)
         {
             this.url = url;
-            request = Fetch(url, postData, headers);
+            request = Fetch(url);
         }
 
-        async Task<byte[]> Fetch(string url, byte[] postData, Dictionary<string, string> headers)
+        async Task<byte[]> Fetch(string url)
         {
             try
             {
                 Uri uri = new Uri(url);
                 if (uri.IsFile)
                     return await File.ReadAllBytesAsync(uri.LocalPath);
-                using HttpRequestMessage message = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
-                if (postData != null)
-                {
-                    message.Content = new ByteArrayContent(postData);
-                    message.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
-                }
-                if (headers != null)
-                    foreach (KeyValuePair<string, string> header in headers)
-                        if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value) && message.Content != null)
-                        {
-                            message.Content.Headers.Remove(header.Key);
-                            message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                        }
-                using HttpResponseMessage response = await client.SendAsync(message);
+                using HttpResponseMessage response = await client.GetAsync(uri);
                 byte[] body = await response.Content.ReadAsByteArrayAsync();
                 if (!response.IsSuccessStatusCode)
                     failure = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -120,11 +95,6 @@ namespace UnityEngine
             get { return AudioClip.Create(url, 0, 1, 44100, false); }
         }
 
-        public Texture2D texture
-        {
-            get { return new Texture2D(2, 2); }
-        }
-
         public void Dispose()
         {
         }
@@ -137,31 +107,6 @@ namespace UnityEngine
         public static string UnEscapeURL(string s)
         {
             return Uri.UnescapeDataString(s);
-        }
-    }
-
-    // Fields of a form posted as application/x-www-form-urlencoded.
-    public class WWWForm
-    {
-        readonly StringBuilder body = new StringBuilder();
-
-        public Dictionary<string, string> headers { get; } = new Dictionary<string, string>();
-
-        public byte[] data
-        {
-            get { return Encoding.UTF8.GetBytes(body.ToString()); }
-        }
-
-        public void AddField(string fieldName, string value)
-        {
-            if (body.Length > 0)
-                body.Append('&');
-            body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-        }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
         }
     }
 }
