@@ -7,6 +7,9 @@ namespace Destiny.Game
   {
     Closed,
     OnGoing,
-    Hot
+    Hot,
+    Unknow,
+    Open,
+    ComingSoon
   }
 }
