@@ -1,0 +1,20 @@
+namespace Destiny.Game
+{
+    using ProtoBuf;
+
+    /// <summary>
+    /// A hero bond the gamer has raised: its star level and the fighting power it adds.
+    /// </summary>
+    [ProtoContract]
+    public class HeroEntanglement
+    {
+        [ProtoMember(1)]
+        public int HeroEntanglementID;
+
+        [ProtoMember(2)]
+        public int StarLevel;
+
+        [ProtoMember(3)]
+        public int Fighting;
+    }
+}
