@@ -1,0 +1,22 @@
+namespace Destiny.Game
+{
+    using Destiny.Framework;
+    using ProtoBuf;
+
+    /// <summary>
+    /// A stack of one item in the gamer's bag.
+    /// </summary>
+    [ProtoContract]
+    public class Item
+    {
+        [ProtoMember(1)]
+        public int ItemID;
+
+        [ProtoMember(2)]
+        public int Number;
+
+        public ItemSource Data { get { return SourceCache<ItemSource>.GetSource(this.ItemID); } }
+
+        public bool IsEquip { get { return Data != null && Data.Type == ItemType.Equip; } }
+    }
+}
