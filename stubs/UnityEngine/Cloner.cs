@@ -13,8 +13,8 @@ namespace UnityEngine
         static readonly object NotSerialized = new object();
 
         // Copies the object (a game object with all its children, or a component with its game object),
-        // places it under the parent, lets the place action set its world position, then wakes it.
-        internal static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace, Action<Transform> place)
+        // puts it where the original is or where the place action says, then wakes it.
+        internal static Object Instantiate(Object original, Action<Transform> place)
         {
             if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -28,13 +28,8 @@ namespace UnityEngine
                 if (pair.Key is Component component && !(component is Transform))
                     CopyFields(component, (Component)pair.Value, map);
             Transform.MarkAsset(copy, false);
-            if (parent == null || instantiateInWorldSpace)
-            {
-                copy.transform.position = source.transform.position;
-                copy.transform.rotation = source.transform.rotation;
-            }
-            if (parent != null)
-                copy.transform.SetParent(parent, instantiateInWorldSpace);
+            copy.transform.position = source.transform.position;
+            copy.transform.rotation = source.transform.rotation;
             place?.Invoke(copy.transform);
             if (copy.activeInHierarchy)
                 copy.HierarchyActiveChanged(true);

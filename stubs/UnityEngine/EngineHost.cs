@@ -30,7 +30,7 @@ namespace UnityEngine
         static readonly Dictionary<string, List<SceneRoot>> sceneRoots = new Dictionary<string, List<SceneRoot>>();
         static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Stopwatch clock = Stopwatch.StartNew();
         static readonly List<Action> frameStartActions = new List<Action>();
         static double lastFrameSeconds;
@@ -218,7 +218,7 @@ namespace UnityEngine
         // The instance method of that name and parameter count declared by the script's class or its bases below MonoBehaviour.
         internal static MethodInfo FindMethod(Type type, string methodName, int parameterCount)
         {
-            string key = type.FullName + ":" + methodName + ":" + parameterCount;
+            (Type, string, int) key = (type, methodName, parameterCount);
             if (methods.TryGetValue(key, out MethodInfo found))
                 return found;
             for (Type each = type; found == null && each != null && each != typeof(MonoBehaviour); each = each.BaseType)

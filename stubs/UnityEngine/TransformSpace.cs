@@ -116,6 +116,11 @@ namespace UnityEngine
             return TransformPoint(vector) - TransformPoint(Vector3.zero);
         }
 
+        public Vector3 InverseTransformVector(Vector3 vector)
+        {
+            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
+        }
+
         static Vector3 Divide(Vector3 value, Vector3 scale)
         {
             return new Vector3(scale.x != 0f ? value.x / scale.x : 0f, scale.y != 0f ? value.y / scale.y : 0f, scale.z != 0f ? value.z / scale.z : 0f);
