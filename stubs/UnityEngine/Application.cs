@@ -58,11 +58,6 @@ namespace UnityEngine
             get { return SceneManager.loading; }
         }
 
-        public static string loadedLevelName
-        {
-            get { return SceneManager.GetActiveScene().name; }
-        }
-
         // Ends the host's run after this frame.
         public static void Quit()
         {

@@ -124,6 +124,18 @@ namespace UnityEngine
             RunDestroys();
         }
 
+        // Destroys every object and forgets pending calls and scene loads: a fresh start, as tests need.
+        public static void Reset()
+        {
+            foreach (GameObject gameObject in GameObject.live.ToArray())
+                if (gameObject.transform.parent == null)
+                    gameObject.DestroyNow();
+            invokes.Clear();
+            destroys.Clear();
+            frameStartActions.Clear();
+            QuitRequested = false;
+        }
+
         // Runs the action at the start of the next frame (scene loads, asset requests).
         internal static void AtNextFrame(Action action)
         {

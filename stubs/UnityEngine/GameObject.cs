@@ -173,14 +173,19 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
-            return found.Length > 0 ? found[0] : default(T);
+            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
         public Component GetComponentInChildren(Type type)
         {
-            Component[] found = GetComponentsInChildren(type, false);
-            return found.Length > 0 ? found[0] : null;
+            return GetComponentInChildren(type, false);
+        }
+
+        // On a placeholder that has none, the component is added to the object itself.
+        Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            Component[] found = GetComponentsInChildren(type, includeInactive);
+            return found.Length > 0 ? found[0] : isPlaceholder ? GetComponent(type) : null;
         }
 
         public T[] GetComponentsInChildren<T>()

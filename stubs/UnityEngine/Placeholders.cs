@@ -98,11 +98,12 @@ namespace UnityEngine
             return prefab;
         }
 
+        // The type of that full name, or of that name in any namespace.
         static Type FindType(string typeName)
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type type = assembly.GetType(typeName);
+                Type type = assembly.GetType(typeName) ?? Array.Find(assembly.GetTypes(), each => each.Name == typeName);
                 if (type != null)
                     return type;
             }

@@ -47,6 +47,7 @@ namespace UnityEngine
         }
 
         // The child at that path of names ("A/B"), active or not; ".." steps up.
+        // A placeholder has every child asked for: a missing one is made as a placeholder child.
         public Transform Find(string name)
         {
             Transform current = this;
@@ -65,6 +66,13 @@ namespace UnityEngine
                             next = child;
                             break;
                         }
+                    if (next == null && current.owner.isPlaceholder && part.Length > 0)
+                    {
+                        GameObject child = new GameObject(part, current.owner.isAsset);
+                        child.isPlaceholder = true;
+                        child.transform.SetParentRaw(current);
+                        next = child.transform;
+                    }
                     current = next;
                 }
                 if (current == null)
