@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + stateName); } }
 
-        public int shortNameHash { get { return Animator.StringToHash(stateName); } }
-
         public float normalizedTime { get; internal set; }
 
         public float length { get; internal set; }
@@ -144,7 +142,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }

@@ -13,11 +13,7 @@ namespace UnityEngine
 
         public float volume { get; set; } = 1f;
 
-        public float pitch { get; set; } = 1f;
-
         public bool loop { get; set; }
-
-        public bool mute { get; set; }
 
         public bool playOnAwake { get; set; } = true;
 
@@ -32,10 +28,6 @@ namespace UnityEngine
             startedAt = Time.time;
         }
 
-        public void PlayOneShot(AudioClip clip) { }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
         public void Stop() { playing = false; }
 
         public void Pause() { playing = false; }
@@ -45,13 +37,11 @@ namespace UnityEngine
     {
         public static float volume { get; set; } = 1f;
 
-        public static bool pause { get; set; }
     }
 
     // There is no recording device: nothing records and no clip is made.
     public static class Microphone
     {
-        public static string[] devices { get { return new string[0]; } }
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency) { return null; }
 

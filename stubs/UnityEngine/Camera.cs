@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        float? fixedAspect;
-
         public float fieldOfView { get; set; } = 60f;
 
         public bool orthographic { get; set; }
@@ -18,10 +16,6 @@ namespace UnityEngine
         public float farClipPlane { get; set; } = 1000f;
 
         public float depth { get; set; }
-
-        public int cullingMask { get; set; } = -1;
-
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         public RenderTexture targetTexture { get; set; }
 
@@ -36,11 +30,6 @@ namespace UnityEngine
                 Rect viewport = rect;
                 return new Rect(viewport.x * width, viewport.y * height, viewport.width * width, viewport.height * height);
             }
-            set
-            {
-                float width = targetTexture != null ? targetTexture.width : Screen.width, height = targetTexture != null ? targetTexture.height : Screen.height;
-                rect = new Rect(value.x / width, value.y / height, value.width / width, value.height / height);
-            }
         }
 
         public int pixelWidth { get { return (int)pixelRect.width; } }
@@ -51,15 +40,10 @@ namespace UnityEngine
         {
             get
             {
-                if (fixedAspect.HasValue)
-                    return fixedAspect.Value;
                 Rect pixels = pixelRect;
                 return pixels.height > 0f ? pixels.width / pixels.height : 1f;
             }
-            set { fixedAspect = value; }
         }
-
-        public void ResetAspect() { fixedAspect = null; }
 
         // The first enabled camera tagged MainCamera on an active object.
         public static Camera main
@@ -86,8 +70,6 @@ namespace UnityEngine
                 return cameras.ToArray();
             }
         }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // Nothing is drawn.
         public void Render() { }

@@ -11,8 +11,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { xMinimum = x; yMinimum = y; widthValue = width; heightValue = height; }
         public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
-
         public float x { get { return xMinimum; } set { xMinimum = value; } }
         public float y { get { return yMinimum; } set { yMinimum = value; } }
         public float width { get { return widthValue; } set { widthValue = value; } }
@@ -35,7 +33,6 @@ namespace UnityEngine
 
         public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
         public bool Contains(Vector3 point) { return Contains((Vector2)point); }
-        public bool Overlaps(Rect other) { return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax; }
 
         public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
         public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
@@ -95,19 +92,11 @@ namespace UnityEngine
             Encapsulate(bounds.min);
             Encapsulate(bounds.max);
         }
-        public void Expand(float amount) { extentsValue += new Vector3(amount, amount, amount) * 0.5f; }
-        public void Expand(Vector3 amount) { extentsValue += amount * 0.5f; }
 
         public bool Contains(Vector3 point)
         {
             Vector3 low = min, high = max;
             return point.x >= low.x && point.x <= high.x && point.y >= low.y && point.y <= high.y && point.z >= low.z && point.z <= high.z;
-        }
-
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 low = min, high = max, otherLow = bounds.min, otherHigh = bounds.max;
-            return low.x <= otherHigh.x && high.x >= otherLow.x && low.y <= otherHigh.y && high.y >= otherLow.y && low.z <= otherHigh.z && high.z >= otherLow.z;
         }
 
         public Vector3 ClosestPoint(Vector3 point) { return Vector3.Min(Vector3.Max(point, min), max); }

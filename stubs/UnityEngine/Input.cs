@@ -7,15 +7,11 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
 
         public Vector2 position { get; set; }
 
-        public Vector2 deltaPosition { get; set; }
-
         public TouchPhase phase { get; set; }
 
-        public int tapCount { get; set; }
     }
 
     // Nothing is pressed and nothing touches: clicks reach the game through the UI toolkit's events instead.
@@ -26,14 +22,6 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
 
         public static Touch[] touches { get { return new Touch[0]; } }
-
-        public static bool multiTouchEnabled { get; set; } = true;
-
-        public static bool touchSupported { get { return false; } }
-
-        public static bool anyKey { get { return false; } }
-
-        public static bool anyKeyDown { get { return false; } }
 
         public static Touch GetTouch(int index)
         {
@@ -46,19 +34,10 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) { return false; }
 
-        public static bool GetKey(KeyCode key) { return false; }
-
         public static bool GetKeyDown(KeyCode key) { return false; }
-
-        public static bool GetKeyUp(KeyCode key) { return false; }
-
-        public static bool GetButton(string buttonName) { return false; }
 
         public static bool GetButtonDown(string buttonName) { return false; }
 
-        public static bool GetButtonUp(string buttonName) { return false; }
-
-        public static float GetAxis(string axisName) { return 0f; }
     }
 
     // No phone: no movie plays and nothing vibrates.
@@ -66,7 +45,6 @@ namespace UnityEngine
     {
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return false; }
 
-        public static void Vibrate() { }
     }
 
     // The bridge to the phone's Java side: off a phone there is none, so making one throws.

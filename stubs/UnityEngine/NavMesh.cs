@@ -11,11 +11,6 @@ namespace UnityEngine
 
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
 
-        public void ClearCorners()
-        {
-            points = new Vector3[0];
-            status = NavMeshPathStatus.PathInvalid;
-        }
     }
 
     // The whole ground is walkable and open: a path is the straight line.
@@ -53,8 +48,6 @@ namespace UnityEngine
 
         public float height { get; set; } = 2f;
 
-        public float baseOffset { get; set; }
-
         public bool autoBraking { get; set; } = true;
 
         public bool autoRepath { get; set; } = true;
@@ -65,13 +58,7 @@ namespace UnityEngine
 
         public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
 
-        public int avoidancePriority { get; set; } = 50;
-
         public bool hasPath { get; private set; }
-
-        public bool pathPending { get { return false; } }
-
-        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
 
         public bool isStopped { get; set; }
 
@@ -108,13 +95,6 @@ namespace UnityEngine
         {
             hasPath = false;
             velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
         }
 
         internal void Advance(float deltaTime)

@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { return playing && !paused; } }
 
-        public bool isPaused { get { return paused; } }
-
         public bool isStopped { get { return !playing; } }
 
         internal void Advance(float deltaTime)
@@ -68,17 +66,6 @@ namespace UnityEngine
 
         public void Clear(bool withChildren)
         {
-        }
-
-        public void Simulate(float t, bool withChildren = true, bool restart = true)
-        {
-            foreach (ParticleSystem system in Systems(withChildren))
-            {
-                if (restart)
-                    system.time = 0f;
-                system.playing = system.paused = true;
-                system.time += t;
-            }
         }
 
         public bool IsAlive() { return IsAlive(true); }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public Transform transform { get { return collider != null ? collider.transform : null; } }
 
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public class Collider : Component
@@ -113,8 +112,6 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
 
-        public bool convex { get; set; }
-
         public override Bounds bounds
         {
             get { return sharedMesh != null ? WorldBox(sharedMesh.bounds.center, sharedMesh.bounds.size) : base.bounds; }
@@ -126,13 +123,7 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; set; }
 
-        public Vector3 angularVelocity { get; set; }
-
         public bool useGravity { get; set; } = true;
-
-        public bool isKinematic { get; set; }
-
-        public float mass { get; set; } = 1f;
 
         public void AddForce(Vector3 force) { }
 
@@ -198,13 +189,5 @@ namespace UnityEngine
             return Raycast(new Ray(origin, direction), maxDistance, layerMask);
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            List<Collider> found = new List<Collider>();
-            foreach (Collider collider in Object.FindObjectsOfType<Collider>())
-                if (collider.enabled && (layerMask & (1 << collider.gameObject.layer)) != 0 && collider.bounds.SqrDistance(position) <= radius * radius)
-                    found.Add(collider);
-            return found.ToArray();
-        }
     }
 }

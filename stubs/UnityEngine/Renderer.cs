@@ -13,10 +13,6 @@ namespace UnityEngine
 
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 
-        public int sortingOrder { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
         public Material sharedMaterial
         {
             get { return shared.Length > 0 ? shared[0] : null; }
@@ -179,8 +175,6 @@ namespace UnityEngine
                 box.Encapsulate(vertex);
             bounds = box;
         }
-
-        public void RecalculateNormals() { }
 
         public void Clear()
         {
