@@ -87,7 +87,7 @@ public class ChatFriendIcon : MonoBehaviour
     {
       this.display = display;
       ClientHelper.SendRequest(this,
-        GameRequestType.FriendQuerySimpleDisplay,
+        GameRequestType.QueryGamerSimpleDisplayList,
         new object[] { string.Join(";", new List<string>() { display.GamerID.ToString() }.ToArray()) });
       // Binding happens only when a query was sent; the handler unbinds once the reply arrives.
       ClientNotifier.GetInstance().Bind(this);

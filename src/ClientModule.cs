@@ -941,7 +941,7 @@ public class ClientModule : MonoBehaviour
         // in exactly one tick.
         listString.Add(BattleCache.GetInstance().IsCrossLag.ToString());
         listString.Add(isLoading.ToString());
-        ClientHelper.SendRequestDataToCross((int)GameRequestType.CrossServer_Tick, listString, requestData);
+        ClientHelper.SendRequestDataToCross((int)GameRequestType.Tick_CrossServer, listString, requestData);
         BattleCache.GetInstance().IsCrossLag = false;
         // The stamp is pushed 15 seconds into the future, so the 5-second check above holds the
         // next tick back for about 20 seconds (for example, sent at t=100 gives a stamp of 115,

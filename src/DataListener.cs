@@ -62,7 +62,7 @@ public class DataListener : MonoBehaviour
     }
 
 	[Observer((int)GameLogType.ReloginSuccess)]
-	void OnReloginSuccess(GameEvent evt)
+	public void OnReloginSuccess(GameEvent evt)
 	{
 		if(LocalCache.Gamer.GamerID != string.Empty)
 		{

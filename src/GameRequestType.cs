@@ -13,6 +13,11 @@ public enum GameRequestType : int
     ReLogin = 5,
     Logout = 6,
     QueryServerTime = 7,
+    LogInGame = 8,
+    CreateRole = 9,
+    InitRole = 10,
+    UpdateGamer = 11,
+    LoadHandler = 12,
     /// <summary>
     /// The third-party login codes sit far above the rest; in hex 14483456 is 0xDD0000, and each
     /// following provider steps the second byte, e.g. 14483712 is 0xDD0100.
@@ -126,6 +131,8 @@ public enum GameRequestType : int
     RemouldEquip = 1566,
     UpgradeBornAbility = 1568,
     RefreshHeroFashion = 1569,
+    ReLightStar = 1570,
+    UpgradeStar = 1571,
     QuestComplete = 1792,
     QuestAccept = 1793,
     CompleteHiddenQuest = 1794,
@@ -176,6 +183,7 @@ public enum GameRequestType : int
     SellReagent = 4358,
     CompleteReserve = 4359,
     SmithyRefine = 4360,
+    RefinedPass = 4361,
     BreakthroughEquip = 4362,
     SmithyRemouldEquip = 4363,
     QueryLottery = 4864,
@@ -199,6 +207,7 @@ public enum GameRequestType : int
     BattleJoinPVP = 6144,
     BattleSync = 6145,
     BattleOperate = 6146,
+    BattleSyncReady = 6147,
     BattleSyncError = 6148,
     BattleJoinPPVE = 6149,
     BattleJoinPVP2v2 = 6150,
@@ -256,6 +265,7 @@ public enum GameRequestType : int
     TownLeave = 17158,
     QueryLadder = 17408,
     GetMapChestReward = 17664,
+    OpenChest = 17665,
     TeamCreate = 17920,
     TeamInviteMember = 17921,
     TeamResponseInvite = 17922,
@@ -263,6 +273,7 @@ public enum GameRequestType : int
     TeamSetMyFormation = 17924,
     TeamSetReady = 17925,
     TeamQueryRecommendGamerList = 17926,
+    CreateRoom = 17927,
     EnterZone = 18176,
     TalkToAreaNPC = 18177,
     FindAreaNPCAndCasting = 18178,
@@ -410,6 +421,7 @@ public enum GameRequestType : int
     /// Debug requests occupy the top of the 16-bit range (0xFFxx); the values are not in ascending
     /// order, e.g. 65299 comes before 65295.
     /// </summary>
+    GM_LOGIN_INFO = 65281,
     Debug_AddMoney = 65282,
     Debug_AddRMB = 65283,
     Debug_ResetCampaign = 65284,

@@ -278,7 +278,7 @@ public class GodSkillTabContent : MonoBehaviour
             SerializationHelper.Serialize(Pet.StoneList),//当前的所有仙石信息
         };
 
-        ClientHelper.SendRequestData((int)GameRequestType.PetStoneConfigApply, paramList, data);
+        ClientHelper.SendRequestData((int)GameRequestType.PetApplyStoneConfig, paramList, data);
         SoundManager.Instance.PlaySoundReturnUniqueByType(SoundTriggerType.GodStoneSort);
     }
 

@@ -13,4 +13,9 @@ public class Observer : Attribute
     {
         this.Type = notifyType;
     }
+
+    // The number of a GameLogType, as DataListener writes it.
+    public Observer(int notifyType) : this((GameLogType)notifyType)
+    {
+    }
 }

@@ -5,7 +5,6 @@ using UnityEngine;
 using Destiny.Core;
 using Destiny.Framework;
 using Destiny.Game;
-using Destiny.Core.IO;
 /// <summary>
 /// Claimable list for one reward type; the mail window uses type 1 for rewards and type 2 for
 /// presents.

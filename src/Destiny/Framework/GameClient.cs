@@ -230,8 +230,11 @@ namespace Destiny.Framework
 
             try
             {
+                // The callback can run on the lookup thread before the field is set; it waits for it.
+                lock (_lock)
                 SocketClient = new SocketClient(Guid.NewGuid(), ip, port, 1024 * 1024, true, () =>
                 {
+                    lock (_lock) { }
                     SocketClient.Connection.SendTimeout = 1000;
                     // Linger keeps Close waiting up to 5 s to flush unsent data; NoDelay sends
                     // small requests without batching.
@@ -332,8 +335,10 @@ namespace Destiny.Framework
 
             try
             {
+                lock (_lock)
                 SocketClient_CrossServer = new SocketClient(Guid.NewGuid(), ip, port, 1024 * 1024, true, () =>
                 {
+                    lock (_lock) { }
                     SocketClient_CrossServer.Connection.SendTimeout = 1000;
                     SocketClient_CrossServer.Connection.LingerState = new System.Net.Sockets.LingerOption(true, 5);
                     SocketClient_CrossServer.Connection.NoDelay = true;

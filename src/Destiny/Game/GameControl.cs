@@ -1358,11 +1358,11 @@ namespace Destiny.Game
 
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleResult, values, data);
+                ClientHelper.SendRequestDataToCross(GameRequestType.FinishBattle, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.BattleResult, values, data);
+                ClientHelper.SendRequestData(GameRequestType.FinishBattle, values, data);
             }
         }
 
@@ -1661,11 +1661,11 @@ namespace Destiny.Game
 
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleSyncOperate, values, data);
+                ClientHelper.SendRequestDataToCross(GameRequestType.BattleOperate, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.BattleSyncOperate, values, data);
+                ClientHelper.SendRequestData(GameRequestType.BattleOperate, values, data);
             }
         }
 
@@ -1707,11 +1707,11 @@ namespace Destiny.Game
 
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleSyncLoadingProgress, values, data);
+                ClientHelper.SendRequestDataToCross(GameRequestType.BattleSyncLoadProgress, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.BattleSyncLoadingProgress, values, data);
+                ClientHelper.SendRequestData(GameRequestType.BattleSyncLoadProgress, values, data);
             }
         }
 

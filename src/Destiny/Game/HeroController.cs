@@ -1531,7 +1531,7 @@ namespace Destiny.Game
             }
         }
 
-        public override bool OnEvent(Destiny.Core.IO.Observable<BattleEvent> notifier, BattleEvent evet)
+        public override bool OnEvent(Observable<BattleEvent> notifier, BattleEvent evet)
         {
             // Drags are always consumed here (return true), even when ignored, so base handling
             // never sees them. They are ignored in small-action formation, when movement is

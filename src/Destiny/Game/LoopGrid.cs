@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using UnityEngine;
-using Logger = Destiny.Framework.Logger;
+using Logger = global::Logger;
 
 namespace Destiny.Game
 {

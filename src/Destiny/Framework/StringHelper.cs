@@ -1,0 +1,18 @@
+using System;
+namespace Destiny.Framework
+{
+    public static class StringHelper
+    {
+        /// <summary>
+        /// Splits text at separator into trimmed, non-empty parts; null text gives no parts.
+        /// </summary>
+        public static string[] SplitTrim(this string text, string separator)
+        {
+            if (text == null)
+            {
+                return new string[0];
+            }
+            return text.Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        }
+    }
+}
