@@ -101,6 +101,11 @@ namespace Destiny.Framework
             return matches.Count == 0 ? default(T) : matches[MathHelper.GetRandom(0, matches.Count)];
         }
 
+        public static T As<T>(this object value) where T : class
+        {
+            return value as T;
+        }
+
         /// <summary>
         /// Cuts the list into pieces of at most size items, in order.
         /// </summary>

@@ -4,7 +4,8 @@ namespace Destiny.Framework
     public static class StringHelper
     {
         /// <summary>
-        /// Splits text at separator into trimmed, non-empty parts; null text gives no parts.
+        /// Splits text at separator into trimmed parts (empty ones kept, so positions hold); null text
+        /// gives no parts.
         /// </summary>
         public static string[] SplitTrim(this string text, string separator)
         {
@@ -12,7 +13,7 @@ namespace Destiny.Framework
             {
                 return new string[0];
             }
-            return text.Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            return text.Split(new string[] { separator }, StringSplitOptions.TrimEntries);
         }
     }
 }
