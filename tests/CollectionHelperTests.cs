@@ -7,16 +7,16 @@ public class CollectionHelperTests
     [Fact]
     public void PositionalReadsPastTheEndGiveTheDefault()
     {
-        var msg = new Message();
-        msg.Int.Add(7);
-        msg.Str.Add("a");
+        var ints = new List<int> { 7 };
+        var strings = new List<string> { "a" };
+        var objects = new List<byte[]>();
 
-        Assert.Equal(7, msg.Int.Get(0));
-        Assert.Equal(0, msg.Int.Get(1));
-        Assert.Equal(0, CollectionHelper.Get<int>(msg.Int, -1));
-        Assert.Null(msg.Str.Get(3));
-        Assert.Null(CollectionHelper.Get<byte[]>(msg.Obj, 0));
-        Assert.Equal("none", msg.Str.Get(2, "none"));
+        Assert.Equal(7, ints.Get(0));
+        Assert.Equal(0, ints.Get(1));
+        Assert.Equal(0, CollectionHelper.Get<int>(ints, -1));
+        Assert.Null(strings.Get(3));
+        Assert.Null(CollectionHelper.Get<byte[]>(objects, 0));
+        Assert.Equal("none", strings.Get(2, "none"));
         Assert.Equal(0, ((List<int>)null).Get(0));
     }
 
