@@ -63,8 +63,6 @@ namespace UnityEngine
     {
         internal bool done;
         internal float progressValue;
-        // Run when the operation is let finish (scene loads wait for allowSceneActivation).
-        internal Action complete;
 
         public bool isDone
         {
@@ -124,6 +122,10 @@ namespace UnityEngine
             if (!more)
             {
                 Finish(coroutine);
+                // A coroutine waiting for this one goes on in the same frame.
+                foreach (Coroutine waiting in running.ToArray())
+                    if (waiting.waitingFor == coroutine && !waiting.finished)
+                        Step(waiting);
                 return;
             }
             coroutine.stepFrame = Time.frameCount;
