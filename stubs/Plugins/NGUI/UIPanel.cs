@@ -86,6 +86,23 @@ public class UIPanel : UIRect
         return Mathf.Abs(local.x - region.x) <= region.z * 0.5f && Mathf.Abs(local.y - region.y) <= region.w * 0.5f;
     }
 
+    /// <summary>How far a rectangle must move to cover the view (larger) or stay inside it (smaller).</summary>
+    public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max)
+    {
+        Vector4 region = finalClipRegion;
+        Vector2 viewMin = new Vector2(region.x - region.z * 0.5f + clipSoftness.x, region.y - region.w * 0.5f + clipSoftness.y);
+        Vector2 viewMax = new Vector2(region.x + region.z * 0.5f - clipSoftness.x, region.y + region.w * 0.5f - clipSoftness.y);
+        return new Vector3(ConstrainAxis(min.x, max.x, viewMin.x, viewMax.x), ConstrainAxis(min.y, max.y, viewMin.y, viewMax.y));
+    }
+
+    static float ConstrainAxis(float min, float max, float viewMin, float viewMax)
+    {
+        bool larger = max - min > viewMax - viewMin;
+        if (larger ? min > viewMin : min < viewMin) return viewMin - min;
+        if (larger ? max < viewMax : max > viewMax) return viewMax - max;
+        return 0f;
+    }
+
     public void Refresh() { UpdateAnchors(); }
 }
 
