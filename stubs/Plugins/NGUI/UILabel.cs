@@ -152,13 +152,8 @@ public class UILabel : UIWidget
         return mText.Substring(open + 5, nameEnd - open - 5);
     }
 
-    /// <summary>The caret index after moving from currentIndex by an arrow key.</summary>
-    public int GetCharacterIndex(int currentIndex, KeyCode key)
-    {
-        if (key == KeyCode.LeftArrow) return Mathf.Max(currentIndex - 1, 0);
-        if (key == KeyCode.RightArrow) return Mathf.Min(currentIndex + 1, mText.Length);
-        return currentIndex;
-    }
+    // The stand-in places no glyphs, so a key moves the caret nowhere.
+    public int GetCharacterIndex(int currentIndex, KeyCode key) { return currentIndex; }
 
     // Geometry: nothing is drawn, so these add no vertices.
     public void PrintOverlay(int start, int end, UIGeometry caret, UIGeometry highlight, Color caretColor, Color highlightColor) { }

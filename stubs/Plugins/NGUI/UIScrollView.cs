@@ -320,7 +320,7 @@ public class SpringPanel : MonoBehaviour
     {
         if (mPanel == null) { mPanel = GetComponent<UIPanel>(); mScrollView = GetComponent<UIScrollView>(); }
         Vector3 before = transform.localPosition;
-        Vector3 after = Vector3.Lerp(before, target, 1f - Mathf.Exp(-strength * RealTime.deltaTime));
+        Vector3 after = Vector3.Lerp(before, target, 1f - (float)System.Math.Exp(-strength * RealTime.deltaTime));
         bool arrived = (after - target).sqrMagnitude < 0.01f;
         if (arrived) after = target;
         Vector3 move = after - before;

@@ -211,7 +211,7 @@ public class TweenAlpha : UITweener
         set { if (mRect == null) mRect = GetComponent<UIRect>(); if (mRect != null) mRect.alpha = value; else mAlpha = value; }
     }
 
-    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.LerpUnclamped(from, to, factor); }
+    protected override void OnUpdate(float factor, bool isFinished) { value = from + (to - from) * factor; }
 
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
     {
@@ -236,7 +236,7 @@ public class TweenWidth : UITweener
         set { if (mWidget == null) mWidget = GetComponent<UIWidget>(); if (mWidget != null) mWidget.width = value; }
     }
 
-    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(Mathf.LerpUnclamped(from, to, factor)); }
+    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.RoundToInt(from + (to - from) * factor); }
 
     public static TweenWidth Begin(UIWidget widget, float duration, int width)
     {
