@@ -13,12 +13,16 @@ public class UIGrid : MonoBehaviour
     public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
     public bool hideInactive = true;
     public bool keepWithinPanel;
+    /// <summary>Lays the children out last first.</summary>
+    public bool reverse;
+    /// <summary>Children glide to their cells instead of jumping.</summary>
+    public bool animateSmoothly;
     public bool repositionNow;
     public UIGrid.OnReposition onReposition;
 
     public delegate void OnReposition();
 
-    /// <summary>The children that take part in the layout, in sibling order.</summary>
+    /// <summary>The children that take part in the layout, in layout order.</summary>
     public List<Transform> GetChildList()
     {
         List<Transform> children = new List<Transform>();
@@ -27,6 +31,7 @@ public class UIGrid : MonoBehaviour
             Transform child = transform.GetChild(i);
             if (!hideInactive || child.gameObject.activeSelf) children.Add(child);
         }
+        if (reverse) children.Reverse();
         return children;
     }
 
@@ -56,7 +61,11 @@ public class UIGrid : MonoBehaviour
         }
         Vector2 offset = NGUIMath.GetPivotOffset(pivot);
         Vector3 shift = new Vector3(Mathf.Lerp(0f, maxX, offset.x), Mathf.Lerp(minY, 0f, offset.y));
-        for (int i = 0; i < children.Count; i++) children[i].localPosition = positions[i] - shift;
+        for (int i = 0; i < children.Count; i++)
+        {
+            if (animateSmoothly) TweenPosition.Begin(children[i].gameObject, 0.2f, positions[i] - shift);
+            else children[i].localPosition = positions[i] - shift;
+        }
         if (keepWithinPanel)
         {
             UIScrollView scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);

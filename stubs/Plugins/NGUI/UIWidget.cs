@@ -26,6 +26,16 @@ public abstract class UIRect : MonoBehaviour
     public GameObject cachedGameObject { get { return gameObject; } }
     public Transform cachedTransform { get { return transform; } }
 
+    /// <summary>The nearest rectangle above this one.</summary>
+    public UIRect parent
+    {
+        get
+        {
+            Transform above = transform.parent;
+            return above != null ? above.GetComponentInParent<UIRect>() : null;
+        }
+    }
+
     public abstract float alpha { get; set; }
 
     /// <summary>Alpha multiplied by the alphas of the rectangles above.</summary>
@@ -33,8 +43,7 @@ public abstract class UIRect : MonoBehaviour
     {
         get
         {
-            Transform parent = transform.parent;
-            UIRect above = parent != null ? parent.GetComponentInParent<UIRect>() : null;
+            UIRect above = parent;
             return above != null ? alpha * above.finalAlpha : alpha;
         }
     }
