@@ -87,12 +87,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeSelfValue; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (activeSelfValue == value)
@@ -162,14 +156,6 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component component in components)
-                if (component.GetType().Name == type && !component.destroyed)
-                    return component;
-            return null;
-        }
-
         public Component[] GetComponents(Type type)
         {
             return components.FindAll(component => type.IsInstanceOfType(component) && !component.destroyed).ToArray();
@@ -187,14 +173,19 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
-            return found.Length > 0 ? found[0] : default(T);
+            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
         public Component GetComponentInChildren(Type type)
         {
-            Component[] found = GetComponentsInChildren(type, false);
-            return found.Length > 0 ? found[0] : null;
+            return GetComponentInChildren(type, false);
+        }
+
+        // On a placeholder that has none, the component is added to the object itself.
+        Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            Component[] found = GetComponentsInChildren(type, includeInactive);
+            return found.Length > 0 ? found[0] : isPlaceholder ? GetComponent(type) : null;
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -248,15 +239,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            for (Transform each = ownTransform; each != null; each = each.parentTransform)
-                if (includeInactive || each.owner.activeInHierarchy || isAsset)
-                    found.AddRange(each.owner.GetComponents<T>());
-            return found.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -281,15 +263,6 @@ namespace UnityEngine
                     received |= EngineHost.CallMethod(behaviour, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy)
-                return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in ownTransform.children.ToArray())
-                child.owner.BroadcastMessage(methodName, parameter, options);
         }
 
         // The active game object of that name, or at that path ("Root/Child").

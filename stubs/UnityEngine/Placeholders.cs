@@ -9,7 +9,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         // How deep placeholder children may make placeholder children of their own.
-        const int MaximumDepth = 4;
+        const int MaximumDepth = 2;
         static int depth;
 
         // Gives an added script the values the engine's serializer gives it (empty strings, arrays and lists,
@@ -98,11 +98,12 @@ namespace UnityEngine
             return prefab;
         }
 
+        // The type of that full name, or of that name in any namespace.
         static Type FindType(string typeName)
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type type = assembly.GetType(typeName);
+                Type type = assembly.GetType(typeName) ?? Array.Find(assembly.GetTypes(), each => each.Name == typeName);
                 if (type != null)
                     return type;
             }

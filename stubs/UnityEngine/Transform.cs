@@ -47,6 +47,7 @@ namespace UnityEngine
         }
 
         // The child at that path of names ("A/B"), active or not; ".." steps up.
+        // A placeholder has every child asked for: a missing one is made as a placeholder child.
         public Transform Find(string name)
         {
             Transform current = this;
@@ -65,6 +66,13 @@ namespace UnityEngine
                             next = child;
                             break;
                         }
+                    if (next == null && current.owner.isPlaceholder && part.Length > 0)
+                    {
+                        GameObject child = new GameObject(part, current.owner.isAsset);
+                        child.isPlaceholder = true;
+                        child.transform.SetParentRaw(current);
+                        next = child.transform;
+                    }
                     current = next;
                 }
                 if (current == null)
@@ -78,19 +86,6 @@ namespace UnityEngine
             return Find(name);
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform each = this; each != null; each = each.parentTransform)
-                if (each == parent)
-                    return true;
-            return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform != null ? parentTransform.children.IndexOf(this) : 0;
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null)
@@ -100,20 +95,9 @@ namespace UnityEngine
             siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-                child.SetParent(null, true);
         }
 
         public void SetParent(Transform parent)
