@@ -15,12 +15,11 @@ public static class NGUITools
     public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
     public static bool GetActive(Behaviour behaviour) { return behaviour != null && behaviour.enabled && behaviour.gameObject.activeInHierarchy; }
 
-    /// <summary>The first active camera that draws the layer.</summary>
+    /// <summary>The first active camera on the layer (the engine stand-in's cameras keep no culling mask).</summary>
     public static Camera FindCameraForLayer(int layer)
     {
-        int mask = 1 << layer;
         foreach (Camera camera in Camera.allCameras)
-            if ((camera.cullingMask & mask) != 0) return camera;
+            if (camera.gameObject.layer == layer) return camera;
         return null;
     }
 
@@ -88,8 +87,7 @@ public static class NGUITools
         UIPanel panel = root.AddComponent<UIPanel>();
         GameObject cameraObject = AddChild(root);
         cameraObject.name = "Camera";
-        Camera camera = cameraObject.AddComponent<Camera>();
-        camera.cullingMask = 1 << layer;
+        cameraObject.AddComponent<Camera>();
         cameraObject.AddComponent<UICamera>();
         return panel;
     }

@@ -265,7 +265,7 @@ public class UICenterOnChild : MonoBehaviour
         {
             Transform child = transform.GetChild(i);
             if (!child.gameObject.activeInHierarchy) continue;
-            float distance = Vector3.SqrMagnitude(child.position - center);
+            float distance = (child.position - center).sqrMagnitude;
             if (distance < closestDistance) { closestDistance = distance; closest = child; }
         }
         if (closest != null) CenterOn(closest);
