@@ -13,6 +13,10 @@ using ICSharpCode.SharpZipLib.Zip;
 /// </summary>
 public static class LoginHelper
 {
+    // The passport and global config addresses; the host and the tests point them at this machine.
+    public static string DebugLoginUrl = "http://192.168.1.105:7000/Login/Debug";
+    public static string GlobalConfigUrl = "http://203.0.113.10:7001/global/android_taiwan_125.json";
+
     /// <summary>
     /// Returns an empty string for any tag not listed, so callers must treat empty as "no
     /// endpoint".
@@ -22,7 +26,7 @@ public static class LoginHelper
         switch (sdkTag)
         {
             case "Debug":
-                return "http://192.168.1.105:7000/Login/Debug";
+                return DebugLoginUrl;
             case "Weixin": return "http://login-service.example/Login/Debug";
             case "Velrero": return "http://login-service.example/Login/Debug";
             case "RWT": return "http://login-service.example/Login/Debug";
@@ -97,7 +101,7 @@ public static class LoginHelper
     /// </summary>
     public static string GetGlobalConfigUrl()
     {
-        String url = "http://203.0.113.10:7001/global/android_taiwan_125.json";
+        String url = GlobalConfigUrl;
 		try
 		{
 			var klass = new AndroidJavaClass("com.midatia.destiny.NaverLoginManager");
@@ -106,7 +110,7 @@ public static class LoginHelper
 		}
 		catch
 		{
-			url = "http://203.0.113.10:7001/global/android_taiwan_125.json";
+			url = GlobalConfigUrl;
 			
 		}
 		return url;

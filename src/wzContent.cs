@@ -30,6 +30,9 @@ public class GMLoginInfo
 /// </summary>
 public class wzContent : MonoBehaviour
 {
+    // The game server address the fields start with; the host and the tests point it at this machine.
+    public static string DefaultServerIP = "192.168.2.2";
+
     public UIInput lb1;
     public UIInput lb2;
     public UIInput lb3;
@@ -89,7 +92,7 @@ public class wzContent : MonoBehaviour
         }
         else
         {
-            lb1.value = "192.168.2.2";
+            lb1.value = DefaultServerIP;
             lb2.value = "8011";
             lb3.value = "3218865";
             lb4.value = "AppStore";
