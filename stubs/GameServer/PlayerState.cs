@@ -1,0 +1,77 @@
+// The game server stand-in's player state: accounts and their gamers, loaded from a JSON file and kept in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public class PlayerState
+    {
+        public string Notice = string.Empty;
+        public string ServerName = "Local";
+        public List<Account> Accounts = new List<Account>();
+        // CD key -> what it deposits.
+        public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
+        // What the client's operation log has sent, one entry a request.
+        public List<List<string>> OperationLog = new List<List<string>>();
+
+        static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
+
+        public static PlayerState Load(string path)
+        {
+            return JsonSerializer.Deserialize<PlayerState>(File.ReadAllText(path), Options);
+        }
+
+        public Account Find(string userName)
+        {
+            lock (Accounts)
+            {
+                return Accounts.Find(a => a.UserName == userName);
+            }
+        }
+
+        public Account Register(string userName, string password)
+        {
+            lock (Accounts)
+            {
+                var account = new Account { UserName = userName, Password = password };
+                Accounts.Add(account);
+                return account;
+            }
+        }
+    }
+
+    public class CDKeyReward
+    {
+        public GameValueType Type;
+        public int Number;
+    }
+
+    public class Account
+    {
+        public string UserName;
+        public string Password;
+        // Issued at the passport login and checked at the game login.
+        public string Token;
+        // Empty until the account has a gamer.
+        public string GamerID = string.Empty;
+        public string GamerName = string.Empty;
+        public bool HasCreated;
+        public int Gender;
+        public int Level = 1;
+        public int Exp;
+        public int Energy;
+        public int Money;
+        public int RMB;
+        public int Avatar;
+        public int ZoneID;
+        public int ModifyNameTimes;
+        public DateTime CreatedTime = DateTime.Now;
+        public List<Hero> Heroes = new List<Hero>();
+        public List<Item> Items = new List<Item>();
+        public List<Guid> Mails = new List<Guid>();
+        public List<string> UsedCDKeys = new List<string>();
+    }
+}

@@ -1,0 +1,327 @@
+// Stand-in for the game's server, on 127.0.0.1 only: the HTTP endpoints of the login flow and the TCP game
+// protocol, answering from the player state it keeps in memory. No game rule beyond that is rebuilt.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public class Server : IDisposable
+    {
+        public const string Version = "1.2.2.17092622";
+        public readonly PlayerState State;
+        public readonly int HttpPort;
+        public readonly int TcpPort;
+        HttpListener http;
+        TcpListener tcp;
+        volatile bool running;
+
+        public Server(PlayerState state, int httpPort, int tcpPort)
+        {
+            State = state;
+            HttpPort = httpPort;
+            TcpPort = tcpPort;
+        }
+
+        public string Url(string path)
+        {
+            return "http://127.0.0.1:" + HttpPort + "/" + path;
+        }
+
+        public void Start()
+        {
+            running = true;
+            http = new HttpListener();
+            http.Prefixes.Add(Url(string.Empty));
+            http.Start();
+            tcp = new TcpListener(IPAddress.Loopback, TcpPort);
+            tcp.Start();
+            new Thread(ServeHttp) { IsBackground = true }.Start();
+            new Thread(AcceptClients) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            running = false;
+            if (http != null) http.Close();
+            if (tcp != null) tcp.Stop();
+        }
+
+        // ---- HTTP: global config, notice, Debug passport login, server list ----
+
+        void ServeHttp()
+        {
+            while (running)
+            {
+                HttpListenerContext context;
+                try { context = http.GetContext(); }
+                catch (Exception) { return; }
+                string body;
+                try { body = Answer(context.Request.Url.AbsolutePath, context.Request.QueryString); }
+                catch (Exception e) { body = e.Message; context.Response.StatusCode = 500; }
+                byte[] bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
+                if (body == null) context.Response.StatusCode = 404;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        string Answer(string path, System.Collections.Specialized.NameValueCollection query)
+        {
+            switch (path)
+            {
+                case "/global":
+                    return JsonSerializer.Serialize(new Dictionary<string, object> {
+                        { "sv", 1 }, { "nc", 1 }, { "su", Url("servers") }, { "nu", Url("notice") }, { "uu", Url("update") } });
+                case "/notice":
+                    return State.Notice;
+                case "/servers":
+                    var server = new Dictionary<string, object> {
+                        { "id", "1" }, { "sn", State.ServerName }, { "ip", "127.0.0.1" }, { "port", TcpPort },
+                        { "st", (int)ServerStatus.Open }, { "isn", 0 }, { "isr", 0 } };
+                    var category = new Dictionary<string, object> { { "cn", State.ServerName }, { "dl", new[] { server } } };
+                    return JsonSerializer.Serialize(new Dictionary<string, object> { { "category", new[] { category } } });
+                case "/Login/Debug":
+                    return PassportLogin(query["userName"], query["token"]);
+            }
+            return null;
+        }
+
+        // A new user name registers with the password it gives; a known one must give its password.
+        string PassportLogin(string userName, string password)
+        {
+            Account account = string.IsNullOrEmpty(userName) ? null : State.Find(userName) ?? State.Register(userName, password);
+            if (account == null || account.Password != password)
+            {
+                return JsonSerializer.Serialize(new Dictionary<string, object> { { "IsSuccess", false }, { "Message", "wrong user name or password" } });
+            }
+            account.Token = Guid.NewGuid().ToString("N");
+            var data = new Dictionary<string, object> { { "U", account.UserName }, { "R", account.Token }, { "S", "Debug" } };
+            return JsonSerializer.Serialize(new Dictionary<string, object> { { "IsSuccess", true }, { "Data", data } });
+        }
+
+        // ---- TCP: frames of [int32 length][int32 ticket][payload] ----
+
+        void AcceptClients()
+        {
+            while (running)
+            {
+                TcpClient client;
+                try { client = tcp.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                new Thread(() => Serve(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        void Serve(TcpClient client)
+        {
+            var session = new Session();
+            using (client)
+            using (NetworkStream stream = client.GetStream())
+            {
+                var header = new byte[8];
+                while (running && ReadFully(stream, header, 8))
+                {
+                    int length = BitConverter.ToInt32(header, 0);
+                    int ticket = BitConverter.ToInt32(header, 4);
+                    var payload = new byte[length - 8];
+                    if (!ReadFully(stream, payload, payload.Length)) return;
+                    RequestData request = SerializationHelper.Deserialize<RequestData>(payload);
+                    List<Message> replies = Handle(session, request);
+                    if (replies.Count == 0) continue;
+                    var messages = new List<byte[]>();
+                    foreach (Message message in replies)
+                    {
+                        message.session = ticket;
+                        messages.Add(SerializationHelper.Serialize(message));
+                    }
+                    byte[] body = SerializationHelper.Serialize(messages);
+                    var frame = new byte[body.Length + 8];
+                    BitConverter.GetBytes(frame.Length).CopyTo(frame, 0);
+                    BitConverter.GetBytes(ticket).CopyTo(frame, 4);
+                    body.CopyTo(frame, 8);
+                    stream.Write(frame, 0, frame.Length);
+                }
+            }
+        }
+
+        static bool ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int read = 0;
+            while (read < count)
+            {
+                int n;
+                try { n = stream.Read(buffer, read, count - read); }
+                catch (IOException) { return false; }
+                if (n <= 0) return false;
+                read += n;
+            }
+            return true;
+        }
+
+        class Session
+        {
+            public Account Account;
+        }
+
+        static string Var(RequestData request, int index)
+        {
+            return index < request.VarTable.Count ? request.VarTable[index] : string.Empty;
+        }
+
+        static Message Reply(GameLogType type)
+        {
+            return new Message(type);
+        }
+
+        static Message Fail(GameExceptionType error)
+        {
+            Message message = Reply(GameLogType.Fail);
+            message.AddInt(error);
+            return message;
+        }
+
+        List<Message> Handle(Session session, RequestData request)
+        {
+            var replies = new List<Message>();
+            switch (request.Type)
+            {
+                case (int)GameRequestType.CheckUpdate:
+                    Message version = Reply(GameLogType.ServerVersion);
+                    version.AddString(Version);
+                    version.AddString(Url("patch/"));
+                    // An empty "all" version means nothing needs downloading.
+                    version.AddObj(new VersionData { Version = Version, InfoList = new List<KeyValueString> { new KeyValueString(GlobalVar.AllResourceVersionKey, string.Empty) } });
+                    version.AddInt(0);
+                    version.AddBool(false);
+                    replies.Add(version);
+                    break;
+                case (int)GameRequestType.Login:
+                    Account account = State.Find(Var(request, 0));
+                    if (account == null || account.Token != Var(request, 1))
+                    {
+                        replies.Add(Fail(GameExceptionType.InvalidPassport));
+                        break;
+                    }
+                    session.Account = account;
+                    if (account.GamerID == string.Empty)
+                    {
+                        Message create = Reply(GameLogType.Create);
+                        create.AddString(account.UserName);
+                        create.AddString(account.Token);
+                        create.AddString(account.UserName);
+                        replies.Add(create);
+                        break;
+                    }
+                    replies.Add(GamerInfo(account));
+                    break;
+                case (int)GameRequestType.Create:
+                    if (session.Account == null) goto default;
+                    session.Account.GamerID = Guid.NewGuid().ToString();
+                    session.Account.GamerName = session.Account.UserName;
+                    Message created = Reply(GameLogType.GamerCreated);
+                    created.AddString(session.Account.GamerName);
+                    created.AddString(session.Account.GamerID);
+                    replies.Add(created);
+                    replies.Add(GamerInfo(session.Account));
+                    break;
+                case (int)GameRequestType.ReLogin:
+                    replies.Add(Reply(GameLogType.ReloginSuccess));
+                    break;
+                case (int)GameRequestType.Logout:
+                    session.Account = null;
+                    break;
+                case (int)GameRequestType.ChangeName:
+                    if (session.Account == null) goto default;
+                    // The first naming is free; each later one counts.
+                    if (session.Account.HasCreated) session.Account.ModifyNameTimes++;
+                    session.Account.GamerName = Var(request, 1);
+                    session.Account.HasCreated = true;
+                    Message named = Reply(GameLogType.GamerChangeName);
+                    named.AddString(session.Account.GamerName);
+                    named.AddInt(session.Account.ModifyNameTimes);
+                    named.AddBool(true);
+                    named.AddDateTime(DateTime.Now);
+                    replies.Add(named);
+                    break;
+                case (int)GameRequestType.ExchangeCDKey:
+                    if (session.Account == null) goto default;
+                    string key = Var(request, 1);
+                    CDKeyReward reward;
+                    if (!State.CDKeys.TryGetValue(key, out reward))
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerCDKeyIsInvalid));
+                        break;
+                    }
+                    if (session.Account.UsedCDKeys.Contains(key))
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerCDKeyAlreadyUsed));
+                        break;
+                    }
+                    session.Account.UsedCDKeys.Add(key);
+                    if (reward.Type == GameValueType.Money) session.Account.Money += reward.Number;
+                    Message deposit = Reply(GameLogType.DepositGain);
+                    deposit.AddInt(DepositType.ExchangeCDKey);
+                    deposit.AddInt(reward.Type);
+                    deposit.AddInt(reward.Number);
+                    replies.Add(deposit);
+                    break;
+                case ProtoCodeType.SavePlayerOperator:
+                    lock (State.OperationLog) State.OperationLog.Add(new List<string>(request.VarTable));
+                    replies.Add(Reply(GameLogType.Success));
+                    break;
+                default:
+                    replies.Add(Reply(GameLogType.Success));
+                    break;
+            }
+            return replies;
+        }
+
+        // The gamer's whole state, in the positions GamerDispatcher.GamerInfoQuery reads.
+        Message GamerInfo(Account account)
+        {
+            Message message = Reply(GameLogType.GamerInfoQuery);
+            foreach (string s in new[] { account.GamerID, account.GamerName, account.GamerID, Version, string.Empty, account.UserName, string.Empty })
+            {
+                message.AddString(s);
+            }
+            var ints = new int[39];
+            ints[0] = account.Gender;
+            ints[1] = account.Level;
+            ints[2] = account.Exp;
+            ints[3] = account.Energy;
+            ints[4] = account.Money;
+            ints[5] = account.RMB;
+            ints[8] = account.Avatar;
+            ints[10] = account.ZoneID;
+            ints[32] = account.ModifyNameTimes;
+            foreach (int i in ints) message.AddInt(i);
+            message.AddBool(account.HasCreated);
+            message.AddBool(account.Mails.Count > 0);
+            message.AddBool(false);
+            foreach (DateTime d in new[] { DateTime.Now, DateTime.Now, account.CreatedTime, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now })
+            {
+                message.AddDateTime(d);
+            }
+            var objects = new object[] {
+                new Passport(), account.Items, account.Heroes, new GamerPetData(), new GamerQuestData(), new List<CampaignHistory>(),
+                new List<Formation>(), new GamerAcademyData(), new List<Wiki>(), new List<ServerShop>(), account.Mails,
+                new List<GameNotice>(), new List<OperateConfirmType>(), new List<Reward>(), new List<RewardHistory>(),
+                new GamerSignData(), new List<MissionHistory>(), new GamerSecretLandData(), new List<int>(), new GamerHeroData(),
+                new List<int>(), new GamerVIPData(), new GamerGuildData(), new GamerOnLineRewardData(), new List<FormationGroup>(),
+                new GamerAdventureGuideData(), new List<Astrology>(), new List<int>(), new List<Collection>() };
+            foreach (object o in objects)
+            {
+                message.Obj.Add(SerializationHelper.Serialize(o));
+            }
+            return message;
+        }
+    }
+}
