@@ -1,0 +1,31 @@
+// The start: does the engine's part that the scene files would, then runs the game from scene FirstLoad.
+// dotnet run --project host [-- loginHttpPort]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    // The scenes' root objects and their components, as the scene files hold them.
+    public static void RegisterScenes()
+    {
+        EngineHost.AddSceneRoot("FirstLoad", "FirstLoad", typeof(FirstLoad));
+        EngineHost.AddSceneRoot("Tower", "Tower", typeof(TowerController));
+    }
+
+    // Points the login flow at the server stand-in on this machine.
+    public static void PointAtThisMachine(int httpPort)
+    {
+        LoginHelper.DebugLoginUrl = "http://127.0.0.1:" + httpPort + "/Login/Debug";
+        LoginHelper.GlobalConfigUrl = "http://127.0.0.1:" + httpPort + "/global";
+        wzContent.DefaultServerIP = "127.0.0.1";
+    }
+
+    public static void Main(string[] args)
+    {
+        PointAtThisMachine(args.Length > 0 ? int.Parse(args[0]) : 7000);
+        RegisterScenes();
+        SceneManager.LoadScene("FirstLoad");
+        EngineHost.RunUntilQuit();
+    }
+}
