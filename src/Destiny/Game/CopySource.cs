@@ -1,0 +1,86 @@
+using Destiny.Framework;
+using ProtoBuf;
+using System.Collections.Generic;
+
+namespace Destiny.Game
+{
+    /// <summary>
+    /// Copy (dungeon run) table: its enemies, drops, costs and unlock rules.
+    /// </summary>
+    [ProtoContract]
+    public class CopySource : ISource, ILanguage
+    {
+        public CopySource()
+        {
+            TextList = new List<TagText>();
+            ResetCostList = new List<int>();
+            EnemyList = new List<CopyEnemy>();
+            DropItemList = new List<int>();
+            FirstWinRewardList = new List<ItemReward>();
+        }
+
+        [ProtoMember(1)]
+        public int SourceVersion { get; set; }
+
+        [ProtoMember(2)]
+        public int CopyID { get; set; }
+
+        [ProtoMember(3)]
+        public string Name { get; set; }
+
+        [ProtoMember(4)]
+        public List<TagText> TextList { get; set; }
+
+        [ProtoMember(5)]
+        public int RootID { get; set; }
+
+        [ProtoMember(6)]
+        public int CopyLevel { get; set; }
+
+        [ProtoMember(7)]
+        public int RequireCopyID { get; set; }
+
+        [ProtoMember(8)]
+        public int RequireLevel { get; set; }
+
+        [ProtoMember(9)]
+        public int EnergyCost { get; set; }
+
+        [ProtoMember(10)]
+        public int DailyTimes { get; set; }
+
+        [ProtoMember(11)]
+        public List<int> ResetCostList { get; set; }
+
+        [ProtoMember(12)]
+        public int AdvanceFighting { get; set; }
+
+        [ProtoMember(13)]
+        public int DisplayEnemyMobID { get; set; }
+
+        [ProtoMember(14)]
+        public List<CopyEnemy> EnemyList { get; set; }
+
+        [ProtoMember(15)]
+        public List<int> DropItemList { get; set; }
+
+        [ProtoMember(16)]
+        public List<ItemReward> FirstWinRewardList { get; set; }
+
+        public int SourceID { get { return CopyID; } set { CopyID = value; } }
+
+        public string SourceName { get { return Name; } }
+
+        public void Initialize()
+        {
+        }
+
+        /// <summary>
+        /// Translated text held in TextList under the tag "D".
+        /// </summary>
+        public string Description
+        {
+            get { return TranslateHelper.LoadText(this, "D"); }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using Destiny.Framework;
+using ProtoBuf;
+using System.Collections.Generic;
+
+namespace Destiny.Game
+{
+    /// <summary>
+    /// Treasure map event table.
+    /// </summary>
+    [ProtoContract]
+    public class TreasuremapEventSource : ISource, ILanguage
+    {
+        public TreasuremapEventSource()
+        {
+            TextList = new List<TagText>();
+        }
+
+        [ProtoMember(1)]
+        public int SourceVersion { get; set; }
+
+        [ProtoMember(2)]
+        public int TreasuremapEventID { get; set; }
+
+        [ProtoMember(3)]
+        public string Name { get; set; }
+
+        [ProtoMember(4)]
+        public List<TagText> TextList { get; set; }
+
+        public int SourceID { get { return TreasuremapEventID; } set { TreasuremapEventID = value; } }
+
+        public string SourceName { get { return Name; } }
+
+        public void Initialize()
+        {
+        }
+    }
+}
