@@ -164,5 +164,13 @@ namespace Destiny.Game
         {
             get { return TranslateHelper.LoadText(this, "UTT"); }
         }
+
+        /// <summary>
+        /// Translated text held in TextList under the tag "TTT".
+        /// </summary>
+        public string TipTypeText
+        {
+            get { return TranslateHelper.LoadText(this, "TTT"); }
+        }
     }
 }

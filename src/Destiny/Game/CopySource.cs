@@ -32,39 +32,45 @@ namespace Destiny.Game
         public List<TagText> TextList { get; set; }
 
         [ProtoMember(5)]
-        public int RootID { get; set; }
+        public CopyType Type { get; set; }
 
         [ProtoMember(6)]
-        public int CopyLevel { get; set; }
+        public int RootID { get; set; }
 
         [ProtoMember(7)]
-        public int RequireCopyID { get; set; }
+        public int CopyLevel { get; set; }
 
         [ProtoMember(8)]
-        public int RequireLevel { get; set; }
+        public int Order { get; set; }
 
         [ProtoMember(9)]
-        public int EnergyCost { get; set; }
+        public int RequireCopyID { get; set; }
 
         [ProtoMember(10)]
-        public int DailyTimes { get; set; }
+        public int RequireLevel { get; set; }
 
         [ProtoMember(11)]
-        public List<int> ResetCostList { get; set; }
+        public int EnergyCost { get; set; }
 
         [ProtoMember(12)]
-        public int AdvanceFighting { get; set; }
+        public int DailyTimes { get; set; }
 
         [ProtoMember(13)]
-        public int DisplayEnemyMobID { get; set; }
+        public List<int> ResetCostList { get; set; }
 
         [ProtoMember(14)]
-        public List<CopyEnemy> EnemyList { get; set; }
+        public int AdvanceFighting { get; set; }
 
         [ProtoMember(15)]
-        public List<int> DropItemList { get; set; }
+        public int DisplayEnemyMobID { get; set; }
 
         [ProtoMember(16)]
+        public List<CopyEnemy> EnemyList { get; set; }
+
+        [ProtoMember(17)]
+        public List<int> DropItemList { get; set; }
+
+        [ProtoMember(18)]
         public List<ItemReward> FirstWinRewardList { get; set; }
 
         public int SourceID { get { return CopyID; } set { CopyID = value; } }
