@@ -111,7 +111,7 @@ public class BattleSyncManager
         int myGroup = 1;
         for (int i = 0; i < battleInfo.GroupList.Count; i++)
         {
-            GamerGroup gamerInfo = battleInfo.GroupList[i];
+            BattleGroupInfo gamerInfo = battleInfo.GroupList[i];
             if (gamerInfo.GamerID == LocalCache.Gamer.GamerID)
             {
                 myGroup = gamerInfo.Group;
@@ -120,7 +120,7 @@ public class BattleSyncManager
         }
         for (int i = 0; i < battleInfo.GroupList.Count; i++)
         {
-            GamerGroup gamerInfo = battleInfo.GroupList[i];
+            BattleGroupInfo gamerInfo = battleInfo.GroupList[i];
             if (gamerInfo.GamerID == gamerID)
             {
                 if (gamerInfo.Group == myGroup)

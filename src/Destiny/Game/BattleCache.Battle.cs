@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Destiny.Framework;
 
 namespace Destiny.Game
 {
@@ -9,6 +10,7 @@ namespace Destiny.Game
     public partial class BattleCache
     {
         public BattleInfo BattleInfo;
+        public TownInfo TownInfo;
         public BattleResult battleResult;
         public AbilitySource BattleSceneBuff;
         public BattleAbility FinalAbility;

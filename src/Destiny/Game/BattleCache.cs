@@ -25,7 +25,6 @@ namespace Destiny.Game
 
         public BattleType PreBattleType;
 
-        public TownInfo TownInfo;
         public int LastTownID;
         public int LastTownMapIndex;
         public string LastTownPos;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Destiny.Game
@@ -10,5 +11,11 @@ namespace Destiny.Game
     {
         [ProtoMember(1)]
         public int TownID;
+
+        /// <summary>
+        /// The gamers in the town, for the battle the client builds to walk it.
+        /// </summary>
+        [ProtoMember(2)]
+        public List<BattleGroupInfo> GroupList = new List<BattleGroupInfo>();
     }
 }
