@@ -1,11 +1,21 @@
-using System.Collections.Generic;
-
 namespace Destiny.Game
 {
     /// <summary>
-    /// The totals one status or ability made, for the battle statistics.
+    /// What one status or ability did over the battle, for the battle statistics.
     /// </summary>
     public class BattleStatisticBuffControl
     {
+        public int AbilityID;
+        public int Lv;
+        public int StoneID;
+        public int StartTurn;
+        public int Value;
+        public int TriggerTimes;
+        public bool IsCast;
+
+        /// <summary>
+        /// Whether it is counting now.
+        /// </summary>
+        public bool StartRecord;
     }
 }

@@ -1,4 +1,3 @@
-
 namespace Destiny.Game
 {
     /// <summary>
@@ -6,5 +5,17 @@ namespace Destiny.Game
     /// </summary>
     public class ValidateResult
     {
+        public bool IsSuccess = true;
+        public string Message;
+
+        /// <summary>
+        /// Marks the check failed with the message, and returns this result.
+        /// </summary>
+        public ValidateResult SetErrror(string message)
+        {
+            IsSuccess = false;
+            Message = message;
+            return this;
+        }
     }
 }
