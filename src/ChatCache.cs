@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using Destiny.Game;
+
 /// <summary>
 /// The chat messages and gamer displays received (the chat part adds them).
 /// </summary>
@@ -20,5 +24,24 @@ public class ChatCache
     public void Clear()
     {
         _instance = new ChatCache();
+    }
+
+    // The displays of the players met in chat, one a gamer.
+    private readonly List<GamerSimpleDisplay> gamerDisplayList = new List<GamerSimpleDisplay>();
+
+    public void AddGamerDisplay(GamerSimpleDisplay display)
+    {
+        gamerDisplayList.RemoveAll(t => t.GamerID == display.GamerID);
+        gamerDisplayList.Add(display);
+    }
+
+    public GamerSimpleDisplay GetGamerDisplay(System.Guid gamerID)
+    {
+        return gamerDisplayList.Find(t => t.GamerID == gamerID);
+    }
+
+    public int GetUnreadWhisperCount()
+    {
+        return LocalCache.WhispterList.Count(t => t.IsNew);
     }
 }

@@ -80,7 +80,7 @@ using UnityEngine;
                     txtVoiceTime.text = string.Format("'{0}''", msg.Seconds);
                     transRedpoint.localScale = msg.IsNew ? Vector3.one : Vector3.zero;
                 }
-                else if (msg.Mode == ChatMode.Word)
+                else if (msg.Mode == ChatMode.Text)
                 {
                     string text = UIHelper.ToTruncat(msg.Content, 8, "...");
                     text = text.Replace("\n", string.Empty);
@@ -141,7 +141,7 @@ using UnityEngine;
 
         private void onMailClick(GameObject go)
         {
-            WindowManager.OpenWindow(WindowType.MailWindow);
+            WindowManager.OpenWindow(WindowType.MailWindow, false);
         }
 
         private void OnMsgClick(GameObject go)

@@ -5,6 +5,7 @@ using System.Text;
 using UnityEngine;
 using Destiny;
 using Destiny.Framework;
+using Destiny.Game;
 
 /// <summary>
 /// Shows another player's profile and heroes, and opens a hero's details when one of the hero slots

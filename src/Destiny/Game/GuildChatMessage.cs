@@ -1,29 +1,17 @@
 namespace Destiny.Game
 {
     using System;
-    using System.Collections.Generic;
-    using ProtoBuf;
 
     /// <summary>
-    /// A guild chat line in the guild feed.
+    /// A guild chat line in the guild feed: the chat message, dated by its creation time.
     /// </summary>
-    [ProtoContract]
-    public class GuildChatMessage : IGuildMessage
+    public class GuildChatMessage : ChatMessage, IGuildMessage
     {
-        [ProtoMember(1)]
         public GuildMessageType Type { get; set; }
 
-        [ProtoMember(2)]
         public DateTime Date { get; set; }
 
-        [ProtoMember(3)]
         public bool HasExpired { get; set; }
-
-        [ProtoMember(4)]
-        public Guid GamerID { get; set; }
-
-        [ProtoMember(5)]
-        public string Content { get; set; }
 
         public GuildChatMessage()
         {
@@ -34,7 +22,20 @@ namespace Destiny.Game
             Type = GuildMessageType.Chat;
             Date = chatMessage.CreateTime;
             GamerID = chatMessage.GamerID;
+            GamerName = chatMessage.GamerName;
             Content = chatMessage.Content;
+            CreateTime = chatMessage.CreateTime;
+            IsSend = chatMessage.IsSend;
+            SoundData = chatMessage.SoundData;
+            SoundUniqueID = chatMessage.SoundUniqueID;
+            Time = chatMessage.Time;
+            Mode = chatMessage.Mode;
+            SamplingRage = chatMessage.SamplingRage;
+            Avatar = chatMessage.Avatar;
+            AvatarAura = chatMessage.AvatarAura;
+            VIPLevel = chatMessage.VIPLevel;
+            GamerLevel = chatMessage.GamerLevel;
+            GuildID = chatMessage.GuildID;
         }
     }
 }

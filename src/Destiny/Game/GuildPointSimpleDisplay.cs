@@ -12,6 +12,9 @@ namespace Destiny.Game
         [ProtoMember(1)]
         public int GuildPointID;
 
+        [ProtoMember(2)]
+        public int Icon;
+
         /// <summary>
         /// The point's table row.
         /// </summary>

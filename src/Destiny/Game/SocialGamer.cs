@@ -57,6 +57,11 @@ namespace Destiny.Game
         [ProtoMember(16)]
         public Title GuildTitle;
 
+        /// <summary>
+        /// Orders the friend lists by how long ago the player left.
+        /// </summary>
+        public long LogoutTimes { get { return LastLogoutDate.Ticks; } }
+
         public GamerSimpleDisplay ToGamerSimpleDisplay()
         {
             return new GamerSimpleDisplay
