@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Destiny.Game;
 
 /// <summary>
@@ -38,10 +37,5 @@ public class ChatCache
     public GamerSimpleDisplay GetGamerDisplay(System.Guid gamerID)
     {
         return gamerDisplayList.Find(t => t.GamerID == gamerID);
-    }
-
-    public int GetUnreadWhisperCount()
-    {
-        return LocalCache.WhispterList.Count(t => t.IsNew);
     }
 }
