@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A tab among its siblings: checking one unchecks the others, shows the objects it activates and
+/// reports the change; a locked tab reports the click instead.
+/// </summary>
+public class TabButtonBase : MonoBehaviour
+{
+    /// <summary>Which tab this is, as its owner numbers them.</summary>
+    public int Value;
+    public UILabel Label;
+    public UISprite spRedpoint;
+
+    /// <summary>Shown while the tab is checked.</summary>
+    public GameObject checkedObject;
+
+    /// <summary>Objects shown while the tab is checked and hidden otherwise.</summary>
+    public List<GameObject> activateObjects = new List<GameObject>();
+
+    /// <summary>Called on every change of Checked, with this tab.</summary>
+    public Action<TabButtonBase> TabChangeAction;
+
+    /// <summary>Called with Value when a locked tab is clicked.</summary>
+    public Action<int> LockTabChangeAction;
+
+    public bool Locked;
+
+    private bool mChecked;
+
+    public bool Checked
+    {
+        get { return mChecked; }
+        set
+        {
+            if (value && transform.parent != null)
+            {
+                foreach (TabButtonBase tab in transform.parent.GetComponentsInChildren<TabButtonBase>(true))
+                {
+                    if (tab != this && tab.transform.parent == transform.parent && tab.mChecked)
+                        tab.Checked = false;
+                }
+            }
+            mChecked = value;
+            if (checkedObject != null)
+                checkedObject.SetActive(value);
+            foreach (GameObject go in activateObjects)
+            {
+                if (go != null)
+                    go.SetActive(value);
+            }
+            if (TabChangeAction != null)
+                TabChangeAction(this);
+        }
+    }
+
+    public void SetText(string text)
+    {
+        if (Label != null)
+            Label.text = text;
+    }
+
+    public void RefreshPoint(bool show)
+    {
+        if (spRedpoint != null)
+            NGUITools.SetActive(spRedpoint.gameObject, show);
+    }
+
+    public void SetActivateObject(GameObject go)
+    {
+        if (!activateObjects.Contains(go))
+            activateObjects.Add(go);
+        go.SetActive(mChecked);
+    }
+
+    public void RemoveActivateObject(GameObject go)
+    {
+        activateObjects.Remove(go);
+    }
+
+    void OnClick()
+    {
+        if (Locked)
+        {
+            if (LockTabChangeAction != null)
+                LockTabChangeAction(Value);
+            return;
+        }
+        if (!mChecked)
+            Checked = true;
+    }
+}
