@@ -1,0 +1,23 @@
+namespace Destiny.Game
+{
+    using ProtoBuf;
+
+    /// <summary>
+    /// One opponent to choose on a battle floor of the void tower, and the coins he is worth.
+    /// </summary>
+    [ProtoContract]
+    public class VoidTestOpponent
+    {
+        [ProtoMember(1)]
+        public int Index;
+
+        [ProtoMember(2)]
+        public VoidTestOpponentType Type;
+
+        [ProtoMember(3)]
+        public int Coin;
+
+        [ProtoMember(4)]
+        public BattleGamer BattleGamer;
+    }
+}
