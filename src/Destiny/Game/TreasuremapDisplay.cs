@@ -1,0 +1,21 @@
+namespace Destiny.Game
+{
+    using System;
+    using ProtoBuf;
+
+    /// <summary>
+    /// One expedition queue as listed: the map sent on and its state (Idle for a free queue).
+    /// </summary>
+    [ProtoContract]
+    public class TreasuremapDisplay
+    {
+        [ProtoMember(1)]
+        public Guid UniqueID;
+
+        [ProtoMember(2)]
+        public int MapID;
+
+        [ProtoMember(3)]
+        public TreasuremapGamerStatus Status;
+    }
+}
