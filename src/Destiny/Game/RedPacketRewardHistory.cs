@@ -4,13 +4,13 @@ namespace Destiny.Game
     using ProtoBuf;
 
     /// <summary>
-    /// What the gamer got from one red packet, and when.
+    /// One take from a red packet by this gamer.
     /// </summary>
     [ProtoContract]
     public class RedPacketRewardHistory
     {
         [ProtoMember(1)]
-        public Guid RedPacketID;
+        public Guid UniqueID;
 
         [ProtoMember(2)]
         public GameValueType ValueType;
