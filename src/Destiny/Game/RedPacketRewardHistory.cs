@@ -20,5 +20,8 @@ namespace Destiny.Game
 
         [ProtoMember(4)]
         public DateTime RewardTime;
+
+        [ProtoMember(5)]
+        public Guid RedPacketID;
     }
 }
