@@ -4,6 +4,7 @@ using Destiny.Game;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// 竞技场规则界面
