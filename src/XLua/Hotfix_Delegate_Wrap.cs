@@ -528,4 +528,380 @@ namespace XLua
     public delegate System.Collections.Generic.List<Destiny.Game.AttributeValue> __Gen_Hotfix_Delegate74(object p0);
     [HotfixDelegateAttribute]
     public delegate System.Collections.Generic.List<Destiny.Game.FoodItem_UI> __Gen_Hotfix_Delegate75(object p0, object p1);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate0(object p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate int __Gen_Hotfix_Delegate1(object p0);
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.Vector3 __Gen_Hotfix_Delegate2(object p0);
+    [HotfixDelegateAttribute]
+    public delegate int __Gen_Hotfix_Delegate8(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate9(object p0, object p1);
+    [HotfixDelegateAttribute]
+    public delegate int __Gen_Hotfix_Delegate10(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate11(WindowType p0, bool p1, bool p2, bool p3);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate12(WindowType p0, bool p1);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate13(WindowType p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate14(WindowType p0, bool p1, object[] p2);
+    [HotfixDelegateAttribute]
+    public delegate XLua.LuaTable __Gen_Hotfix_Delegate15(object p0);
+    [HotfixDelegateAttribute]
+    public delegate XLua.LuaTable __Gen_Hotfix_Delegate16(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.IEnumerator __Gen_Hotfix_Delegate17(object p0, float p1, object p2);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate18(int p0, Destiny.Game.SecretLandType p1);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate19(object p0);
+    [HotfixDelegateAttribute]
+    public delegate int __Gen_Hotfix_Delegate20(object p0);
+    [HotfixDelegateAttribute]
+    public delegate WantedIconItem __Gen_Hotfix_Delegate21(object p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate WantedIgnorePanel __Gen_Hotfix_Delegate22(object p0);
+    [HotfixDelegateAttribute]
+    public delegate WantedRewardListContent __Gen_Hotfix_Delegate23(object p0);
+    [HotfixDelegateAttribute]
+    public delegate WantedEnemyListContent __Gen_Hotfix_Delegate24(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.FormationHero_UI> __Gen_Hotfix_Delegate76(object p0);
+    [HotfixDelegateAttribute]
+    public delegate string __Gen_Hotfix_Delegate77(Rarity p0);
+    [HotfixDelegateAttribute]
+    public delegate string __Gen_Hotfix_Delegate78();
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate79(object p0, object p1, object p2);
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.Color __Gen_Hotfix_Delegate80(int p0);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.Hero __Gen_Hotfix_Delegate81(object p0);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.AttributeLabelData __Gen_Hotfix_Delegate82(object p0, Destiny.Game.AttributeType p1);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.AttributeData __Gen_Hotfix_Delegate83(object p0, Destiny.Game.AttributeType p1);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.AttributeType __Gen_Hotfix_Delegate84(int p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.Ability_UI> __Gen_Hotfix_Delegate85(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<int> __Gen_Hotfix_Delegate86();
+    [HotfixDelegateAttribute]
+    public delegate double __Gen_Hotfix_Delegate87(object p0, Destiny.Game.AttributeType p1);
+    [HotfixDelegateAttribute]
+    public delegate double __Gen_Hotfix_Delegate88(object p0, object p1, Destiny.Game.AttributeType p2);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AttributeData> __Gen_Hotfix_Delegate89(object p0);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.ItemSource __Gen_Hotfix_Delegate90(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.RefineAttributeValue> __Gen_Hotfix_Delegate91(object p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AttributeValue> __Gen_Hotfix_Delegate92(int p0, int p1, int p2);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AttributeValue> __Gen_Hotfix_Delegate93(object p0, object p1);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.BagEquip_UI> __Gen_Hotfix_Delegate94(object p0, object p1);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate95(object p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.MoJingSuitSource __Gen_Hotfix_Delegate96(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.MoJingSuit_UI> __Gen_Hotfix_Delegate97(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.MoJingSuit> __Gen_Hotfix_Delegate98(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AttributeValue> __Gen_Hotfix_Delegate99(object p0, bool p1);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AttributeLabelData> __Gen_Hotfix_Delegate100(object p0);
+    [HotfixDelegateAttribute]
+    public delegate double __Gen_Hotfix_Delegate101(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.MoJing_UI> __Gen_Hotfix_Delegate102(int p0, int p1, int p2, object p3, int p4, int p5, Destiny.Game.MoJingConfigType p6);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.MoJing_UI> __Gen_Hotfix_Delegate103(Rarity p0, int p1, int p2);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate104(System.Guid p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.MoJingSuitData_UI> __Gen_Hotfix_Delegate105(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<System.Collections.Generic.List<int>> __Gen_Hotfix_Delegate106(object p0, object p1);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<int> __Gen_Hotfix_Delegate107(int p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.MoJing_UI>> __Gen_Hotfix_Delegate108();
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AbilityBook_UI> __Gen_Hotfix_Delegate109(object p0, object p1);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate110(object p0, object p1, int p2);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.Fashion __Gen_Hotfix_Delegate111(int p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate112(int p0, int p1);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.FashionSource __Gen_Hotfix_Delegate113(int p0);
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.FormationHero_UI __Gen_Hotfix_Delegate114();
+    [HotfixDelegateAttribute]
+    public delegate Rarity __Gen_Hotfix_Delegate115();
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.MoJing_UI __Gen_Hotfix_Delegate116();
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.MoJingType __Gen_Hotfix_Delegate117();
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.ChatMessage __Gen_Hotfix_Delegate118();
+    [HotfixDelegateAttribute]
+    public delegate string __Gen_Hotfix_Delegate119(System.Collections.Generic.KeyValuePair<int, int> p0);
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.GameObject __Gen_Hotfix_Delegate120();
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate121(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.IEnumerator __Gen_Hotfix_Delegate122(object p0, object p1, UnityEngine.Vector3 p2);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.IEnumerator __Gen_Hotfix_Delegate123(object p0);
+    [HotfixDelegateAttribute]
+    public delegate MapUnit __Gen_Hotfix_Delegate124();
+    [HotfixDelegateAttribute]
+    public delegate MapMark __Gen_Hotfix_Delegate125();
+    [HotfixDelegateAttribute]
+    public delegate GuildPointItem __Gen_Hotfix_Delegate126();
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate127(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate128(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.Dictionary<int, int> __Gen_Hotfix_Delegate129(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.IEnumerator __Gen_Hotfix_Delegate130(object p0);
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.Transform __Gen_Hotfix_Delegate131();
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<MapNPC> __Gen_Hotfix_Delegate132(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate133(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate134(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate135(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate136(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<Destiny.Game.AreaNPCDrama> __Gen_Hotfix_Delegate137(object p0);
+    [HotfixDelegateAttribute]
+    public delegate MapBubble __Gen_Hotfix_Delegate138(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.IEnumerator __Gen_Hotfix_Delegate139(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.IEnumerator __Gen_Hotfix_Delegate140(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<MapPositionTag> __Gen_Hotfix_Delegate141(object p0);
+    [HotfixDelegateAttribute]
+    public delegate MapInputPosition __Gen_Hotfix_Delegate142(object p0);
+    [HotfixDelegateAttribute]
+    public delegate string[] __Gen_Hotfix_Delegate143(object p0);
+    [HotfixDelegateAttribute]
+    public delegate string __Gen_Hotfix_Delegate144(WindowType p0);
+    [HotfixDelegateAttribute]
+    public delegate MapMark __Gen_Hotfix_Delegate145();
+    [HotfixDelegateAttribute]
+    public delegate GuildPointItem __Gen_Hotfix_Delegate146();
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.NPCSource __Gen_Hotfix_Delegate147(int p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<WindowBase> __Gen_Hotfix_Delegate148();
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.Dictionary<WindowType, WindowBase> __Gen_Hotfix_Delegate149();
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate150(WindowType p0, bool p1, object[] p2);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate151(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate152(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate153(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate154(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate155(object p0);
+    [HotfixDelegateAttribute]
+    public delegate WindowBase __Gen_Hotfix_Delegate156(object p0);
+    [HotfixDelegateAttribute]
+    public delegate WindowBase __Gen_Hotfix_Delegate157(WindowType p0);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate158(WindowType p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate159(object p0);
+    [HotfixDelegateAttribute]
+    public delegate string __Gen_Hotfix_Delegate160(object p0);
+    [HotfixDelegateAttribute]
+    public delegate NGUIRoot __Gen_Hotfix_Delegate161(int p0);
+    [HotfixDelegateAttribute]
+    public delegate GamerInfoContent __Gen_Hotfix_Delegate162();
+    [HotfixDelegateAttribute]
+    public delegate SystemButtonContent __Gen_Hotfix_Delegate163();
+    [HotfixDelegateAttribute]
+    public delegate GamerChatContent __Gen_Hotfix_Delegate164();
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.Transform __Gen_Hotfix_Delegate165(object p0);
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.GameObject __Gen_Hotfix_Delegate166(object p0);
+    [HotfixDelegateAttribute]
+    public delegate WindowRoot __Gen_Hotfix_Delegate167();
+    [HotfixDelegateAttribute]
+    public delegate FightBeginPrompt __Gen_Hotfix_Delegate168();
+    [HotfixDelegateAttribute]
+    public delegate LoadingPanel __Gen_Hotfix_Delegate169();
+    [HotfixDelegateAttribute]
+    public delegate FixedMessage __Gen_Hotfix_Delegate170();
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate171(object p0, bool p1);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate172(object p0);
+    [HotfixDelegateAttribute]
+    public delegate System.Collections.Generic.List<FixedMessage> __Gen_Hotfix_Delegate173(object p0);
+    [HotfixDelegateAttribute]
+    public delegate ScrollMessage __Gen_Hotfix_Delegate174();
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate175(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate176(object p0);
+    [HotfixDelegateAttribute]
+    public delegate BuyGoldContent __Gen_Hotfix_Delegate177();
+    [HotfixDelegateAttribute]
+    public delegate BuyEnergyContent __Gen_Hotfix_Delegate178();
+    [HotfixDelegateAttribute]
+    public delegate DescContent __Gen_Hotfix_Delegate179();
+    [HotfixDelegateAttribute]
+    public delegate GuildDonateContent __Gen_Hotfix_Delegate180();
+    [HotfixDelegateAttribute]
+    public delegate SocialGamerDetailContent __Gen_Hotfix_Delegate181();
+    [HotfixDelegateAttribute]
+    public delegate OtherHeroEquipDetailContent __Gen_Hotfix_Delegate182();
+    [HotfixDelegateAttribute]
+    public delegate OtherPlayerContent __Gen_Hotfix_Delegate183();
+    [HotfixDelegateAttribute]
+    public delegate MaterialFromListContent __Gen_Hotfix_Delegate184();
+    [HotfixDelegateAttribute]
+    public delegate EquipFromListContent __Gen_Hotfix_Delegate185();
+    [HotfixDelegateAttribute]
+    public delegate SystemOpenContent __Gen_Hotfix_Delegate186(object p0);
+    [HotfixDelegateAttribute]
+    public delegate CopyDetailContent __Gen_Hotfix_Delegate187();
+    [HotfixDelegateAttribute]
+    public delegate RechargeContent __Gen_Hotfix_Delegate188();
+    [HotfixDelegateAttribute]
+    public delegate Chat __Gen_Hotfix_Delegate189();
+    [HotfixDelegateAttribute]
+    public delegate TowerController __Gen_Hotfix_Delegate190();
+    [HotfixDelegateAttribute]
+    public delegate System.Action<TowerRoomType> __Gen_Hotfix_Delegate191(object p0);
+    [HotfixDelegateAttribute]
+    public delegate BuildUIBase __Gen_Hotfix_Delegate192();
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate193(object p0);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate194(object p0);
+    [HotfixDelegateAttribute]
+    public delegate UnityEngine.Vector3 __Gen_Hotfix_Delegate195(object p0);
+    [HotfixDelegateAttribute]
+    public delegate MijingPickCardOutContent __Gen_Hotfix_Delegate196();
+    [HotfixDelegateAttribute]
+    public delegate GainNewWikiColletionContent __Gen_Hotfix_Delegate197();
+    [HotfixDelegateAttribute]
+    public delegate GuildPointAccountContent __Gen_Hotfix_Delegate198();
+    [HotfixDelegateAttribute]
+    public delegate GamerUpContent __Gen_Hotfix_Delegate199();
+    [HotfixDelegateAttribute]
+    public delegate GainReward __Gen_Hotfix_Delegate200();
+    [HotfixDelegateAttribute]
+    public delegate FightingUp __Gen_Hotfix_Delegate201();
+    [HotfixDelegateAttribute]
+    public delegate GainHeroContent __Gen_Hotfix_Delegate202();
+    [HotfixDelegateAttribute]
+    public delegate GainFashionContent __Gen_Hotfix_Delegate203();
+    [HotfixDelegateAttribute]
+    public delegate GainMealContent __Gen_Hotfix_Delegate204();
+    [HotfixDelegateAttribute]
+    public delegate GainNewGodContent __Gen_Hotfix_Delegate205();
+    [HotfixDelegateAttribute]
+    public delegate GainNewGodSkillContent __Gen_Hotfix_Delegate206();
+    [HotfixDelegateAttribute]
+    public delegate DungeonOpenContent __Gen_Hotfix_Delegate207();
+    [HotfixDelegateAttribute]
+    public delegate PrestigeUpgrade __Gen_Hotfix_Delegate208();
+    [HotfixDelegateAttribute]
+    public delegate QuestCompleteContent __Gen_Hotfix_Delegate209();
+    [HotfixDelegateAttribute]
+    public delegate HeroStarUpContent __Gen_Hotfix_Delegate210();
+    [HotfixDelegateAttribute]
+    public delegate HeroAttStrengthUpContent __Gen_Hotfix_Delegate211();
+    [HotfixDelegateAttribute]
+    public delegate HeroRoleUpContent __Gen_Hotfix_Delegate212();
+    [HotfixDelegateAttribute]
+    public delegate HeroAdvancedContent __Gen_Hotfix_Delegate213();
+    [HotfixDelegateAttribute]
+    public delegate SmithyRufundPanel __Gen_Hotfix_Delegate214();
+    [HotfixDelegateAttribute]
+    public delegate GainGrooveContent __Gen_Hotfix_Delegate215();
+    [HotfixDelegateAttribute]
+    public delegate ArenaHistoryRankContent __Gen_Hotfix_Delegate216();
+    [HotfixDelegateAttribute]
+    public delegate DigGainRewardContent __Gen_Hotfix_Delegate217();
+    [HotfixDelegateAttribute]
+    public delegate GainRewardList __Gen_Hotfix_Delegate218();
+    [HotfixDelegateAttribute]
+    public delegate GainNewFetterContent __Gen_Hotfix_Delegate219();
+    [HotfixDelegateAttribute]
+    public delegate QuestClearContent __Gen_Hotfix_Delegate220();
+    [HotfixDelegateAttribute]
+    public delegate HeroUpgradePrompt __Gen_Hotfix_Delegate221();
+    [HotfixDelegateAttribute]
+    public delegate LearnNewTechnologyContent __Gen_Hotfix_Delegate222();
+    [HotfixDelegateAttribute]
+    public delegate BindMobileOKContent __Gen_Hotfix_Delegate223();
+    [HotfixDelegateAttribute]
+    public delegate GainExtraHeroContent __Gen_Hotfix_Delegate224();
+    [HotfixDelegateAttribute]
+    public delegate LevelInvestmentOKContent __Gen_Hotfix_Delegate225();
+    [HotfixDelegateAttribute]
+    public delegate SpecialShopBuyOkContent __Gen_Hotfix_Delegate226();
+    [HotfixDelegateAttribute]
+    public delegate WorldQuestCompleteContent __Gen_Hotfix_Delegate227();
+    [HotfixDelegateAttribute]
+    public delegate GainNewBuffContent __Gen_Hotfix_Delegate228();
+    [HotfixDelegateAttribute]
+    public delegate GetOnlineRewardContent __Gen_Hotfix_Delegate229();
+    [HotfixDelegateAttribute]
+    public delegate VoidTestFailedContent __Gen_Hotfix_Delegate230();
+    [HotfixDelegateAttribute]
+    public delegate VoidTestExcellentContent __Gen_Hotfix_Delegate231();
+    [HotfixDelegateAttribute]
+    public delegate EffectMessageContent __Gen_Hotfix_Delegate232();
+    [HotfixDelegateAttribute]
+    public delegate WantedRewardContent __Gen_Hotfix_Delegate233();
+    [HotfixDelegateAttribute]
+    public delegate VoidTestFirstRewardContent __Gen_Hotfix_Delegate234();
+    [HotfixDelegateAttribute]
+    public delegate DepositGainContent __Gen_Hotfix_Delegate235();
+    [HotfixDelegateAttribute]
+    public delegate EquipPaybackPanel __Gen_Hotfix_Delegate236();
+    [HotfixDelegateAttribute]
+    public delegate SweepConfirm __Gen_Hotfix_Delegate237();
+    [HotfixDelegateAttribute]
+    public delegate Destiny.Game.Hero __Gen_Hotfix_Delegate238();
+    [HotfixDelegateAttribute]
+    public delegate EffectAnimatorType __Gen_Hotfix_Delegate239();
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate240(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate241(object p0);
+    [HotfixDelegateAttribute]
+    public delegate void __Gen_Hotfix_Delegate242(object p0);
+    [HotfixDelegateAttribute]
+    public delegate bool __Gen_Hotfix_Delegate243(object p0);
 }
