@@ -7,6 +7,7 @@ using LuaAPI = XLua.LuaDLL.Lua;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Lua binding for the static ClientHelper send methods; every entry point returns 0 results to
     /// Lua and turns any C# exception into a Lua error.

@@ -6,6 +6,7 @@ using LuaAPI = XLua.LuaDLL.Lua;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Lua binding for Coroutine_Runner: three instance methods plus a constructor that Lua may
     /// call.

@@ -4,6 +4,7 @@ using LuaDLL = XLua.LuaDLL;
 using RealStatePtr = System.IntPtr;
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Binds DailyActivityGroup to Lua. Every callback reads the C# object from stack slot 1 and
     /// reports any C# exception to Lua as a Lua error instead of letting it cross the native

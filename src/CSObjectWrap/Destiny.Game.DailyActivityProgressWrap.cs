@@ -5,6 +5,7 @@ using LuaDLL = XLua.LuaDLL;
 using RealStatePtr = System.IntPtr;
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Binds DailyActivityProgress to Lua. Data is read-only from scripts, since it has a getter
     /// but no setter.

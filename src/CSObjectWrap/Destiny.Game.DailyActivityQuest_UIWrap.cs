@@ -4,6 +4,7 @@ using LuaDLL = XLua.LuaDLL;
 using RealStatePtr = System.IntPtr;
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Binds DailyActivityQuest_UI to Lua. Only Progress can be changed from scripts; Group,
     /// Objective and RewardData are read-only.

@@ -5,6 +5,7 @@ using RealStatePtr = System.IntPtr;
 using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Exposes Destiny.Game.AttributeType to Lua as a table of named constants, plus a __CastFrom
     /// function that turns a Lua number or name into an attribute value. Every member must appear

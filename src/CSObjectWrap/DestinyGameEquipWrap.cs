@@ -5,6 +5,7 @@ using Destiny.Game;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Exposes Destiny.Game.Equip to Lua: fourteen readable members, ten writable ones, and a
     /// constructor with two overloads. Lua reaches these callbacks only through __Register, so

@@ -4,6 +4,7 @@ using Destiny.Game;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Exposes Destiny.Game.GameValue to Lua: the Serialize and Deserialize methods, three
     /// read/write members, and three constructor overloads.

@@ -14,6 +14,7 @@ using XLua;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     public class DestinyGameHeroWrap 
     {
         public static void __Register(RealStatePtr L)

@@ -7,6 +7,7 @@ using Destiny.Framework;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
 /// <summary>
 /// Binds Destiny.Game.ItemSource to Lua. __Register installs one method, 55 readable fields, 50
 /// writable fields and a constructor. Every callback takes the Lua state L, looks up its

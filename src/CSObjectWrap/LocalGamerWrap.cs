@@ -4,6 +4,7 @@ using XLua;
 using RealStatePtr = System.IntPtr;
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     public partial class LocalGamerWrap
     {
         /// <summary>

@@ -6,6 +6,7 @@ using RealStatePtr = System.IntPtr;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Exposes UIScrollView to Lua scripts: instance methods, property getters and setters, a
     /// constructor, and the static list. Every callback takes the Lua state and reads its arguments

@@ -6,6 +6,7 @@ using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Registers WaitForSeconds with Lua: no instance members, only a constructor and the
     /// UnderlyingSystemType field on the class table.

@@ -6,6 +6,7 @@ using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 
 namespace CSObjectWrap
 {
+    using Utils = XLua.Utils;
     /// <summary>
     /// Lua binding for WantedIconItem: three methods, eleven getters and eleven setters, with no
     /// metamethods.
