@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's input on the zone map: a tap on the ground sends the party there. Stories, chests and
+/// tutorials switch it off for a while.
+/// </summary>
+public class ZoneOperator : MonoBehaviour
+{
+    public static bool isEnable = true;
+
+    void Update()
+    {
+        if (!isEnable || !Input.GetMouseButtonUp(0) || UICamera.hoveredObject != null)
+        {
+            return;
+        }
+        ZoneContent content = GetComponent<ZoneContent>();
+        if (content == null || content.UCameras == null || content.UCameras.Length < 2)
+        {
+            return;
+        }
+        Ray ray = content.UCameras[1].ScreenPointToRay(Input.mousePosition);
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit))
+        {
+            content.MoveTo(hit.point);
+        }
+    }
+}
