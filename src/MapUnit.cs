@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Destiny.Framework;
@@ -23,6 +24,7 @@ public class MapUnit : MonoBehaviour
     public bool IsRunning { get; private set; }
 
     Vector3 _destination;
+    Action _onArrive;
     ZoneTalkBubble _talkBubble;
     ZonAudioBubble _audioBubble;
 
@@ -51,10 +53,30 @@ public class MapUnit : MonoBehaviour
             ZoneController.CurrentMoveToPosition = point;
         }
         _destination = point;
+        _onArrive = null;
         IsRunning = true;
         if (playerAgent != null && playerAgent.enabled)
         {
             playerAgent.SetDestination(point);
+        }
+    }
+
+    /// <summary>
+    /// Walks to a point near something tapped, and calls back on arrival.
+    /// </summary>
+    public void SetMoveNearClick(Vector3 point, Action onArrive)
+    {
+        StartMove(point);
+        _onArrive = onArrive;
+    }
+
+    public void StopMove()
+    {
+        IsRunning = false;
+        _onArrive = null;
+        if (playerAgent != null && playerAgent.enabled)
+        {
+            playerAgent.ResetPath();
         }
     }
 
@@ -82,6 +104,14 @@ public class MapUnit : MonoBehaviour
         _talkBubble.SetPos(MapHelper.GetUIPosFromWoldPos(myTransform.position));
         CancelInvoke("HideText");
         Invoke("HideText", _talkBubble.StayTime);
+    }
+
+    /// <summary>
+    /// A line of the hero's own, shown in the talk bubble.
+    /// </summary>
+    public void ShowBubble(string text)
+    {
+        ShowText(text);
     }
 
     public void ShowAudioBubble(int type)
@@ -124,6 +154,12 @@ public class MapUnit : MonoBehaviour
         if ((myTransform.position - _destination).sqrMagnitude < 0.0001f)
         {
             IsRunning = false;
+            Action onArrive = _onArrive;
+            _onArrive = null;
+            if (onArrive != null)
+            {
+                onArrive();
+            }
         }
     }
 

@@ -14,16 +14,11 @@ public class ZoneOperator : MonoBehaviour
         {
             return;
         }
-        ZoneContent content = GetComponent<ZoneContent>();
-        if (content == null || content.UCameras == null || content.UCameras.Length < 2)
-        {
-            return;
-        }
-        Ray ray = content.UCameras[1].ScreenPointToRay(Input.mousePosition);
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit))
         {
-            content.MoveTo(hit.point);
+            GetComponent<ZoneContent>().MoveTo(hit.point);
         }
     }
 }
