@@ -243,7 +243,7 @@ public static class ObjectiveTriggerHelper {
             // 完成世界任务
             case ObjectiveTriggerType.WorldQuestComplete:
                 if (isExecute) {
-                    WindowManager.OpenWindow(WindowType.Quest, false, (Int32)QuestType.World);
+                    WindowManager.OpenWindow(WindowType.Quest, false, (Int32)Destiny.Tools.UI.QuestWindowTabType.World);
                 }
                 return true;
             // 完成英雄竞技场战斗

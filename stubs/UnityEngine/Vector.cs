@@ -147,6 +147,13 @@ namespace UnityEngine
             return "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture)
                 + ", " + z.ToString(format, CultureInfo.InvariantCulture) + ")";
         }
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 toTarget = target - current;
+            float distance = toTarget.magnitude;
+            if (distance <= maxDistanceDelta || distance == 0f) return target;
+            return current + toTarget / distance * maxDistanceDelta;
+        }
     }
 
     public struct Vector4 : IEquatable<Vector4>

@@ -7,6 +7,8 @@ namespace Destiny.Game
   {
     Town,
     Adventure,
-    Explore
+    Explore,
+    Normal,
+    Transport
   }
 }
