@@ -54,9 +54,9 @@ public class BubbleManager : MonoBehaviour {
         for (int i = 0; i < allNotifyType.Length; i++)
         {
             NotifyType tempNotifyType = (NotifyType)allNotifyType.GetValue(i);
-            // None carries no flag and Remove_Bubble clears flags instead of setting them, so both
+            // Unkown carries no flag and Remove_Bubble clears flags instead of setting them, so both
             // are kept out of the shared handler.
-            if (tempNotifyType == NotifyType.None
+            if (tempNotifyType == NotifyType.Unkown
                 || tempNotifyType == NotifyType.Remove_Bubble)
             {
                 continue;
@@ -74,7 +74,7 @@ public class BubbleManager : MonoBehaviour {
         for (int i = 0; i < allNotifyType.Length; i++)
         {
             NotifyType tempNotifyType = (NotifyType)allNotifyType.GetValue(i);
-            if (tempNotifyType == NotifyType.None
+            if (tempNotifyType == NotifyType.Unkown
                 || tempNotifyType == NotifyType.Remove_Bubble)
             {
                 continue;

@@ -155,6 +155,7 @@ public enum NPCGuardState : int
     Finished = 4,
     Failed = 5,
     OnMovingAndBattle = 6,
+    None = -1,
 }
 
 public enum NormalAttackEnum : int

@@ -285,7 +285,7 @@ public class MapNPC : MonoBehaviour
         name = "MapUnit_NPC_" + source.NPCID;
         transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         transform.position = point == null ? (Vector3.zero) : point.transform.position;
-        GameObject model = ModelHelper.CreateModel(source.Model);
+        GameObject model = ModelHelper.CreateModel(source.Model, Vector3.zero);
         model.transform.parent = transform;
         model.transform.localPosition = Vector3.zero;
         model.transform.localRotation = Quaternion.identity;
@@ -324,7 +324,7 @@ public class MapNPC : MonoBehaviour
         this.transform.parent = currentZone.transform;
 
         //加Collider
-        float modelRadius = ModelHelper.GetModelRadius(model);
+        float modelRadius = ModelHelper.GetModelRadius(model, 0f);
         //模型高度
         float modelHeight = ModelHelper.GetModelHeight(model);
         CapsuleCollider collider = GetComponent<CapsuleCollider>();

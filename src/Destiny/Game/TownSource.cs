@@ -130,5 +130,8 @@ namespace Destiny.Game
         {
             get { return ZoneData == null ? string.Empty : ZoneData.Name; }
         }
+
+        [ProtoMember(29)]
+        public List<TownBuildingAppearance> BuildingAppearanceList { get; set; } = new List<TownBuildingAppearance>();
     }
 }
