@@ -149,7 +149,7 @@ public class QuestProgressList : MonoBehaviour, IDataFill
 
                     // A requirement with neither an item nor a value type has nothing to count, so
                     // it is skipped and takes no row.
-                    if (requirement.ItemID == 0 && requirement.ValueType == UserValueType.None)
+                    if (requirement.ItemID == 0 && requirement.ValueType == GameValueType.Unknown)
                         continue;
 
                     QuestProgressText txtControl = _getProgressText(index);
@@ -175,7 +175,7 @@ public class QuestProgressList : MonoBehaviour, IDataFill
                         if (string.IsNullOrEmpty(msg))
                             msg = itemSource != null ? itemSource.Name : string.Empty;
                     }
-                    else if (requirement.ValueType != UserValueType.None)
+                    else if (requirement.ValueType != GameValueType.Unknown)
                     {
                         var gameValueNum = GameValueHelper.GetGameValue(LocalCache.Gamer, requirement.ValueType);
                         currentNumber = Mathf.Min(gameValueNum, requirement.Number);
