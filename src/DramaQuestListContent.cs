@@ -146,7 +146,7 @@ public class DramaQuestListContent : MonoBehaviour
     private void renewBoxData(List<TownDramaQuestReward> rewardList)
     {
         // Every box is hidden first, so boxes past the town's reward count stay hidden.
-        for (var i =0,len = BoxList.Count; i < len;i++)
+        for (int i =0,len = BoxList.Count; i < len;i++)
         {
             if (i >= BoxList.Count)
             {

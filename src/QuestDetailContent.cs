@@ -266,7 +266,7 @@ public class QuestDetailContent : MonoBehaviour
     /// </summary>
     private ItemIcon _getItemIcon(int index)
     {
-        ItemIcon icon = this.GetOrCreateNewComponent(list_rewardItem, index, () =>
+        ItemIcon icon = UnityHelper.GetOrCreateNewComponent(list_rewardItem, index, () =>
         {
             var itemObj = AssetBundleLoader.getInstance().CreateGameObject("UI/Components/ItemIcon");
             itemObj.transform.parent = ItemListRoot;

@@ -30,7 +30,7 @@ public class WorldmapController : UnityEngine.MonoBehaviour
         // A region whose version key is below the required version counts as not open, before any
         // level check.
         var upresult = Destiny.Game.VersionHelper.NeedUpdate(newVersion, versionKey);
-        if (upresult == Destiny.Game.VersionUpdateInfo.LowerThanReq)
+        if (upresult == Destiny.Game.VersionUpdateInfo.Need)
         {
             UIManager.ShowTransMessage("Msg_ZoneNotOpen", false);
             return;
