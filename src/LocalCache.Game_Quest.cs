@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Destiny.Game;
+using Destiny.Framework;
 
 /// <summary>
 /// Handlers for quest messages: keep the gamer's quest, progress and history lists in step and
