@@ -29,5 +29,10 @@ namespace Destiny.Game
             this.Value = value;
             this.Bonus = bonus;
         }
+
+        /// <summary>
+        /// Where the value came from, when the client records a gain; not sent.
+        /// </summary>
+        public DepositType DepositType;
     }
 }

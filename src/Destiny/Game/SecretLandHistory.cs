@@ -26,5 +26,8 @@ namespace Destiny.Game
 
         [ProtoMember(6)]
         public int SpanFinishTimes;
+
+        [ProtoMember(7)]
+        public int DailyTimes;
     }
 }

@@ -176,7 +176,7 @@ namespace Destiny.Game
         public Object ToJSON()
         {
             // The JSON form carries only the ID and the name, not the pool contents.
-            return new bco<Int32, String>(LotteryID, Name);
+            return new { LotteryID, Name };
         }
 
         public void Initialize() { }
