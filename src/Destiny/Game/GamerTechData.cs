@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Destiny.Game
@@ -24,6 +25,15 @@ namespace Destiny.Game
         /// Set once the server's data has arrived; not sent.
         /// </summary>
         public bool HasData { get; set; }
+
+        [ProtoMember(5)]
+        public List<Technology> TechList { get; set; } = new List<Technology>();
+
+        [ProtoMember(6)]
+        public List<TechnologyBuff> BuffList { get; set; } = new List<TechnologyBuff>();
+
+        [ProtoMember(7)]
+        public List<TechnologyProductLine> ProductLineList { get; set; } = new List<TechnologyProductLine>();
 
         public void Clear()
         {

@@ -71,5 +71,58 @@ namespace Destiny.Game
         public RoleSource Role { get { return SourceCache<RoleSource>.GetSource(this.RoleID); } }
 
         public bool IsAwaken { get { return TimeHelper.GetRemainTime(AwakenEndTime) > 0; } }
+
+        [ProtoMember(16)]
+        public List<HeroEquipPosition> PositionList = new List<HeroEquipPosition>();
+
+        [ProtoMember(17)]
+        public List<MoJingConfig> MoJingConfigList = new List<MoJingConfig>();
+
+        public List<MoJingSuit> MoJingSuitList_PvE = new List<MoJingSuit>();
+        public List<MoJingSuit> MoJingSuitList_PvP = new List<MoJingSuit>();
+
+        public BasicRoleSource BasicRole { get { return Data == null ? null : Data.BasicRole; } }
+
+        /// <summary>
+        /// The experience that fills MaxLevel.
+        /// </summary>
+        public int MaxExp { get { return Calculation.Instance().GetLevelExp(MaxLevel, ExpType.Hero); } }
+
+        public object ToUIData()
+        {
+            return new Hero_UI(this, HeroUIType.Normal);
+        }
+
+        public Hero NewClone()
+        {
+            return (Hero)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// A hero may rise as high as the gamer's level, and at least to 5.
+        /// </summary>
+        public int GetMaxLevel(int gamerLevel)
+        {
+            return Math.Max(5, gamerLevel);
+        }
+
+        /// <summary>
+        /// Adds experience up to what fills MaxLevel, raises the level it reaches, and returns the experience taken.
+        /// </summary>
+        public int GainExp(int exp, ExpType type)
+        {
+            int gain = Math.Max(0, Math.Min(exp, Calculation.Instance().GetLevelExp(MaxLevel, type) - Exp));
+            Exp += gain;
+            while (Level < MaxLevel && Exp >= Calculation.Instance().GetLevelExp(Level, type))
+            {
+                Level++;
+            }
+            return gain;
+        }
+
+        public bool IsHeroCanUpgradeRole()
+        {
+            return HeroHelper.IsHeroCanUpgradeRole(this);
+        }
     }
 }

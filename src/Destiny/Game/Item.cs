@@ -18,5 +18,7 @@ namespace Destiny.Game
         public ItemSource Data { get { return SourceCache<ItemSource>.GetSource(this.ItemID); } }
 
         public bool IsEquip { get { return Data != null && Data.Type == ItemType.Equip; } }
+
+        public MoJingSource MoJingData { get { return SourceCache<MoJingSource>.GetSource(this.ItemID); } }
     }
 }

@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using System;
     using System.Collections.Generic;
     using Destiny.Framework;
     using ProtoBuf;
@@ -26,5 +27,47 @@ namespace Destiny.Game
         public List<PetStone> StoneList = new List<PetStone>();
 
         public PetSource Data { get { return SourceCache<PetSource>.GetSource(this.PetID); } }
+
+        [ProtoMember(6)]
+        public int RuneSuitID;
+
+        [ProtoMember(7)]
+        public List<PetRuneSuit> RuneSuitList = new List<PetRuneSuit>();
+
+        [ProtoMember(8)]
+        public List<PetStoneConfig> ConfigList = new List<PetStoneConfig>();
+
+        /// <summary>
+        /// Index of the stone setup in use.
+        /// </summary>
+        [ProtoMember(9)]
+        public int CurrentConfig;
+
+        [ProtoMember(10)]
+        public List<PetTalent> TalentList = new List<PetTalent>();
+
+        [ProtoMember(11)]
+        public List<PetFaith> FaithList = new List<PetFaith>();
+
+        [ProtoMember(12)]
+        public int FaithPoint;
+
+        [ProtoMember(13)]
+        public DateTime NextResetTime;
+
+        /// <summary>
+        /// Worked out on the client from the pet's level and rune suit.
+        /// </summary>
+        public List<AttributeValue> AttributeTable = new List<AttributeValue>();
+
+        /// <summary>
+        /// A copy that shares nothing with this pet.
+        /// </summary>
+        public Pet DeepClone()
+        {
+            Pet pet = SerializationHelper.Serialize(this).Deserialize<Pet>();
+            pet.AttributeTable = new List<AttributeValue>(AttributeTable);
+            return pet;
+        }
     }
 }
