@@ -2,7 +2,6 @@ namespace Destiny.Game
 {
     using System;
     using System.Collections.Generic;
-    using System.Linq;
     using Destiny.Framework;
     using ProtoBuf;
 
@@ -75,7 +74,5 @@ namespace Destiny.Game
         public bool IsMaterial { get { return Data != null && Data.MaxMaterialTimes > 0; } }
 
         public bool NeedEnergy { get { return IsMaterial && MaterialTimes <= 0; } }
-
-        public List<MoJingPrefixSource> PrefixDataList { get { return PrefixIDList.Select(id => SourceCache<MoJingPrefixSource>.GetSource(id)).Where(p => p != null).ToList(); } }
     }
 }
