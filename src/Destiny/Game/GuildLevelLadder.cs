@@ -1,0 +1,27 @@
+namespace Destiny.Game
+{
+    using System;
+    using ProtoBuf;
+
+    /// <summary>
+    /// A row of the guild ranking.
+    /// </summary>
+    [ProtoContract]
+    public class GuildLevelLadder : ILadder
+    {
+        [ProtoMember(1)]
+        public Guid Key { get; set; }
+
+        [ProtoMember(2)]
+        public int Rank { get; set; }
+
+        [ProtoMember(3)]
+        public int PreviousRank { get; set; }
+
+        [ProtoMember(4)]
+        public long CompareValue { get; set; }
+
+        [ProtoMember(5)]
+        public GuildLadderDisplay Display { get; set; }
+    }
+}
