@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
+using Destiny.Framework;
 
 /// <summary>
 /// Handlers that apply server pet messages to LocalCache.Gamer.PetData and then notify listeners;

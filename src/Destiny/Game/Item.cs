@@ -20,5 +20,22 @@ namespace Destiny.Game
         public bool IsEquip { get { return Data != null && Data.Type == ItemType.Equip; } }
 
         public MoJingSource MoJingData { get { return SourceCache<MoJingSource>.GetSource(this.ItemID); } }
+
+        public Item()
+        {
+        }
+
+        public Item(int itemID, int number = 1)
+        {
+            ItemID = itemID;
+            Number = number;
+        }
+
+        /// <summary>
+        /// One of the item the source describes.
+        /// </summary>
+        public Item(ItemSource source) : this(source.ItemID)
+        {
+        }
     }
 }

@@ -87,5 +87,9 @@ namespace Destiny.Game
 			this.suitID = LocalCache.HeroMoJingSuitTable.Get(mojing.Data.RootID);
 			this.IsNew = mojing.IsNew;
 		}
+
+		public MoJing_UI(MoJing mojing) : this(mojing, false)
+		{
+		}
 	}
 }

@@ -493,7 +493,7 @@ namespace Destiny.Game
                         continue;
                     }
                     // Sockets with no required gear type take no gem and are skipped.
-                    if (t.RequireGearType == StoneGearType.Undefine)
+                    if (t.RequireGearType == StoneGearType.None)
                     {
                         continue;
                     }
