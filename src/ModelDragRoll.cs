@@ -2,40 +2,46 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Turns the shown hero model when the player drags over it; a click plays one of its animations.
+/// Turns a shown model as the pointer drags over this object; a click plays the next of the
+/// model's animations.
 /// </summary>
 public class ModelDragRoll : MonoBehaviour
 {
-    /// <summary>
-    /// The model's parent, turned around its up axis.
-    /// </summary>
-    public Transform Target;
-    public float Speed = 0.5f;
+    /// <summary>The parent of the model that turns.</summary>
+    public Transform target;
+    /// <summary>Degrees turned per UI unit dragged.</summary>
+    public float speed = 0.5f;
 
-    private List<string> _animateList = new List<string>();
+    private List<string> mAnimateList = new List<string>();
+    private int mAnimateIndex;
 
     public void SetAnimate(List<string> animateList)
     {
-        _animateList = animateList ?? new List<string>();
+        mAnimateList = animateList ?? new List<string>();
+        mAnimateIndex = 0;
     }
 
-    /// <summary>
-    /// Faces the model forward again.
-    /// </summary>
+    /// <summary>Faces the model front again.</summary>
     public void Reset()
     {
-        if (Target != null) Target.localRotation = Quaternion.identity;
+        if (target != null)
+            target.localRotation = Quaternion.identity;
     }
 
     void OnDrag(Vector2 delta)
     {
-        if (Target != null) Target.Rotate(0f, -delta.x * Speed, 0f);
+        if (target != null)
+            target.localRotation = Quaternion.Euler(0f, -delta.x * speed, 0f) * target.localRotation;
     }
 
     void OnClick()
     {
-        if (Target == null || _animateList.Count == 0) return;
-        Animator animator = Target.GetComponentInChildren<Animator>();
-        if (animator != null) animator.Play(_animateList[Random.Range(0, _animateList.Count)]);
+        if (target == null || mAnimateList.Count == 0)
+            return;
+        Animator animator = target.GetComponentInChildren<Animator>();
+        if (animator == null)
+            return;
+        animator.Play(mAnimateList[mAnimateIndex]);
+        mAnimateIndex = (mAnimateIndex + 1) % mAnimateList.Count;
     }
 }
