@@ -1,0 +1,44 @@
+using Destiny.Game;
+using UnityEngine;
+
+/// <summary>
+/// The detail of a hero's equipment: what it is, and forging it into the next one.
+/// </summary>
+public class HeroEquipDetailContent : MonoBehaviour
+{
+    public EquipForgingTabContent EquipDetail;
+    public UILabel TxtName;
+    public GameObject NewSign;
+
+    private Hero _hero;
+    private EquipPosition _position;
+
+    public void RefreshDisplay(Hero hero, Equip equip, bool hasNew)
+    {
+        _hero = hero;
+        NGUITools.SetActive(NewSign, hasNew);
+        if (equip == null) return;
+        _position = equip.Position;
+        TxtName.text = equip.Data == null ? string.Empty : equip.Data.Name;
+        EquipDetail.RenewData(hero, equip.Data);
+    }
+
+    /// <summary>
+    /// Shows the equipment the hero now has in the same position; null keeps the hero shown.
+    /// </summary>
+    public void RenewData(Hero hero)
+    {
+        if (hero != null) _hero = hero;
+        if (_hero == null) return;
+        RefreshDisplay(_hero, _hero.EquipList.Find(e => e.Position == _position), NewSign.activeSelf);
+    }
+
+    /// <summary>
+    /// After a forge the new equipment has taken the old one's place.
+    /// </summary>
+    public void OnForgeEquipSuccess()
+    {
+        NGUITools.SetActive(NewSign, false);
+        RenewData(null);
+    }
+}
