@@ -242,7 +242,7 @@ public class ChatHall : MonoBehaviour {
 
     private GameObject GetDailog(Destiny.Game.ChatMessage chatMsg) {
         GameObject dailogItem = null;
-        if (chatMsg.Mode == ChatMode.OnlyText) {
+        if (chatMsg.Mode == ChatMode.Text) {
             if (chatMsg.GamerID.ToString() == LocalCache.Gamer.GamerID) {
                 dailogItem = GameObject.Instantiate(textChatDailog_right) as GameObject;
             }

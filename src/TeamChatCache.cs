@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using Destiny.Game;
+
 /// <summary>
-/// The team chat messages and gamer displays received (the chat part adds them).
+/// The team chat messages received and the displays of the gamers who sent them.
 /// </summary>
 public class TeamChatCache
 {
@@ -20,5 +23,29 @@ public class TeamChatCache
     public void Clear()
     {
         _instance = new TeamChatCache();
+    }
+
+    public List<ChatMessage> ListMessage = new List<ChatMessage>();
+
+    private readonly List<GamerSimpleDisplay> gamerDisplayList = new List<GamerSimpleDisplay>();
+
+    // Keeps only the displays of the team chat's senders.
+    public void AddGamerDisplay(GamerSimpleDisplay display)
+    {
+        if (!ListMessage.Exists(t => t.GamerID == display.GamerID))
+        {
+            return;
+        }
+        gamerDisplayList.RemoveAll(t => t.GamerID == display.GamerID);
+        gamerDisplayList.Add(display);
+    }
+
+    public void RenewGamerDisplay()
+    {
+        if (gamerDisplayList.Count == 0)
+        {
+            return;
+        }
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.GamerSimpleDisplayRenew, null);
     }
 }

@@ -253,7 +253,7 @@ namespace chat
             if (chatMsg.CreateTimeLong != 0)
                 chatMsg.CreateTime = DateTimeHelper.CreateTimeByTimeStamp(chatMsg.CreateTimeLong);
             GameObject newDailog = null;
-            if (chatMsg.Mode == ChatMode.OnlyText)
+            if (chatMsg.Mode == ChatMode.Text)
             {
                 // Own messages use the right-hand prefab and others use the left. The same rule
                 // holds for every mode.
