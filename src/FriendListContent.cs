@@ -170,7 +170,7 @@ public class FriendListContent : MonoBehaviour
 
         // The third argument is true when no gift has been sent to this friend yet, since
         // SendGiftList holds the IDs already sent to.
-        List<SocialGamer_UI> listSocialGamer_UI = list.Select(d => new SocialGamer_UI(d, IsDeleteMode ? SocialGamerStatus.DeleteMode : SocialGamerStatus.Noemal, !giftList.Has(id => id == d.GamerID))).ToList();
+        List<SocialGamer_UI> listSocialGamer_UI = list.Select(d => new SocialGamer_UI(d, IsDeleteMode ? SocialGamerStatus.Delete : SocialGamerStatus.Friend, !giftList.Has(id => id == d.GamerID))).ToList();
 
         if (IsDeleteMode)
         {
@@ -229,7 +229,7 @@ public class FriendListContent : MonoBehaviour
                 // cache stores Guids.
                 var socialGamer = LocalCache.Gamer.SocialData.FriendList.Find(f => f.GamerID.ToString() == gamerID);
                 if (socialGamer == null) continue;
-                var socialGamer_UI = new SocialGamer_UI(socialGamer, IsDeleteMode ? SocialGamerStatus.DeleteMode : SocialGamerStatus.Noemal, !giftList.Has(id => id.ToString() == gamerID));
+                var socialGamer_UI = new SocialGamer_UI(socialGamer, IsDeleteMode ? SocialGamerStatus.Delete : SocialGamerStatus.Friend, !giftList.Has(id => id.ToString() == gamerID));
 
                 item.SetData(socialGamer_UI);
             }
@@ -244,7 +244,7 @@ public class FriendListContent : MonoBehaviour
     {
         List<SocialGamer> list = LocalCache.Gamer.SocialData.FriendList;
         List<Guid> giftList = LocalCache.Gamer.SocialData.SendGiftList;
-        List<SocialGamer_UI> listSocialGamer_UI = list.Select(d => new SocialGamer_UI(d, IsDeleteMode ? SocialGamerStatus.DeleteMode : SocialGamerStatus.Noemal, !giftList.Has(id => id == d.GamerID))).ToList();
+        List<SocialGamer_UI> listSocialGamer_UI = list.Select(d => new SocialGamer_UI(d, IsDeleteMode ? SocialGamerStatus.Delete : SocialGamerStatus.Friend, !giftList.Has(id => id == d.GamerID))).ToList();
 
         if (IsDeleteMode)
         {

@@ -175,8 +175,9 @@ public static class GuildDispatcher
         List<GuildGamerDisplay> list = msg.Obj.Get<byte[]>(0).Deserialize<List<GuildGamerDisplay>>();
         list.ForEach(GuildCache.Instance.AddGuildGamerDisplay);
         GuildCache.Instance.RenewGamerDisplay();
+        // The event carries the ids of the gamers whose displays came.
         GameEvent evt = new GameEvent();
-        evt.addArgs(list);
+        evt.addArgs(list.ConvertAll(t => t.GamerID));
         MessageHelper.NotifyAll(msg, evt);
     }
 

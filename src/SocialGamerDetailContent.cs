@@ -459,9 +459,9 @@ public class SocialGamerDetailContent : EffectAnimator
     [Observer(GameLogType.GuildGamerDisplayQuery)]
     public void OnGuildGamerDisplayQuery(GameEvent evt)
     {
-        var ids = evt.GetObj<List<Guild>>(0);
+        var ids = evt.GetObj<List<Guid>>(0);
         if (ids == null || ids.Count <= 0) return;
-        var id = ids.Get<Guild>(0).ToString();
+        var id = ids.Get<Guid>(0).ToString();
         if (id != _curGamerID) return;
         if (!isActiveAndEnabled) return;
 

@@ -1,6 +1,7 @@
 namespace Destiny.Game
 {
     using System;
+    using System.Collections.Generic;
     using ProtoBuf;
 
     /// <summary>
@@ -29,5 +30,8 @@ namespace Destiny.Game
 
         [ProtoMember(7)]
         public string GuildName;
+
+        [ProtoMember(8)]
+        public List<int> DisplayValueList;
     }
 }

@@ -21,5 +21,8 @@ namespace Destiny.Game
 
         [ProtoMember(4)]
         public DateTime NextRefreshTime;
+
+        [ProtoMember(5)]
+        public ShadowHireType Type;
     }
 }

@@ -78,5 +78,11 @@ namespace Destiny.Game
                 LastLogoutTime = LastLogoutDate,
             };
         }
+
+        // Kept on the client: the slogan shown with the friend's heroes, and when the friend may
+        // be challenged again.
+        public string Slogan;
+
+        public DateTime NextFightDate;
     }
 }
