@@ -1,0 +1,23 @@
+using System;
+using Destiny.Framework;
+using Destiny.Game;
+using UnityEngine;
+
+// One running treasure map expedition: the map's name and its state.
+public class ExploreListItem : MonoBehaviour, IDataFill
+{
+    public UILabel TxtName;
+    public UILabel TxtStatus;
+
+    public Guid mapUniqueID;
+
+    public void SetData(object obj)
+    {
+        TreasuremapDisplay display = obj as TreasuremapDisplay;
+        if (display == null) return;
+        mapUniqueID = display.UniqueID;
+        TreasuremapSource source = SourceCache<TreasuremapSource>.GetSource(display.MapID);
+        if (TxtName != null) TxtName.text = source == null ? string.Empty : source.Name;
+        if (TxtStatus != null) TxtStatus.text = display.Status.ToString();
+    }
+}
