@@ -3,6 +3,7 @@ using System.Linq;
 using System;
 using UnityEngine;
 using Destiny.Framework;
+using Destiny.Game;
 
 /// <summary>
 /// Overloads differ by request type: the extension overloads taking a GameRequestType prepend the

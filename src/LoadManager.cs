@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Destiny.Framework;
+using Destiny.Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -129,6 +131,7 @@ public static class LoadManager
     private static void StartLoading(string sceneName, WindowType windowType, object[] vars)
     {
         _isLoading = true;
+        _currentTip = null;
         LoadSceneName = sceneName;
         if (windowType != WindowType.None)
         {
@@ -214,5 +217,52 @@ public static class LoadManager
         WindowRoot = null;
         PKRoot = null;
         GuildPointRoot = null;
+    }
+
+    private static LoadingTipSource _currentTip;
+
+    /// <summary>
+    /// The tip of the current load: one at random among those the gamer has unlocked, leaving out
+    /// the tips kept for a first visit.
+    /// </summary>
+    public static LoadingTipSource GetCurrentLoadingHeroData()
+    {
+        if (_currentTip == null)
+        {
+            List<LoadingTipSource> tips = SourceCache<LoadingTipSource>.GetSourceList().FindAll(tip =>
+                tip.ShowFirstTimeBattleID == 0 && tip.ShowFirstTimeZoneID == 0 && tip.ShowFirstTimeFuncionOpen == SystemType.None
+                && (tip.UnlockQuest == 0 || QuestHelper.HasRewardedQuest(tip.UnlockQuest))
+                && (tip.UnlockCampaign == 0 || LocalCache.Gamer.CampaignHistoryList.Exists(history => history.CampaignID == tip.UnlockCampaign)));
+            _currentTip = tips.Count == 0 ? null : tips[UnityEngine.Random.Range(0, tips.Count)];
+        }
+        return _currentTip;
+    }
+
+    public static string GetCurrentLoadingImg()
+    {
+        LoadingTipSource tip = GetCurrentLoadingHeroData();
+        return tip == null || string.IsNullOrEmpty(tip.ImgName) ? "Load_1" : tip.ImgName;
+    }
+
+    public static string GetCurrentLoadingTip()
+    {
+        LoadingTipSource tip = GetCurrentLoadingHeroData();
+        return tip == null ? string.Empty : tip.Tip;
+    }
+
+    /// <summary>
+    /// The art of the tip's fashion, else of its hero.
+    /// </summary>
+    public static string GetLoadingHeroOrFashionImg(LoadingTipSource tip)
+    {
+        if (tip != null && tip.FashionData != null)
+        {
+            return "WikiImg/Fashion/" + tip.FashionData.Img + "_Wiki";
+        }
+        if (tip != null && tip.HeroData != null && tip.HeroData.MobData != null)
+        {
+            return "WikiImg/" + tip.HeroData.MobData.Icon + "_Wiki";
+        }
+        return string.Empty;
     }
 }

@@ -33,7 +33,7 @@ public class NotificationMananger : MonoBehaviour
 
         // Push must be switched on both globally and by the saved setting (exactly 1); otherwise
         // queued reminders are dropped and nothing is scheduled.
-        var value = LocalStorage.Load<int>(LocalStorageType.PushSetting, string.Empty);
+        var value = (int)LocalStorage.Load<int>(LocalStorageType.PushSetting, string.Empty);
         if (value != 1)
         {
             notifications.Clear();

@@ -9,6 +9,7 @@ namespace Destiny.Framework
     {
         zhCN,
         enUS,
-        zhTW
+        zhTW,
+        Default
     }
 }

@@ -31,6 +31,7 @@ namespace Destiny.Game
     /// <summary>
     /// 记录每个目标的操作
     /// </summary>
+    [ProtoContract]
     public class OperatorLog
     {
         /// <summary>

@@ -38,4 +38,10 @@ public class CriAtomSource : MonoBehaviour
     {
         paused = pause;
     }
+
+    public void Play(string cueName)
+    {
+        this.cueName = cueName;
+        Play();
+    }
 }
