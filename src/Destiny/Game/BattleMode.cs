@@ -13,6 +13,7 @@ namespace Destiny.Game
         Defence,
         FollowAttack,
         QTE,
-        FixStone
+        FixStone,
+        PVP
     }
 }
