@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Destiny.Framework;
 using Destiny.Game;
 
 /// <summary>

@@ -17,7 +17,7 @@ public static class TranslationHelper
     /// <param name="str"></param>
     /// <returns></returns>
 
-    public static string Translate(string str)
+    public static string Translate(this string str)
     {
         // The bundled table loads on the first call. The field is set before loading, so if the
         // asset is missing, later calls see an empty table and return keys unchanged without

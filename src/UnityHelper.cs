@@ -182,7 +182,7 @@ public static class UnityHelper
                 go.gameObject.SetActive(isActive);
         }
     }
-    public static void SetGOActive(GameObject go, bool isActive)
+    public static void SetGOActive(this GameObject go, bool isActive)
     {
         if (go == null) { return; }
         if (isActive)

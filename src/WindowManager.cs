@@ -38,7 +38,7 @@ public static class WindowManager
             CacheManager.WindowManager_windowCache = value;
         }
     }
-    public static bool OpenWindow(WindowType windowType, bool isNoDependent, params object[] vars)
+    public static bool OpenWindow(WindowType windowType, bool isNoDependent = false, params object[] vars)
     {
         if (IsWindowClosed(windowType)) return false;
 

@@ -129,5 +129,15 @@ namespace Destiny.Framework
             types.Add(method.ReturnType);
             return Delegate.CreateDelegate(Expression.GetDelegateType(types.ToArray()), target, method);
         }
+
+        public static int ToInt(this bool value)
+        {
+            return value ? 1 : 0;
+        }
+
+        public static byte ToByte(this Enum value)
+        {
+            return Convert.ToByte(value);
+        }
     }
 }

@@ -15,5 +15,14 @@ namespace Destiny.Framework
             }
             return text.Split(new string[] { separator }, StringSplitOptions.TrimEntries);
         }
+
+        /// <summary>
+        /// The text as a number, or defaultValue when it is not one.
+        /// </summary>
+        public static int SafeToInt(this string text, int defaultValue = 0)
+        {
+            int value;
+            return int.TryParse(text, out value) ? value : defaultValue;
+        }
     }
 }

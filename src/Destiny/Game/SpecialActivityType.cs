@@ -1,7 +1,7 @@
 namespace Destiny.Game
 {
   /// <summary>
-  /// Normal = 0 is the default; MiJing = 1, and the run ends at RMBBuyRMB = 13.
+  /// Normal = 0 is the default; MiJing = 1, RMBBuyRMB = 13, then the later activities.
   /// </summary>
   public enum SpecialActivityType
   {
@@ -18,6 +18,10 @@ namespace Destiny.Game
     CopyDropActivity,
     LoopReward,
     OnlyShow,
-    RMBBuyRMB
+    RMBBuyRMB,
+    AchievementPiont,
+    DragonTrain,
+    VIPGiftAndDailyCharge,
+    VallyRecharge
   }
 }

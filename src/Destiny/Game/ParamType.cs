@@ -1,0 +1,10 @@
+namespace Destiny.Game
+{
+    /// <summary>
+    /// Positions of the arguments of a game event.
+    /// </summary>
+    public enum ParamType
+    {
+        VIPExp
+    }
+}
