@@ -18,5 +18,15 @@ namespace Destiny.Game
         public ItemSource Data { get { return SourceCache<ItemSource>.GetSource(this.ItemID); } }
 
         public bool IsEquip { get { return Data != null && Data.Type == ItemType.Equip; } }
+
+        public Item()
+        {
+        }
+
+        public Item(int itemID, int number)
+        {
+            this.ItemID = itemID;
+            this.Number = number;
+        }
     }
 }
