@@ -215,7 +215,7 @@ public class LotteryBoard : MonoBehaviour, IDataFill
         var itemEnough = display.ItemID > 0 && ItemHelper.GetItemNumber( LocalCache.Gamer.ItemList, display.ItemID ) >= cost;
         //GamerProperty数据（包括消耗Framgment）是否足够
         var gameEnough = false;
-        if ( !isfree && display.CostType != GameValueType.None )
+        if ( !isfree && display.CostType != GameValueType.Unknown )
         {
             var gv = new GameValue() { Type = display.CostType, Value = cost };
             gameEnough = GamerValidateHelper.ValidateCost( LocalCache.Gamer, gv );
@@ -240,7 +240,7 @@ public class LotteryBoard : MonoBehaviour, IDataFill
         }
         else
         {
-            if ( display.CostType == GameValueType.None )
+            if ( display.CostType == GameValueType.Unknown )
             {
                 UIManager.ShowTransMessage( this, "Msg_LotteryNotEnough" );
             }

@@ -1,6 +1,7 @@
 #region
 
 using UnityEngine;
+using Destiny.Game;
 
 #endregion
 

@@ -18,7 +18,7 @@ public static class LotteryHelper
     /// <summary>
     /// 获取下次免费抽奖时间
     /// </summary>
-    public static DateTime GetNextFreeDrawTime(int lotteryID, int drawTimes)
+    public static DateTime GetNextFreeDrawTime(int lotteryID, int drawTimes = 1)
     {
         List<LotteryFreeDrawTime> freeTimeList = LocalCache.Gamer.LotteryData.NextFreeDrawTime;
         LotteryFreeDrawTime freeTime = freeTimeList.Find(d => d.LotteryID == lotteryID && d.DrawTimes == drawTimes);
@@ -77,7 +77,7 @@ public static class LotteryHelper
 
         // Material payment returned early above. Reaching here means no material was affordable or
         // none were configured.
-        if (drawConfig.CostType == ValueType.None)
+        if (drawConfig.CostType == GameValueType.Unknown)
         {
             return;
         }
@@ -126,7 +126,7 @@ public static class LotteryHelper
             }
         }
 
-        if (drawConfig.CostType == ValueType.None)
+        if (drawConfig.CostType == GameValueType.Unknown)
         {
             return;
         }

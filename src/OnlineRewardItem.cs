@@ -86,7 +86,7 @@ public class OnlineRewardItem : MonoBehaviour
 			//名字
 			txtName.text = item.Data.Name.Length <= 5 ? item.Data.Name : item.Data.Name.ToTruncat(4);
 		}
-		else if (rewardConfig.ValueType != GameValueType.None)
+		else if (rewardConfig.ValueType != GameValueType.Unknown)
 		{
 			iconItem.SetGameValue(new GameValue() { Type = rewardConfig.ValueType, Value = rewardConfig.Number });
 			txtName.text = UnityHelper.EnumToString(rewardConfig.ValueType).Translate();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Destiny.Framework;
 using Destiny.Game;
 using System.Collections.Generic;
 using System;

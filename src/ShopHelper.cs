@@ -77,7 +77,7 @@ public static class ShopHelper
         {
             Shop shop = LocalCache.Gamer.ShopList[count];
 
-            if (shop.Data.DisplayType == ShopDisplayType.None)
+            if (shop.Data.DisplayType == ShopDisplayType.Always)
             {
                 //显示
                 if ((shop.Data.StartTime == 0 && shop.Data.EndTime == 0) || DateTimeHelper.IsBetween(TimeHelper.GetServerTime(), shop.Data.StartTime, shop.Data.EndTime))
@@ -123,7 +123,7 @@ public static class ShopHelper
         for (count = 0; count < sourceCount; count++)
         {
             ShopSource shop = shopSource[count];
-            if (shop.DisplayType != ShopDisplayType.None)
+            if (shop.DisplayType != ShopDisplayType.Always)
             {
                 continue;
             }

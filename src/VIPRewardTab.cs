@@ -156,7 +156,7 @@ public class VIPRewardTab : MonoBehaviour
             if (data.ItemList.Count > index)
             {
                 var subData = data.ItemList.Get(index);
-                if (subData.ValueType != GameValueType.Item)
+                if (subData.ValueType != GameValueType.Unknown)
                 {
                     item.SetGameValue(new GameValue() { Type = subData.ValueType, Value = subData.Number });
                 }

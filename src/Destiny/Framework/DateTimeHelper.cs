@@ -199,7 +199,7 @@ namespace  Destiny.Framework
             }
             return sb.ToString();
         }
-        public static DateTime GetWeekDay(this DateTime date, DayOfWeek dow, int lastOrNext, bool includeToday)
+        public static DateTime GetWeekDay(this DateTime date, DayOfWeek dow, int lastOrNext, bool includeToday = false)
         {
             if (date.DayOfWeek == dow && includeToday)
             {

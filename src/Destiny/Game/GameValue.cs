@@ -29,5 +29,10 @@ namespace Destiny.Game
             this.Value = value;
             this.Bonus = bonus;
         }
+
+        /// <summary>
+        /// Where a gain came from, while it waits in LocalCache.CacehGainValue to be shown.
+        /// </summary>
+        public DepositType DepositType;
     }
 }

@@ -45,5 +45,10 @@ namespace Destiny.Game
         public List<Guid> SpecialActivityList = new List<Guid>();
 
         public LotterySource Data { get { return SourceCache<LotterySource>.GetSource(this.LotteryID); } }
+
+        /// <summary>
+        /// The gamer has reached the draw's lowest level.
+        /// </summary>
+        public bool IsOverLevel { get { return this.Data != null && LocalCache.Gamer.Level >= this.Data.MinLevel; } }
     }
 }

@@ -14,5 +14,8 @@ namespace Destiny.Game
 
         [ProtoMember(2)]
         public DateTime EndTime;
+
+        [ProtoMember(3)]
+        public DateTime StartTime;
     }
 }

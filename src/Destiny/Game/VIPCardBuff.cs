@@ -13,5 +13,15 @@ namespace Destiny.Game
 
         [ProtoMember(2)]
         public int Value;
+
+        public VIPCardBuff()
+        {
+        }
+
+        public VIPCardBuff(VIPBuffType type, int value)
+        {
+            this.Type = type;
+            this.Value = value;
+        }
     }
 }
