@@ -158,10 +158,5 @@ namespace Destiny.Game
             _instance = new BattleCache();
         }
 
-        /// <summary>
-        /// The town screen to come back to, and whether a move into a town is under way.
-        /// </summary>
-        public int LastTownMapIndex;
-        public bool MovingToTown;
     }
 }

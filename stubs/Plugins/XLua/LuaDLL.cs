@@ -21,110 +21,114 @@ namespace XLua
     }
 }
 
-namespace XLua.LuaDLL
+namespace XLua
 {
-    /// <summary>A C# function Lua can call: reads its arguments from the stack of L, returns how many results it pushed.</summary>
-    public delegate int lua_CSFunction(IntPtr L);
-
-    public static class Lua
+    // A class, not a namespace, so the wrappers' `LuaDLL.lua_CSFunction` resolves through `using XLua;`.
+    public static class LuaDLL
     {
-        static KeraLua.Lua State(IntPtr L)
-        {
-            return KeraLua.Lua.FromIntPtr(L);
-        }
+        /// <summary>A C# function Lua can call: reads its arguments from the stack of L, returns how many results it pushed.</summary>
+        public delegate int lua_CSFunction(IntPtr L);
 
-        public static int luaL_error(IntPtr L, string message)
+        public static class Lua
         {
-            var state = State(L);
-            state.PushString(message);
-            return state.Error();
-        }
+            static KeraLua.Lua State(IntPtr L)
+            {
+                return KeraLua.Lua.FromIntPtr(L);
+            }
 
-        public static int lua_gettop(IntPtr L)
-        {
-            return State(L).GetTop();
-        }
+            public static int luaL_error(IntPtr L, string message)
+            {
+                var state = State(L);
+                state.PushString(message);
+                return state.Error();
+            }
 
-        public static void lua_settop(IntPtr L, int index)
-        {
-            State(L).SetTop(index);
-        }
+            public static int lua_gettop(IntPtr L)
+            {
+                return State(L).GetTop();
+            }
 
-        public static LuaTypes lua_type(IntPtr L, int index)
-        {
-            return (LuaTypes)State(L).Type(index);
-        }
+            public static void lua_settop(IntPtr L, int index)
+            {
+                State(L).SetTop(index);
+            }
 
-        public static bool lua_isnil(IntPtr L, int index)
-        {
-            return State(L).IsNil(index);
-        }
+            public static LuaTypes lua_type(IntPtr L, int index)
+            {
+                return (LuaTypes)State(L).Type(index);
+            }
 
-        public static int lua_pcall(IntPtr L, int nArgs, int nResults, int errorFunction)
-        {
-            return (int)State(L).PCall(nArgs, nResults, errorFunction);
-        }
+            public static bool lua_isnil(IntPtr L, int index)
+            {
+                return State(L).IsNil(index);
+            }
 
-        public static void lua_pushboolean(IntPtr L, bool value)
-        {
-            State(L).PushBoolean(value);
-        }
+            public static int lua_pcall(IntPtr L, int nArgs, int nResults, int errorFunction)
+            {
+                return (int)State(L).PCall(nArgs, nResults, errorFunction);
+            }
 
-        public static bool lua_toboolean(IntPtr L, int index)
-        {
-            return State(L).ToBoolean(index);
-        }
+            public static void lua_pushboolean(IntPtr L, bool value)
+            {
+                State(L).PushBoolean(value);
+            }
 
-        public static void lua_pushnumber(IntPtr L, double number)
-        {
-            State(L).PushNumber(number);
-        }
+            public static bool lua_toboolean(IntPtr L, int index)
+            {
+                return State(L).ToBoolean(index);
+            }
 
-        public static double lua_tonumber(IntPtr L, int index)
-        {
-            return State(L).ToNumber(index);
-        }
+            public static void lua_pushnumber(IntPtr L, double number)
+            {
+                State(L).PushNumber(number);
+            }
 
-        public static void lua_pushstring(IntPtr L, string text)
-        {
-            State(L).PushString(text);
-        }
+            public static double lua_tonumber(IntPtr L, int index)
+            {
+                return State(L).ToNumber(index);
+            }
 
-        public static string lua_tostring(IntPtr L, int index)
-        {
-            return State(L).ToString(index, false);
-        }
+            public static void lua_pushstring(IntPtr L, string text)
+            {
+                State(L).PushString(text);
+            }
 
-        public static void xlua_pushinteger(IntPtr L, int value)
-        {
-            State(L).PushInteger(value);
-        }
+            public static string lua_tostring(IntPtr L, int index)
+            {
+                return State(L).ToString(index, false);
+            }
 
-        /// <summary>The integer at index; a float number is truncated, as xLua's helper does.</summary>
-        public static int xlua_tointeger(IntPtr L, int index)
-        {
-            var state = State(L);
-            return state.IsInteger(index) ? (int)state.ToInteger(index) : (int)state.ToNumber(index);
-        }
+            public static void xlua_pushinteger(IntPtr L, int value)
+            {
+                State(L).PushInteger(value);
+            }
 
-        public static bool xlua_is_eq_str(IntPtr L, int index, string text)
-        {
-            var state = State(L);
-            return state.Type(index) == LuaType.String && state.ToString(index, false) == text;
-        }
+            /// <summary>The integer at index; a float number is truncated, as xLua's helper does.</summary>
+            public static int xlua_tointeger(IntPtr L, int index)
+            {
+                var state = State(L);
+                return state.IsInteger(index) ? (int)state.ToInteger(index) : (int)state.ToNumber(index);
+            }
 
-        /// <summary>Pushes the registry value kept under reference.</summary>
-        public static void lua_getref(IntPtr L, int reference)
-        {
-            State(L).RawGetInteger(LuaRegistry.Index, reference);
-        }
+            public static bool xlua_is_eq_str(IntPtr L, int index, string text)
+            {
+                var state = State(L);
+                return state.Type(index) == LuaType.String && state.ToString(index, false) == text;
+            }
 
-        /// <summary>Pushes the error handler kept under reference and returns its stack index.</summary>
-        public static int load_error_func(IntPtr L, int reference)
-        {
-            var state = State(L);
-            state.RawGetInteger(LuaRegistry.Index, reference);
-            return state.GetTop();
+            /// <summary>Pushes the registry value kept under reference.</summary>
+            public static void lua_getref(IntPtr L, int reference)
+            {
+                State(L).RawGetInteger(LuaRegistry.Index, reference);
+            }
+
+            /// <summary>Pushes the error handler kept under reference and returns its stack index.</summary>
+            public static int load_error_func(IntPtr L, int reference)
+            {
+                var state = State(L);
+                state.RawGetInteger(LuaRegistry.Index, reference);
+                return state.GetTop();
+            }
         }
     }
 }
