@@ -2,7 +2,7 @@
 // three tables on the stack (methods, getters, setters), a class registration three more (class, getters, setters).
 using System;
 using KeraLua;
-using XLua.LuaDLL;
+using static XLua.LuaDLL;
 
 namespace XLua
 {
