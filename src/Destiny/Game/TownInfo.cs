@@ -4,15 +4,18 @@ using ProtoBuf;
 namespace Destiny.Game
 {
     /// <summary>
-    /// The town the gamer entered (reply to TownEnter): its ID and the groups its town battle starts with.
+    /// The town the server puts the gamer in.
     /// </summary>
     [ProtoContract]
     public class TownInfo
     {
         [ProtoMember(1)]
-        public int TownID { get; set; }
+        public int TownID;
 
+        /// <summary>
+        /// The gamers in the town, for the battle the client builds to walk it.
+        /// </summary>
         [ProtoMember(2)]
-        public List<GamerGroup> GroupList { get; set; } = new List<GamerGroup>();
+        public List<BattleGroupInfo> GroupList = new List<BattleGroupInfo>();
     }
 }
