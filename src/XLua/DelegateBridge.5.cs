@@ -30,8 +30,14 @@ namespace XLua
             }
         }
 
-        // TestOutDelegate: the out double and the ref string come back as the second and third results.
-        public int SystemInt32(HotfixCalc p0, int p1, out double p2, ref string p3)
+        // TestOutDelegate and the hot-fix delegates of its shape: the out double and the ref string come back
+        // as the second and third results.
+        public int SystemInt32(object p0, int p1, out double p2, ref string p3)
+        {
+            return SystemInt32(p0, p1, out p2, ref p3, null);
+        }
+
+        public int SystemInt32(object p0, int p1, out double p2, ref string p3, object p4)
         {
             lock (luaEnv.luaEnvLock)
             {
@@ -42,7 +48,8 @@ namespace XLua
                 translator.PushAny(L, p0);
                 LuaAPI.xlua_pushinteger(L, p1);
                 LuaAPI.lua_pushstring(L, p3);
-                int __gen_error = LuaAPI.lua_pcall(L, 3, 3, errFunc);
+                translator.PushAny(L, p4);
+                int __gen_error = LuaAPI.lua_pcall(L, 4, 3, errFunc);
                 if (__gen_error != 0)
                     luaEnv.ThrowExceptionFromError(errFunc - 1);
                 int __gen_ret = LuaAPI.xlua_tointeger(L, errFunc + 1);
@@ -116,16 +123,6 @@ namespace XLua
         public UnityEngine.Vector3 UnityEngineVector3(object p0)
         {
             return CallLua<UnityEngine.Vector3>(new object[] { p0 });
-        }
-
-        public int SystemInt32(object p0, int p1, outdouble p2, refstring p3)
-        {
-            return CallLua<int>(new object[] { p0, p1, p2, p3 });
-        }
-
-        public int SystemInt32(object p0, int p1, outdouble p2, refstring p3, object p4)
-        {
-            return CallLua<int>(new object[] { p0, p1, p2, p3, p4 });
         }
 
         public UnityEngine.GameObject UnityEngineGameObject(StructTest p0, int p1, object p2)
