@@ -31,11 +31,7 @@ namespace Destiny.Game
         }
 
         /// <summary>
-<<<<<<< HEAD
-        /// Where a gain came from, while it waits in LocalCache.CacehGainValue to be shown.
-=======
         /// Where the value came from, when the client records a gain; not sent.
->>>>>>> main
         /// </summary>
         public DepositType DepositType;
     }

@@ -19,21 +19,12 @@ namespace Destiny.Game
 
         public bool IsEquip { get { return Data != null && Data.Type == ItemType.Equip; } }
 
-<<<<<<< HEAD
-=======
         public MoJingSource MoJingData { get { return SourceCache<MoJingSource>.GetSource(this.ItemID); } }
 
->>>>>>> main
         public Item()
         {
         }
 
-<<<<<<< HEAD
-        public Item(int itemID, int number)
-        {
-            this.ItemID = itemID;
-            this.Number = number;
-=======
         public Item(int itemID, int number = 1)
         {
             ItemID = itemID;
@@ -45,7 +36,6 @@ namespace Destiny.Game
         /// </summary>
         public Item(ItemSource source) : this(source.ItemID)
         {
->>>>>>> main
         }
     }
 }
