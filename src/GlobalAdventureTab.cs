@@ -144,7 +144,7 @@ public class GlobalAdventureTab : MonoBehaviour
         DrawConfig drawConfig = display.Data != null ? display.Data.DrawConfigList.Find(c => c.Times == 1) : null;
         Item cost = null;
         GameValue value = null;
-        LotteryHelper.GetDrawLotteryCost(LocalCache.Gamer, display, drawConfig, out cost, out value);
+        LotteryHelper.GetDrawLotteryCost(LocalCache.Gamer, display, drawConfig, ref cost, ref value);
         if (cost != null)
         {
             btnGoAdventure.txtCost.text = MathHelper.ToDigital(cost.Number);

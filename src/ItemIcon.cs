@@ -202,4 +202,9 @@ public class ItemIcon : MonoBehaviour, IDataFill
         else if (Value != null)
             Tip.ShowGameValeTips(Value, go, tipPosition);
     }
+
+    /// <summary>
+    /// The item shown, 0 when the icon shows a game value or nothing.
+    /// </summary>
+    public int ItemID { get { return Item == null ? 0 : Item.ItemID; } }
 }

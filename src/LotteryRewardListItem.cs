@@ -82,7 +82,7 @@ public class LotteryRewardListItem : MonoBehaviour
                 var drop = CollectionHelper.Get(dropList, i);
                 UnityHelper.SetGOActive(icon, true);
                 icon.SetData(drop.ToItem());
-                icon.SetItemNumber(drop.Number);
+                icon.SetItemNumber(drop.Number.ToString());
                 len++;
             }
             else

@@ -135,5 +135,15 @@ namespace Destiny.Framework
         {
             return table != null && key != null && table.Remove(key);
         }
+
+        private static readonly Random shuffleRandom = new Random();
+
+        /// <summary>
+        /// A copy of the list in random order.
+        /// </summary>
+        public static List<T> Shuffle<T>(this List<T> list)
+        {
+            return list.OrderBy(t => shuffleRandom.Next()).ToList();
+        }
     }
 }

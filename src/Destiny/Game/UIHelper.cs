@@ -372,7 +372,7 @@ namespace Destiny.Game
             }
         }
 
-        public static string GetRankTextColor(Rarity rarity)
+        public static string GetRankTextColor(this Rarity rarity)
         {
             // Unknown is shown like Common; Heirloom and every other remaining rarity share the
             // same orange.
