@@ -32,5 +32,23 @@ namespace Destiny.Game
                 _sourceTable.Renew(source.CalculationID, source);
             }
         }
+
+        /// <summary>
+        /// Level to total experience of the table of that kind (for VIP, the recharge a level needs); null without one.
+        /// </summary>
+        public Dictionary<int, int> GetExpTable(ExpType type)
+        {
+            ExpSource source = SourceCache<ExpSource>.GetSourceList().Find(t => t.Type == type);
+            if (source == null)
+            {
+                return null;
+            }
+            Dictionary<int, int> table = new Dictionary<int, int>();
+            foreach (LevelExp levelExp in source.ExpTable)
+            {
+                table.Renew(levelExp.Level, levelExp.TotalValue);
+            }
+            return table;
+        }
     }
 }
