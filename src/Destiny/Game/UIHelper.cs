@@ -171,7 +171,7 @@ namespace Destiny.Game
             return spriteName;
         }
 
-        public static void SetIcon(this UISprite sp, string iconName, string defaultIcon, int width = 0, int height = 0)
+        public static void SetIcon(this UISprite sp, string iconName, string defaultIcon = "", int width = 0, int height = 0)
         {
             // A null sprite or a sprite without an atlas is left untouched.
             if (sp == null || sp.atlas == null)
