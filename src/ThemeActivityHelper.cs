@@ -103,7 +103,7 @@ public static class ThemeActivityHelper
         return progress != null && progress.ObjectiveList.All(t => t.IsComplete);
     }
     // 验证 group 是否领取
-    public static bool IsDailyActivityReward(DailyActivityGroup group)
+    public static bool IsDailyActivityReward(this DailyActivityGroup group)
     {
         var progress = LocalCache.Gamer.DailyActivityData.ProgressList.Find(t => t.Group == group.Group);
         if (progress == null)
