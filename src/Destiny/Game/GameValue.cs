@@ -23,10 +23,10 @@ namespace Destiny.Game
         {
         }
 
-        public GameValue(GameValueType type, int value, double bonus = 0)
+        public GameValue(GameValueType type, double value, double bonus = 0)
         {
             this.Type = type;
-            this.Value = value;
+            this.Value = (int)value;
             this.Bonus = bonus;
         }
 

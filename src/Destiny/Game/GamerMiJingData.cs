@@ -18,5 +18,8 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public int DailyForgeTreasureKeyTimes;
+
+        [ProtoMember(4)]
+        public List<MiJingHistory> SingleHistoryList = new List<MiJingHistory>();
     }
 }

@@ -224,5 +224,13 @@ namespace Destiny.Game
                 return SourceCache<MoJingSource>.GetSource(this.MoJingID);
             }
         }
+
+        /// <summary>
+        /// The fighting power this equip gives, as FightingHelper computes it.
+        /// </summary>
+        public int GetCalFighting()
+        {
+            return FightingHelper.GetFighting(this);
+        }
     }
 }
