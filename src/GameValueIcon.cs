@@ -95,7 +95,7 @@ public class GameValueIcon : MonoBehaviour, IDataFill {
 		{
 		    string rst = GamerHelper.ShowGameValueTips(ValueData);
             if (!string.IsNullOrEmpty(rst))
-                Tip.ShowGameValeTips(ValueData, go);
+                Tip.ShowGameValeTips(ValueData, go, TipPosition.Normal);
 		}
 		else
 		{
