@@ -20,6 +20,9 @@ namespace Destiny.Game
         public int DailyForgeTreasureKeyTimes;
 
         [ProtoMember(4)]
+        public AutoMiJingData AutoMiJingData = new AutoMiJingData();
+
+        [ProtoMember(5)]
         public List<MiJingHistory> SingleHistoryList = new List<MiJingHistory>();
     }
 }
