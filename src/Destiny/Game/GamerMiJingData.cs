@@ -21,5 +21,8 @@ namespace Destiny.Game
 
         [ProtoMember(4)]
         public AutoMiJingData AutoMiJingData = new AutoMiJingData();
+
+        [ProtoMember(5)]
+        public List<MiJingHistory> SingleHistoryList = new List<MiJingHistory>();
     }
 }
