@@ -1,0 +1,38 @@
+using Destiny.Game;
+using UnityEngine;
+
+/// <summary>
+/// Breaking through to the next technology rank: the technology level it needs, and the button,
+/// enabled once the level is reached.
+/// </summary>
+public class TechnologyBreachBoard : MonoBehaviour
+{
+    public UILabel TxtRequire;
+    public GameObject BtnBreach;
+    /// <summary>
+    /// The breakthrough effect, shown while it plays.
+    /// </summary>
+    public GameObject EffectObj;
+
+    public bool HasEffect
+    {
+        get { return EffectObj != null && EffectObj.activeInHierarchy; }
+    }
+
+    void Start()
+    {
+        UIEventListener.Get(BtnBreach).onClick = OnBreachClick;
+    }
+
+    public void RenewData()
+    {
+        int requireLevel = FormulaHelper.GetTechUpgradeRankRequireLevel(LocalCache.Gamer.TechData.Rank + 1);
+        UIHelper.SetTransFormat(TxtRequire, "Msg_XYKJDJ", requireLevel);
+        BtnBreach.SetButtonEnable(LocalCache.Gamer.TechData.TechLevel >= requireLevel);
+    }
+
+    void OnBreachClick(GameObject go)
+    {
+        ClientHelper.SendRequest(this, GameRequestType.TechnologyUpgradeRank);
+    }
+}
