@@ -221,12 +221,27 @@ public static class LoadManager
 
     private static LoadingTipSource _currentTip;
 
+    private static SystemType _firstSystemType = SystemType.None;
+
+    /// <summary>
+    /// A system just opened: the next load of the zone map shows the tip kept for it.
+    /// </summary>
+    public static void SetFirstSystemType(SystemType type)
+    {
+        _firstSystemType = type;
+    }
+
     /// <summary>
     /// The tip of the current load: one at random among those the gamer has unlocked, leaving out
     /// the tips kept for a first visit.
     /// </summary>
     public static LoadingTipSource GetCurrentLoadingHeroData()
     {
+        if (_currentTip == null && _firstSystemType != SystemType.None && LoadSceneName == SceneType.Zone.ToString())
+        {
+            _currentTip = SourceCache<LoadingTipSource>.GetSourceList().Find(tip => tip.ShowFirstTimeFuncionOpen == _firstSystemType);
+            _firstSystemType = SystemType.None;
+        }
         if (_currentTip == null)
         {
             List<LoadingTipSource> tips = SourceCache<LoadingTipSource>.GetSourceList().FindAll(tip =>

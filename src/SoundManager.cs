@@ -802,7 +802,7 @@ public class SoundManager : MonoBehaviour {
 	/// BGMのボリュームをフェードさせる
 	/// </summary>
 	/// <param name="volume">Volume.</param>
-	public void FadeForUniqueMusic(float volume) {
+	public void FadeForUniqueMusic(float volume = 1f) {
 			// Only sets the target; DoFadeMusic moves toward it a step per update.
 			masterFadeDestVolume = volume;
 	}
@@ -823,7 +823,7 @@ public class SoundManager : MonoBehaviour {
 		}
 	}
 	
-	public void FadeForUniqueSoundAll(float volume) {
+	public void FadeForUniqueSoundAll(float volume = 1f) {
 		// Only a target of 0 has an effect: it stops every tracked sound. Other values change
 		// nothing.
 		if (volume == 0) {

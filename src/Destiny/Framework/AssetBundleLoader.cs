@@ -7,8 +7,9 @@ namespace Destiny.Framework
     /// <summary>
     /// Loads assets by their Resources path: from a downloaded bundle when bundles are enabled and
     /// the bundle list names one for the path, else from Resources; and makes copies of prefabs.
+    /// A component on a kept object: callers hand it on where a MonoBehaviour is asked for.
     /// </summary>
-    public class AssetBundleLoader
+    public class AssetBundleLoader : MonoBehaviour
     {
         /// <summary>
         /// Set by the server's version reply.
@@ -23,7 +24,9 @@ namespace Destiny.Framework
         {
             if (_instance == null)
             {
-                _instance = new AssetBundleLoader();
+                GameObject go = new GameObject("AssetBundleLoader");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                _instance = go.AddComponent<AssetBundleLoader>();
             }
             return _instance;
         }

@@ -17,5 +17,8 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public TreasuremapGamerStatus Status;
+
+        [ProtoMember(4)]
+        public DateTime ExpiredDate;
     }
 }
