@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
@@ -34,5 +35,10 @@ namespace Destiny.Game
 
         [ProtoMember(9)]
         public bool HasLeadNoStop { get; set; }
+
+        public AbilitySource AbilityData
+        {
+            get { return SourceCache<AbilitySource>.GetSource(AbilityID); }
+        }
     }
 }

@@ -111,5 +111,10 @@ namespace Destiny.Game
         public void Initialize()
         {
         }
+
+        public MobModelSource Model
+        {
+            get { return SourceCache<MobModelSource>.GetSource(MobModelID); }
+        }
     }
 }
