@@ -1,3 +1,4 @@
+using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Destiny;
+using Destiny.Framework;
 using Destiny.Game;
 using Destiny.Mijing;
 using UnityEngine;

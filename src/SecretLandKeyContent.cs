@@ -173,10 +173,10 @@ public class SecretLandKeyContent : WindowBase
 		}
 		// Keeps only Blue or higher rarity, highest first, at most six; for example nine
 		// qualifying drops show six.
-		List<Item> list3 = (from t in (from i in (from id in list2
+		List<Item> list3 = (from t in (from item in (from id in list2
 		select new Item(id, 1))
-		where i.Data.Rarity >= Rarity.Blue
-		select i).OrderByDescending((Item t) => t.Data.Rarity)
+		where item.Data.Rarity >= Rarity.Blue
+		select item).OrderByDescending((Item t) => t.Data.Rarity)
 		select t).Take(6).ToList<Item>();
 		UnityHelper.ReShow<DropItemIcon, Item>(this.list_drop, list3, new Func<int, DropItemIcon>(this._getItemDropIcon), null);
 		UnityHelper.RepositionUITable(this.transItemOuter.gameObject);

@@ -21,5 +21,17 @@ namespace Destiny.Game
 
         [ProtoMember(4)]
         public AutoMiJingData AutoMiJingData = new AutoMiJingData();
+
+        [ProtoMember(5)]
+        public List<MiJingHistory> SingleHistoryList = new List<MiJingHistory>();
+
+        [ProtoMember(6)]
+        public List<MiJingHistory> MultipleHistoryList = new List<MiJingHistory>();
+
+        [ProtoMember(7)]
+        public List<MiJingHistory> GuildHistoryList = new List<MiJingHistory>();
+
+        [ProtoMember(8)]
+        public List<MiJingBestRecord> BestRecordList = new List<MiJingBestRecord>();
     }
 }

@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
@@ -19,5 +20,10 @@ namespace Destiny.Game
 
         [ProtoMember(4)]
         public int Score;
+
+        [ProtoMember(5)]
+        public int CompleteDifficulty;
+
+        public MiJingSource Data { get { return SourceCache<MiJingSource>.GetSource(this.MiJingID); } }
     }
 }

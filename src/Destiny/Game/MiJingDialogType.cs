@@ -6,6 +6,8 @@ namespace Destiny.Game
         /// Normal is 0 and is the default dialog style.
         /// </summary>
         Normal,
-        HeadImage
+        HeadImage,
+        Inside,
+        Outside
     }
 }

@@ -17,5 +17,8 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public int DailyTimes;
+
+        [ProtoMember(4)]
+        public bool HasPickCard;
     }
 }

@@ -2,6 +2,7 @@ namespace Destiny.Game
 {
     using System;
     using System.Collections.Generic;
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
@@ -36,5 +37,10 @@ namespace Destiny.Game
 
         [ProtoMember(9)]
         public List<MiJingMemberScoreRecord> DailyRecordList = new List<MiJingMemberScoreRecord>();
+
+        [ProtoMember(10)]
+        public MiJingSlotType SlotType;
+
+        public TownSource TownData { get { return SourceCache<TownSource>.GetSource(this.TownID); } }
     }
 }

@@ -1,6 +1,7 @@
 namespace Destiny.Game
 {
     using System;
+    using System.Collections.Generic;
     using ProtoBuf;
 
     /// <summary>
@@ -17,5 +18,8 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public TreasuremapGamerStatus Status;
+
+        [ProtoMember(4)]
+        public List<int> HeroList = new List<int>();
     }
 }

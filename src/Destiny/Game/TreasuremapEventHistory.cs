@@ -51,5 +51,8 @@ namespace Destiny.Game
         public int StatusTimeChange;
 
         public TreasuremapEventSource Data { get { return SourceCache<TreasuremapEventSource>.GetSource(this.EventID); } }
+
+        [ProtoMember(14)]
+        public int TargetZone;
     }
 }

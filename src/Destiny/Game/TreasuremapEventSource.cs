@@ -34,5 +34,17 @@ namespace Destiny.Game
         public void Initialize()
         {
         }
+
+        [ProtoMember(5)]
+        public TreasuremapEventType Type { get; set; }
+
+        /// <summary>
+        /// Translated texts held in TextList under the tags "D", "WD" (won) and "LD" (lost).
+        /// </summary>
+        public string Description { get { return TranslateHelper.LoadText(this, "D"); } }
+
+        public string WinDescription { get { return TranslateHelper.LoadText(this, "WD"); } }
+
+        public string LoseDescription { get { return TranslateHelper.LoadText(this, "LD"); } }
     }
 }

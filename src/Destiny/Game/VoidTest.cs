@@ -17,5 +17,11 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public List<VoidTestBuffSale> BuffSaleList = new List<VoidTestBuffSale>();
+
+        [ProtoMember(4)]
+        public VoidTestChest Chest;
+
+        [ProtoMember(5)]
+        public bool HasPassed;
     }
 }

@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using System.Collections.Generic;
     using ProtoBuf;
 
     /// <summary>
@@ -19,5 +20,11 @@ namespace Destiny.Game
 
         [ProtoMember(4)]
         public BattleGamer BattleGamer;
+
+        [ProtoMember(5)]
+        public List<Ability> BuffList = new List<Ability>();
+
+        [ProtoMember(6)]
+        public int KillHeroNum;
     }
 }

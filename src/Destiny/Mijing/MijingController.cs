@@ -947,7 +947,7 @@ namespace Destiny.Mijing
 				if (a.gameObject.activeSelf == false && MijingCache.Instance.DictGamerIDToData.ContainsKey(gamerid))
 				{
 					MiJingGamer gamer = MijingCache.Instance.DictGamerIDToData[gamerid];
-					a.transform.position = new Vector3(gamer.X, 0, gamer.Y);
+					a.transform.position = new Vector3((float)gamer.X, 0, (float)gamer.Y);
 					MijingEffectFactory.CreateEffect("Region1/Battle/Effect/new/C_M_61_1", a.transform.position, 1.0f);
 					a.ShowPlayer(true);
 				}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
-using Logger = global::Logger;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 using Vector4 = UnityEngine.Vector4;
