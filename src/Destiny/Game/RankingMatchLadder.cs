@@ -4,11 +4,7 @@ namespace Destiny.Game
     using ProtoBuf;
 
     /// <summary>
-<<<<<<< HEAD
-    /// A gamer's place on the ranking match ladder: his score.
-=======
     /// A row of the ranking match (peak duel) ranking.
->>>>>>> main
     /// </summary>
     [ProtoContract]
     public class RankingMatchLadder : ILadder
@@ -26,16 +22,9 @@ namespace Destiny.Game
         public long CompareValue { get; set; }
 
         [ProtoMember(5)]
-<<<<<<< HEAD
-        public int Score { get; set; }
-
-        [ProtoMember(6)]
-        public GamerLadderDisplay Display { get; set; }
-=======
         public GamerLadderDisplay Display { get; set; }
 
         [ProtoMember(6)]
         public int Score { get; set; }
->>>>>>> main
     }
 }
