@@ -527,4 +527,10 @@ public static class DungeonsHelper
         SecretLandHistory secretLandHistory = DungeonsHelper.GetHistory(secretLandID, Guid.Empty);
         return DungeonsHelper.HasCompleteSecretLand(secretLandHistory);
     }
+
+    // Any history of the dungeon, whatever its instance.
+    public static SecretLandHistory GetHistory(int secretLandID)
+    {
+        return GetHistory(secretLandID, Guid.Empty);
+    }
 }

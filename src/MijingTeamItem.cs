@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Destiny.Framework;
 using Destiny.Game;
+using Destiny.Mijing;
 
 /// <summary>
 /// One team in the revive picker: gamer header plus hero items, selectable only when a hero is

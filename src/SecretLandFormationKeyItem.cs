@@ -33,7 +33,7 @@ public class SecretLandFormationKeyItem : MonoBehaviour
         }
     }
 
-    public void SetData(Item item)
+    public void SetData(Item item = null)
     {
         mItem = item;
 

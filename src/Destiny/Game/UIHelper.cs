@@ -460,7 +460,7 @@ namespace Destiny.Game
             return str;
         }
 
-        public static string GetMiJingDifficultyText(int difficulty)
+        public static string GetMiJingDifficultyText(this int difficulty)
         {
             difficulty = difficulty == 999 ? 0 : difficulty;
             string str = string.Empty;

@@ -392,7 +392,7 @@ namespace Destiny.Mijing
             var gamerID = LocalCache.Gamer.GamerID;
             if (LocalStorage.HasKey(LocalStorageType.MiJingDifficulty, key + gamerID))
             {
-                difficulty = LocalStorage.Load<int>(LocalStorageType.MiJingDifficulty, key + gamerID);
+                difficulty = (int)LocalStorage.Load<int>(LocalStorageType.MiJingDifficulty, key + gamerID);
             }
             return difficulty;
         }
@@ -539,7 +539,7 @@ namespace Destiny.Mijing
             // A variable missing from VarTable reads as 0.
             return v != null ? v.Value : 0;
         }
-        public static Color GetDifficultyColor(int difficulty)
+        public static Color GetDifficultyColor(this int difficulty)
         {
             switch (difficulty)
             {
@@ -560,7 +560,7 @@ namespace Destiny.Mijing
             }
         }
 
-        public static Color GetDifficultyShadowColor(int difficulty)
+        public static Color GetDifficultyShadowColor(this int difficulty)
         {
             switch (difficulty)
             {

@@ -40,5 +40,11 @@ namespace Destiny.Mijing
             go.transform.localPosition = localPos;
             return go.transform;
         }
+
+        // At the default place under the secret realm's NGUI root.
+        public static Transform CreateNGUI(string strPath)
+        {
+            return CreateNGUI(strPath, DefaultPos);
+        }
     }
 }
