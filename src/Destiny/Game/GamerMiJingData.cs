@@ -24,5 +24,14 @@ namespace Destiny.Game
 
         [ProtoMember(5)]
         public List<MiJingHistory> SingleHistoryList = new List<MiJingHistory>();
+
+        [ProtoMember(6)]
+        public List<MiJingHistory> MultipleHistoryList = new List<MiJingHistory>();
+
+        [ProtoMember(7)]
+        public List<MiJingHistory> GuildHistoryList = new List<MiJingHistory>();
+
+        [ProtoMember(8)]
+        public List<MiJingBestRecord> BestRecordList = new List<MiJingBestRecord>();
     }
 }

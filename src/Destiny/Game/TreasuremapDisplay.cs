@@ -1,6 +1,7 @@
 namespace Destiny.Game
 {
     using System;
+    using System.Collections.Generic;
     using ProtoBuf;
 
     /// <summary>
@@ -19,6 +20,10 @@ namespace Destiny.Game
         public TreasuremapGamerStatus Status;
 
         [ProtoMember(4)]
+<<<<<<< HEAD
         public DateTime ExpiredDate;
+=======
+        public List<int> HeroList = new List<int>();
+>>>>>>> p9b
     }
 }
