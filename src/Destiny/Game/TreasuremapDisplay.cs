@@ -20,10 +20,9 @@ namespace Destiny.Game
         public TreasuremapGamerStatus Status;
 
         [ProtoMember(4)]
-<<<<<<< HEAD
         public DateTime ExpiredDate;
-=======
+
+        [ProtoMember(5)]
         public List<int> HeroList = new List<int>();
->>>>>>> p9b
     }
 }
