@@ -10,7 +10,7 @@ namespace Destiny.Game
         /// <summary>
         /// What the gamer holds of a value type, 0 for a type the gamer does not keep.
         /// </summary>
-        public static int GetGameValue(LocalGamer gamer, GameValueType type)
+        public static int GetGameValue(this LocalGamer gamer, GameValueType type)
         {
             switch (type)
             {
