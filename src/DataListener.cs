@@ -1043,7 +1043,7 @@ public class DataListener : MonoBehaviour
     public void OnTeamCreate(GameEvent evt)
     {
         Team team = evt.GetObj<Team>(0);
-        WindowManager.OpenWindow(WindowType.Formation, false, (int)WordIndex.Team, team.SourceID,
+        WindowManager.OpenWindow(WindowType.Formation, false, (int)FormationType.Team, team.SourceID,
             TeamType.MiJing, team);
     }
 
@@ -1094,7 +1094,7 @@ public class DataListener : MonoBehaviour
         {
             WindowManager.CloseAllWindow(false);
             TowerManager.CloseBuild();
-			WindowManager.OpenWindow(WindowType.Formation, true, (int)WordIndex.Team, team.SourceID,
+			WindowManager.OpenWindow(WindowType.Formation, true, (int)FormationType.Team, team.SourceID,
 				team.Type, team);
         }
     }

@@ -1,6 +1,7 @@
 namespace Destiny.Game
 {
     using System;
+    using Destiny.Framework;
     using System.Collections.Generic;
     using ProtoBuf;
 

@@ -88,5 +88,41 @@ namespace Destiny.Game
         {
             get { return TranslateHelper.LoadText(this, "D"); }
         }
+
+        [ProtoMember(19)]
+        public string Icon { get; set; }
+
+        [ProtoMember(20)]
+        public int ItemDropGroupID { get; set; }
+
+        [ProtoMember(21)]
+        public int CampaignID { get; set; }
+
+        [ProtoMember(22)]
+        public List<GameValue> RewardValueList { get; set; } = new List<GameValue>();
+
+        [ProtoMember(23)]
+        public int ResetCost { get; set; }
+
+        [ProtoMember(24)]
+        public List<int> BattleList { get; set; } = new List<int>();
+
+        [ProtoMember(25)]
+        public int RewardReputationID { get; set; }
+
+        [ProtoMember(26)]
+        public int RewardReputationValue { get; set; }
+
+        [ProtoMember(27)]
+        public List<RandomChest> RandomChestList { get; set; } = new List<RandomChest>();
+
+        [ProtoMember(28)]
+        public int MysticDropGroupID { get; set; }
+
+        [ProtoMember(29)]
+        public List<QuestBattle> QuestBattleList { get; set; } = new List<QuestBattle>();
+
+        [ProtoMember(30)]
+        public float DisplayEnemyScale { get; set; }
     }
 }
