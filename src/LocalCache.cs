@@ -265,6 +265,14 @@ public static class LocalCache
     }
 
     public static float FollowerBubbleTime;
+
+    // The AES key and salt of encrypted battle data, under the names GuildPointDispatcher reads.
+    public static string EncryptKey { get { return EIXU_wno; } }
+    public static string EncryptIV { get { return MOE_howyCT; } }
+
+    // The quests the zone may offer, and the ids of those no longer valid.
+    public static List<QuestSource> QuestList = new List<QuestSource>();
+    public static List<int> InvalidQuestIDList = new List<int>();
 }
 
 /// <summary>
@@ -544,4 +552,15 @@ public partial class LocalGamer : IExpUser
     public int Exp { get; set; }
 
     #endregion IExpUser 成员
+
+    public int BiographyID { get; set; }
+
+    /// <summary>
+    /// Whether the gamer may take the quest now (QuestHelper.CanAccept); false for an unknown quest.
+    /// </summary>
+    public bool CanAcceptQuest(int questID)
+    {
+        QuestSource quest = SourceCache<QuestSource>.GetSource(questID);
+        return quest != null && QuestHelper.CanAccept(quest);
+    }
 }
