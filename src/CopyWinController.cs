@@ -221,7 +221,7 @@ public class CopyWinController : WindowBase
             {
                 icon.SetData(itemReward.ToItem());
             }
-            else if (itemReward.ValueType != GameValueType.None)
+            else if (itemReward.ValueType != GameValueType.Unknown)
             {
                 icon.SetGameValue(new GameValue { Type = itemReward.ValueType, Value = itemReward.Number });
             }

@@ -300,7 +300,7 @@ public class DungeonDetailContent : WindowBase
     }
     private void OnCloseClick(GameObject go)
     {
-        if (windowType != WindowType.Unknown)
+        if (windowType != WindowType.None)
             WindowManager.CloseWindow(windowType);
         else
             NGUITools.SetActive(gameObject, false);

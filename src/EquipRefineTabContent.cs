@@ -216,7 +216,7 @@ public class EquipRefineTabContent : MonoBehaviour
     /// </summary>
     public void OnItemClickHandler(Game.MaterialItem matItem)
     {
-        if (matItem == null || matItem.ValueType == GameValueType.None)
+        if (matItem == null || matItem.ValueType == GameValueType.Unknown)
         {
             return;
         }

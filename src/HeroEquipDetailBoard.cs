@@ -86,13 +86,13 @@ public class HeroEquipDetailBoard : MonoBehaviour {
 
         // Default text applies only to three-star-or-better weapons; an ability or a five-star
         // potential below replaces it.
-        string str_Msg = equip.Position == EquipPosition.Weapon && equip.Data.Rarity >= Rarity.ThreeStar ? (string.Empty + TranslationHelper.Translate("Msg_ZWFM") + string.Empty) : string.Empty;
+        string str_Msg = equip.Position == EquipPosition.Weapon && equip.Data.Rarity >= Rarity.Rare ? (string.Empty + TranslationHelper.Translate("Msg_ZWFM") + string.Empty) : string.Empty;
 
         if (equip.Ability != null)
         {
             str_Msg = UIHelper.GetAbilityDescription(equip.Ability.Data.Description, equip.Ability.Level,false);
         }
-        else if (equip.Data.Rarity >= Rarity.FiveStar && equip.Data.PotentialList.Count > 0)
+        else if (equip.Data.Rarity >= Rarity.Legendary && equip.Data.PotentialList.Count > 0)
         {
             EquipPotential _Potential = CollectionHelper.Get(equip.Data.PotentialList, 0);
             if (_Potential.Data != null)

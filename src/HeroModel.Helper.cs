@@ -1291,7 +1291,7 @@ public static class HeroUIHelper
 	var listAtt = new List<RefineAttributeValue>();
         // Refine bonuses exist only for a refine level above 0 on equipment of Legend rarity or
         // higher. Otherwise the list is empty.
-        if (level <= 0 || equip.Data.Rarity < Rarity.Legend) return listAtt;
+        if (level <= 0 || equip.Data.Rarity < Rarity.Legendary) return listAtt;
         var ratio = FormulaHelper.GetRefineRatio(level);
         foreach (var att in equip.Data.AttributeTable)
         {
@@ -1598,7 +1598,7 @@ public static class HeroUIHelper
         {
             var tempItem = list.Get(i);
             // Normal rarity and below are never offered.
-            if (tempItem.Data.Rarity <= Rarity.Normal)
+            if (tempItem.Data.Rarity <= Rarity.Common)
                 continue;
             // Bag equipment is skipped when its EquipOrder is lower and its fighting value is not
             // higher than the current piece. A lower-order piece with more fighting still shows.
@@ -1617,7 +1617,7 @@ public static class HeroUIHelper
                 var item = sourceList.Get(j);
                 if (equipList.Has(t => t.ItemID == item.ItemID))
                     continue;
-                if (item.Rarity <= Rarity.Normal)
+                if (item.Rarity <= Rarity.Common)
                     continue;
                 if (equip.ItemID == item.ItemID)
                     continue;

@@ -144,7 +144,7 @@ public class HeroSkillUnderstandContent : EffectAnimator
         }
         // Legend rarity or higher asks for confirmation before sending, because relearning
         // replaces the current skill.
-        if (myAbilityUI.Data.Rarity >= Rarity.Legend)
+        if (myAbilityUI.Data.Rarity >= Rarity.Legendary)
         {
             Confirm.Show(TranslationHelper.Translate("Msg_JNLWQRTS"), TranslationHelper.Translate("Msg_JNLWQRTSTIPS"), () =>
             {

@@ -175,7 +175,7 @@ public class SecretLandKeyContent : WindowBase
 		// qualifying drops show six.
 		List<Item> list3 = (from t in (from item in (from id in list2
 		select new Item(id, 1))
-		where item.Data.Rarity >= Rarity.Blue
+		where item.Data.Rarity >= Rarity.Rare
 		select item).OrderByDescending((Item t) => t.Data.Rarity)
 		select t).Take(6).ToList<Item>();
 		UnityHelper.ReShow<DropItemIcon, Item>(this.list_drop, list3, new Func<int, DropItemIcon>(this._getItemDropIcon), null);

@@ -52,7 +52,7 @@ public class TipPanel_Equip : MonoBehaviour
 			txtRefine.color = ((equip.RefineLevel < equipMaxRefineLevel) ? grayColor : greenColor);
 		}
 		// Only weapons of Silver rarity or above show the enchantment line.
-		bool flag = equip.Position == EquipPosition.Weapon && equip.Data.Rarity >= Rarity.Silver;
+		bool flag = equip.Position == EquipPosition.Weapon && equip.Data.Rarity >= Rarity.Rare;
 		UnityHelper.SetGOActive(txtEnchantDesc, flag);
 		if (flag)
 		{
@@ -61,7 +61,7 @@ public class TipPanel_Equip : MonoBehaviour
 			{
 				text3 = TranslationHelper.Translate("Msg_FM") + ":" + UIHelper.GetAbilityDescription(equip.Ability.Data.Description, equip.Ability.Level);
 			}
-			else if (equip.Data.Rarity >= Rarity.Golden && equip.Data.PotentialList.Count > 0)
+			else if (equip.Data.Rarity >= Rarity.Legendary && equip.Data.PotentialList.Count > 0)
 			{
 				EquipPotential equipPotential = equip.Data.PotentialList.Get(0);
 				if (equipPotential.Data != null)

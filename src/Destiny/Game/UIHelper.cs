@@ -82,7 +82,7 @@ namespace Destiny.Game
             return border;
         }
 
-        public static string GetCostTypeSpriteName(GameValueType type)
+        public static string GetCostTypeSpriteName(this GameValueType type)
         {
             string spriteName = string.Empty;
             switch (type)
@@ -310,7 +310,7 @@ namespace Destiny.Game
             return TranslationHelper.Translate(roleType == BasicRoleType.Attack ? "Msg_ATTCK" : "Msg_DEFEND");
         }
 
-        public static Color GetColorByRarity(Rarity rarity)
+        public static Color GetColorByRarity(this Rarity rarity)
         {
             // The rarity key is a two-digit string such as "03", parsed into an index 1 to 5 to
             // pick the colour.
@@ -1095,7 +1095,7 @@ namespace Destiny.Game
         /// <summary>
         /// Same grouping as GetRarityKey but without zero padding.
         /// </summary>
-        public static string GetRarityKey1(Rarity rarity)
+        public static string GetRarityKey1(this Rarity rarity)
         {
             switch (rarity)
             {

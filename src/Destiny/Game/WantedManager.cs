@@ -21,7 +21,7 @@ namespace Destiny.Game
     public class WantedNpcGroup
     {
         [ProtoMember(1)]
-        public Rarity Rarity = Rarity.None;
+        public Rarity Rarity = Rarity.Unknown;
         [ProtoMember(2)]
         public List<WantedNpc> NpcList = new List<WantedNpc>();
         [ProtoMember(3)]

@@ -9,7 +9,7 @@ namespace Destiny.Game
     /// </summary>
     public class WantedRefreshHistory : IRandom
     {
-        public Rarity Rarity = Rarity.None;
+        public Rarity Rarity = Rarity.Unknown;
         public int WantedID = 0;
 
         public int LastRefreshTick = 0;
