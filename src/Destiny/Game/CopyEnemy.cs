@@ -27,5 +27,9 @@ namespace Destiny.Game
         {
             return new CopyEnemy { MobID = MobID, EliteType = EliteType, Level = level, Rarity = Rarity };
         }
+
+        public MobSource Data { get { return Destiny.Framework.SourceCache<MobSource>.GetSource(MobID); } }
+
+        public string MobName { get { return Data == null ? string.Empty : Data.Name; } }
     }
 }

@@ -16,5 +16,10 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public int Fighting;
+
+        public HeroEntanglementSource Data { get { return Destiny.Framework.SourceCache<HeroEntanglementSource>.GetSource(HeroEntanglementID); } }
+
+        // A bond counts once it has a star.
+        public bool HasActive { get { return StarLevel > 0; } }
     }
 }

@@ -53,5 +53,11 @@ namespace Destiny.Game
         public void Initialize()
         {
         }
+
+        [ProtoMember(10)]
+        public int Order { get; set; }
+
+        [ProtoMember(11)]
+        public bool IsPvP { get; set; }
     }
 }

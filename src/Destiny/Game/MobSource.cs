@@ -116,5 +116,17 @@ namespace Destiny.Game
         {
             get { return SourceCache<MobModelSource>.GetSource(MobModelID); }
         }
+
+        /// <summary>
+        /// The model to show: one drawn at random from RandomModelList when it has any, else Model.
+        /// </summary>
+        public MobModelSource GetModel()
+        {
+            if (RandomModelList.Count > 0)
+            {
+                return SourceCache<MobModelSource>.GetSource(RandomModelList[UnityEngine.Random.Range(0, RandomModelList.Count)]);
+            }
+            return Model;
+        }
     }
 }

@@ -104,5 +104,16 @@ namespace Destiny.Game
             int index = PathNodeList.FindIndex(n => n.Tag == tag);
             return index < 0 || index + 1 >= PathNodeList.Count ? null : PathNodeList[index + 1];
         }
+
+        // The talk menu's lines to start the escort and to refuse it.
+        public string StartMenuText
+        {
+            get { return TranslateHelper.LoadText(this, "SMT"); }
+        }
+
+        public string RefuseMenuText
+        {
+            get { return TranslateHelper.LoadText(this, "RMT"); }
+        }
     }
 }
