@@ -32,5 +32,77 @@ namespace Destiny.Game
                 _sourceTable.Renew(source.CalculationID, source);
             }
         }
+
+        /// <summary>
+        /// What the formula of the table named name gives for key: the value of the largest key not above it, 0 without one.
+        /// </summary>
+        public int GetValue(string name, int key)
+        {
+            int value = 0, bestKey = int.MinValue;
+            foreach (CalculationSource source in _sourceTable.Values)
+            {
+                if (source.Name != name) continue;
+                foreach (KeyValueInt entry in source.KeyValueList)
+                {
+                    if (entry.Key <= key && entry.Key >= bestKey)
+                    {
+                        bestKey = entry.Key;
+                        value = entry.Value;
+                    }
+                }
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// The experience curve of a type; id picks one of several (a reputation's, a magic crystal's), 0 takes the first.
+        /// </summary>
+        private ExpSource GetExpSource(ExpType type, int id)
+        {
+            ExpSource source = id > 0 ? SourceCache<ExpSource>.GetSource(id) : null;
+            if (source != null && source.Type == type) return source;
+            return SourceCache<ExpSource>.GetSourceList().Find(t => t.Type == type);
+        }
+
+        /// <summary>
+        /// The total experience that completes the level, 0 off the table.
+        /// </summary>
+        public int GetLevelExp(int level, ExpType type, int id = 0)
+        {
+            ExpSource source = GetExpSource(type, id);
+            LevelExp levelExp = source == null ? null : source.ExpTable.Find(t => t.Level == level);
+            return levelExp == null ? 0 : levelExp.TotalValue;
+        }
+
+        /// <summary>
+        /// Level to total experience of a type's curve, null without one.
+        /// </summary>
+        public Dictionary<int, int> GetExpTable(ExpType type)
+        {
+            ExpSource source = GetExpSource(type, 0);
+            if (source == null) return null;
+            Dictionary<int, int> table = new Dictionary<int, int>();
+            foreach (LevelExp levelExp in source.ExpTable)
+            {
+                table[levelExp.Level] = levelExp.TotalValue;
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// The price of the next energy buy of the day, after times buys.
+        /// </summary>
+        public int GetDailyBuyEnergyCost(int times)
+        {
+            return GetValue("DailyBuyEnergyCost", times + 1);
+        }
+
+        /// <summary>
+        /// How many energy buys a day the VIP level allows.
+        /// </summary>
+        public int GetDailyBuyEnergyTimes(int vipLevel)
+        {
+            return GetValue("DailyBuyEnergyTimes", vipLevel);
+        }
     }
 }

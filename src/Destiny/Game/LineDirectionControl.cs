@@ -157,7 +157,7 @@ namespace Destiny.Game
 
                 GameEvent evt = new GameEvent();
                 evt.addArgs(Destiny2Manager.CurUseIndex);
-                ClientManager.ClientNotifier.GetInstance().Notify<Destiny2Control>(
+                ClientNotifier.GetInstance().Notify<Destiny2Control>(
                     GameLogType.DestinyAbilityFinish, evt);
             }
         }
@@ -205,7 +205,7 @@ namespace Destiny.Game
             {
                 GameEvent evt = new GameEvent();
                 evt.addArgs(Destiny2Manager.CurUseIndex);
-                ClientManager.ClientNotifier.GetInstance().Notify<Destiny2Control>(
+                ClientNotifier.GetInstance().Notify<Destiny2Control>(
                     GameLogType.DestinyAbilityFinish, evt);
 
                 if (GameControl.Instance.state != GameState.Story)

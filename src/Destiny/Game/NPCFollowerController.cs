@@ -141,7 +141,7 @@ namespace Destiny.Game
             {
                 return;
             }
-            Transform tran = DialogueFactory.CreateDialogue(DialogueType.HeadDialog, this, talk, 0, this.myTransform.position, 30, false);
+            Transform tran = DialogueFactory.CreateDialogue(DialogType.Bubble, this, talk, 0, this.myTransform.position, 30, false);
             BubbleDialogueControl diagCtrl = tran.GetComponent<BubbleDialogueControl>();
             diagCtrl.ShowTime = 4f;
             diagCtrl.SetNeedClick(false);

@@ -14,7 +14,7 @@ namespace Destiny.Game
 
         void Start()
         {
-            ClientManager.ClientNotifier.GetInstance().Bind<QuestBoardController>(this);
+            ClientNotifier.GetInstance().Bind<QuestBoardController>(this);
 
             GoChest.SetActive(false);
             // Called once on start so the chest matches the current state before any quest event
@@ -24,7 +24,7 @@ namespace Destiny.Game
 
         void OnDestroy()
         {
-            ClientManager.ClientNotifier.GetInstance().Unbind<QuestBoardController>(this);
+            ClientNotifier.GetInstance().Unbind<QuestBoardController>(this);
         }
 
         [Observer(GameLogType.TownDramaQuestHistoryRenew)]

@@ -184,7 +184,7 @@ namespace Destiny.Game
                 {
                     GameEvent evt = new GameEvent();
                     evt.addArgs(Destiny2Manager.CurUseIndex);
-                    ClientManager.ClientNotifier.GetInstance().Notify<Destiny2Control>(
+                    ClientNotifier.GetInstance().Notify<Destiny2Control>(
                     GameLogType.DestinyAbilityFinish, evt);
                  
                     // The marker itself is passed as the only target in the ready list.
