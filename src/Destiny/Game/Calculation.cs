@@ -104,5 +104,91 @@ namespace Destiny.Game
         {
             return GetValue("DailyBuyEnergyTimes", vipLevel);
         }
+
+        /// <summary>
+        /// The bonus of the hero's role levels, each level adding its own.
+        /// </summary>
+        public List<AttributeValue> GetHeroRoleAttributeList(int heroID, int roleID, int roleLevel)
+        {
+            List<AttributeValue> list = new List<AttributeValue>();
+            RoleSource source = SourceCache<RoleSource>.GetSource(roleID);
+            if (source == null) return list;
+            foreach (RoleUpgradeData data in source.UpgradeList.FindAll(t => t.Level <= roleLevel))
+            {
+                list.Combine(data.AttributeList);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The bonus of the hero's life chart ranks up to its level, each rank adding its own.
+        /// </summary>
+        public List<AttributeValue> GetHeroLifeChartAttributeList(int heroID, int lifeChartLevel)
+        {
+            List<AttributeValue> list = new List<AttributeValue>();
+            HeroSource hero = SourceCache<HeroSource>.GetSource(heroID);
+            LifeChartSource source = hero == null ? null : SourceCache<LifeChartSource>.GetSource(hero.LifeChartID);
+            if (source == null) return list;
+            foreach (RankLifeChart rank in source.RankLifeChartList.FindAll(t => t.Order <= lifeChartLevel))
+            {
+                list.Combine(rank.AttributeList);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The bonus of the hero's equip positions, each position's levels of its basic role adding their own.
+        /// </summary>
+        public List<AttributeValue> GetHeroEquipPositionAttributeList(int heroID, List<HeroEquipPosition> positionList)
+        {
+            List<AttributeValue> list = new List<AttributeValue>();
+            HeroSource hero = SourceCache<HeroSource>.GetSource(heroID);
+            BasicRoleSource basicRole = hero == null ? null : hero.BasicRole;
+            if (basicRole == null || positionList == null) return list;
+            foreach (HeroEquipPosition position in positionList)
+            {
+                foreach (PositionUpgradeData data in basicRole.PositionUpgradeList.FindAll(t => t.Position == position.Position && t.Level <= position.Level))
+                {
+                    list.Combine(data.AttributeList);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// What adds to an attribute of a basic role: the table RelatedAttribute_{role}_{attribute} lists
+        /// each adding attribute (key) with its ratio in hundredths (value).
+        /// </summary>
+        public List<RelatedAttributeValue> GetRelatedAttributeList(int basicRoleID, AttributeType type)
+        {
+            List<RelatedAttributeValue> list = new List<RelatedAttributeValue>();
+            string name = "RelatedAttribute_" + basicRoleID + "_" + (int)type;
+            foreach (CalculationSource source in _sourceTable.Values)
+            {
+                if (source.Name != name) continue;
+                foreach (KeyValueInt entry in source.KeyValueList)
+                {
+                    list.Add(new RelatedAttributeValue { Type = (AttributeType)entry.Key, Ratio = entry.Value / 100d });
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// What one point of an attribute adds to the others for a basic role: the related lists read the other way.
+        /// </summary>
+        public List<RelatedAttributeValue> GetEffectAttributeList(int basicRoleID, AttributeType type)
+        {
+            List<RelatedAttributeValue> list = new List<RelatedAttributeValue>();
+            foreach (AttributeType target in System.Enum.GetValues(typeof(AttributeType)))
+            {
+                RelatedAttributeValue related = GetRelatedAttributeList(basicRoleID, target).Find(t => t.Type == type);
+                if (related != null)
+                {
+                    list.Add(new RelatedAttributeValue { Type = target, Ratio = related.Ratio });
+                }
+            }
+            return list;
+        }
     }
 }
