@@ -47,5 +47,7 @@ namespace Destiny.Game
         {
             return (FormationHero_UI)MemberwiseClone();
         }
+
+        public HeroSource Data { get { return Hero.Data; } }
     }
 }

@@ -74,5 +74,10 @@ namespace Destiny.Game
         public bool IsMaterial { get { return Data != null && Data.MaxMaterialTimes > 0; } }
 
         public bool NeedEnergy { get { return IsMaterial && MaterialTimes <= 0; } }
+
+        /// <summary>
+        /// A material crystal past its expiry time.
+        /// </summary>
+        public bool HasExpired { get { return IsMaterial && ExpiredTime != DateTime.MinValue && ExpiredTime <= DateTime.Now; } }
     }
 }
