@@ -23,7 +23,7 @@ public class FixedMessage : MonoBehaviour
     /// Each call restarts the 4 second auto-hide. The earlier timeout is removed so a new message
     /// gets the full 4 seconds.
     /// </summary>
-    public void SetData(string message, bool playAnm , Action onFinish = null)
+    public void SetData(string message, bool playAnm = true, Action onFinish = null)
     {
         NGUITools.SetActive(gameObject, true);
         ContentLabel.text = message;

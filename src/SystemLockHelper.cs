@@ -8,7 +8,7 @@ using UnityEngine;
 internal static class SystemLockHelper
 {
     static List<int> UnlockGuideList = new List<int>();
-    public static bool IsSystemLock(SystemType type, bool needMsg = false)
+    public static bool IsSystemLock(this SystemType type, bool needMsg = false)
     {
         // The ranking game is always locked unless cross-server play is enabled, even before the
         // config table is checked.
@@ -328,7 +328,7 @@ internal static class SystemLockHelper
     /// Unlike IsSystemLock, this always shows the requirement text, whether or not the system is
     /// still locked.
     /// </summary>
-    public static void ShowUnlockCondition(SystemType type)
+    public static void ShowUnlockCondition(this SystemType type)
     {
         SystemLockSource source = Destiny.Framework.SourceCache<SystemLockSource>.GetSourceList().Find(a => { return a.Type == type; });
         if (source == null)
