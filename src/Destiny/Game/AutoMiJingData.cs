@@ -2,6 +2,7 @@ namespace Destiny.Game
 {
     using System;
     using System.Collections.Generic;
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>

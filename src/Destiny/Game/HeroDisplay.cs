@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
