@@ -157,6 +157,5 @@ namespace Destiny.Game
         {
             _instance = new BattleCache();
         }
-
     }
 }

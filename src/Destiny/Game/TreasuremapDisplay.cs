@@ -20,6 +20,9 @@ namespace Destiny.Game
         public TreasuremapGamerStatus Status;
 
         [ProtoMember(4)]
+        public DateTime ExpiredDate;
+
+        [ProtoMember(5)]
         public List<int> HeroList = new List<int>();
     }
 }
