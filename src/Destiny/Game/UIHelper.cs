@@ -171,7 +171,7 @@ namespace Destiny.Game
             return spriteName;
         }
 
-        public static void SetIcon(this UISprite sp, string iconName, string defaultIcon, int width = 0, int height = 0)
+        public static void SetIcon(this UISprite sp, string iconName, string defaultIcon = "", int width = 0, int height = 0)
         {
             // A null sprite or a sprite without an atlas is left untouched.
             if (sp == null || sp.atlas == null)
@@ -372,7 +372,7 @@ namespace Destiny.Game
             }
         }
 
-        public static string GetRankTextColor(Rarity rarity)
+        public static string GetRankTextColor(this Rarity rarity)
         {
             // Unknown is shown like Common; Heirloom and every other remaining rarity share the
             // same orange.
@@ -460,7 +460,7 @@ namespace Destiny.Game
             return str;
         }
 
-        public static string GetMiJingDifficultyText(int difficulty)
+        public static string GetMiJingDifficultyText(this int difficulty)
         {
             difficulty = difficulty == 999 ? 0 : difficulty;
             string str = string.Empty;
