@@ -159,7 +159,7 @@ public static class BattleDispatcher
             {
                 GameControl.Instance.HidePKLoading();
             }
-            Destiny.LoadingRoot.Destroy();
+            LoadingRoot.Destroy();
 
             // If a town ID was remembered, the client returns to that town and the ID is then
             // cleared; otherwise it loads zone map 0.
