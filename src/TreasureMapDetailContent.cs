@@ -96,7 +96,7 @@ public class TreasureMapDetailContent : WindowBase
 	
 	void OnReturnHandler(GameObject go)
 	{
-		WindowManager.CloseWindow(this.windowType, back:true, closeSelf: true, push: true);
+		WindowManager.CloseWindow(this.windowType, true, true, true);
 	}
 	
 	//中断地图
@@ -111,7 +111,7 @@ public class TreasureMapDetailContent : WindowBase
 			// The close request is sent before the window closes, so the reply arrives after this
 			// window is gone.
 			InterruptExplore(_map.UniqueID.ToString());
-			WindowManager.CloseWindow(this.windowType, back: true, closeSelf: true, push:true);
+			WindowManager.CloseWindow(this.windowType, true, true, true);
 		});
 	}
 	
@@ -146,7 +146,7 @@ public class TreasureMapDetailContent : WindowBase
 		Confirm.Show(""+TranslationHelper.Translate("Msg_LJWC")+"", strMsg, () =>
 		{
 			ClientHelper.SendRequest(this, GameRequestType.TreasuremapQuickFinish, new object[]{_map.UniqueID.ToString()});
-			WindowManager.CloseWindow(this.windowType, back: true, closeSelf: true, push:true);
+			WindowManager.CloseWindow(this.windowType, true, true, true);
 		});
 	}
 	

@@ -68,7 +68,7 @@ public class TreasureWindowController : WindowBase
 		}
 		else
 		{
-			WindowManager.CloseWindow(this.windowType, back: true, closeSelf: true, push:true);
+			WindowManager.CloseWindow(this.windowType, true, true, true);
 		}
 	}
 

@@ -19,7 +19,7 @@ namespace Destiny.Game
         {
             // Defaults to shown; only arena battles inside the window hide it.
             IsShowRank = true;
-            if (LocalCache.BattleMode == BattleMode.Arena)
+            if (LocalCache.BattleMode == BattleModeEnum.Arena)
             {
                 DateTime serverTime = TimeHelper.GetServerTime();
                 DateTime start = new DateTime(serverTime.Year, serverTime.Month, serverTime.Day, StartHour, StartMinute, 0);

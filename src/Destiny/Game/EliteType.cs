@@ -9,6 +9,7 @@ namespace Destiny.Game
     {
         Normal,
         Elite,
-        Boss
+        Boss,
+        Active
     }
 }

@@ -31,6 +31,7 @@ namespace Destiny.Game
         RankingMatchScuffle,
         MultiplyMiJing,
         GuildPointBattle,
-        GuildPointDefender
+        GuildPointDefender,
+        RankingMatchTimeLimited
     }
 }

@@ -68,7 +68,7 @@ namespace Destiny.Game
 		/// Unlike the other entry points, sendMsg decides whether the server is told at all. It
 		/// also decides whether an in-place move inside the current town is made.
 		/// </summary>
-		public static void EnterToUnitByUnitTagInTown(int townID, string unitTag,bool sendMsg)
+		public static void EnterToUnitByUnitTagInTown(int townID, string unitTag,bool sendMsg = true)
 		{
 			TownSource townSource = SourceCache<TownSource>.GetSource(townID);
 
