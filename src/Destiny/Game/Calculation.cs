@@ -190,20 +190,5 @@ namespace Destiny.Game
             }
             return list;
         }
-
-        /// <summary>
-        /// The total experience a level starts at, or -1 past the table's last level. The table is
-        /// the one of that kind, or the given one (for reputation, the track's table).
-        /// </summary>
-        public int GetLevelExp(int level, ExpType type, int id)
-        {
-            if (type == ExpType.Reputation && id != 0)
-            {
-                id = SourceCache<ReputationSource>.GetSource(id).ExpTableID;
-            }
-            ExpSource source = SourceCache<ExpSource>.GetSourceList().Find(t => id != 0 ? t.ExpID == id : t.Type == type);
-            LevelExp levelExp = source == null ? null : source.ExpTable.Find(t => t.Level == level);
-            return levelExp == null ? -1 : levelExp.TotalValue;
-        }
     }
 }

@@ -1,16 +1,16 @@
 namespace Destiny.Game
 {
     /// <summary>
-    /// Where a total experience stands within its level: LevelExp of LevelExpMax gained. At the
-    /// last level of the table both are -1.
+    /// Where a total experience stands within its level: LevelExp of LevelExpMax gained. Past the
+    /// table's last level both are -1.
     /// </summary>
     public class LevelExpData
     {
         public LevelExpData(int level, ExpType type, int exp, int id = 0)
         {
-            int levelStart = Calculation.Instance().GetLevelExp(level, type, id);
-            LevelExpCeil = Calculation.Instance().GetLevelExp(level + 1, type, id);
-            if (LevelExpCeil < 0)
+            int levelStart = Calculation.Instance().GetLevelExp(level - 1, type, id);
+            LevelExpCeil = Calculation.Instance().GetLevelExp(level, type, id);
+            if (LevelExpCeil <= 0)
             {
                 LevelExp = -1;
                 LevelExpMax = -1;
@@ -31,7 +31,7 @@ namespace Destiny.Game
         public int LevelExpMax { get; set; }
 
         /// <summary>
-        /// The total experience the next level starts at.
+        /// The total experience that completes the level.
         /// </summary>
         public int LevelExpCeil { get; set; }
     }
