@@ -6,7 +6,7 @@ using UnityEngine;
 [RequireComponent(typeof(BoxCollider))]
 public class ButtonClose : MonoBehaviour
 {
-    public CloseType closeType = CloseType.OBJ;
+    public CloseType closeType = CloseType.GAMEOBJECT;
     [SerializeField]
     [HideInInspector]
 	public WindowType windowType;
@@ -33,7 +33,7 @@ public class ButtonClose : MonoBehaviour
         {
             return;
         }
-        if (closeType == CloseType.OBJ)
+        if (closeType == CloseType.GAMEOBJECT)
         {
             if (closeObj != null)
             {

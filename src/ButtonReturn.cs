@@ -10,7 +10,7 @@ public class ButtonReturn : MonoBehaviour {
 	/// </summary>
 	public void OnReturnClick()
     {
-        if (Mode == ReturnMode.CLOSE)
+        if (Mode == ReturnMode.CLOSEOBJECT)
         {
             WindowManager.CloseWindow(window);
         }

@@ -118,6 +118,7 @@ public enum LocalStorageType : int
     NoticeImage_Ignore = 70,
     LoadingRandomOnce = 71,
     ErrorMessage = 99,
+    ZoneFlag = 100,
 }
 
 public enum LogMode : int
@@ -156,6 +157,7 @@ public enum NPCGuardState : int
     Failed = 5,
     OnMovingAndBattle = 6,
     None = -1,
+    AcceptWait = 7,
 }
 
 public enum NormalAttackEnum : int
@@ -560,6 +562,7 @@ public enum SummonEnum : int
     Shield = 1,
     Sword = 2,
     Wand = 3,
+    None = -1,
 }
 
 public enum TipPosition : int
