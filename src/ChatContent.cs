@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
 

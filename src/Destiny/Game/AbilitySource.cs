@@ -172,5 +172,8 @@ namespace Destiny.Game
         {
             get { return TranslateHelper.LoadText(this, "TTT"); }
         }
+
+        // The ability's effect chains by trigger, copied so a battle may change them.
+        public Dictionary<BattleTriggerType, BattleEffect> BattleEffectList { get { return EffectList.Clone().Initialize(); } }
     }
 }

@@ -21,5 +21,8 @@ namespace Destiny.Game
 
         // A bond counts once it has a star.
         public bool HasActive { get { return StarLevel > 0; } }
+
+        // How many heroes the bond ties together.
+        public int HeroNumber { get { return Data == null ? 0 : Data.HeroList.Count; } }
     }
 }

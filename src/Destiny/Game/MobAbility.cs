@@ -40,5 +40,7 @@ namespace Destiny.Game
         {
             get { return SourceCache<AbilitySource>.GetSource(AbilityID); }
         }
+
+        public string AnimateTypeToString { get { return Type.ToString(); } }
     }
 }
