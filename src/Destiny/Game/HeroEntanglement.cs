@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using System.Linq;
     using ProtoBuf;
 
     /// <summary>
@@ -24,5 +25,8 @@ namespace Destiny.Game
 
         // How many heroes the bond ties together.
         public int HeroNumber { get { return Data == null ? 0 : Data.HeroList.Count; } }
+
+        // The star level the bond's first grade asks for.
+        public int RequireStar { get { return Data == null || Data.EntanglementList.Count == 0 ? 0 : Data.EntanglementList.Min(t => t.StarLevel); } }
     }
 }
