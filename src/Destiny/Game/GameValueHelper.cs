@@ -1,38 +1,22 @@
-<<<<<<< HEAD
-namespace Destiny.Game
-{
-    /// <summary>
-    /// Reads the gamer's game values.
-=======
 using System.Collections.Generic;
 
 namespace Destiny.Game
 {
     /// <summary>
     /// Reads the gamer's values and adds up lists of game values.
->>>>>>> shared
     /// </summary>
     public static class GameValueHelper
     {
         /// <summary>
-<<<<<<< HEAD
         /// How much of the value the gamer holds; 0 for a type the gamer does not keep.
         /// </summary>
         public static int GetGameValue(this LocalGamer gamer, GameValueType type)
-=======
-        /// What the gamer holds of a value type, 0 for a type the gamer does not keep.
-        /// </summary>
-        public static int GetGameValue(LocalGamer gamer, GameValueType type)
->>>>>>> shared
         {
             switch (type)
             {
                 case GameValueType.Money: return gamer.Money;
                 case GameValueType.RMB: return gamer.RMB;
-<<<<<<< HEAD
-=======
                 case GameValueType.Exp: return gamer.Exp;
->>>>>>> shared
                 case GameValueType.Energy: return gamer.Energy;
                 case GameValueType.ForgeCoin: return gamer.ForgeCoin;
                 case GameValueType.ForgeCoinBlue: return gamer.ForgeCoinBlue;
@@ -56,8 +40,6 @@ namespace Destiny.Game
                 default: return 0;
             }
         }
-<<<<<<< HEAD
-=======
 
         /// <summary>
         /// The value entries of a material list (no item ID, a value type); ItemHelper.ToItemList takes the items.
@@ -110,6 +92,5 @@ namespace Destiny.Game
             }
             return total;
         }
->>>>>>> shared
     }
 }
