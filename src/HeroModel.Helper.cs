@@ -404,7 +404,7 @@ public static class HeroUIHelper
     /// </summary>
     /// <param name="foodList"></param>
     /// <returns></returns>
-    public static List<FoodItem_UI> ToFoodItemUI(List<Game.Item> foodList, Game.Hero hero)
+    public static List<FoodItem_UI> ToFoodItemUI(this List<Game.Item> foodList, Game.Hero hero)
     {
 	//------  Hotfix  ---
 	if (__Hitfix0_ToFoodItemUI != null)

@@ -26,7 +26,7 @@ public static class TimeHelper
     /// <summary>
     /// Returns a positive value while dt lies in the future and a negative one once it has passed.
     /// </summary>
-    public static double GetRemainTime(DateTime dt)
+    public static double GetRemainTime(this DateTime dt)
     {
         return (dt - Now).TotalSeconds;
     }
@@ -192,7 +192,7 @@ public static class TimeHelper
     /// </summary>
     /// <param name="remainTime">剩余秒数</param>
     /// <returns></returns>
-    public static string GetRemainTimeStr3(int remainTime)
+    public static string GetRemainTimeStr3(this int remainTime)
     {
         // A negative input is clamped so the clock shows 00:00:00. Hours are not wrapped at 24.
         remainTime = Math.Max(0, remainTime);

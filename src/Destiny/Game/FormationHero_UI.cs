@@ -1,20 +1,34 @@
+using System.Reflection;
+
 namespace Destiny.Game
 {
     /// <summary>
-    /// A hero as the formation shows it: the gamer's own or a hired one, with its state in the battle.
+    /// A hero as the formation shows it: a copy of the gamer's own or a hired one, with its state in the battle.
     /// </summary>
-    public class FormationHero_UI
+    public class FormationHero_UI : Hero
     {
-        /// <summary>
-        /// hero must not be null.
-        /// </summary>
         public FormationHero_UI(Hero hero, ShadowHireType hireType)
         {
-            Hero = hero;
+            foreach (FieldInfo field in typeof(Hero).GetFields())
+            {
+                field.SetValue(this, field.GetValue(hero));
+            }
             HireType = hireType;
         }
 
-        public Hero Hero { get; set; }
+        /// <summary>
+        /// A secret realm hero: shown as the display has it, dead when its HP is gone.
+        /// </summary>
+        public FormationHero_UI(HPHero hero, HeroDisplay display)
+        {
+            HeroID = hero.HeroID;
+            Level = display.Level;
+            StarLevel = display.StarLevel;
+            Fighting = display.Fighting;
+            RoleID = display.RoleID;
+            FashionID = display.FashionID;
+            IsDead = hero.HPRatio <= 0;
+        }
 
         public ShadowHireType HireType { get; set; }
 
@@ -24,30 +38,14 @@ namespace Destiny.Game
 
         public bool IsHired { get { return HireType != ShadowHireType.None; } }
 
-        public int HeroID { get { return Hero.HeroID; } }
-
         /// <summary>
         /// Tells an own hero from a hired one of the same hero: hire type * 1000 + hero id.
         /// </summary>
         public int FormatonHeroID { get { return (int)HireType * 1000 + HeroID; } }
 
-        public int Level { get { return Hero.Level; } }
-
-        public int StarLevel { get { return Hero.StarLevel; } }
-
-        public int Fighting { get { return Hero.Fighting; } }
-
-        public int FashionID { get { return Hero.FashionID; } }
-
-        public MobSource Mob { get { return Hero.Mob; } }
-
-        public BasicRoleSource BasicRole { get { return Hero.BasicRole; } }
-
         public FormationHero_UI Clone()
         {
             return (FormationHero_UI)MemberwiseClone();
         }
-
-        public HeroSource Data { get { return Hero.Data; } }
     }
 }

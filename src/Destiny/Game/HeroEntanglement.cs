@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
@@ -16,5 +17,7 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public int Fighting;
+
+        public HeroEntanglementSource Data { get { return SourceCache<HeroEntanglementSource>.GetSource(this.HeroEntanglementID); } }
     }
 }

@@ -1,15 +1,19 @@
+using System.Reflection;
 using Destiny.Framework;
 
 namespace Destiny.Game
 {
     /// <summary>
-    /// A hero as a list item shows it: an owned hero, or only its source when not owned.
+    /// A hero as a list item shows it: a copy of an owned hero, or of another gamer's shown hero, or only its source when not owned.
     /// </summary>
-    public class Hero_UI
+    public class Hero_UI : Hero
     {
         public Hero_UI(Hero hero, HeroUIType type)
         {
-            HeroID = hero.HeroID;
+            foreach (FieldInfo field in typeof(Hero).GetFields())
+            {
+                field.SetValue(this, field.GetValue(hero));
+            }
             Hero = hero;
             UIType = type;
         }
@@ -17,63 +21,49 @@ namespace Destiny.Game
         public Hero_UI(HeroSource source, HeroUIType type)
         {
             HeroID = source.HeroID;
+            StarLevel = source.InitialStarLevel;
             UIType = type;
         }
 
-        public int HeroID { get; set; }
+        public Hero_UI(HeroDisplay display, HeroUIType type)
+        {
+            HeroID = display.HeroID;
+            Level = display.Level;
+            StarLevel = display.StarLevel;
+            Fighting = display.Fighting;
+            RoleID = display.RoleID;
+            FashionID = display.FashionID;
+            UIType = type;
+        }
+
+        public Hero_UI(BattleHeroInfo info, HeroUIType type)
+        {
+            HeroID = info.HeroID;
+            Level = info.Level;
+            Exp = info.Exp;
+            Rank = info.Rank;
+            StarLevel = info.Star;
+            RoleID = info.RoleID;
+            RoleLevel = info.RoleLevel;
+            LifeChartLevel = info.LifeChartLevel;
+            EquipList = info.EquipList;
+            AbilityList = info.AbilityList;
+            PositionList = info.EquipPositionList;
+            UIType = type;
+        }
 
         /// <summary>
-        /// Null when the gamer does not own the hero.
+        /// The gamer's own hero; null when the gamer does not own the hero.
         /// </summary>
         public Hero Hero { get; set; }
 
         public HeroUIType UIType { get; set; }
-
-        public HeroSource Data
-        {
-            get
-            {
-                return SourceCache<HeroSource>.GetSource(HeroID);
-            }
-        }
 
         public HeroSource HeroSource
         {
             get
             {
                 return Data;
-            }
-        }
-
-        public MobSource Mob
-        {
-            get
-            {
-                return Hero != null ? Hero.Mob : (Data == null ? null : Data.MobData);
-            }
-        }
-
-        public int Level
-        {
-            get
-            {
-                return Hero == null ? 0 : Hero.Level;
-            }
-        }
-
-        public int StarLevel
-        {
-            get
-            {
-                return Hero != null ? Hero.StarLevel : (Data == null ? 0 : Data.InitialStarLevel);
-            }
-        }
-
-        public int FashionID
-        {
-            get
-            {
-                return Hero == null ? 0 : Hero.FashionID;
             }
         }
 

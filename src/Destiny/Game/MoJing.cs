@@ -2,6 +2,7 @@ namespace Destiny.Game
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using Destiny.Framework;
     using ProtoBuf;
 
@@ -66,6 +67,14 @@ namespace Destiny.Game
         public bool IsBreak;
 
         public MoJingSource Data { get { return SourceCache<MoJingSource>.GetSource(this.MoJingID); } }
+
+        /// <summary>
+        /// The prefix rows of PrefixIDList, those the table has.
+        /// </summary>
+        public List<MoJingPrefixSource> PrefixDataList
+        {
+            get { return PrefixIDList.Select(id => SourceCache<MoJingPrefixSource>.GetSource(id)).Where(source => source != null).ToList(); }
+        }
 
         public string Name { get { return Data == null ? string.Empty : Data.Name; } }
 
