@@ -1,16 +1,15 @@
 using System.Collections.Generic;
-using System.Linq;
 using Destiny.Framework;
 
 namespace Destiny.Game
 {
     /// <summary>
-    /// Hero groups: the gamer's saved groups and whether heroes meet a group's role requirements.
+    /// Hero groups: the gamer's saved groups and how a lineup meets a group's role requirements.
     /// </summary>
     public static class FormationGroupHelper
     {
         /// <summary>
-        /// The gamer's saved heroes of the group, null when none are saved.
+        /// The gamer's saved group of that id, null when none is saved.
         /// </summary>
         public static FormationGroup GetFormationGroup(LocalGamer gamer, int groupID)
         {
@@ -18,7 +17,7 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// Whether a hero of the basic role meets the requirement: the role itself, or a role of the required type.
+        /// Whether a hero of that basic role meets the requirement (its role, or its role type).
         /// </summary>
         public static bool Contains(BasicRoleRequirement requirement, int basicRoleID)
         {
@@ -26,76 +25,70 @@ namespace Destiny.Game
             {
                 return requirement.BasicRoleID == basicRoleID;
             }
-            BasicRoleSource role = SourceCache<BasicRoleSource>.GetSource(basicRoleID);
-            return requirement.Type == BasicRoleRequirementType.BasicRoleType && role != null && role.RoleType.ToInt() == requirement.BasicRoleID;
+            if (requirement.Type == BasicRoleRequirementType.BasicRoleType)
+            {
+                BasicRoleSource basicRole = SourceCache<BasicRoleSource>.GetSource(basicRoleID);
+                return basicRole != null && basicRole.RoleType.ToInt() == requirement.BasicRoleID;
+            }
+            return false;
         }
 
         /// <summary>
-        /// The group's requirements laid on the positions of heroList: a requirement a placed hero meets goes to his
-        /// position, the others fill the positions left in order. Empty for an unknown group.
+        /// The group's requirement each hero of the lineup meets, in lineup order: each hero takes the
+        /// first requirement still free that it meets; null for an empty slot or a hero meeting none.
         /// </summary>
         public static List<BasicRoleRequirement> GetFormationGroupRequirements(int groupID, List<Hero> heroList)
         {
+            List<BasicRoleRequirement> result = new List<BasicRoleRequirement>();
             GroupSource source = SourceCache<GroupSource>.GetSource(groupID);
-            List<BasicRoleRequirement> requirementList = source == null ? new List<BasicRoleRequirement>() : source.BasicRoleRequirementList.Get(0).ToRequirement();
-            int count = System.Math.Max(requirementList.Count, heroList.Count);
-            BasicRoleRequirement[] placed = new BasicRoleRequirement[count];
-            for (int i = 0; i < heroList.Count; i++)
+            List<BasicRoleRequirement> freeList = source == null || source.BasicRoleRequirementList.Count == 0
+                ? new List<BasicRoleRequirement>()
+                : source.BasicRoleRequirementList[0].ToRequirement();
+            foreach (Hero hero in heroList)
             {
-                Hero hero = heroList[i];
-                BasicRoleRequirement requirement = hero == null ? null : requirementList.Find(t => Contains(t, hero.Data.BasicRoleID));
-                if (requirement != null)
-                {
-                    placed[i] = requirement;
-                    requirementList.Remove(requirement);
-                }
+                BasicRoleRequirement found = hero == null || hero.Data == null
+                    ? null
+                    : freeList.Find(t => Contains(t, hero.Data.BasicRoleID));
+                freeList.Remove(found);
+                result.Add(found);
             }
-            for (int i = 0; i < count && requirementList.Count > 0; i++)
-            {
-                if (placed[i] == null)
-                {
-                    placed[i] = requirementList[0];
-                    requirementList.RemoveAt(0);
-                }
-            }
-            return placed.ToList();
+            return result;
         }
 
         /// <summary>
-        /// Whether the heroes meet every requirement of the group, each hero meeting one.
+        /// A group is active when every one of its requirements is met by a different hero of the lineup.
         /// </summary>
         public static bool IsGroupActive(int groupID, List<Hero> heroList)
         {
             GroupSource source = SourceCache<GroupSource>.GetSource(groupID);
-            if (source == null)
+            if (source == null || source.BasicRoleRequirementList.Count == 0)
             {
                 return false;
             }
-            List<Hero> freeList = heroList.Where(t => t != null).ToList();
-            foreach (BasicRoleRequirement requirement in source.BasicRoleRequirementList.Get(0).ToRequirement())
-            {
-                for (int i = 0; i < requirement.Number; i++)
-                {
-                    Hero hero = freeList.Find(t => Contains(requirement, t.Data.BasicRoleID));
-                    if (hero == null)
-                    {
-                        return false;
-                    }
-                    freeList.Remove(hero);
-                }
-            }
-            return true;
+            int needed = source.BasicRoleRequirementList[0].ToRequirement().Count;
+            return GetFormationGroupRequirements(groupID, heroList).FindAll(t => t != null).Count == needed;
         }
 
         /// <summary>
-        /// Every hero meeting the requirement, owned or not; those in usedIDList are marked used.
+        /// Every hero meeting the requirement, the gamer's own or locked (not owned), marked used when
+        /// its id is in usedIDList.
         /// </summary>
         public static List<GroupHero_UI> GetRequirementHero(LocalGamer gamer, BasicRoleRequirement requirement, List<int> usedIDList)
         {
-            return SourceCache<HeroSource>.GetSourceList()
-                .Where(t => Contains(requirement, t.BasicRoleID))
-                .Select(t => new GroupHero_UI { HeroData = t, Hero = HeroHelper.GetHero(gamer, t.HeroID, false), IsUsed = usedIDList != null && usedIDList.Contains(t.HeroID) })
-                .ToList();
+            List<GroupHero_UI> list = new List<GroupHero_UI>();
+            foreach (HeroSource heroData in SourceCache<HeroSource>.GetSourceList())
+            {
+                if (Contains(requirement, heroData.BasicRoleID))
+                {
+                    list.Add(new GroupHero_UI
+                    {
+                        Hero = gamer.GetHero(heroData.HeroID),
+                        HeroData = heroData,
+                        IsUsed = usedIDList != null && usedIDList.Contains(heroData.HeroID),
+                    });
+                }
+            }
+            return list;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Destiny.Game
     public static class GameValueHelper
     {
         /// <summary>
-        /// How much of the value the gamer holds; 0 for a type the gamer does not keep.
+        /// What the gamer holds of a value type, 0 for a type the gamer does not keep.
         /// </summary>
         public static int GetGameValue(this LocalGamer gamer, GameValueType type)
         {
