@@ -249,7 +249,7 @@ public static class ItemHelper
         {
             // Only non-item rewards, with ID 0 and a real ValueType, become game values.
             // ToItemList takes the complementary set.
-            if (rewardItem.ItemID == 0 && rewardItem.ValueType != ValueType.None)
+            if (rewardItem.ItemID == 0 && rewardItem.ValueType != GameValueType.Unknown)
             {
                 var itemReward = new GameValue
                 {
@@ -267,7 +267,7 @@ public static class ItemHelper
         List<GameValue> GameValueList = new List<GameValue>();
         foreach (var rewardItem in rewardList)
         {
-            if (rewardItem.ItemID == 0 && rewardItem.ValueType != ValueType.None)
+            if (rewardItem.ItemID == 0 && rewardItem.ValueType != GameValueType.Unknown)
             {
                 var itemReward = new GameValue
                 {
@@ -285,7 +285,7 @@ public static class ItemHelper
         List<ItemRewardWithChance> itemRewardList = new List<ItemRewardWithChance>();
         foreach (var rewardItem in rewardList)
         {
-            if (rewardItem.ItemID != 0 && rewardItem.ValueType == ValueType.None)
+            if (rewardItem.ItemID != 0 && rewardItem.ValueType == GameValueType.Unknown)
             {
                 itemRewardList.Add(rewardItem);
             }

@@ -229,7 +229,7 @@ public static class PetUIHelper
                 Index = config == null ? i : config.Index,
                 Name = config == null ? string.Empty : config.Name,
                 StoneList = config == null ? new List<PetStone>() : config.StoneList,
-                Status = config == null ? PetStoneConfigStatus.Lock : PetStoneConfigStatus.Unlock,
+                Status = config == null ? PetStoneConfigStatus.Locked : PetStoneConfigStatus.Active,
             };
             list.Add(ui);
         }

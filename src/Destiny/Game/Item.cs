@@ -32,9 +32,9 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// One of the item the source describes.
+        /// Number of the item the source describes.
         /// </summary>
-        public Item(ItemSource source) : this(source.ItemID)
+        public Item(ItemSource source, int number = 1) : this(source.ItemID, number)
         {
         }
     }

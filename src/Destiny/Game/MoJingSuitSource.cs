@@ -46,6 +46,18 @@ namespace Destiny.Game
         [ProtoMember(9)]
         public List<Redirection> FromList { get; set; }
 
+        /// <summary>
+        /// Where the suit stands in the suit lists.
+        /// </summary>
+        [ProtoMember(10)]
+        public int Order { get; set; }
+
+        /// <summary>
+        /// A suit only PvP setups wear.
+        /// </summary>
+        [ProtoMember(11)]
+        public bool IsPvP { get; set; }
+
         public int SourceID { get { return MoJingSuitID; } set { MoJingSuitID = value; } }
 
         public string SourceName { get { return Name; } }

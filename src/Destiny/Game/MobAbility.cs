@@ -40,5 +40,10 @@ namespace Destiny.Game
         {
             get { return SourceCache<AbilitySource>.GetSource(AbilityID); }
         }
+
+        /// <summary>
+        /// The animation's name, "None" for an ability without one.
+        /// </summary>
+        public string AnimateTypeToString { get { return Type.ToString(); } }
     }
 }
