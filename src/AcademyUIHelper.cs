@@ -14,6 +14,14 @@ public static class AcademyUIHelper
     }
 
     /// <summary>
+    /// Queues the gamer does not have yet: their rows only.
+    /// </summary>
+    public static List<AcademyQueue_UI> ToQueueUIList(this List<AcademySource> sourceList)
+    {
+        return sourceList.Select(s => new AcademyQueue_UI { QueueSource = s }).ToList();
+    }
+
+    /// <summary>
     /// The stone fragments held, one group per rarity, lowest first.
     /// </summary>
     public static List<DecomposeStone_UI> ToDecomposeStone(List<StoneFragment> fragmentList)

@@ -98,7 +98,7 @@ public class DestinyAbilityEnhanceManager
                 }
                 else 
                 {
-                    if (dicEnhance[type].EffectType == AbilityEffectType.None || dicEnhance[type].EffectType == effectType)
+                    if (dicEnhance[type].EffectType == AbilityEffectType.Unkown || dicEnhance[type].EffectType == effectType)
                         value += dicEnhance[type].Value;
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Destiny.Framework;
 using Destiny.Game;
 
 public static class HotelUIHelper

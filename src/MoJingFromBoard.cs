@@ -3,6 +3,7 @@ using Destiny.Core;
 using UnityEngine;
 using Destiny;
 using System;
+using Destiny.Framework;
 using Destiny.Game;
 
 public class MoJingFromBoard : MonoBehaviour

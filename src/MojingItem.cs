@@ -98,9 +98,9 @@ public class MojingItem : MonoBehaviour
         }
         else
         {
-            // Type is only filled in while still MoJingNone, so a slot fixed to a type keeps it
+            // Type is only filled in while still Unknown, so a slot fixed to a type keeps it
             // across pieces.
-            if (Type == MoJingType.MoJingNone)
+            if (Type == MoJingType.Unknown)
             {
                 Type = mojing.Data.Type;
             }

@@ -242,4 +242,12 @@ public static class UnityHelper
         GUIUtility.systemCopyBuffer = string.Empty;
         return text;
     }
+
+    /// <summary>
+    /// Shows or hides the component's object.
+    /// </summary>
+    public static void SetActive(this MonoBehaviour component, bool isActive)
+    {
+        SetGOActive(component, isActive);
+    }
 }

@@ -71,7 +71,7 @@ public class WikiGodSkillDetailContent : EffectAnimator
             // stone ID so it can match the reply.
             ClientHelper.SendRequest(this, GameRequestType.QueryCommentNumber, (int)CommentType.Stone, curStone.StoneSource.StoneID);
             btnComment.txtNum.GetComponent<CommentNumLabel>().SourceID = curStone.StoneSource.StoneID;
-            this.SetGOActive(btnComment, GlobalVar.IsSystemCommentOpen);
+            UnityHelper.SetGOActive(btnComment, GlobalVar.IsSystemCommentOpen);
         }
     }
 
@@ -150,7 +150,7 @@ public class WikiGodSkillDetailContent : EffectAnimator
 
 
         //获取方式
-        this.SetGOActive(spFromBG, true);
+        UnityHelper.SetGOActive(spFromBG, true);
         if (uidata.StoneSource.FragItemData != null)
         {
             List<Redirection> listRedirection = uidata.StoneSource.FragItemData.FromList;
@@ -160,7 +160,7 @@ public class WikiGodSkillDetailContent : EffectAnimator
                 // keeps its place in the table layout.
                 this.txtNoneFrom.alpha = 0f;
 
-                this.SetGOActive(itemMaterialFrom, true);
+                UnityHelper.SetGOActive(itemMaterialFrom, true);
                 // Only the first source route is shown, even when several exist.
                 itemMaterialFrom.SetData(listRedirection.Get(0));
 
@@ -169,13 +169,13 @@ public class WikiGodSkillDetailContent : EffectAnimator
             else
             {
                 this.txtNoneFrom.alpha = 1f;
-                this.SetGOActive(itemMaterialFrom, false);
+                UnityHelper.SetGOActive(itemMaterialFrom, false);
             }
         }
         else
         {
             this.txtNoneFrom.alpha = 1f;
-            this.SetGOActive(itemMaterialFrom, false);
+            UnityHelper.SetGOActive(itemMaterialFrom, false);
         }
 
         // Rows were shown and hidden above, so the outer table must be laid out again last.
@@ -195,7 +195,7 @@ public class WikiGodSkillDetailContent : EffectAnimator
         if (curStone == null)
             return;
 
-        this.SetGOActive(CommentList, true);
+        UnityHelper.SetGOActive(CommentList, true);
         CommentList.RenewData(Destiny.Game.CommentType.Stone, curStone.StoneSource.StoneID);
     }
 

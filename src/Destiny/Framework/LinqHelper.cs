@@ -87,6 +87,20 @@ namespace Destiny.Framework
             return (int)value;
         }
 
+        public static int ToInt(this int value)
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// The number the text holds, 0 when it holds none.
+        /// </summary>
+        public static int ToInt(this string text)
+        {
+            int value;
+            return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
+        }
+
         public static T Random<T>(this IEnumerable<T> list)
         {
             return Random(list, item => true);

@@ -28,5 +28,7 @@ namespace Destiny.Game
         public bool HasComplete { get { return TimeHelper.GetRemainTime(FinishTime) <= 0; } }
 
         public HeroSource HeroData { get { return SourceCache<HeroSource>.GetSource(this.HeroID); } }
+
+        public AcademySource Data { get { return SourceCache<AcademySource>.GetSource(this.QueueID); } }
     }
 }

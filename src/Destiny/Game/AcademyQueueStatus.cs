@@ -9,6 +9,7 @@ namespace Destiny.Game
     {
         Unknown,
         Idle,
-        Working
+        Working,
+        NoInstall
     }
 }

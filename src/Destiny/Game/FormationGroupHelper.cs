@@ -19,7 +19,7 @@ namespace Destiny.Game
         /// <summary>
         /// Whether a hero of that basic role meets the requirement (its role, or its role type).
         /// </summary>
-        public static bool Contains(BasicRoleRequirement requirement, int basicRoleID)
+        public static bool Contains(this BasicRoleRequirement requirement, int basicRoleID)
         {
             if (requirement.Type == BasicRoleRequirementType.BasicRole)
             {

@@ -12,5 +12,6 @@ namespace Destiny.Game
         UnGetList,
         GainHero,
         Wiki,
+        HaveList,
     }
 }

@@ -46,5 +46,6 @@ namespace Destiny.Game
         GuildPointBuildMaterial,
         Collection,
 		GameValueItem,//货币类型道具
+        Probability,
     }
 }
