@@ -92,6 +92,12 @@ public class ButtonBase : MonoBehaviour
             tween.enabled = show && playTween;
     }
 
+    /// <summary>Shows the red point again as it stands, restarting its tweens.</summary>
+    public void RefreshPoint()
+    {
+        RefreshPoint(spRedpoint != null && spRedpoint.gameObject.activeSelf);
+    }
+
     /// <summary>After each click the button takes no clicks for this many seconds.</summary>
     public void SetDuration(int seconds, bool keep = true)
     {

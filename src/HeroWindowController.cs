@@ -496,7 +496,7 @@ public class HeroWindowController : WindowBase
 
         // The hero lookup can return null, so it is checked before the voice is played.
         if (hero != null && levelUpTimes > 0)
-            MobHelper.TriggerUniqueVoice(hero.Mob, VoiceTriggerType.Voice_LevelUpVoice);
+            MobHelper.TriggerUniqueVoice(hero.Mob, VoiceTriggerType.Voice_LevelUpVoice, 100);
     }
 
     [Observer(GameLogType.ItemUse)]

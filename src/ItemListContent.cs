@@ -34,7 +34,7 @@ public class ItemListContent : MonoBehaviour
         }
     }
 
-    public IEnumerator RefreshItemListCoroutine(int index)
+    public IEnumerator RefreshItemListCoroutine(int index = -1)
     {
         // Waits one frame before refreshing, so the list is built after layout changes in the
         // current frame.

@@ -54,6 +54,13 @@ public class NumberAddEffect : MonoBehaviour
             OnEffectEnd();
     }
 
+    /// <summary>Stops a running count; the next count starts from 0.</summary>
+    public void Reset()
+    {
+        mPlaying = false;
+        mFrom = mTo = 0f;
+    }
+
     void Show(float number)
     {
         if (mLabel == null)

@@ -27,7 +27,7 @@ public class ProgressBar : MonoBehaviour
         SetText(isPercent ? Mathf.FloorToInt(ratio * 100f) + "%" : value + "/" + max, ratio);
     }
 
-    public void SetText(string text, float ratio)
+    public void SetText(string text, float ratio = 0f)
     {
         if (Label != null)
             Label.text = text;

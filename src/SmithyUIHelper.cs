@@ -132,7 +132,7 @@ public static class SmithyUIHelper
             {
                 AttrValue = attValueList[i],
                 RefinelLevel = refineLevel,
-                NextRefineValue = Mathf.CeilToInt(attValueList[i].Value * (1 + (refineLevel + 1) * 0.1f))
+                NextRefineValue = Mathf.CeilToInt((float)(attValueList[i].Value * (1 + (refineLevel + 1) * 0.1f)))
             };
             result.Add(refineAtt);
         }

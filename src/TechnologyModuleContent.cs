@@ -34,7 +34,7 @@ public class TechnologyModuleContent : MonoBehaviour
 		{
 			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.Energy,false);
 			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.TechModule,false);
-			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.TechCoin);
+			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.TechCoin, true);
 		}
 	}
 

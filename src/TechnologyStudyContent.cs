@@ -56,7 +56,7 @@ public class TechnologyStudyContent : MonoBehaviour
 		{
 			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.Energy,false);
 			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.TechCoin,false);
-			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.TechModule);
+			WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.TechModule, true);
 		}
 
 		// Grids are repositioned on every enable so their layout stays right after being hidden.

@@ -318,7 +318,7 @@ public class UnitContainer
     }
 
 
-    public void AddControllerToCategory(BaseController controller, FacadeCategoryEnum category, int mobid, string UnitTag, string systemUniqueTag)
+    public void AddControllerToCategory(BaseController controller, FacadeCategoryEnum category, int mobid = 0, string UnitTag = "", string systemUniqueTag = "")
     {
         // mobid 260 is never registered in any of the containers.
         if (mobid == 260)

@@ -145,5 +145,13 @@ namespace Destiny.Framework
         {
             return list.OrderBy(t => shuffleRandom.Next()).ToList();
         }
+
+        /// <summary>
+        /// A copy of the list in the order the random source gives, the same for the same seed.
+        /// </summary>
+        public static List<T> Shuffle<T>(this List<T> list, Random random)
+        {
+            return list.OrderBy(t => random.Next()).ToList();
+        }
     }
 }

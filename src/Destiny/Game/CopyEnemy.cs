@@ -27,5 +27,14 @@ namespace Destiny.Game
         {
             return new CopyEnemy { MobID = MobID, EliteType = EliteType, Level = level, Rarity = Rarity };
         }
+
+        public string MobName
+        {
+            get
+            {
+                MobSource mob = Destiny.Framework.SourceCache<MobSource>.GetSource(MobID);
+                return mob == null ? string.Empty : mob.Name;
+            }
+        }
     }
 }

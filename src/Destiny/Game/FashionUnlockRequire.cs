@@ -18,5 +18,17 @@ namespace Destiny.Game
 
         [ProtoMember(3)]
         public List<TagText> TextList { get; set; } = new List<TagText>();
+
+        /// <summary>
+        /// The text under the tag "D", empty without one.
+        /// </summary>
+        public string Description
+        {
+            get
+            {
+                TagText text = TextList.Find(t => t.Tag == "D");
+                return text == null ? string.Empty : text.Text;
+            }
+        }
     }
 }

@@ -234,7 +234,7 @@ namespace Destiny.Game
             return new GameValue(GameValueType.RMB, Value("MoJingReLearnCost", moJing.RefreshPrefixTimes + 1));
         }
 
-        public static int GetMoJingSellPrice(MoJing moJing)
+        public static int GetMoJingSellPrice(this MoJing moJing)
         {
             return Value("MoJingSellPrice", (int)moJing.Data.Rarity);
         }

@@ -19,5 +19,10 @@ namespace Destiny.Game
         public int Fighting;
 
         public HeroEntanglementSource Data { get { return SourceCache<HeroEntanglementSource>.GetSource(this.HeroEntanglementID); } }
+
+        /// <summary>
+        /// The bond's star level has reached one of its levels.
+        /// </summary>
+        public bool HasActive { get { return Data != null && Data.EntanglementList.Exists(t => t.StarLevel <= StarLevel); } }
     }
 }
