@@ -24,5 +24,15 @@ namespace Destiny.Game
         /// The bond's star level has reached one of its levels.
         /// </summary>
         public bool HasActive { get { return Data != null && Data.EntanglementList.Exists(t => t.StarLevel <= StarLevel); } }
+
+        /// <summary>
+        /// How many heroes the bond takes.
+        /// </summary>
+        public int HeroNumber { get { return Data == null ? 0 : Data.HeroList.Count; } }
+
+        /// <summary>
+        /// The star level the bond's first level needs.
+        /// </summary>
+        public int RequireStar { get { return Data == null || Data.EntanglementList.Count == 0 ? 0 : Data.EntanglementList[0].StarLevel; } }
     }
 }
