@@ -28,13 +28,8 @@ namespace Destiny.Game
             return new CopyEnemy { MobID = MobID, EliteType = EliteType, Level = level, Rarity = Rarity };
         }
 
-        public string MobName
-        {
-            get
-            {
-                MobSource mob = Destiny.Framework.SourceCache<MobSource>.GetSource(MobID);
-                return mob == null ? string.Empty : mob.Name;
-            }
-        }
+        public MobSource Data { get { return Destiny.Framework.SourceCache<MobSource>.GetSource(MobID); } }
+
+        public string MobName { get { return Data == null ? string.Empty : Data.Name; } }
     }
 }

@@ -1,6 +1,5 @@
 namespace Destiny.Game
 {
-    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
@@ -18,12 +17,10 @@ namespace Destiny.Game
         [ProtoMember(3)]
         public int Fighting;
 
-        public HeroEntanglementSource Data { get { return SourceCache<HeroEntanglementSource>.GetSource(this.HeroEntanglementID); } }
+        public HeroEntanglementSource Data { get { return Destiny.Framework.SourceCache<HeroEntanglementSource>.GetSource(HeroEntanglementID); } }
 
-        /// <summary>
-        /// The bond's star level has reached one of its levels.
-        /// </summary>
-        public bool HasActive { get { return Data != null && Data.EntanglementList.Exists(t => t.StarLevel <= StarLevel); } }
+        // A bond counts once it has a star.
+        public bool HasActive { get { return StarLevel > 0; } }
 
         /// <summary>
         /// How many heroes the bond takes.
