@@ -7,5 +7,6 @@ public enum BattleModeEnum
 {
     Normal,
     Record,
-    Multiple
+    Multiple,
+    Debug
 }

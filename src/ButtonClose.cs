@@ -6,7 +6,7 @@ using UnityEngine;
 [RequireComponent(typeof(BoxCollider))]
 public class ButtonClose : MonoBehaviour
 {
-    public CloseType closeType = CloseType.OBJ;
+    public CloseType closeType = CloseType.GAMEOBJECT;
     [SerializeField]
     [HideInInspector]
 	public WindowType windowType;
@@ -24,7 +24,7 @@ public class ButtonClose : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing while IsEnable is false. OBJ mode uses closeObj and IsDestroy, and WINDOW mode
+    /// Does nothing while IsEnable is false. GAMEOBJECT mode uses closeObj and IsDestroy, and WINDOW mode
     /// uses windowType.
     /// </summary>
     public void OnClick()
@@ -33,7 +33,7 @@ public class ButtonClose : MonoBehaviour
         {
             return;
         }
-        if (closeType == CloseType.OBJ)
+        if (closeType == CloseType.GAMEOBJECT)
         {
             if (closeObj != null)
             {

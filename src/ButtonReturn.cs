@@ -6,11 +6,11 @@ public class ButtonReturn : MonoBehaviour {
     public SceneType SceneName;
 
 	/// <summary>
-	/// Any Mode other than CLOSE loads SceneName.
+	/// Any Mode other than CLOSEOBJECT loads SceneName.
 	/// </summary>
 	public void OnReturnClick()
     {
-        if (Mode == ReturnMode.CLOSE)
+        if (Mode == ReturnMode.CLOSEOBJECT)
         {
             WindowManager.CloseWindow(window);
         }

@@ -238,7 +238,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
     /// </summary>
     void FindWalls()
     {
-        if (BattleCache.GetInstance().BattleMode == BattleMode.NONE)
+        if (BattleCache.GetInstance().BattleMode == BattleMode.None)
         {
             return;
         }

@@ -48,13 +48,13 @@ public class InformationContent : MonoBehaviour
     {
         // Reads the cached server list and finds the last-used server's name, falling back to a
         // translated placeholder when it is missing.
-        string serverList = (string)LocalStorage.Load(LocalStorageType.LoginServerList, string.Empty);
+        string serverList = (string)LocalStorage.Load<string>(LocalStorageType.LoginServerList, string.Empty);
         if (serverList != null)
         {
             var serverTab = (Hashtable)XUPorterJSON.MiniJSON.jsonDecode(serverList) ?? new Hashtable();
             var serverArray = (ArrayList)serverTab["ServerList"] ?? new ArrayList();
             List<LoginServerData> listServer = LoginHelper.ToServerList(serverArray);
-            string lastServerID = (string)LocalStorage.Load(LocalStorageType.LastServerID, LocalCache.SDKTag);
+            string lastServerID = (string)LocalStorage.Load<string>(LocalStorageType.LastServerID, LocalCache.SDKTag);
             LoginServerData lastServer = string.IsNullOrEmpty(lastServerID) ? null : listServer.Find(s => s.ServerID == lastServerID);
             if (lastServer != null)
             {

@@ -258,7 +258,7 @@ public class NoviceCover1 : MonoBehaviour
             ClickBox.position = new Vector3(screenPos.x, screenPos.y, -1f);
             ClickBox.gameObject.SetActive(true);
             Pointer.position = new Vector3(screenPos.x, screenPos.y, 0f);
-            BoxCollider CliderClickBox = ClickBox.GetComponent<BoxCollider>();
+            CliderClickBox = ClickBox.GetComponent<BoxCollider>();
             ClickBox.transform.localScale = Vector3.one;
            
             // Turns the fraction back into cover units, e.g. a width of 0.1 on a 2373-unit cover

@@ -178,14 +178,14 @@ public static class NoviceHelper
                     // The in-memory cache is checked first, then local storage. The key is the
                     // gamer ID concatenated with Params1, for example 12 and "Tip3" give "12Tip3".
                     // A value of 0 means not recorded.
-                    int storageValue1 = !NoviceHelper.LoadedStorageDic.ContainsKey(LocalCache.Gamer.GamerID + condition.Params1) ? LocalStorage.Load<int>(LocalStorageType.NoviceData, LocalCache.Gamer.GamerID + condition.Params1) : NoviceHelper.LoadedStorageDic.Get<string, int>(LocalCache.Gamer.GamerID + condition.Params1);
+                    int storageValue1 = !NoviceHelper.LoadedStorageDic.ContainsKey(LocalCache.Gamer.GamerID + condition.Params1) ? (int)LocalStorage.Load<int>(LocalStorageType.NoviceData, LocalCache.Gamer.GamerID + condition.Params1) : NoviceHelper.LoadedStorageDic.Get<string, int>(LocalCache.Gamer.GamerID + condition.Params1);
                     if (storageValue1 == 0)
                     {
                         return false;
                     }
                     break;
                 case NoviceConditionType.CheckDataNotRecorded:
-                    int storageValue2 = !NoviceHelper.LoadedStorageDic.ContainsKey(LocalCache.Gamer.GamerID + condition.Params1) ? LocalStorage.Load<int>(LocalStorageType.NoviceData, LocalCache.Gamer.GamerID + condition.Params1) : NoviceHelper.LoadedStorageDic.Get<string, int>(LocalCache.Gamer.GamerID + condition.Params1);
+                    int storageValue2 = !NoviceHelper.LoadedStorageDic.ContainsKey(LocalCache.Gamer.GamerID + condition.Params1) ? (int)LocalStorage.Load<int>(LocalStorageType.NoviceData, LocalCache.Gamer.GamerID + condition.Params1) : NoviceHelper.LoadedStorageDic.Get<string, int>(LocalCache.Gamer.GamerID + condition.Params1);
                     // This fails only on exactly 1, the value that Action_RecordData writes.
                     if (storageValue2 == 1)
                     {

@@ -402,7 +402,7 @@ internal static class SystemLockHelper
     static void SaveUnlockGuide()
     {
         // This writes the whole list back under the current player's ID, so Gamer must be set.
-        LocalStorage.Save(LocalStorageType.SystemUnlockGuide, string.Join(",", UnlockGuideList.Select(a => a.ToString()).ToArray()), LocalCache.Gamer.GamerID);
+        LocalStorage.Save<string>(LocalStorageType.SystemUnlockGuide, string.Join(",", UnlockGuideList.Select(a => a.ToString()).ToArray()), LocalCache.Gamer.GamerID);
     }
     private static List<GameObject> UnlockGuideObjectList
     {

@@ -223,7 +223,7 @@ public class TextShowComponent : MonoBehaviour {
 	private void OnClick(){
 		// Tapping to skip or finish works only in debug battle mode; the first tap shows all text,
 		// the second completes.
-		if (LocalCache.BattleMode == BattleMode.Debug) {
+		if (LocalCache.BattleMode == BattleModeEnum.Debug) {
 			if (status == 1) {
                 lblText.text = defaultColor + strDialogue + "[-]";
                 status = 2;

@@ -660,7 +660,7 @@ public static class UIManager
     /// 根据物品显示所有来源信息
     /// </summary>
     /// <param name="requireValue"></param>
-    public static void OpenMaterialFromList(GameValue requireValue, RedirectionType type, string desc, bool needProgress = true)
+    public static void OpenMaterialFromList(GameValue requireValue, RedirectionType type, string desc = "", bool needProgress = true)
     {
         if (MaterialFromListContent.IsDisplay)
         {

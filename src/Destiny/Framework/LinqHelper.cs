@@ -139,5 +139,10 @@ namespace Destiny.Framework
         {
             return Convert.ToByte(value);
         }
+
+        public static int ToInt(this float value)
+        {
+            return (int)value;
+        }
     }
 }

@@ -14,6 +14,7 @@ namespace Destiny.Game
         FollowAttack,
         QTE,
         FixStone,
-        PVP
+        PVP,
+        STORY
     }
 }

@@ -10,5 +10,7 @@ namespace Destiny.Game
     {
         [ProtoMember(1)]
         public int CollectionID;
+
+        public CollectionSource Data { get { return Destiny.Framework.SourceCache<CollectionSource>.GetSource(CollectionID); } }
     }
 }

@@ -13,5 +13,8 @@ namespace Destiny.Game
 
         [ProtoMember(2)]
         public string TriggerValue { get; set; }
+
+        [ProtoMember(3)]
+        public string Talk { get; set; }
     }
 }

@@ -79,7 +79,7 @@ namespace Destiny.Game
             return battleList == null || battleList.Count == 0 ? null : SourceCache<BattleSource>.GetSource(battleList[0]);
         }
 
-        public static BattleMode GetFormationBattleMode(params object[] vars)
+        public static BattleMode GetFormationBattleMode(this object[] vars)
         {
             BattleSource source = GetFormationBattleSource(vars);
             return source == null ? BattleMode.None : source.BattleMode;

@@ -10,8 +10,9 @@ namespace Destiny.Game
         CopyDetailContent,
         CopyWindow,
         /// <summary>
-        /// None is last, with value 7, so an unset field reads as GodWindow.
+        /// None has value 7, so an unset field reads as GodWindow.
         /// </summary>
-        None
+        None,
+        PetInfoContent
     }
 }

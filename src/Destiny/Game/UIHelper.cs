@@ -904,7 +904,7 @@ namespace Destiny.Game
             }
         }
 
-        public static string GetAbilityDescription(string description, int level, bool ignoreBasic = false)
+        public static string GetAbilityDescription(this string description, int level = 1, bool ignoreBasic = false)
         {
             string desc = string.Empty;
             // Matches placeholders like "{12.5,3}", a base value and a per-level increment, with
