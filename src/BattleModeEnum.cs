@@ -8,5 +8,6 @@ public enum BattleModeEnum
     Normal,
     Record,
     Multiple,
+    Debug,
     Arena
 }
