@@ -89,6 +89,5 @@ namespace Destiny.Game
         /// </summary>
         public bool HasExpired { get { return IsMaterial && ExpiredTime != DateTime.MinValue && ExpiredTime <= DateTime.Now; } }
 
-        public List<MoJingPrefixSource> PrefixDataList { get { return SourceCache<MoJingPrefixSource>.GetSourceList(PrefixIDList); } }
     }
 }
