@@ -187,6 +187,11 @@ namespace UnityEngine
         {
             return new Material(this) { name = name };
         }
+
+        public float GetFloat(string propertyName)
+        {
+            return properties.TryGetValue(propertyName, out object value) && value is float number ? number : 0f;
+        }
     }
 
     public class Font : Object
