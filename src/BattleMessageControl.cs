@@ -832,7 +832,7 @@ public class BattleMessageControl : MonoBehaviour
     public void GamerFormationRenew(GameEvent evt)
     {
         //战斗模块不更新阵型
-        if (GameControl.Instance != null && BattleCache.GetInstance().BattleMode == BattleModeEnum.Normal)
+        if (GameControl.Instance != null && BattleCache.GetInstance().BattleMode == (int)BattleModeEnum.Normal)
         {
             return;
         }

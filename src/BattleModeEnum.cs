@@ -7,5 +7,11 @@ public enum BattleModeEnum
 {
     Normal,
     Record,
-    Multiple
+    Multiple,
+    Local,
+    Single,
+    SinglePlayer,
+    Franchise,
+    Destiny,
+    Mystery
 }

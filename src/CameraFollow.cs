@@ -176,7 +176,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
     /// </summary>
     void SetOffset()
     {
-        if (BattleCache.GetInstance().BattleMode == BattleMode.STORY)
+        if (BattleCache.GetInstance().BattleMode == (int)BattleMode.STORY)
         {
             offsetUp = myTransform.position - centerAnchorTown.position;
             offsetDown = myTransform.position - bottomAnchorTown.position;
@@ -207,7 +207,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
     }
     void SetAnchor()
     {
-        if (BattleCache.GetInstance().BattleMode == BattleMode.STORY)
+        if (BattleCache.GetInstance().BattleMode == (int)BattleMode.STORY)
         {
             GetAnchorPos(centerAnchorTown);
             GetAnchorPos(bottomAnchorTown);
@@ -238,7 +238,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
     /// </summary>
     void FindWalls()
     {
-        if (BattleCache.GetInstance().BattleMode == BattleMode.NONE)
+        if (BattleCache.GetInstance().BattleMode == (int)BattleMode.NONE)
         {
             return;
         }

@@ -900,7 +900,7 @@ public class ClientModule : MonoBehaviour
                     ClientModule.RunOnUIThread(() =>
                     {
                         //如果战斗在加载中
-                        if (LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == BattleMode.PVP)
+                        if (LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == (int)BattleMode.PVP)
                         {
                             if (LoadManager.IsPKLoading)
                             {
@@ -930,7 +930,7 @@ public class ClientModule : MonoBehaviour
         // reconnect.
         if (Time.realtimeSinceStartup - _LastHeartBeatTime_CrossServer <= 5) return;
 
-        bool isLoading = LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == BattleMode.PVP;
+        bool isLoading = LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == (int)BattleMode.PVP;
 
 
         List<byte[]> requestData = new List<byte[]>();

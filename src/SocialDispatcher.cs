@@ -307,7 +307,7 @@ public static class SocialDispatcher
         var friendID = msg.Str.Get(0);
         // During a guild battle the challenge is answered as refused at once, with no prompt
         // shown, and the handler stops before reading the rest of the message.
-        if (LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == BattleMode.Guild)
+        if (LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == (int)BattleMode.Guild)
         {
             Logger.Log("在战斗中收到好友挑战邀请");
             ClientHelper.SendRequest(ClientListener.getInstance(), GameRequestType.SocialFriendResponseFight, friendID, false, true);
@@ -407,7 +407,7 @@ public static class SocialDispatcher
         var friendID = msg.Str.Get(1);
         // The same scene checks as on receiving a challenge; in those scenes the acceptance is
         // only logged and the formation window is not opened.
-        if (LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == BattleMode.Guild)
+        if (LoadManager.loadedLevelName.Contains("Battle") && BattleCache.GetInstance().BattleMode == (int)BattleMode.Guild)
         {
             Logger.Log("在战斗中收到好友挑战接受请求");
             return;

@@ -318,7 +318,7 @@ public class UnitContainer
     }
 
 
-    public void AddControllerToCategory(BaseController controller, FacadeCategoryEnum category, int mobid, string UnitTag, string systemUniqueTag)
+    public void AddControllerToCategory(BaseController controller, FacadeCategoryEnum category, int mobid = 0, string UnitTag = "", string systemUniqueTag = "")
     {
         // mobid 260 is never registered in any of the containers.
         if (mobid == 260)
@@ -344,7 +344,7 @@ public class UnitContainer
         }
     }
 
-    public void RemoveControllerFromCategory(BaseController controller, bool isDead)
+    public void RemoveControllerFromCategory(BaseController controller, bool isDead = false)
     {
         FacadeCategoryEnum category = controller.Category;
         if (dicController.ContainsKey((int)category))
@@ -898,7 +898,7 @@ public class UnitContainer
         return pV;
     }
 
-    public Vector3 GetInBoundaryOnX(Vector3 pV, bool createNPC)
+    public Vector3 GetInBoundaryOnX(Vector3 pV, bool createNPC = false)
     {
         // In story state, clamping is skipped only when the position is not for creating an NPC.
         if (GameControl.Instance != null && GameControl.Instance.state == GameState.Story && createNPC == false)

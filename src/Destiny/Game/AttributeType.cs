@@ -150,6 +150,16 @@ namespace Destiny.Game
         ReduceRangeDamage_Percent = 704,                    // 远程伤害减伤
         ReduceDebuffDuration_Percent = 705,                 // debuff时长减伤
         IncreaseRangeDamage_Percent = 706,                  // 远程伤害增伤
+        /// <summary>
+        /// Names the battle code uses for values above, and the attributes it adds.
+        /// </summary>
+        None = 0,
+        PhysicalDefend = 12,
+        SpellDefend = 13,
+        NoDefend_PhysicalDamage_Reduce = 707,
+        NoDefend_MagicDamage_Reduce = 708,
+        MobDamageIncreaseValue = 402,
+        QTEDamageIncreaseValue = 403,
 
         // 虚空试练属性
         VoidTest_Revive = 9000,         // 复活次数

@@ -21,7 +21,7 @@ namespace Destiny.Game
         /// </summary>
         public bool IsCrossLag;
 
-        public BattleMode BattleMode = BattleMode.None;
+        public int BattleMode;
 
         public BattleType PreBattleType;
 
@@ -147,7 +147,7 @@ namespace Destiny.Game
         {
             IsCrossServer = false;
             IsCrossLag = false;
-            BattleMode = BattleMode.None;
+            BattleMode = 0;
         }
 
         /// <summary>

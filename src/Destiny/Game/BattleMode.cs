@@ -14,6 +14,11 @@ namespace Destiny.Game
         FollowAttack,
         QTE,
         FixStone,
-        PVP
+        PVP,
+        NONE,
+        STORY,
+        Guild,
+        Normal,
+        ARENABATTLE
     }
 }

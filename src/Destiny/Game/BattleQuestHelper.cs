@@ -8,7 +8,7 @@ namespace Destiny.Game
     public class BattleQuestHelper
     {
         public static void GetSpecialTalk(int id, string tag, FacadeCategoryEnum category, ref int specailTalkAmount, ref int specailTalkTriggerAmount, List<BattleTalkModel> ListBattleTalk, int NpcID, string LoadedCondition, List<ExploreSource> listExplore,
-                                   GameObject go, Transform head, ref Transform headIconTag, Dictionary<int, List<string>> dictParams)
+                                   GameObject go, Transform head, ref Transform headIconTag, Dictionary<int, List<string>> dictParams = null)
         {
             Dictionary<string, StoryPreData> dict;
             int i;
@@ -962,7 +962,7 @@ namespace Destiny.Game
             BattleCache.GetInstance().RecordTownData_ItemInterfacePhaseID = itemInterfasePhase;
         }
 
-        public static bool StoryFinish(BattleTalkModel battleTalkModel, List<ExploreSource> listExplore, int NpcID, ref string LoadedCondition, Dictionary<int, List<string>> dictParams, MobController npc = null)
+        public static bool StoryFinish(BattleTalkModel battleTalkModel, List<ExploreSource> listExplore, int NpcID, ref string LoadedCondition, Dictionary<int, List<string>> dictParams = null, MobController npc = null)
         {
             bool IsEventTalk = false;
             switch (battleTalkModel.Type)

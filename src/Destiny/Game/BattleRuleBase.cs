@@ -74,7 +74,7 @@ namespace Destiny.Game
                     }
                     break;
                 case BattleRuleEnum.HeroDeadCount:
-                    if (BattleCache.GetInstance().BattleMode == BattleModeEnum.Single)
+                    if (BattleCache.GetInstance().BattleMode == (int)BattleModeEnum.Single)
                         hasResult = this.CheckHero();
                     break;
                 case BattleRuleEnum.NPCDeadCount:

@@ -101,5 +101,13 @@ namespace Destiny.Game
         /// Global is 999.
         /// </summary>
         Global = 999,
+        /// <summary>
+        /// Triggers of heals, stones and dropped abilities.
+        /// </summary>
+        TriggerHealDamage = 1000,
+        TriggerHealSuccessfully = 1001,
+        TriggerHealHP = 1002,
+        STONE_WORK = 1003,
+        自身技能掉落激活 = 1004,
     }
 }

@@ -403,7 +403,7 @@ namespace Destiny.Game
         /// <summary>
         /// 打断技能
         /// </summary>
-        public void StopCurrentSkill(bool startNextAbility, string gamerID = "", int mobid = 0, int abilityID = 0, int level = 0, int stoneid = 0)
+        public void StopCurrentSkill(bool startNextAbility = false, string gamerID = "", int mobId = 0, int abilityId = 0, int abilityLevel = 0, int stoneId = 0)
         {
             bool flag = true;
             canStop = false;
@@ -412,7 +412,7 @@ namespace Destiny.Game
             {
                 this.RemoveAllStatusByType(BattleStatusType.LastDebuff);
                 this.RemoveAllStatusByType(BattleStatusType.LastBuff);
-                if (!this.StopAbility(true, true, true, gamerID, mobid, abilityID, level, stoneid))
+                if (!this.StopAbility(true, true, true, gamerID, mobId, abilityId, abilityLevel, stoneId))
                 {
                     flag = false;
                 }

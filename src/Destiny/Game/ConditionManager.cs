@@ -18,7 +18,7 @@ namespace Destiny.Game
 		/// as "any passes", not "all pass". Every value is parsed with int.Parse, so a non-numeric
 		/// value throws.
 		/// </summary>
-		public static bool CheckCondition(string strCondition, string strValue, bool justReady, bool fromNPCTalk, string paraValue = "")
+		public static bool CheckCondition(string strCondition, string strValue, bool justReady = false, bool fromNPCTalk = false, string paraValue = "")
 		{
 			bool conditionRight = false;
 			string[] conditions = strCondition.Split ('$');

@@ -144,7 +144,7 @@ namespace Destiny.Game
         /// <param name="go"></param>
         /// <param name="colliderModify"></param>
         /// <returns>返回碰撞体的的宽</returns>
-		public static float AddColliderByModel(GameObject go, float colliderModify,float size=1)
+		public static float AddColliderByModel(GameObject go, float colliderModify = 0,float size=1)
 		{
 			float diameter = 0;
             // Renderer bounds are in world space and collider values are local, so measurements
@@ -478,7 +478,7 @@ namespace Destiny.Game
         /// <param name="rowIndex"></param>
         /// <param name="isUp">上场为1，下场为2</param>
         /// <returns></returns>
-        public static float GetOffsetZByRow(RowMode row, int basicRoleID,int rowIndex,int isUp)
+        public static float GetOffsetZByRow(RowMode row, int basicRoleID,int rowIndex,int isUp = 0)
         {
             float offsetZ = 0;
             if (row == RowMode.Front)

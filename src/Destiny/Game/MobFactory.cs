@@ -296,7 +296,7 @@ namespace Destiny.Game
 			controller.IsLast = source.IsLast;
 
             MobSource tempMobSource = SourceCache<MobSource>.GetSource(mobID);
-            controller.AddMaterials(ModelHelper.AddWeaponByMobSource(tempMobSource.Model, ownerPrefab));
+            controller.AddMaterials(ModelHelper.AddWeaponByMobSource(tempMobSource.Model, ownerPrefab, ownerPrefab.layer));
 
             mob.Category = source.category;
             mob.OriginalCategory = source.originalCategory;

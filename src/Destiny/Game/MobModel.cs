@@ -198,7 +198,7 @@ namespace Destiny.Game
 			{
 				av = AttributeTable.Get((int)type, null);
 			}
-			return av != null ? AttributeHelper.Calculate(av, 0) : 0;
+			return av != null ? AttributeHelper.Calculate(av, 0d) : 0;
 		}
 
 		public int GetAttribute(int type)

@@ -37,7 +37,7 @@ namespace Destiny.Game
             }
         }
 
-        public void SetData(float pWaitTime, float pDuration, Vector3 pDest, int pDieMode)
+        public void SetData(float pWaitTime, float pDuration, Vector3 pDest, int pDieMode = 0)
         {
             dieMode = pDieMode;
 

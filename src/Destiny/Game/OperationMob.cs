@@ -396,7 +396,7 @@ namespace Destiny.Game
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
                 // 物体射线碰撞验证（摄像机位置，射线方向，碰撞检测距离，射线遮盖层 - 是多个射线碰撞器投射的列表）
-                if (Physics.Raycast(ray, out hit, 1000f, 1 << Destiny.Layer.Terrain))
+                if (Physics.Raycast(ray, out hit, 1000f, 1 << Layer.Terrain))
                 {
                     pos = hit.point;
                 }
