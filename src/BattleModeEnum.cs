@@ -9,5 +9,11 @@ public enum BattleModeEnum
     Record,
     Multiple,
     Debug,
-    Arena
+    Arena,
+    Local,
+    Single,
+    SinglePlayer,
+    Franchise,
+    Destiny,
+    Mystery
 }

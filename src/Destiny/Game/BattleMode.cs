@@ -15,6 +15,10 @@ namespace Destiny.Game
         QTE,
         FixStone,
         PVP,
-        STORY
+        NONE,
+        STORY,
+        Guild,
+        Normal,
+        ARENABATTLE
     }
 }
