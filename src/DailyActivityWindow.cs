@@ -33,7 +33,7 @@ public class DailyActivityWindow : WindowBase
         // destroyed with it.
         this.OnReturn = o =>
         {
-            WindowManager.CloseWindow(windowType, destroy: true, showLoadingWindow: true);
+            WindowManager.CloseWindow(windowType, true, true);
         };
 
         // 事件注册
@@ -114,7 +114,7 @@ public class DailyActivityWindow : WindowBase
             : UIHelper.GreenColor;
         // The background sprite key comes from the level, for example level 2 gives
         // "Qust_Middle_2", and "Qust_Middle_0" is used as the fallback.
-        UIHelper.SetIcon(spBuffLevelBg, "Qust_Middle_" + LocalCache.Gamer.DailyActivityData.BuffLevel, defKey: "Qust_Middle_0");
+        UIHelper.SetIcon(spBuffLevelBg, "Qust_Middle_" + LocalCache.Gamer.DailyActivityData.BuffLevel, defaultIcon: "Qust_Middle_0");
         btnBuffIcon.ReLoadSprite(buffdata.Icon);
 
         var tex = TextureLoadManager.GetTexture("UI/Texture/ThemeActivity/" + source.Icon);
