@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Destiny.Game;
+using Destiny.Framework;
 using Destiny;
 
 /// <summary>

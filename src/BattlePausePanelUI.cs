@@ -22,7 +22,7 @@ public class BattlePausePanelUI : MonoBehaviour
     {
         if (LocalStorage.HasKey(LocalStorageType.SoundSetting))
         {
-            int value = LocalStorage.Load<int>(LocalStorageType.SoundSetting);
+            int value = (int)LocalStorage.Load<int>(LocalStorageType.SoundSetting);
             // Stored volumes are whole percents; 75 becomes 0.75 on the slider.
             float sound = (float) value / 100f;
             SliderSound.value = sound;
@@ -31,7 +31,7 @@ public class BattlePausePanelUI : MonoBehaviour
 
         if (LocalStorage.HasKey(LocalStorageType.MusicSetting))
         {
-            int value = LocalStorage.Load<int>(LocalStorageType.MusicSetting);
+            int value = (int)LocalStorage.Load<int>(LocalStorageType.MusicSetting);
             float music = (float) value / 100f;
             SliderMusic.value = music;
             SoundManager.Instance.SetMusicVolume(music);
@@ -49,7 +49,7 @@ public class BattlePausePanelUI : MonoBehaviour
         BattleSetting.BattleEffectLevel = 2;
         if (LocalStorage.HasKey(LocalStorageType.BattleEffectLevel))
         {
-            BattleSetting.BattleEffectLevel = LocalStorage.Load<int>(LocalStorageType.BattleEffectLevel);
+            BattleSetting.BattleEffectLevel = (int)LocalStorage.Load<int>(LocalStorageType.BattleEffectLevel);
         }
 
         BattleEffectLevels[BattleSetting.BattleEffectLevel].startsActive = true;
@@ -62,7 +62,7 @@ public class BattlePausePanelUI : MonoBehaviour
         BattleSetting.JumpText_Our_Damage = true;
         if (LocalStorage.HasKey(LocalStorageType.JumpText_Our_Damage))
         {
-            int ret = LocalStorage.Load<int>(LocalStorageType.JumpText_Our_Damage) == 0 ? 0 : 1;
+            int ret = (int)LocalStorage.Load<int>(LocalStorageType.JumpText_Our_Damage) == 0 ? 0 : 1;
             BattleSetting.JumpText_Our_Damage = ret != 0;
         }
 
@@ -73,7 +73,7 @@ public class BattlePausePanelUI : MonoBehaviour
         BattleSetting.JumpText_Our_Heal = true;
         if (LocalStorage.HasKey(LocalStorageType.JumpText_Our_Heal))
         {
-            int ret = LocalStorage.Load<int>(LocalStorageType.JumpText_Our_Heal) == 0 ? 0 : 1;
+            int ret = (int)LocalStorage.Load<int>(LocalStorageType.JumpText_Our_Heal) == 0 ? 0 : 1;
             BattleSetting.JumpText_Our_Heal = ret != 0;
         }
 
@@ -82,7 +82,7 @@ public class BattlePausePanelUI : MonoBehaviour
         BattleSetting.JumpText_Enemy_Damage = true;
         if (LocalStorage.HasKey(LocalStorageType.JumpText_Enemy_Damage))
         {
-            int ret = LocalStorage.Load<int>(LocalStorageType.JumpText_Enemy_Damage) == 0 ? 0 : 1;
+            int ret = (int)LocalStorage.Load<int>(LocalStorageType.JumpText_Enemy_Damage) == 0 ? 0 : 1;
             BattleSetting.JumpText_Enemy_Damage = ret != 0;
         }
 
@@ -91,7 +91,7 @@ public class BattlePausePanelUI : MonoBehaviour
         BattleSetting.JumpText_Enemy_Heal = true;
         if (LocalStorage.HasKey(LocalStorageType.JumpText_Enemy_Heal))
         {
-            int ret = LocalStorage.Load<int>(LocalStorageType.JumpText_Enemy_Heal) == 0 ? 0 : 1;
+            int ret = (int)LocalStorage.Load<int>(LocalStorageType.JumpText_Enemy_Heal) == 0 ? 0 : 1;
             BattleSetting.JumpText_Enemy_Heal = ret != 0;
         }
 
@@ -100,7 +100,7 @@ public class BattlePausePanelUI : MonoBehaviour
         BattleSetting.JumpText_Status_Effect = true;
         if (LocalStorage.HasKey(LocalStorageType.JumpText_Status_Effect))
         {
-            int ret = LocalStorage.Load<int>(LocalStorageType.JumpText_Status_Effect) == 0 ? 0 : 1;
+            int ret = (int)LocalStorage.Load<int>(LocalStorageType.JumpText_Status_Effect) == 0 ? 0 : 1;
             BattleSetting.JumpText_Status_Effect = ret != 0;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Destiny.Game;
+using Destiny.Framework;
 
 /// <summary>
 /// Places HP, rage and status bars, or name labels in non-battle mode, over the parent unit, and

@@ -228,9 +228,9 @@ namespace Destiny.Game
                     curIndex = 0;
 
                     #region （0）添加战斗日志
-                    if (LocalCache.BattleMode == BattleMode.leap_of_faith)
+                    if (LocalCache.BattleMode == BattleModeEnum.Normal)
                     {
-                        BattleRecordManager.Instance.Record(LocalCache.Gamer.GamerID, BattleRecordType.Dialogue_ShowBigDialog, new List<float>() { curIndex });
+                        BattleRecordManager.Instance.Record(LocalCache.Gamer.GamerID, BattleRecordType.Dialogue, new List<float>() { curIndex });
                     }
                     #endregion
 
@@ -262,9 +262,9 @@ namespace Destiny.Game
                     doIndex = -1;
                     curIndex = 0;
                     #region （0）添加战斗日志
-                    if (LocalCache.BattleMode == BattleMode.leap_of_faith)
+                    if (LocalCache.BattleMode == BattleModeEnum.Normal)
                     {
-                        BattleRecordManager.Instance.Record(LocalCache.Gamer.GamerID, BattleRecordType.Dialogue_ShowBigDialog, new List<float>() { curIndex });
+                        BattleRecordManager.Instance.Record(LocalCache.Gamer.GamerID, BattleRecordType.Dialogue, new List<float>() { curIndex });
                     }
                     #endregion
 

@@ -108,6 +108,8 @@ namespace Destiny.Game
     Global_RealTimeAnimation,
     Global_WaitBattleResult,
     Global_ShowHideTeleporter,
-    Global_CreateFollower
+    Global_CreateFollower,
+    // Step names of the town and zone story tables.
+    Speak, Name, PlayCG, Black, Beat, Delay, Follow, WindowColor, Tip, Move, Quality, AI_COMMUNICATION, play_sound, animator_trigger, timeline_selfswitch, bgm_play, storyEffect_play, story_chat, StorySet_NMD, BattleBGPos_NMD, caption
   }
 }

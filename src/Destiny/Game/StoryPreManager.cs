@@ -623,7 +623,7 @@ namespace Destiny.Game
             {
                 string added = key + ";";
                 LoadedCondition += added;
-                LocalStorage.Save(LocalStorageType.TownTriggerStory, LoadedCondition, BattleCache.GetInstance().TownInfo.TownID + LocalCache.Gamer.GamerID);
+                LocalStorage.Save<string>(LocalStorageType.TownTriggerStory, LoadedCondition, BattleCache.GetInstance().TownInfo.TownID + LocalCache.Gamer.GamerID);
             }
             return LoadedCondition;
         }

@@ -1,0 +1,10 @@
+namespace Destiny.Game
+{
+    /// <summary>
+    /// BattleTextProgress.ControlType values: what the progress text shows.
+    /// </summary>
+    public enum BattleTypeControl
+    {
+        TextProgress
+    }
+}
