@@ -11,7 +11,7 @@ namespace Destiny.Game
 		/// Returns null for a kind with no case. title, type and parent are read only by some
 		/// kinds; mob is never read.
 		/// </summary>
-		public static Transform CreateBattleUI(BattleUIEnum battleUIType,Vector3 pos,string title="",int type = 0,int value=0,MobController mob=null,Transform parent = null)
+		public static Transform CreateBattleUI(BattleUIEnum battleUIType,Vector3 pos = default(Vector3),string title="",int type = 0,int value=0,MobController mob=null,Transform parent = null)
 		{
 			UnityEngine.Object obj;
 			Transform T = null;

@@ -186,7 +186,7 @@ namespace Destiny.Game
                 bool value = strList.GetBool(1);
                 string questFinishID = strList.GetString(2);
                 string questFinishTag = strList.GetString(3);
-                if (ConditionManager.CheckCondition(questFinishID, questFinishTag))
+                if (ConditionManager.CheckCondition(questFinishID, questFinishTag, false, false))
                 {
                     if (value)
                     {
@@ -997,7 +997,7 @@ namespace Destiny.Game
         private void MoveToDestPos()
         {
             nav.Pause();
-            nav.SetVector(this.destPos);
+            nav.SetVector(this.destPos, false);
             // 0.03333 is one 30 fps frame, scaled by timeScale.
             nav.DoMove(0.03333f * timeScale, true);
             if (nav.isMoving)

@@ -92,7 +92,7 @@ namespace Destiny.Game
                 pf = BattlePrefabEnum.GreenRange;
 
             //加成特殊逻辑
-            float rangePercent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent);
+            float rangePercent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent, null);
             range *= (1 + rangePercent * 0.01f);
 
             size.x = range;

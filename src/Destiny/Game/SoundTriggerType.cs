@@ -119,6 +119,8 @@ namespace Destiny.Game
     TechnologySpeedUp,
     MiJingPickupCards,
     MiJingUseKey,
-    MiJingResultPoint
+    MiJingResultPoint,
+    AboutOther,
+    AboutSelf
   }
 }
