@@ -174,6 +174,6 @@ namespace Destiny.Game
         }
 
         // The ability's effect chains by trigger, copied so a battle may change them.
-        public Dictionary<BattleTriggerType, BattleEffect> BattleEffectList { get { return EffectList.Clone().Initialize(); } }
+        public Dictionary<BattleTriggerType, BattleEffect> BattleEffectList { get { return EffectList.ConvertAll(t => t.Clone()).Initialize(); } }
     }
 }

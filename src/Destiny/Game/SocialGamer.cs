@@ -1,7 +1,6 @@
 namespace Destiny.Game
 {
     using System;
-    using System.Collections.Generic;
     using ProtoBuf;
 
     /// <summary>
@@ -85,8 +84,5 @@ namespace Destiny.Game
         public string Slogan;
 
         public DateTime NextFightDate;
-
-        // The friend's heroes, as the hero query last answered.
-        public List<HeroDisplay> HeroList = new List<HeroDisplay>();
     }
 }
