@@ -24,7 +24,7 @@ public class ButtonClose : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing while IsEnable is false. OBJ mode uses closeObj and IsDestroy, and WINDOW mode
+    /// Does nothing while IsEnable is false. GAMEOBJECT mode uses closeObj and IsDestroy, and WINDOW mode
     /// uses windowType.
     /// </summary>
     public void OnClick()

@@ -6,7 +6,7 @@ public class ButtonReturn : MonoBehaviour {
     public SceneType SceneName;
 
 	/// <summary>
-	/// Any Mode other than CLOSE loads SceneName.
+	/// Any Mode other than CLOSEOBJECT loads SceneName.
 	/// </summary>
 	public void OnReturnClick()
     {
