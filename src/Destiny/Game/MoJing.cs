@@ -88,7 +88,5 @@ namespace Destiny.Game
         /// A material crystal past its expiry time.
         /// </summary>
         public bool HasExpired { get { return IsMaterial && ExpiredTime != DateTime.MinValue && ExpiredTime <= DateTime.Now; } }
-
-        public List<MoJingPrefixSource> PrefixDataList { get { return SourceCache<MoJingPrefixSource>.GetSourceList(PrefixIDList); } }
     }
 }
