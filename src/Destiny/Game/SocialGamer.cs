@@ -1,6 +1,7 @@
 namespace Destiny.Game
 {
     using System;
+    using System.Collections.Generic;
     using ProtoBuf;
 
     /// <summary>
@@ -84,5 +85,8 @@ namespace Destiny.Game
         public string Slogan;
 
         public DateTime NextFightDate;
+
+        // The friend's heroes, as the hero query last answered.
+        public List<HeroDisplay> HeroList = new List<HeroDisplay>();
     }
 }
