@@ -678,4 +678,9 @@ public enum WindowType : int
     Setting = 98,
     RankingGame = 100,
     GuildPointWindow = 101,
+    // Where GameControl sends the gamer back after a battle (BattleCache.ReturnWindowType).
+    ToSmithy = 102,
+    CopyList = 103,
+    ToCopy = 104,
+    ToMoJingManager = 105,
 }
