@@ -163,4 +163,14 @@ public class ClientNotifier
             }
         }
     }
+
+    /// <summary>
+    /// Notifies with one argument.
+    /// </summary>
+    public void NotifyAll<T>(GameLogType notifyType, T arg)
+    {
+        GameEvent e = new GameEvent();
+        e.addArgs(arg);
+        NotifyAll(notifyType, e);
+    }
 }

@@ -117,6 +117,7 @@ public enum LocalStorageType : int
     /// </summary>
     NoticeImage_Ignore = 70,
     LoadingRandomOnce = 71,
+    ZoneFlag = 72,
     ErrorMessage = 99,
 }
 

@@ -866,5 +866,7 @@ public enum GameLogType
     LoopRewardCD_Client=49920,
     ClientGameViewInitialize = 57616,
 
-    BlackListChanged_Client=50176
+    BlackListChanged_Client=50176,
+    ZoneShowEgg_Client=50432,
+    QuestListRefreshed_Client=50688
 }

@@ -273,6 +273,11 @@ public static class LocalCache
     // The quests the zone may offer, and the ids of those no longer valid.
     public static List<QuestSource> QuestList = new List<QuestSource>();
     public static List<int> InvalidQuestIDList = new List<int>();
+
+    /// <summary>
+    /// The quests the NPCs of the current area offer.
+    /// </summary>
+    public static List<AreaNPCData> CurrentAreaNPCDataList = new List<AreaNPCData>();
 }
 
 /// <summary>
@@ -563,4 +568,9 @@ public partial class LocalGamer : IExpUser
         QuestSource quest = SourceCache<QuestSource>.GetSource(questID);
         return quest != null && QuestHelper.CanAccept(quest);
     }
+
+    /// <summary>
+    /// When each repeatable quest may be taken again.
+    /// </summary>
+    public List<QuestLogData> QuestLogList = new List<QuestLogData>();
 }

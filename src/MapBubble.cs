@@ -333,4 +333,25 @@ public class MapBubble : MonoBehaviour {
             SetLastTime(1.5f);
         }
     }
+
+    /// <summary>
+    /// The whole text has been typed out.
+    /// </summary>
+    public bool IsAllAppear
+    {
+        get { return status == 2; }
+    }
+
+    public bool IsDisposeAppear
+    {
+        get { return isHiding; }
+    }
+
+    /// <summary>
+    /// The bubble waits for a tap rather than for its timer.
+    /// </summary>
+    public bool PauseTalkTimer
+    {
+        get { return _ClickEnable; }
+    }
 }

@@ -697,4 +697,17 @@ public static class MapHelper
         }
         return town.Name;
     }
+
+    public static ZoneSource GetZone(int zoneID)
+    {
+        return Destiny.Framework.SourceCache<ZoneSource>.GetSource(zoneID);
+    }
+
+    /// <summary>
+    /// The zone after this one, which its transport leads to.
+    /// </summary>
+    public static ZoneSource GetNextZone(int zoneID)
+    {
+        return GetZone(zoneID + 1);
+    }
 }

@@ -643,7 +643,7 @@ public class MapNPC : MonoBehaviour
 
         if (isRunning)
         {
-            State = Destiny.MapUnitState.Run;
+            State = MapUnitState.Run;
         }
     }
 
@@ -663,7 +663,7 @@ public class MapNPC : MonoBehaviour
         isRunning = false;
         isPathing = false;
         isLining = false;
-        State = Destiny.MapUnitState.Idle;
+        State = MapUnitState.Idle;
     }
     public bool Turning(Vector3 v)
     {
@@ -744,7 +744,7 @@ public class MapNPC : MonoBehaviour
         playerAgent.enabled = true;
         playerAgent.SetDestination(point);
         targetPoint = point;
-        State = Destiny.MapUnitState.Run;
+        State = MapUnitState.Run;
         positionCount = 0;
     }
     private void MoveOnLine(Vector3 point)
@@ -753,7 +753,7 @@ public class MapNPC : MonoBehaviour
         isLining = true;
         playerAgent.enabled = false;
         targetPoint = point;
-        State = Destiny.MapUnitState.Run;
+        State = MapUnitState.Run;
         positionCount = 0;
     }
     #endregion
@@ -1150,5 +1150,20 @@ public class MapNPC : MonoBehaviour
                     }
                 }
         }
+    }
+
+    /// <summary>
+    /// The quest mark the NPC shows.
+    /// </summary>
+    public AreaNPCState NPCState;
+
+    public Vector3 Position
+    {
+        get { return transform.position; }
+    }
+
+    public NPCSource NPCData
+    {
+        get { return SourceCache<NPCSource>.GetSource(NPCID); }
     }
 }

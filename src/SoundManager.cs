@@ -1108,4 +1108,14 @@ public class SoundManager : MonoBehaviour {
 	}
 	#endregion Main process
     
+
+    /// <summary>
+    /// The sound of a quest mark appearing over an NPC's head.
+    /// </summary>
+    public const SoundTriggerType UI_NPCHeadTip = SoundTriggerType.QuestOpen;
+
+    public void Play(SoundType type, SoundTriggerType triggerType)
+    {
+        PlaySoundReturnUniqueByType(triggerType);
+    }
 }

@@ -27,7 +27,7 @@ public partial class ZoneContent : MonoBehaviour
                 curQuest.ZoneNumber = nextZone.ZoneNumber;
                 curQuest.FooterString = curQuest.GetFooter();
 
-                Messenger.Broadcast(NotifyTypes.QUEST_LIST_REFRESHED);
+                ClientNotifier.GetInstance().NotifyAll(GameLogType.QuestListRefreshed_Client);
             }
         }
 
@@ -39,7 +39,7 @@ public partial class ZoneContent : MonoBehaviour
 
                 if (handler != null)
                 {
-                    var dic = new LuaTable();
+                    var dic = new Dictionary<string, object>();
 
                     dic["SubTitle"] = nextZone.EnterSubTitle;
 
@@ -47,7 +47,7 @@ public partial class ZoneContent : MonoBehaviour
 
                     handler._Display();
 
-                    SceneManager.Instance.OpenWindow(handler);
+                    UIHelper.AddToUIRoot(handler.transform);
                 }
             }
         }
@@ -71,7 +71,7 @@ public partial class ZoneContent : MonoBehaviour
                     curQuest.ZoneNumber = nextZone.ZoneNumber;
 
                     curQuest.FooterString = curQuest.GetFooter();
-                    Messenger.Broadcast(NotifyTypes.QUEST_LIST_REFRESHED);
+                    ClientNotifier.GetInstance().NotifyAll(GameLogType.QuestListRefreshed_Client);
                 }
             }
             if (nextZone.EnterSubTitle != null)
@@ -80,14 +80,14 @@ public partial class ZoneContent : MonoBehaviour
 
                 if (subtitleHandler != null)
                 {
-                    var dic = new LuaTable();
+                    var dic = new Dictionary<string, object>();
                     dic["SubTitle"] = nextZone.EnterSubTitle;
 
                     subtitleHandler._SetParam(dic);
 
                     subtitleHandler._Display();
 
-                    SceneManager.Instance.OpenWindow(subtitleHandler);
+                    UIHelper.AddToUIRoot(subtitleHandler.transform);
                 }
 
                 // After saving the guide flag, the coroutine ends, so nothing after it runs.
@@ -116,7 +116,7 @@ public partial class ZoneContent : MonoBehaviour
                             // The guide is delivered half a second after entry, only when the zone
                             // two steps ahead has an entry subtitle.
                             yield return new WaitForSeconds(0.5f);
-                            GuideOperation.Deliver();
+                            DirectionManager.RefreshGuideQuestWhenChangeZone();
                         }
                         else
                         {
@@ -307,7 +307,7 @@ public partial class ZoneContent : MonoBehaviour
             string value = FirstUnit.myTransform.position.x + ","
                 + FirstUnit.myTransform.position.z + ","
                 + FirstUnit.myTransform.localEulerAngles.y;
-            LocalStorage.Save(LocalStorageType.MapUnitPosition
+            LocalStorage.Save<string>(LocalStorageType.MapUnitPosition
                 , value, LocalCache.Gamer.GamerID + ":" + _controller.ZoneID);
         }
 	}
@@ -375,7 +375,7 @@ public partial class ZoneContent : MonoBehaviour
 		var point = TownPointList.GetOrCreateNewComponent<MapMark>(index, delegate 
 		{
 			var newGo = Instantiate(Resources.Load("UI/Components/Map/MapTownMark")) as GameObject;
-            newGo.transform.parent = _pointParent.transform;
+            newGo.transform.parent = _campaignPointParent.transform;
             newGo.transform.localPosition = Vector3.zero;
             newGo.transform.localRotation = Quaternion.identity;
             newGo.transform.localScale = Vector3.one;
@@ -452,7 +452,7 @@ public partial class ZoneContent : MonoBehaviour
 		var point = GuildPointList.GetOrCreateNewComponent<GuildPointItem>(index, delegate 
 		{
 			var newGo = Instantiate(Resources.Load("UI/Components/Map/GuildPoint")) as GameObject;
-			newGo.transform.parent = _pointParent.transform;
+			newGo.transform.parent = _campaignPointParent.transform;
 			newGo.transform.localPosition = Vector3.zero;
 			newGo.transform.localRotation = Quaternion.identity;
 			newGo.transform.localScale = Vector3.one;
@@ -701,7 +701,7 @@ public partial class ZoneContent : MonoBehaviour
                     return string.Format("{0}-{1}", arg.Key, arg.Value); }
                 ).ToArray());
 
-            LocalStorage.Save(LocalStorageType.ZoneBoss, zoneStateString, LocalCache.Gamer.GamerID);
+            LocalStorage.Save<string>(LocalStorageType.ZoneBoss, zoneStateString, LocalCache.Gamer.GamerID);
         }
     }
 

@@ -24,7 +24,7 @@ public partial class ZoneContent : MonoBehaviour
                 continue;
             }
             //如果是已经完成的任务，就不显示
-            if (LocalCache.Gamer.QuestList.Exists(n => n.QuestID == qAreaID))
+            if (LocalCache.Gamer.QuestList.Exists(n => n.SourceID == qAreaID))
             {
                 continue;
             }
@@ -35,9 +35,9 @@ public partial class ZoneContent : MonoBehaviour
             }
             //如果是需要等级的任务
             QuestSource qSource = SourceCache<QuestSource>.GetSource(qAreaID);
-            if (qSource.QuestType == QuestType.LevelUp)
+            if (qSource.Type == QuestType.LevelUp)
             {
-                if (qSource.LevelUpupLevel > LocalCache.Gamer.Level)
+                if (qSource.RequireLevel > LocalCache.Gamer.Level)
                 {
                     npcState = AreaNPCState.Hide;
                     // This break ends the scan of the whole area list at the first level-gated
@@ -48,12 +48,12 @@ public partial class ZoneContent : MonoBehaviour
         }
         for (int i = 0; i < LocalCache.Gamer.QuestList.Count; i++)
         {
-            QuestData questData = LocalCache.Gamer.QuestList[i];
-            if (questData.IsComplete)
+            QuestProgress questData = LocalCache.Gamer.QuestList[i];
+            if (questData.HasComplete)
             {
-                for (int n = 0; n < questData.Source.DestNPCIDList.Count; n++)
+                for (int n = 0; n < questData.Data.DestNPCIDList.Count; n++)
                 {
-                    MapNPC mapNPC = MapNPCList.Find(mn => mn.NPCID == questData.Source.DestNPCIDList[n]);
+                    MapNPC mapNPC = MapNPCList.Find(mn => mn.NPCID == questData.Data.DestNPCIDList[n]);
                     //可能因为不在当前区域所以没有找到
                     if (mapNPC != null)
                     {
@@ -63,10 +63,10 @@ public partial class ZoneContent : MonoBehaviour
             }
             else if (questData.IsCompleteIgnoreObj())
             {
-                if (questData.Source.DestNPCID != 0 && questData.Source.SourceNPCID != questData.Source.DestNPCID)
+                if (questData.Data.CompleteNPCID != 0 && questData.Data.FromNPCID != questData.Data.CompleteNPCID)
                 {
                     //返回委托人任务
-                    MapNPC mapNPC = MapNPCList.Find(mn => mn.NPCID == questData.Source.DestNPCID);
+                    MapNPC mapNPC = MapNPCList.Find(mn => mn.NPCID == questData.Data.CompleteNPCID);
                     //可能因为不在当前区域所以没有找到
                     if (mapNPC != null)
                     {
@@ -80,9 +80,9 @@ public partial class ZoneContent : MonoBehaviour
             }
             else
             {
-                foreach (ObjectiveProgress op in questData.ObjectiveList)
+                foreach (ProgressObjective op in questData.ObjectiveList)
                 {
-                    if (op.ObjectiveType == ObjectiveType.NPC || op.ObjectiveType == ObjectiveType.InvestigateTown || op.ObjectiveType == ObjectiveType.OnlineTime)
+                    if (op.TriggerType == ObjectiveTriggerType.FindAreaNPC || op.TriggerType == ObjectiveTriggerType.TownInvestigate || op.TriggerType == ObjectiveTriggerType.GetOnlineReward)
                     {
                         MapNPC mapNPC = MapNPCList.Find(mn => mn.NPCID == op.TargetID);
                         if (mapNPC != null)
@@ -141,7 +141,7 @@ public partial class ZoneContent : MonoBehaviour
             }
 
             //如果已经在任务里,清除以前的效果
-            if (LocalCache.Gamer.QuestList.Exists(n => n.QuestID == qSource.QuestID))
+            if (LocalCache.Gamer.QuestList.Exists(n => n.SourceID == qSource.QuestID))
             {
                 continue;
             }
@@ -165,7 +165,7 @@ public partial class ZoneContent : MonoBehaviour
                 continue;
             }
             //如果是重复任务就检查时间(要标记为重复的才检查)
-            if (qSource.QuestType == QuestType.DayLoop || qSource.QuestType == QuestType.DailyAvailableTwice)
+            if (qSource.Type == QuestType.Daily || qSource.Type == QuestType.DailyAvailableTwice)
             {
                 // Daily quests stay hidden until the logged ExpireTime has passed, unless
                 // DailyAllowAcceptAnyTime lets them be accepted at any time.
@@ -721,7 +721,7 @@ public partial class ZoneContent : MonoBehaviour
         int npcID = qp.Data.CompleteNPCID;
         for (int i = 0; i < qp.ObjectiveList.Count; i++)
         {
-            ObjectiveProgress op = qp.ObjectiveList[i];
+            ProgressObjective op = qp.ObjectiveList[i];
             // Only the first completed objective matching the code plays its dialogue, and only if
             // it has a drama config at the same index.
             if (op.Code != code || !op.IsComplete)
@@ -747,7 +747,7 @@ public partial class ZoneContent : MonoBehaviour
 
     public void OnGamerLevelUp()
     {
-        TownPointList.ForEach(a => a.ShowLevelUp());
+        TownPointList.ForEach(a => a.OnGamerLevelUp());
     }
 
     #endregion
@@ -829,7 +829,7 @@ public partial class ZoneContent : MonoBehaviour
     {
         // The sort happens before appending, so DramaOrder only orders entries within this one
         // call; a batch queued while another is playing runs after it, whatever its order values.
-        list = list.OrderBy(a => a.DramaOrder).ToList();
+        list = list.OrderBy(a => a.PlayOrder).ToList();
 
         // A non-empty CurrentDramaList means a sequence is already running, so the new entries are
         // queued behind it and DoDramaAction is not started a second time.
@@ -873,5 +873,109 @@ public partial class ZoneContent : MonoBehaviour
             return _MapBubbleList.Has(a => a.isActiveAndEnabled && a.IsAllAppear == false && a.IsDisposeAppear == false) && WindowManager.HasOpenedWindow == false &&
                 _MapBubbleList.Has(a => a.PauseTalkTimer == true);
         }
+    }
+
+    /// <summary>
+    /// The named points of the map (towns, NPCs, chests, transports), found once under the zone.
+    /// </summary>
+    public List<MapPositionTag> PointPositionList
+    {
+        get
+        {
+            if (_PointPositionList == null)
+            {
+                _PointPositionList = GetComponentsInChildren<MapPositionTag>(true).ToList();
+            }
+            return _PointPositionList;
+        }
+    }
+
+    /// <summary>
+    /// A zone change that starts on this map: the party is placed, as on any entry.
+    /// </summary>
+    void OnNewZoneChangeStart()
+    {
+        InitUnits();
+    }
+
+    /// <summary>
+    /// Over an obstacle the party boards the airship: only the leader stays shown.
+    /// </summary>
+    void _changeAirPlane(bool isFly)
+    {
+        if (IsAirPlaneDisplay == isFly)
+        {
+            return;
+        }
+        IsAirPlaneDisplay = isFly;
+        for (int i = 0; i < UnitList.Count; i++)
+        {
+            if (UnitList[i] != FirstUnit)
+            {
+                UnitList[i].gameObject.SetActive(!isFly);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Plays the next queued drama step; when the queue is empty the pending action runs.
+    /// </summary>
+    void DoDramaAction()
+    {
+        if (CurrentDramaList.Count == 0)
+        {
+            _IsInDrama = false;
+            Action todo = _DramaFinishTodo;
+            _DramaFinishTodo = null;
+            if (todo != null)
+            {
+                todo();
+            }
+            return;
+        }
+        _IsInDrama = true;
+        AreaNPCDrama drama = CurrentDramaList[0];
+        CurrentDramaList.RemoveAt(0);
+        StartCoroutine(PlayDrama(drama));
+    }
+
+    IEnumerator PlayDrama(AreaNPCDrama drama)
+    {
+        // Param1 names the actor: an NPC ID, or "-n" for the n-th unit of the party.
+        int actorID = 0;
+        int.TryParse(drama.Param1, out actorID);
+        MapNPC npc = MapNPCList.Find(a => a.NPCID == actorID);
+        switch (drama.DramaType)
+        {
+            case AreaDramaType.ShowBubble:
+                Transform speaker = actorID < 0 && -actorID <= UnitList.Count ? UnitList[-actorID - 1].transform : npc != null ? npc.transform : null;
+                if (speaker != null && !string.IsNullOrEmpty(drama.Text))
+                {
+                    MapBubble bubble = GetMapBubble();
+                    bubble.SetPosition(speaker);
+                    bubble.Refresh(drama.Text);
+                    while (bubble.IsActive)
+                    {
+                        yield return null;
+                    }
+                }
+                break;
+            case AreaDramaType.ProgressBar:
+                float seconds = 0f;
+                float.TryParse(drama.Param1, out seconds);
+                yield return new WaitForSeconds(seconds);
+                break;
+            case AreaDramaType.CameraMoveTo:
+                CameraFollow.follow = npc != null ? npc.transform : FirstUnit != null ? FirstUnit.myTransform : null;
+                break;
+            case AreaDramaType.KillUnit:
+                if (npc != null)
+                {
+                    MapNPCList.Remove(npc);
+                    Destroy(npc.gameObject);
+                }
+                break;
+        }
+        DoDramaAction();
     }
 }

@@ -139,5 +139,13 @@ namespace Destiny.Framework
         {
             return Convert.ToByte(value);
         }
+
+        /// <summary>
+        /// The number a text holds, 0 when it holds none.
+        /// </summary>
+        public static int ToInt(this string value)
+        {
+            return value.SafeToInt();
+        }
     }
 }

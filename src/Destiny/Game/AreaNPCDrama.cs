@@ -73,5 +73,10 @@ namespace Destiny.Game
             this.Param2 = str.Get<string>(3);
             this.Param3 = str.Get<string>(4);
         }
+
+        /// <summary>
+        /// What the drama is for (a talk, an NPC state change).
+        /// </summary>
+        public DramaType DramaAction;
     }
 }

@@ -13,5 +13,16 @@ namespace Destiny.Game
 
         [ProtoMember(2)]
         public string TriggerValue { get; set; }
+
+        /// <summary>
+        /// The line, the quests it waits for, and whether it is said without chance.
+        /// </summary>
+        public string Talk { get; set; }
+        public bool NeedForceTalk { get; set; }
+        public int RequireAcceptQuestHidden { get; set; }
+        public int RequireAcceptQuestVisible { get; set; }
+        public int RequireCompleteQuestHidden { get; set; }
+        public int RequireCompleteQuestVisible { get; set; }
+        public FollowerTalkActivate Activate { get; set; }
     }
 }

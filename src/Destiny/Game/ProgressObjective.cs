@@ -56,5 +56,13 @@ namespace Destiny.Game
                 return string.Join(":", list.ToArray());
             }
         }
+
+        /// <summary>
+        /// The target the code names after the trigger ("151:npcID" gives the NPC), 0 when missing.
+        /// </summary>
+        public int TargetID
+        {
+            get { return LinqHelper.GetInt(StringHelper.SplitTrim(this.Code, ":"), 1, 0); }
+        }
     }
 }

@@ -788,5 +788,18 @@ namespace Destiny.Game
             }
             return progressList;
         }
+
+        /// <summary>
+        /// Held now, or already rewarded.
+        /// </summary>
+        public static bool HasQuestOrEnded(int questID)
+        {
+            return HasQuest(questID) || HasRewardedQuest(questID);
+        }
+
+        public static bool HasForceExpressionQuest()
+        {
+            return LocalCache.Gamer.QuestList.Has(a => a.Data != null && a.Data.ForceExpression);
+        }
     }
 }

@@ -93,5 +93,29 @@ namespace Destiny.Game
                 return 0;
             }
         }
+
+        /// <summary>
+        /// Complete by its status, whatever its objectives say.
+        /// </summary>
+        public bool IsCompleteIgnoreObj()
+        {
+            return QuestStatus == QuestStatus.Complete;
+        }
+
+        public bool IsActive
+        {
+            get { return !IsPause; }
+        }
+
+        /// <summary>
+        /// The number of the zone the quest leads to, shown in its footer.
+        /// </summary>
+        public string ZoneNumber;
+        public string FooterString;
+
+        public string GetFooter()
+        {
+            return ZoneNumber;
+        }
     }
 }

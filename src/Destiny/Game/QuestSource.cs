@@ -596,5 +596,24 @@ namespace Destiny.Game
                 return result;
             }
         }
+
+        /// <summary>
+        /// The NPCs the quest is handed in to.
+        /// </summary>
+        public List<int> DestNPCIDList
+        {
+            get { return new List<int> { CompleteNPCID }; }
+        }
+
+        public bool DailyAllowAcceptAnyTime { get; set; }
+        public int TriggerTargetQuestID { get; set; }
+        /// <summary>
+        /// The NPC flashes when the quest becomes available.
+        /// </summary>
+        public bool ActiveNPC { get; set; }
+        /// <summary>
+        /// While held, followers keep their forced lines.
+        /// </summary>
+        public bool ForceExpression { get; set; }
     }
 }

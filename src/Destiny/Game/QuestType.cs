@@ -21,6 +21,8 @@ namespace Destiny.Game
     /// NewGamerQuest = 11, and Repeat is explicitly 14, so 12 and 13 have no member.
     /// </summary>
     NewGamerQuest,
-    Repeat = 14
+    Repeat = 14,
+    LevelUp,
+    DailyAvailableTwice
   }
 }

@@ -242,6 +242,11 @@ namespace Destiny.Game
                 return SourceCache<MobSource>.GetSource(MobID);
             }
         }
+
+        /// <summary>
+        /// The NPC stands as the zone's boss.
+        /// </summary>
+        public bool IsShowAsBoss { get; set; }
     }
 
     [ProtoContract]

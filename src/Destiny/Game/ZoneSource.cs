@@ -240,5 +240,17 @@ namespace Destiny.Game
 				TranslateHelper.SaveText(this, "FEZ", value);
 			}
 		}
+
+		/// <summary>
+		/// The subtitle shown on entering the zone, its guide flag, the zone after it and its number.
+		/// </summary>
+		public string EnterSubTitle { get; set; }
+		public string MapGuideFlag { get; set; }
+		public string NextZone { get; set; }
+		public string ZoneNumber { get; set; }
+		/// <summary>
+		/// The first quest of the zone, which carries its number.
+		/// </summary>
+		public int MinQuestHidden { get; set; }
 	}
 }

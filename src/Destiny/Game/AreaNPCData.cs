@@ -1,0 +1,11 @@
+namespace Destiny.Game
+{
+    /// <summary>
+    /// A quest an NPC of the current area offers.
+    /// </summary>
+    public class AreaNPCData
+    {
+        public int QuestID;
+        public int MapNPCID;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What the scene being loaded needs to know about how it was reached.
+/// </summary>
+public class SceneLoadContext
+{
+    public Destiny.SceneStateChangeType levelState;
+}
