@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Destiny.Game;
+using Destiny.Framework;
 
 /// <summary>
 /// Tab listing achievement reward tiers alongside the player's current achievement points.

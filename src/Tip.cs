@@ -290,7 +290,7 @@ public static class Tip
     /// <summary>
     /// The filled Tip4 is returned so the caller can keep changing it after it is shown.
     /// </summary>
-    public static Tip4 ShowNormalTip(string title, string content, GameObject go, TipPosition pos, RectOffset offset = null, bool isToolTip = false)
+    public static Tip4 ShowNormalTip(string title, string content, GameObject go, TipPosition pos = TipPosition.Normal, RectOffset offset = null, bool isToolTip = false)
     {
         Tip4 tip = Tip.Tip4;
         tip.SetTip(title, content);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Destiny.Game;
+using Destiny.Framework;
 using Destiny.Core;
 using System.Linq;
 using System.Text;
