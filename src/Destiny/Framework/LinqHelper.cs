@@ -87,6 +87,20 @@ namespace Destiny.Framework
             return (int)value;
         }
 
+        public static int ToInt(this int value)
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// The number the text holds, 0 when it holds none.
+        /// </summary>
+        public static int ToInt(this string text)
+        {
+            int value;
+            return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
+        }
+
         public static T Random<T>(this IEnumerable<T> list)
         {
             return Random(list, item => true);
@@ -140,12 +154,9 @@ namespace Destiny.Framework
             return Convert.ToByte(value);
         }
 
-        /// <summary>
-        /// The number a text holds, 0 when it holds none.
-        /// </summary>
-        public static int ToInt(this string value)
+        public static int ToInt(this float value)
         {
-            return value.SafeToInt();
+            return (int)value;
         }
     }
 }

@@ -1,12 +1,12 @@
 namespace Destiny.Game
 {
     /// <summary>
-    /// The story point after which a follower's line may be said.
+    /// The altar a follower's line waits for; such a line is said only after the gamer's biography passes it.
     /// </summary>
     public enum FollowerTalkActivate
     {
-        None,
-        光明祭坛,
-        黑暗祭坛
+        None = 0,
+        光明祭坛 = 1,
+        黑暗祭坛 = 2,
     }
 }
