@@ -1050,7 +1050,7 @@ public class NavMeshAgentExtend : MonoBehaviour {
                 changeCount = 0;
                 isRayDir = true;
                 Debug.DrawLine(myVec, newVecs[i] * 10 + myVec, Color.blue);
-                Destiny.BattleSyncManager.LogD(false, false, "Found Dir mobid", temp, "  from ", startVec, " vecs ", newVecs[i], " rayEnd", newVecs[i] * 4 + myVec, " originalDest:",
+                BattleSyncManager.LogD(false, false, "Found Dir mobid", temp, "  from ", startVec, " vecs ", newVecs[i], " rayEnd", newVecs[i] * 4 + myVec, " originalDest:",
                     originalDest, " dirTimes", dirTimes, " dir", state, " tagIndex", tagIndex);
                 dirTimes++;
                 // Index 18 and beyond are turns of 90 degrees or more, so the side lock is cleared
@@ -1063,7 +1063,7 @@ public class NavMeshAgentExtend : MonoBehaviour {
             }
             else
             {
-                Destiny.BattleSyncManager.LogD(false, false, "Error Dir mobid", temp, "  from ", startVec, " vecs ", newVecs[i], " rayEnd", newVecs[i] * 4 + myVec, " originalDest:",
+                BattleSyncManager.LogD(false, false, "Error Dir mobid", temp, "  from ", startVec, " vecs ", newVecs[i], " rayEnd", newVecs[i] * 4 + myVec, " originalDest:",
                     originalDest, " dirTimes", dirTimes, " dir", state, " tagIndex", tagIndex);
                 Debug.DrawLine(myVec, newVecs[i] * 10 + myVec, Color.red);
             }

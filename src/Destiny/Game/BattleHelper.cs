@@ -51,7 +51,7 @@ namespace Destiny.Game
         /// <summary>
         /// Whether the point shows on screen, the screen widened by the margins (in pixels).
         /// </summary>
-        public static bool CheckInScreen(Vector3 position, float horizontalMargin, float verticalMargin)
+        public static bool CheckInScreen(Vector3 position, float horizontalMargin = 0f, float verticalMargin = 0f)
         {
             Camera camera = Camera.main;
             if (camera == null) return false;

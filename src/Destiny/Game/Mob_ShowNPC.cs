@@ -41,7 +41,7 @@ namespace Destiny.Game
                         // MobController makes npc null and the next line throws.
                         npc = list[i] as NPCDialogueController;
                         npc.AddShowNPCData(data);
-                        npc.ShowNPC();
+                        npc.ShowNPC(false);
                     }
                 }
             }
@@ -60,7 +60,7 @@ namespace Destiny.Game
                     // Show data is handed over before Show so that Show runs with this step's
                     // settings.
                     itemc.AddShowData(data);
-                    itemc.Show();
+                    itemc.Show(false);
                 }
             }
             // The step finishes straight away and never waits for a reveal to play out.
