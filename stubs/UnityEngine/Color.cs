@@ -53,6 +53,11 @@ namespace UnityEngine
             return "RGBA(" + r.ToString("F3", CultureInfo.InvariantCulture) + ", " + g.ToString("F3", CultureInfo.InvariantCulture) + ", "
                 + b.ToString("F3", CultureInfo.InvariantCulture) + ", " + a.ToString("F3", CultureInfo.InvariantCulture) + ")";
         }
+
+        // The project's engine copy also had label colour markup: FromRGB(0x644127) + text + White.
+        public static string FromRGB(int rgb) { return "[" + rgb.ToString("x6") + "]"; }
+
+        public static readonly string White = "[ffffff]";
     }
 
     public struct Color32
@@ -77,10 +82,5 @@ namespace UnityEngine
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 
         public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
-
-        // The project's engine copy also had label colour markup: FromRGB(0x644127) + text + White.
-        public static string FromRGB(int rgb) { return "[" + rgb.ToString("x6") + "]"; }
-
-        public static readonly string White = "[ffffff]";
     }
 }
