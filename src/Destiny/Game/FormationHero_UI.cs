@@ -9,7 +9,7 @@ namespace Destiny.Game
     {
         public FormationHero_UI(Hero hero, ShadowHireType hireType)
         {
-            foreach (FieldInfo field in typeof(Hero).GetFields())
+            foreach (FieldInfo field in typeof(Hero).GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 field.SetValue(this, field.GetValue(hero));
             }

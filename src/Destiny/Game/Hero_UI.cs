@@ -10,7 +10,7 @@ namespace Destiny.Game
     {
         public Hero_UI(Hero hero, HeroUIType type)
         {
-            foreach (FieldInfo field in typeof(Hero).GetFields())
+            foreach (FieldInfo field in typeof(Hero).GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 field.SetValue(this, field.GetValue(hero));
             }
