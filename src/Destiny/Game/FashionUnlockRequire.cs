@@ -20,7 +20,7 @@ namespace Destiny.Game
         public List<TagText> TextList { get; set; } = new List<TagText>();
 
         /// <summary>
-        /// The text under the tag "D", empty without one.
+        /// Translated text held in TextList under the tag "D", empty without one.
         /// </summary>
         public string Description
         {

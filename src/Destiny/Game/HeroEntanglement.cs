@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using System.Linq;
     using ProtoBuf;
 
     /// <summary>
@@ -22,14 +23,10 @@ namespace Destiny.Game
         // A bond counts once it has a star.
         public bool HasActive { get { return StarLevel > 0; } }
 
-        /// <summary>
-        /// How many heroes the bond takes.
-        /// </summary>
+        // How many heroes the bond ties together.
         public int HeroNumber { get { return Data == null ? 0 : Data.HeroList.Count; } }
 
-        /// <summary>
-        /// The star level the bond's first level needs.
-        /// </summary>
-        public int RequireStar { get { return Data == null || Data.EntanglementList.Count == 0 ? 0 : Data.EntanglementList[0].StarLevel; } }
+        // The star level the bond's first grade asks for.
+        public int RequireStar { get { return Data == null || Data.EntanglementList.Count == 0 ? 0 : Data.EntanglementList.Min(t => t.StarLevel); } }
     }
 }

@@ -88,5 +88,6 @@ namespace Destiny.Game
         /// A material crystal past its expiry time.
         /// </summary>
         public bool HasExpired { get { return IsMaterial && ExpiredTime != DateTime.MinValue && ExpiredTime <= DateTime.Now; } }
+
     }
 }
