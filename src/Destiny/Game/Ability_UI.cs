@@ -9,7 +9,7 @@ namespace Destiny.Game
         /// Either ability or roleAbility may be null; values derived from them are only filled in
         /// when present.
         /// </summary>
-        public Ability_UI(Ability ability, RoleAbility roleAbility, Hero hero = null, RoleSource requireRole = null)
+        public Ability_UI(Ability ability, RoleAbility roleAbility = null, Hero hero = null, RoleSource requireRole = null)
         {
             Ability = ability;
             RoleAbility = roleAbility;
