@@ -23,7 +23,7 @@ public class CountdownConfirm
 	/// <summary>
 	/// itv is not used; the panel always gets 1f. The panel is cached so Hide can close it.
 	/// </summary>
-	public static void Show(string title, object content, ProgressBar bar, float totalSec, string confirmTxt, Action triggerAction, Action confirmAction, Action cancelAction, float itv)
+	public static void Show(string title, object content, ProgressBar bar, float totalSec, string confirmTxt, Action triggerAction, Action confirmAction, Action cancelAction, float itv = 1f)
 	{
 		ConfirmPanel confirmPanel = Confirm.getConfirmPanel();
 		confirmPanel.Reset();

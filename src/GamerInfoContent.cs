@@ -787,7 +787,7 @@ public class GamerInfoContent : MonoBehaviour
 
     #region 显示与隐藏货币
 
-    public void ShowValueSprite(GameValueType type, bool isShow)
+    public void ShowValueSprite(GameValueType type, bool isShow = true)
     {
         for (int i = 0; i < ValueList.Count; i++)
         {

@@ -218,7 +218,7 @@ public static class Tip
         }
     }
 
-    public static void ShowItemTip(Item item, GameObject go, TipPosition pos, bool isToolTip = false)
+    public static void ShowItemTip(Item item, GameObject go, TipPosition pos = TipPosition.Normal, bool isToolTip = false)
     {
         // A missing item or item data shows nothing and gives no error.
         if (item == null || item.Data == null)
@@ -265,7 +265,7 @@ public static class Tip
         Tip.ShowContent(tip.gameObject, go, pos);
     }
 
-    public static void ShowStoneTip(StoneSource stone, bool hasUnlock, int requireLevel, GameObject go, TipPosition pos, string extraText = null)
+    public static void ShowStoneTip(StoneSource stone, bool hasUnlock, int requireLevel, GameObject go, TipPosition pos = TipPosition.Normal, string extraText = null)
     {
         GodStoneTipPanel tip = Tip.StoneTip;
         tip.SetStoneTip(stone, hasUnlock, requireLevel, extraText);
@@ -290,7 +290,7 @@ public static class Tip
     /// <summary>
     /// The filled Tip4 is returned so the caller can keep changing it after it is shown.
     /// </summary>
-    public static Tip4 ShowNormalTip(string title, string content, GameObject go, TipPosition pos, RectOffset offset = null, bool isToolTip = false)
+    public static Tip4 ShowNormalTip(string title, string content, GameObject go, TipPosition pos = TipPosition.Normal, RectOffset offset = null, bool isToolTip = false)
     {
         Tip4 tip = Tip.Tip4;
         tip.SetTip(title, content);
@@ -313,7 +313,7 @@ public static class Tip
         Tip.ShowContent(tip.gameObject, go, pos, offset);
     }
 
-    public static void ShowBuffTip(string spTitle, string spTip, GameObject go, TipPosition pos, bool isShowCanteenBuff = true)
+    public static void ShowBuffTip(string spTitle, string spTip, GameObject go, TipPosition pos = TipPosition.Normal, bool isShowCanteenBuff = true)
     {
         var tip = Tip.BuffTip;
         tip.SetData(spTitle, spTip, isShowCanteenBuff);
@@ -337,7 +337,7 @@ public static class Tip
     /// <summary>
     /// The tip's GameObject is returned so the caller can keep a handle to this instance.
     /// </summary>
-    public static GameObject ShowAbilityTip(Ability_UI abilityUI, GameObject go, TipPosition pos, bool isToolTip = false)
+    public static GameObject ShowAbilityTip(Ability_UI abilityUI, GameObject go, TipPosition pos = TipPosition.Normal, bool isToolTip = false)
     {
         TipPanel_Common tip = Tip.CommonTip;
         tip.SetAbilityData(abilityUI);

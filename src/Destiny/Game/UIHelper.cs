@@ -1022,7 +1022,7 @@ namespace Destiny.Game
             }
         }
 
-        public static void SetButtonDuration(this GameObject go, int duration)
+        public static void SetButtonDuration(this GameObject go, int duration = 1)
         {
             ButtonBase btnBase = go.GetComponent<ButtonBase>();
             if (btnBase != null)
