@@ -313,7 +313,7 @@ public static class Tip
         Tip.ShowContent(tip.gameObject, go, pos, offset);
     }
 
-    public static void ShowBuffTip(string spTitle, string spTip, GameObject go, TipPosition pos, bool isShowCanteenBuff = true)
+    public static void ShowBuffTip(string spTitle, string spTip, GameObject go, TipPosition pos = TipPosition.Crosswise, bool isShowCanteenBuff = true)
     {
         var tip = Tip.BuffTip;
         tip.SetData(spTitle, spTip, isShowCanteenBuff);
