@@ -137,7 +137,7 @@ public class MapTalkContent : MonoBehaviour
         NPCHelper.GetFindNPCList(npcID, findList);
         NPCHelper.GetNPCCanCompleteQuestList(npcID, completeList, unCompleteList);
 
-        NPCGuardSource guardNPCData = NPCHelper.GetNPCGuardQuest(npcID);
+        QuestSource guardNPCData = NPCHelper.GetNPCGuardQuest(npcID);
         ItemList.Clear();
         // TableEndItem is detached while the old rows are destroyed so it survives, then put back
         // under the table.
