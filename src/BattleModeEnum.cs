@@ -8,5 +8,12 @@ public enum BattleModeEnum
     Normal,
     Record,
     Multiple,
-    Debug
+    Debug,
+    Arena,
+    Local,
+    Single,
+    SinglePlayer,
+    Franchise,
+    Destiny,
+    Mystery
 }
