@@ -179,7 +179,7 @@ public class ChatGuildNotice : MonoBehaviour
     }
     // Saved with second precision, so messages within the same second as the mark are treated as
     // already seen after a restart.
-    LocalStorage.Save(LocalStorageType.GuildNoticeTimeSign, lastEventTime.ToString("yyyy-MM-dd HH:mm:ss"),
+    LocalStorage.Save<string>(LocalStorageType.GuildNoticeTimeSign, lastEventTime.ToString("yyyy-MM-dd HH:mm:ss"),
       LocalCache.Gamer.GamerID);
     LocalStorage.SaveToLocal();
   }

@@ -106,7 +106,7 @@ public class ChatHall : MonoBehaviour {
 
     void OnVoiceBtnPress(GameObject go, bool press) {
         if (press) {
-            ChatVoiceHelper.StartRecord(currentChannelTag);
+            ChatVoiceHelper.StartRecord(currentChannelTag, string.Empty);
             sendRecordingIcon.SetActive(true);
             cancelRecordingIcon.SetActive(false);
         }

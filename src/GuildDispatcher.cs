@@ -124,7 +124,7 @@ public static class GuildDispatcher
     {
         if (GuildCache.Instance.MyGuildDetail != null)
         {
-            GuildCache.Instance.MyGuildDetail.Icon = msg.Int.Get<int>(0);
+            GuildCache.Instance.MyGuildDetail.Icon = msg.Int.Get<int>(0).ToString();
         }
         MessageHelper.NotifyAll(msg);
     }

@@ -131,7 +131,7 @@ public class GuildInfoContent : EffectAnimator
         BtnJoin.transform.localScale = Vector3.zero;
         if (LocalCache.Gamer.GuildData.GuildID == Guid.Empty)
         {
-            if (detail.ApplyStatus == GuildApplyStatus.AutoApply)
+            if (detail.ApplyStatus == GuildApplyStatus.DirectlyJoin)
             {
                 BtnJoin.transform.localScale = Vector3.one;
                 txtBtnLabel.text = "" + TranslationHelper.Translate("Msg_JR") + "";

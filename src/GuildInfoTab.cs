@@ -255,7 +255,7 @@ public class GuildListItem : MonoBehaviour, IDataFill
         {
             BtnApply.transform.localScale = Vector3.one;
         }
-        else if (status== GuildApplyStatus.CanJoin)
+        else if (status== GuildApplyStatus.DirectlyJoin)
         {
             BtnJoin.transform.localScale = Vector3.one;
         }

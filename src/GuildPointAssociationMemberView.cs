@@ -25,7 +25,7 @@ public class GuildPointAssociationMemberView : MonoBehaviour
 	private void Init()
 	{
 		// Gets the member list from the guild cache and redraws on every GuildGamerList notice.
-		var list = GuildCache.Instance.QueryGuildGamerList(LocalCache.Gamer.GuildData.GuildID);
+		var list = GuildCache.Instance.QueryGuildGamerList(LocalCache.Gamer.GuildData.GuildID, 0);
 
 		UnityHelper.SetGOActive(txtNothing, list.Count <= 0);
 		contentLoopGrid.UpdateListItem(list);

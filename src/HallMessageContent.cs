@@ -1,3 +1,4 @@
+using Destiny.Game;
 using UnityEngine;
 
 /// <summary>

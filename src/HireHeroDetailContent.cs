@@ -80,7 +80,7 @@ public class HireHeroDetailContent : EffectAnimator
 		this.txtGamer.text = string.Format("【" + TranslationHelper.Translate("Msg_LZ") + "】{0}", hireHero.GamerName);
 		this.txtTitle.text = hireHero.Hero.Data.Title;
 		this.txtName.text = hireHero.Hero.Data.Name;
-		UIHelper.SetIcon(this.spRoleType, hireHero.Hero.BasicRole.Icon + "_on", "HT_1_on", 0, 0, false);
+		UIHelper.SetIcon(this.spRoleType, hireHero.Hero.BasicRole.Icon + "_on", "HT_1_on", 0, 0);
 		this.txtRole.text = hireHero.Hero.BasicRole.Name;
 		this.txtPower.text = hireHero.Hero.Fighting.ToString();
 		int count = this.ListStar.Count;

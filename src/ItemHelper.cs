@@ -416,4 +416,10 @@ public static class ItemHelper
         return new Item(itemID, num);
     }
 
+    // The currency entries of a material list (ID 0, a real ValueType); ToItemList takes the items.
+    public static List<GameValue> ToGameValueList(this List<MaterialItem> materialList)
+    {
+        return materialList.Where(m => m.ItemID == 0 && m.ValueType != GameValueType.Unknown)
+            .Select(m => new GameValue { Type = m.ValueType, Value = m.Number }).ToList();
+    }
 }

@@ -75,7 +75,7 @@ public class LendHeroBoard : MonoBehaviour
 		{
 			this.txtNoneTips.text = string.Format(string.Empty + TranslationHelper.Translate("Msg_SWYYRHYG") + "{0}", source.Name);
 			this.txtRole.text = ((this.RoleType != BasicRoleType.Attack) ? (string.Empty + TranslationHelper.Translate("Msg_FSW") + ":") : (string.Empty + TranslationHelper.Translate("Msg_JGW") + ":")) + source.Name;
-			UIHelper.SetIcon(this.spType, source.Icon, "HT_1", 0, 0, false);
+			UIHelper.SetIcon(this.spType, source.Icon, "HT_1", 0, 0);
 		}
 		for (int i = 0; i < this.listRewardSP.Count; i++)
 		{
@@ -105,7 +105,7 @@ public class LendHeroBoard : MonoBehaviour
 		{
 			this.txtNoneTips.text = string.Format(string.Empty + TranslationHelper.Translate("Msg_SWYYRHYG") + "{0}", source.Name);
 			this.txtRole.text = ((this.RoleType != BasicRoleType.Attack) ? (string.Empty + TranslationHelper.Translate("Msg_FSW") + ":") : (string.Empty + TranslationHelper.Translate("Msg_JGW") + ":")) + source.Name;
-			UIHelper.SetIcon(this.spType, source.Icon, "HT_1", 0, 0, false);
+			UIHelper.SetIcon(this.spType, source.Icon, "HT_1", 0, 0);
 		}
 		List<LendHero_UI> allowLendHeroList = ShadowHeroHelper.GetAllowLendHeroList(this.RoleType);
 		if (allowLendHeroList.Count == 0)

@@ -271,7 +271,7 @@ public static class ShadowHeroHelper
     /// <returns></returns>
     public static TechnologySource GetTechnologyByBuff(TechnologyBuffType type)
     {
-        if (type == TechnologyBuffType.None)
+        if (type == TechnologyBuffType.Unknown)
         {
             return null;
         }

@@ -369,7 +369,7 @@ public static class SocialDispatcher
             () =>
             {
                 ClientHelper.SendRequest(ClientListener.getInstance(), GameRequestType.SocialFriendResponseFight, friendID, false);
-            }
+            }, itv
             );
         var evt = new GameEvent();
         MessageHelper.NotifyAll(msg, evt);

@@ -151,4 +151,10 @@ public static class SocialHelper
         }
         LocalStorage.Save<string>(LocalStorageType.FriendWithGift, giveStr, LocalCache.Gamer.GamerID);
     }
+
+    // An arena lineup hero as the hero cards show it.
+    public static HeroDisplay ToDisplay(this BattleHeroInfo info)
+    {
+        return new HeroDisplay { HeroID = info.HeroID, Level = info.Level, StarLevel = info.Star, RoleID = info.RoleID };
+    }
 }

@@ -157,7 +157,7 @@ public class wzContent : MonoBehaviour
             };
             // The entries are saved only after a connection succeeds, so a typo in an address that
             // never connects is not remembered.
-            LocalStorage.Save(LocalStorageType.GMDebug, UnityEngine.JsonUtility.ToJson(gmInfo), String.Empty);
+            LocalStorage.Save<string>(LocalStorageType.GMDebug, UnityEngine.JsonUtility.ToJson(gmInfo), String.Empty);
         }
     }
 

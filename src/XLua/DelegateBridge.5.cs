@@ -1474,5 +1474,10 @@ namespace XLua
         {
             return CallLua<System.DateTime>(new object[] { p0 });
         }
+
+        public double SystemDouble(double p0, double p1)
+        {
+            return CallLua<double>(new object[] { p0, p1 });
+        }
     }
 }

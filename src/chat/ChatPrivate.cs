@@ -495,7 +495,7 @@ namespace chat
                 sendRecordingIcon.SetActive(true);
                 cancelRecordingIcon.SetActive(false);
                 // The recording is tagged with the whisper channel built from the partner's id.
-                ChatVoiceHelper.StartRecord(GlobalVar.ChannelWhisper.Fmt(_selectedGamerDisplay.GamerID.ToString()), _selectedGamerDisplay.GamerID.ToString());
+                ChatVoiceHelper.StartRecord(string.Format(GlobalVar.ChannelWhisper, _selectedGamerDisplay.GamerID.ToString()), _selectedGamerDisplay.GamerID.ToString());
             }
             else
             {
@@ -505,7 +505,7 @@ namespace chat
                 if (UICamera.hoveredObject == null || UICamera.hoveredObject == voiceBtn.gameObject)
                 {
                     // Upload happens only when StopRecord reports a usable recording.
-                    if (ChatVoiceHelper.StopRecord())
+                    if (ChatVoiceHelper.StopRecord(true))
                     {
                         ChatVoiceHelper.UploadRecordedFile();
                     }

@@ -15,6 +15,7 @@ namespace Destiny.Game
         QTE,
         FixStone,
         PVP,
-        STORY
+        STORY,
+        Guild
     }
 }

@@ -1,12 +1,13 @@
 namespace Destiny.Game
 {
+    using Destiny.Framework;
     using ProtoBuf;
 
     /// <summary>
     /// An amount of one of the gamer's values (money, energy, coins ...).
     /// </summary>
     [ProtoContract]
-    public class GameValue
+    public class GameValue : ISourceEntity
     {
         [ProtoMember(1)]
         public GameValueType Type;
@@ -34,5 +35,18 @@ namespace Destiny.Game
         /// Where the value came from, when the client records a gain; not sent.
         /// </summary>
         public DepositType DepositType;
+
+        // Text form "Type^Value", the type as its number, e.g. "1^100".
+        public string Serialize()
+        {
+            return (int)this.Type + "^" + this.Value;
+        }
+
+        public void Deserialize(string data)
+        {
+            string[] values = data.SplitTrim("^");
+            this.Type = (GameValueType)values.GetInt(0, 0);
+            this.Value = values.GetInt(1, 0);
+        }
     }
 }

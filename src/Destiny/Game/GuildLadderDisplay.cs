@@ -13,7 +13,7 @@ namespace Destiny.Game
         public string GuildName;
 
         [ProtoMember(2)]
-        public int Icon;
+        public string Icon;
 
         [ProtoMember(3)]
         public int Level;

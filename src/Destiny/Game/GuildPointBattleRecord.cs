@@ -37,7 +37,7 @@ namespace Destiny.Game
         public string SelfGuildName;
 
         [ProtoMember(10)]
-        public int SelfGuildIcon;
+        public string SelfGuildIcon;
 
         [ProtoMember(11)]
         public int SelfGuildLevel;
@@ -49,7 +49,7 @@ namespace Destiny.Game
         public string TargetGuildName;
 
         [ProtoMember(14)]
-        public int TargetGuildIcon;
+        public string TargetGuildIcon;
 
         [ProtoMember(15)]
         public int TargetGuildLevel;

@@ -20,7 +20,7 @@ namespace Destiny.Game
         public string GuildName;
 
         [ProtoMember(4)]
-        public int Icon;
+        public string Icon;
 
         [ProtoMember(5)]
         public int Prosperity;

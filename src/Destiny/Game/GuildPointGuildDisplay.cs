@@ -16,7 +16,7 @@ namespace Destiny.Game
         public string GuildName;
 
         [ProtoMember(3)]
-        public int Icon;
+        public string Icon;
 
         [ProtoMember(4)]
         public int GuildLevel;

@@ -20,6 +20,34 @@ public class InvokeLua
     public delegate ICalc CalcNew(int mult);
 }
 
+// Runs a yielded value as a coroutine step for Lua, then calls Lua back.
+public class Coroutine_Runner : MonoBehaviour
+{
+    public void YieldAndCallback(object value, Action action)
+    {
+        StartCoroutine(YieldThenCall(value, action));
+    }
+
+    private System.Collections.IEnumerator YieldThenCall(object value, Action action)
+    {
+        yield return value;
+        action();
+    }
+}
+
+// A behaviour scripted in Lua: its script (asset or text) and the objects handed to the script.
+public class LuaBehaviour : MonoBehaviour
+{
+    public TextAsset luaScript;
+    public string luaText;
+    public Injection[] injections;
+}
+
+[Serializable]
+public class Injection
+{
+}
+
 public class CSCallLua
 {
     public delegate int FDelegate(int a);

@@ -25,5 +25,15 @@ namespace XLua
         {
             Push(L, value);
         }
+
+        public void PushUnityEngineColor(IntPtr L, Color value)
+        {
+            Push(L, value);
+        }
+
+        public void PushUnityEngineVector4(IntPtr L, Vector4 value)
+        {
+            Push(L, value);
+        }
     }
 }

@@ -1,0 +1,5 @@
+// Stands in for the engine's event delegates (UnityEngine.Events).
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}
