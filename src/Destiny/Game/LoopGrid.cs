@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Destiny.Framework;
 using UnityEngine;
-using Logger = global::Logger;
 
 namespace Destiny.Game
 {
