@@ -221,4 +221,14 @@ public static class ClientHelper
             client.RequestData_CrossServer(requestData);
         }
     }
+
+    public static void SendRequestData(GameRequestType type, List<string> varTable, List<byte[]> objTable = null)
+    {
+        SendRequestData((int)type, varTable, objTable);
+    }
+
+    public static void SendRequestDataToCross(GameRequestType type, List<string> varTable, List<byte[]> objTable = null)
+    {
+        SendRequestDataToCross((int)type, varTable, objTable);
+    }
 }

@@ -375,7 +375,7 @@ namespace Destiny.Game
             if (this.readyNextBattleTurn == 0)
             {
                 UIContainer.Instance.StoryHide.HideImmediately();
-                GameControl.Instance.BlackScreen(20f, false);
+                GameControl.Instance.BlackScreen(20, false);
             }
             this.readyNextBattleTurn++;
             if (this.readyNextBattleTurn >= this.readyNextBattleWaitTurn)

@@ -131,7 +131,7 @@ namespace Destiny.Game
                     }
 
                     // Bosses with the default AI cast abilities by cooldown instead.
-                    if (ms.EliteType == EliteType.Boss && ai == AIEnum.Default)
+                    if (ms.EliteType == EliteType.Boss && ai == AIEnum.Normal)
                     {
                         data.ai = AIEnum.CastAbilityByCD;
                     }

@@ -13,7 +13,7 @@ namespace Destiny.Game
 			var key = LinqHelper.GetString(list, 0, string.Empty);
 			var value = LinqHelper.GetString(list, 1, string.Empty);
 			//保存到本地文件
-			LocalStorage.Save(LocalStorageType.StoryKeyValue, value, LocalCache.Gamer.GamerID + key);
+			LocalStorage.Save<string>(LocalStorageType.StoryKeyValue, value, LocalCache.Gamer.GamerID + key);
 			story.StepFinish(story.curIndex);
 		}
 	}

@@ -48,7 +48,7 @@ namespace Destiny.Game {
             datas.Add(list);
             List<Byte[]> bytes = new List<Byte[]>();
             bytes.Add(SerializationHelper.Serialize<Object>(LocalCache.Gamer.Passport));
-            ClientHelper.SendRequestData(OperateRequestType.SetOperateConfirm, datas, bytes);
+            ClientHelper.SendRequestData(GameRequestType.SetOperateConfirm, datas, bytes);
         }
     }
 }
