@@ -7,5 +7,15 @@ namespace Destiny.Game
     /// </summary>
     public class BattleFinishControl : MonoBehaviour
     {
+        // The battle rule has set the result: leave the battle, which sends it (GameControl.ExitGame).
+        public void BattleFinishWin()
+        {
+            GameControl.Instance.ExitGame();
+        }
+
+        public void BattleFinishLose()
+        {
+            GameControl.Instance.ExitGame();
+        }
     }
 }
