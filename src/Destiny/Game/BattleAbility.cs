@@ -90,5 +90,11 @@ namespace Destiny.Game
         {
             Trigger(mob, BattleTriggerType.BattleStart);
         }
+    
+
+        /// <summary>
+        /// Set when the ability's cooldown is cut short so it casts at once.
+        /// </summary>
+        public bool CastImmediatly;
     }
 }

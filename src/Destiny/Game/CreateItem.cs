@@ -142,8 +142,8 @@ namespace Destiny.Game
                         break;
 					case BattleItemType.StoneFall:
                         {
-                            StoneFallController _ar = _instanceObject as StoneFallController;
-                            _ar.SetMyCategory(_category);
+                            StoneFallController _stoneFall = _instanceObject as StoneFallController;
+                            _stoneFall.SetMyCategory(_category);
 
                             // This shifts only the position passed to Init; the object's transform
                             // set above stays as it was.
@@ -151,7 +151,7 @@ namespace Destiny.Game
                             // Stone fall requires a cast ability; a status-driven action has a
                             // null CastAbility here.
                             BattleAbility instanceAbiltiy = new BattleAbility(instance.CastAbility.Data.AbilityID);
-                            _ar.Init(instanceAbiltiy,instance, _levelDeadDuration, m_Position);
+                            _stoneFall.Init(instanceAbiltiy,instance, _levelDeadDuration, m_Position);
                             break;
                         }
                 }

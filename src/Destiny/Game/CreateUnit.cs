@@ -535,7 +535,7 @@ namespace Destiny.Game
                     {
                         // With a single group and a normal or absent ability, enemy summons other
                         // than mob 260 skip all lifetime setup.
-                        if (instance.CastAbility == null || instance.CastAbility.Data.Type == CommonAbilityTypeEnum.Normal)
+                        if (instance.CastAbility == null || instance.CastAbility.Data.Type == AbilityType.Normal)
                         {
                             //非挑战非跳转问题,敌方召唤物去掉血条
                             if (instance.CasterUnit.Category == FacadeCategoryEnum.Enemy && id != 260)

@@ -653,5 +653,20 @@ namespace Destiny.Game
         protected int len;
         protected int i;
         protected float distance;
+    
+
+        /// <summary>
+        /// Refreshes the candidate targets: every unit of a hostile category.
+        /// </summary>
+        public void FindWithTag()
+        {
+            targetController.Clear();
+            List<BaseController> list = UnitContainer.Instance.GetControllerFromCategorys(listTargetCategory);
+            for (int index = 0; index < list.Count; index++)
+            {
+                MobController mob = list[index] as MobController;
+                if (mob != null) targetController.Add(mob);
+            }
+        }
     }
 }

@@ -823,7 +823,7 @@ namespace Destiny.Game
             {
                 BattleCache.GetInstance().SpecialRuleCount += this.addSpecialAmount;
             }
-            BattleMobModel mob;
+            MobModel mob;
             switch (ItemType)
             {
                 case 0:
@@ -855,7 +855,7 @@ namespace Destiny.Game
                         newDamage.SetNoStatistic();
                         newDamage.Damage = (int)dam;
                         (listHero[i] as MobController)
-                            .AddjustHp(newDamage, null);
+                            .AddjustHp(newDamage, null, newDamage.Type);
                     }
                 }
             }

@@ -1281,7 +1281,7 @@ namespace Destiny.Game
                     BattleSyncManager.LogD(destination.x, ",", destination.y, ",", destination.z);
                 }
 
-                nav.SetVector(destination);
+                nav.SetVector(destination, false);
 
                 // Only player-driven walking uses the anchor-adjusted speed. Target chasing and
                 // hit-and-run use plain attribute speed (MoveSpeed / 100).

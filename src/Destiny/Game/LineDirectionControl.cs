@@ -62,7 +62,7 @@ namespace Destiny.Game
             // enhance percent.
             range = abSource.SelectRange * 2f;
             
-            float rangePercent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent);
+            float rangePercent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent, null);
             // RangePercent is a whole percent: a value of 20 turns a range of 6 into 6 * 1.2 =
             // 7.2.
             range *= (1 + rangePercent * 0.01f);

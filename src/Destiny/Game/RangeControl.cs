@@ -49,7 +49,7 @@ namespace Destiny.Game
 			// Range is doubled, raised by the percent bonus, then halved back to a radius;
 			// SelectRange 3 with 20 percent gives 7.2, radius 3.6.
 			float pRange = source.SelectRange * 2f;
-			float percent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent);
+			float percent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent, null);
 			pRange *= (1 + percent * 0.01f);
 			float pDuration = source.RangeShowTime;
 	        init(pos, pRange * 0.5f, pDuration, startTurn);
