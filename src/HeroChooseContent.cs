@@ -26,4 +26,32 @@ public class HeroChooseContent : MonoBehaviour
         NGUITools.SetActive(gameObject, false);
         if (_onChoose != null) _onChoose(item.HeroData.HeroID);
     }
+
+    private List<Hero> _selectedList;
+    private Action<List<Hero>> _onSelect;
+    private int _maxNumber;
+
+    /// <summary>
+    /// Chooses up to maxNumber heroes: a click adds or takes out a hero, and hands the chosen ones to the caller.
+    /// </summary>
+    public void RenewData(List<Hero> heroList, List<Hero> selectedList, Action<List<Hero>> onSelect, int maxNumber)
+    {
+        _selectedList = new List<Hero>(selectedList);
+        _onSelect = onSelect;
+        _maxNumber = maxNumber;
+        GridOuter.ItemClickEvent = OnSelectItemClick;
+        GridOuter.UpdateListItem<Hero>(heroList);
+    }
+
+    void OnSelectItemClick(GameObject go)
+    {
+        HeroChooseItem item = go.GetComponent<HeroChooseItem>();
+        if (item == null || item.HeroData == null) return;
+        if (!_selectedList.Remove(item.HeroData))
+        {
+            if (_selectedList.Count >= _maxNumber) return;
+            _selectedList.Add(item.HeroData);
+        }
+        if (_onSelect != null) _onSelect(_selectedList);
+    }
 }

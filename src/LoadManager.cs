@@ -231,6 +231,16 @@ public static class LoadManager
         _firstSystemType = type;
     }
 
+    private static int _firstBattleID;
+
+    /// <summary>
+    /// A battle is about to load: its load shows the tip kept for that battle's first time, if any.
+    /// </summary>
+    public static void SetFirstBattleID(int battleID)
+    {
+        _firstBattleID = battleID;
+    }
+
     /// <summary>
     /// The tip of the current load: one at random among those the gamer has unlocked, leaving out
     /// the tips kept for a first visit.
@@ -241,6 +251,11 @@ public static class LoadManager
         {
             _currentTip = SourceCache<LoadingTipSource>.GetSourceList().Find(tip => tip.ShowFirstTimeFuncionOpen == _firstSystemType);
             _firstSystemType = SystemType.None;
+        }
+        if (_currentTip == null && _firstBattleID != 0)
+        {
+            _currentTip = SourceCache<LoadingTipSource>.GetSourceList().Find(tip => tip.ShowFirstTimeBattleID == _firstBattleID);
+            _firstBattleID = 0;
         }
         if (_currentTip == null)
         {

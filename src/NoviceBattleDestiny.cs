@@ -149,10 +149,10 @@ public class NoviceBattleDestiny : MonoBehaviour
 		{
             control.DestinyItem[Index].DoInCoreExcutable();
             control.DestinyItem[Index].DoPerFrame();
-            _OperationMob.Execute();
+            _OperationMob.Execute(GameControl.Instance.CoreExecutor.GetTurn(false));
             _OperationMob.listMob.ForEach((a) =>
                 {
-                    a.Execute();
+                    a.Execute(GameControl.Instance.CoreExecutor.GetTurn(false));
                 });
 		}
 	}

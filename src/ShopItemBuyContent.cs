@@ -243,7 +243,7 @@ public class ShopItemBuyContent : EffectAnimator
                 str += ":";
                 foreach (AttributeValue current in list2)
                 {
-                    str += TranslationHelper.Translate(suit.Type.EnumToString()) + "+" + current.Value + UIHelper.instance.GetPercentageStrSymbol(current.PercentageValue);
+                    str += TranslationHelper.Translate(suit.Type.EnumToString()) + "+" + current.Value + UIHelper.GetPercentageStrSymbol(current.PercentageValue);
                 }
             }
             // Newline only between entries, so the text has no trailing break.

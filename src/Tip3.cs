@@ -19,7 +19,7 @@ public class Tip3 : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            string r = Destiny.Framework.TranslateHelper.LoadText(ventureLicence, "R_" + i);
+            string r = TranslateHelper.LoadText(ventureLicence, "R_" + i);
             if (!string.IsNullOrEmpty(r))
             {
                 strs.Add(r);

@@ -92,5 +92,13 @@ namespace Destiny.Game
             }
             return total;
         }
+
+        /// <summary>
+        /// Combine into list itself, or (inPlace false) into a copy, leaving list as it was.
+        /// </summary>
+        public static List<GameValue> Combine(this List<GameValue> list, List<GameValue> newList, bool inPlace)
+        {
+            return Combine(inPlace ? list : Combine(new List<GameValue>(), list), newList);
+        }
     }
 }

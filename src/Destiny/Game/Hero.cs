@@ -62,6 +62,7 @@ namespace Destiny.Game
         public bool IgnoreNotice;
         public List<MoJing> MoJingList_PvE = new List<MoJing>();
         public List<MoJing> MoJingList_PvP = new List<MoJing>();
+        public List<MoJing> MoJingList_Old = new List<MoJing>();
         public List<AttributeValue> AttributeTable = new List<AttributeValue>();
 
         public HeroSource Data { get { return SourceCache<HeroSource>.GetSource(this.HeroID); } }

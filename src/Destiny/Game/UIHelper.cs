@@ -1480,5 +1480,13 @@ namespace Destiny.Game
                 return new Color(255.0f / 255, 192.0f / 255, 0f);
             }
         }
+
+        /// <summary>
+        /// "%" after a value whose attribute carries a percentage part, else nothing.
+        /// </summary>
+        public static string GetPercentageStrSymbol(double percentageValue)
+        {
+            return percentageValue != 0 ? "%" : string.Empty;
+        }
     }
 }
