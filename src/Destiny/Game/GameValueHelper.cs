@@ -44,7 +44,7 @@ namespace Destiny.Game
         /// <summary>
         /// The value entries of a material list (no item ID, a value type); ItemHelper.ToItemList takes the items.
         /// </summary>
-        public static List<GameValue> ToGameValueList(List<MaterialItem> materialList)
+        public static List<GameValue> ToGameValueList(this List<MaterialItem> materialList)
         {
             List<GameValue> valueList = new List<GameValue>();
             foreach (MaterialItem material in materialList)
@@ -60,7 +60,7 @@ namespace Destiny.Game
         /// <summary>
         /// Adds newList into list, one entry a type, and returns list.
         /// </summary>
-        public static List<GameValue> Combine(List<GameValue> list, List<GameValue> newList)
+        public static List<GameValue> Combine(this List<GameValue> list, List<GameValue> newList)
         {
             foreach (GameValue value in newList)
             {
