@@ -439,7 +439,7 @@ namespace Destiny.Game
                                         // CreateTeam_Before story is fetched and is reset right
                                         // after, so the flag covers this single lookup.
                                         BattleCache.GetInstance().CreateTeamBefore = true;
-                                        StoryPreData storyData = StoryPreManager.GetStoryPreDataByCondition(id, tag, category, ((int)ConditionEnum.CreateTeam_Before).ToString());
+                                        StoryPreData storyData = StoryPreManager.GetStoryPreDataByCondition(id, tag, category, ((int)ConditionEnum.CreateTeamBefore).ToString());
                                         // When no CreateTeam_Before story is found, the option
                                         // keeps only its content text and Value2 stays empty, so
                                         // StoryFinish treats it as a normal explore pass.

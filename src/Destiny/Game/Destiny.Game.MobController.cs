@@ -166,9 +166,23 @@ namespace Destiny.Game
         {
         }
 
-        public virtual void AddjustHp(BattleDamage damage, BaseController damageFrom, DamageType dt, bool isCritical = false,
+        /// <summary>
+        /// Changes the unit's HP by damage.Damage (negative: lost), within its maximum, shows the
+        /// number, and ends the unit at 0. justShow only shows showHP.
+        /// </summary>
+        public virtual void AddjustHp(BattleDamage damage, BaseController damageFrom, DamageType dt = DamageType.Physical, bool isCritical = false,
             bool isNormalAttack = false, bool showNumber = true, bool justShow = false, int showHP = 0)
         {
+            if (justShow)
+            {
+                if (showNumber) ShowHudText(showHP, isCritical);
+                return;
+            }
+            int change = damage.Damage < 0 && IsInvincible ? 0 : damage.Damage;
+            MobModel.ChangeAttributeWithLimit(AttributeType.HitPoint, AttributeType.MaxHitPoint, change);
+            if (change < 0 && GameControl.Instance != null) lastBeatenTime = GameControl.Instance.CoreExecutor.GetTime();
+            if (showNumber) ShowHudText(change, isCritical);
+            if (MobModel.GetAttribute(AttributeType.HitPoint) <= 0 && !(CannotDieInStory && isDoingStory)) Die();
         }
 
         protected virtual void addjustMoveSpeed(float speed = 0)
@@ -653,5 +667,41 @@ namespace Destiny.Game
         protected int len;
         protected int i;
         protected float distance;
+    
+
+        /// <summary>
+        /// The sounds the unit plays now.
+        /// </summary>
+        public List<string> ListSound = new List<string>();
+
+        /// <summary>
+        /// Finds the model's fire point ("fire") and the point it is hit at (takeAttackName, else
+        /// "Hit"), the unit itself where the model has none.
+        /// </summary>
+        protected void FindWithTag()
+        {
+            myTransform = transform;
+            fire = myTransform.FindChindTransformByName("fire") ?? myTransform;
+            TransformTakeAttack = myTransform.FindChindTransformByName(string.IsNullOrEmpty(takeAttackName) ? "Hit" : takeAttackName) ?? myTransform;
+        }
+
+        /// <summary>
+        /// Plays the action on the model's appendix too (once, or looped).
+        /// </summary>
+        public void PlayAppendix(string actionName, bool playOnce)
+        {
+            Transform appendix = transform.Find("Appendix");
+            AnimatorEx appendixAnimator = appendix == null ? null : appendix.GetComponent<AnimatorEx>();
+            if (appendixAnimator != null) appendixAnimator.Play(actionName, playOnce, true);
+        }
+
+        public void RemoveAllStatusByType(BattleStatusType type)
+        {
+            List<BattleStatus> statuses = StatusList.FindAll(status => status.Data != null && status.Data.Type == type);
+            for (int index = 0; index < statuses.Count; index++)
+            {
+                BattleStatusHelper.RemoveStatus(this, statuses[index]);
+            }
+        }
     }
 }

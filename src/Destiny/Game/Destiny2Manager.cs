@@ -259,8 +259,8 @@ namespace Destiny.Game
         /// <param name="stoneID"></param>
         public static void ChangeDestinyDataByID(int stoneID, int addTurn, StoneEffectType effectType)
         {
-            // stoneID 0 matches every stone and StoneEffectType.None matches every effect, so (0,
-            // n, None) adds n turns to all stones in all three queues. A negative addTurn shortens
+            // stoneID 0 matches every stone and StoneEffectType.Unknown matches every effect, so (0,
+            // n, Unknown) adds n turns to all stones in all three queues. A negative addTurn shortens
             // cooldowns; no lower bound is applied.
             for (int t = 0; t < 3; t++)//循环3次 三列命运队列
             {
@@ -271,7 +271,7 @@ namespace Destiny.Game
                         DestinyData data = BattleCache.GetInstance().ListDestinyDatas[t][i];
                         if (stoneID == 0 || data.ID == stoneID)
                         {
-                            if (effectType == StoneEffectType.None || effectType == data.EffectType)
+                            if (effectType == StoneEffectType.Unknown || effectType == data.EffectType)
                             {
                                 data.CoolDown += addTurn;
                             }

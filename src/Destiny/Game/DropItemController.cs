@@ -823,7 +823,7 @@ namespace Destiny.Game
             {
                 BattleCache.GetInstance().SpecialRuleCount += this.addSpecialAmount;
             }
-            BattleMobModel mob;
+            MobModel mob;
             switch (ItemType)
             {
                 case 0:

@@ -11,5 +11,6 @@ namespace Destiny.Game
         Normal,
         NoBattle,
         Story,
+        BattleFly,
     }
 }

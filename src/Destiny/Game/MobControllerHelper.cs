@@ -481,7 +481,7 @@ namespace Destiny.Game
         public static float GetOffsetZByRow(RowMode row, int basicRoleID,int rowIndex,int isUp = 0)
         {
             float offsetZ = 0;
-            if (row == RowMode.Front)
+            if (row == RowMode.FrontRow)
             {
                 if (basicRoleID == 1)//骑兵去掉后边空隙一人
                 {
