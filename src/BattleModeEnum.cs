@@ -8,6 +8,8 @@ public enum BattleModeEnum
     Normal,
     Record,
     Multiple,
+    Debug,
+    Arena,
     Local,
     Single,
     SinglePlayer,

@@ -1,5 +1,6 @@
 namespace Destiny.Game
 {
+    using System.Linq;
     using ProtoBuf;
 
     /// <summary>
@@ -21,5 +22,11 @@ namespace Destiny.Game
 
         // A bond counts once it has a star.
         public bool HasActive { get { return StarLevel > 0; } }
+
+        // How many heroes the bond ties together.
+        public int HeroNumber { get { return Data == null ? 0 : Data.HeroList.Count; } }
+
+        // The star level the bond's first grade asks for.
+        public int RequireStar { get { return Data == null || Data.EntanglementList.Count == 0 ? 0 : Data.EntanglementList.Min(t => t.StarLevel); } }
     }
 }

@@ -2,6 +2,7 @@ namespace Destiny.Game
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using Destiny.Framework;
     using ProtoBuf;
 
@@ -67,6 +68,14 @@ namespace Destiny.Game
 
         public MoJingSource Data { get { return SourceCache<MoJingSource>.GetSource(this.MoJingID); } }
 
+        /// <summary>
+        /// The prefix rows of PrefixIDList, those the table has.
+        /// </summary>
+        public List<MoJingPrefixSource> PrefixDataList
+        {
+            get { return PrefixIDList.Select(id => SourceCache<MoJingPrefixSource>.GetSource(id)).Where(source => source != null).ToList(); }
+        }
+
         public string Name { get { return Data == null ? string.Empty : Data.Name; } }
 
         public int MaxLevel { get { return Data == null ? 0 : Data.MaxLevel; } }
@@ -79,5 +88,6 @@ namespace Destiny.Game
         /// A material crystal past its expiry time.
         /// </summary>
         public bool HasExpired { get { return IsMaterial && ExpiredTime != DateTime.MinValue && ExpiredTime <= DateTime.Now; } }
+
     }
 }
