@@ -678,4 +678,8 @@ public enum WindowType : int
     Setting = 98,
     RankingGame = 100,
     GuildPointWindow = 101,
+    ToSmithy = 102,
+    CopyList = 103,
+    ToCopy = 104,
+    ToMoJingManager = 105,
 }

@@ -3,9 +3,26 @@ using UnityEngine;
 namespace Destiny.Game
 {
     /// <summary>
-    /// The battle scene's part that ends the battle.
+    /// The battle scene's part that ends the battle: it keeps the outcome in the battle's result
+    /// and sends the result once.
     /// </summary>
     public class BattleFinishControl : MonoBehaviour
     {
+        public void BattleFinishWin()
+        {
+            Finish(BattleResultStatus.Win);
+        }
+
+        public void BattleFinishLose()
+        {
+            Finish(BattleResultStatus.Lose);
+        }
+
+        private void Finish(BattleResultStatus status)
+        {
+            BattleCache cache = BattleCache.GetInstance();
+            if (cache.battleResult != null && cache.battleResult.Status != BattleResultStatus.Draw) cache.battleResult.Status = status;
+            if (!cache.HasSendBattleResult && GameControl.Instance != null) GameControl.Instance.ExitGameRequest();
+        }
     }
 }

@@ -1358,11 +1358,11 @@ namespace Destiny.Game
 
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.FinishBattle, values, data);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.FinishBattle, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.FinishBattle, values, data);
+                ClientHelper.SendRequestData((int)GameRequestType.FinishBattle, values, data);
             }
         }
 
@@ -1629,11 +1629,11 @@ namespace Destiny.Game
             };
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleSyncReady, values, data);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.BattleSyncReady, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.BattleSyncReady, values, data);
+                ClientHelper.SendRequestData((int)GameRequestType.BattleSyncReady, values, data);
             }
         }
 
@@ -1661,11 +1661,11 @@ namespace Destiny.Game
 
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleOperate, values, data);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.BattleOperate, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.BattleOperate, values, data);
+                ClientHelper.SendRequestData((int)GameRequestType.BattleOperate, values, data);
             }
         }
 
@@ -1707,11 +1707,11 @@ namespace Destiny.Game
 
             if (BattleCache.GetInstance().IsCrossServer)
             {
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleSyncLoadProgress, values, data);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.BattleSyncLoadProgress, values, data);
             }
             else
             {
-                ClientHelper.SendRequestData(GameRequestType.BattleSyncLoadProgress, values, data);
+                ClientHelper.SendRequestData((int)GameRequestType.BattleSyncLoadProgress, values, data);
             }
         }
 
@@ -1737,7 +1737,7 @@ namespace Destiny.Game
                 // A reconnect is sent only for cross-server battles.
                 BattleSyncManager.LogD(false, false, "SendReconnect");
                 Logger.Log("重连战斗服务器");
-                ClientHelper.SendRequestDataToCross(GameRequestType.BattleSyncReconnect, values, data);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.BattleSyncReconnect, values, data);
             }
         }
 

@@ -40,6 +40,14 @@ public static class NGUITools
         return go;
     }
 
+    /// <summary>A new object under parent carrying a T.</summary>
+    public static T AddChild<T>(this GameObject parent) where T : Component
+    {
+        GameObject go = AddChild(parent);
+        go.name = typeof(T).Name;
+        return go.AddComponent<T>();
+    }
+
     static void Attach(GameObject parent, GameObject go)
     {
         if (parent == null) return;
