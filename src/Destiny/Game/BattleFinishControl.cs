@@ -3,19 +3,26 @@ using UnityEngine;
 namespace Destiny.Game
 {
     /// <summary>
-    /// The battle scene's part that ends the battle.
+    /// The battle scene's part that ends the battle: it keeps the outcome in the battle's result
+    /// and sends the result once.
     /// </summary>
     public class BattleFinishControl : MonoBehaviour
     {
-        // The battle rule has set the result: leave the battle, which sends it (GameControl.ExitGame).
         public void BattleFinishWin()
         {
-            GameControl.Instance.ExitGame();
+            Finish(BattleResultStatus.Win);
         }
 
         public void BattleFinishLose()
         {
-            GameControl.Instance.ExitGame();
+            Finish(BattleResultStatus.Lose);
+        }
+
+        private void Finish(BattleResultStatus status)
+        {
+            BattleCache cache = BattleCache.GetInstance();
+            if (cache.battleResult != null && cache.battleResult.Status != BattleResultStatus.Draw) cache.battleResult.Status = status;
+            if (!cache.HasSendBattleResult && GameControl.Instance != null) GameControl.Instance.ExitGameRequest();
         }
     }
 }
