@@ -132,14 +132,6 @@ public static class NGUITools
         while (each.parent != null) each = each.parent;
         return each.gameObject;
     }
-
-    /// <summary>A new object under parent, named after and carrying a new T.</summary>
-    public static T AddChild<T>(this GameObject parent) where T : Component
-    {
-        GameObject go = AddChild(parent);
-        go.name = typeof(T).Name;
-        return go.AddComponent<T>();
-    }
 }
 
 public static class NGUIMath
