@@ -102,7 +102,7 @@ namespace Destiny.Game
         public void SetMob(MobController pMob)
         {
             updateStatus = 0;
-            pMob.SetExecuteState(Message.IMMEDIATELY);
+            pMob.SetExecuteState(1);
             UnitContainer.Instance.AddSummonDestinyController(pMob.MobModel.SystemUniqueTag, pMob);
             ModeInit();
             BattleSyncManager.LogD("RemoveExecutable :", pMob.MobModel.mobID);
@@ -213,7 +213,7 @@ namespace Destiny.Game
 
             ModeInit();
             listItem.Add(pItem);
-            pItem.SetExecuteState(Message.IMMEDIATELY);
+            pItem.SetExecuteState(1);
 
         }
 

@@ -27,7 +27,7 @@ namespace Destiny.Game.Novice
             // set MaskForUI.
             if (param4 != "1")
             {
-                NoviceManager.MaskForUI.SetColliderScale();
+                NoviceManager.MaskForUI.SetColliderScale(1f);
             }
         }
     }
