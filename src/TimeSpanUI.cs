@@ -119,7 +119,7 @@ public class TimeSpanUI : MonoBehaviour, IExecutable
     }
     private void SetTimeAlert()
     {
-        if (BattleCache.GetInstance().BattleMode == (int)EnumBattleMode.Camp)
+        if (BattleCache.GetInstance().BattleMode == (int)BattleMode.Camp)
         {
             return;
         }

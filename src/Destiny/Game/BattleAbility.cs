@@ -96,5 +96,20 @@ namespace Destiny.Game
         /// Set when the ability's cooldown is cut short so it casts at once.
         /// </summary>
         public bool CastImmediatly;
+
+        /// <summary>
+        /// Starts casting on the targets: the caster's current action becomes this ability's; false
+        /// when there is no target. recordTargets keeps them in HistoryTargets.
+        /// </summary>
+        public bool Excute(MobController caster, List<MobController> targets, bool recordTargets)
+        {
+            if (targets == null || targets.Count == 0) return false;
+            BattleActionInstance instance = new BattleActionInstance();
+            instance.CasterUnit = caster;
+            instance.CastAbility = this;
+            caster.CurrentAction = instance;
+            if (recordTargets) HistoryTargets.AddRange(targets);
+            return true;
+        }
     }
 }

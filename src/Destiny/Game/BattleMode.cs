@@ -19,6 +19,8 @@ namespace Destiny.Game
         STORY,
         Guild,
         Normal,
-        ARENABATTLE
+        ARENABATTLE,
+        PVE1,
+        Camp
     }
 }

@@ -363,7 +363,7 @@ namespace Destiny.Game
                     animator.Play(UnityHelper.EnumToString<AnimateType>(ability.AnimateType));
                 }
                 this.PlayAppendix(UnityHelper.EnumToString<AnimateType>(ability.AnimateType), true);
-                this.ListSound.AddRange(MobHelper.TriggerUniqueSound(this.MobSourceOriginal, SoundTriggerType.Skill, ability.Data.AbilityID.ToString(), false, 1, sCViewController: this));
+                this.ListSound.AddRange(MobHelper.TriggerUniqueSound(this.MobSourceOriginal, SoundTriggerType.Skill, ability.Data.AbilityID.ToString(), false, 1, control: this));
                 MobHelper.TriggerUniqueVoice(MobSourceOriginal, VoiceTriggerType.Voice_SpecailSkill, 100, ability.AbilityID.ToString(), this.name, string.Empty, this);
             }
         }

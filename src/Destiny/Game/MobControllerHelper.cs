@@ -545,7 +545,7 @@ namespace Destiny.Game
             {
                 // In PVE1 this enlarges the unit's actual capsule to radius 1, which also changes
                 // its hit size, not only the ring.
-                if (BattleCache.GetInstance().BattleMode == (int)BattleModeType.PVE1 && col.radius < 1)
+                if (BattleCache.GetInstance().BattleMode == (int)BattleMode.PVE1 && col.radius < 1)
                 {
                     col.radius = 1;
                 }

@@ -7,5 +7,13 @@ namespace Destiny.Game
     /// </summary>
     public class OtherPlayersControl : MonoBehaviour
     {
+        OtherPlayerUI playerUI;
+
+        // Shows the clicked player's panel (avatar, name, detail and add-friend buttons).
+        public void SetUIData(GamerTownDisplay display)
+        {
+            if (playerUI == null) playerUI = gameObject.AddChild<OtherPlayerUI>();
+            playerUI.SetData(display);
+        }
     }
 }
