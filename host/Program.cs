@@ -1,5 +1,5 @@
 // The start: does the engine's part that the scene files would, then runs the game from scene FirstLoad.
-// dotnet run --project host [-- loginHttpPort]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
+// dotnet run --project host [-- loginHttpPort [userName password]]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,7 +9,17 @@ public static class Program
     // The scenes' root objects and their components, as the scene files hold them.
     public static void RegisterScenes()
     {
-        EngineHost.AddSceneRoot("FirstLoad", "FirstLoad", typeof(FirstLoad));
+        // FirstLoad's white mask sits in its own panel, which the fade-in destroys; the login panels start hidden.
+        EngineHost.AddSceneRoot("FirstLoad", "FirstLoad", root =>
+        {
+            FirstLoad firstLoad = root.GetComponent<FirstLoad>();
+            Transform panel = new GameObject("WhiteMaskPanel").transform;
+            panel.parent = root.transform;
+            firstLoad.WhiteMask.transform.parent = panel;
+            foreach (Component content in new Component[] { firstLoad.LoginContent, firstLoad.RegistContent,
+                firstLoad.ServerListContent, firstLoad.LastLoginContent, firstLoad.UserNameContent, firstLoad.NoticeContent })
+                content.gameObject.SetActive(false);
+        }, typeof(FirstLoad));
         EngineHost.AddSceneRoot("Tower", "Tower", typeof(TowerController));
     }
 
@@ -26,6 +36,8 @@ public static class Program
         PointAtThisMachine(args.Length > 0 ? int.Parse(args[0]) : 7000);
         RegisterScenes();
         SceneManager.LoadScene("FirstLoad");
+        if (!Player.LogIn(args.Length > 2 ? args[1] : "tester", args.Length > 2 ? args[2] : "secret"))
+            Debug.LogError("The login screen did not reach the server list.");
         EngineHost.RunUntilQuit();
     }
 }

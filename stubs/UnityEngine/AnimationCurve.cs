@@ -24,7 +24,9 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        Keyframe[] keyframes;
+        [SerializeField] Keyframe[] keyframes;
+
+        public AnimationCurve() : this(new Keyframe[0]) { }
 
         public AnimationCurve(params Keyframe[] keys)
         {

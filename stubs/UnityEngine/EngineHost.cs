@@ -15,6 +15,7 @@ namespace UnityEngine
         {
             public string name;
             public Type[] componentTypes;
+            public Action<GameObject> layout;
         }
 
         sealed class PendingInvoke
@@ -54,6 +55,13 @@ namespace UnityEngine
         {
             RegisterScene(sceneName);
             sceneRoots[sceneName].Add(new SceneRoot { name = rootName, componentTypes = componentTypes });
+        }
+
+        // The same, with the part of the scene's hierarchy the placeholders can't guess, laid out before the root wakes.
+        public static void AddSceneRoot(string sceneName, string rootName, Action<GameObject> layout, params Type[] componentTypes)
+        {
+            AddSceneRoot(sceneName, rootName, componentTypes);
+            sceneRoots[sceneName][sceneRoots[sceneName].Count - 1].layout = layout;
         }
 
         // Makes a scene known (its build index is the order of registration), with no roots yet.
@@ -322,6 +330,7 @@ namespace UnityEngine
                 gameObject.SetActive(false);
                 foreach (Type type in root.componentTypes)
                     gameObject.AddComponent(type);
+                root.layout?.Invoke(gameObject);
                 created.Add(gameObject);
             }
             foreach (GameObject gameObject in created)

@@ -69,6 +69,8 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
+        // Prefab path -> the component's reference fields that prefab leaves empty (a third column "field,field").
+        static readonly Dictionary<string, string[]> emptyFields = new Dictionary<string, string[]>();
 
         // A new placeholder prefab for a path with no file, carrying the component that Prefabs.txt names for it.
         internal static GameObject NewPrefab(string path)
@@ -85,13 +87,24 @@ namespace UnityEngine
                         string[] parts = line.Split('\t');
                         if (parts.Length >= 2 && !line.StartsWith("#"))
                             prefabComponents[parts[0].Trim()] = parts[1].Trim();
+                        if (parts.Length >= 3 && !line.StartsWith("#"))
+                            emptyFields[parts[0].Trim()] = parts[2].Split(',');
                     }
             }
             if (prefabComponents.TryGetValue(path, out string typeName))
             {
                 Type type = FindType(typeName);
                 if (type != null)
-                    prefab.AddComponent(type);
+                {
+                    Component component = prefab.AddComponent(type);
+                    foreach (string fieldName in emptyFields.GetValueOrDefault(path, Array.Empty<string>()))
+                    {
+                        FieldInfo field = type.GetField(fieldName.Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        Object child = field.GetValue(component) as Object;
+                        Object.DestroyImmediate(child is Component part ? part.gameObject : child);
+                        field.SetValue(component, null);
+                    }
+                }
                 else
                     Debug.LogError("Prefabs.txt names a type that no loaded assembly has: " + typeName);
             }
