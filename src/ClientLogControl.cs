@@ -52,6 +52,7 @@ public class ClientLogControl : MonoBehaviour
             {
                 direction = 2;
             }
+            ClientLogManager.AddOperator(name, first, second, direction);
         }
     }
 

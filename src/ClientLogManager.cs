@@ -63,6 +63,7 @@ public static class ClientLogManager
         data.Key = type;
         data.TargetName = targetName;
         data.Log = log;
+        SaveLogData(data);
     }
 
     /// <summary>
@@ -75,12 +76,13 @@ public static class ClientLogManager
             return;
         }
         // 点击操作
-        if (point2 != Vector2.zero && direction != 0)
+        if (point2 == Vector2.zero || direction == 0)
         {
             OperatorLog log = new OperatorLog();
             log.TargetName = goName;
             log.Point1 = point;
             log.Type = OperatorType.Click;
+            AddLog(goName, ClientLogKeyType.Normal, SerializationHelper.Serialize(log));
         }
         else // 滚动操作
         {
@@ -89,6 +91,7 @@ public static class ClientLogManager
             log.Point1 = point;
             log.Point2 = point2;
             log.Type = OperatorType.Slider;
+            AddLog(goName, ClientLogKeyType.Normal, SerializationHelper.Serialize(log));
         }
     }
 
@@ -172,6 +175,7 @@ public static class ClientLogManager
     private static void WriteFile(byte[] info)
     {
         string filePath = GetFilePath() + "//_Resources//Log//LogData.bytes";
+        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
 
         // 当文件存在的时候先进行清空
         if (File.Exists(filePath))

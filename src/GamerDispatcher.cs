@@ -210,6 +210,7 @@ public class GamerDispatcher
         // Listeners run last, after every cache field has been written, so the interface reads
         // only fully updated data.
         MessageHelper.NotifyAll(msg, e2);
+        ClientLogManager.StartLog();
     }
     /// <summary>
     /// 更名返回

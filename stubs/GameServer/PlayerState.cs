@@ -14,8 +14,8 @@ namespace GameServer
         public List<Account> Accounts = new List<Account>();
         // CD key -> what it deposits.
         public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
-        // What the client's operation log has sent, one entry a request.
-        public List<List<string>> OperationLog = new List<List<string>>();
+        // Gamer ID -> the operation log the client last uploaded (it sends all it holds).
+        public Dictionary<string, List<ClientLogData>> OperationLog = new Dictionary<string, List<ClientLogData>>();
 
         static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
 

@@ -274,7 +274,7 @@ namespace GameServer
                     replies.Add(deposit);
                     break;
                 case ProtoCodeType.SavePlayerOperator:
-                    lock (State.OperationLog) State.OperationLog.Add(new List<string>(request.VarTable));
+                    lock (State.OperationLog) State.OperationLog[Var(request, 0)] = request.ObjectTable[1].Deserialize<List<ClientLogData>>();
                     replies.Add(Reply(GameLogType.Success));
                     break;
                 default:

@@ -10,6 +10,12 @@ namespace Destiny.Framework
     /// </summary>
     public static class SerializationHelper
     {
+        // The engine's Vector2 that a contract carries (OperatorLog's points), by its x and y.
+        static SerializationHelper()
+        {
+            RuntimeTypeModel.Default.Add(typeof(UnityEngine.Vector2), false).Add("x", "y");
+        }
+
         /// <summary>
         /// Encodes value as its own runtime type (a Passport held as object too); null gives no
         /// bytes.

@@ -1,0 +1,73 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Destiny.Framework;
+using Destiny.Game;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class ClientLogTests
+{
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    static void RunFramesUntil(System.Func<bool> done)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.ElapsedMilliseconds < 10000)
+        {
+            EngineHost.RunFrame(0.02f);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    static void NewDataFolder()
+    {
+        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    }
+
+    [Fact]
+    public void RecordedOperationsReachTheServerAtLogin()
+    {
+        NewDataFolder();
+        var state = new PlayerState();
+        state.Accounts.Add(new Account { UserName = "u", Token = "t", GamerID = "g1", HasCreated = true });
+        using var server = new Server(state, FreePort(), FreePort());
+        server.Start();
+        ClientListener listener = ClientListener.getInstance();
+        ClientLogManager.AddOperator("SmithyInfoButton", new Vector2(3, 4), Vector2.zero, 0);
+
+        bool connected = false;
+        GameClient.Instance().Connect("127.0.0.1", server.TcpPort, false, () => connected = true);
+        RunFramesUntil(() => connected);
+        ClientHelper.SendPassportRequest(listener, GameRequestType.Login, "u", "t", LocalCache.Version, "PC", "1");
+        RunFramesUntil(() => state.OperationLog.ContainsKey("g1"));
+        GameClient.Instance().Disconnect();
+
+        ClientLogData data = Assert.Single(state.OperationLog["g1"]);
+        Assert.Equal("SmithyInfoButton", data.TargetName);
+        OperatorLog op = data.Log.Deserialize<OperatorLog>();
+        Assert.Equal(OperatorType.Click, op.Type);
+        Assert.Equal(new Vector2(3, 4), op.Point1);
+    }
+
+    [Fact]
+    public void ASlideIsKeptWithBothPointsAPressAsAClick()
+    {
+        NewDataFolder();
+        ClientLogManager.AddOperator("HeroList", new Vector2(9, 1), new Vector2(2, 1), 1);
+        ClientLogManager.AddOperator("OkButton", new Vector2(5, 5), Vector2.zero, 0);
+
+        var logs = ClientLogManager.LoadLogData().ConvertAll(d => d.Log.Deserialize<OperatorLog>());
+        Assert.Equal(OperatorType.Slider, logs[0].Type);
+        Assert.Equal(new Vector2(2, 1), logs[0].Point2);
+        Assert.Equal(OperatorType.Click, logs[1].Type);
+    }
+}
