@@ -23,6 +23,8 @@ public class TowerController : MonoBehaviour
     {
         WindowManager.CreateNUUIRoot();
         TowerManager.OpenWillOpenRoom();
+        // The town is up: the loading screen goes.
+        LoadManager.SetProgress(100);
     }
 
     void OnDestroy()

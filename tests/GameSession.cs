@@ -1,0 +1,53 @@
+// Runs the start in-process for the job tests: the server stand-in on free ports, the host's scenes and settings,
+// and the player's login through the login screen. Tests share the engine's state, so none run in parallel.
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class GameSession
+{
+    public static GameServer.Server Server;
+
+    public static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    // The server stand-in (from the shipped player state) and the host's set-up, once a test run.
+    public static void Start()
+    {
+        if (Server != null)
+            return;
+        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Server = new GameServer.Server(GameServer.PlayerState.Load(Path.Combine(System.AppContext.BaseDirectory, "PlayerState.json")), FreePort(), FreePort());
+        Server.Start();
+        Program.PointAtThisMachine(Server.HttpPort);
+        Program.RegisterScenes();
+    }
+
+    // Loads FirstLoad and plays the login with these credentials; true once the game server has the login.
+    public static bool LogIn(string userName, string password)
+    {
+        Start();
+        SceneManager.LoadScene("FirstLoad");
+        return Player.LogIn(userName, password);
+    }
+
+    // The town with its HUD, reached from a fresh login unless the player is already there.
+    public static void EnterTown(string userName = "tester", string password = "secret")
+    {
+        if (Player.InScene("Tower") && WindowManager.GamerInfoContent != null)
+            return;
+        Assert.True(LogIn(userName, password));
+        Assert.True(Player.RunUntil(() => Player.InScene("Tower") && WindowManager.GamerInfoContent != null && !LoadManager.HasLoadingProgress));
+    }
+}

@@ -1,0 +1,14 @@
+using Destiny.Game;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void AnAccountThatExistsLogsStraightIntoTheTown()
+    {
+        GameSession.EnterTown();
+
+        Assert.Equal("Tester", LocalCache.Gamer.GamerName);
+        Assert.Equal("12", WindowManager.GamerInfoContent.LevelTxt.text);
+    }
+}
