@@ -27,18 +27,42 @@ public static class Player
         UICamera.Notify(button.gameObject, "OnClick", null);
     }
 
-    // Debug login with the user name and password, then the first server of the list; true once the request reaches
-    // the game server (the town, or the naming of a new character, follows).
-    public static bool LogIn(string userName, string password)
+    // The login screen once its fade-in is over; null if it never comes.
+    public static FirstLoad LoginScreen()
     {
         FirstLoad firstLoad = null;
         if (!RunUntil(() => (firstLoad = UnityEngine.Object.FindObjectOfType<FirstLoad>()) != null && firstLoad.WhiteMask == null))
-            return false;
+            return null;
         RunUntil(() => false, 1.5f);
+        return firstLoad;
+    }
+
+    // Opens the Debug login panel, types the user name and password and presses login (or, to register, goes on to
+    // the register panel and presses register there).
+    public static void SendPassport(FirstLoad firstLoad, string userName, string password, bool register = false)
+    {
         Press(firstLoad.LoginBtn);
+        if (register)
+        {
+            Press(firstLoad.LoginContent.RegistBtn);
+            firstLoad.RegistContent.InputUser.value = userName;
+            firstLoad.RegistContent.InputPassword.value = password;
+            Press(firstLoad.RegistContent.RegistBtn);
+            return;
+        }
         firstLoad.LoginContent.TxtUser.value = userName;
         firstLoad.LoginContent.TxtPassword.value = password;
         Press(firstLoad.LoginContent.LoginBtn);
+    }
+
+    // Debug login (or registration) with the user name and password, then the last server offered or else the first
+    // of the list; true once the request reaches the game server (the town, or the naming of a new character, follows).
+    public static bool LogIn(string userName, string password, bool register = false)
+    {
+        FirstLoad firstLoad = LoginScreen();
+        if (firstLoad == null)
+            return false;
+        SendPassport(firstLoad, userName, password, register);
         if (!RunUntil(() => firstLoad.ServerListContent.NetherListRoot.childCount > 0 || firstLoad.LastLoginContent.gameObject.activeSelf))
             return false;
         if (!firstLoad.LastLoginContent.gameObject.activeSelf)

@@ -35,11 +35,26 @@ public static class GameSession
     }
 
     // Loads FirstLoad and plays the login with these credentials; true once the game server has the login.
-    public static bool LogIn(string userName, string password)
+    public static bool LogIn(string userName, string password, bool register = false)
+    {
+        LoadFirstLoad();
+        return Player.LogIn(userName, password, register);
+    }
+
+    // FirstLoad loaded afresh, its login screen ready for the player.
+    public static FirstLoad LoginScreen()
+    {
+        LoadFirstLoad();
+        return Player.LoginScreen();
+    }
+
+    // The scene loads at the next frame: until then the FirstLoad found is the one before (if any).
+    static void LoadFirstLoad()
     {
         Start();
+        FirstLoad before = Object.FindObjectOfType<FirstLoad>();
         SceneManager.LoadScene("FirstLoad");
-        return Player.LogIn(userName, password);
+        Player.RunUntil(() => Object.FindObjectOfType<FirstLoad>() != before);
     }
 
     // The town with its HUD, reached from a fresh login unless the player is already there.

@@ -1,0 +1,68 @@
+using System.Linq;
+using Destiny.Framework;
+using Xunit;
+
+public class LoginTests
+{
+    // A message panel showing this text (a key, as the translation tables are empty).
+    static bool Shows(string text)
+    {
+        return UnityEngine.Object.FindObjectsOfType<FixedMessage>().Any(m => m.IsPlaying && m.GetComponentsInChildren<UILabel>().Any(l => l.text == text));
+    }
+
+    // The login panel sends any user name on; the passport server refuses a wrong password and an empty name alike.
+    [Theory]
+    [InlineData("tester", "wrong")]
+    [InlineData("", "secret")]
+    public void ARefusedPassportLoginShowsTheFailureAndConnectsNowhere(string userName, string password)
+    {
+        FirstLoad firstLoad = GameSession.LoginScreen();
+        Player.RunUntil(() => !Shows("Msg_LoginFailed"), 5f);
+        SocketClient connection = GameClient.Instance().SocketClient;
+
+        Player.SendPassport(firstLoad, userName, password);
+
+        Assert.True(Player.RunUntil(() => Shows("Msg_LoginFailed")));
+        Assert.False(firstLoad.ServerListContent.gameObject.activeSelf || firstLoad.LastLoginContent.gameObject.activeSelf);
+        Assert.Same(connection, GameClient.Instance().SocketClient);
+    }
+
+    [Fact]
+    public void AnEmptyUserNameIsRefusedOnTheRegisterPanelWithoutARequest()
+    {
+        FirstLoad firstLoad = GameSession.LoginScreen();
+
+        Player.SendPassport(firstLoad, "", "secret", register: true);
+
+        Assert.True(Shows("Msg_UserNameContainsSpecialChar"));
+        Assert.False(UIManager.IsLoading);
+    }
+
+    [Fact]
+    public void ARegisteredAccountLogsInAndTheServerAsksForItsCharacter()
+    {
+        Assert.True(GameSession.LogIn("newcomer", "fresh", register: true));
+
+        GameServer.Account account = GameSession.Server.State.Find("newcomer");
+        Assert.Equal("fresh", account.Password);
+        // The server's Create is answered: the client asks for the character and takes the new gamer id.
+        Assert.True(Player.RunUntil(() => account.GamerID != string.Empty && LocalCache.Gamer.GamerID == account.GamerID));
+        Player.RunUntil(() => Player.InScene("Tower") && !LoadManager.HasLoadingProgress);
+    }
+
+    [Fact]
+    public void TheLastServerIsOfferedOnTheNextLoginAndItsListOpensOnTheRecentServers()
+    {
+        GameSession.EnterTown();
+        FirstLoad firstLoad = GameSession.LoginScreen();
+
+        Player.SendPassport(firstLoad, "tester", "secret");
+
+        Assert.True(Player.RunUntil(() => firstLoad.LastLoginContent.gameObject.activeSelf));
+        Assert.False(firstLoad.ServerListContent.gameObject.activeSelf);
+        Assert.Equal("Local", firstLoad.LastLoginContent.ServerNameLabel.text);
+        Player.Press(firstLoad.LastLoginContent.DataObj.transform);
+        ServerTabItem shown = firstLoad.ServerListContent.TabListRoot.GetComponentsInChildren<ServerTabItem>().Single(t => t.BGSprite.spriteName == "board_bottom_11");
+        Assert.Equal("最近登录", shown.GroupNameLabel.text);
+    }
+}
