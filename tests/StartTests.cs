@@ -8,7 +8,9 @@ public class StartTests
     {
         GameSession.EnterTown();
 
+        GamerInfoContent hud = WindowManager.GamerInfoContent;
         Assert.Equal("Tester", LocalCache.Gamer.GamerName);
-        Assert.Equal("12", WindowManager.GamerInfoContent.LevelTxt.text);
+        Assert.Equal("12", hud.LevelTxt.text);
+        Assert.Equal("25,000", hud.ValueList.Find(value => value.Type == GameValueType.Money).ValueLabel.text);
     }
 }

@@ -99,6 +99,11 @@ namespace UnityEngine
                     Component component = prefab.AddComponent(type);
                     foreach (string fieldName in emptyFields.GetValueOrDefault(path, Array.Empty<string>()))
                     {
+                        if (fieldName.Contains('='))
+                        {
+                            AddListElements(prefab, component, fieldName);
+                            continue;
+                        }
                         FieldInfo field = type.GetField(fieldName.Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                         Object child = field.GetValue(component) as Object;
                         Object.DestroyImmediate(child is Component part ? part.gameObject : child);
@@ -109,6 +114,26 @@ namespace UnityEngine
                     Debug.LogError("Prefabs.txt names a type that no loaded assembly has: " + typeName);
             }
             return prefab;
+        }
+
+        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
+        static void AddListElements(GameObject prefab, Component component, string entry)
+        {
+            const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            string[] names = entry.Split('=')[0].Trim().Split('.');
+            FieldInfo listField = component.GetType().GetField(names[0], Flags);
+            Type elementType = listField.FieldType.GetGenericArguments()[0];
+            FieldInfo member = elementType.GetField(names[1], Flags);
+            IList list = (IList)listField.GetValue(component);
+            foreach (string value in entry.Split('=')[1].Split(';'))
+            {
+                GameObject child = new GameObject(names[0] + value, true);
+                child.isPlaceholder = true;
+                child.transform.SetParentRaw(prefab.transform);
+                Component element = child.GetComponent(elementType);
+                member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
+                list.Add(element);
+            }
         }
 
         // The type of that full name, or of that name in any namespace.
