@@ -220,6 +220,7 @@ namespace GameServer
                         replies.Add(create);
                         break;
                     }
+                    replies.Add(Settings());
                     replies.Add(GamerInfo(account));
                     break;
                 case (int)GameRequestType.Create:
@@ -282,6 +283,13 @@ namespace GameServer
                     break;
             }
             return replies;
+        }
+
+        Message Settings()
+        {
+            Message message = Reply(GameLogType.GlobalVar);
+            foreach (int value in State.GlobalVar) message.AddInt(value);
+            return message;
         }
 
         // The gamer's whole state, in the positions GamerDispatcher.GamerInfoQuery reads.
