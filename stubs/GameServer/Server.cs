@@ -194,6 +194,12 @@ namespace GameServer
             switch (request.Type)
             {
                 case (int)GameRequestType.CheckUpdate:
+                    // A client of another version than this server's is told to get the current one.
+                    if (Var(request, 2) != Version)
+                    {
+                        replies.Add(Fail(GameExceptionType.InvalidClientVersion));
+                        break;
+                    }
                     Message version = Reply(GameLogType.ServerVersion);
                     version.AddString(Version);
                     version.AddString(Url("patch/"));

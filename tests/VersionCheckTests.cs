@@ -1,0 +1,70 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// The version check: CheckUpdate -> ServerVersion -> FirstLoad's branches, through FirstLoad.Connect.
+[Collection("Engine")]
+public class VersionCheckTests
+{
+    public static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    // Connects FirstLoad to a server stand-in as the chosen server's entry does, and runs frames until done or 10 s.
+    static void ConnectAndRun(Account account, Func<bool> done)
+    {
+        var state = new PlayerState();
+        state.Accounts.Add(account);
+        using var server = new Server(state, FreePort(), FreePort());
+        server.Start();
+        LoginHelper.GlobalConfigUrl = server.Url("global");
+        var root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Test/FirstLoad"));
+        var firstLoad = root.AddComponent<FirstLoad>();
+        firstLoad.WhiteMask.transform.parent = new GameObject("Mask").transform;
+        // FirstLoad.Connect takes no call in the first 5 s of the process.
+        while (Time.realtimeSinceStartup < 5.5f) EngineHost.RunFrame();
+        LocalCache.Gamer = new LocalGamer();
+        LocalCache.SDKTag = "Debug";
+        LocalCache.UserName = account.UserName;
+        LocalCache.Token = account.Token;
+        firstLoad.Connect("1", "127.0.0.1", server.TcpPort, "Debug", "Local");
+        for (DateTime until = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < until; Thread.Sleep(10))
+            EngineHost.RunFrame();
+        Destiny.Framework.GameClient.Instance().Disconnect();
+        UnityEngine.Object.DestroyImmediate(root);
+    }
+
+    static Account NewAccount()
+    {
+        return new Account { UserName = "v", Token = "t", GamerID = Guid.NewGuid().ToString(), GamerName = "V", HasCreated = true };
+    }
+
+    [Fact]
+    public void UpToDateGoesOnToLogin()
+    {
+        Account account = NewAccount();
+        ConnectAndRun(account, () => LocalCache.Gamer.GamerID == account.GamerID);
+        Assert.Equal(account.GamerID, LocalCache.Gamer.GamerID);
+    }
+
+    [Fact]
+    public void AnOutdatedClientIsToldAndDoesNotLogIn()
+    {
+        string version = LocalCache.Version;
+        LocalCache.Version = "1.2.1.17010100";
+        Func<bool> told = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<FixedMessage>(), m => m.IsPlaying);
+        try { ConnectAndRun(NewAccount(), told); }
+        finally { LocalCache.Version = version; }
+        Assert.True(told());
+        Assert.Equal(string.Empty, LocalCache.Gamer.GamerID ?? string.Empty);
+    }
+}
