@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -19,26 +21,34 @@ public class VersionCheckTests
         return port;
     }
 
-    // Connects FirstLoad to a server stand-in as the chosen server's entry does, and runs frames until done or 10 s.
+    // Runs engine frames until done or 10 s.
+    public static void RunUntil(Func<bool> done)
+    {
+        for (DateTime until = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < until; Thread.Sleep(10))
+            EngineHost.RunFrame();
+    }
+
+    // Connects FirstLoad to a server stand-in as the chosen server's entry does, and runs frames until done.
     static void ConnectAndRun(Account account, Func<bool> done)
     {
         var state = new PlayerState();
         state.Accounts.Add(account);
-        using var server = new Server(state, FreePort(), FreePort());
+        using var server = new Server(state, FreePort(), 0);
         server.Start();
+        // FirstLoad clears the persistent data folder once per version: this run's own.
+        EngineHost.PersistentDataPath ??= Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
         LoginHelper.GlobalConfigUrl = server.Url("global");
         var root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Test/FirstLoad"));
         var firstLoad = root.AddComponent<FirstLoad>();
         firstLoad.WhiteMask.transform.parent = new GameObject("Mask").transform;
         // FirstLoad.Connect takes no call in the first 5 s of the process.
-        while (Time.realtimeSinceStartup < 5.5f) EngineHost.RunFrame();
+        RunUntil(() => Time.realtimeSinceStartup > 5.5f);
         LocalCache.Gamer = new LocalGamer();
         LocalCache.SDKTag = "Debug";
         LocalCache.UserName = account.UserName;
         LocalCache.Token = account.Token;
         firstLoad.Connect("1", "127.0.0.1", server.TcpPort, "Debug", "Local");
-        for (DateTime until = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < until; Thread.Sleep(10))
-            EngineHost.RunFrame();
+        RunUntil(done);
         Destiny.Framework.GameClient.Instance().Disconnect();
         UnityEngine.Object.DestroyImmediate(root);
     }
@@ -61,7 +71,9 @@ public class VersionCheckTests
     {
         string version = LocalCache.Version;
         LocalCache.Version = "1.2.1.17010100";
-        Func<bool> told = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<FixedMessage>(), m => m.IsPlaying);
+        Func<FixedMessage[]> playing = () => UnityEngine.Object.FindObjectsOfType<FixedMessage>().Where(m => m.IsPlaying).ToArray();
+        FixedMessage[] before = playing();
+        Func<bool> told = () => playing().Except(before).Any();
         try { ConnectAndRun(NewAccount(), told); }
         finally { LocalCache.Version = version; }
         Assert.True(told());

@@ -32,6 +32,14 @@ namespace GameServer
             }
         }
 
+        public Account FindGamer(string gamerID)
+        {
+            lock (Accounts)
+            {
+                return Accounts.Find(a => a.GamerID != string.Empty && a.GamerID == gamerID);
+            }
+        }
+
         public Account Register(string userName, string password)
         {
             lock (Accounts)

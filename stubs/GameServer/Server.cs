@@ -18,10 +18,12 @@ namespace GameServer
         public const string Version = "1.2.2.17092622";
         public readonly PlayerState State;
         public readonly int HttpPort;
-        public readonly int TcpPort;
+        // 0 takes a free port, known after Start.
+        public int TcpPort { get; private set; }
         HttpListener http;
         TcpListener tcp;
         volatile bool running;
+        readonly List<TcpClient> clients = new List<TcpClient>();
 
         public Server(PlayerState state, int httpPort, int tcpPort)
         {
@@ -43,6 +45,7 @@ namespace GameServer
             http.Start();
             tcp = new TcpListener(IPAddress.Loopback, TcpPort);
             tcp.Start();
+            TcpPort = ((IPEndPoint)tcp.LocalEndpoint).Port;
             new Thread(ServeHttp) { IsBackground = true }.Start();
             new Thread(AcceptClients) { IsBackground = true }.Start();
         }
@@ -52,6 +55,13 @@ namespace GameServer
             running = false;
             if (http != null) http.Close();
             if (tcp != null) tcp.Stop();
+        }
+
+        // Closes every client's connection, as a server does when it drops its players.
+        public void DropConnections()
+        {
+            lock (clients)
+                foreach (TcpClient client in clients) client.Client.Shutdown(SocketShutdown.Both);
         }
 
         // ---- HTTP: global config, notice, Debug passport login, server list ----
@@ -123,6 +133,7 @@ namespace GameServer
         void Serve(TcpClient client)
         {
             var session = new Session();
+            lock (clients) clients.Add(client);
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
@@ -132,7 +143,7 @@ namespace GameServer
                     int length = BitConverter.ToInt32(header, 0);
                     int ticket = BitConverter.ToInt32(header, 4);
                     var payload = new byte[length - 8];
-                    if (!ReadFully(stream, payload, payload.Length)) return;
+                    if (!ReadFully(stream, payload, payload.Length)) break;
                     RequestData request = SerializationHelper.Deserialize<RequestData>(payload);
                     List<Message> replies = Handle(session, request);
                     if (replies.Count == 0) continue;
@@ -147,8 +158,10 @@ namespace GameServer
                     BitConverter.GetBytes(frame.Length).CopyTo(frame, 0);
                     BitConverter.GetBytes(ticket).CopyTo(frame, 4);
                     body.CopyTo(frame, 8);
-                    stream.Write(frame, 0, frame.Length);
+                    try { stream.Write(frame, 0, frame.Length); }
+                    catch (IOException) { break; }
                 }
+                lock (clients) clients.Remove(client);
             }
         }
 
@@ -239,7 +252,9 @@ namespace GameServer
                     replies.Add(GamerInfo(session.Account));
                     break;
                 case (int)GameRequestType.ReLogin:
-                    replies.Add(Reply(GameLogType.ReloginSuccess));
+                    // The gamer takes its session up again on a new connection; an unknown one must log in anew.
+                    session.Account = State.FindGamer(Var(request, 0));
+                    replies.Add(Reply(session.Account != null ? GameLogType.ReloginSuccess : GameLogType.Relogin));
                     break;
                 case (int)GameRequestType.Logout:
                     session.Account = null;

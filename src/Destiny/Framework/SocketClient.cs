@@ -127,7 +127,7 @@ namespace Destiny.Framework
         public void Start()
         {
             _connectArgs.RemoteEndPoint = _ipEndPoint;
-            _socket.ConnectAsync(_connectArgs); //自动异步连接，不阻塞
+            if (!_socket.ConnectAsync(_connectArgs)) OnConnectCompleted(_socket, _connectArgs); //自动异步连接，不阻塞
         }
 
         //处理连接Server的回应
