@@ -8,26 +8,33 @@ using Xunit;
 [Collection("Engine")]
 public class ReconnectTests
 {
-    [Fact]
-    public void ADroppedConnectionReconnectsWithReLogin()
+    static readonly Account account = new Account { UserName = "r", Token = "t", GamerID = Guid.NewGuid().ToString(), GamerName = "R", HasCreated = true };
+    static ClientModule module;
+    static GameClient client = GameClient.Instance();
+
+    // Logs in to a server stand-in, then the server drops the connection and the client lets go of the socket.
+    static Server LogInAndDrop()
     {
-        var account = new Account { UserName = "r", Token = "t", GamerID = Guid.NewGuid().ToString(), GamerName = "R", HasCreated = true };
         var state = new PlayerState();
         state.Accounts.Add(account);
-        using var server = new Server(state, VersionCheckTests.FreePort(), 0);
+        var server = new Server(state, VersionCheckTests.FreePort(), 0);
         server.Start();
         ClientListener.getInstance();
-        var module = ClientListener.GetListenerObj().GetComponent<ClientModule>();
-        GameClient client = GameClient.Instance();
+        module = ClientListener.GetListenerObj().GetComponent<ClientModule>();
         LocalCache.Gamer = new LocalGamer();
         client.Connect("127.0.0.1", server.TcpPort, false, () =>
             ClientHelper.SendPassportRequest(module, GameRequestType.Login, account.UserName, account.Token, LocalCache.Version, "test", "1"));
         VersionCheckTests.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
-
         server.DropConnections();
-        // The client has let go of the dropped socket.
         VersionCheckTests.RunUntil(() => client.SocketClient.Connection == null);
         Assert.True(client.IsClosed);
+        return server;
+    }
+
+    [Fact]
+    public void ADroppedConnectionReconnectsWithReLogin()
+    {
+        using Server server = LogInAndDrop();
         // The heartbeat's request finds the connection closed and reconnects.
         ClientHelper.SendRequest(module, GameRequestType.Tick);
         VersionCheckTests.RunUntil(() => !client.IsReconnecting && !client.IsClosed);
@@ -37,5 +44,18 @@ public class ReconnectTests
 
         Assert.Equal("Renamed", LocalCache.Gamer.GamerName);
         Assert.False(UIManager.IsLoading);
+    }
+
+    [Fact]
+    public void AReconnectThatCannotConnectAsksThePlayer()
+    {
+        LogInAndDrop().Dispose();
+        ClientHelper.SendRequest(module, GameRequestType.Tick);
+        Func<ReconnectConfirm> confirm = () => UnityEngine.Object.FindObjectOfType<ReconnectConfirm>();
+        VersionCheckTests.RunUntil(() => confirm() != null);
+
+        Assert.NotNull(confirm());
+        Assert.False(client.IsReconnecting);
+        ReconnectConfirm.CloseConfirm();
     }
 }
