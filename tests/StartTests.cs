@@ -1,6 +1,7 @@
 using Destiny.Game;
 using Xunit;
 
+[Collection("Engine")]
 public class StartTests
 {
     [Fact]
