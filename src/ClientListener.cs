@@ -43,6 +43,7 @@ public class ClientListener : MonoBehaviour
         clientListenerObj = new GameObject("ClientListener");
         // Kept across scene loads from creation on; getInstance marks it again afterwards.
         DontDestroyOnLoad(clientListenerObj);
+        clientListener = clientListenerObj.AddComponent<ClientListener>();
         ClientModule clientModule = clientListenerObj.AddComponent<ClientModule>();
         TimerControl timerControl = clientListenerObj.AddComponent<TimerControl>();
         ClientLogControl clientLogControl = clientListenerObj.AddComponent<ClientLogControl>();
