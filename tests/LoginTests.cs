@@ -47,6 +47,7 @@ public class LoginTests
         Assert.Equal("fresh", account.Password);
         // The server's Create is answered: the client asks for the character and takes the new gamer id.
         Assert.True(Player.RunUntil(() => account.GamerID != string.Empty && LocalCache.Gamer.GamerID == account.GamerID));
+        // Settles in the town (its naming is J4's) before the next test loads FirstLoad.
         Player.RunUntil(() => Player.InScene("Tower") && !LoadManager.HasLoadingProgress);
     }
 
