@@ -1,6 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Destiny.Framework;
 using Destiny.Game;
 using GameServer;
@@ -10,25 +8,6 @@ using Xunit;
 [Collection("Engine")]
 public class ClientLogTests
 {
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
-    static void RunFramesUntil(System.Func<bool> done)
-    {
-        var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < 10000)
-        {
-            EngineHost.RunFrame(0.02f);
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
     static void NewDataFolder()
     {
         EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -40,16 +19,16 @@ public class ClientLogTests
         NewDataFolder();
         var state = new PlayerState();
         state.Accounts.Add(new Account { UserName = "u", Token = "t", GamerID = "g1", HasCreated = true });
-        using var server = new Server(state, FreePort(), FreePort());
+        using var server = new Server(state, GameSession.FreePort(), 0);
         server.Start();
         ClientListener listener = ClientListener.getInstance();
         ClientLogManager.AddOperator("SmithyInfoButton", new Vector2(3, 4), Vector2.zero, 0);
 
         bool connected = false;
         GameClient.Instance().Connect("127.0.0.1", server.TcpPort, false, () => connected = true);
-        RunFramesUntil(() => connected);
+        Player.RunUntil(() => connected);
         ClientHelper.SendPassportRequest(listener, GameRequestType.Login, "u", "t", LocalCache.Version, "PC", "1");
-        RunFramesUntil(() => state.OperationLog.ContainsKey("g1"));
+        Player.RunUntil(() => state.OperationLog.ContainsKey("g1"));
         GameClient.Instance().Disconnect();
 
         ClientLogData data = Assert.Single(state.OperationLog["g1"]);

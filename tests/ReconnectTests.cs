@@ -17,16 +17,16 @@ public class ReconnectTests
     {
         var state = new PlayerState();
         state.Accounts.Add(account);
-        var server = new Server(state, VersionCheckTests.FreePort(), 0);
+        var server = new Server(state, GameSession.FreePort(), 0);
         server.Start();
         ClientListener.getInstance();
         module = ClientListener.GetListenerObj().GetComponent<ClientModule>();
         LocalCache.Gamer = new LocalGamer();
         client.Connect("127.0.0.1", server.TcpPort, false, () =>
             ClientHelper.SendPassportRequest(module, GameRequestType.Login, account.UserName, account.Token, LocalCache.Version, "test", "1"));
-        VersionCheckTests.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
+        Player.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
         server.DropConnections();
-        VersionCheckTests.RunUntil(() => client.SocketClient.Connection == null);
+        Player.RunUntil(() => client.SocketClient.Connection == null);
         Assert.True(client.IsClosed);
         return server;
     }
@@ -37,9 +37,9 @@ public class ReconnectTests
         using Server server = LogInAndDrop();
         // The heartbeat's request finds the connection closed and reconnects.
         ClientHelper.SendRequest(module, GameRequestType.Tick);
-        VersionCheckTests.RunUntil(() => !client.IsReconnecting && !client.IsClosed);
+        Player.RunUntil(() => !client.IsReconnecting && !client.IsClosed);
         ClientHelper.SendRequest(module, GameRequestType.ChangeName, "Renamed");
-        VersionCheckTests.RunUntil(() => LocalCache.Gamer.GamerName == "Renamed");
+        Player.RunUntil(() => LocalCache.Gamer.GamerName == "Renamed");
         client.Disconnect();
 
         Assert.Equal("Renamed", LocalCache.Gamer.GamerName);
@@ -52,7 +52,7 @@ public class ReconnectTests
         LogInAndDrop().Dispose();
         ClientHelper.SendRequest(module, GameRequestType.Tick);
         Func<ReconnectConfirm> confirm = () => UnityEngine.Object.FindObjectOfType<ReconnectConfirm>();
-        VersionCheckTests.RunUntil(() => confirm() != null);
+        Player.RunUntil(() => confirm() != null);
 
         Assert.NotNull(confirm());
         Assert.False(client.IsReconnecting);

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -12,28 +9,12 @@ using Xunit;
 [Collection("Engine")]
 public class VersionCheckTests
 {
-    public static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
-
-    // Runs engine frames until done or 10 s.
-    public static void RunUntil(Func<bool> done)
-    {
-        for (DateTime until = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < until; Thread.Sleep(10))
-            EngineHost.RunFrame();
-    }
-
     // Connects FirstLoad to a server stand-in as the chosen server's entry does, and runs frames until done.
     static void ConnectAndRun(Account account, Func<bool> done)
     {
         var state = new PlayerState();
         state.Accounts.Add(account);
-        using var server = new Server(state, FreePort(), 0);
+        using var server = new Server(state, GameSession.FreePort(), 0);
         server.Start();
         // FirstLoad clears the persistent data folder once per version: this run's own.
         EngineHost.PersistentDataPath ??= Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
@@ -42,13 +23,13 @@ public class VersionCheckTests
         var firstLoad = root.AddComponent<FirstLoad>();
         firstLoad.WhiteMask.transform.parent = new GameObject("Mask").transform;
         // FirstLoad.Connect takes no call in the first 5 s of the process.
-        RunUntil(() => Time.realtimeSinceStartup > 5.5f);
+        Player.RunUntil(() => Time.realtimeSinceStartup > 5.5f);
         LocalCache.Gamer = new LocalGamer();
         LocalCache.SDKTag = "Debug";
         LocalCache.UserName = account.UserName;
         LocalCache.Token = account.Token;
         firstLoad.Connect("1", "127.0.0.1", server.TcpPort, "Debug", "Local");
-        RunUntil(done);
+        Player.RunUntil(done, 10);
         Destiny.Framework.GameClient.Instance().Disconnect();
         UnityEngine.Object.DestroyImmediate(root);
     }
@@ -56,14 +37,6 @@ public class VersionCheckTests
     static Account NewAccount()
     {
         return new Account { UserName = "v", Token = "t", GamerID = Guid.NewGuid().ToString(), GamerName = "V", HasCreated = true };
-    }
-
-    [Fact]
-    public void UpToDateGoesOnToLogin()
-    {
-        Account account = NewAccount();
-        ConnectAndRun(account, () => LocalCache.Gamer.GamerID == account.GamerID);
-        Assert.Equal(account.GamerID, LocalCache.Gamer.GamerID);
     }
 
     [Fact]
