@@ -148,6 +148,9 @@ namespace UnityEngine
             Component found = FindComponent(type);
             if (found == null && isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
                 found = AddComponent(type);
+            // A prefab's animator has a controller; the placeholder's is blank (no clips).
+            if (found is Animator animator && animator.runtimeAnimatorController == null && isPlaceholder)
+                animator.runtimeAnimatorController = new RuntimeAnimatorController();
             return found;
         }
 
