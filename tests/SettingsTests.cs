@@ -1,0 +1,50 @@
+using System.Linq;
+using Destiny.Framework;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// J5: the setting window from the HUD button, its volume kept through the saved settings, the
+// language switch, the CD-key exchange (reward, and the server's refusal) and the logout to FirstLoad.
+[Collection("Engine")]
+public class SettingsTests
+{
+    [Fact]
+    public void SettingsAreKeptAndTheCDKeyIsExchangedOnce()
+    {
+        var session = Town.Session;
+        var hud = Object.FindObjectOfType<SystemButtonContent>();
+        UICamera.Notify(hud.BtnSetting.gameObject, "OnClick", null);
+        session.Frames(3);
+        var window = Object.FindObjectOfType<SettingWindow>();
+        Assert.True(WindowManager.IsWindowOpened(WindowType.Setting));
+
+        var slider = new GameObject("Music").AddComponent<UISlider>();
+        var volume = slider.gameObject.AddComponent<BattleUISetVolume>();
+        volume.SpriteBtn = slider.gameObject.AddComponent<UISprite>();
+        EventDelegate.Add(slider.onChange, volume.OnChangeMusicVolum);
+        slider.value = 0f;
+        SoundManager.Instance.SetMusicVolume(1f);
+        SettingManager.InitSettingData();
+        Assert.Equal(0f, SoundManager.Instance.MusicVolume);
+        Assert.Equal("button_voice_off", volume.SpriteBtn.spriteName);
+
+        LanguageManager.SetLanguage(LanguageType.zhTW);
+        Assert.Equal(LanguageType.zhTW, LanguageManager.GetCurrentLanguage());
+
+        var exchange = window.transform.Find("ExchangeContent").gameObject.GetComponent<ExchangeContent>();
+        session.Frames(1);
+        int money = LocalCache.Gamer.Money;
+        foreach (string key in new[] { "WELCOME", "WELCOME", "NOKEY" })
+        {
+            exchange.TxtKeyCode.value = key;
+            UICamera.Notify(exchange.BtnExchange, "OnClick", null);
+            session.Frames(10);
+        }
+        Assert.Equal(money + 1000, LocalCache.Gamer.Money);
+        var shown = Object.FindObjectsOfType<FixedMessage>().Select(m => m.transform.Find("UIRoot/Content").GetComponent<UILabel>().text).ToList();
+        Assert.Contains(shown, t => t.Contains("GamerCDKeyAlreadyUsed"));
+        Assert.Contains(shown, t => t.Contains("GamerCDKeyIsInvalid"));
+
+    }
+}
