@@ -35,16 +35,23 @@ public class SettingsTests
         var exchange = window.transform.Find("ExchangeContent").gameObject.GetComponent<ExchangeContent>();
         session.Frames(1);
         int money = LocalCache.Gamer.Money;
-        foreach (string key in new[] { "WELCOME", "WELCOME", "NOKEY" })
-        {
-            exchange.TxtKeyCode.value = key;
-            UICamera.Notify(exchange.BtnExchange, "OnClick", null);
-            session.Frames(10);
-        }
+        Exchange(session, exchange, "WELCOME", () => LocalCache.Gamer.Money == money + 1000);
+        Exchange(session, exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
+        Exchange(session, exchange, "NOKEY", () => Shown("GamerCDKeyIsInvalid"));
         Assert.Equal(money + 1000, LocalCache.Gamer.Money);
-        var shown = Object.FindObjectsOfType<FixedMessage>().Select(m => m.transform.Find("UIRoot/Content").GetComponent<UILabel>().text).ToList();
-        Assert.Contains(shown, t => t.Contains("GamerCDKeyAlreadyUsed"));
-        Assert.Contains(shown, t => t.Contains("GamerCDKeyIsInvalid"));
+    }
 
+    static void Exchange(Town session, ExchangeContent exchange, string key, System.Func<bool> answered)
+    {
+        exchange.TxtKeyCode.value = key;
+        UICamera.Notify(exchange.BtnExchange, "OnClick", null);
+        session.Until(answered);
+        Assert.True(answered(), key);
+    }
+
+    // A refusal shows the server's error in a message on screen.
+    static bool Shown(string error)
+    {
+        return Object.FindObjectsOfType<FixedMessage>().Any(m => m.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(error));
     }
 }
