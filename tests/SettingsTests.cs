@@ -39,6 +39,9 @@ public class SettingsTests
         Exchange(session, exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
         Exchange(session, exchange, "NOKEY", () => Shown("GamerCDKeyIsInvalid"));
         Assert.Equal(money + 1000, LocalCache.Gamer.Money);
+        ClientModule.QuitGamer();
+        session.Until(() => LoadManager.loadedLevelName == "FirstLoad");
+        Assert.Equal("FirstLoad", LoadManager.loadedLevelName);
     }
 
     static void Exchange(Town session, ExchangeContent exchange, string key, System.Func<bool> answered)
