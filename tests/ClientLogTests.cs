@@ -7,6 +7,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class ClientLogTests
 {
     static int FreePort()

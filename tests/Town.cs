@@ -12,8 +12,17 @@ using UnityEngine.SceneManagement;
 public class Town
 {
     static Town session;
-    // Logs in again after a test has logged out.
-    public static Town Session { get { session = session ?? new Town(); if (string.IsNullOrEmpty(LocalCache.Gamer.GamerID)) session.Login(); return session; } }
+    // Logs in again after another test has logged out or connected elsewhere.
+    public static Town Session
+    {
+        get
+        {
+            session = session ?? new Town();
+            if (GameClient.Instance().IsClosed || LocalCache.Gamer.GamerID != session.Account.GamerID)
+                session.Login();
+            return session;
+        }
+    }
 
     public readonly GameServer.Server Server;
     public GameServer.Account Account { get { return Server.State.Find("tester"); } }
@@ -28,11 +37,11 @@ public class Town
         Server = new GameServer.Server(GameServer.PlayerState.Load(Path.Combine(root, "stubs/GameServer/PlayerState.json")), FreePort(), FreePort());
         Server.Start();
         Account.Token = "token";
-        LocalCache.Gamer = new LocalGamer();
     }
 
     void Login()
     {
+        LocalCache.Gamer = new LocalGamer();
         SceneManager.LoadScene("Tower");
         bool connected = false;
         GameClient.Instance().Connect("127.0.0.1", Server.TcpPort, false, () => connected = true);
