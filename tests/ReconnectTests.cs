@@ -1,0 +1,61 @@
+using System;
+using Destiny.Framework;
+using GameServer;
+using Xunit;
+
+// The reconnect after the server drops the connection: the next request reconnects and sends ReLogin,
+// ReloginSuccess takes the client back, and the session goes on.
+[Collection("Engine")]
+public class ReconnectTests
+{
+    static readonly Account account = new Account { UserName = "r", Token = "t", GamerID = Guid.NewGuid().ToString(), GamerName = "R", HasCreated = true };
+    static ClientModule module;
+    static GameClient client = GameClient.Instance();
+
+    // Logs in to a server stand-in, then the server drops the connection and the client lets go of the socket.
+    static Server LogInAndDrop()
+    {
+        var state = new PlayerState();
+        state.Accounts.Add(account);
+        var server = new Server(state, VersionCheckTests.FreePort(), 0);
+        server.Start();
+        ClientListener.getInstance();
+        module = ClientListener.GetListenerObj().GetComponent<ClientModule>();
+        LocalCache.Gamer = new LocalGamer();
+        client.Connect("127.0.0.1", server.TcpPort, false, () =>
+            ClientHelper.SendPassportRequest(module, GameRequestType.Login, account.UserName, account.Token, LocalCache.Version, "test", "1"));
+        VersionCheckTests.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
+        server.DropConnections();
+        VersionCheckTests.RunUntil(() => client.SocketClient.Connection == null);
+        Assert.True(client.IsClosed);
+        return server;
+    }
+
+    [Fact]
+    public void ADroppedConnectionReconnectsWithReLogin()
+    {
+        using Server server = LogInAndDrop();
+        // The heartbeat's request finds the connection closed and reconnects.
+        ClientHelper.SendRequest(module, GameRequestType.Tick);
+        VersionCheckTests.RunUntil(() => !client.IsReconnecting && !client.IsClosed);
+        ClientHelper.SendRequest(module, GameRequestType.ChangeName, "Renamed");
+        VersionCheckTests.RunUntil(() => LocalCache.Gamer.GamerName == "Renamed");
+        client.Disconnect();
+
+        Assert.Equal("Renamed", LocalCache.Gamer.GamerName);
+        Assert.False(UIManager.IsLoading);
+    }
+
+    [Fact]
+    public void AReconnectThatCannotConnectAsksThePlayer()
+    {
+        LogInAndDrop().Dispose();
+        ClientHelper.SendRequest(module, GameRequestType.Tick);
+        Func<ReconnectConfirm> confirm = () => UnityEngine.Object.FindObjectOfType<ReconnectConfirm>();
+        VersionCheckTests.RunUntil(() => confirm() != null);
+
+        Assert.NotNull(confirm());
+        Assert.False(client.IsReconnecting);
+        ReconnectConfirm.CloseConfirm();
+    }
+}

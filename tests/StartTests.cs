@@ -1,0 +1,17 @@
+using Destiny.Game;
+using Xunit;
+
+[Collection("Engine")]
+public class StartTests
+{
+    [Fact]
+    public void AnAccountThatExistsLogsStraightIntoTheTown()
+    {
+        GameSession.EnterTown();
+
+        GamerInfoContent hud = WindowManager.GamerInfoContent;
+        Assert.Equal("Tester", LocalCache.Gamer.GamerName);
+        Assert.Equal("12", hud.LevelTxt.text);
+        Assert.Equal("25,000", hud.ValueList.Find(value => value.Type == GameValueType.Money).ValueLabel.text);
+    }
+}
