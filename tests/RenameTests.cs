@@ -2,38 +2,53 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J4: the first naming (the quest board opens the naming window for a gamer not yet created) and a
-// rename from the licence overview; each name reaches the server and the licence's name label.
+// J4: a new player's first naming (the quest board opens the naming window for a gamer not yet created)
+// and a rename from the licence overview; each name reaches the server and the licence's name label.
 [Collection("Engine")]
 public class RenameTests
 {
     [Fact]
     public void NamingAndRenamingReachTheServerAndTheLicence()
     {
-        var session = Town.Session;
-        LocalCache.Gamer.HasCreated = false;
+        EnterTownAsNewPlayer("newcomer");
+        Assert.False(LocalCache.Gamer.HasCreated);
         BattleCache.GetInstance().CanTalkToQuestBoard = true;
         ExploreManager.ProcessExplore(new() { new ExploreSource { Type = ExploreType.CreateTeam, Value = new() } }, false, ExploreType.CreateTeam);
-        session.Frames(3);
+        Player.RunUntil(() => false, 0.2f);
         var window = Object.FindObjectOfType<ChangeNameWindowController>();
-        UICamera.Notify(window.ChangeNameContent.RandomButton.gameObject, "OnClick", null);
+        Player.Press(window.ChangeNameContent.RandomButton);
         Assert.NotEmpty(window.ChangeNameContent.InputLabel.text);
         window.ChangeNameContent.InputLabel.text = "Firstname";
-        UICamera.Notify(window.ChangeNameContent.ConfirmButton.gameObject, "OnClick", null);
-        session.Until(() => !WindowManager.IsWindowOpened(WindowType.ChangeName));
-        Assert.Equal("Firstname", session.Account.GamerName);
+        Player.Press(window.ChangeNameContent.ConfirmButton);
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.ChangeName)));
+        Assert.Equal("Firstname", GameSession.Server.State.Find("newcomer").GamerName);
         Assert.True(LocalCache.Gamer.HasCreated);
 
         WindowManager.OpenWindow(WindowType.VentureLicence, true);
-        session.Frames(3);
+        Player.RunUntil(() => false, 0.2f);
         var overview = Object.FindObjectOfType<VentureLicenceController>().VentureLicenceTabOverviewContent;
-        UICamera.Notify(overview.btnEditor.gameObject, "OnClick", null);
-        session.Frames(1);
+        Player.Press(overview.btnEditor);
+        Player.RunUntil(() => false, 0.1f);
         var rename = Object.FindObjectOfType<GamerChangeNameContent>();
         rename.inputName.value = "Secondname";
-        UICamera.Notify(rename.btnChange.gameObject, "OnClick", null);
-        session.Until(() => overview.TxtName.text == "Secondname");
-        Assert.Equal("Secondname", session.Account.GamerName);
-        WindowManager.CloseAllWindow();
+        Player.Press(rename.btnChange);
+        Assert.True(Player.RunUntil(() => overview.TxtName.text == "Secondname"));
+        Assert.Equal("Secondname", GameSession.Server.State.Find("newcomer").GamerName);
+        LogOut();
+    }
+
+    // A player of their own, so the shared account stays as the start test knows it.
+    internal static void EnterTownAsNewPlayer(string userName)
+    {
+        GameSession.Start();
+        if (!Player.InScene("FirstLoad"))
+            LogOut();
+        GameSession.EnterTown(userName, "secret");
+    }
+
+    internal static void LogOut()
+    {
+        ClientModule.QuitGamer();
+        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
     }
 }

@@ -12,10 +12,9 @@ public class SettingsTests
     [Fact]
     public void SettingsAreKeptAndTheCDKeyIsExchangedOnce()
     {
-        var session = Town.Session;
-        var hud = Object.FindObjectOfType<SystemButtonContent>();
-        UICamera.Notify(hud.BtnSetting.gameObject, "OnClick", null);
-        session.Frames(3);
+        RenameTests.EnterTownAsNewPlayer("settler");
+        Player.Press(WindowManager.BottomButtonContent.BtnSetting);
+        Player.RunUntil(() => false, 0.2f);
         var window = Object.FindObjectOfType<SettingWindow>();
         Assert.True(WindowManager.IsWindowOpened(WindowType.Setting));
 
@@ -33,23 +32,20 @@ public class SettingsTests
         Assert.Equal(LanguageType.zhTW, LanguageManager.GetCurrentLanguage());
 
         var exchange = window.transform.Find("ExchangeContent").gameObject.GetComponent<ExchangeContent>();
-        session.Frames(1);
+        Player.RunUntil(() => false, 0.1f);
         int money = LocalCache.Gamer.Money;
-        Exchange(session, exchange, "WELCOME", () => LocalCache.Gamer.Money == money + 1000);
-        Exchange(session, exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
-        Exchange(session, exchange, "NOKEY", () => Shown("GamerCDKeyIsInvalid"));
+        Exchange(exchange, "WELCOME", () => LocalCache.Gamer.Money == money + 1000);
+        Exchange(exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
+        Exchange(exchange, "NOKEY", () => Shown("GamerCDKeyIsInvalid"));
         Assert.Equal(money + 1000, LocalCache.Gamer.Money);
-        ClientModule.QuitGamer();
-        session.Until(() => LoadManager.loadedLevelName == "FirstLoad");
-        Assert.Equal("FirstLoad", LoadManager.loadedLevelName);
+        RenameTests.LogOut();
     }
 
-    static void Exchange(Town session, ExchangeContent exchange, string key, System.Func<bool> answered)
+    static void Exchange(ExchangeContent exchange, string key, System.Func<bool> answered)
     {
         exchange.TxtKeyCode.value = key;
         UICamera.Notify(exchange.BtnExchange, "OnClick", null);
-        session.Until(answered);
-        Assert.True(answered(), key);
+        Assert.True(Player.RunUntil(answered, 5f), key);
     }
 
     // A refusal shows the server's error in a message on screen.
