@@ -38,7 +38,11 @@ public class SettingsTests
         Exchange(exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
         Exchange(exchange, "NOKEY", () => Shown("GamerCDKeyIsInvalid"));
         Assert.Equal(money + 1000, LocalCache.Gamer.Money);
-        RenameTests.LogOut();
+
+        var information = window.transform.Find("InformationContent").gameObject.GetComponent<InformationContent>();
+        Player.RunUntil(() => false, 0.1f);
+        Player.Press(information.BtnLogOut);
+        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
     }
 
     static void Exchange(ExchangeContent exchange, string key, System.Func<bool> answered)
