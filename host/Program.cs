@@ -1,4 +1,4 @@
-// The start: does the engine's part that the scene files would, then runs the game from scene FirstLoad.
+// The start: does the engine's part that the scene files would, then runs the game from its first scene, Splash.
 // dotnet run --project host [-- loginHttpPort [userName password]]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
 using System;
 using UnityEngine;
@@ -9,6 +9,7 @@ public static class Program
     // The scenes' root objects and their components, as the scene files hold them.
     public static void RegisterScenes()
     {
+        EngineHost.AddSceneRoot("Splash", "Splash", root => root.GetComponent<Splash>().NextScene = "FirstLoad", typeof(Splash));
         // FirstLoad's white mask sits in its own panel, which the fade-in destroys; the login panels start hidden.
         EngineHost.AddSceneRoot("FirstLoad", "FirstLoad", root =>
         {
@@ -35,7 +36,7 @@ public static class Program
     {
         PointAtThisMachine(args.Length > 0 ? int.Parse(args[0]) : 7000);
         RegisterScenes();
-        SceneManager.LoadScene("FirstLoad");
+        SceneManager.LoadScene("Splash");
         if (!Player.LogIn(args.Length > 2 ? args[1] : "tester", args.Length > 2 ? args[2] : "secret"))
             Debug.LogError("The login screen did not reach the server list.");
         EngineHost.RunUntilQuit();
