@@ -1,0 +1,54 @@
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// J4: a new player's first naming (the quest board opens the naming window for a gamer not yet created)
+// and a rename from the licence overview; each name reaches the server and the licence's name label.
+[Collection("Engine")]
+public class RenameTests
+{
+    [Fact]
+    public void NamingAndRenamingReachTheServerAndTheLicence()
+    {
+        EnterTownAsNewPlayer("newcomer");
+        Assert.False(LocalCache.Gamer.HasCreated);
+        BattleCache.GetInstance().CanTalkToQuestBoard = true;
+        ExploreManager.ProcessExplore(new() { new ExploreSource { Type = ExploreType.CreateTeam, Value = new() } }, false, ExploreType.CreateTeam);
+        Player.RunUntil(() => false, 0.2f);
+        var window = Object.FindObjectOfType<ChangeNameWindowController>();
+        Player.Press(window.ChangeNameContent.RandomButton);
+        Assert.NotEmpty(window.ChangeNameContent.InputLabel.text);
+        window.ChangeNameContent.InputLabel.text = "Firstname";
+        Player.Press(window.ChangeNameContent.ConfirmButton);
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.ChangeName)));
+        Assert.Equal("Firstname", GameSession.Server.State.Find("newcomer").GamerName);
+        Assert.True(LocalCache.Gamer.HasCreated);
+
+        WindowManager.OpenWindow(WindowType.VentureLicence, true);
+        Player.RunUntil(() => false, 0.2f);
+        var overview = Object.FindObjectOfType<VentureLicenceController>().VentureLicenceTabOverviewContent;
+        Player.Press(overview.btnEditor);
+        Player.RunUntil(() => false, 0.1f);
+        var rename = Object.FindObjectOfType<GamerChangeNameContent>();
+        rename.inputName.value = "Secondname";
+        Player.Press(rename.btnChange);
+        Assert.True(Player.RunUntil(() => overview.TxtName.text == "Secondname"));
+        Assert.Equal("Secondname", GameSession.Server.State.Find("newcomer").GamerName);
+        LogOut();
+    }
+
+    // A player of their own, so the shared account stays as the start test knows it.
+    internal static void EnterTownAsNewPlayer(string userName)
+    {
+        GameSession.Start();
+        if (!Player.InScene("FirstLoad"))
+            LogOut();
+        GameSession.EnterTown(userName, "secret");
+    }
+
+    internal static void LogOut()
+    {
+        ClientModule.QuitGamer();
+        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+    }
+}
