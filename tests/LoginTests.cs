@@ -41,9 +41,9 @@ public class LoginTests
     [Fact]
     public void ARegisteredAccountLogsInAndTheServerAsksForItsCharacter()
     {
-        Assert.True(GameSession.LogIn("newcomer", "fresh", register: true));
+        Assert.True(GameSession.LogIn("registrant", "fresh", register: true));
 
-        GameServer.Account account = GameSession.Server.State.Find("newcomer");
+        GameServer.Account account = GameSession.Server.State.Find("registrant");
         Assert.Equal("fresh", account.Password);
         // The server's Create is answered: the client asks for the character and takes the new gamer id.
         Assert.True(Player.RunUntil(() => account.GamerID != string.Empty && LocalCache.Gamer.GamerID == account.GamerID));
