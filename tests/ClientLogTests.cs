@@ -16,6 +16,7 @@ public class ClientLogTests
     [Fact]
     public void RecordedOperationsReachTheServerAtLogin()
     {
+        GameSession.LogOut();
         NewDataFolder();
         var state = new PlayerState();
         state.Accounts.Add(new Account { UserName = "u", Token = "t", GamerID = "g1", HasCreated = true });

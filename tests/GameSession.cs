@@ -3,6 +3,8 @@
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Destiny.Framework;
+using Destiny.Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -57,12 +59,22 @@ public static class GameSession
         Player.RunUntil(() => Object.FindObjectOfType<FirstLoad>() != before);
     }
 
-    // The town with its HUD, reached from a fresh login unless the player is already there.
+    // The town with its HUD, reached from a fresh login unless this player is already there.
     public static void EnterTown(string userName = "tester", string password = "secret")
     {
-        if (Player.InScene("Tower") && WindowManager.GamerInfoContent != null)
+        if (Player.InScene("Tower") && WindowManager.GamerInfoContent != null && LocalCache.Gamer.UserName == userName && !GameClient.Instance().IsClosed)
             return;
+        LogOut();
         Assert.True(LogIn(userName, password));
         Assert.True(Player.RunUntil(() => Player.InScene("Tower") && WindowManager.GamerInfoContent != null && !LoadManager.HasLoadingProgress));
+    }
+
+    // Back to the login screen with the game client closed, as the setting window's logout does.
+    public static void LogOut()
+    {
+        if (Server == null || GameClient.Instance().IsClosed && !Player.InScene("Tower"))
+            return;
+        ClientModule.QuitGamer();
+        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
     }
 }

@@ -15,6 +15,7 @@ public class ReconnectTests
     // Logs in to a server stand-in, then the server drops the connection and the client lets go of the socket.
     static Server LogInAndDrop()
     {
+        GameSession.LogOut();
         var state = new PlayerState();
         state.Accounts.Add(account);
         var server = new Server(state, GameSession.FreePort(), 0);

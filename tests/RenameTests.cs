@@ -10,7 +10,7 @@ public class RenameTests
     [Fact]
     public void NamingAndRenamingReachTheServerAndTheLicence()
     {
-        EnterTownAsNewPlayer("newcomer");
+        GameSession.EnterTown("newcomer");
         Assert.False(LocalCache.Gamer.HasCreated);
         BattleCache.GetInstance().CanTalkToQuestBoard = true;
         ExploreManager.ProcessExplore(new() { new ExploreSource { Type = ExploreType.CreateTeam, Value = new() } }, false, ExploreType.CreateTeam);
@@ -34,21 +34,6 @@ public class RenameTests
         Player.Press(rename.btnChange);
         Assert.True(Player.RunUntil(() => overview.TxtName.text == "Secondname"));
         Assert.Equal("Secondname", GameSession.Server.State.Find("newcomer").GamerName);
-        LogOut();
-    }
-
-    // A player of their own, so the shared account stays as the start test knows it.
-    internal static void EnterTownAsNewPlayer(string userName)
-    {
-        GameSession.Start();
-        if (!Player.InScene("FirstLoad"))
-            LogOut();
-        GameSession.EnterTown(userName, "secret");
-    }
-
-    internal static void LogOut()
-    {
-        ClientModule.QuitGamer();
-        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+        GameSession.LogOut();
     }
 }

@@ -12,7 +12,7 @@ public class SettingsTests
     [Fact]
     public void SettingsAreKeptAndTheCDKeyIsExchangedOnce()
     {
-        RenameTests.EnterTownAsNewPlayer("settler");
+        GameSession.EnterTown("settler");
         Player.Press(WindowManager.BottomButtonContent.BtnSetting);
         Player.RunUntil(() => false, 0.2f);
         var window = Object.FindObjectOfType<SettingWindow>();

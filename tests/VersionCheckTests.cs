@@ -12,6 +12,7 @@ public class VersionCheckTests
     // Connects FirstLoad to a server stand-in as the chosen server's entry does, and runs frames until done.
     static void ConnectAndRun(Account account, Func<bool> done)
     {
+        GameSession.LogOut();
         var state = new PlayerState();
         state.Accounts.Add(account);
         using var server = new Server(state, GameSession.FreePort(), 0);
