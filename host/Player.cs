@@ -2,6 +2,7 @@
 // between the steps. The host plays it once; the tests play it through the same steps.
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,14 +28,24 @@ public static class Player
         UICamera.Notify(button.gameObject, "OnClick", null);
     }
 
-    // The login screen once its fade-in is over; null if it never comes.
+    static readonly FieldInfo buttonsEnabled = typeof(FirstLoad).GetField("_btnEnable", BindingFlags.NonPublic | BindingFlags.Instance);
+
+    // The login screen once its fade-in is over and its buttons are enabled (the data fix and global config
+    // started, a second after the fade); null if it never comes.
     public static FirstLoad LoginScreen()
     {
         FirstLoad firstLoad = null;
-        if (!RunUntil(() => (firstLoad = UnityEngine.Object.FindObjectOfType<FirstLoad>()) != null && firstLoad.WhiteMask == null))
+        if (!RunUntil(() => (firstLoad = UnityEngine.Object.FindObjectOfType<FirstLoad>()) != null && (bool)buttonsEnabled.GetValue(firstLoad)))
             return null;
-        RunUntil(() => false, 1.5f);
         return firstLoad;
+    }
+
+    // Presses the button once its handler is set (by its panel's Awake or Start, run with the frames); false if never.
+    public static bool PressWired(GameObject button)
+    {
+        bool wired = RunUntil(() => UIEventListener.Get(button).onClick != null);
+        UICamera.Notify(button, "OnClick", null);
+        return wired;
     }
 
     // Opens the Debug login panel, types the user name and password and presses login (or, to register, goes on to
@@ -68,7 +79,7 @@ public static class Player
         if (!firstLoad.LastLoginContent.gameObject.activeSelf)
             Press(firstLoad.ServerListContent.NetherListRoot.GetChild(0));
         // FirstLoad.Connect drops a press within five seconds of the last (of the start, at first).
-        RunUntil(() => Time.realtimeSinceStartup > 5.5f, 6f);
+        RunUntil(() => Time.realtimeSinceStartup > 5.5f);
         Press(firstLoad.LastLoginContent.EnterBtn);
         return true;
     }

@@ -50,10 +50,12 @@ public static class GameSession
         return Player.LoginScreen();
     }
 
-    // The scene loads at the next frame: until then the FirstLoad found is the one before (if any).
+    // The scene loads at the next frame: until then the FirstLoad found is the one before (if any). Logged out
+    // first: a connect while the last connection is open races with its close (see LogOut).
     static void LoadFirstLoad()
     {
         Start();
+        LogOut();
         FirstLoad before = Object.FindObjectOfType<FirstLoad>();
         SceneManager.LoadScene("FirstLoad");
         Player.RunUntil(() => Object.FindObjectOfType<FirstLoad>() != before);
@@ -69,12 +71,15 @@ public static class GameSession
         Assert.True(Player.RunUntil(() => Player.InScene("Tower") && WindowManager.GamerInfoContent != null && !LoadManager.HasLoadingProgress));
     }
 
-    // Back to the login screen with the game client closed, as the setting window's logout does.
+    // Back to the login screen with the game client closed, as the setting window's logout does; then until the
+    // closed socket is let go: its OnDisconnect (on a pool thread) closes whatever socket the client holds by then.
     public static void LogOut()
     {
-        if (Server == null || GameClient.Instance().IsClosed && !Player.InScene("Tower"))
-            return;
-        ClientModule.QuitGamer();
-        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+        if (Server != null && !(GameClient.Instance().IsClosed && !Player.InScene("Tower")))
+        {
+            ClientModule.QuitGamer();
+            Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+        }
+        Assert.True(Player.RunUntil(() => GameClient.Instance().SocketClient?.Connection == null));
     }
 }

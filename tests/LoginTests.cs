@@ -17,7 +17,7 @@ public class LoginTests
     public void ARefusedPassportLoginShowsTheFailureAndConnectsNowhere(string userName, string password)
     {
         FirstLoad firstLoad = GameSession.LoginScreen();
-        Player.RunUntil(() => !Shows("Msg_LoginFailed"), 5f);
+        Assert.True(Player.RunUntil(() => !Shows("Msg_LoginFailed")));
         SocketClient connection = GameClient.Instance().SocketClient;
 
         Player.SendPassport(firstLoad, userName, password);

@@ -12,8 +12,9 @@ public class ReconnectTests
     static ClientModule module;
     static GameClient client = GameClient.Instance();
 
-    // Logs in to a server stand-in, then the server drops the connection and the client lets go of the socket.
-    static Server LogInAndDrop()
+    // Logs in to a server stand-in (stopped first, if asked, so no reconnect reaches it), then the server drops the
+    // connection and the client lets go of that socket (the game's own next request may already reconnect).
+    static Server LogInAndDrop(bool stop = false)
     {
         GameSession.LogOut();
         var state = new PlayerState();
@@ -26,9 +27,11 @@ public class ReconnectTests
         client.Connect("127.0.0.1", server.TcpPort, false, () =>
             ClientHelper.SendPassportRequest(module, GameRequestType.Login, account.UserName, account.Token, LocalCache.Version, "test", "1"));
         Player.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
+        if (stop)
+            server.Dispose();
+        SocketClient dropped = client.SocketClient;
         server.DropConnections();
-        Player.RunUntil(() => client.SocketClient.Connection == null);
-        Assert.True(client.IsClosed);
+        Assert.True(Player.RunUntil(() => dropped.Connection == null));
         return server;
     }
 
@@ -50,7 +53,7 @@ public class ReconnectTests
     [Fact]
     public void AReconnectThatCannotConnectAsksThePlayer()
     {
-        LogInAndDrop().Dispose();
+        LogInAndDrop(stop: true);
         ClientHelper.SendRequest(module, GameRequestType.Tick);
         Func<ReconnectConfirm> confirm = () => UnityEngine.Object.FindObjectOfType<ReconnectConfirm>();
         Player.RunUntil(() => confirm() != null);

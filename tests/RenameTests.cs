@@ -14,9 +14,8 @@ public class RenameTests
         Assert.False(LocalCache.Gamer.HasCreated);
         BattleCache.GetInstance().CanTalkToQuestBoard = true;
         ExploreManager.ProcessExplore(new() { new ExploreSource { Type = ExploreType.CreateTeam, Value = new() } }, false, ExploreType.CreateTeam);
-        Player.RunUntil(() => false, 0.2f);
         var window = Object.FindObjectOfType<ChangeNameWindowController>();
-        Player.Press(window.ChangeNameContent.RandomButton);
+        Assert.True(Player.PressWired(window.ChangeNameContent.RandomButton.gameObject));
         Assert.NotEmpty(window.ChangeNameContent.InputLabel.text);
         window.ChangeNameContent.InputLabel.text = "Firstname";
         Player.Press(window.ChangeNameContent.ConfirmButton);
@@ -25,13 +24,11 @@ public class RenameTests
         Assert.True(LocalCache.Gamer.HasCreated);
 
         WindowManager.OpenWindow(WindowType.VentureLicence, true);
-        Player.RunUntil(() => false, 0.2f);
         var overview = Object.FindObjectOfType<VentureLicenceController>().VentureLicenceTabOverviewContent;
-        Player.Press(overview.btnEditor);
-        Player.RunUntil(() => false, 0.1f);
+        Assert.True(Player.PressWired(overview.btnEditor.gameObject));
         var rename = Object.FindObjectOfType<GamerChangeNameContent>();
         rename.inputName.value = "Secondname";
-        Player.Press(rename.btnChange);
+        Assert.True(Player.PressWired(rename.btnChange.gameObject));
         Assert.True(Player.RunUntil(() => overview.TxtName.text == "Secondname"));
         Assert.Equal("Secondname", GameSession.Server.State.Find("newcomer").GamerName);
         GameSession.LogOut();

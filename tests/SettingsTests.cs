@@ -13,8 +13,7 @@ public class SettingsTests
     public void SettingsAreKeptAndTheCDKeyIsExchangedOnce()
     {
         GameSession.EnterTown("settler");
-        Player.Press(WindowManager.BottomButtonContent.BtnSetting);
-        Player.RunUntil(() => false, 0.2f);
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSetting.gameObject));
         var window = Object.FindObjectOfType<SettingWindow>();
         Assert.True(WindowManager.IsWindowOpened(WindowType.Setting));
 
@@ -32,7 +31,6 @@ public class SettingsTests
         Assert.Equal(LanguageType.zhTW, LanguageManager.GetCurrentLanguage());
 
         var exchange = window.transform.Find("ExchangeContent").gameObject.GetComponent<ExchangeContent>();
-        Player.RunUntil(() => false, 0.1f);
         int money = LocalCache.Gamer.Money;
         Exchange(exchange, "WELCOME", () => LocalCache.Gamer.Money == money + 1000);
         Exchange(exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
@@ -40,16 +38,15 @@ public class SettingsTests
         Assert.Equal(money + 1000, LocalCache.Gamer.Money);
 
         var information = window.transform.Find("InformationContent").gameObject.GetComponent<InformationContent>();
-        Player.RunUntil(() => false, 0.1f);
-        Player.Press(information.BtnLogOut);
+        Assert.True(Player.PressWired(information.BtnLogOut.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
     }
 
     static void Exchange(ExchangeContent exchange, string key, System.Func<bool> answered)
     {
         exchange.TxtKeyCode.value = key;
-        UICamera.Notify(exchange.BtnExchange, "OnClick", null);
-        Assert.True(Player.RunUntil(answered, 5f), key);
+        Assert.True(Player.PressWired(exchange.BtnExchange));
+        Assert.True(Player.RunUntil(answered), key);
     }
 
     // A refusal shows the server's error in a message on screen.

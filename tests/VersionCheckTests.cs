@@ -19,6 +19,7 @@ public class VersionCheckTests
         server.Start();
         // FirstLoad clears the persistent data folder once per version: this run's own.
         EngineHost.PersistentDataPath ??= Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
+        string globalConfigUrl = LoginHelper.GlobalConfigUrl;
         LoginHelper.GlobalConfigUrl = server.Url("global");
         var root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Test/FirstLoad"));
         var firstLoad = root.AddComponent<FirstLoad>();
@@ -30,9 +31,10 @@ public class VersionCheckTests
         LocalCache.UserName = account.UserName;
         LocalCache.Token = account.Token;
         firstLoad.Connect("1", "127.0.0.1", server.TcpPort, "Debug", "Local");
-        Player.RunUntil(done, 10);
+        Player.RunUntil(done);
         Destiny.Framework.GameClient.Instance().Disconnect();
         UnityEngine.Object.DestroyImmediate(root);
+        LoginHelper.GlobalConfigUrl = globalConfigUrl;
     }
 
     static Account NewAccount()
