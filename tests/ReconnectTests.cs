@@ -17,6 +17,8 @@ public class ReconnectTests
     static Server LogInAndDrop(bool stop = false)
     {
         GameSession.LogOut();
+        // A request the last town still sent after its logout may have brought up a prompt of its own.
+        ReconnectConfirm.CloseConfirm();
         var state = new PlayerState();
         state.Accounts.Add(account);
         var server = new Server(state, GameSession.FreePort(), 0);
