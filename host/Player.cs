@@ -84,6 +84,12 @@ public static class Player
         return true;
     }
 
+    // The town is open with its HUD and the loading screen gone.
+    public static bool InTown()
+    {
+        return InScene("Tower") && WindowManager.GamerInfoContent != null && !LoadManager.HasLoadingProgress;
+    }
+
     public static bool InScene(string sceneName)
     {
         return SceneManager.GetActiveScene().name == sceneName;

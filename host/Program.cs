@@ -39,7 +39,7 @@ public static class Program
         SceneManager.LoadScene("Splash");
         if (!Player.LogIn(args.Length > 2 ? args[1] : "tester", args.Length > 2 ? args[2] : "secret"))
             Debug.LogError("The login screen did not reach the server list.");
-        else if (Player.RunUntil(() => Player.InScene("Tower") && WindowManager.GamerInfoContent != null))
+        else if (Player.RunUntil(Player.InTown))
             Debug.Log("In the town: " + LocalCache.Gamer.GamerName + ", level " + LocalCache.Gamer.Level);
         EngineHost.RunUntilQuit();
     }

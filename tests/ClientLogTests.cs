@@ -8,27 +8,17 @@ using Xunit;
 [Collection("Engine")]
 public class ClientLogTests
 {
-    static void NewDataFolder()
-    {
-        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-    }
-
     [Fact]
     public void RecordedOperationsReachTheServerAtLogin()
     {
-        GameSession.LogOut();
-        NewDataFolder();
-        var state = new PlayerState();
-        state.Accounts.Add(new Account { UserName = "u", Token = "t", GamerID = "g1", HasCreated = true });
-        using var server = new Server(state, GameSession.FreePort(), 0);
-        server.Start();
-        ClientListener listener = ClientListener.getInstance();
+        var account = new Account { UserName = "u", Token = "t", GamerID = "g1", HasCreated = true };
+        using Server server = GameSession.ServerWith(account);
+        GameSession.NewDataFolder();
+        ClientListener.getInstance();
         ClientLogManager.AddOperator("SmithyInfoButton", new Vector2(3, 4), Vector2.zero, 0);
 
-        bool connected = false;
-        GameClient.Instance().Connect("127.0.0.1", server.TcpPort, false, () => connected = true);
-        Player.RunUntil(() => connected);
-        ClientHelper.SendPassportRequest(listener, GameRequestType.Login, "u", "t", LocalCache.Version, "PC", "1");
+        GameSession.LogInDirectly(server, account);
+        PlayerState state = server.State;
         Player.RunUntil(() => state.OperationLog.ContainsKey("g1"));
         GameClient.Instance().Disconnect();
 
@@ -42,7 +32,7 @@ public class ClientLogTests
     [Fact]
     public void ASlideIsKeptWithBothPointsAPressAsAClick()
     {
-        NewDataFolder();
+        GameSession.NewDataFolder();
         ClientLogManager.AddOperator("HeroList", new Vector2(9, 1), new Vector2(2, 1), 1);
         ClientLogManager.AddOperator("OkButton", new Vector2(5, 5), Vector2.zero, 0);
 

@@ -29,11 +29,36 @@ public static class GameSession
     {
         if (Server != null)
             return;
-        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        NewDataFolder();
         Server = new GameServer.Server(GameServer.PlayerState.Load(Path.Combine(System.AppContext.BaseDirectory, "PlayerState.json")), FreePort(), FreePort());
         Server.Start();
         Program.PointAtThisMachine(Server.HttpPort);
         Program.RegisterScenes();
+    }
+
+    // A folder of its own behind Application.persistentDataPath (PlayerPrefs, the client log).
+    public static void NewDataFolder()
+    {
+        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    }
+
+    // For a test that drives the game client itself: out of any session, a server stand-in of its own holding this account.
+    public static GameServer.Server ServerWith(GameServer.Account account)
+    {
+        LogOut();
+        var state = new GameServer.PlayerState();
+        state.Accounts.Add(account);
+        var server = new GameServer.Server(state, FreePort(), 0);
+        server.Start();
+        return server;
+    }
+
+    // Connects the game client and sends Login as FirstLoad does; frames run until the gamer has come.
+    public static void LogInDirectly(GameServer.Server server, GameServer.Account account)
+    {
+        GameClient.Instance().Connect("127.0.0.1", server.TcpPort, false, () =>
+            ClientHelper.SendPassportRequest(ClientListener.getInstance(), GameRequestType.Login, account.UserName, account.Token, LocalCache.Version, "test", "1"));
+        Player.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
     }
 
     // Loads FirstLoad and plays the login with these credentials; true once the game server has the login.
@@ -64,11 +89,11 @@ public static class GameSession
     // The town with its HUD, reached from a fresh login unless this player is already there.
     public static void EnterTown(string userName = "tester", string password = "secret")
     {
-        if (Player.InScene("Tower") && WindowManager.GamerInfoContent != null && LocalCache.Gamer.UserName == userName && !GameClient.Instance().IsClosed)
+        if (Player.InTown() && LocalCache.Gamer.UserName == userName && !GameClient.Instance().IsClosed)
             return;
         LogOut();
         Assert.True(LogIn(userName, password));
-        Assert.True(Player.RunUntil(() => Player.InScene("Tower") && WindowManager.GamerInfoContent != null && !LoadManager.HasLoadingProgress));
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 
     // Back to the login screen with the game client closed, as the setting window's logout does; then until the

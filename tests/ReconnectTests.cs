@@ -16,19 +16,13 @@ public class ReconnectTests
     // connection and the client lets go of that socket (the game's own next request may already reconnect).
     static Server LogInAndDrop(bool stop = false)
     {
-        GameSession.LogOut();
+        Server server = GameSession.ServerWith(account);
         // A request the last town still sent after its logout may have brought up a prompt of its own.
         ReconnectConfirm.CloseConfirm();
-        var state = new PlayerState();
-        state.Accounts.Add(account);
-        var server = new Server(state, GameSession.FreePort(), 0);
-        server.Start();
         ClientListener.getInstance();
         module = ClientListener.GetListenerObj().GetComponent<ClientModule>();
         LocalCache.Gamer = new LocalGamer();
-        client.Connect("127.0.0.1", server.TcpPort, false, () =>
-            ClientHelper.SendPassportRequest(module, GameRequestType.Login, account.UserName, account.Token, LocalCache.Version, "test", "1"));
-        Player.RunUntil(() => LocalCache.Gamer.GamerID == account.GamerID);
+        GameSession.LogInDirectly(server, account);
         if (stop)
             server.Dispose();
         SocketClient dropped = client.SocketClient;

@@ -12,11 +12,7 @@ public class VersionCheckTests
     // Connects FirstLoad to a server stand-in as the chosen server's entry does, and runs frames until done.
     static void ConnectAndRun(Account account, Func<bool> done)
     {
-        GameSession.LogOut();
-        var state = new PlayerState();
-        state.Accounts.Add(account);
-        using var server = new Server(state, GameSession.FreePort(), 0);
-        server.Start();
+        using Server server = GameSession.ServerWith(account);
         // FirstLoad clears the persistent data folder once per version: this run's own.
         EngineHost.PersistentDataPath ??= Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
         string globalConfigUrl = LoginHelper.GlobalConfigUrl;

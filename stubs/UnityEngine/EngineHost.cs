@@ -53,15 +53,14 @@ namespace UnityEngine
         // Adds a root object, with these components, to what the scene creates when it loads.
         public static void AddSceneRoot(string sceneName, string rootName, params Type[] componentTypes)
         {
-            RegisterScene(sceneName);
-            sceneRoots[sceneName].Add(new SceneRoot { name = rootName, componentTypes = componentTypes });
+            AddSceneRoot(sceneName, rootName, null, componentTypes);
         }
 
         // The same, with the part of the scene's hierarchy the placeholders can't guess, laid out before the root wakes.
         public static void AddSceneRoot(string sceneName, string rootName, Action<GameObject> layout, params Type[] componentTypes)
         {
-            AddSceneRoot(sceneName, rootName, componentTypes);
-            sceneRoots[sceneName][sceneRoots[sceneName].Count - 1].layout = layout;
+            RegisterScene(sceneName);
+            sceneRoots[sceneName].Add(new SceneRoot { name = rootName, componentTypes = componentTypes, layout = layout });
         }
 
         // Makes a scene known (its build index is the order of registration), with no roots yet.

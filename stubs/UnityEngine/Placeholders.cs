@@ -69,8 +69,9 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> the component's reference fields that prefab leaves empty (a third column "field,field").
-        static readonly Dictionary<string, string[]> emptyFields = new Dictionary<string, string[]>();
+        // Prefab path -> a third column "Field,List.Member=A;B": reference fields the prefab leaves empty, lists it fills.
+        static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
+        const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         // A new placeholder prefab for a path with no file, carrying the component that Prefabs.txt names for it.
         internal static GameObject NewPrefab(string path)
@@ -84,11 +85,11 @@ namespace UnityEngine
                 if (System.IO.File.Exists(listPath))
                     foreach (string line in System.IO.File.ReadAllLines(listPath))
                     {
-                        string[] parts = line.Split('\t');
-                        if (parts.Length >= 2 && !line.StartsWith("#"))
+                        string[] parts = line.StartsWith("#") ? Array.Empty<string>() : line.Split('\t');
+                        if (parts.Length >= 2)
                             prefabComponents[parts[0].Trim()] = parts[1].Trim();
-                        if (parts.Length >= 3 && !line.StartsWith("#"))
-                            emptyFields[parts[0].Trim()] = parts[2].Split(',');
+                        if (parts.Length >= 3)
+                            prefabFields[parts[0].Trim()] = parts[2].Split(',');
                     }
             }
             if (prefabComponents.TryGetValue(path, out string typeName))
@@ -97,18 +98,11 @@ namespace UnityEngine
                 if (type != null)
                 {
                     Component component = prefab.AddComponent(type);
-                    foreach (string fieldName in emptyFields.GetValueOrDefault(path, Array.Empty<string>()))
-                    {
-                        if (fieldName.Contains('='))
-                        {
-                            AddListElements(prefab, component, fieldName);
-                            continue;
-                        }
-                        FieldInfo field = type.GetField(fieldName.Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        Object child = field.GetValue(component) as Object;
-                        Object.DestroyImmediate(child is Component part ? part.gameObject : child);
-                        field.SetValue(component, null);
-                    }
+                    foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
+                        if (entry.Contains('='))
+                            AddListElements(prefab, component, entry);
+                        else
+                            LeaveEmpty(component, entry.Trim());
                 }
                 else
                     Debug.LogError("Prefabs.txt names a type that no loaded assembly has: " + typeName);
@@ -119,21 +113,26 @@ namespace UnityEngine
         // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
-            const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             string[] names = entry.Split('=')[0].Trim().Split('.');
-            FieldInfo listField = component.GetType().GetField(names[0], Flags);
+            FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
-            FieldInfo member = elementType.GetField(names[1], Flags);
+            FieldInfo member = elementType.GetField(names[1], InstanceFields);
             IList list = (IList)listField.GetValue(component);
             foreach (string value in entry.Split('=')[1].Split(';'))
             {
-                GameObject child = new GameObject(names[0] + value, true);
-                child.isPlaceholder = true;
-                child.transform.SetParentRaw(prefab.transform);
-                Component element = child.GetComponent(elementType);
+                object element = PlaceholderChild(elementType, names[0] + value, prefab);
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
+        }
+
+        // The placeholder child filled in for the field goes: the prefab has nothing there.
+        static void LeaveEmpty(Component component, string fieldName)
+        {
+            FieldInfo field = component.GetType().GetField(fieldName, InstanceFields);
+            Object child = field.GetValue(component) as Object;
+            Object.DestroyImmediate(child is Component part ? part.gameObject : child);
+            field.SetValue(component, null);
         }
 
         // The type of that full name, or of that name in any namespace.
