@@ -7,7 +7,7 @@ using Destiny.Game;
 
 namespace GameServer
 {
-    public class PlayerState
+    public partial class PlayerState
     {
         public string Notice = string.Empty;
         public string ServerName = "Local";
@@ -59,7 +59,7 @@ namespace GameServer
         public int Number;
     }
 
-    public class Account
+    public partial class Account
     {
         public string UserName;
         public string Password;

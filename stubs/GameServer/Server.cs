@@ -13,7 +13,7 @@ using Destiny.Game;
 
 namespace GameServer
 {
-    public class Server : IDisposable
+    public partial class Server : IDisposable
     {
         public const string Version = "1.2.2.17092622";
         public readonly PlayerState State;
@@ -300,11 +300,37 @@ namespace GameServer
                     replies.Add(Reply(GameLogType.Success));
                     break;
                 default:
-                    replies.Add(Reply(GameLogType.Success));
+                    // Each part's requests are answered in its own file (Server.<Part>.cs).
+                    HandleP2(session, request, replies);
+                    HandleP3(session, request, replies);
+                    HandleP4a(session, request, replies);
+                    HandleP4b(session, request, replies);
+                    HandleP5(session, request, replies);
+                    HandleP6a(session, request, replies);
+                    HandleP6b(session, request, replies);
+                    HandleP7(session, request, replies);
+                    HandleP8(session, request, replies);
+                    HandleP9a(session, request, replies);
+                    HandleP9b(session, request, replies);
+                    HandleP10(session, request, replies);
+                    if (replies.Count == 0) replies.Add(Reply(GameLogType.Success));
                     break;
             }
             return replies;
         }
+
+        partial void HandleP2(Session session, RequestData request, List<Message> replies);
+        partial void HandleP3(Session session, RequestData request, List<Message> replies);
+        partial void HandleP4a(Session session, RequestData request, List<Message> replies);
+        partial void HandleP4b(Session session, RequestData request, List<Message> replies);
+        partial void HandleP5(Session session, RequestData request, List<Message> replies);
+        partial void HandleP6a(Session session, RequestData request, List<Message> replies);
+        partial void HandleP6b(Session session, RequestData request, List<Message> replies);
+        partial void HandleP7(Session session, RequestData request, List<Message> replies);
+        partial void HandleP8(Session session, RequestData request, List<Message> replies);
+        partial void HandleP9a(Session session, RequestData request, List<Message> replies);
+        partial void HandleP9b(Session session, RequestData request, List<Message> replies);
+        partial void HandleP10(Session session, RequestData request, List<Message> replies);
 
         Message Settings()
         {
