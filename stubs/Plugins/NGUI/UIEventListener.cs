@@ -32,7 +32,7 @@ public class UICamera : MonoBehaviour
     /// <summary>Whether the pointer is over a UI object.</summary>
     public static bool isOverUI { get { return hoveredObject != null; } }
 
-    /// <summary>The stand-in's input has no touches.</summary>
+    /// <summary>The touches of the host player's pointer.</summary>
     public static int touchCount { get { return Input.touchCount; } }
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
@@ -40,7 +40,7 @@ public class UICamera : MonoBehaviour
     void OnEnable() { list.Add(this); }
     void OnDisable() { list.Remove(this); }
 
-    // The stand-in's input reports no touches or clicks, so there is nothing to send; presses come through Notify.
+    // Presses reach UI objects through Notify; the pointer's touches are not sent to them.
     public void ProcessTouches() { }
 
     /// <summary>Sends the event funcName (OnClick, OnPress, ...) to go's scripts, its UIEventListener among them.</summary>
