@@ -1,5 +1,5 @@
-// The player's part of the start: presses the login screen's buttons and types what a player would, running frames
-// between the steps. The host plays it once; the tests play it through the same steps.
+// The player's part of the start: presses the login screen's buttons, types and drags the pointer as a player would,
+// running frames between the steps. The host plays it once; the tests play it through the same steps.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -26,6 +26,34 @@ public static class Player
     public static void Press(Component button)
     {
         UICamera.Notify(button.gameObject, "OnClick", null);
+    }
+
+    // The pointer (the mouse's button, or a finger on a phone) at a screen point in pixels: each step falls in the
+    // frame it runs.
+    public static void PressPointer(Vector2 position)
+    {
+        Input.PressPointer(position);
+        EngineHost.RunFrame();
+    }
+
+    public static void MovePointer(Vector2 position)
+    {
+        Input.MovePointer(position);
+        EngineHost.RunFrame();
+    }
+
+    public static void ReleasePointer()
+    {
+        Input.ReleasePointer();
+        EngineHost.RunFrame();
+    }
+
+    // A swipe: pressed at one point, moved to the other, let go there.
+    public static void Drag(Vector2 from, Vector2 to)
+    {
+        PressPointer(from);
+        MovePointer(to);
+        ReleasePointer();
     }
 
     static readonly FieldInfo buttonsEnabled = typeof(FirstLoad).GetField("_btnEnable", BindingFlags.NonPublic | BindingFlags.Instance);

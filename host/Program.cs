@@ -40,7 +40,11 @@ public static class Program
         if (!Player.LogIn(args.Length > 2 ? args[1] : "tester", args.Length > 2 ? args[2] : "secret"))
             Debug.LogError("The login screen did not reach the server list.");
         else if (Player.RunUntil(Player.InTown))
+        {
             Debug.Log("In the town: " + LocalCache.Gamer.GamerName + ", level " + LocalCache.Gamer.Level);
+            // A swipe across the town: the client log keeps it and sends it at the next login.
+            Player.Drag(new Vector2(900, 360), new Vector2(300, 360));
+        }
         EngineHost.RunUntilQuit();
     }
 }

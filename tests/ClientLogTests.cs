@@ -9,24 +9,21 @@ using Xunit;
 public class ClientLogTests
 {
     [Fact]
-    public void RecordedOperationsReachTheServerAtLogin()
+    public void ASwipeInTheTownReachesTheServerAtTheNextLogin()
     {
-        var account = new Account { UserName = "u", Token = "t", GamerID = "g1", HasCreated = true };
-        using Server server = GameSession.ServerWith(account);
-        GameSession.NewDataFolder();
-        ClientListener.getInstance();
-        ClientLogManager.AddOperator("SmithyInfoButton", new Vector2(3, 4), Vector2.zero, 0);
+        GameSession.EnterTown("swiper");
+        Player.Drag(new Vector2(900, 360), new Vector2(300, 360));
+        GameSession.LogOut();
+        GameSession.EnterTown("swiper");
 
-        GameSession.LogInDirectly(server, account);
-        PlayerState state = server.State;
-        Player.RunUntil(() => state.OperationLog.ContainsKey("g1"));
-        GameClient.Instance().Disconnect();
-
-        ClientLogData data = Assert.Single(state.OperationLog["g1"]);
-        Assert.Equal("SmithyInfoButton", data.TargetName);
-        OperatorLog op = data.Log.Deserialize<OperatorLog>();
-        Assert.Equal(OperatorType.Click, op.Type);
-        Assert.Equal(new Vector2(3, 4), op.Point1);
+        PlayerState state = GameSession.Server.State;
+        string gamerID = LocalCache.Gamer.GamerID.ToString();
+        OperatorLog swipe = null;
+        Assert.True(Player.RunUntil(() => state.OperationLog.TryGetValue(gamerID, out var logs)
+            && (swipe = logs.ConvertAll(d => d.Log.Deserialize<OperatorLog>()).Find(op => op.TargetName == "ClientListener")) != null));
+        Assert.Equal(OperatorType.Slider, swipe.Type);
+        Assert.Equal(new Vector2(900, 360), swipe.Point1);
+        Assert.Equal(new Vector2(300, 360), swipe.Point2);
     }
 
     [Fact]
