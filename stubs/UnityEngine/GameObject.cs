@@ -148,9 +148,9 @@ namespace UnityEngine
             Component found = FindComponent(type);
             if (found == null && isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
                 found = AddComponent(type);
-            // A prefab's animator has a controller; the placeholder's is blank (no clips).
+            // A prefab's animator has a controller with its clips; the placeholder's holds one blank clip, Idle.
             if (found is Animator animator && animator.runtimeAnimatorController == null && isPlaceholder)
-                animator.runtimeAnimatorController = new RuntimeAnimatorController();
+                animator.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip { name = "Idle" } } };
             return found;
         }
 

@@ -99,7 +99,9 @@ namespace UnityEngine
                 {
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
-                        if (entry.Contains('='))
+                        if (entry.StartsWith("#") || entry.StartsWith("/"))
+                            AddChild(prefab, entry.Trim());
+                        else if (entry.Contains('='))
                             AddListElements(prefab, component, entry);
                         else
                             LeaveEmpty(component, entry.Trim());
@@ -124,6 +126,30 @@ namespace UnityEngine
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
+        }
+
+        // "#Tag": the prefab's tag; "/Path/To/Child:Type#Tag": a child the prefab holds at that path (made along the way),
+        // with that component and tag if given.
+        static void AddChild(GameObject prefab, string entry)
+        {
+            string[] tagged = entry.Split('#');
+            string[] typed = tagged[0].Split(':');
+            GameObject target = prefab;
+            foreach (string name in typed[0].Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                Transform found = target.transform.Find(name);
+                if (found == null)
+                {
+                    found = new GameObject(name, prefab.isAsset).transform;
+                    found.gameObject.isPlaceholder = true;
+                    found.SetParentRaw(target.transform);
+                }
+                target = found.gameObject;
+            }
+            if (typed.Length > 1)
+                target.AddComponent(FindType(typed[1]));
+            if (tagged.Length > 1)
+                target.tag = tagged[1];
         }
 
         // The placeholder child filled in for the field goes: the prefab has nothing there.
