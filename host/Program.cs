@@ -22,6 +22,10 @@ public static class Program
                 content.gameObject.SetActive(false);
         }, typeof(FirstLoad));
         EngineHost.AddSceneRoot("Tower", "Tower", typeof(TowerController));
+        // The battle scene: its control, and the side walls that bound the field.
+        EngineHost.AddSceneRoot("Battle", "GameControl", typeof(Destiny.Game.CoreExecutor), typeof(Destiny.Game.GameControl));
+        EngineHost.AddSceneRoot("Battle", "LeftWall");
+        EngineHost.AddSceneRoot("Battle", "RightWall");
     }
 
     // Points the login flow at the server stand-in on this machine.

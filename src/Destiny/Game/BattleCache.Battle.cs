@@ -122,6 +122,8 @@ namespace Destiny.Game
             RewardAmount = 0;
             FinalAbilityAddByDestiny = 0;
             HasSendBattleResult = false;
+            battleResult = new BattleResult();
+            LastDieVoice = string.Empty;
             HasClickedFinalAbilityButton = false;
             RewardItems.Clear();
             DicDeadMobIDAmount.Clear();

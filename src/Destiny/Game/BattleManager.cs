@@ -33,6 +33,12 @@ namespace Destiny.Game
         public static void InitBattleDataByType()
         {
             BattleCache cache = BattleCache.GetInstance();
+            // A battle the server sent (-1) is the first battle of its copy.
+            if (cache.CurrentBattleID == -1)
+            {
+                CopySource copy = SourceCache<CopySource>.GetSource(cache.BattleInfo.Var.CopyID);
+                cache.CurrentBattleID = copy != null && copy.BattleList.Count > 0 ? copy.BattleList[0] : cache.BattleInfo.BattleID;
+            }
             cache.IsPVPData = cache.IsPVP;
             cache.Events.Clear();
             cache.TimeCounter.Clear();
@@ -54,8 +60,13 @@ namespace Destiny.Game
             listMap.Clear();
         }
 
+        /// <summary>
+        /// The battle's walls and positions in the scene's containers, then the unit container that finds them.
+        /// </summary>
         public static void InitBeforeBattleMap()
         {
+            BattleSource source = BattleCache.GetInstance().CurrentBattleSource;
+            MapFactory.CreateMap(source.MapDataType, source.MapScreenCount, GameObject.Find("Wall").transform, GameObject.Find("Position").transform, source.MapScreenStart);
             UnitContainer.Instance.Init();
         }
 
@@ -132,7 +143,7 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// Creates the battle's maps from its table row; false when the battle has no row.
+        /// Creates the battle's maps from its table row and the paths along them; false when the battle has no row.
         /// </summary>
         public static bool LoadBattle()
         {
@@ -142,6 +153,7 @@ namespace Destiny.Game
             {
                 listMap.Add(PreLoadControl.Instance.GetBattleMap(source.BattleMapList[i].MapPath));
             }
+            GameControl.Instance.FindPaths();
             SetBattleScreenData(0);
             return true;
         }
@@ -179,8 +191,16 @@ namespace Destiny.Game
             UnitContainer.Instance.FindPosition();
         }
 
+        /// <summary>
+        /// The battle's win and lose rules, its stories and its monsters' waves, from its table row.
+        /// </summary>
         public static void InitStory()
         {
+            BattleSource source = BattleCache.GetInstance().CurrentBattleSource;
+            BattleRuleFactory.CreateBattleRule(source.BattleRuleID);
+            BattleCache.GetInstance().CurrentDialogueIDList = new List<int>(source.DialogueList);
+            StoryManager.Instance.Init();
+            BattleWaveManager.Init(source.MonsterSpawnList);
             BattleCache.GetInstance().CanUseSkillManual = BattleCache.GetInstance().StoryID == 0;
         }
 
@@ -213,10 +233,11 @@ namespace Destiny.Game
         {
             BaseController unit = MobFactory.CreateBattleUnit(data, index, data.MobID, defaultAnimator);
             if (unit == null) return null;
+            MobController created = unit as MobController;
+            if (created != null) created.InitData(data);
             if (addToTurns && Executor != null) Executor.AddExecutable(unit);
-            MobController mob = unit as MobController;
-            if (mob != null && veiled) mob.HideModel();
-            if (mob != null && triggerStart) TriggerMobAbilityStart(mob);
+            if (created != null && veiled) created.HideModel();
+            if (created != null && triggerStart) TriggerMobAbilityStart(created);
             return unit;
         }
 

@@ -130,12 +130,24 @@ namespace Destiny.Game
         {
         }
 
+        /// <summary>
+        /// Counts the death of a monster for the battle's rules.
+        /// </summary>
         protected virtual void DispatchDie()
         {
+            if (OriginalCategory != FacadeCategoryEnum.Enemy) return;
+            BattleCache.GetInstance().CurrentDeadMonsterAmount++;
+            CollectionHelper.Increase(BattleCache.GetInstance().DicDeadMobIDAmount, MobModel.mobID, 1);
         }
 
+        /// <summary>
+        /// Walks towards the attack target until it is in reach.
+        /// </summary>
         protected virtual void MoveByCurMoveDir()
         {
+            if (destTarget == null || !CanMove || State == MobActionState.Atk || InAttackReach(destTarget)) return;
+            State = MobActionState.Run;
+            MoveOutsideControl(destTarget.position, 0, true);
         }
 
         protected virtual void ChooseTargetByDistance(int type = 0)
@@ -162,8 +174,78 @@ namespace Destiny.Game
         {
         }
 
+        /// <summary>
+        /// A normal attack on the target in reach, once the attack interval has passed.
+        /// </summary>
         protected virtual void Attack()
         {
+            MobController target = targetController.Count > 0 ? targetController[0] : null;
+            if (StopAttack || GameControl.Instance.state == GameState.Story || target == null || !target.CheckMobIsCreated() || !InAttackReach(target.transform))
+            {
+                if (State == MobActionState.Atk) State = MobActionState.Idle;
+                return;
+            }
+            State = MobActionState.Atk;
+            TurnImmediately(target.transform.position - myTransform.position);
+            int turn = GameControl.Instance.CoreExecutor.GetTurn();
+            if (turn < nextAttackTurn) return;
+            int speed = MobModel.GetAttribute(AttributeType.AttackSpeed);
+            nextAttackTurn = turn + (speed > 0 ? TurnManager.TurnPerSeconds * 100 / speed : TurnManager.TurnPerSeconds);
+            if (animator != null) animator.Play("Attack", true, true);
+            target.GetHurtDamage(MobModel.CastNormalAttack(), this);
+        }
+
+        private int nextAttackTurn;
+
+        /// <summary>
+        /// Within the unit's attack range of the target (the two bodies' radii added).
+        /// </summary>
+        protected bool InAttackReach(Transform target)
+        {
+            float reach = MobModel.GetAttribute(AttributeType.AttackRange) * 0.01f + targetRadius + MobModel.radius;
+            return (target.position - myTransform.position).magnitude <= reach;
+        }
+
+        /// <summary>
+        /// A turn of the unit: it moves as its AI says, then attacks what is in reach.
+        /// </summary>
+        public override void Execute(int turn)
+        {
+            if (State == MobActionState.Die || State == MobActionState.Destroy || bNull) return;
+            Move();
+            Attack();
+        }
+
+        /// <summary>
+        /// The unit's model from its battle data: the mob's attributes at its rank, at full HP, its
+        /// abilities, and the sides it fights.
+        /// </summary>
+        public void InitData(BattleUnitData data)
+        {
+            MobSource source = SourceCache<MobSource>.GetSource(data.MobID);
+            MobSourceOriginal = source;
+            MobModel.mobID = data.MobID;
+            MobModel.unitTag = data.unitTag;
+            MobModel.SystemUniqueTag = data.SystemUniqueTag;
+            MobModel.level = data.level;
+            MobModel.rank = data.rank;
+            MobModel.AbilityLevel = data.AbilityLevel;
+            MobModel.ModelHeight = data.Height;
+            MobModel.radius = source.Model == null ? 0 : source.Model.Radius;
+            MobModel.AtkType = source.AttackType;
+            MobModel.Hatred = source.Hatred;
+            MobModel.CurrentMobSource = source;
+            foreach (AttributeValue value in source.AttributeTable.GetRankAttributeList(data.rank))
+            {
+                MobModel.AttributeTable[(int)value.Type] = value;
+            }
+            MobModel.AttributeTable[(int)AttributeType.HitPoint] = new AttributeValue(AttributeType.HitPoint, MobModel.GetAttribute(AttributeType.MaxHitPoint));
+            MobModel.CalculateReductionCoefficient();
+            for (int i = 0; i < source.AbilityList.Count; i++)
+            {
+                AbilityList.Add(new BattleAbility(source.AbilityList[i].AbilityID));
+            }
+            SetCategory();
         }
 
         /// <summary>
@@ -239,6 +321,7 @@ namespace Destiny.Game
         protected virtual void AwakeInit()
         {
             myTransform = transform;
+            if (MobModel == null) MobModel = new MobModel();
             if (animator == null) animator = GetComponent<AnimatorEx>();
             if (nav == null) nav = GetComponent<NavMeshAgentExtend>();
             State = MobActionState.Idle;

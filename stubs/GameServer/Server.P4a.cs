@@ -1,0 +1,56 @@
+// The battle's requests (part P4a): a copy's battle starts with the gamer's chosen heroes, and its result is taken.
+using System;
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP4a(Session session, RequestData request, List<Message> replies)
+        {
+            if (session.Account == null)
+                return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.CopyEnter:
+                    // Vars: gamer ID, copy ID, the chosen heroes' IDs (comma-separated), pet, attack and defence index, groups.
+                    var group = new BattleGroupInfo { GamerID = session.Account.GamerID, Group = 1, ControllerName = session.Account.GamerName, Level = session.Account.Level };
+                    foreach (string id in Var(request, 2).Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        Hero hero = session.Account.Heroes.Find(h => h.HeroID == int.Parse(id));
+                        if (hero != null)
+                            group.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+                    }
+                    // The client plays the copy's battles from its tables.
+                    var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Copy, GroupList = { group } };
+                    battle.Var.CopyID = int.Parse(Var(request, 1));
+                    session.Account.Battle = battle;
+                    Message start = Reply(GameLogType.BattleStart);
+                    start.AddDateTime(DateTime.Now);
+                    replies.Add(start);
+                    Message enter = Reply(GameLogType.CopyEnter);
+                    enter.Obj.Add(SerializationHelper.Serialize(battle));
+                    replies.Add(enter);
+                    break;
+                case (int)GameRequestType.FinishBattle:
+                    // Vars: gamer ID; objects: the passport, the battle's result.
+                    BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
+                    if (session.Account.Battle == null || result.BattleID != session.Account.Battle.UniqueID)
+                    {
+                        replies.Add(Fail(GameExceptionType.BattleNotFound));
+                        break;
+                    }
+                    session.Account.BattleResults.Add(result);
+                    Message finish = Reply(GameLogType.BattleResult);
+                    finish.AddDateTime(DateTime.Now);
+                    finish.Obj.Add(SerializationHelper.Serialize(result));
+                    finish.AddInt((int)session.Account.Battle.Type);
+                    replies.Add(finish);
+                    session.Account.Battle = null;
+                    break;
+            }
+        }
+    }
+}
