@@ -21,7 +21,20 @@ public static class Program
                 firstLoad.ServerListContent, firstLoad.LastLoginContent, firstLoad.UserNameContent, firstLoad.NoticeContent })
                 content.gameObject.SetActive(false);
         }, typeof(FirstLoad));
-        EngineHost.AddSceneRoot("Tower", "Tower", typeof(TowerController));
+        // The tower holds one room a type that has a building (Prestige and Lottery have none).
+        EngineHost.AddSceneRoot("Tower", "Tower", root =>
+        {
+            TowerController tower = root.GetComponent<TowerController>();
+            foreach (TowerRoomType type in new[] { TowerRoomType.Smithy, TowerRoomType.Hotel, TowerRoomType.Academy, TowerRoomType.MoneyHouse,
+                TowerRoomType.Hall, TowerRoomType.Canteen, TowerRoomType.Headquater, TowerRoomType.Shop, TowerRoomType.Airport })
+            {
+                TowerRoom room = new GameObject(type + "Room").AddComponent<TowerRoom>();
+                room.transform.parent = tower.tower;
+                room.Type = type;
+                tower.listRoom.Add(room);
+            }
+        }, typeof(TowerController));
+        EngineHost.AddSceneRoot("Zone", "Zone", typeof(ZoneController));
     }
 
     // Points the login flow at the server stand-in on this machine.
