@@ -23,6 +23,7 @@ public class QuestWindow : WindowBase
     private void Start()
     {
         ClientNotifier.GetInstance().Bind<QuestWindow>(this);
+        listTabs.ForEach(t => t.TabChangeAction = OnTabChange);
         // The lock callback is set on the tab at list position 2, while the lock state goes to the
         // tab whose Value is 2; these are the same tab only when list order matches the values.
         listTabs.Get(2).LockTabChangeAction = onTabLockClick;

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// J23: the HUD's quest button opens the quest window on the quests in progress, by zone; its second tab lists the
+// quests the player may take, and taking one reaches the server.
+[Collection("Engine")]
+public class QuestTests
+{
+    // A player of the town (level 12, zone 1) holding these quests in progress.
+    public static void EnterTownWithQuests(string userName, params int[] questIDs)
+    {
+        GameSession.Start();
+        var account = new GameServer.Account { UserName = userName, Password = "secret", GamerID = Guid.NewGuid().ToString(),
+            GamerName = userName, HasCreated = true, Level = 12, ZoneID = 1 };
+        account.QuestData.ProgressList.AddRange(questIDs.Select(id => new QuestProgress { SourceID = id, ObjectiveList = new List<ProgressObjective>() }));
+        GameSession.Server.State.Accounts.Add(account);
+        GameSession.EnterTown(userName);
+    }
+
+    static QuestRegionListItem ShownQuest(QuestWindow window, string name)
+    {
+        return window.TabRegion.GetComponentsInChildren<QuestRegionListItem>().FirstOrDefault(item => item.NameTxt.text == name);
+    }
+
+    [Fact]
+    public void TheWindowListsTheQuestsInProgressAndTakesAnotherFromItsSecondTab()
+    {
+        EnterTownWithQuests("questfollower", 101);
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnQuest.gameObject));
+        QuestWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<QuestWindow>()) != null && window.listTabs[0].Checked));
+        Assert.NotNull(ShownQuest(window, "The lost map"));
+        Assert.Equal("First zone", window.TabRegion.GetComponentInChildren<QuestRegionItem>().TxtZoneName.text);
+        Assert.Null(ShownQuest(window, "The harbour"));
+
+        Player.Press(window.listTabs[1]);
+        Assert.True(Player.RunUntil(() => ShownQuest(window, "The harbour") != null));
+        Assert.True(Player.PressWired(ShownQuest(window, "The harbour").ColliderObj));
+        Assert.Equal("The harbour", window.DetailContent.NameTxt.text);
+        Assert.True(Player.PressWired(window.DetailContent.BtnAccept));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Exists(quest => quest.SourceID == 102)));
+        Assert.Contains(GameSession.Server.State.Find("questfollower").QuestData.ProgressList, quest => quest.SourceID == 102);
+    }
+}
