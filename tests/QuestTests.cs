@@ -10,15 +10,20 @@ using Xunit;
 [Collection("Engine")]
 public class QuestTests
 {
-    // A player of the town (level 12, zone 1) holding these quests in progress.
-    public static void EnterTownWithQuests(string userName, params int[] questIDs)
+    // A player of the town (level 12, zone 1) whose server state the set-up fills.
+    public static void EnterTownAs(string userName, Action<GameServer.Account> setUp)
     {
         GameSession.Start();
         var account = new GameServer.Account { UserName = userName, Password = "secret", GamerID = Guid.NewGuid().ToString(),
             GamerName = userName, HasCreated = true, Level = 12, ZoneID = 1 };
-        account.QuestData.ProgressList.AddRange(questIDs.Select(id => new QuestProgress { SourceID = id, ObjectiveList = new List<ProgressObjective>() }));
+        setUp(account);
         GameSession.Server.State.Accounts.Add(account);
         GameSession.EnterTown(userName);
+    }
+
+    public static QuestProgress Progress(int questID, params ProgressObjective[] objectives)
+    {
+        return new QuestProgress { SourceID = questID, ObjectiveList = objectives.ToList() };
     }
 
     static QuestRegionListItem ShownQuest(QuestWindow window, string name)
@@ -29,7 +34,7 @@ public class QuestTests
     [Fact]
     public void TheWindowListsTheQuestsInProgressAndTakesAnotherFromItsSecondTab()
     {
-        EnterTownWithQuests("questfollower", 101);
+        EnterTownAs("questfollower", account => account.QuestData.ProgressList.Add(Progress(101)));
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnQuest.gameObject));
         QuestWindow window = null;
         Assert.True(Player.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<QuestWindow>()) != null && window.listTabs[0].Checked));

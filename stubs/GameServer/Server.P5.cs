@@ -32,6 +32,23 @@ namespace GameServer
                     ended.AddInt(questID);
                     replies.Add(ended);
                     break;
+                case (int)GameRequestType.AdventureCompleteQuest:
+                    // The guide quest's reward is taken: it leaves the guide quests in progress.
+                    int guideQuestID = int.Parse(Var(request, 1));
+                    account.AdventureGuideData.ProgressList.RemoveAll(quest => quest.SourceID == guideQuestID);
+                    Message finished = Reply(GameLogType.AdventureGuideQuestFinish);
+                    finished.AddInt(guideQuestID);
+                    replies.Add(finished);
+                    break;
+                case (int)GameRequestType.AdventureGetTotalReward:
+                    int guideID = int.Parse(Var(request, 1));
+                    AdventureGuideHistory history = account.AdventureGuideData.HistoryList.Find(each => each.GuideID == guideID);
+                    if (history == null) account.AdventureGuideData.HistoryList.Add(history = new AdventureGuideHistory { GuideID = guideID });
+                    history.HasRewarded = true;
+                    Message rewarded = Reply(GameLogType.AdventureGuideHistoryRenew);
+                    rewarded.Obj.Add(SerializationHelper.Serialize(history));
+                    replies.Add(rewarded);
+                    break;
                 case (int)GameRequestType.EventQuery:
                     Message events = Reply(GameLogType.EventDataQuery);
                     events.Obj.Add(SerializationHelper.Serialize(new List<EventData>()));
