@@ -100,7 +100,7 @@ namespace UnityEngine
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
                         if (entry.Contains('='))
-                            AddListElements(prefab, component, entry);
+                            AddListElements(component, entry);
                         else
                             LeaveEmpty(component, entry.Trim());
                 }
@@ -111,16 +111,20 @@ namespace UnityEngine
         }
 
         // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
-        static void AddListElements(GameObject prefab, Component component, string entry)
+        // "Field.ListField.Member=A;B": the list of the component that the prefab's Field holds.
+        static void AddListElements(Component component, string entry)
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
-            FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
+            for (int i = 0; i < names.Length - 2; i++)
+                component = (Component)component.GetType().GetField(names[i], InstanceFields).GetValue(component);
+            string listName = names[names.Length - 2];
+            FieldInfo listField = component.GetType().GetField(listName, InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
-            FieldInfo member = elementType.GetField(names[1], InstanceFields);
+            FieldInfo member = elementType.GetField(names[names.Length - 1], InstanceFields);
             IList list = (IList)listField.GetValue(component);
             foreach (string value in entry.Split('=')[1].Split(';'))
             {
-                object element = PlaceholderChild(elementType, names[0] + value, prefab);
+                object element = PlaceholderChild(elementType, listName + value, component.gameObject);
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
