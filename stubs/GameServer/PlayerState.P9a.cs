@@ -1,0 +1,19 @@
+// Part P9a's player state: copies, arena, void tower and treasure maps.
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public List<CopyHistory> CopyHistoryList = new List<CopyHistory>();
+        public int ChapterOrder;
+        public GamerArenaData ArenaData = new GamerArenaData();
+        public ArenaGamerData ArenaShadowData = new ArenaGamerData();
+        public List<ArenaGamerDisplay> ArenaOpponentList = new List<ArenaGamerDisplay>();
+        public GamerVoidTestData VoidTestData = new GamerVoidTestData();
+        public int VoidTestMaxFloor;
+        public List<TreasuremapDisplay> TreasuremapList = new List<TreasuremapDisplay>();
+        public int TreasuremapBuyQueueNumber;
+    }
+}

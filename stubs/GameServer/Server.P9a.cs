@@ -1,0 +1,51 @@
+// Part P9a's requests: the fight hub's queries, copies, arena, void tower and treasure maps.
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP9a(Session session, RequestData request, List<Message> replies)
+        {
+            Account account = session.Account;
+            if (account == null)
+                return;
+            Message message;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.CopyQuery:
+                    // CopyDispatcher.CopyHistoryQuery: the histories, the chapter order in the second int.
+                    message = Reply(GameLogType.CopyHistoryQuery);
+                    message.AddInt(0);
+                    message.AddInt(account.ChapterOrder);
+                    message.Obj.Add(SerializationHelper.Serialize(account.CopyHistoryList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.ArenaQuery:
+                    message = Reply(GameLogType.ArenaQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.ArenaData));
+                    message.Obj.Add(SerializationHelper.Serialize(account.ArenaShadowData));
+                    message.Obj.Add(SerializationHelper.Serialize(account.ArenaOpponentList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.VoidTestQuery:
+                    message = Reply(GameLogType.VoidTestQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.VoidTestData));
+                    message.AddInt(0);
+                    message.AddInt(0);
+                    message.AddInt(account.VoidTestMaxFloor);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.TreasuremapListQuery:
+                    message = Reply(GameLogType.TreasuremapListQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.TreasuremapList));
+                    message.AddInt(account.TreasuremapBuyQueueNumber);
+                    message.AddInt(0);
+                    replies.Add(message);
+                    break;
+            }
+        }
+    }
+}
