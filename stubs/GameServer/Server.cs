@@ -24,6 +24,7 @@ namespace GameServer
         TcpListener tcp;
         volatile bool running;
         readonly List<TcpClient> clients = new List<TcpClient>();
+        readonly List<Session> sessions = new List<Session>();
 
         public Server(PlayerState state, int httpPort, int tcpPort)
         {
@@ -137,6 +138,8 @@ namespace GameServer
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
+                session.Stream = stream;
+                lock (sessions) sessions.Add(session);
                 var header = new byte[8];
                 while (running && ReadFully(stream, header, 8))
                 {
@@ -147,22 +150,33 @@ namespace GameServer
                     RequestData request = SerializationHelper.Deserialize<RequestData>(payload);
                     List<Message> replies = Handle(session, request);
                     if (replies.Count == 0) continue;
-                    var messages = new List<byte[]>();
-                    foreach (Message message in replies)
-                    {
-                        message.session = ticket;
-                        messages.Add(SerializationHelper.Serialize(message));
-                    }
-                    byte[] body = SerializationHelper.Serialize(messages);
-                    var frame = new byte[body.Length + 8];
-                    BitConverter.GetBytes(frame.Length).CopyTo(frame, 0);
-                    BitConverter.GetBytes(ticket).CopyTo(frame, 4);
-                    body.CopyTo(frame, 8);
-                    try { stream.Write(frame, 0, frame.Length); }
-                    catch (IOException) { break; }
+                    if (!Send(session, ticket, replies)) break;
                 }
+                lock (sessions) sessions.Remove(session);
                 lock (clients) clients.Remove(client);
             }
+        }
+
+        // Writes one frame of messages for the ticket (0 for a push nothing asked for); false once the connection is gone.
+        static bool Send(Session session, int ticket, List<Message> replies)
+        {
+            var messages = new List<byte[]>();
+            foreach (Message message in replies)
+            {
+                message.session = ticket;
+                messages.Add(SerializationHelper.Serialize(message));
+            }
+            byte[] body = SerializationHelper.Serialize(messages);
+            var frame = new byte[body.Length + 8];
+            BitConverter.GetBytes(frame.Length).CopyTo(frame, 0);
+            BitConverter.GetBytes(ticket).CopyTo(frame, 4);
+            body.CopyTo(frame, 8);
+            lock (session)
+            {
+                try { session.Stream.Write(frame, 0, frame.Length); }
+                catch (IOException) { return false; }
+            }
+            return true;
         }
 
         static bool ReadFully(Stream stream, byte[] buffer, int count)
@@ -182,6 +196,7 @@ namespace GameServer
         class Session
         {
             public Account Account;
+            public Stream Stream;
         }
 
         static string Var(RequestData request, int index)
@@ -293,6 +308,8 @@ namespace GameServer
                     deposit.AddInt(DepositType.ExchangeCDKey);
                     deposit.AddInt(reward.Type);
                     deposit.AddInt(reward.Number);
+                    // No items come with it (DepositGain notifies the screens only after reading the list).
+                    deposit.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
                     replies.Add(deposit);
                     break;
                 case ProtoCodeType.SavePlayerOperator:

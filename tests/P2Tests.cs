@@ -1,0 +1,70 @@
+using System.Linq;
+using System.Collections.Generic;
+using Destiny.Game;
+using GameServer;
+using Xunit;
+
+// P2: the tables loaded at the start (J7) and the gamer's state kept in step with the server (J8).
+[Collection("Engine")]
+public class P2Tests
+{
+    // J8: what the account holds comes with the gamer's info at login, into LocalCache.Gamer and onto the HUD; the
+    // server's pushes then change both.
+    [Fact]
+    public void TheGamersStateAndItsPushesReachTheCacheAndTheHud()
+    {
+        GameSession.Start();
+        Account account = GameSession.Server.State.Find("keeper") ?? GameSession.Server.State.Register("keeper", "secret");
+        account.GamerID = System.Guid.NewGuid().ToString();
+        account.GamerName = "Keeper";
+        account.HasCreated = true;
+        account.Level = 12;
+        account.Exp = 340;
+        account.Money = 5000;
+        account.RMB = 70;
+        account.Energy = 40;
+        account.Fighting = 1234;
+        account.VIPData.Level = 3;
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 5 } };
+        account.Items = new List<Item> { new Item(501, 2) };
+        account.FormationList.Add(new Formation { Type = FormationType.Normal, HeroList = new List<int> { 1 } });
+        account.GroupList.Add(new FormationGroup { GroupID = 2 });
+        account.PetData.PetList.Add(new Pet { PetID = 7 });
+        GameSession.EnterTown("keeper");
+
+        GamerInfoContent hud = WindowManager.GamerInfoContent;
+        Assert.Equal(1, LocalCache.Gamer.HeroList.Single().HeroID);
+        Assert.Equal(2, LocalCache.Gamer.ItemList.Single(i => i.ItemID == 501).Number);
+        Assert.Equal(new List<int> { 1 }, LocalCache.Gamer.FormationList.Single().HeroList);
+        Assert.Equal(2, LocalCache.Gamer.GroupList.Single().GroupID);
+        Assert.Equal(7, LocalCache.Gamer.PetData.PetList.Single().PetID);
+        Assert.Equal("3", hud.txtVipLevel.text);
+        Assert.Equal("1234", hud.txtFighting.text);
+        Assert.Equal("12", hud.LevelTxt.text);
+        Assert.Equal("5,000", Counter(hud, GameValueType.Money));
+        Assert.Equal("70", Counter(hud, GameValueType.RMB));
+
+        GameSession.Server.Push(account,
+            Server.DepositGain(account, DepositType.Unknown, GameValueType.Money, 300, new List<Item> { new Item(501, 1), new Item(502, 4) }),
+            Server.DepositPay(account, DepositType.Unknown, GameValueType.RMB, 20, new List<Item>()),
+            Server.GainExp(account, 13, 400),
+            Server.EnergyChange(account, 25, 15),
+            Server.HeroAdd(account, new Hero { HeroID = 2 }, DepositType.Unknown));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroList.Count == 2));
+        Assert.Equal(5300, LocalCache.Gamer.Money);
+        Assert.Equal(new[] { 3, 4 }, new[] { 501, 502 }.Select(id => LocalCache.Gamer.ItemList.Single(i => i.ItemID == id).Number));
+        Assert.Equal(13, LocalCache.Gamer.Level);
+        Assert.Equal(25, LocalCache.Gamer.Energy);
+        Assert.Equal("5,300", Counter(hud, GameValueType.Money));
+        Assert.Equal("50", Counter(hud, GameValueType.RMB));
+        Assert.Contains("25", Counter(hud, GameValueType.Energy));
+        Assert.Equal("13", hud.LevelTxt.text);
+        Assert.Equal(5300, account.Money);
+        Assert.Equal(3, account.Items.Find(i => i.ItemID == 501).Number);
+    }
+
+    static string Counter(GamerInfoContent hud, GameValueType type)
+    {
+        return hud.ValueList.Find(value => value.Type == type).ValueLabel.text;
+    }
+}
