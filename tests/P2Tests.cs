@@ -1,5 +1,10 @@
 using System.Linq;
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Destiny.Framework;
 using Destiny.Game;
 using GameServer;
 using Xunit;
@@ -8,6 +13,53 @@ using Xunit;
 [Collection("Engine")]
 public class P2Tests
 {
+    // J7: once the start has reached the town, every table holds the rows shipped in src/Resources/Tables, one the
+    // loader reads without rows is empty, and what is built from them is there: the HUD's experience bar reads the
+    // gamer's curve (level 12 starts at 330 of it, level 13 at 390).
+    [Fact]
+    public void TheTablesLoadAtTheStartAndTheHudReadsThem()
+    {
+        GameSession.EnterTown();
+
+        string tables = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "src", "Resources", "Tables");
+        Type[] sources = typeof(ISource).Assembly.GetTypes();
+        foreach (string file in Directory.GetFiles(tables, "*.json"))
+        {
+            Type table = sources.Single(t => t.Name == Path.GetFileNameWithoutExtension(file) && typeof(ISource).IsAssignableFrom(t));
+            var rows = (IList)typeof(SourceCache<>).MakeGenericType(table).GetMethod("GetSourceList", Type.EmptyTypes).Invoke(null, null);
+            Assert.Equal(JsonDocument.Parse(File.ReadAllText(file)).RootElement.GetArrayLength(), rows.Count);
+        }
+        Assert.Empty(SourceCache<CampaignSource>.GetSourceList());
+        Assert.Equal("Knight", SourceCache<HeroSource>.GetSource(1).Name);
+        Assert.Equal("10/60", WindowManager.GamerInfoContent.pbGamerExp.Label.text);
+    }
+
+    // The next campaign after one cleared: the first campaign requiring it that is not always open.
+    [Fact]
+    public void EachCampaignLeadsToTheFirstThatRequiresIt()
+    {
+        GameSession.EnterTown();
+        List<CampaignSource> shipped = SourceCache<CampaignSource>.GetSourceList();
+        Renew(new CampaignSource { CampaignID = 1 }, new CampaignSource { CampaignID = 2, RequireCampaignID = 1, IsAlways = true },
+            new CampaignSource { CampaignID = 3, RequireCampaignID = 1 }, new CampaignSource { CampaignID = 4, RequireCampaignID = 1 },
+            new CampaignSource { CampaignID = 5, RequireCampaignID = 3 });
+        try
+        {
+            Assert.Equal(new Dictionary<int, int> { { 1, 3 }, { 3, 5 } }, LocalCache.HashNextCampaigns);
+        }
+        finally
+        {
+            Renew(shipped.ToArray());
+        }
+    }
+
+    static void Renew(params CampaignSource[] campaigns)
+    {
+        SourceCache<CampaignSource>.RemoveAll();
+        SourceCache<CampaignSource>.InitializeSourceTable(campaigns.ToDictionary(c => c.CampaignID));
+        FixDataManager.FixedCampaignData();
+    }
+
     // J8: what the account holds comes with the gamer's info at login, into LocalCache.Gamer and onto the HUD; the
     // server's pushes then change both.
     [Fact]
