@@ -1,8 +1,8 @@
-using System.Linq;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using Destiny.Framework;
 using Destiny.Game;
@@ -113,6 +113,17 @@ public class P2Tests
         Assert.Equal("13", hud.LevelTxt.text);
         Assert.Equal(5300, account.Money);
         Assert.Equal(3, account.Items.Find(i => i.ItemID == 501).Number);
+    }
+
+    // Back from the background the client asks the server's time again (DataListener) and keeps it (GamerDispatcher).
+    [Fact]
+    public void BackFromTheBackgroundTheServerTimeIsTakenAgain()
+    {
+        GameSession.EnterTown();
+        LocalCache.ServerDateTime = DateTime.MinValue;
+        UnityEngine.EngineHost.SendApplicationPause(true);
+        UnityEngine.EngineHost.SendApplicationPause(false);
+        Assert.True(Player.RunUntil(() => LocalCache.ServerDateTime > DateTime.Now.AddMinutes(-1)));
     }
 
     static string Counter(GamerInfoContent hud, GameValueType type)
