@@ -69,7 +69,8 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B": reference fields the prefab leaves empty, lists it fills.
+        // Prefab path -> a third column "Field,List.Member=A;B,Button>Method,Field@Parent": reference fields the prefab
+        // leaves empty, lists it fills, clicks it binds, children it nests.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -99,7 +100,11 @@ namespace UnityEngine
                 {
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
-                        if (entry.Contains('='))
+                        if (entry.Contains('>'))
+                            BindClick(component, entry);
+                        else if (entry.Contains('@'))
+                            Nest(prefab, component, entry);
+                        else if (entry.Contains('='))
                             AddListElements(prefab, component, entry);
                         else
                             LeaveEmpty(component, entry.Trim());
@@ -124,6 +129,30 @@ namespace UnityEngine
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
+        }
+
+        // "Field>Method": a click on the object the field holds calls the component's Method, through the UIButton's
+        // onClick the prefab gives it.
+        static void BindClick(Component component, string entry)
+        {
+            string[] names = entry.Split('>');
+            object held = component.GetType().GetField(names[0].Trim(), InstanceFields).GetValue(component);
+            GameObject target = held is Component part ? part.gameObject : (GameObject)held;
+            Component button = target.GetComponent(FindType("UIButton"));
+            IList onClick = (IList)button.GetType().GetField("onClick").GetValue(button);
+            onClick.Add(Activator.CreateInstance(FindType("EventDelegate"), component, names[1].Trim()));
+        }
+
+        // "Field@Parent": the field's placeholder child sits under a child of that name, which the prefab's code reaches
+        // as its parent.
+        static void Nest(GameObject prefab, Component component, string entry)
+        {
+            string[] names = entry.Split('@');
+            object held = component.GetType().GetField(names[0].Trim(), InstanceFields).GetValue(component);
+            GameObject parent = new GameObject(names[1].Trim(), prefab.isAsset);
+            parent.isPlaceholder = true;
+            parent.transform.SetParentRaw(prefab.transform);
+            (held is Component part ? part.gameObject : (GameObject)held).transform.SetParentRaw(parent.transform);
         }
 
         // The placeholder child filled in for the field goes: the prefab has nothing there.

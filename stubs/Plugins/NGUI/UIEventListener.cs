@@ -115,21 +115,33 @@ public class UIButton : MonoBehaviour
     }
 }
 
-/// <summary>A callback kept in an event list (onClick, onFinished, onChange, ...).</summary>
+/// <summary>A callback kept in an event list (onClick, onFinished, onChange, ...), set in code or, by a prefab, as a
+/// target's method named (its parameters left at their defaults).</summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
     public bool oneShot;
+    public MonoBehaviour target;
+    public string methodName;
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
-    public bool isValid { get { return mCallback != null; } }
+    public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
 
     public bool Execute()
     {
+        if (mCallback == null && target != null && !string.IsNullOrEmpty(methodName))
+        {
+            System.Reflection.MethodInfo method = target.GetType().GetMethod(methodName,
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            method.Invoke(target, new object[method.GetParameters().Length]);
+            return true;
+        }
         if (mCallback == null) return false;
         mCallback();
         return true;
