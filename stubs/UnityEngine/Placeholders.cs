@@ -69,8 +69,8 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B,Button>Method,Field@Parent": reference fields the prefab
-        // leaves empty, lists it fills, clicks it binds, children it nests.
+        // Prefab path -> a third column "Field,List.Member=A;B,Button>Method,Field@Parent,Type.Member=A;B": reference fields
+        // the prefab leaves empty, lists it fills, clicks it binds, children it nests, children carrying other components.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -100,7 +100,9 @@ namespace UnityEngine
                 {
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
-                        if (entry.Contains('>'))
+                        if (component.GetType().GetField(entry.Split('=', '.', '>', '@')[0].Trim(), InstanceFields) == null)
+                            AddChildren(prefab, entry);
+                        else if (entry.Contains('>'))
                             BindClick(component, entry);
                         else if (entry.Contains('@'))
                             Nest(prefab, component, entry);
@@ -128,6 +130,20 @@ namespace UnityEngine
                 object element = PlaceholderChild(elementType, names[0] + value, prefab);
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
+            }
+        }
+
+        // "Type" or "Type.Member=A;B", naming no field: the prefab holds a child carrying that component (one a value, its
+        // Member set to that value).
+        static void AddChildren(GameObject prefab, string entry)
+        {
+            string[] names = entry.Split('=')[0].Trim().Split('.');
+            Type type = FindType(names[0]);
+            foreach (string value in entry.Contains('=') ? entry.Split('=')[1].Split(';') : new[] { string.Empty })
+            {
+                object child = PlaceholderChild(type, names[0] + value, prefab);
+                FieldInfo member = names.Length > 1 ? type.GetField(names[1], InstanceFields) : null;
+                member?.SetValue(child, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
             }
         }
 
