@@ -21,10 +21,11 @@ public static class Program
                 firstLoad.ServerListContent, firstLoad.LastLoginContent, firstLoad.UserNameContent, firstLoad.NoticeContent })
                 content.gameObject.SetActive(false);
         }, typeof(FirstLoad));
-        // The tower holds one room a type that has a building (Prestige and Lottery have none).
+        // The tower holds one room a type that has a building (Prestige and Lottery have none); its camera is the main one.
         EngineHost.AddSceneRoot("Tower", "Tower", root =>
         {
             TowerController tower = root.GetComponent<TowerController>();
+            tower.towerCamera.tag = Tag.BLUR_CAMERA;
             foreach (TowerRoomType type in new[] { TowerRoomType.Smithy, TowerRoomType.Hotel, TowerRoomType.Academy, TowerRoomType.MoneyHouse,
                 TowerRoomType.Hall, TowerRoomType.Canteen, TowerRoomType.Headquater, TowerRoomType.Shop, TowerRoomType.Airport })
             {
@@ -34,7 +35,30 @@ public static class Program
                 tower.listRoom.Add(room);
             }
         }, typeof(TowerController));
-        EngineHost.AddSceneRoot("Zone", "Zone", typeof(ZoneController));
+        // The zone's map holds the parents it finds by name and its camera, the main one, and no NPC or mark in action yet;
+        // it finds its controller.
+        EngineHost.AddSceneRoot("Zone", "Zone", root =>
+        {
+            ZoneContent map = root.GetComponent<ZoneController>().ZoneContent;
+            map.CameraFollow.gameObject.AddComponent<Camera>().tag = Tag.BLUR_CAMERA;
+            foreach (string path in new[] { "UnitList", "Navigation/AreaParent", "EffectParent", "EventList" })
+            {
+                Transform parent = map.transform;
+                foreach (string name in path.Split('/'))
+                {
+                    Transform child = parent.Find(name) ?? new GameObject(name).transform;
+                    child.parent = parent;
+                    parent = child;
+                }
+            }
+            UnityEngine.Object.DestroyImmediate(map.CurrentActionNPC.gameObject);
+            UnityEngine.Object.DestroyImmediate(map.CurrentActionMark.gameObject);
+            UnityEngine.Object.DestroyImmediate(map._controller.gameObject);
+            // Town 1's place on the map.
+            MapPositionTag town = new GameObject("Town1").AddComponent<MapPositionTag>();
+            town.PosTag = "Town1";
+            town.transform.parent = map.transform;
+        }, typeof(ZoneController));
     }
 
     // Points the login flow at the server stand-in on this machine.

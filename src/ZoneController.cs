@@ -52,6 +52,8 @@ public class ZoneController : MonoBehaviour
         EnableAirShip = LocalCache.Gamer.AirshipID > 0;
         ClientHelper.SendRequest(this, GameRequestType.EnterZone, ZoneID);
         yield return StartCoroutine(ZoneContent.InitZone());
+        // The map is up: the loading screen goes.
+        LoadManager.SetProgress(100);
         MissedCampaignHistoryMsgList.Clear();
         MissedAcceptQuestMsgList.Clear();
         ZoneContent.RenewTownPointList(true);

@@ -13,6 +13,13 @@ namespace GameServer
             if (account == null) return;
             switch (request.Type)
             {
+                case (int)GameRequestType.EnterZone:
+                    // The gamer stands in the zone it entered.
+                    account.ZoneID = int.Parse(Var(request, 1));
+                    Message zone = Reply(GameLogType.ZoneEnter);
+                    zone.AddInt(account.ZoneID);
+                    replies.Add(zone);
+                    break;
                 case (int)GameRequestType.QuestAccept:
                     // The quest is taken with its objectives not yet started.
                     var progress = new QuestProgress { SourceID = int.Parse(Var(request, 1)), ObjectiveList = new List<ProgressObjective>() };
