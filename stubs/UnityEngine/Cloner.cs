@@ -43,6 +43,7 @@ namespace UnityEngine
             copy.layer = source.layer;
             copy.tag = source.tag;
             copy.isPlaceholder = source.isPlaceholder;
+            copy.placeholderGeneration = source.placeholderGeneration;
             if (!source.activeSelf)
                 copy.SetActive(false);
             map[source] = copy;

@@ -20,6 +20,8 @@ namespace UnityEngine
         internal bool isAsset;
         // A prefab with no file, or a copy of one: it answers GetComponent by adding the component.
         internal bool isPlaceholder;
+        // How many placeholder children stand between it and its prefab's root (0 for the root).
+        internal int placeholderGeneration;
 
         public GameObject() : this("New Game Object")
         {

@@ -10,6 +10,9 @@ namespace UnityEngine
     {
         // How deep placeholder children may make placeholder children of their own.
         const int MaximumDepth = 2;
+        // How far below its prefab's root a placeholder child may stand: components added to placeholder children
+        // later (a scroll view found on a placeholder by its centring child) make no endless line of children.
+        const int MaximumGeneration = 4;
         static int depth;
 
         // Gives an added script the values the engine's serializer gives it (empty strings, arrays and lists,
@@ -46,7 +49,7 @@ namespace UnityEngine
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
                 return Activator.CreateInstance(type);
             if (typeof(Object).IsAssignableFrom(type))
-                return placeholder && depth <= MaximumDepth ? PlaceholderChild(type, name, gameObject) : null;
+                return placeholder && depth <= MaximumDepth && gameObject.placeholderGeneration < MaximumGeneration ? PlaceholderChild(type, name, gameObject) : null;
             if (type.IsClass && !type.IsAbstract && !type.IsGenericType && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
                 return Cloner.NewInstance(type);
             return null;
@@ -60,6 +63,7 @@ namespace UnityEngine
                 return null;
             GameObject child = new GameObject(name, parent.isAsset);
             child.isPlaceholder = true;
+            child.placeholderGeneration = parent.placeholderGeneration + 1;
             child.transform.SetParentRaw(parent.transform);
             if (type == typeof(GameObject))
                 return child;
@@ -110,7 +114,8 @@ namespace UnityEngine
             return prefab;
         }
 
-        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
+        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member (a field or a
+        // property) set to that value.
         // "Field.ListField.Member=A;B": the list of the component that the prefab's Field holds.
         static void AddListElements(Component component, string entry)
         {
@@ -121,11 +126,17 @@ namespace UnityEngine
             FieldInfo listField = component.GetType().GetField(listName, InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
             FieldInfo member = elementType.GetField(names[names.Length - 1], InstanceFields);
+            PropertyInfo property = member == null ? elementType.GetProperty(names[names.Length - 1], InstanceFields) : null;
+            Type memberType = member != null ? member.FieldType : property.PropertyType;
             IList list = (IList)listField.GetValue(component);
             foreach (string value in entry.Split('=')[1].Split(';'))
             {
                 object element = PlaceholderChild(elementType, listName + value, component.gameObject);
-                member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
+                object memberValue = memberType.IsEnum ? Enum.Parse(memberType, value) : Convert.ChangeType(value, memberType);
+                if (member != null)
+                    member.SetValue(element, memberValue);
+                else
+                    property.SetValue(element, memberValue);
                 list.Add(element);
             }
         }
