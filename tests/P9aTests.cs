@@ -1,3 +1,4 @@
+using System.Linq;
 using Destiny.Game;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,16 @@ public class P9aTests
         return Object.FindObjectOfType<FightWindow>();
     }
 
+    // A player of this test's own, registered before its first login with what the server holds for it.
+    static GameServer.Account Account(string userName)
+    {
+        GameSession.Start();
+        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        account.Level = 12;
+        account.Energy = 80;
+        return account;
+    }
+
     static FightItem Item(FightWindow window, FightActivityType type)
     {
         return window.TabFight.ListItems.Find(item => item.Type == type);
@@ -32,5 +43,31 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Treasure).txtCurDesc.text == "2/3"));
         Assert.Equal("The first chapter", Item(window, FightActivityType.Copy).txtCurDesc.text);
         Assert.Equal("open", Item(window, FightActivityType.Copy).spItemBG.spriteName);
+    }
+
+    // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept, and its times left go down.
+    [Fact]
+    public void ACopyOpensFromTheHubAndIsSwept()
+    {
+        GameServer.Account account = Account("sweeper");
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3 });
+        FightWindow hub = OpenFightHub("sweeper");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
+        var chapter = Object.FindObjectOfType<CopyWinController>();
+        Assert.Equal("The first chapter", chapter.ChapterNameLabel.text);
+        CopyEnemyItem[] copies = chapter.MapItemOuter.GetComponentsInChildren<CopyEnemyItem>();
+        Assert.Equal(new[] { "Forest gate", "Old mill" }, copies.Select(c => c.TxtName.text));
+        Assert.Equal("5/5", copies[0].TxtTimes.text);
+
+        Assert.True(Player.PressWired(copies[0].gameObject));
+        var detail = Object.FindObjectOfType<CopyDetailContent>();
+        Assert.Equal("Forest gate", detail.CopyNameLabel.text);
+        Assert.True(detail.StartList.All(star => star.gameObject.activeSelf));
+        Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
+        Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "4/5"));
+        Assert.Equal("第1战", detail.SweepContent.ListRewardItem.Single().TimesLabel.text);
+        Assert.Equal("4/5", copies[0].TxtTimes.text);
+        Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
     }
 }

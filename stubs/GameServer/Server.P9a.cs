@@ -23,6 +23,25 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(account.CopyHistoryList));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.CopyAutoFinish:
+                    // A sweep wins a copy already cleared the times asked: its history counts them, one drop a time.
+                    int copyID = int.Parse(Var(request, 1));
+                    int times = int.Parse(Var(request, 2));
+                    CopyHistory history = account.CopyHistoryList.Find(h => h.CopyID == copyID);
+                    if (history == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.CopyCannotAuto));
+                        break;
+                    }
+                    history.DailyWinTimes += times;
+                    var drops = new List<CopyAutoDrop>();
+                    for (int i = 1; i <= times; i++)
+                        drops.Add(new CopyAutoDrop { Times = i });
+                    message = Reply(GameLogType.CopyAuto);
+                    message.Obj.Add(SerializationHelper.Serialize(drops));
+                    message.Obj.Add(SerializationHelper.Serialize(history));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.ArenaQuery:
                     message = Reply(GameLogType.ArenaQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.ArenaData));
