@@ -46,6 +46,9 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string stateName = "";
         float stateTime;
+        bool stateEnded;
+        // State -> the method its clip's event calls at the clip's end (the prefab's animation event), on this object.
+        internal Dictionary<string, string> stateEndEvents = new Dictionary<string, string>();
 
         public Animator()
         {
@@ -79,6 +82,7 @@ namespace UnityEngine
             if (stateName != this.stateName)
                 stateTime = 0f;
             this.stateName = stateName;
+            stateEnded = false;
             if (!float.IsNegativeInfinity(normalizedTime))
                 stateTime = normalizedTime * StateClipLength();
         }
@@ -110,6 +114,11 @@ namespace UnityEngine
         public void Update(float deltaTime)
         {
             stateTime += deltaTime * speed;
+            if (!stateEnded && stateTime >= StateClipLength() && stateEndEvents.TryGetValue(stateName, out string method))
+            {
+                stateEnded = true;
+                gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

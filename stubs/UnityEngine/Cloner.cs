@@ -74,7 +74,7 @@ namespace UnityEngine
                 {
                     if (!engineType && !IsSerialized(field))
                         continue;
-                    object value = CopyValue(field.GetValue(source), map, 0);
+                    object value = CopyValue(field.GetValue(source), map, 0, field.IsDefined(typeof(SerializeField), false));
                     if (value == NotSerialized)
                     {
                         if (!engineType)
@@ -102,7 +102,7 @@ namespace UnityEngine
             return RuntimeHelpers.GetUninitializedObject(type);
         }
 
-        static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        static object CopyValue(object value, Dictionary<Object, Object> map, int depth, bool persistent = false)
         {
             if (value == null)
                 return null;
@@ -111,6 +111,12 @@ namespace UnityEngine
             Type type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType)
                 return value;
+            // An event binding to a method of a component inside the copy points to the copy's component: a serialized
+            // one always, any other only from a prefab (where it stands for the prefab's binding).
+            if (value is Delegate binding && binding.Target is Component target && (persistent || target.gameObject.isAsset) && map.TryGetValue(target, out Object copiedTarget))
+                return Delegate.CreateDelegate(type, copiedTarget, binding.Method);
+            if (value is Delegate && persistent)
+                return value;
             if (depth > 7)
                 return NotSerialized;
             if (value is Array array && array.Rank == 1)
@@ -118,7 +124,7 @@ namespace UnityEngine
                 Array copy = Array.CreateInstance(type.GetElementType(), array.Length);
                 for (int index = 0; index < array.Length; index++)
                 {
-                    object element = CopyValue(array.GetValue(index), map, depth + 1);
+                    object element = CopyValue(array.GetValue(index), map, depth + 1, persistent);
                     copy.SetValue(element == NotSerialized ? null : element, index);
                 }
                 return copy;
@@ -128,7 +134,7 @@ namespace UnityEngine
                 IList copy = (IList)Activator.CreateInstance(type);
                 foreach (object element in (IList)value)
                 {
-                    object copied = CopyValue(element, map, depth + 1);
+                    object copied = CopyValue(element, map, depth + 1, persistent);
                     copy.Add(copied == NotSerialized ? null : copied);
                 }
                 return copy;
@@ -140,7 +146,7 @@ namespace UnityEngine
                     foreach (FieldInfo field in each.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (IsSerialized(field))
                         {
-                            object copied = CopyValue(field.GetValue(value), map, depth + 1);
+                            object copied = CopyValue(field.GetValue(value), map, depth + 1, field.IsDefined(typeof(SerializeField), false));
                             field.SetValue(copy, copied == NotSerialized ? null : copied);
                         }
                 return copy;

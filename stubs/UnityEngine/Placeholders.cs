@@ -9,7 +9,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         // How deep placeholder children may make placeholder children of their own.
-        const int MaximumDepth = 2;
+        const int MaximumDepth = 4;
         static int depth;
 
         // Gives an added script the values the engine's serializer gives it (empty strings, arrays and lists,
@@ -110,17 +110,65 @@ namespace UnityEngine
             return prefab;
         }
 
-        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
+        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value;
+        // where Member is a delegate, each element's Member is bound to the list owner's method named A (the prefab's
+        // event binding). "Field.Member=Type": the object in Field gets in Member an inactive placeholder child carrying
+        // Type (a list's item template), or a plain value; "Field.Button.onClick=Method": the component Button on Field's
+        // object calls the prefab's Method when clicked; "Animator.State=Method": the state's clip calls Method at its end.
+        // Leading "Part." names walk to a part's own fields first.
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
-            FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
-            Type elementType = listField.FieldType.GetGenericArguments()[0];
-            FieldInfo member = elementType.GetField(names[1], InstanceFields);
-            IList list = (IList)listField.GetValue(component);
-            foreach (string value in entry.Split('=')[1].Split(';'))
+            string values = entry.Split('=')[1].Trim();
+            object owner = component;
+            object target = component;
+            for (int i = 0; i < names.Length - 1; i++)
             {
-                object element = PlaceholderChild(elementType, names[0] + value, prefab);
+                owner = target;
+                FieldInfo step = target.GetType().GetField(names[i], InstanceFields);
+                target = step != null ? step.GetValue(target) : ((Component)target).gameObject.GetComponent(FindType(names[i]));
+            }
+            if (target is Animator animator)
+            {
+                animator.stateEndEvents[names[names.Length - 1]] = values;
+                return;
+            }
+            if (!(target is IList list))
+            {
+                FieldInfo field = target.GetType().GetField(names[names.Length - 1], InstanceFields);
+                if (typeof(IList).IsAssignableFrom(field.FieldType))
+                {
+                    // An event list: one entry calling the method, made as the list's entry type makes it from a callback.
+                    Type entryType = field.FieldType.GetGenericArguments()[0];
+                    ConstructorInfo constructor = Array.Find(entryType.GetConstructors(), each => each.GetParameters().Length == 1 && typeof(Delegate).IsAssignableFrom(each.GetParameters()[0].ParameterType));
+                    Type callback = constructor.GetParameters()[0].ParameterType;
+                    ((IList)field.GetValue(target)).Add(constructor.Invoke(new object[] { Delegate.CreateDelegate(callback, component, values) }));
+                    return;
+                }
+                if (!typeof(Object).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(target, Convert.ChangeType(values, field.FieldType));
+                    return;
+                }
+                if (field.GetValue(target) is Object filled)
+                    Object.DestroyImmediate(filled is Component part ? part.gameObject : filled);
+                GameObject template = (GameObject)PlaceholderChild(typeof(GameObject), names[names.Length - 1], prefab);
+                Component carried = template.AddComponent(FindType(values));
+                template.SetActive(false);
+                field.SetValue(target, field.FieldType == typeof(GameObject) ? template : (object)carried);
+                return;
+            }
+            Type elementType = target.GetType().GetGenericArguments()[0];
+            FieldInfo member = elementType.GetField(names[names.Length - 1], InstanceFields);
+            if (typeof(Delegate).IsAssignableFrom(member.FieldType))
+            {
+                foreach (object element in list)
+                    member.SetValue(element, Delegate.CreateDelegate(member.FieldType, owner, values));
+                return;
+            }
+            foreach (string value in values.Split(';'))
+            {
+                object element = PlaceholderChild(elementType, names[names.Length - 2] + value, ((Component)owner).gameObject);
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }

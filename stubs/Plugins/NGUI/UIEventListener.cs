@@ -116,11 +116,12 @@ public class UIButton : MonoBehaviour
 }
 
 /// <summary>A callback kept in an event list (onClick, onFinished, onChange, ...).</summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    Callback mCallback;
+    [SerializeField] Callback mCallback;
     public bool oneShot;
 
     public EventDelegate() { }
