@@ -1,0 +1,38 @@
+// P7's part of the player state: the other players beside the test player (friends, chat partners, ladder leaders).
+using System;
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class PlayerState
+    {
+        public List<OtherGamer> OtherGamers = new List<OtherGamer>();
+        // The mails' templates (title, sender, body), sent with the mails that use them.
+        public List<GameMailTemplate> MailTemplates = new List<GameMailTemplate>();
+        // What was said on the world channel, oldest first.
+        public List<ChatMessage> WorldChat = new List<ChatMessage>();
+        public List<GuildDetailDisplay> Guilds = new List<GuildDetailDisplay>();
+    }
+
+    public partial class Account
+    {
+        // The contents of the mails whose ids are in Mails.
+        public List<MailRecord> MailRecords = new List<MailRecord>();
+        // The other players who are this gamer's friends, and those it sent friend points to today.
+        public List<Guid> Friends = new List<Guid>();
+        public List<Guid> FriendPointsSent = new List<Guid>();
+        // The guild this gamer is in (empty for none).
+        public Guid GuildID;
+    }
+
+    // Another player as the social screens show it.
+    public class OtherGamer
+    {
+        public Guid GamerID;
+        public string Name = string.Empty;
+        public int Level;
+        public int Fighting;
+        public int Avatar;
+    }
+}

@@ -1,0 +1,144 @@
+// P7's requests: chat, friends, mail, guild, ranks, profile.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP7(Session session, RequestData request, List<Message> replies)
+        {
+            if (session.Account == null)
+                return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.QueryLadder:
+                    replies.Add(Ladder(session.Account, (LadderType)int.Parse(Var(request, 1))));
+                    break;
+                case (int)GameRequestType.ChatQueryMessage:
+                    Message history = Reply(GameLogType.ChatMessageQuery);
+                    history.AddString(Var(request, 1));
+                    lock (State.WorldChat)
+                        history.Obj.Add(SerializationHelper.Serialize(Var(request, 1) == GlobalVar.ChannelWorld ? State.WorldChat : new List<ChatMessage>()));
+                    replies.Add(history);
+                    break;
+                case (int)GameRequestType.ChatSend:
+                    var said = new ChatMessage {
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
+                        Avatar = session.Account.Avatar, Content = Var(request, 2), CreateTime = DateTime.Now,
+                        Mode = Var(request, 3) == bool.TrueString ? ChatMode.Emoji : ChatMode.Text };
+                    if (Var(request, 1) == GlobalVar.ChannelWorld)
+                        lock (State.WorldChat) State.WorldChat.Add(said);
+                    Message chat = Reply(GameLogType.ChatMessage);
+                    chat.AddString(Var(request, 1));
+                    chat.Obj.Add(SerializationHelper.Serialize(said));
+                    replies.Add(chat);
+                    break;
+                case (int)GameRequestType.SocialFriendQuery:
+                    Message friends = Reply(GameLogType.SocialFriendListQuery);
+                    friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.Friends.Contains(g.GamerID)).Select(SocialGamer).ToList()));
+                    friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsSent));
+                    friends.Obj.Add(SerializationHelper.Serialize(new List<SocialGamer>()));
+                    friends.Obj.Add(SerializationHelper.Serialize(new List<Guid>()));
+                    friends.Obj.Add(SerializationHelper.Serialize(new List<Guid>()));
+                    friends.AddInt(50);
+                    friends.AddString(session.Account.GamerID.Substring(0, 8));
+                    friends.AddInt(0);
+                    friends.AddInt(0);
+                    replies.Add(friends);
+                    break;
+                case (int)GameRequestType.SendFriendPoint:
+                case (int)GameRequestType.SendAllFriendPoint:
+                    // To one friend, or to every friend not yet sent to today.
+                    List<Guid> sentTo = request.Type == (int)GameRequestType.SendFriendPoint ? new List<Guid> { Guid.Parse(Var(request, 1)) }
+                        : session.Account.Friends.FindAll(id => !session.Account.FriendPointsSent.Contains(id));
+                    session.Account.FriendPointsSent.AddRange(sentTo.Except(session.Account.FriendPointsSent).ToList());
+                    Message sent = Reply(GameLogType.SocialFriendPointSend);
+                    sent.AddBool(true);
+                    sent.Obj.Add(SerializationHelper.Serialize(sentTo));
+                    replies.Add(sent);
+                    break;
+                case (int)GameRequestType.GuildCreate:
+                    // The founder's new guild, at level 1 with the founder as its one member.
+                    var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
+                    lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
+                    session.Account.GuildID = guild.GuildID;
+                    Message created = Reply(GameLogType.GuildCreate);
+                    created.Obj.Add(SerializationHelper.Serialize(new GamerGuildData { GuildID = guild.GuildID }));
+                    created.Obj.Add(SerializationHelper.Serialize(guild));
+                    replies.Add(created);
+                    break;
+                case (int)GameRequestType.GuildQuery:
+                    GuildDetailDisplay queried;
+                    lock (State.Guilds) queried = State.Guilds.Find(g => g.GuildID.ToString() == Var(request, 1));
+                    if (queried == null)
+                        break;
+                    Message detail = Reply(GameLogType.GuildQuery);
+                    detail.Obj.Add(SerializationHelper.Serialize(queried));
+                    replies.Add(detail);
+                    break;
+                case (int)GameRequestType.QueryMailList:
+                    List<MailRecord> mails = session.Account.MailRecords.FindAll(m => Var(request, 1).Split(';').Contains(m.UniqueID.ToString()));
+                    Message mailList = Reply(GameLogType.MailListQuery);
+                    mailList.Obj.Add(SerializationHelper.Serialize(mails));
+                    mailList.Obj.Add(SerializationHelper.Serialize(State.MailTemplates.FindAll(t => mails.Exists(m => m.MailTemplateID == t.TemplateID)
+                        && !Var(request, 2).Split(',').Contains(t.TemplateID.ToString()))));
+                    replies.Add(mailList);
+                    break;
+                case (int)GameRequestType.ReadMail:
+                    MailRecord read = session.Account.MailRecords.Find(m => m.UniqueID.ToString() == Var(request, 1));
+                    if (read == null)
+                        break;
+                    read.HasRead = true;
+                    Message readReply = Reply(GameLogType.MailRead);
+                    readReply.AddString(Var(request, 1));
+                    readReply.AddBool(session.Account.MailRecords.Exists(m => !m.HasRead));
+                    replies.Add(readReply);
+                    break;
+                case (int)GameRequestType.DeleteMail:
+                    // One mail, or with the flag every read mail without a reward left.
+                    List<MailRecord> deleted = session.Account.MailRecords.FindAll(m => Var(request, 2) == bool.TrueString
+                        ? m.HasRead && !m.HasReward : m.UniqueID.ToString() == Var(request, 1));
+                    session.Account.MailRecords.RemoveAll(deleted.Contains);
+                    session.Account.Mails.RemoveAll(id => deleted.Exists(m => m.UniqueID == id));
+                    Message deleteReply = Reply(GameLogType.MailListDelete);
+                    deleteReply.Obj.Add(SerializationHelper.Serialize(deleted.Select(m => m.UniqueID).ToList()));
+                    replies.Add(deleteReply);
+                    break;
+            }
+        }
+
+        static SocialGamer SocialGamer(OtherGamer gamer)
+        {
+            return new SocialGamer { GamerID = gamer.GamerID, GamerName = gamer.Name, Avatar = gamer.Avatar.ToString(), Level = gamer.Level, Fighting = gamer.Fighting };
+        }
+
+        // The level and fighting ladders of the other players and this gamer, in the order of their value.
+        Message Ladder(Account account, LadderType type)
+        {
+            var gamers = State.OtherGamers.Select(g => new { Key = g.GamerID, g.Name, g.Level, g.Fighting, g.Avatar }).ToList();
+            gamers.Add(new { Key = Guid.Parse(account.GamerID), Name = account.GamerName, account.Level, Fighting = 0, account.Avatar });
+            Message message;
+            if (type == LadderType.Level)
+            {
+                message = Reply(GameLogType.LadderQuery_Level);
+                message.AddInt(type);
+                message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(g => g.Level).Select((g, i) => new LevelLadder {
+                    Key = g.Key, Rank = i + 1, CompareValue = g.Level, Level = g.Level,
+                    Display = new GamerLadderDisplay { GamerName = g.Name, HeadIndex = g.Avatar, Level = g.Level, Fighting = g.Fighting } }).ToList()));
+                return message;
+            }
+            if (type != LadderType.Fighting)
+                return Reply(GameLogType.Success);
+            message = Reply(GameLogType.LadderQuery_Strength);
+            message.AddInt(type);
+            message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(g => g.Fighting).Select((g, i) => new FightingLadder {
+                Key = g.Key, Rank = i + 1, CompareValue = g.Fighting, Fighting = g.Fighting,
+                Display = new GamerLadderDisplay { GamerName = g.Name, HeadIndex = g.Avatar, Level = g.Level, Fighting = g.Fighting } }).ToList()));
+            return message;
+        }
+    }
+}

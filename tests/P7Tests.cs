@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+// P7, the social jobs, each from the town the player's way, against the other players in the server's state.
+[Collection("Engine")]
+public class P7Tests
+{
+    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back.
+    [Fact]
+    public void TheChatBarOpensTheWorldChatAndASaidLineComesBack()
+    {
+        GameSession.Start();
+        NewGamer("chatter");
+        GameSession.EnterTown("chatter");
+
+        Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnChat));
+        ChatWindowController chat = null;
+        Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<ChatWindowController>()) != null
+            && UIEventListener.Get(chat.ChatContent.BtnMsg.gameObject).onClick != null));
+        chat.ChatContent.txtMsg.value = "Hello, world";
+        Player.Press(chat.ChatContent.BtnMsg);
+        Assert.True(Player.RunUntil(() => chat.ChatContent.TabGlobal.listMsgItem.Exists(each => each.txtMsgLabel.text == "Hello, world")));
+        Assert.Contains(GameSession.Server.State.WorldChat, said => said.Content == "Hello, world" && said.GamerName == "chatter");
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order.
+    [Fact]
+    public void TheRankButtonShowsTheFightingLadder()
+    {
+        GameSession.EnterTown("ranker");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
+        RankWindowController window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankWindowController>()) != null
+            && window.RankContent.transOuter.GetComponentsInChildren<RankPlayerItem>().Length == 3));
+        var names = window.RankContent.transOuter.GetComponentsInChildren<RankPlayerItem>().Select(item => item.TxtName.text).ToList();
+        Assert.Equal(new[] { "Aria", "Bram", LocalCache.Gamer.GamerName }, names);
+        Assert.Equal(LocalCache.Gamer.GamerName, window.RankContent.SelfPlayerItem.TxtName.text);
+        WindowManager.CloseWindow(WindowType.Rank);
+    }
+
+    // J42: the chat bar's mail button opens the mail window on the gamer's mail; opening a mail reads it on the server.
+    [Fact]
+    public void TheMailButtonListsTheMailAndOpeningOneReadsIt()
+    {
+        GameSession.Start();
+        var template = new GameMailTemplate { TemplateID = Guid.NewGuid(), Title = "Welcome", SenderName = "Clerk", Body = "Hello there" };
+        GameSession.Server.State.MailTemplates.Add(template);
+        var mail = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now };
+        var account = NewGamer("mailreader");
+        account.MailRecords.Add(mail);
+        account.Mails.Add(mail.UniqueID);
+        GameSession.EnterTown("mailreader");
+
+        Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnMail.gameObject));
+        MailWindow window = null;
+        HallMailItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<MailWindow>()) != null
+            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record != null)) != null));
+        Assert.Equal("Welcome", item.TitleLabel.text);
+        Player.Press(item);
+        Assert.True(Player.RunUntil(() => mail.HasRead && MailHelper.GetMail(mail.UniqueID.ToString()).HasRead));
+        Assert.Equal("Hello there", window.MessageContent.DescLabel.text);
+        WindowManager.CloseWindow(WindowType.MailWindow);
+    }
+
+    // J41: the HUD social button lists the gamer's friends from the server; a friend's gift button sends a friend point.
+    [Fact]
+    public void TheSocialButtonListsTheFriendsAndAFriendPointReachesTheServer()
+    {
+        GameSession.Start();
+        var account = NewGamer("befriender");
+        GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
+        account.Friends.Add(aria.GamerID);
+        GameSession.EnterTown("befriender");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        FriendItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
+            && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.Equal(aria.GamerID.ToString(), item.GamerID);
+        Assert.Equal("1", window.FriendListContent.MyFriendNumLabel.text);
+        Assert.True(Player.PressWired(window.FriendListContent.BtnAutoSendGift));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.SendGiftList.Contains(aria.GamerID)));
+        Assert.Equal(new[] { aria.GamerID }, account.FriendPointsSent);
+        WindowManager.CloseWindow(WindowType.Social);
+    }
+
+    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview.
+    [Fact]
+    public void TheAvatarOpensTheLicenceOnTheGamersOverview()
+    {
+        GameSession.Start();
+        NewGamer("licensee");
+        GameSession.EnterTown("licensee");
+
+        Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
+        VentureLicenceController licence = null;
+        Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null
+            && licence.VentureLicenceTabOverviewContent.TxtName.text == "licensee"));
+        Assert.Equal("30", licence.VentureLicenceTabOverviewContent.TxtLevel.text);
+        WindowManager.CloseWindow(WindowType.VentureLicence);
+    }
+
+    // J43: the HUD guild button opens the association window, where a gamer without a guild founds one.
+    [Fact]
+    public void TheGuildButtonLetsAGamerWithoutAGuildFoundOne()
+    {
+        GameSession.Start();
+        var account = NewGamer("founder");
+        GameSession.EnterTown("founder");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.btnGuild.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnGuild.gameObject));
+        var create = Object.FindObjectOfType<GuildCreateContent>();
+        create.txtName.value = "Founders";
+        Assert.True(Player.PressWired(create.BtnCreate));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.HasGuild && window.objGuild.activeSelf));
+        Assert.Equal("1", window.txtGuildLevel.text);
+        GuildDetailDisplay guild = GameSession.Server.State.Guilds.Find(each => each.GuildName == "Founders");
+        Assert.Equal(guild.GuildID, account.GuildID);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // A gamer of its own in the server's state, before its first login.
+    static GameServer.Account NewGamer(string userName)
+    {
+        GameServer.Account account = GameSession.Server.State.Register(userName, "secret");
+        account.GamerID = Guid.NewGuid().ToString();
+        account.GamerName = userName;
+        account.HasCreated = true;
+        account.Level = 30;
+        return account;
+    }
+}
