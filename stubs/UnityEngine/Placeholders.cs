@@ -9,7 +9,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         // How deep placeholder children may make placeholder children of their own.
-        const int MaximumDepth = 2;
+        const int MaximumDepth = 4;
         // How far below its prefab's root a placeholder child may stand: components added to placeholder children
         // later (a scroll view found on a placeholder by its centring child) make no endless line of children.
         const int MaximumGeneration = 4;
@@ -113,7 +113,7 @@ namespace UnityEngine
                         else if (entry.Contains('@'))
                             Nest(prefab, component, entry);
                         else if (entry.Contains('='))
-                            AddListElements(component, entry);
+                            AddListElements(prefab, component, entry);
                         else
                             LeaveEmpty(component, entry.Trim());
                 }
@@ -123,24 +123,68 @@ namespace UnityEngine
             return prefab;
         }
 
-        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member (a field or a
-        // property) set to that value.
-        // "Field.ListField.Member=A;B": the list of the component that the prefab's Field holds.
-        static void AddListElements(Component component, string entry)
+        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member (a field or a property)
+        // set to that value;
+        // where Member is a delegate, each element's Member is bound to the list owner's method named A (the prefab's
+        // event binding). "Field.Member=Type": the object in Field gets in Member an inactive placeholder child carrying
+        // Type (a list's item template), or a plain value; "Field.Button.onClick=Method": the component Button on Field's
+        // object calls the prefab's Method when clicked; "Animator.State=Method": the state's clip calls Method at its end.
+        // Leading "Part." names walk to a part's own fields first.
+        static void AddListElements(GameObject prefab, Component component, string entry)
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
-            for (int i = 0; i < names.Length - 2; i++)
-                component = (Component)component.GetType().GetField(names[i], InstanceFields).GetValue(component);
-            string listName = names[names.Length - 2];
-            FieldInfo listField = component.GetType().GetField(listName, InstanceFields);
-            Type elementType = listField.FieldType.GetGenericArguments()[0];
+            string values = entry.Split('=')[1].Trim();
+            object owner = component;
+            object target = component;
+            for (int i = 0; i < names.Length - 1; i++)
+            {
+                owner = target;
+                FieldInfo step = target.GetType().GetField(names[i], InstanceFields);
+                target = step != null ? step.GetValue(target) : ((Component)target).gameObject.GetComponent(FindType(names[i]));
+            }
+            if (target is Animator animator)
+            {
+                animator.stateEndEvents[names[names.Length - 1]] = values;
+                return;
+            }
+            if (!(target is IList list))
+            {
+                FieldInfo field = target.GetType().GetField(names[names.Length - 1], InstanceFields);
+                if (typeof(IList).IsAssignableFrom(field.FieldType))
+                {
+                    // An event list: one entry calling the method, made as the list's entry type makes it from a callback.
+                    Type entryType = field.FieldType.GetGenericArguments()[0];
+                    ConstructorInfo constructor = Array.Find(entryType.GetConstructors(), each => each.GetParameters().Length == 1 && typeof(Delegate).IsAssignableFrom(each.GetParameters()[0].ParameterType));
+                    Type callback = constructor.GetParameters()[0].ParameterType;
+                    ((IList)field.GetValue(target)).Add(constructor.Invoke(new object[] { Delegate.CreateDelegate(callback, component, values) }));
+                    return;
+                }
+                if (!typeof(Object).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(target, Convert.ChangeType(values, field.FieldType));
+                    return;
+                }
+                if (field.GetValue(target) is Object filled)
+                    Object.DestroyImmediate(filled is Component part ? part.gameObject : filled);
+                GameObject template = (GameObject)PlaceholderChild(typeof(GameObject), names[names.Length - 1], prefab);
+                Component carried = template.AddComponent(FindType(values));
+                template.SetActive(false);
+                field.SetValue(target, field.FieldType == typeof(GameObject) ? template : (object)carried);
+                return;
+            }
+            Type elementType = target.GetType().GetGenericArguments()[0];
             FieldInfo member = elementType.GetField(names[names.Length - 1], InstanceFields);
             PropertyInfo property = member == null ? elementType.GetProperty(names[names.Length - 1], InstanceFields) : null;
             Type memberType = member != null ? member.FieldType : property.PropertyType;
-            IList list = (IList)listField.GetValue(component);
-            foreach (string value in entry.Split('=')[1].Split(';'))
+            if (typeof(Delegate).IsAssignableFrom(memberType))
             {
-                object element = PlaceholderChild(elementType, listName + value, component.gameObject);
+                foreach (object element in list)
+                    member.SetValue(element, Delegate.CreateDelegate(member.FieldType, owner, values));
+                return;
+            }
+            foreach (string value in values.Split(';'))
+            {
+                object element = PlaceholderChild(elementType, names[names.Length - 2] + value, ((Component)owner).gameObject);
                 object memberValue = memberType.IsEnum ? Enum.Parse(memberType, value) : Convert.ChangeType(value, memberType);
                 if (member != null)
                     member.SetValue(element, memberValue);

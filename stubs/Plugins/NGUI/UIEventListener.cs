@@ -122,7 +122,7 @@ public class EventDelegate
 {
     public delegate void Callback();
 
-    Callback mCallback;
+    [SerializeField] Callback mCallback;
     public bool oneShot;
     public MonoBehaviour target;
     public string methodName;
