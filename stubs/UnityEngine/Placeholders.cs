@@ -106,8 +106,8 @@ namespace UnityEngine
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
                         if (entry.StartsWith("#") || entry.StartsWith("/"))
                             AddChild(prefab, entry.Trim());
-                        else if (component.GetType().GetField(entry.Split('=', '.', '>', '@')[0].Trim(), InstanceFields) == null)
-                            AddChildren(prefab, entry);
+                        else if (entry.StartsWith("+"))
+                            AddChildren(prefab, entry.Substring(1));
                         else if (entry.Contains('>'))
                             BindClick(component, entry);
                         else if (entry.Contains('@'))
@@ -218,7 +218,7 @@ namespace UnityEngine
                 target.tag = tagged[1];
         }
 
-        // "Type" or "Type.Member=A;B", naming no field: the prefab holds a child carrying that component (one a value, its
+        // "+Type" or "+Type.Member=A;B": the prefab holds a child carrying that component (one a value, its
         // Member set to that value).
         static void AddChildren(GameObject prefab, string entry)
         {
