@@ -21,10 +21,12 @@ public class P7Tests
         ChatWindowController chat = null;
         Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<ChatWindowController>()) != null
             && UIEventListener.Get(chat.ChatContent.BtnMsg.gameObject).onClick != null));
+        // An empty line is not sent.
+        Player.Press(chat.ChatContent.BtnMsg);
         chat.ChatContent.txtMsg.value = "Hello, world";
         Player.Press(chat.ChatContent.BtnMsg);
         Assert.True(Player.RunUntil(() => chat.ChatContent.TabGlobal.listMsgItem.Exists(each => each.txtMsgLabel.text == "Hello, world")));
-        Assert.Contains(GameSession.Server.State.WorldChat, said => said.Content == "Hello, world" && said.GamerName == "chatter");
+        Assert.Equal("Hello, world", Assert.Single(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter").Content);
         WindowManager.CloseWindow(WindowType.Association);
     }
 
@@ -33,6 +35,8 @@ public class P7Tests
     public void TheRankButtonShowsTheFightingLadder()
     {
         GameSession.EnterTown("ranker");
+        // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
+        RankCache.Instance.NeedQuery = true;
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
         RankWindowController window = null;
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankWindowController>()) != null
@@ -62,9 +66,15 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<MailWindow>()) != null
             && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record != null)) != null));
         Assert.Equal("Welcome", item.TitleLabel.text);
+        // Read mail alone is deleted: with this one unread the delete button refuses.
+        Player.Press(window.mailListContent.BtnDeleteReaded.transform);
+        Assert.True(Player.RunUntil(() => Shown("Msg_YJZYWLQJL")));
         Player.Press(item);
         Assert.True(Player.RunUntil(() => mail.HasRead && MailHelper.GetMail(mail.UniqueID.ToString()).HasRead));
         Assert.Equal("Hello there", window.MessageContent.DescLabel.text);
+        Assert.Single(account.MailRecords);
+        Player.Press(window.mailListContent.BtnDeleteReaded.transform);
+        Assert.True(Player.RunUntil(() => account.MailRecords.Count == 0 && MailHelper.GetMail(mail.UniqueID.ToString()) == null));
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
@@ -127,6 +137,11 @@ public class P7Tests
         GuildDetailDisplay guild = GameSession.Server.State.Guilds.Find(each => each.GuildName == "Founders");
         Assert.Equal(guild.GuildID, account.GuildID);
         WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    static bool Shown(string message)
+    {
+        return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));
     }
 
     // A gamer of its own in the server's state, before its first login.
