@@ -114,7 +114,7 @@ namespace UnityEngine
         // where Member is a delegate, each element's Member is bound to the list owner's method named A (the prefab's
         // event binding). "Field.Member=Type": the object in Field gets in Member an inactive placeholder child carrying
         // Type (a list's item template), or a plain value; "Field.Button.onClick=Method": the component Button on Field's
-        // object calls the prefab's Method when clicked; "Animator.State=Method": the state's clip calls Method at its end.
+        // object calls, when clicked, the Method of the nearest part on the way that has one; "Animator.State=Method": the state's clip calls Method at its end.
         // Leading "Part." names walk to a part's own fields first.
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
@@ -122,11 +122,13 @@ namespace UnityEngine
             string values = entry.Split('=')[1].Trim();
             object owner = component;
             object target = component;
+            var chain = new List<object> { component };
             for (int i = 0; i < names.Length - 1; i++)
             {
                 owner = target;
                 FieldInfo step = target.GetType().GetField(names[i], InstanceFields);
                 target = step != null ? step.GetValue(target) : ((Component)target).gameObject.GetComponent(FindType(names[i]));
+                chain.Insert(0, target);
             }
             if (target is Animator animator)
             {
@@ -142,7 +144,8 @@ namespace UnityEngine
                     Type entryType = field.FieldType.GetGenericArguments()[0];
                     ConstructorInfo constructor = Array.Find(entryType.GetConstructors(), each => each.GetParameters().Length == 1 && typeof(Delegate).IsAssignableFrom(each.GetParameters()[0].ParameterType));
                     Type callback = constructor.GetParameters()[0].ParameterType;
-                    ((IList)field.GetValue(target)).Add(constructor.Invoke(new object[] { Delegate.CreateDelegate(callback, component, values) }));
+                    object receiver = chain.Find(each => each.GetType().GetMethod(values) != null);
+                    ((IList)field.GetValue(target)).Add(constructor.Invoke(new object[] { Delegate.CreateDelegate(callback, receiver, values) }));
                     return;
                 }
                 if (!typeof(Object).IsAssignableFrom(field.FieldType))
