@@ -101,12 +101,12 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview.
+    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written.
     [Fact]
     public void TheAvatarOpensTheLicenceOnTheGamersOverview()
     {
         GameSession.Start();
-        NewGamer("licensee");
+        var account = NewGamer("licensee");
         GameSession.EnterTown("licensee");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
@@ -114,6 +114,13 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null
             && licence.VentureLicenceTabOverviewContent.TxtName.text == "licensee"));
         Assert.Equal("30", licence.VentureLicenceTabOverviewContent.TxtLevel.text);
+        // A tap beside the slogan, once written, keeps it.
+        var overview = licence.VentureLicenceTabOverviewContent;
+        Assert.True(Player.RunUntil(() => UIEventListener.Get(overview.BtnChange).onClick != null));
+        overview.TxtDesc.value = "Up the tower";
+        Player.Press(overview);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Slogan == "Up the tower"));
+        Assert.Equal("Up the tower", account.Slogan);
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 

@@ -24,6 +24,7 @@ namespace GameServer
         public List<Guid> FriendPointsSent = new List<Guid>();
         // The guild this gamer is in (empty for none).
         public Guid GuildID;
+        public string Slogan = string.Empty;
     }
 
     // Another player as the social screens show it.

@@ -80,6 +80,12 @@ namespace GameServer
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
                     break;
+                case (int)GameRequestType.GamerChangeSlogan:
+                    session.Account.Slogan = Var(request, 1);
+                    Message slogan = Reply(GameLogType.GamerSloganChange);
+                    slogan.AddString(session.Account.Slogan);
+                    replies.Add(slogan);
+                    break;
                 case (int)GameRequestType.QueryMailList:
                     List<MailRecord> mails = session.Account.MailRecords.FindAll(m => Var(request, 1).Split(';').Contains(m.UniqueID.ToString()));
                     Message mailList = Reply(GameLogType.MailListQuery);
