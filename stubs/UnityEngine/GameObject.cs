@@ -307,9 +307,12 @@ namespace UnityEngine
             return live.FindAll(gameObject => !gameObject.destroyed && gameObject.activeInHierarchy && gameObject.tagValue == tag).ToArray();
         }
 
+        // A primitive is drawn: it comes with its renderer.
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
-            return new GameObject(type.ToString());
+            GameObject primitive = new GameObject(type.ToString());
+            primitive.AddComponent<MeshRenderer>();
+            return primitive;
         }
 
         internal override void DestroyNow()

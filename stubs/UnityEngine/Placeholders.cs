@@ -112,18 +112,19 @@ namespace UnityEngine
             return prefab;
         }
 
-        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
+        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value
+        // ("ListField=A;B": one child a name, no member set).
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
             FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
-            FieldInfo member = elementType.GetField(names[1], InstanceFields);
+            FieldInfo member = names.Length > 1 ? elementType.GetField(names[1], InstanceFields) : null;
             IList list = (IList)listField.GetValue(component);
             foreach (string value in entry.Split('=')[1].Split(';'))
             {
                 object element = PlaceholderChild(elementType, names[0] + value, prefab);
-                member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
+                member?.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
         }

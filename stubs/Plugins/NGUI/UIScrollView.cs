@@ -31,7 +31,8 @@ public class UIScrollView : MonoBehaviour
     public OnDragNotification onMomentumMove;
     public OnDragNotification onStoppedMoving;
     public Vector3 currentMomentum = Vector3.zero;
-    public UICenterOnChild centerOnChild;
+    // Set by the UICenterOnChild that recenters this view, not by the prefab.
+    [System.NonSerialized] public UICenterOnChild centerOnChild;
     /// <summary>Whether the content is larger than the view, as last worked out by _ShouldMove.</summary>
     public bool mShouldMove;
     /// <summary>The project's flag for views whose position is to be put back.</summary>
