@@ -1,5 +1,6 @@
 using System.Linq;
 using Destiny.Game;
+using UnityEngine;
 using Xunit;
 
 // J14: a copy's battle from the town: the battle scene loads, the heroes and the goblins fight it out on the frame
@@ -13,11 +14,22 @@ public class BattleTests
         GameSession.EnterTown();
         GameServer.Account account = GameSession.Server.State.Find("tester");
         int results = account.BattleResults.Count;
-        BattleMessageControl.GetInstance().SendBattleStart(FormationType.Copy, "1,2", 1, 0, 0, 0, 1, FormationType.Copy, 1);
+        UIManager.ShowCopyDetail(1);
+        Assert.True(Player.PressWired(UIManager.CopyDetailCtx.EnterBtn));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
+            && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         Assert.Equal(2, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Count);
         Assert.True(Player.RunUntil(() => account.BattleResults.Count > results, 60));
         Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        Assert.NotNull(exit.GetComponentInParent<BattleRewardBoardUI>());
+        UICamera.Notify(exit.gameObject, "OnPress", false);
         Assert.True(Player.RunUntil(Player.InTown));
     }
 }

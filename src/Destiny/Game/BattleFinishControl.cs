@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Destiny.Game
 {
     /// <summary>
-    /// The battle scene's part that ends the battle: it keeps the outcome in the battle's result
-    /// and sends the result once.
+    /// The battle scene's part that ends the battle: it keeps the outcome in the battle's result,
+    /// sends the result once and shows the result screen.
     /// </summary>
     public class BattleFinishControl : MonoBehaviour
     {
@@ -23,6 +23,8 @@ namespace Destiny.Game
             BattleCache cache = BattleCache.GetInstance();
             if (cache.battleResult != null && cache.battleResult.Status != BattleResultStatus.Draw) cache.battleResult.Status = status;
             if (!cache.HasSendBattleResult && GameControl.Instance != null) GameControl.Instance.ExitGameRequest();
+            // The result screen; its exit button leaves the battle.
+            AssetFactory.CreateUIFromCache(status == BattleResultStatus.Win ? ResourcesPath.WIN : ResourcesPath.LOSE, Vector3.zero, UIContainer.Instance.UIRoot.transform);
         }
     }
 }

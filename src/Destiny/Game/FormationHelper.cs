@@ -17,12 +17,12 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// The hero IDs of the formation, empty when none is saved.
+        /// The hero IDs of the formation's five places (0: empty), all empty when none is saved.
         /// </summary>
         public static List<int> GetFormationHeroList(LocalGamer gamer, FormationType type)
         {
             Formation formation = GetFormation(gamer, type);
-            return formation == null ? new List<int>() : formation.HeroList;
+            return formation == null ? new List<int> { 0, 0, 0, 0, 0 } : formation.HeroList;
         }
 
         /// <summary>
