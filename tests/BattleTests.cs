@@ -24,6 +24,10 @@ public class BattleTests
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         Assert.Equal(2, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Count);
+        // The goblins come on; the archer casts her skill on one.
+        MobController archer = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 2);
+        Assert.True(Player.RunUntil(() => archer.GetSkill().HistoryTargets.Count > 0));
+        Assert.Equal(FacadeCategoryEnum.Enemy, archer.GetSkill().HistoryTargets[0].Category);
         Assert.True(Player.RunUntil(() => account.BattleResults.Count > results, 60));
         Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
         BattleExitUI exit = null;

@@ -175,7 +175,8 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// A normal attack on the target in reach, once the attack interval has passed.
+        /// On the target in reach, once the attack interval has passed: the unit's skill when its
+        /// cooldown is over, else a normal attack.
         /// </summary>
         protected virtual void Attack()
         {
@@ -191,11 +192,21 @@ namespace Destiny.Game
             if (turn < nextAttackTurn) return;
             int speed = MobModel.GetAttribute(AttributeType.AttackSpeed);
             nextAttackTurn = turn + (speed > 0 ? TurnManager.TurnPerSeconds * 100 / speed : TurnManager.TurnPerSeconds);
+            BattleAbility skill = GetSkill();
+            if (skill != null && CheckCanCastSkill() && turn >= nextSkillTurn)
+            {
+                MobAbility mobAbility = MobSourceOriginal.AbilityList.Find(ability => ability.AbilityID == skill.AbilityID);
+                nextSkillTurn = turn + (int)(mobAbility.AbilityCD * TurnManager.TurnPerSeconds);
+                PlayAbilityAnimation(mobAbility.AnimateTypeToString);
+                CastAbilityInPosition(skill.AbilityID, new List<MobController> { target }, string.Empty);
+                return;
+            }
             if (animator != null) animator.Play("Attack", true, true);
             target.GetHurtDamage(MobModel.CastNormalAttack(), this);
         }
 
         private int nextAttackTurn;
+        private int nextSkillTurn;
 
         /// <summary>
         /// Within the unit's attack range of the target (the two bodies' radii added).
