@@ -122,6 +122,15 @@ namespace UnityEngine
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
             FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
+            // "Field.Member=A" on a field holding one object: that object's Member is A.
+            if (!(listField.GetValue(component) is IList))
+            {
+                object held = listField.GetValue(component);
+                FieldInfo heldMember = held.GetType().GetField(names[1], InstanceFields);
+                string heldValue = entry.Split('=')[1].Trim();
+                heldMember.SetValue(held, heldMember.FieldType.IsEnum ? Enum.Parse(heldMember.FieldType, heldValue) : Convert.ChangeType(heldValue, heldMember.FieldType));
+                return;
+            }
             Type elementType = listField.FieldType.GetGenericArguments()[0];
             FieldInfo member = elementType.GetField(names[1], InstanceFields);
             IList list = (IList)listField.GetValue(component);
