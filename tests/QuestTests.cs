@@ -56,4 +56,21 @@ public class QuestTests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Exists(quest => quest.SourceID == 102)));
         Assert.Contains(GameSession.Server.State.Find("questfollower").QuestData.ProgressList, quest => quest.SourceID == 102);
     }
+
+    // Achievements: the HUD's achievement button lists the main quests in progress and the main chain's finished ends.
+    [Fact]
+    public void TheAchievementWindowListsTheMainQuestsInProgressAndThoseDone()
+    {
+        EnterTownAs("achiever", account =>
+        {
+            account.QuestData.ProgressList.AddRange(new[] { Progress(101), Progress(301) });
+            account.QuestData.QuestHistory.Add(302);
+        });
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnAchievement.gameObject));
+        AchievmentWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<AchievmentWindow>()) != null
+            && window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Length == 2));
+        Assert.Equal(new[] { "Defeat the first boss", "Clear the first zone" },
+            window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Select(item => item.txtName.text));
+    }
 }
