@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Destiny.Game;
 using UnityEngine;
 using Xunit;
@@ -19,7 +20,12 @@ public class QuestTests
         setUp(account);
         GameSession.Server.State.Accounts.Add(account);
         GameSession.EnterTown(userName);
+        // From the second login of a run on, the town's first queries go out a frame each (DataListener.DelayToQuery):
+        // a logout before they are all out would send the rest on the closed connection.
+        Player.RunUntil(() => LocalCache.HasQueryData || (int)gamerNotifies.GetValue(UnityEngine.Object.FindObjectOfType<DataListener>()) < 2);
     }
+
+    static readonly FieldInfo gamerNotifies = typeof(DataListener).GetField("receiveGamerTimes", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public static QuestProgress Progress(int questID, params ProgressObjective[] objectives)
     {
@@ -49,5 +55,22 @@ public class QuestTests
         Assert.True(Player.PressWired(window.DetailContent.BtnAccept));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Exists(quest => quest.SourceID == 102)));
         Assert.Contains(GameSession.Server.State.Find("questfollower").QuestData.ProgressList, quest => quest.SourceID == 102);
+    }
+
+    // Achievements: the HUD's achievement button lists the main quests in progress and the main chain's finished ends.
+    [Fact]
+    public void TheAchievementWindowListsTheMainQuestsInProgressAndThoseDone()
+    {
+        EnterTownAs("achiever", account =>
+        {
+            account.QuestData.ProgressList.AddRange(new[] { Progress(101), Progress(301) });
+            account.QuestData.QuestHistory.Add(302);
+        });
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnAchievement.gameObject));
+        AchievmentWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<AchievmentWindow>()) != null
+            && window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Length == 2));
+        Assert.Equal(new[] { "Defeat the first boss", "Clear the first zone" },
+            window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Select(item => item.txtName.text));
     }
 }
