@@ -73,7 +73,7 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B,Field.Member=A,Button>Method,Field@Parent,Type.Member=A;B":
+        // Prefab path -> a third column "Field,List.Member=A;B,Field.Member=A,Button>Method,Field@Parent,+Type.Member=A;B":
         // reference fields the prefab leaves empty, lists it fills, a child's member it sets, clicks it binds, children it
         // nests, children carrying other components.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
