@@ -127,6 +127,15 @@ namespace UnityEngine
             {
                 owner = target;
                 FieldInfo step = target.GetType().GetField(names[i], InstanceFields);
+                if (step == null && target is Transform parent && i == names.Length - 2)
+                {
+                    // "Holder.Part.Member=A;B": the transform holds one child a value, carrying Part with its Member set.
+                    Type partType = FindType(names[i]);
+                    FieldInfo partMember = partType.GetField(names[i + 1], InstanceFields);
+                    foreach (string value in values.Split(';'))
+                        partMember.SetValue(PlaceholderChild(partType, names[i] + value, parent.gameObject), Convert.ChangeType(value, partMember.FieldType));
+                    return;
+                }
                 target = step != null ? step.GetValue(target) : ((Component)target).gameObject.GetComponent(FindType(names[i]));
                 chain.Insert(0, target);
             }
