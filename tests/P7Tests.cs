@@ -15,7 +15,7 @@ public class P7Tests
     {
         GameSession.Start();
         NewGamer("chatter");
-        GameSession.EnterTown("chatter");
+        EnterTown("chatter");
 
         Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnChat));
         ChatWindowController chat = null;
@@ -34,7 +34,7 @@ public class P7Tests
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
     {
-        GameSession.EnterTown("ranker");
+        EnterTown("ranker");
         // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
         RankCache.Instance.NeedQuery = true;
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
@@ -58,7 +58,7 @@ public class P7Tests
         var account = NewGamer("mailreader");
         account.MailRecords.Add(mail);
         account.Mails.Add(mail.UniqueID);
-        GameSession.EnterTown("mailreader");
+        EnterTown("mailreader");
 
         Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnMail.gameObject));
         MailWindow window = null;
@@ -78,7 +78,7 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
-    // J41: the HUD social button lists the gamer's friends from the server; a friend's gift button sends a friend point.
+    // J41: the HUD social button lists the gamer's friends from the server; friend points go to them, and a searched player is asked.
     [Fact]
     public void TheSocialButtonListsTheFriendsAndAFriendPointReachesTheServer()
     {
@@ -86,7 +86,7 @@ public class P7Tests
         var account = NewGamer("befriender");
         GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
         account.Friends.Add(aria.GamerID);
-        GameSession.EnterTown("befriender");
+        EnterTown("befriender");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
         SocialWindowController window = null;
@@ -98,6 +98,18 @@ public class P7Tests
         Assert.True(Player.PressWired(window.FriendListContent.BtnAutoSendGift));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.SendGiftList.Contains(aria.GamerID)));
         Assert.Equal(new[] { aria.GamerID }, account.FriendPointsSent);
+
+        // The search tab finds another player by the code and asks it to be a friend.
+        GameServer.OtherGamer bram = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Bram");
+        Assert.True(Player.PressWired(window.TabOuter.GetChild(1).gameObject));
+        SearchFriendContent search = window.SearchFriendContent;
+        search.TargetCodeInput.value = bram.GamerID.ToString().Substring(0, 8);
+        Assert.True(Player.PressWired(search.SearchFriendBtn.gameObject));
+        FriendItem found = null;
+        Assert.True(Player.RunUntil(() => (found = search.gridOuter.GetComponentsInChildren<FriendItem>().FirstOrDefault(each => each.GamerID == bram.GamerID.ToString())) != null));
+        Assert.True(Player.PressWired(found.ApplyBtn.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.SendAddFriendList.Contains(bram.GamerID.ToString())));
+        Assert.Equal(new[] { bram.GamerID }, account.FriendApplications);
         WindowManager.CloseWindow(WindowType.Social);
     }
 
@@ -107,7 +119,7 @@ public class P7Tests
     {
         GameSession.Start();
         var account = NewGamer("licensee");
-        GameSession.EnterTown("licensee");
+        EnterTown("licensee");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
         VentureLicenceController licence = null;
@@ -130,7 +142,7 @@ public class P7Tests
     {
         GameSession.Start();
         var account = NewGamer("founder");
-        GameSession.EnterTown("founder");
+        EnterTown("founder");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
         AssociationWindow window = null;
@@ -149,6 +161,14 @@ public class P7Tests
     static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));
+    }
+
+    // The town reached, and its queries of the login over (a query sent after the test logs out would start a
+    // reconnect that outlasts the test); the first login of a run sends none of them.
+    static void EnterTown(string userName)
+    {
+        GameSession.EnterTown(userName);
+        Player.RunUntil(() => LocalCache.HasQueryData, 5f);
     }
 
     // A gamer of its own in the server's state, before its first login.

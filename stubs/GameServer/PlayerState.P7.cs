@@ -22,6 +22,8 @@ namespace GameServer
         // The other players who are this gamer's friends, and those it sent friend points to today.
         public List<Guid> Friends = new List<Guid>();
         public List<Guid> FriendPointsSent = new List<Guid>();
+        // The other players this gamer asked to be friends.
+        public List<Guid> FriendApplications = new List<Guid>();
         // The guild this gamer is in (empty for none).
         public Guid GuildID;
         public string Slogan = string.Empty;

@@ -11,7 +11,8 @@ namespace GameServer
     {
         partial void HandleP7(Session session, RequestData request, List<Message> replies)
         {
-            if (session.Account == null)
+            // A gamer not yet created has no place among the others.
+            if (session.Account == null || session.Account.GamerID == string.Empty)
                 return;
             switch (request.Type)
             {
@@ -49,6 +50,23 @@ namespace GameServer
                     friends.AddInt(0);
                     friends.AddInt(0);
                     replies.Add(friends);
+                    break;
+                case (int)GameRequestType.SocialFriendSearch:
+                    // By the code the friend list shows each gamer (its id's first eight letters).
+                    Message found = Reply(GameLogType.SocialFriendSearch);
+                    found.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => Var(request, 1).Length > 0 && g.GamerID.ToString().StartsWith(Var(request, 1)))
+                        .Select(SocialGamer).ToList()));
+                    replies.Add(found);
+                    break;
+                case (int)GameRequestType.SocialFriendAdd:
+                    Guid applied = Guid.Parse(Var(request, 1));
+                    if (!session.Account.FriendApplications.Contains(applied))
+                        session.Account.FriendApplications.Add(applied);
+                    Message apply = Reply(GameLogType.SocialFriendAdd);
+                    apply.AddBool(true);
+                    apply.AddString(Var(request, 1));
+                    apply.AddBool(false);
+                    replies.Add(apply);
                     break;
                 case (int)GameRequestType.SendFriendPoint:
                 case (int)GameRequestType.SendAllFriendPoint:
