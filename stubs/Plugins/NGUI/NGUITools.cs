@@ -120,8 +120,9 @@ public static class NGUITools
     {
         for (Transform each = go != null ? go.transform : null; each != null; each = each.parent)
         {
-            T found = each.GetComponent<T>();
-            if (found != null) return found;
+            // Only what the objects hold: GetComponent on a placeholder would add one (a scroll view on the item itself).
+            T[] found = each.GetComponents<T>();
+            if (found.Length > 0) return found[0];
         }
         return null;
     }
