@@ -69,7 +69,7 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B": reference fields the prefab leaves empty, lists it fills.
+        // Prefab path -> a third column "Field,List.Member=A;B" (or "List=A;B"): reference fields the prefab leaves empty, lists it fills.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -110,18 +110,20 @@ namespace UnityEngine
             return prefab;
         }
 
-        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value.
+        // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value
+        // ("ListField=A;B": children only, named after the values).
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
             FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
-            FieldInfo member = elementType.GetField(names[1], InstanceFields);
+            FieldInfo member = names.Length > 1 ? elementType.GetField(names[1], InstanceFields) : null;
             IList list = (IList)listField.GetValue(component);
             foreach (string value in entry.Split('=')[1].Split(';'))
             {
                 object element = PlaceholderChild(elementType, names[0] + value, prefab);
-                member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
+                if (member != null)
+                    member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
         }
