@@ -16,6 +16,8 @@ namespace GameServer
         public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
         // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (31: the CD-key exchange is open).
         public List<int> GlobalVar = new List<int>();
+        // Its texts, in the positions GlobalVarInfo reads (0: the sign-in windows of the day, "start_end" in minutes).
+        public List<string> GlobalVarText = new List<string>();
         // Gamer ID -> the operation log the client last uploaded (it sends all it holds).
         public Dictionary<string, List<ClientLogData>> OperationLog = new Dictionary<string, List<ClientLogData>>();
 

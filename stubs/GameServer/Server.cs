@@ -336,6 +336,7 @@ namespace GameServer
         {
             Message message = Reply(GameLogType.GlobalVar);
             foreach (int value in State.GlobalVar) message.AddInt(value);
+            foreach (string value in State.GlobalVarText) message.AddString(value);
             return message;
         }
 

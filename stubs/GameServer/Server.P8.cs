@@ -1,0 +1,70 @@
+// Part P8's requests: sign-in, shops, lottery, recharge and VIP, activities.
+using System;
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP8(Session session, RequestData request, List<Message> replies)
+        {
+            Account account = session.Account;
+            if (account == null)
+                return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.QuerySign:
+                    // A week of days from today; their rewards are the client's defaults.
+                    var days = new List<DailySignReward>();
+                    for (int i = 0; i < 7; i++)
+                    {
+                        DateTime day = DateTime.Today.AddDays(i);
+                        days.Add(new DailySignReward { Year = day.Year, Month = day.Month, Day = day.Day });
+                    }
+                    Message query = Reply(GameLogType.GamerSignQuery);
+                    query.AddObj(days);
+                    replies.Add(query);
+                    break;
+                case (int)GameRequestType.Sign:
+                    int index = SignWindow(DateTime.Now);
+                    if (index < 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.SignTimeInvalid));
+                        break;
+                    }
+                    if (account.SignData.SignIndexList.Contains(index))
+                    {
+                        replies.Add(Fail(GameExceptionType.SignInCD));
+                        break;
+                    }
+                    account.SignData.SignIndexList.Add(index);
+                    account.SignData.DailySignRewardTimes++;
+                    account.SignData.MonthlySignTimes++;
+                    account.SignData.LastSignTime = DateTime.Now;
+                    Message signed = Reply(GameLogType.GamerSign);
+                    signed.AddInt(account.SignData.DailySignRewardTimes);
+                    signed.AddInt(account.SignData.MonthlySignTimes);
+                    signed.AddInt(index);
+                    signed.AddDateTime(account.SignData.LastSignTime);
+                    replies.Add(signed);
+                    break;
+            }
+        }
+
+        // The sign-in window of the day (the settings' "start_end;..." in minutes) that holds this time; -1 if none.
+        int SignWindow(DateTime time)
+        {
+            string[] windows = State.GlobalVarText.Count > 0 ? State.GlobalVarText[0].Split(';') : new string[0];
+            double minute = time.TimeOfDay.TotalMinutes;
+            for (int i = 0; i < windows.Length; i++)
+            {
+                string[] range = windows[i].Split('_');
+                if (minute >= int.Parse(range[0]) && minute < int.Parse(range[1]))
+                    return i;
+            }
+            return -1;
+        }
+    }
+}

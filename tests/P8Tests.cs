@@ -1,0 +1,34 @@
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// Part P8 from the town: sign-in, recharge and VIP, shops, activities.
+[Collection("Engine")]
+public class P8Tests
+{
+    const string Name = "shopper";
+
+    static GameServer.Account Account
+    {
+        get { return GameSession.Server.State.Find(Name); }
+    }
+
+    // J56: the left column's sign button opens the sign window, which queries the week and signs the window of now.
+    [Fact]
+    public void SignsTheWindowOfNow()
+    {
+        GameSession.EnterTown(Name);
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
+        var window = Object.FindObjectOfType<SignWindowController>();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
+        Assert.True(window.BtnSign.GetComponent<ButtonBase>().GetEnable);
+
+        Assert.True(Player.PressWired(window.BtnSign));
+        Assert.True(Player.RunUntil(() => !window.BtnSign.GetComponent<ButtonBase>().GetEnable));
+        int index = Account.SignData.SignIndexList.Single();
+        Assert.Equal(Vector3.one, window.ListRewardIcon[index].transSigned.localScale);
+        Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
+        WindowManager.CloseWindow(WindowType.Sign);
+    }
+}
