@@ -31,4 +31,23 @@ public class P8Tests
         Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
         WindowManager.CloseWindow(WindowType.Sign);
     }
+
+    // J55: the top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the
+    // platform never pays, so the gamer's RMB stays as it was.
+    [Fact]
+    public void RechargeEndsUnpaid()
+    {
+        GameSession.EnterTown(Name);
+        int rmb = LocalCache.Gamer.RMB;
+        GameValueSprite counter = WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.RMB);
+        Assert.True(Player.PressWired(counter.transform.Find("Button_Add").gameObject));
+        var shop = Object.FindObjectOfType<RechargeContent>();
+        Assert.Equal("6", shop.listCacheItem[0].txtRMB.text);
+        Assert.Equal("30", shop.listCacheItem[1].txtRMB.text);
+
+        Assert.True(Player.PressWired(shop.listCacheItem[1].gameObject));
+        Assert.True(Player.RunUntil(() => Account.UnpaidOrders.Count == 1));
+        Assert.Equal(2, Account.UnpaidOrders.Values.Single());
+        Assert.Equal(rmb, LocalCache.Gamer.RMB);
+    }
 }

@@ -1,4 +1,4 @@
-// Part P8's player state: sign-in.
+// Part P8's player state: sign-in, recharge orders.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -8,5 +8,7 @@ namespace GameServer
     {
         // Today's signed windows and the month's count.
         public GamerSignData SignData = new GamerSignData();
+        // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID).
+        public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
     }
 }

@@ -50,6 +50,15 @@ namespace GameServer
                     signed.AddDateTime(account.SignData.LastSignTime);
                     replies.Add(signed);
                     break;
+                case (int)GameRequestType.BuyRMB:
+                    // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
+                    string order = Guid.NewGuid().ToString("N");
+                    account.UnpaidOrders[order] = int.Parse(Var(request, 1));
+                    Message created = Reply(GameLogType.PaymentCreated);
+                    created.AddString(order);
+                    created.AddString(Var(request, 1));
+                    replies.Add(created);
+                    break;
             }
         }
 
