@@ -50,4 +50,19 @@ public class P8Tests
         Assert.Equal(2, Account.UnpaidOrders.Values.Single());
         Assert.Equal(rmb, LocalCache.Gamer.RMB);
     }
+
+    // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
+    // and a gamer without a card sees it unbought.
+    [Fact]
+    public void ActivityHallShowsTheMonthCard()
+    {
+        GameSession.EnterTown(Name);
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Assert.True(hall.dicCacheTab[(int)ActivityTabType.VIPCard].Checked);
+        var card = Object.FindObjectOfType<VIPCardTab>();
+        Assert.True(card.txtUnBought.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
 }
