@@ -65,4 +65,18 @@ public class P8Tests
         Assert.True(card.txtUnBought.gameObject.activeSelf);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
+
+    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff.
+    [Fact]
+    public void DailyActivityShowsTheDayBuff()
+    {
+        GameSession.EnterTown(Name);
+        Account.DailyActivity.DailyActivityID = 1;
+        Account.DailyActivity.BuffLevel = 1;
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnDailyQuest.gameObject));
+        var window = Object.FindObjectOfType<DailyActivityWindow>();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.DailyActivityData.DailyActivityID == 1));
+        Assert.EndsWith("Refine cost -10%", window.txtExtraBuff.text);
+        WindowManager.CloseWindow(WindowType.QuestDaily);
+    }
 }

@@ -1,4 +1,4 @@
-// Part P8's player state: sign-in, recharge orders.
+// Part P8's player state: sign-in, recharge orders, the daily activity.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -10,5 +10,7 @@ namespace GameServer
         public GamerSignData SignData = new GamerSignData();
         // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID).
         public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
+        // Today's activity (DailyActivitySource), its quests' progress and buff.
+        public GamerDailyActivityData DailyActivity = new GamerDailyActivityData();
     }
 }

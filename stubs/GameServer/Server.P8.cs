@@ -59,6 +59,11 @@ namespace GameServer
                     created.AddString(Var(request, 1));
                     replies.Add(created);
                     break;
+                case (int)GameRequestType.QueryDailyActivity:
+                    Message daily = Reply(GameLogType.DailyActivityQuery);
+                    daily.AddObj(account.DailyActivity);
+                    replies.Add(daily);
+                    break;
             }
         }
 
