@@ -69,7 +69,8 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B" (or "List=A;B"): reference fields the prefab leaves empty, lists it fills.
+        // Prefab path -> a third column "Field,List.Member=A;B,Button>Handler" (or "List=A;B"): reference fields the prefab
+        // leaves empty, lists it fills, buttons it binds to a handler.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -99,7 +100,9 @@ namespace UnityEngine
                 {
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
-                        if (entry.Contains('='))
+                        if (entry.Contains('>'))
+                            Bind(prefab, component, entry);
+                        else if (entry.Contains('='))
                             AddListElements(prefab, component, entry);
                         else
                             LeaveEmpty(component, entry.Trim());
@@ -128,6 +131,15 @@ namespace UnityEngine
             }
         }
 
+        // "Button>Handler": the prefab's child button calls the component's Handler(GameObject) when clicked.
+        static void Bind(GameObject prefab, Component component, string entry)
+        {
+            string[] names = entry.Split('>');
+            var binding = (ClickBinding)PlaceholderChild(typeof(ClickBinding), names[0].Trim(), prefab);
+            binding.target = component;
+            binding.handler = names[1].Trim();
+        }
+
         // The placeholder child filled in for the field goes: the prefab has nothing there.
         static void LeaveEmpty(Component component, string fieldName)
         {
@@ -147,6 +159,18 @@ namespace UnityEngine
                     return type;
             }
             return null;
+        }
+    }
+
+    // A prefab's button bound to a handler of its component (Prefabs.txt "Button>Handler"), as the prefab file binds it.
+    public class ClickBinding : MonoBehaviour
+    {
+        public Component target;
+        public string handler;
+
+        void OnClick()
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { gameObject });
         }
     }
 }
