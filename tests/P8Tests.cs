@@ -33,7 +33,7 @@ public class P8Tests
     }
 
     // J55: the top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the
-    // platform never pays, so the gamer's RMB stays as it was.
+    // platform never pays, so the gamer's RMB stays as it was. The VIP packs show, too dear for a gamer without RMB.
     [Fact]
     public void RechargeEndsUnpaid()
     {
@@ -49,6 +49,15 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => Account.UnpaidOrders.Count == 1));
         Assert.Equal(2, Account.UnpaidOrders.Values.Single());
         Assert.Equal(rmb, LocalCache.Gamer.RMB);
+
+        // The shop's VIP detail button opens the VIP welfare window on the packs of the gamer's level.
+        Player.Press(shop.transform.Find("BtnVIPDetail"));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.VIP)));
+        var welfare = Object.FindObjectOfType<VIPWelfareContent>();
+        Assert.Equal("100", welfare.LeftContent.TxtOncePrice.text);
+        Assert.Equal("20", welfare.RightContent.TxtDailyPrice.text);
+        Assert.False(welfare.LeftContent.BtnOnceBuy.GetComponent<ButtonBase>().GetEnable);
+        WindowManager.CloseWindow(WindowType.VIP);
     }
 
     // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
