@@ -88,4 +88,24 @@ public class P8Tests
         Assert.EndsWith("Refine cost -10%", window.txtExtraBuff.text);
         WindowManager.CloseWindow(WindowType.QuestDaily);
     }
+
+    // With recharge closed in the settings, the RMB "+" says so and opens no shop.
+    [Fact]
+    public void ClosedRechargeOpensNoShop()
+    {
+        GameSession.EnterTown(Name);
+        GlobalVar.IsChargeOpen = 0;
+        try
+        {
+            Object.FindObjectOfType<RechargeContent>()?.SetGOActive(false);
+            GameValueSprite counter = WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.RMB);
+            Assert.True(Player.PressWired(counter.transform.Find("Button_Add").gameObject));
+            Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<FixedMessage>().Any(m => m.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains("Msg_ChargeSystemNotOpen"))));
+            Assert.Null(Object.FindObjectOfType<RechargeContent>());
+        }
+        finally
+        {
+            GlobalVar.IsChargeOpen = 1;
+        }
+    }
 }
