@@ -14,11 +14,26 @@ public class P8Tests
         get { return GameSession.Server.State.Find(Name); }
     }
 
+    // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
+    // open, the sign-in windows) whatever server the last test's login met.
+    static void EnterTown()
+    {
+        GameSession.Start();
+        if (GameSession.Server.State.Find(Name) == null)
+        {
+            GameServer.Account account = GameSession.Server.State.Register(Name, "secret");
+            account.GamerID = System.Guid.NewGuid().ToString();
+            account.GamerName = Name;
+            account.HasCreated = true;
+        }
+        GameSession.EnterTown(Name);
+    }
+
     // J56: the left column's sign button opens the sign window, which queries the week and signs the window of now.
     [Fact]
     public void SignsTheWindowOfNow()
     {
-        GameSession.EnterTown(Name);
+        EnterTown();
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
         var window = Object.FindObjectOfType<SignWindowController>();
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
@@ -37,7 +52,7 @@ public class P8Tests
     [Fact]
     public void RechargeEndsUnpaid()
     {
-        GameSession.EnterTown(Name);
+        EnterTown();
         int rmb = LocalCache.Gamer.RMB;
         GameValueSprite counter = WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.RMB);
         Assert.True(Player.PressWired(counter.transform.Find("Button_Add").gameObject));
@@ -65,7 +80,7 @@ public class P8Tests
     [Fact]
     public void ActivityHallShowsTheMonthCard()
     {
-        GameSession.EnterTown(Name);
+        EnterTown();
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
         var hall = Object.FindObjectOfType<ActivityHallContent>();
@@ -79,7 +94,7 @@ public class P8Tests
     [Fact]
     public void DailyActivityShowsTheDayBuff()
     {
-        GameSession.EnterTown(Name);
+        EnterTown();
         Account.DailyActivity.DailyActivityID = 1;
         Account.DailyActivity.BuffLevel = 1;
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnDailyQuest.gameObject));
@@ -93,7 +108,7 @@ public class P8Tests
     [Fact]
     public void ClosedRechargeOpensNoShop()
     {
-        GameSession.EnterTown(Name);
+        EnterTown();
         GlobalVar.IsChargeOpen = 0;
         try
         {
