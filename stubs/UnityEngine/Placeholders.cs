@@ -114,17 +114,21 @@ namespace UnityEngine
         }
 
         // "ListField.Member=A;B": the prefab's list holds one placeholder child a value, its Member set to that value
-        // ("ListField=A;B": children only, named after the values).
+        // ("ListField=A;B": children only, named after the values; "Field/ListField...": the list of the component in Field).
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
-            string[] names = entry.Split('=')[0].Trim().Split('.');
+            // "Field/List...": the list of the component that the prefab's Field holds.
+            string[] path = entry.Split('=')[0].Trim().Split('/');
+            for (int i = 0; i < path.Length - 1; i++)
+                component = (Component)component.GetType().GetField(path[i], InstanceFields).GetValue(component);
+            string[] names = path[path.Length - 1].Split('.');
             FieldInfo listField = component.GetType().GetField(names[0], InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
             FieldInfo member = names.Length > 1 ? elementType.GetField(names[1], InstanceFields) : null;
             IList list = (IList)listField.GetValue(component);
             foreach (string value in entry.Split('=')[1].Split(';'))
             {
-                object element = PlaceholderChild(elementType, names[0] + value, prefab);
+                object element = PlaceholderChild(elementType, names[0] + value, component.gameObject);
                 if (member != null)
                     member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
