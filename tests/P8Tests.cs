@@ -123,4 +123,22 @@ public class P8Tests
             GlobalVar.IsChargeOpen = 1;
         }
     }
+
+    // J55: the left column's first-charge button shows the first-charge reward; a gamer who never charged is offered
+    // the recharge shop instead of the reward.
+    [Fact]
+    public void FirstChargeLeadsToTheShop()
+    {
+        EnterTown();
+        Object.FindObjectOfType<RechargeContent>()?.SetGOActive(false);
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnFirstCharge.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.FirstCharge)));
+        var first = Object.FindObjectOfType<RechargeFirstContent>();
+        Assert.Equal("6", first.TxtRelationRMB.text);
+        Assert.False(first.BtnGetReward.activeSelf);
+
+        Assert.True(Player.PressWired(first.BtnRecharge));
+        Assert.NotNull(Object.FindObjectOfType<RechargeContent>());
+        WindowManager.CloseWindow(WindowType.FirstCharge);
+    }
 }
