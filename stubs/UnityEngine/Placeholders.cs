@@ -245,12 +245,14 @@ namespace UnityEngine
             }
         }
 
-        // "Field>Method": a click on the object the field holds calls the component's Method, through the UIButton's
+        // "Field>Method": a click on the object the field holds (or on a child of that name, where no field is) calls the
+        // component's Method, through the UIButton's
         // onClick the prefab gives it.
         static void BindClick(Component component, string entry)
         {
             string[] names = entry.Split('>');
-            object held = component.GetType().GetField(names[0].Trim(), InstanceFields).GetValue(component);
+            FieldInfo field = component.GetType().GetField(names[0].Trim(), InstanceFields);
+            object held = field != null ? field.GetValue(component) : PlaceholderChild(typeof(GameObject), names[0].Trim(), component.gameObject);
             GameObject target = held is Component part ? part.gameObject : (GameObject)held;
             Component button = target.GetComponent(FindType("UIButton"));
             IList onClick = (IList)button.GetType().GetField("onClick").GetValue(button);
@@ -288,6 +290,18 @@ namespace UnityEngine
                     return type;
             }
             return null;
+        }
+    }
+
+    // A prefab's button bound to a handler of its component (Prefabs.txt "Button>Handler"), as the prefab file binds it.
+    public class ClickBinding : MonoBehaviour
+    {
+        public Component target;
+        public string handler;
+
+        void OnClick()
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { gameObject });
         }
     }
 }

@@ -1,0 +1,16 @@
+// Part P8's player state: sign-in, recharge orders, the daily activity.
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        // Today's signed windows and the month's count.
+        public GamerSignData SignData = new GamerSignData();
+        // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID).
+        public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
+        // Today's activity (DailyActivitySource), its quests' progress and buff.
+        public GamerDailyActivityData DailyActivity = new GamerDailyActivityData();
+    }
+}

@@ -1,0 +1,144 @@
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// Part P8 from the town: sign-in, recharge and VIP, shops, activities.
+[Collection("Engine")]
+public class P8Tests
+{
+    const string Name = "shopper";
+
+    static GameServer.Account Account
+    {
+        get { return GameSession.Server.State.Find(Name); }
+    }
+
+    // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
+    // open, the sign-in windows) whatever server the last test's login met.
+    static void EnterTown()
+    {
+        GameSession.Start();
+        if (GameSession.Server.State.Find(Name) == null)
+        {
+            GameServer.Account account = GameSession.Server.State.Register(Name, "secret");
+            account.GamerID = System.Guid.NewGuid().ToString();
+            account.GamerName = Name;
+            account.HasCreated = true;
+        }
+        GameSession.EnterTown(Name);
+    }
+
+    // J56: the left column's sign button opens the sign window, which queries the week and signs the window of now.
+    [Fact]
+    public void SignsTheWindowOfNow()
+    {
+        EnterTown();
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
+        var window = Object.FindObjectOfType<SignWindowController>();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
+        Assert.True(window.BtnSign.GetComponent<ButtonBase>().GetEnable);
+
+        Assert.True(Player.PressWired(window.BtnSign));
+        Assert.True(Player.RunUntil(() => !window.BtnSign.GetComponent<ButtonBase>().GetEnable));
+        int index = Account.SignData.SignIndexList.Single();
+        Assert.Equal(Vector3.one, window.ListRewardIcon[index].transSigned.localScale);
+        Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
+        WindowManager.CloseWindow(WindowType.Sign);
+    }
+
+    // J55: the top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the
+    // platform never pays, so the gamer's RMB stays as it was. The VIP packs show, too dear for a gamer without RMB.
+    [Fact]
+    public void RechargeEndsUnpaid()
+    {
+        EnterTown();
+        int rmb = LocalCache.Gamer.RMB;
+        GameValueSprite counter = WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.RMB);
+        Assert.True(Player.PressWired(counter.transform.Find("Button_Add").gameObject));
+        var shop = Object.FindObjectOfType<RechargeContent>();
+        Assert.Equal("6", shop.listCacheItem[0].txtRMB.text);
+        Assert.Equal("30", shop.listCacheItem[1].txtRMB.text);
+
+        Assert.True(Player.PressWired(shop.listCacheItem[1].gameObject));
+        Assert.True(Player.RunUntil(() => Account.UnpaidOrders.Count == 1));
+        Assert.Equal(2, Account.UnpaidOrders.Values.Single());
+        Assert.Equal(rmb, LocalCache.Gamer.RMB);
+
+        // The shop's VIP detail button opens the VIP welfare window on the packs of the gamer's level.
+        Player.Press(shop.transform.Find("BtnVIPDetail"));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.VIP)));
+        var welfare = Object.FindObjectOfType<VIPWelfareContent>();
+        Assert.Equal("100", welfare.LeftContent.TxtOncePrice.text);
+        Assert.Equal("20", welfare.RightContent.TxtDailyPrice.text);
+        Assert.False(welfare.LeftContent.BtnOnceBuy.GetComponent<ButtonBase>().GetEnable);
+        WindowManager.CloseWindow(WindowType.VIP);
+    }
+
+    // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
+    // and a gamer without a card sees it unbought.
+    [Fact]
+    public void ActivityHallShowsTheMonthCard()
+    {
+        EnterTown();
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Assert.True(hall.dicCacheTab[(int)ActivityTabType.VIPCard].Checked);
+        var card = Object.FindObjectOfType<VIPCardTab>();
+        Assert.True(card.txtUnBought.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
+    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff.
+    [Fact]
+    public void DailyActivityShowsTheDayBuff()
+    {
+        EnterTown();
+        Account.DailyActivity.DailyActivityID = 1;
+        Account.DailyActivity.BuffLevel = 1;
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnDailyQuest.gameObject));
+        var window = Object.FindObjectOfType<DailyActivityWindow>();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.DailyActivityData.DailyActivityID == 1));
+        Assert.EndsWith("Refine cost -10%", window.txtExtraBuff.text);
+        WindowManager.CloseWindow(WindowType.QuestDaily);
+    }
+
+    // With recharge closed in the settings, the RMB "+" says so and opens no shop.
+    [Fact]
+    public void ClosedRechargeOpensNoShop()
+    {
+        EnterTown();
+        GlobalVar.IsChargeOpen = 0;
+        try
+        {
+            Object.FindObjectOfType<RechargeContent>()?.SetGOActive(false);
+            GameValueSprite counter = WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.RMB);
+            Assert.True(Player.PressWired(counter.transform.Find("Button_Add").gameObject));
+            Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<FixedMessage>().Any(m => m.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains("Msg_ChargeSystemNotOpen"))));
+            Assert.Null(Object.FindObjectOfType<RechargeContent>());
+        }
+        finally
+        {
+            GlobalVar.IsChargeOpen = 1;
+        }
+    }
+
+    // J55: the left column's first-charge button shows the first-charge reward; a gamer who never charged is offered
+    // the recharge shop instead of the reward.
+    [Fact]
+    public void FirstChargeLeadsToTheShop()
+    {
+        EnterTown();
+        Object.FindObjectOfType<RechargeContent>()?.SetGOActive(false);
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnFirstCharge.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.FirstCharge)));
+        var first = Object.FindObjectOfType<RechargeFirstContent>();
+        Assert.Equal("6", first.TxtRelationRMB.text);
+        Assert.False(first.BtnGetReward.activeSelf);
+
+        Assert.True(Player.PressWired(first.BtnRecharge));
+        Assert.NotNull(Object.FindObjectOfType<RechargeContent>());
+        WindowManager.CloseWindow(WindowType.FirstCharge);
+    }
+}
