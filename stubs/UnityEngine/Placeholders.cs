@@ -292,16 +292,4 @@ namespace UnityEngine
             return null;
         }
     }
-
-    // A prefab's button bound to a handler of its component (Prefabs.txt "Button>Handler"), as the prefab file binds it.
-    public class ClickBinding : MonoBehaviour
-    {
-        public Component target;
-        public string handler;
-
-        void OnClick()
-        {
-            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { gameObject });
-        }
-    }
 }
