@@ -6,8 +6,7 @@ namespace GameServer
 {
     public partial class Account
     {
-        // Today's signed windows and the month's count.
-        public GamerSignData SignData = new GamerSignData();
+        // Today's signed windows and the month's count are SignData (PlayerState.P2.cs), which the login sends.
         // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID).
         public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
         // Today's activity (DailyActivitySource), its quests' progress and buff.
