@@ -19,6 +19,11 @@ public class BattleTests
         FormationWindow formation = null;
         Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
             && formation.heroListCtx.HeroItemClickEvent != null));
+        // No hero placed: the start is refused and says why.
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        FixedMessage message = Object.FindObjectOfType<FixedMessage>();
+        Assert.Equal(TranslationHelper.GetClientText("FormationNoPeople"), message.transform.Find("UIRoot/Content").GetComponent<UILabel>().text);
+        Assert.Null(account.Battle);
         foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
             Assert.True(Player.PressWired(hero.gameObject));
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
