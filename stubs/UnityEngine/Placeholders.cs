@@ -69,7 +69,8 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B": reference fields the prefab leaves empty, lists it fills.
+        // Prefab path -> a third column "Field,List.Member=A;B,Button>Handler": reference fields the prefab leaves empty,
+        // lists it fills, buttons it binds to a handler of its script.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -101,6 +102,8 @@ namespace UnityEngine
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
                         if (entry.Contains('='))
                             AddListElements(prefab, component, entry);
+                        else if (entry.Contains('>'))
+                            BindClick(component, entry);
                         else
                             LeaveEmpty(component, entry.Trim());
                 }
@@ -124,6 +127,17 @@ namespace UnityEngine
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
+        }
+
+        // "Button>Handler": a click on the placeholder child of the field Button calls the script's Handler.
+        static void BindClick(Component component, string entry)
+        {
+            string[] names = entry.Split('>');
+            Object button = (Object)component.GetType().GetField(names[0].Trim(), InstanceFields).GetValue(component);
+            GameObject child = button as GameObject ?? ((Component)button).gameObject;
+            PrefabClickBinding binding = child.AddComponent<PrefabClickBinding>();
+            binding.target = (MonoBehaviour)component;
+            binding.handler = names[1].Trim();
         }
 
         // The placeholder child filled in for the field goes: the prefab has nothing there.
