@@ -1,0 +1,55 @@
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// J10: the town's HUD, its top bar and bottom bar buttons each opening their window, the avatar (a button the
+// prefab binds) opening the venture licence, the board switch showing the extra buttons, and a locked system's
+// button kept hidden.
+[Collection("Engine")]
+public class HudTests
+{
+    [Fact]
+    public void HudButtonsOpenTheirWindows()
+    {
+        GameSession.EnterTown("hudwalker");
+        SystemButtonContent bottom = WindowManager.BottomButtonContent;
+        GamerInfoContent top = WindowManager.GamerInfoContent;
+        Opens(bottom.BtnPackage, WindowType.Package);
+        Opens(bottom.BtnFight, WindowType.FightWindow);
+        Opens(bottom.BtnGod, WindowType.Pet);
+        Opens(bottom.BtnSocial, WindowType.Social);
+        Opens(bottom.BtnRank, WindowType.Rank);
+        Opens(bottom.BtnAchievement, WindowType.Achievement);
+        Opens(bottom.btnMoJing, WindowType.MoJingManager);
+        Opens(bottom.BtnBoat, WindowType.Worldmap);
+        Opens(bottom.BtnGuild, WindowType.Association);
+        Opens(bottom.BtnWiki, WindowType.Wiki);
+        Opens(top.BtnQuest, WindowType.Quest);
+        Opens(top.BtnMiJing, WindowType.SecretLand);
+        Opens(top.btnWanted, WindowType.WantedList);
+        Opens(top.BtnDailyQuest, WindowType.QuestDaily);
+
+        Player.Press(top.AvtarSprite);
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.VentureLicence)));
+        WindowManager.CloseAllWindow();
+
+        Assert.False(bottom.ExtraShow);
+        Player.Press(bottom.BtnSwithArrow);
+        Assert.True(bottom.ExtraShow);
+        Assert.True(bottom.systemBoard.gameObject.activeSelf);
+        Assert.Equal(-1f, bottom.BtnSwithArrow.localScale.y);
+
+        // The ranking game stays locked while the server has no cross-server play.
+        Assert.False(top.btnRankingGame.gameObject.activeSelf);
+    }
+
+    // The button opens its window (the only one open); a second press closes it again.
+    static void Opens(Component button, WindowType type)
+    {
+        Assert.True(Player.PressWired(button.gameObject), type.ToString());
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(type)), type.ToString());
+        Assert.Single(WindowManager.listOpenedWindows);
+        WindowManager.CloseAllWindow();
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(type)), type.ToString());
+    }
+}
