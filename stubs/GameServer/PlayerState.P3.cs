@@ -1,0 +1,11 @@
+// Part P3's player state: the systems that have something new for the gamer.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        // The systems whose red point is lit.
+        public List<RedPointSystemType> RedPoints = new List<RedPointSystemType>();
+    }
+}

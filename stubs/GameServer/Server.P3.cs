@@ -1,0 +1,27 @@
+// Part P3's requests: the red points the HUD lights.
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP3(Session session, RequestData request, List<Message> replies)
+        {
+            if (session.Account == null)
+                return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.QueryRedPoint:
+                    // One flag a system, in the order CoreDispatcher.GamerRedPointQuery reads, then the unread mails.
+                    Message points = Reply(GameLogType.GamerRedPointQuery);
+                    for (int system = (int)RedPointSystemType.Canteen; system <= (int)RedPointSystemType.Technology; system++)
+                        points.AddBool(session.Account.RedPoints.Contains((RedPointSystemType)system));
+                    points.AddInt(session.Account.Mails.Count);
+                    replies.Add(points);
+                    break;
+            }
+        }
+    }
+}
