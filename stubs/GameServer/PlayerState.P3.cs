@@ -1,4 +1,4 @@
-// Part P3's player state: the systems that have something new for the gamer.
+// Part P3's player state: the systems that have something new for the gamer, and the novice guide's step.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -7,5 +7,7 @@ namespace GameServer
     {
         // The systems whose red point is lit.
         public List<RedPointSystemType> RedPoints = new List<RedPointSystemType>();
+        // The last step of the novice guide the client reported.
+        public int GuideStep;
     }
 }

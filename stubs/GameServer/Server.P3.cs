@@ -1,4 +1,4 @@
-// Part P3's requests: the red points the HUD lights.
+// Part P3's requests: the red points the HUD lights and the novice guide's steps.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -20,6 +20,9 @@ namespace GameServer
                         points.AddBool(session.Account.RedPoints.Contains((RedPointSystemType)system));
                     points.AddInt(session.Account.Mails.Count);
                     replies.Add(points);
+                    break;
+                case (int)GameRequestType.SetGuideStep:
+                    session.Account.GuideStep = int.Parse(Var(request, 1));
                     break;
             }
         }
