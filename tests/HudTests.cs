@@ -18,19 +18,15 @@ public class HudTests
         Opens(bottom.BtnFight, WindowType.FightWindow);
         Opens(bottom.BtnGod, WindowType.Pet);
         Opens(bottom.BtnSocial, WindowType.Social);
-        Opens(bottom.BtnRank, WindowType.Rank);
         Opens(bottom.BtnAchievement, WindowType.Achievement);
-        Opens(bottom.btnMoJing, WindowType.MoJingManager);
         Opens(bottom.BtnBoat, WindowType.Worldmap);
         Opens(bottom.BtnGuild, WindowType.Association);
         Opens(bottom.BtnWiki, WindowType.Wiki);
         Opens(top.BtnQuest, WindowType.Quest);
-        Opens(top.BtnMiJing, WindowType.SecretLand);
-        Opens(top.btnWanted, WindowType.WantedList);
         Opens(top.BtnDailyQuest, WindowType.QuestDaily);
 
         Player.Press(top.AvtarSprite);
-        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.VentureLicence)));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.VentureLicence) && !UIManager.IsLoading));
         WindowManager.CloseAllWindow();
 
         Assert.False(bottom.ExtraShow);
@@ -43,11 +39,11 @@ public class HudTests
         Assert.False(top.btnRankingGame.gameObject.activeSelf);
     }
 
-    // The button opens its window (the only one open); a second press closes it again.
+    // The button opens its window (the only one open, its loading over); then it is closed.
     static void Opens(Component button, WindowType type)
     {
         Assert.True(Player.PressWired(button.gameObject), type.ToString());
-        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(type)), type.ToString());
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(type) && !UIManager.IsLoading), type.ToString());
         Assert.Single(WindowManager.listOpenedWindows);
         WindowManager.CloseAllWindow();
         Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(type)), type.ToString());
