@@ -2,7 +2,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J10: the town's HUD, its top bar and bottom bar buttons each opening their window, the avatar (a button the
+// J10: the town's HUD, its top bar showing the gamer, its top bar and bottom bar buttons each opening their window, the avatar (a button the
 // prefab binds) opening the venture licence, the board switch showing the extra buttons, and a locked system's
 // button kept hidden.
 [Collection("Engine")]
@@ -37,6 +37,18 @@ public class HudTests
 
         // The ranking game stays locked while the server has no cross-server play.
         Assert.False(top.btnRankingGame.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheTopBarShowsTheGamersLevelAndCurrencies()
+    {
+        GameSession.EnterTown();
+        GamerInfoContent top = WindowManager.GamerInfoContent;
+        Assert.Equal("12", top.LevelTxt.text);
+        Assert.Equal("25,000", top.ValueList.Find(v => v.Type == GameValueType.Money).ValueLabel.text);
+        Assert.Equal("300", top.ValueList.Find(v => v.Type == GameValueType.RMB).ValueLabel.text);
+        // Energy over the level's maximum (60 + level) shows in its own colour.
+        Assert.Equal("[29B1EA]80[-]/[FFC600]72[-]", top.ValueList.Find(v => v.Type == GameValueType.Energy).ValueLabel.text);
     }
 
     // The button opens its window (the only one open, its loading over); then it is closed.
