@@ -15,7 +15,7 @@ public class P7Tests
     {
         GameSession.Start();
         NewGamer("chatter");
-        EnterTown("chatter");
+        GameSession.EnterTown("chatter");
 
         Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnChat));
         ChatWindowController chat = null;
@@ -34,7 +34,7 @@ public class P7Tests
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
     {
-        EnterTown("ranker");
+        GameSession.EnterTown("ranker");
         // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
         RankCache.Instance.NeedQuery = true;
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
@@ -58,7 +58,7 @@ public class P7Tests
         var account = NewGamer("mailreader");
         account.MailRecords.Add(mail);
         account.Mails.Add(mail.UniqueID);
-        EnterTown("mailreader");
+        GameSession.EnterTown("mailreader");
 
         Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnMail.gameObject));
         MailWindow window = null;
@@ -86,7 +86,7 @@ public class P7Tests
         var account = NewGamer("befriender");
         GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
         account.Friends.Add(aria.GamerID);
-        EnterTown("befriender");
+        GameSession.EnterTown("befriender");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
         SocialWindowController window = null;
@@ -119,7 +119,7 @@ public class P7Tests
     {
         GameSession.Start();
         var account = NewGamer("licensee");
-        EnterTown("licensee");
+        GameSession.EnterTown("licensee");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
         VentureLicenceController licence = null;
@@ -142,7 +142,7 @@ public class P7Tests
     {
         GameSession.Start();
         var account = NewGamer("founder");
-        EnterTown("founder");
+        GameSession.EnterTown("founder");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
         AssociationWindow window = null;
@@ -161,14 +161,6 @@ public class P7Tests
     static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));
-    }
-
-    // The town reached, and its queries of the login over (a query sent after the test logs out would start a
-    // reconnect that outlasts the test); the first login of a run sends none of them.
-    static void EnterTown(string userName)
-    {
-        GameSession.EnterTown(userName);
-        Player.RunUntil(() => LocalCache.HasQueryData, 5f);
     }
 
     // A gamer of its own in the server's state, before its first login.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Destiny.Game;
 using UnityEngine;
 using Xunit;
@@ -20,12 +19,7 @@ public class QuestTests
         setUp(account);
         GameSession.Server.State.Accounts.Add(account);
         GameSession.EnterTown(userName);
-        // From the second login of a run on, the town's first queries go out a frame each (DataListener.DelayToQuery):
-        // a logout before they are all out would send the rest on the closed connection.
-        Player.RunUntil(() => LocalCache.HasQueryData || (int)gamerNotifies.GetValue(UnityEngine.Object.FindObjectOfType<DataListener>()) < 2);
     }
-
-    static readonly FieldInfo gamerNotifies = typeof(DataListener).GetField("receiveGamerTimes", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public static QuestProgress Progress(int questID, params ProgressObjective[] objectives)
     {
