@@ -28,5 +28,6 @@ public class AdventureGuideTests
         Assert.True(Player.PressWired(window.btnTotalReward.gameObject));
         Assert.True(Player.RunUntil(() => !window.btnTotalReward.GetEnable));
         Assert.True(GameSession.Server.State.Find("adventurer").AdventureGuideData.HistoryList.Find(history => history.GuideID == 1).HasRewarded);
+        WindowManager.CloseWindow(WindowType.AdventureGuide);
     }
 }

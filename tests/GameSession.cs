@@ -107,6 +107,8 @@ public static class GameSession
     {
         if (Server != null && !(GameClient.Instance().IsClosed && !Player.InScene("Tower")))
         {
+            // A new player's guide runs to its end first: a step left would report itself on the closed connection.
+            Player.RunUntil(() => NoviceManager.Controller == null || NoviceManager.Controller.CurrentNode == null);
             ClientModule.QuitGamer();
             Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
         }
