@@ -9,7 +9,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         // How deep placeholder children may make placeholder children of their own.
-        const int MaximumDepth = 2;
+        const int MaximumDepth = 4;
         // How far below its prefab's root a placeholder child may stand: components added to placeholder children
         // later (a scroll view found on a placeholder by its centring child) make no endless line of children.
         const int MaximumGeneration = 4;
