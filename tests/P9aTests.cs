@@ -12,7 +12,11 @@ public class P9aTests
     {
         GameSession.EnterTown(userName);
         if (!WindowManager.IsWindowOpened(WindowType.FightWindow))
+        {
+            // Back to the town's HUD from whatever window an earlier test left open.
+            WindowManager.CloseAllWindow();
             Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnFight.gameObject));
+        }
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.FightWindow)));
         return Object.FindObjectOfType<FightWindow>();
     }
@@ -69,5 +73,43 @@ public class P9aTests
         Assert.Equal("第1战", detail.SweepContent.ListRewardItem.Single().TimesLabel.text);
         Assert.Equal("4/5", copies[0].TxtTimes.text);
         Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
+    }
+
+    // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an
+    // opponent's detail leads to the challenge's formation.
+    [Fact]
+    public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
+    {
+        GameServer.Account account = Account("challenger");
+        account.ArenaShadowData = new ArenaGamerData { Rank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
+        account.ArenaOpponentList.Add(new ArenaGamerDisplay { Name = "Rival", Avatar = "3", Rank = 41, Fighting = 1500 });
+        account.ArenaOpponentList.Add(new ArenaGamerDisplay { Name = "Champion", Avatar = "5", Rank = 40, Fighting = 2100 });
+        FightWindow hub = OpenFightHub("challenger");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.Arena).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Arena)));
+        var window = Object.FindObjectOfType<ArenaWindowController>();
+        ArenaChallengeContent arena = window.ArenaChallengeContent;
+        // The window has started (its Start hands the content the window its buttons ask).
+        Assert.True(Player.RunUntil(() => window.OnReturn != null));
+        Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "42"));
+        Assert.Equal("1234", arena.MyFightingLabel.text);
+        // A refresh asks the server for the opponents; they come into view one after another.
+        Assert.True(Player.PressWired(arena.RefreshEnemyBtn.gameObject));
+        ArenaOpponentItem[] opponents = null;
+        Assert.True(Player.RunUntil(() => (opponents = arena.EnemyListRoot.GetComponentsInChildren<ArenaOpponentItem>()).Length == 2));
+        Assert.Equal(new[] { "Champion", "Rival" }, opponents.Select(o => o.NameLabel.text));
+
+        Assert.True(Player.PressWired(opponents[1].gameObject));
+        ArenaEnemyDetailContent detail = arena.EnemyDetailContent;
+        Assert.Equal("Rival", detail.TxtTargetName.text);
+        Assert.Equal("1500", detail.TxtFighting.text);
+        Assert.True(Player.PressWired(detail.btnFight.gameObject));
+        // Once today's arena coins reach the settings' cap, the challenge goes on only when confirmed.
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)
+            || ((confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy)));
+        if (!WindowManager.IsWindowOpened(WindowType.Formation))
+            Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)));
     }
 }

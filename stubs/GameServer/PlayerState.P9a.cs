@@ -9,8 +9,10 @@ namespace GameServer
         public List<CopyHistory> CopyHistoryList = new List<CopyHistory>();
         public int ChapterOrder;
         public GamerArenaData ArenaData = new GamerArenaData();
-        public ArenaGamerData ArenaShadowData = new ArenaGamerData();
+        public ArenaGamerData ArenaShadowData = new ArenaGamerData { BattleGamer = new BattleGamer() };
         public List<ArenaGamerDisplay> ArenaOpponentList = new List<ArenaGamerDisplay>();
+        public ArenaGroupTheme ArenaGroupTheme = new ArenaGroupTheme();
+        public string ArenaGroupName = "2";
         public GamerVoidTestData VoidTestData = new GamerVoidTestData();
         public int VoidTestMaxFloor;
         public List<TreasuremapDisplay> TreasuremapList = new List<TreasuremapDisplay>();

@@ -43,10 +43,14 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.ArenaQuery:
+                case (int)GameRequestType.ArenaRefreshList:
+                    // A refresh answers with the arena as a query does, its opponents those the state holds.
                     message = Reply(GameLogType.ArenaQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.ArenaData));
                     message.Obj.Add(SerializationHelper.Serialize(account.ArenaShadowData));
                     message.Obj.Add(SerializationHelper.Serialize(account.ArenaOpponentList));
+                    message.Obj.Add(SerializationHelper.Serialize(account.ArenaGroupTheme));
+                    message.AddString(account.ArenaGroupName);
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.VoidTestQuery:
