@@ -43,8 +43,8 @@ public class P9aTests
         FightWindow window = OpenFightHub();
         Assert.True(Player.RunUntil(() => Item(window, FightActivityType.VoidTest).txtCurDesc.text == "3/20"));
         Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Arena).txtRank.text == "42"));
-        // Two maps out, of three queues (the third an idle one the client adds).
-        Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Treasure).txtCurDesc.text == "2/3"));
+        // Two maps out, of the queues given at the start and the three bought (those idle the client adds).
+        Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Treasure).txtCurDesc.text == "2/" + (GlobalVar.TreasuremapInitNumber + 3)));
         Assert.Equal("The first chapter", Item(window, FightActivityType.Copy).txtCurDesc.text);
         Assert.Equal("open", Item(window, FightActivityType.Copy).spItemBG.spriteName);
     }
@@ -111,5 +111,28 @@ public class P9aTests
         if (!WindowManager.IsWindowOpened(WindowType.Formation))
             Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)));
+    }
+
+    // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them.
+    [Fact]
+    public void TheTreasureWindowListsTheExpeditions()
+    {
+        GameServer.Account account = Account("digger");
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done });
+        account.TreasuremapBuyQueueNumber = 3;
+        FightWindow hub = OpenFightHub("digger");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.Treasure).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Treasure)));
+        var window = Object.FindObjectOfType<TreasureWindowController>();
+        Assert.True(window.ListTabs[0].Checked);
+        // The queues are those given at the start and the three bought; those with no map out are idle.
+        int queues = GlobalVar.TreasuremapInitNumber + 3;
+        ExploreListItem[] expeditions = null;
+        Assert.True(Player.RunUntil(() => (expeditions = window.ExploreListContent.GetComponentsInChildren<ExploreListItem>()).Length == queues));
+        Assert.Equal(new[] { "Desert tomb", "Sunken ship" }, expeditions.Take(2).Select(e => e.TxtName.text));
+        Assert.All(expeditions.Skip(2), idle => Assert.Equal("Idle", idle.TxtStatus.text));
+        // A finished expedition marks the explore tab.
+        Assert.True(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
     }
 }
