@@ -22,6 +22,18 @@ public static class Program
                 content.gameObject.SetActive(false);
         }, typeof(FirstLoad));
         EngineHost.AddSceneRoot("Tower", "Tower", typeof(TowerController));
+        // The void tower's scene holds four floors in view, each with the spot of its action.
+        EngineHost.AddSceneRoot("VoidScene", "VoidControl", root =>
+        {
+            VoidTower tower = root.GetComponent<VoidControl>().Tower;
+            for (int i = 1; i <= 4; i++)
+            {
+                tower.ListFloor.Add(tower.transform.Find("Floor" + i).GetComponent<VoidTowerFloor>());
+                VoidFloorAction action = tower.transform.Find("FloorAction" + i).GetComponent<VoidFloorAction>();
+                action.Floor = i;
+                tower.ListFloorAction.Add(action);
+            }
+        }, typeof(VoidControl));
     }
 
     // Points the login flow at the server stand-in on this machine.

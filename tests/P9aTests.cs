@@ -135,4 +135,22 @@ public class P9aTests
         // A finished expedition marks the explore tab.
         Assert.True(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
     }
+
+    // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
+    // and whose window the stars the server holds.
+    [Fact]
+    public void TheVoidTowerLoadsWithTheStarsWon()
+    {
+        GameServer.Account account = Account("climber");
+        account.VoidTestData = new GamerVoidTestData { Floor = 4, CompleteFloor = 3, TotalStar = 7, CurrentTest = new VoidTest { Type = VoidTestFloorType.Battle } };
+        account.VoidTestMaxFloor = 20;
+        FightWindow hub = OpenFightHub("climber");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.VoidTest).gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("VoidScene") && WindowManager.IsWindowOpened(WindowType.VoidWindow)));
+        var window = Object.FindObjectOfType<VoidWindow>();
+        Assert.True(Player.RunUntil(() => window.txtStar.text == "x7"));
+        // The floors in view start one below the player's.
+        VoidTower tower = Object.FindObjectOfType<VoidControl>().Tower;
+        Assert.Equal(new[] { "3", "4", "5", "6" }, tower.ListFloor.Select(floor => floor.txtFloor.text));
+    }
 }
