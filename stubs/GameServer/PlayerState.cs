@@ -14,7 +14,7 @@ namespace GameServer
         public List<Account> Accounts = new List<Account>();
         // CD key -> what it deposits.
         public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
-        // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (31: the CD-key exchange is open).
+        // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (31: the CD-key exchange is open; 42: the void tower's top floor).
         public List<int> GlobalVar = new List<int>();
         // Gamer ID -> the operation log the client last uploaded (it sends all it holds).
         public Dictionary<string, List<ClientLogData>> OperationLog = new Dictionary<string, List<ClientLogData>>();
