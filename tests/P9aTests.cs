@@ -152,10 +152,9 @@ public class P9aTests
         // The floors in view start one below the player's.
         VoidTower tower = Object.FindObjectOfType<VoidControl>().Tower;
         Assert.Equal(new[] { "3", "4", "5", "6" }, tower.ListFloor.Select(floor => floor.txtFloor.text));
-        // No loading screen comes in from this scene on the stand-ins (the return and the logout wait on it): the next
-        // test starts from the login scene.
-        ClientModule.QuitGamer();
-        UnityEngine.SceneManagement.SceneManager.LoadScene("FirstLoad");
-        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+        // Once the loading screen has gone, the window's return (its return button's handler) leads back to the town.
+        Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
+        window.OnReturn(null);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 }
