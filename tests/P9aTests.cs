@@ -12,7 +12,11 @@ public class P9aTests
     {
         GameSession.EnterTown(userName);
         if (!WindowManager.IsWindowOpened(WindowType.FightWindow))
+        {
+            // Back to the town's HUD from whatever window an earlier test left open.
+            WindowManager.CloseAllWindow();
             Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnFight.gameObject));
+        }
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.FightWindow)));
         return Object.FindObjectOfType<FightWindow>();
     }
@@ -39,8 +43,8 @@ public class P9aTests
         FightWindow window = OpenFightHub();
         Assert.True(Player.RunUntil(() => Item(window, FightActivityType.VoidTest).txtCurDesc.text == "3/20"));
         Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Arena).txtRank.text == "42"));
-        // Two maps out, of three queues (the third an idle one the client adds).
-        Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Treasure).txtCurDesc.text == "2/3"));
+        // Two maps out, of the queues given at the start and the three bought (those idle the client adds).
+        Assert.True(Player.RunUntil(() => Item(window, FightActivityType.Treasure).txtCurDesc.text == "2/" + (GlobalVar.TreasuremapInitNumber + 3)));
         Assert.Equal("The first chapter", Item(window, FightActivityType.Copy).txtCurDesc.text);
         Assert.Equal("open", Item(window, FightActivityType.Copy).spItemBG.spriteName);
     }
@@ -69,5 +73,88 @@ public class P9aTests
         Assert.Equal("第1战", detail.SweepContent.ListRewardItem.Single().TimesLabel.text);
         Assert.Equal("4/5", copies[0].TxtTimes.text);
         Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
+    }
+
+    // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an
+    // opponent's detail leads to the challenge's formation.
+    [Fact]
+    public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
+    {
+        GameServer.Account account = Account("challenger");
+        account.ArenaShadowData = new ArenaGamerData { Rank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
+        account.ArenaOpponentList.Add(new ArenaGamerDisplay { Name = "Rival", Avatar = "3", Rank = 41, Fighting = 1500 });
+        account.ArenaOpponentList.Add(new ArenaGamerDisplay { Name = "Champion", Avatar = "5", Rank = 40, Fighting = 2100 });
+        FightWindow hub = OpenFightHub("challenger");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.Arena).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Arena)));
+        var window = Object.FindObjectOfType<ArenaWindowController>();
+        ArenaChallengeContent arena = window.ArenaChallengeContent;
+        // The window has started (its Start hands the content the window its buttons ask).
+        Assert.True(Player.RunUntil(() => window.OnReturn != null));
+        Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "42"));
+        Assert.Equal("1234", arena.MyFightingLabel.text);
+        // A refresh asks the server for the opponents; they come into view one after another.
+        Assert.True(Player.PressWired(arena.RefreshEnemyBtn.gameObject));
+        ArenaOpponentItem[] opponents = null;
+        Assert.True(Player.RunUntil(() => (opponents = arena.EnemyListRoot.GetComponentsInChildren<ArenaOpponentItem>()).Length == 2));
+        Assert.Equal(new[] { "Champion", "Rival" }, opponents.Select(o => o.NameLabel.text));
+
+        Assert.True(Player.PressWired(opponents[1].gameObject));
+        ArenaEnemyDetailContent detail = arena.EnemyDetailContent;
+        Assert.Equal("Rival", detail.TxtTargetName.text);
+        Assert.Equal("1500", detail.TxtFighting.text);
+        Assert.True(Player.PressWired(detail.btnFight.gameObject));
+        // Once today's arena coins reach the settings' cap, the challenge goes on only when confirmed.
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)
+            || ((confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy)));
+        if (!WindowManager.IsWindowOpened(WindowType.Formation))
+            Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)));
+    }
+
+    // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them.
+    [Fact]
+    public void TheTreasureWindowListsTheExpeditions()
+    {
+        GameServer.Account account = Account("digger");
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done });
+        account.TreasuremapBuyQueueNumber = 3;
+        FightWindow hub = OpenFightHub("digger");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.Treasure).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Treasure)));
+        var window = Object.FindObjectOfType<TreasureWindowController>();
+        Assert.True(window.ListTabs[0].Checked);
+        // The queues are those given at the start and the three bought; those with no map out are idle.
+        int queues = GlobalVar.TreasuremapInitNumber + 3;
+        ExploreListItem[] expeditions = null;
+        Assert.True(Player.RunUntil(() => (expeditions = window.ExploreListContent.GetComponentsInChildren<ExploreListItem>()).Length == queues));
+        Assert.Equal(new[] { "Desert tomb", "Sunken ship" }, expeditions.Take(2).Select(e => e.TxtName.text));
+        Assert.All(expeditions.Skip(2), idle => Assert.Equal("Idle", idle.TxtStatus.text));
+        // A finished expedition marks the explore tab.
+        Assert.True(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
+    }
+
+    // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
+    // and whose window the stars the server holds.
+    [Fact]
+    public void TheVoidTowerLoadsWithTheStarsWon()
+    {
+        GameServer.Account account = Account("climber");
+        account.VoidTestData = new GamerVoidTestData { Floor = 4, CompleteFloor = 3, TotalStar = 7, CurrentTest = new VoidTest { Type = VoidTestFloorType.Battle } };
+        account.VoidTestMaxFloor = 20;
+        FightWindow hub = OpenFightHub("climber");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.VoidTest).gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("VoidScene") && WindowManager.IsWindowOpened(WindowType.VoidWindow)));
+        var window = Object.FindObjectOfType<VoidWindow>();
+        Assert.True(Player.RunUntil(() => window.txtStar.text == "x7"));
+        // The floors in view start one below the player's.
+        VoidTower tower = Object.FindObjectOfType<VoidControl>().Tower;
+        Assert.Equal(new[] { "3", "4", "5", "6" }, tower.ListFloor.Select(floor => floor.txtFloor.text));
+        // Once the loading screen has gone, the window's return (its return button's handler) leads back to the town.
+        Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
+        window.OnReturn(null);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 }
