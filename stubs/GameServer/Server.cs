@@ -343,35 +343,38 @@ namespace GameServer
         Message GamerInfo(Account account)
         {
             Message message = Reply(GameLogType.GamerInfoQuery);
-            foreach (string s in new[] { account.GamerID, account.GamerName, account.GamerID, Version, string.Empty, account.UserName, string.Empty })
+            foreach (string s in new[] { account.GamerID, account.GamerName, account.GamerID, Version, account.ClosedWindowList,
+                account.UserName, account.CurrentMiJingID.ToString() })
             {
                 message.AddString(s);
             }
-            var ints = new int[39];
-            ints[0] = account.Gender;
-            ints[1] = account.Level;
-            ints[2] = account.Exp;
-            ints[3] = account.Energy;
-            ints[4] = account.Money;
-            ints[5] = account.RMB;
-            ints[8] = account.Avatar;
-            ints[10] = account.ZoneID;
-            ints[32] = account.ModifyNameTimes;
+            // Slot 20 is the server's web port, which this server has not.
+            var ints = new[] {
+                account.Gender, account.Level, account.Exp, account.Energy, account.Money, account.RMB, account.ForgeCoin,
+                account.PvPToken, account.Avatar, account.AvatarAura, account.ZoneID, account.AirshipID, account.Fighting,
+                account.DailyBuyMoneyTimes, account.DailyBuyEnergyTimes, account.TotalReserveTimes, account.GuildCoin,
+                account.StoneCoin, account.DailyQuestPoint, account.VoidTestCoin, 0, account.ForgeCoinBlue,
+                account.ForgeCoinPurple, account.TechCoin, account.ReputationCoin, account.RewardOnlineTime, account.LoginDays,
+                account.AchievementPoint, account.RankingPoint, account.OmnesFragment, account.PowerSource, account.FashionCoin,
+                account.ModifyNameTimes, account.TechModule, account.TechBreakCoin, account.SmithyCoin, account.CanteenCoin,
+                account.AirshipTranportTimes, account.ShareRewardID };
             foreach (int i in ints) message.AddInt(i);
             message.AddBool(account.HasCreated);
             message.AddBool(account.Mails.Count > 0);
-            message.AddBool(false);
-            foreach (DateTime d in new[] { DateTime.Now, DateTime.Now, account.CreatedTime, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now })
+            message.AddBool(account.HasBindMobile);
+            foreach (DateTime d in new[] { DateTime.Now, account.NextVIPBuyTime, account.CreatedTime, account.NextEnergyRestoreTime,
+                account.NextAirshipTransportTime, account.NextChangeNameDate, account.NextShareRewardTime })
             {
                 message.AddDateTime(d);
             }
             var objects = new object[] {
-                new Passport(), account.Items, account.Heroes, new GamerPetData(), new GamerQuestData(), new List<CampaignHistory>(),
-                new List<Formation>(), new GamerAcademyData(), new List<Wiki>(), new List<ServerShop>(), account.Mails,
-                new List<GameNotice>(), new List<OperateConfirmType>(), new List<Reward>(), new List<RewardHistory>(),
-                new GamerSignData(), new List<MissionHistory>(), new GamerSecretLandData(), new List<int>(), new GamerHeroData(),
-                new List<int>(), new GamerVIPData(), new GamerGuildData(), new GamerOnLineRewardData(), new List<FormationGroup>(),
-                new GamerAdventureGuideData(), new List<Astrology>(), new List<int>(), new List<Collection>() };
+                account.Passport, account.Items, account.Heroes, account.PetData, account.QuestData, account.CampaignHistoryList,
+                account.FormationList, account.AcademyData, account.WikiList, account.ServerShopList, account.Mails,
+                account.NoticeList, account.OperateConfirmList, account.RewardList, account.RewardHistoryList, account.SignData,
+                account.MissionHistoryList, account.SecretLandData, account.RewardedMapChestList, account.HeroData,
+                account.UnlockRoomList, account.VIPData, account.GuildData, account.OnlineRewardData, account.GroupList,
+                account.AdventureGuideData, account.CurListAstrology, account.CurrentSpecialActivityCollectionIDList,
+                account.CollectionList };
             foreach (object o in objects)
             {
                 message.Obj.Add(SerializationHelper.Serialize(o));
