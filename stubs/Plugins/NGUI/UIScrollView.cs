@@ -31,6 +31,8 @@ public class UIScrollView : MonoBehaviour
     public OnDragNotification onMomentumMove;
     public OnDragNotification onStoppedMoving;
     public Vector3 currentMomentum = Vector3.zero;
+    // Set by the code that centres the view on its children, not by the prefab.
+    [System.NonSerialized]
     public UICenterOnChild centerOnChild;
     /// <summary>Whether the content is larger than the view, as last worked out by _ShouldMove.</summary>
     public bool mShouldMove;
