@@ -101,6 +101,10 @@ namespace UnityEngine
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
                         if (entry.Contains('='))
                             AddListElements(component, entry);
+                        else if (entry.Contains(':'))
+                            SetMember(component, entry);
+                        else if (entry.EndsWith(".*"))
+                            FillSerializedFields(Holder(component, entry.Trim().TrimEnd('*', '.').Split('.')), true);
                         else
                             LeaveEmpty(component, entry.Trim());
                 }
@@ -115,8 +119,7 @@ namespace UnityEngine
         static void AddListElements(Component component, string entry)
         {
             string[] names = entry.Split('=')[0].Trim().Split('.');
-            for (int i = 0; i < names.Length - 2; i++)
-                component = (Component)component.GetType().GetField(names[i], InstanceFields).GetValue(component);
+            component = Holder(component, names[..^2]);
             string listName = names[names.Length - 2];
             FieldInfo listField = component.GetType().GetField(listName, InstanceFields);
             Type elementType = listField.FieldType.GetGenericArguments()[0];
@@ -128,6 +131,39 @@ namespace UnityEngine
                 member.SetValue(element, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
                 list.Add(element);
             }
+        }
+
+        // "Field.Member:Value": the member of the component the prefab's Field holds has the value the prefab gives it;
+        // a reference member refers to the prefab at that path (as a list's item prefab does), or with "." to the prefab itself.
+        static void SetMember(Component component, string entry)
+        {
+            Component root = component;
+            string[] names = entry.Split(':')[0].Trim().Split('.');
+            component = Holder(component, names[..^1]);
+            FieldInfo field = component.GetType().GetField(names[names.Length - 1], InstanceFields);
+            string value = entry.Split(':')[1].Trim();
+            if (!typeof(Object).IsAssignableFrom(field.FieldType))
+            {
+                field.SetValue(component, Convert.ChangeType(value, field.FieldType));
+                return;
+            }
+            LeaveEmpty(component, field.Name);
+            GameObject prefab = value == "." ? root.gameObject : (GameObject)Resources.Load(value, typeof(GameObject));
+            field.SetValue(component, field.FieldType == typeof(GameObject) ? prefab : prefab.GetComponent(field.FieldType));
+        }
+
+        // The component the fields hold, each in the one before ("Field.Field2.*": its own reference fields filled too);
+        // a placeholder child where a field was too deep to be filled.
+        static Component Holder(Component component, string[] fieldNames)
+        {
+            foreach (string fieldName in fieldNames)
+            {
+                FieldInfo field = component.GetType().GetField(fieldName, InstanceFields);
+                if (field.GetValue(component) == null)
+                    field.SetValue(component, PlaceholderChild(field.FieldType, fieldName, component.gameObject));
+                component = (Component)field.GetValue(component);
+            }
+            return component;
         }
 
         // The placeholder child filled in for the field goes: the prefab has nothing there.
