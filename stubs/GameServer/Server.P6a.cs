@@ -1,0 +1,73 @@
+// Part P6a: heroes, formations, gods and MoJing crystals. Each action changes the player state the plain way its
+// name says and answers with the pushes the client's dispatchers read.
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP6a(Session session, RequestData request, List<Message> replies)
+        {
+            Account account = session.Account;
+            if (account == null) return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.HeroForge:
+                    // The hero's fragments are used up and the hero joins at level 1.
+                    int heroID = int.Parse(Var(request, 1));
+                    Item fragments;
+                    if (!State.HeroFragments.TryGetValue(heroID, out fragments) || account.Heroes.Exists(h => h.HeroID == heroID))
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroAlreadyHas));
+                        break;
+                    }
+                    if (!Pay(account, fragments, replies)) break;
+                    var hero = new Hero { HeroID = heroID, Level = 1, StarLevel = 1 };
+                    account.Heroes.Add(hero);
+                    Message forged = Reply(GameLogType.HeroForge);
+                    forged.Obj.Add(SerializationHelper.Serialize(hero));
+                    replies.Add(forged);
+                    break;
+                case (int)GameRequestType.PetUnlockPet:
+                    // What unlocking the god takes is used up and the god joins at level 1.
+                    int petID = int.Parse(Var(request, 1));
+                    Item unlockItems;
+                    if (!State.PetUnlockItems.TryGetValue(petID, out unlockItems) || account.PetData.PetList.Exists(p => p.PetID == petID))
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    if (!Pay(account, unlockItems, replies)) break;
+                    var pet = new Pet { PetID = petID, Level = 1 };
+                    account.PetData.PetList.Add(pet);
+                    Message added = Reply(GameLogType.PetAdd);
+                    added.Obj.Add(SerializationHelper.Serialize(pet));
+                    replies.Add(added);
+                    break;
+            }
+        }
+
+        // Takes the items from the bag and tells the client (CoreDispatcher.DepositPay); false, with the failure,
+        // when the bag holds too few.
+        static bool Pay(Account account, Item cost, List<Message> replies)
+        {
+            Item held = account.Items.Find(i => i.ItemID == cost.ItemID);
+            if (held == null || held.Number < cost.Number)
+            {
+                replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                return false;
+            }
+            held.Number -= cost.Number;
+            if (held.Number == 0) account.Items.Remove(held);
+            Message pay = Reply(GameLogType.DepositPay);
+            pay.AddInt(DepositType.Unknown);
+            pay.AddInt(0);
+            pay.AddInt(0);
+            pay.Obj.Add(SerializationHelper.Serialize(new List<Item> { new Item(cost.ItemID, cost.Number) }));
+            replies.Add(pay);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// P6a: heroes and gods, from the HUD's hero and god buttons, each with the tester's heroes and items on a player
+// of its own (the actions change the player state).
+[Collection("Engine")]
+public class P6aTests
+{
+    // A created gamer holding what the tester holds.
+    static GameServer.Account PlayerLikeTester(string userName)
+    {
+        GameSession.Start();
+        GameServer.Account tester = GameSession.Server.State.Find("tester");
+        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        account.GamerID = Guid.NewGuid().ToString();
+        account.GamerName = userName;
+        account.HasCreated = true;
+        account.Level = tester.Level;
+        account.Heroes = tester.Heroes.ConvertAll(hero => hero.NewClone());
+        account.Items = tester.Items.ConvertAll(item => new Item(item.ItemID, item.Number));
+        GameSession.EnterTown(userName, "secret");
+        return account;
+    }
+
+    // J27: the hero list offers the hero whose fragments are all there; forging it uses them up and lists it as owned.
+    [Fact]
+    public void ForgingAHeroFromItsFragmentsListsItAsOwned()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-hero");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroList list = null;
+        HeroItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = (list = UnityEngine.Object.FindObjectOfType<HeroWindowController>()?.listHeroContent.HeroListComponent)?
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(item => item.HeroID == 2)) != null));
+        Assert.Equal("10/10", archer.FragmentTxt.text);
+
+        Player.Press(archer);
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => list.GridOuter.GetItemList<HeroItem>().Any(item => item.HeroID == 2 && item.HeroData.UIType == HeroUIType.Normal)));
+        Assert.Contains(account.Heroes, hero => hero.HeroID == 2 && hero.Level == 1);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 2002);
+        WindowManager.CloseWindow(WindowType.Hero);
+    }
+
+    // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at level 1.
+    [Fact]
+    public void UnlockingAGodUsesItsItemsAndShowsIt()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-god");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
+        GodDetailContent detail = null;
+        Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.GodNameLabel.text == "Thunder God"));
+        Assert.True(detail.boardLocked.btnUnlock.gameObject.activeSelf);
+
+        Assert.True(Player.PressWired(detail.boardLocked.btnUnlock.gameObject));
+        Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "1"));
+        Assert.False(detail.boardLocked.gameObject.activeSelf);
+        Assert.Contains(account.PetData.PetList, pet => pet.PetID == 1);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 3001);
+        WindowManager.CloseWindow(WindowType.Pet);
+    }
+}
