@@ -1,10 +1,11 @@
 using System;
 using System.Linq;
+using Destiny.Framework;
 using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// P6a: heroes and gods, from the HUD's hero and god buttons, each with the tester's heroes and items on a player
+// P6a: heroes, gods and MoJing crystals, from the HUD's hero, god and MoJing buttons, each with the tester's heroes and items on a player
 // of its own (the actions change the player state).
 [Collection("Engine")]
 public class P6aTests
@@ -21,6 +22,7 @@ public class P6aTests
         account.Level = tester.Level;
         account.Heroes = tester.Heroes.ConvertAll(hero => hero.NewClone());
         account.Items = tester.Items.ConvertAll(item => new Item(item.ItemID, item.Number));
+        account.HeroData = SerializationHelper.Deserialize<GamerHeroData>(SerializationHelper.Serialize(tester.HeroData));
         GameSession.EnterTown(userName, "secret");
         return account;
     }
@@ -61,5 +63,21 @@ public class P6aTests
         Assert.Contains(account.PetData.PetList, pet => pet.PetID == 1);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3001);
         WindowManager.CloseWindow(WindowType.Pet);
+    }
+
+    // J30: the MoJing manager opens on the first hero and lists the crystals in the bag (equipping one from its
+    // detail view is not reached yet).
+    [Fact]
+    public void TheMoJingManagerListsTheBagCrystals()
+    {
+        PlayerLikeTester("p6a-mojing");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().btnMoJing.gameObject));
+        MoJingManageContent manage = null;
+        MoJingListItem ruby = null;
+        Assert.True(Player.RunUntil(() => (ruby = (manage = UnityEngine.Object.FindObjectOfType<MoJingManageContent>())?
+            .positionBoard.gridOuter.GetItemList<MoJingListItem>().FirstOrDefault(item => item.myMojing?.MoJingID == 5001)) != null));
+        Assert.Equal("Knight", manage.txtHeroName.text);
+        Assert.Equal("Ruby", ruby.myMojing.Name);
+        WindowManager.CloseWindow(WindowType.MoJingManager);
     }
 }

@@ -46,6 +46,28 @@ namespace GameServer
                     added.Obj.Add(SerializationHelper.Serialize(pet));
                     replies.Add(added);
                     break;
+                case (int)GameRequestType.HeroEquipMoJing:
+                    // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
+                    int wearerID = int.Parse(Var(request, 1));
+                    MoJing moJing = account.HeroData.MoJingList.Find(m => m.UniqueID.ToString() == Var(request, 2));
+                    if (moJing == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    string setup = wearerID + "/" + Var(request, 3);
+                    if (!account.WornMoJing.ContainsKey(setup)) account.WornMoJing[setup] = new List<MoJing>();
+                    account.HeroData.MoJingList.Remove(moJing);
+                    account.WornMoJing[setup].Add(moJing);
+                    Message worn = Reply(GameLogType.MoJingHeroChange);
+                    worn.AddInt(wearerID);
+                    worn.AddInt(int.Parse(Var(request, 3)));
+                    worn.Obj.Add(SerializationHelper.Serialize(account.WornMoJing[setup]));
+                    replies.Add(worn);
+                    Message bag = Reply(GameLogType.MoJingBagChange);
+                    bag.Obj.Add(SerializationHelper.Serialize(account.HeroData.MoJingList));
+                    replies.Add(bag);
+                    break;
             }
         }
 
