@@ -50,10 +50,10 @@ public static class MoJingDispatcher
         Hero hero = HeroHelper.GetHero(LocalCache.Gamer, heroID, false);
         if (hero != null)
         {
-            if (configType == MoJingConfigType.PvP)
-                hero.MoJingList_PvP = moJingList;
-            else
-                hero.MoJingList_PvE = moJingList;
+            // Filled in place: the hero's list-item copies (Hero_UI) share the list.
+            List<MoJing> worn = hero.GetMoJingList(configType);
+            worn.Clear();
+            worn.AddRange(moJingList);
         }
         GameEvent e = new GameEvent();
         e.addArgs(heroID);

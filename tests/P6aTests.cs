@@ -65,19 +65,26 @@ public class P6aTests
         WindowManager.CloseWindow(WindowType.Pet);
     }
 
-    // J30: the MoJing manager opens on the first hero and lists the crystals in the bag (equipping one from its
-    // detail view is not reached yet).
+    // J30: the MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
+    // goes on the hero's slot of its kind and leaves the bag.
     [Fact]
-    public void TheMoJingManagerListsTheBagCrystals()
+    public void EquippingACrystalPutsItOnTheHero()
     {
-        PlayerLikeTester("p6a-mojing");
+        GameServer.Account account = PlayerLikeTester("p6a-mojing");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().btnMoJing.gameObject));
         MoJingManageContent manage = null;
         MoJingListItem ruby = null;
         Assert.True(Player.RunUntil(() => (ruby = (manage = UnityEngine.Object.FindObjectOfType<MoJingManageContent>())?
-            .positionBoard.gridOuter.GetItemList<MoJingListItem>().FirstOrDefault(item => item.myMojing?.MoJingID == 5001)) != null));
+            .positionBoard.gridOuter.GetItemList<MoJingListItem>().FirstOrDefault(item => item.myMojing?.MoJingID == 5001)) != null && manage.positionBoard.onClickAction != null));
         Assert.Equal("Knight", manage.txtHeroName.text);
-        Assert.Equal("Ruby", ruby.myMojing.Name);
+
+        Player.Press(ruby);
+        MoJingDetailContent detail = UnityEngine.Object.FindObjectOfType<MoJingDetailContent>();
+        Assert.Equal("Ruby", detail.txtTitle.text);
+        Assert.True(Player.PressWired(detail.suitBoard.btnEquip.gameObject));
+        Assert.True(Player.RunUntil(() => manage.listHeroMojingItem.First(item => item.Type == MoJingType.One).mMojing?.MoJingID == 5001));
+        Assert.Empty(account.HeroData.MoJingList);
+        Assert.Contains(account.WornMoJing["1/" + (int)MoJingConfigType.Normal], moJing => moJing.MoJingID == 5001);
         WindowManager.CloseWindow(WindowType.MoJingManager);
     }
 }
