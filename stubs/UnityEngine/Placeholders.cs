@@ -103,6 +103,8 @@ namespace UnityEngine
                             AddListElements(component, entry);
                         else if (entry.Contains(':'))
                             SetMember(component, entry);
+                        else if (entry.EndsWith("()"))
+                            AddButton(component, entry.Trim().TrimEnd('(', ')'));
                         else if (entry.EndsWith(".*"))
                             FillSerializedFields(Holder(component, entry.Trim().TrimEnd('*', '.').Split('.')), true);
                         else
@@ -166,6 +168,17 @@ namespace UnityEngine
             return component;
         }
 
+        // "Method()": a button child of that name whose click calls the component's public Method, as the prefab binds it.
+        static void AddButton(Component component, string methodName)
+        {
+            GameObject button = new GameObject(methodName, component.gameObject.isAsset);
+            button.isPlaceholder = true;
+            button.transform.SetParentRaw(component.transform);
+            ButtonBinding binding = button.AddComponent<ButtonBinding>();
+            binding.Target = component;
+            binding.Method = methodName;
+        }
+
         // The placeholder child filled in for the field goes: the prefab has nothing there.
         static void LeaveEmpty(Component component, string fieldName)
         {
@@ -185,6 +198,20 @@ namespace UnityEngine
                     return type;
             }
             return null;
+        }
+    }
+
+    // A button's binding that a prefab makes to a public method of its component (a click calls it, its optional
+    // parameters left at their defaults).
+    internal class ButtonBinding : MonoBehaviour
+    {
+        public Component Target;
+        public string Method;
+
+        void OnClick()
+        {
+            MethodInfo method = Target.GetType().GetMethod(Method, BindingFlags.Instance | BindingFlags.Public);
+            method.Invoke(Target, Array.ConvertAll(method.GetParameters(), parameter => parameter.DefaultValue));
         }
     }
 }
