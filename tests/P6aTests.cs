@@ -5,7 +5,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// P6a: heroes, gods and MoJing crystals, from the HUD's hero, god and MoJing buttons, each with the tester's heroes and items on a player
+// P6a: heroes, hero groups, gods and MoJing crystals, from the HUD's hero, god and MoJing buttons, each with the tester's heroes and items on a player
 // of its own (the actions change the player state).
 [Collection("Engine")]
 public class P6aTests
@@ -44,6 +44,27 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => list.GridOuter.GetItemList<HeroItem>().Any(item => item.HeroID == 2 && item.HeroData.UIType == HeroUIType.Normal)));
         Assert.Contains(account.Heroes, hero => hero.HeroID == 2 && hero.Level == 1);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 2002);
+        WindowManager.CloseWindow(WindowType.Hero);
+    }
+
+    // J28: the hero window's group list; the hero chosen for a group's slot in its editor stays in the group when
+    // the editor closes.
+    [Fact]
+    public void AHeroSetInAGroupStaysInIt()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-group");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroGroupItem group = null;
+        Assert.True(Player.RunUntil(() => (group = UnityEngine.Object.FindObjectOfType<HeroWindowController>()?.listGroupContent
+            .GetComponentsInChildren<HeroGroupItem>().FirstOrDefault(each => each.txtName.text == "Vanguard")) != null));
+        Assert.True(Player.PressWired(group.listPositions[0].gameObject));
+        HeroGroupSetContent editor = UnityEngine.Object.FindObjectOfType<HeroGroupSetContent>();
+        FormationHeroItem knight = editor.gridHeroOuter.GetComponentsInChildren<FormationHeroItem>().First(hero => hero.HeroID == 1);
+
+        Assert.True(Player.PressWired(knight.gameObject));
+        Player.Press(editor.transform.Find("Close"));
+        Assert.True(Player.RunUntil(() => group.listPositions[0].HeroID == 1));
+        Assert.Equal(new[] { 1, 0, 0, 0, 0 }, account.GroupList.Single(each => each.GroupID == 1).HeroList);
         WindowManager.CloseWindow(WindowType.Hero);
     }
 

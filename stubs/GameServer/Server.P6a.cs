@@ -1,5 +1,6 @@
 // Part P6a: heroes, formations, gods and MoJing crystals. Each action changes the player state the plain way its
 // name says and answers with the pushes the client's dispatchers read.
+using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -45,6 +46,16 @@ namespace GameServer
                     Message added = Reply(GameLogType.PetAdd);
                     added.Obj.Add(SerializationHelper.Serialize(pet));
                     replies.Add(added);
+                    break;
+                case (int)GameRequestType.RenewGroup:
+                    // The group now holds the heroes of its slots (hero IDs joined by commas, 0 for an empty slot).
+                    int groupID = int.Parse(Var(request, 1));
+                    FormationGroup group = account.GroupList.Find(g => g.GroupID == groupID);
+                    if (group == null) account.GroupList.Add(group = new FormationGroup { GroupID = groupID });
+                    group.HeroList = new List<int>(Array.ConvertAll(Var(request, 2).Split(','), int.Parse));
+                    Message renewed = Reply(GameLogType.GamerGroupRenew);
+                    renewed.Obj.Add(SerializationHelper.Serialize(group));
+                    replies.Add(renewed);
                     break;
                 case (int)GameRequestType.HeroEquipMoJing:
                     // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
