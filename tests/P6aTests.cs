@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Engine")]
 public class P6aTests
 {
-    // A created gamer holding what the tester holds.
+    // A created gamer holding what the tester holds (in the town when it logs in).
     static GameServer.Account PlayerLikeTester(string userName)
     {
         GameSession.Start();
@@ -23,7 +23,6 @@ public class P6aTests
         account.Heroes = tester.Heroes.ConvertAll(hero => hero.NewClone());
         account.Items = tester.Items.ConvertAll(item => new Item(item.ItemID, item.Number));
         account.HeroData = SerializationHelper.Deserialize<GamerHeroData>(SerializationHelper.Serialize(tester.HeroData));
-        GameSession.EnterTown(userName, "secret");
         return account;
     }
 
@@ -32,6 +31,7 @@ public class P6aTests
     public void ForgingAHeroFromItsFragmentsListsItAsOwned()
     {
         GameServer.Account account = PlayerLikeTester("p6a-hero");
+        GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
         HeroList list = null;
         HeroItem archer = null;
@@ -47,12 +47,36 @@ public class P6aTests
         WindowManager.CloseWindow(WindowType.Hero);
     }
 
+    // J27's rule: a hero short of fragments is not offered for forging; its item shows how many there are and a
+    // press opens its detail instead.
+    [Fact]
+    public void AHeroShortOfFragmentsOpensItsDetailInstead()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-hero-short");
+        account.Items.Find(item => item.ItemID == 2002).Number = 5;
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroWindowController window = null;
+        HeroItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = (window = UnityEngine.Object.FindObjectOfType<HeroWindowController>())?.listHeroContent.HeroListComponent
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(item => item.HeroID == 2)) != null));
+        Assert.Equal("5/10", archer.FragmentTxt.text);
+        Assert.True(archer.BtnUnGetObj.activeSelf);
+
+        Player.Press(archer);
+        Assert.True(window.HeroDetailContent.gameObject.activeSelf);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ConfirmPanel>());
+        Assert.DoesNotContain(account.Heroes, hero => hero.HeroID == 2);
+        WindowManager.CloseWindow(WindowType.Hero);
+    }
+
     // J28: the hero window's group list; the hero chosen for a group's slot in its editor stays in the group when
     // the editor closes.
     [Fact]
     public void AHeroSetInAGroupStaysInIt()
     {
         GameServer.Account account = PlayerLikeTester("p6a-group");
+        GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
         HeroGroupItem group = null;
         Assert.True(Player.RunUntil(() => (group = UnityEngine.Object.FindObjectOfType<HeroWindowController>()?.listGroupContent
@@ -73,6 +97,7 @@ public class P6aTests
     public void UnlockingAGodUsesItsItemsAndShowsIt()
     {
         GameServer.Account account = PlayerLikeTester("p6a-god");
+        GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
         GodDetailContent detail = null;
         Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.GodNameLabel.text == "Thunder God"));
@@ -92,6 +117,7 @@ public class P6aTests
     public void EquippingACrystalPutsItOnTheHero()
     {
         GameServer.Account account = PlayerLikeTester("p6a-mojing");
+        GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().btnMoJing.gameObject));
         MoJingManageContent manage = null;
         MoJingListItem ruby = null;
