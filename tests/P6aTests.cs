@@ -44,7 +44,7 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => list.GridOuter.GetItemList<HeroItem>().Any(item => item.HeroID == 2 && item.HeroData.UIType == HeroUIType.Normal)));
         Assert.Contains(account.Heroes, hero => hero.HeroID == 2 && hero.Level == 1);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 2002);
-        WindowManager.CloseWindow(WindowType.Hero);
+        GameSession.LogOut();
     }
 
     // J27's rule: a hero short of fragments is not offered for forging; its item shows how many there are and a
@@ -67,7 +67,7 @@ public class P6aTests
         Assert.True(window.HeroDetailContent.gameObject.activeSelf);
         Assert.Null(UnityEngine.Object.FindObjectOfType<ConfirmPanel>());
         Assert.DoesNotContain(account.Heroes, hero => hero.HeroID == 2);
-        WindowManager.CloseWindow(WindowType.Hero);
+        GameSession.LogOut();
     }
 
     // J28: the hero window's group list; the hero chosen for a group's slot in its editor stays in the group when
@@ -89,7 +89,7 @@ public class P6aTests
         Player.Press(editor.transform.Find("Close"));
         Assert.True(Player.RunUntil(() => group.listPositions[0].HeroID == 1));
         Assert.Equal(new[] { 1, 0, 0, 0, 0 }, account.GroupList.Single(each => each.GroupID == 1).HeroList);
-        WindowManager.CloseWindow(WindowType.Hero);
+        GameSession.LogOut();
     }
 
     // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at level 1.
@@ -108,7 +108,7 @@ public class P6aTests
         Assert.False(detail.boardLocked.gameObject.activeSelf);
         Assert.Contains(account.PetData.PetList, pet => pet.PetID == 1);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3001);
-        WindowManager.CloseWindow(WindowType.Pet);
+        GameSession.LogOut();
     }
 
     // J30: the MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
@@ -132,6 +132,6 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => manage.listHeroMojingItem.First(item => item.Type == MoJingType.One).mMojing?.MoJingID == 5001));
         Assert.Empty(account.HeroData.MoJingList);
         Assert.Contains(account.WornMoJing["1/" + (int)MoJingConfigType.Normal], moJing => moJing.MoJingID == 5001);
-        WindowManager.CloseWindow(WindowType.MoJingManager);
+        GameSession.LogOut();
     }
 }
