@@ -92,9 +92,10 @@ public class P6aTests
         GameSession.LogOut();
     }
 
-    // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at level 1.
+    // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at
+    // level 1, and feeding it god food raises it a level.
     [Fact]
-    public void UnlockingAGodUsesItsItemsAndShowsIt()
+    public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
     {
         GameServer.Account account = PlayerLikeTester("p6a-god");
         GameSession.EnterTown(account.UserName, "secret");
@@ -108,6 +109,14 @@ public class P6aTests
         Assert.False(detail.boardLocked.gameObject.activeSelf);
         Assert.Contains(account.PetData.PetList, pet => pet.PetID == 1);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3001);
+
+        Assert.True(Player.PressWired(detail.levelUpAnm.gameObject));
+        GodLevelDetailContent levelUp = UnityEngine.Object.FindObjectOfType<GodLevelDetailContent>();
+        Assert.Equal("5", levelUp.txtGodFood.text);
+        Assert.True(Player.PressWired(levelUp.btnLevelUP.gameObject));
+        Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "2"));
+        Assert.Equal(2, account.PetData.PetList.Single(pet => pet.PetID == 1).Level);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 778);
         GameSession.LogOut();
     }
 

@@ -1,4 +1,4 @@
-// Part P6a's player state: what forging a hero and unlocking a god take, and the crystals heroes wear.
+// Part P6a's player state: what forging a hero, unlocking a god and raising it take, and the crystals heroes wear.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -10,6 +10,8 @@ namespace GameServer
         public Dictionary<int, Item> HeroFragments = new Dictionary<int, Item>();
         // Pet ID -> the items unlocking the god uses (as the god table says).
         public Dictionary<int, Item> PetUnlockItems = new Dictionary<int, Item>();
+        // The god food a god eats to rise one level (as the god experience curve and the food's worth make it).
+        public Item PetLevelFood = new Item();
     }
 
     public partial class Account

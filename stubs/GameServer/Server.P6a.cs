@@ -47,6 +47,24 @@ namespace GameServer
                     added.Obj.Add(SerializationHelper.Serialize(pet));
                     replies.Add(added);
                     break;
+                case (int)GameRequestType.PetFeed:
+                    // The god rises a level (or the levels asked for), eating the food each level takes.
+                    Pet fed = account.PetData.PetList.Find(p => p.PetID == int.Parse(Var(request, 1)));
+                    int levels = Var(request, 2) == string.Empty ? 1 : int.Parse(Var(request, 2));
+                    if (fed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    if (!Pay(account, new Item(State.PetLevelFood.ItemID, State.PetLevelFood.Number * levels), replies)) break;
+                    fed.Level += levels;
+                    Message gained = Reply(GameLogType.PetGainExp);
+                    foreach (int value in new[] { fed.PetID, fed.Exp, fed.Level, fed.Fighting, 0 }) gained.AddInt(value);
+                    replies.Add(gained);
+                    Message feed = Reply(GameLogType.PetFeed);
+                    feed.AddInt(fed.PetID);
+                    replies.Add(feed);
+                    break;
                 case (int)GameRequestType.RenewGroup:
                     // The group now holds the heroes of its slots (hero IDs joined by commas, 0 for an empty slot).
                     int groupID = int.Parse(Var(request, 1));
