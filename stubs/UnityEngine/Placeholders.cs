@@ -115,6 +115,10 @@ namespace UnityEngine
                             Nest(prefab, component, entry);
                         else if (entry.Contains('='))
                             AddListElements(prefab, component, entry);
+                        else if (entry.Contains(':'))
+                            SetMember(component, entry);
+                        else if (entry.EndsWith(".*"))
+                            FillSerializedFields(Holder(component, entry.Trim().TrimEnd('*', '.').Split('.')), true);
                         else
                             LeaveEmpty(component, entry.Trim());
                 }
@@ -151,7 +155,8 @@ namespace UnityEngine
                         partMember.SetValue(PlaceholderChild(partType, names[i] + value, parent.gameObject), Convert.ChangeType(value, partMember.FieldType));
                     return;
                 }
-                target = step != null ? step.GetValue(target) : ((Component)target).gameObject.GetComponent(FindType(names[i]));
+                target = step == null ? ((Component)target).gameObject.GetComponent(FindType(names[i]))
+                    : typeof(Component).IsAssignableFrom(step.FieldType) ? Holder((Component)target, new[] { names[i] }) : step.GetValue(target);
                 chain.Insert(0, target);
             }
             if (target is Animator animator)
@@ -269,6 +274,39 @@ namespace UnityEngine
             parent.isPlaceholder = true;
             parent.transform.SetParentRaw(prefab.transform);
             (held is Component part ? part.gameObject : (GameObject)held).transform.SetParentRaw(parent.transform);
+        }
+
+        // "Field.Member:Value": the member of the component the prefab's Field holds has the value the prefab gives it;
+        // a reference member refers to the prefab at that path (as a list's item prefab does), or with "." to the prefab itself.
+        static void SetMember(Component component, string entry)
+        {
+            Component root = component;
+            string[] names = entry.Split(':')[0].Trim().Split('.');
+            component = Holder(component, names[..^1]);
+            FieldInfo field = component.GetType().GetField(names[names.Length - 1], InstanceFields);
+            string value = entry.Split(':')[1].Trim();
+            if (!typeof(Object).IsAssignableFrom(field.FieldType))
+            {
+                field.SetValue(component, Convert.ChangeType(value, field.FieldType));
+                return;
+            }
+            LeaveEmpty(component, field.Name);
+            GameObject prefab = value == "." ? root.gameObject : (GameObject)Resources.Load(value, typeof(GameObject));
+            field.SetValue(component, field.FieldType == typeof(GameObject) ? prefab : prefab.GetComponent(field.FieldType));
+        }
+
+        // The component the fields hold, each in the one before ("Field.Field2.*": its own reference fields filled too);
+        // a placeholder child where a field was too deep to be filled.
+        static Component Holder(Component component, string[] fieldNames)
+        {
+            foreach (string fieldName in fieldNames)
+            {
+                FieldInfo field = component.GetType().GetField(fieldName, InstanceFields);
+                if (field.GetValue(component) == null)
+                    field.SetValue(component, PlaceholderChild(field.FieldType, fieldName, component.gameObject));
+                component = (Component)field.GetValue(component);
+            }
+            return component;
         }
 
         // The placeholder child filled in for the field goes: the prefab has nothing there.

@@ -1,0 +1,22 @@
+// Part P6a's player state: what forging a hero, unlocking a god and raising it take, and the crystals heroes wear.
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class PlayerState
+    {
+        // Hero ID -> the fragments its forging uses (as the hero table says).
+        public Dictionary<int, Item> HeroFragments = new Dictionary<int, Item>();
+        // Pet ID -> the items unlocking the god uses (as the god table says).
+        public Dictionary<int, Item> PetUnlockItems = new Dictionary<int, Item>();
+        // The god food a god eats to rise one level (as the god experience curve and the food's worth make it).
+        public Item PetLevelFood = new Item();
+    }
+
+    public partial class Account
+    {
+        // "heroID/configType" -> the MoJing crystals that setup of the hero wears.
+        public Dictionary<string, List<MoJing>> WornMoJing = new Dictionary<string, List<MoJing>>();
+    }
+}

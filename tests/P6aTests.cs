@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using Destiny.Framework;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// P6a: heroes, hero groups, gods and MoJing crystals, from the HUD's hero, god and MoJing buttons, each with the tester's heroes and items on a player
+// of its own (the actions change the player state).
+[Collection("Engine")]
+public class P6aTests
+{
+    // A created gamer holding what the tester holds (in the town when it logs in).
+    static GameServer.Account PlayerLikeTester(string userName)
+    {
+        GameSession.Start();
+        GameServer.Account tester = GameSession.Server.State.Find("tester");
+        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        account.GamerID = Guid.NewGuid().ToString();
+        account.GamerName = userName;
+        account.HasCreated = true;
+        account.Level = tester.Level;
+        // Without the Archer, whose fragments the tester holds.
+        account.Heroes = tester.Heroes.FindAll(hero => hero.HeroID != 2).ConvertAll(hero => hero.NewClone());
+        account.Items = tester.Items.ConvertAll(item => new Item(item.ItemID, item.Number));
+        account.HeroData = SerializationHelper.Deserialize<GamerHeroData>(SerializationHelper.Serialize(tester.HeroData));
+        return account;
+    }
+
+    // J27: the hero list offers the hero whose fragments are all there; forging it uses them up and lists it as owned.
+    [Fact]
+    public void ForgingAHeroFromItsFragmentsListsItAsOwned()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-hero");
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroList list = null;
+        HeroItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = (list = UnityEngine.Object.FindObjectOfType<HeroWindowController>()?.listHeroContent.HeroListComponent)?
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(item => item.HeroID == 2)) != null));
+        Assert.Equal("10/10", archer.FragmentTxt.text);
+
+        Player.Press(archer);
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => list.GridOuter.GetItemList<HeroItem>().Any(item => item.HeroID == 2 && item.HeroData.UIType == HeroUIType.Normal)));
+        Assert.Contains(account.Heroes, hero => hero.HeroID == 2 && hero.Level == 1);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 2002);
+        GameSession.LogOut();
+    }
+
+    // J27's rule: a hero short of fragments is not offered for forging; its item shows how many there are and a
+    // press opens its detail instead.
+    [Fact]
+    public void AHeroShortOfFragmentsOpensItsDetailInstead()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-hero-short");
+        account.Items.Find(item => item.ItemID == 2002).Number = 5;
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroWindowController window = null;
+        HeroItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = (window = UnityEngine.Object.FindObjectOfType<HeroWindowController>())?.listHeroContent.HeroListComponent
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(item => item.HeroID == 2)) != null));
+        Assert.Equal("5/10", archer.FragmentTxt.text);
+        Assert.True(archer.BtnUnGetObj.activeSelf);
+
+        Player.Press(archer);
+        Assert.True(window.HeroDetailContent.gameObject.activeSelf);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ConfirmPanel>());
+        Assert.DoesNotContain(account.Heroes, hero => hero.HeroID == 2);
+        GameSession.LogOut();
+    }
+
+    // J28: the hero window's group list; the hero chosen for a group's slot in its editor stays in the group when
+    // the editor closes.
+    [Fact]
+    public void AHeroSetInAGroupStaysInIt()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-group");
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroGroupItem group = null;
+        Assert.True(Player.RunUntil(() => (group = UnityEngine.Object.FindObjectOfType<HeroWindowController>()?.listGroupContent
+            .GetComponentsInChildren<HeroGroupItem>().FirstOrDefault(each => each.txtName.text == "Vanguard")) != null));
+        Assert.True(Player.PressWired(group.listPositions[0].gameObject));
+        HeroGroupSetContent editor = UnityEngine.Object.FindObjectOfType<HeroGroupSetContent>();
+        FormationHeroItem knight = editor.gridHeroOuter.GetComponentsInChildren<FormationHeroItem>().First(hero => hero.HeroID == 1);
+
+        Assert.True(Player.PressWired(knight.gameObject));
+        Player.Press(editor.transform.Find("Close"));
+        Assert.True(Player.RunUntil(() => group.listPositions[0].HeroID == 1));
+        Assert.Equal(new[] { 1, 0, 0, 0, 0 }, account.GroupList.Single(each => each.GroupID == 1).HeroList);
+        GameSession.LogOut();
+    }
+
+    // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at
+    // level 1, and feeding it god food raises it a level.
+    [Fact]
+    public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-god");
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
+        GodDetailContent detail = null;
+        Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.GodNameLabel.text == "Thunder God"));
+        Assert.True(detail.boardLocked.btnUnlock.gameObject.activeSelf);
+
+        Assert.True(Player.PressWired(detail.boardLocked.btnUnlock.gameObject));
+        Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "1"));
+        Assert.False(detail.boardLocked.gameObject.activeSelf);
+        Assert.Contains(account.PetData.PetList, pet => pet.PetID == 1);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 3001);
+
+        Assert.True(Player.PressWired(detail.levelUpAnm.gameObject));
+        GodLevelDetailContent levelUp = UnityEngine.Object.FindObjectOfType<GodLevelDetailContent>();
+        Assert.Equal("5", levelUp.txtGodFood.text);
+        Assert.True(Player.PressWired(levelUp.btnLevelUP.gameObject));
+        Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "2"));
+        Assert.Equal(2, account.PetData.PetList.Single(pet => pet.PetID == 1).Level);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 778);
+        GameSession.LogOut();
+    }
+
+    // J30: the MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
+    // goes on the hero's slot of its kind and leaves the bag.
+    [Fact]
+    public void EquippingACrystalPutsItOnTheHero()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-mojing");
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().btnMoJing.gameObject));
+        MoJingManageContent manage = null;
+        MoJingListItem ruby = null;
+        Assert.True(Player.RunUntil(() => (ruby = (manage = UnityEngine.Object.FindObjectOfType<MoJingManageContent>())?
+            .positionBoard.gridOuter.GetItemList<MoJingListItem>().FirstOrDefault(item => item.myMojing?.MoJingID == 5001)) != null && manage.positionBoard.onClickAction != null));
+        Assert.Equal("Knight", manage.txtHeroName.text);
+
+        Player.Press(ruby);
+        MoJingDetailContent detail = UnityEngine.Object.FindObjectOfType<MoJingDetailContent>();
+        Assert.Equal("Ruby", detail.txtTitle.text);
+        Assert.True(Player.PressWired(detail.suitBoard.btnEquip.gameObject));
+        Assert.True(Player.RunUntil(() => manage.listHeroMojingItem.First(item => item.Type == MoJingType.One).mMojing?.MoJingID == 5001));
+        Assert.Empty(account.HeroData.MoJingList);
+        Assert.Contains(account.WornMoJing["1/" + (int)MoJingConfigType.Normal], moJing => moJing.MoJingID == 5001);
+        GameSession.LogOut();
+    }
+}
