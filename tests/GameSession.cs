@@ -97,6 +97,8 @@ public static class GameSession
         // From the second login of a run on, the town's first queries go out a frame each (DataListener.DelayToQuery):
         // a logout before they are all out would send the rest on the closed connection and start a reconnect.
         Player.RunUntil(() => LocalCache.HasQueryData || (int)gamerNotifies.GetValue(Object.FindObjectOfType<DataListener>()) < 2);
+        // A new player's guide (its welcome, then its step reported) runs to its end as the player lets it.
+        Player.RunUntil(() => LocalCache.Gamer.HasCreated || Server.State.Find(userName).GuideStep > 0 && NoviceManager.Controller.CurrentNode == null, 10f);
     }
 
     static readonly System.Reflection.FieldInfo gamerNotifies = typeof(DataListener).GetField("receiveGamerTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
@@ -107,8 +109,6 @@ public static class GameSession
     {
         if (Server != null && !(GameClient.Instance().IsClosed && !Player.InScene("Tower")))
         {
-            // A new player's guide runs to its end first: a step left would report itself on the closed connection.
-            Player.RunUntil(() => NoviceManager.Controller == null || NoviceManager.Controller.CurrentNode == null);
             ClientModule.QuitGamer();
             Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
         }

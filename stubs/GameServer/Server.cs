@@ -265,6 +265,8 @@ namespace GameServer
                     created.AddString(session.Account.GamerName);
                     created.AddString(session.Account.GamerID);
                     replies.Add(created);
+                    // A new gamer gets the game's settings too, as a gamer logging in does.
+                    replies.Add(Settings());
                     replies.Add(GamerInfo(session.Account));
                     break;
                 case (int)GameRequestType.ReLogin:
