@@ -34,6 +34,53 @@ public class P6bTests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
+    // J31: the tower's smithy room shows the melting queues from the server; a finished queue's product goes to the bag.
+    [Fact]
+    public void TheSmithyRoomShowsTheMeltingQueuesAndAFinishedOneGivesItsProduct()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("smith");
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 1, ItemID = 502, CompleteTime = DateTime.Now.AddMinutes(-1) });
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 2 });
+        EnterTownWithRoomData("smith");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        SmithyForgingItem queue = smithy.MeltingContent.ListForgingItem[0];
+        Assert.True(Player.RunUntil(() => queue.CompleteObj.activeSelf));
+        Assert.True(smithy.MeltingContent.ListForgingItem[1].IdleObj.activeSelf);
+        Assert.True(Player.PressWired(queue.gameObject));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 502) == 1 && queue.IdleObj.activeSelf));
+        Assert.Contains(account.Items, each => each.ItemID == 502);
+        CloseRoom();
+    }
+
+    // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
+    static void EnterTownWithRoomData(string userName)
+    {
+        GameSession.EnterTown(userName);
+        if (!Player.RunUntil(() => LocalCache.HasQueryData, 5))
+        {
+            GameSession.LogOut();
+            GameSession.EnterTown(userName);
+            Assert.True(Player.RunUntil(() => LocalCache.HasQueryData));
+        }
+    }
+
+    // A room of the tower opened by its press, once its building has opened.
+    static T OpenRoom<T>(TowerRoomType type) where T : BuildUIBase
+    {
+        TowerRoom room = Object.FindObjectsOfType<TowerRoom>().First(each => each.Type == type);
+        Assert.True(Player.PressWired(room.gameObject));
+        Assert.True(Player.RunUntil(() => TowerManager.towerController.OpenedUI is T));
+        return (T)TowerManager.towerController.OpenedUI;
+    }
+
+    static void CloseRoom()
+    {
+        Player.Press(WindowManager.ReturnButton.transform);
+        Assert.False(TowerManager.HasRoomOpen);
+    }
+
     static GameServer.Account NewGamer(string userName)
     {
         GameServer.Account account = GameSession.Server.State.Register(userName, "secret");
@@ -41,6 +88,9 @@ public class P6bTests
         account.GamerName = userName;
         account.HasCreated = true;
         account.Level = 30;
+        foreach (TowerRoomType room in new[] { TowerRoomType.Smithy, TowerRoomType.Canteen, TowerRoomType.Hotel, TowerRoomType.Headquater,
+            TowerRoomType.MoneyHouse, TowerRoomType.Academy })
+            account.UnlockRoomList.Add((int)room);
         return account;
     }
 }

@@ -30,6 +30,23 @@ namespace GameServer
                     used.AddInt(number);
                     replies.Add(used);
                     break;
+                case (int)GameRequestType.QuerySmithy:
+                    Message smithy = Reply(GameLogType.SmithyQuery);
+                    smithy.Obj.Add(SerializationHelper.Serialize(account.SmithyData));
+                    replies.Add(smithy);
+                    break;
+                case (int)GameRequestType.GetReserveItem:
+                    // The queue's product goes to the bag and the queue is empty again.
+                    SmithyReserve reserve = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    var products = new List<Item> { reserve.DropItem ?? new Item(reserve.ItemID, 1) };
+                    replies.Add(DepositGain(account, DepositType.SmithyGetReserve, GameValueType.Unknown, 0, products));
+                    reserve.ItemID = 0;
+                    reserve.DropItem = null;
+                    Message got = Reply(GameLogType.SmithyGetReserveItem);
+                    got.Obj.Add(SerializationHelper.Serialize(products));
+                    got.Obj.Add(SerializationHelper.Serialize(account.SmithyData.ReserveList));
+                    replies.Add(got);
+                    break;
             }
         }
     }

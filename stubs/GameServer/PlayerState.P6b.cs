@@ -1,0 +1,11 @@
+// P6b's player state: the smithy, canteen, hotel, money house and academy the tower's rooms show.
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public Smithy SmithyData = new Smithy { SmithyID = 1 };
+    }
+}
