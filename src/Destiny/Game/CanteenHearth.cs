@@ -21,7 +21,8 @@ namespace Destiny.Game
         [ProtoMember(4)]
         public DateTime FinishTime;
 
-        public bool IsBusy { get { return MealID != 0 && TimeHelper.GetRemainTime(FinishTime) > 0; } }
+        // A meal is on the hearth, cooking or done.
+        public bool IsBusy { get { return MealID != 0; } }
 
         public bool IsFinished { get { return MealID != 0 && TimeHelper.GetRemainTime(FinishTime) <= 0; } }
 

@@ -37,6 +37,9 @@ namespace Destiny.Game
         /// </summary>
         public bool HasData;
 
-        public SmithySource Data { get { return SourceCache<SmithySource>.GetSource(this.SmithyID); } }
+        /// <summary>
+        /// The smithy table row (its melting queues), there before the smithy is queried.
+        /// </summary>
+        public SmithySource Data { get { return SourceCache<SmithySource>.GetSource(GlobalVar.DefaultSmithySourceID); } }
     }
 }
