@@ -43,7 +43,8 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIBasicSprite
 {
-    UIAtlas mAtlas;
+    // Serialized as in the toolkit: a prefab's sprite comes with its atlas (a blank one on a placeholder).
+    [SerializeField] UIAtlas mAtlas;
     string mSpriteName;
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
