@@ -54,6 +54,54 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J33: the canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
+    [Fact]
+    public void TheCanteenKitchenShowsADoneMealAndReceivingItServesIt()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("cook");
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 1, MealID = 1, StartTime = DateTime.Now.AddHours(-2), FinishTime = DateTime.Now.AddHours(-1) });
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 2 });
+        EnterTownWithRoomData("cook");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        CanteenKitchenItem hearth = canteen.KitchenContent.ListKitchenItem[0];
+        Assert.True(Player.RunUntil(() => hearth.CompleteObj.activeSelf));
+        Assert.Equal(Vector3.one, canteen.KitchenContent.ListKitchenItem[1].transStandBy.localScale);
+        Assert.True(Player.PressWired(hearth.BtnReceive));
+        Assert.True(Player.RunUntil(() => !hearth.CompleteObj.activeSelf && hearth.transStandBy.localScale == Vector3.one));
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.MealList.Single(meal => meal.MealID == 1).Number);
+        Assert.Equal(1, account.CanteenData.MealList.Single(meal => meal.MealID == 1).Number);
+        CloseRoom();
+    }
+
+    // J34: the hotel room lists the quests on offer and those taken; a completed one's reward goes to the bag.
+    [Fact]
+    public void TheHotelListsTheQuestsAndACompletedOneGivesItsReward()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("innkeeper");
+        account.AdventureData.UnlockPositionList.Add(1);
+        account.AdventureData.QuestList.Add(new AdventureQuest { AdventureQuestID = 1, State = AdventureQuestState.Prepared });
+        account.AdventureData.QuestList.Add(new AdventureQuest { AdventureQuestID = 2, State = AdventureQuestState.Completed, HeroList = { 1 }, StartTime = DateTime.Now.AddHours(-2) });
+        EnterTownWithRoomData("innkeeper");
+
+        HotelBuildingController hotel = OpenRoom<HotelBuildingController>(TowerRoomType.Hotel);
+        HotelItem offered = null;
+        HotelAcceptedItem taken = null;
+        Assert.True(Player.RunUntil(() => (offered = hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelItem>().FirstOrDefault()) != null
+            && (taken = hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().FirstOrDefault()) != null));
+        Assert.Equal("Scout the woods", offered.NameLabel.text);
+        Assert.Single(hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelLockedItem>());
+        Player.Press(taken);
+        Assert.Equal("Guard the road", hotel.HotelDetailContent.QuestNameLabel.text);
+        Assert.True(Player.PressWired(hotel.HotelDetailContent.GetRewardBtn));
+        Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 0));
+        Assert.Equal(1, ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501));
+        Assert.DoesNotContain(account.AdventureData.QuestList, quest => quest.AdventureQuestID == 2);
+        CloseRoom();
+    }
+
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
     static void EnterTownWithRoomData(string userName)
     {

@@ -6,6 +6,8 @@ namespace GameServer
 {
     public partial class Account
     {
-        public Smithy SmithyData = new Smithy { SmithyID = 1 };
+        public Smithy SmithyData = new Smithy();
+        public GamerCanteenData CanteenData = new GamerCanteenData();
+        public GamerAdventureData AdventureData = new GamerAdventureData();
     }
 }

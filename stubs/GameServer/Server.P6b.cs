@@ -47,6 +47,47 @@ namespace GameServer
                     got.Obj.Add(SerializationHelper.Serialize(account.SmithyData.ReserveList));
                     replies.Add(got);
                     break;
+                case (int)GameRequestType.CanteenQuery:
+                    Message canteen = Reply(GameLogType.CanteenQuery);
+                    canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
+                    replies.Add(canteen);
+                    break;
+                case (int)GameRequestType.RewardMeal:
+                    // The hearth's meal is served to the meal table and the hearth is free again.
+                    CanteenHearth hearth = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    Meal meal = account.CanteenData.MealList.Find(m => m.MealID == hearth.MealID);
+                    if (meal == null) account.CanteenData.MealList.Add(meal = new Meal { MealID = hearth.MealID });
+                    meal.Number++;
+                    hearth.Reset();
+                    Message served = Reply(GameLogType.MealRenew);
+                    served.Obj.Add(SerializationHelper.Serialize(meal));
+                    replies.Add(served);
+                    Message free = Reply(GameLogType.CanteenHearthRenew);
+                    free.Obj.Add(SerializationHelper.Serialize(hearth));
+                    replies.Add(free);
+                    break;
+                case (int)GameRequestType.AdventureQuestQuery:
+                    Message adventure = Reply(GameLogType.AdventureQuestQuery);
+                    adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.QuestList));
+                    adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.UnlockPositionList));
+                    adventure.AddInt(1);
+                    adventure.AddInt(60);
+                    adventure.AddDateTime(account.AdventureData.LastRefreshTime);
+                    replies.Add(adventure);
+                    break;
+                case (int)GameRequestType.AdventureQuestFinish:
+                    // The quest leaves the list and its reward, a stand-in's one iron, goes to the bag.
+                    int questID = int.Parse(Var(request, 1));
+                    account.AdventureData.QuestList.RemoveAll(q => q.AdventureQuestID == questID);
+                    var rewards = new List<Item> { new Item(501, 1) };
+                    replies.Add(DepositGain(account, DepositType.QuestReward, GameValueType.Unknown, 0, rewards));
+                    Message finished = Reply(GameLogType.AdventureQuestComplete);
+                    finished.AddInt(questID);
+                    finished.Obj.Add(SerializationHelper.Serialize(rewards));
+                    finished.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
+                    finished.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
+                    replies.Add(finished);
+                    break;
             }
         }
     }
