@@ -102,6 +102,26 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J36: the headquarters room lists the practice battles by kind; a battle's start opens its formation.
+    [Fact]
+    public void TheHeadquartersListsThePracticeBattlesAndOneOpensItsFormation()
+    {
+        GameSession.Start();
+        NewGamer("drillmaster");
+        EnterTownWithRoomData("drillmaster");
+
+        HQBuilding headquarters = OpenRoom<HQBuilding>(TowerRoomType.Headquater);
+        VitrualBattleContent battles = headquarters.CtxCitrualBattle;
+        VitrualBattleItem drill = battles.gridNormalOuter.GetComponentsInChildren<VitrualBattleItem>().Single();
+        Assert.Equal("Drill", drill.txtName.text);
+        Assert.Equal("Champion drill", battles.gridSpecialOuter.GetComponentsInChildren<VitrualBattleItem>().Single().txtName.text);
+        Assert.True(Player.PressWired(drill.btnStart.gameObject));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.TxtFormationType.text == "Drill"));
+        WindowManager.CloseWindow(WindowType.Formation);
+        CloseRoom();
+    }
+
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
     static void EnterTownWithRoomData(string userName)
     {
