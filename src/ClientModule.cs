@@ -177,6 +177,11 @@ public class ClientModule : MonoBehaviour
         RenewRoute(GameLogType.AdventureQuestComplete, AdventureQuestDispatcher.CompleteQuest);
         RenewRoute(GameLogType.AdventurePositionUnlock, AdventureQuestDispatcher.UnlockPosition);
 
+        // MoneyHouse Dispatch
+        RenewRoute(GameLogType.MoneyHouseListQuery, MoneyHouseDispatcher.ListQuery);
+        RenewRoute(GameLogType.MoneyHouseUnLock, MoneyHouseDispatcher.Renew);
+        RenewRoute(GameLogType.MoneyHouseRenew, MoneyHouseDispatcher.Renew);
+
         // Pet Dispatch
         RenewRoute(GameLogType.PetQuery, PetDispatcher.PetQuery);
         RenewRoute(GameLogType.PetAdd, PetDispatcher.PetAdd);

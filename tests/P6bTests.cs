@@ -122,6 +122,29 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J37: the money house room lists the houses held and those to unlock; a house's stored gold goes to the gamer.
+    [Fact]
+    public void TheMoneyHouseListsTheHousesAndAHousesGoldIsCollected()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("banker");
+        account.Money = 100;
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, TotalReward = 300, MaxSingleValue = 10 });
+        EnterTownWithRoomData("banker");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        Transform houses = moneyHouse.MoneyHouseListContent.HouseListRoot;
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = houses.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.Equal("Gold mine", mine.HouseName.text);
+        Assert.Equal("300", mine.RewardTotal.text);
+        Assert.Equal(2, houses.GetComponentsInChildren<MoneyHouseLockedItem>().Single().HouseID);
+        Assert.True(Player.PressWired(mine.BuildingTexture.gameObject));
+        Assert.True(Player.RunUntil(() => mine.RewardTotal.text == "0" && LocalCache.Gamer.Money == 400));
+        Assert.Equal(400, account.Money);
+        CloseRoom();
+    }
+
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
     static void EnterTownWithRoomData(string userName)
     {

@@ -9,5 +9,6 @@ namespace GameServer
         public Smithy SmithyData = new Smithy();
         public GamerCanteenData CanteenData = new GamerCanteenData();
         public GamerAdventureData AdventureData = new GamerAdventureData();
+        public List<MoneyHouseData> MoneyHouseList = new List<MoneyHouseData>();
     }
 }

@@ -88,6 +88,20 @@ namespace GameServer
                     finished.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
                     replies.Add(finished);
                     break;
+                case (int)GameRequestType.MoneyHouseQuery:
+                    Message houses = Reply(GameLogType.MoneyHouseListQuery);
+                    houses.Obj.Add(SerializationHelper.Serialize(account.MoneyHouseList));
+                    replies.Add(houses);
+                    break;
+                case (int)GameRequestType.MoneyHouseGainReward:
+                    // The house's stored gold goes to the gamer and its store is empty again.
+                    MoneyHouseData house = account.MoneyHouseList.Find(h => h.HouseID == int.Parse(Var(request, 1)));
+                    replies.Add(DepositGain(account, DepositType.GetReward, GameValueType.Money, (int)house.TotalReward, new List<Item>()));
+                    house.TotalReward = 0;
+                    Message renewed = Reply(GameLogType.MoneyHouseRenew);
+                    renewed.Obj.Add(SerializationHelper.Serialize(house));
+                    replies.Add(renewed);
+                    break;
             }
         }
     }
