@@ -145,6 +145,27 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer.
+    [Fact]
+    public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("scholar");
+        account.TechData.ProductLineList.Add(new TechnologyProductLine { Order = 1, Type = TechnologyProductLineType.Normal, RewardValue = 5, CompleteTime = DateTime.Now.AddMinutes(-1) });
+        account.TechData.ProductLineList.Add(new TechnologyProductLine { Order = 2, Type = TechnologyProductLineType.Higher });
+        EnterTownWithRoomData("scholar");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        TechnologyModuleBoard normal = academy.moduleContent.leftBoard;
+        Assert.True(Player.RunUntil(() => normal.mProductLine != null && normal.rewardItem.TxtNumber.text == "5"));
+        Assert.Equal("-", normal.txtTime.text);
+        Assert.Equal(0f, academy.moduleContent.rightBoard.spProgress.fillAmount);
+        Assert.True(Player.PressWired(normal.btnProcess.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechModule == 5 && normal.rewardItem.TxtNumber.text == "0"));
+        Assert.Equal(5, account.TechModule);
+        CloseRoom();
+    }
+
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
     static void EnterTownWithRoomData(string userName)
     {

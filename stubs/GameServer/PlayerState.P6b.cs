@@ -10,5 +10,6 @@ namespace GameServer
         public GamerCanteenData CanteenData = new GamerCanteenData();
         public GamerAdventureData AdventureData = new GamerAdventureData();
         public List<MoneyHouseData> MoneyHouseList = new List<MoneyHouseData>();
+        public GamerTechData TechData = new GamerTechData();
     }
 }

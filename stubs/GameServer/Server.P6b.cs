@@ -102,6 +102,23 @@ namespace GameServer
                     renewed.Obj.Add(SerializationHelper.Serialize(house));
                     replies.Add(renewed);
                     break;
+                case (int)GameRequestType.QueryTechnologyList:
+                    Message tech = Reply(GameLogType.TechQuery);
+                    tech.Obj.Add(SerializationHelper.Serialize(account.TechData));
+                    replies.Add(tech);
+                    break;
+                case (int)GameRequestType.RewardTechnologyProductLine:
+                    // The line's modules go to the gamer and the line is free again.
+                    TechnologyProductLine line = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
+                    int modules = line.RewardValue;
+                    replies.Add(DepositGain(account, DepositType.GetReward, GameValueType.TechModule, modules, new List<Item>()));
+                    line.RewardValue = 0;
+                    line.Ratio = 0;
+                    Message produced = Reply(GameLogType.TechProductLineReward);
+                    produced.AddInt(line.Order);
+                    produced.AddInt(modules);
+                    replies.Add(produced);
+                    break;
             }
         }
     }

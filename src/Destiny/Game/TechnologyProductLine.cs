@@ -24,11 +24,14 @@ namespace Destiny.Game
         [ProtoMember(5)]
         public double Ratio;
 
-        public bool IsBusy { get { return TimeHelper.GetRemainTime(CompleteTime) > 0; } }
+        /// <summary>
+        /// A production on the line, running or done, its reward not yet taken.
+        /// </summary>
+        public bool IsBusy { get { return RewardValue > 0; } }
 
         /// <summary>
         /// Done and its reward not yet taken.
         /// </summary>
-        public bool IsComplete { get { return !IsBusy && RewardValue > 0; } }
+        public bool IsComplete { get { return IsBusy && TimeHelper.GetRemainTime(CompleteTime) <= 0; } }
     }
 }
