@@ -166,6 +166,18 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says.
+    [Fact]
+    public void TheWikiButtonOpensTheWiki()
+    {
+        GameSession.EnterTown("tester");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnWiki.gameObject));
+        WikiWindowController wiki = null;
+        Assert.True(Player.RunUntil(() => (wiki = Object.FindObjectOfType<WikiWindowController>()) != null && wiki.IsOpened));
+        Assert.Equal(GlobalVar.CollectionWikiSwitch, wiki.tabButton.activeSelf);
+        WindowManager.CloseWindow(WindowType.Wiki);
+    }
+
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
     static void EnterTownWithRoomData(string userName)
     {
