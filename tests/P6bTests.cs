@@ -92,13 +92,38 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => (offered = hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelItem>().FirstOrDefault()) != null
             && (taken = hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().FirstOrDefault()) != null));
         Assert.Equal("Scout the woods", offered.NameLabel.text);
-        Assert.Single(hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelLockedItem>());
+        Assert.Equal(2, hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelLockedItem>().Length);
         Player.Press(taken);
         Assert.Equal("Guard the road", hotel.HotelDetailContent.QuestNameLabel.text);
         Assert.True(Player.PressWired(hotel.HotelDetailContent.GetRewardBtn));
         Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 0));
         Assert.Equal(1, ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501));
         Assert.DoesNotContain(account.AdventureData.QuestList, quest => quest.AdventureQuestID == 2);
+        CloseRoom();
+    }
+
+    // A hotel position the gamer's level is below stays locked with no confirm; one within it unlocks on the server.
+    [Fact]
+    public void AHotelPositionUnlocksOnlyFromItsLevel()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("traveller2");
+        account.AdventureData.UnlockPositionList.Add(1);
+        EnterTownWithRoomData("traveller2");
+
+        HotelBuildingController hotel = OpenRoom<HotelBuildingController>(TowerRoomType.Hotel);
+        Transform positions = hotel.HotelTaskContent.TaskListRoot;
+        HotelLockedItem[] locked = null;
+        Assert.True(Player.RunUntil(() => (locked = positions.GetComponentsInChildren<HotelLockedItem>()).Length == 2));
+        Player.Press(locked.Single(item => item.PosID == 2).UnlockBtn.transform);
+        ConfirmPanel confirm = Object.FindObjectOfType<ConfirmPanel>();
+        Assert.True(confirm == null || !confirm.gameObject.activeInHierarchy);
+
+        Player.Press(locked.Single(item => item.PosID == 3).UnlockBtn.transform);
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => positions.GetComponentsInChildren<HotelLockedItem>().Length == 1 && positions.GetComponentsInChildren<HotelIdleItem>().Length == 2));
+        Assert.Equal(new[] { 1, 3 }, account.AdventureData.UnlockPositionList);
         CloseRoom();
     }
 

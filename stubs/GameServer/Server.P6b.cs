@@ -75,6 +75,14 @@ namespace GameServer
                     adventure.AddDateTime(account.AdventureData.LastRefreshTime);
                     replies.Add(adventure);
                     break;
+                case (int)GameRequestType.AdventurePositionUnlock:
+                    int positionID = int.Parse(Var(request, 1));
+                    account.AdventureData.UnlockPositionList.Add(positionID);
+                    Message unlocked = Reply(GameLogType.AdventurePositionUnlock);
+                    unlocked.Obj.Add(SerializationHelper.Serialize(account.AdventureData.UnlockPositionList));
+                    unlocked.AddInt(positionID);
+                    replies.Add(unlocked);
+                    break;
                 case (int)GameRequestType.AdventureQuestFinish:
                     // The quest leaves the list and its reward, a stand-in's one iron, goes to the bag.
                     int questID = int.Parse(Var(request, 1));
