@@ -9,7 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class P6bTests
 {
-    // J32: the HUD bag button lists the gamer's items; a token's use panel uses them up on the server.
+    // J32: the HUD bag button lists the gamer's items; a token's use panel uses them up on the server; a material shows its sources.
     [Fact]
     public void TheBagButtonListsTheItemsAndUsingOneReachesTheServer()
     {
@@ -31,6 +31,12 @@ public class P6bTests
         Assert.True(Player.PressWired(window.UseFoodContent.BtnUse));
         Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 701) == 0 && !window.UseFoodContent.gameObject.activeSelf));
         Assert.DoesNotContain(account.Items, each => each.ItemID == 701);
+
+        // A material shows where it is found.
+        Player.Press(window.GetComponentsInChildren<PackageItem>().First(each => each.ItemData != null && each.ItemData.ItemID == 501));
+        MaterialFromListContent from = null;
+        Assert.True(Player.RunUntil(() => (from = Object.FindObjectOfType<MaterialFromListContent>()) != null && from.SourceName.text == "Iron"));
+        from.Close(null);
         WindowManager.CloseWindow(WindowType.Package);
     }
 
