@@ -221,6 +221,31 @@ public class P6bTests
         }
     }
 
+    // J31: the smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for forge coins.
+    [Fact]
+    public void TheSmithySellsTheChosenOresForForgeCoins()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("smelter");
+        account.Items.Add(new Item(801, 3));
+        account.Items.Add(new Item(501, 2));
+        EnterTownWithRoomData("smelter");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 3));
+        SmithyDecomposeContent decompose = smithy.ReagentContent;
+        SmithyDecomposeItem ore = decompose.EquipGrid.GetComponentsInChildren<SmithyDecomposeItem>().Single();
+        Assert.Equal(801, ore.itemData.ItemID);
+        Player.Press(ore);
+        Assert.True(Player.PressWired(decompose.BtnSellAllReagent));
+        Assert.True(Player.PressWired(decompose.DecomposeConfirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 3 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 801) == 0));
+        Assert.Empty(decompose.EquipGrid.GetComponentsInChildren<SmithyDecomposeItem>());
+        Assert.Equal(3, account.ForgeCoin);
+        Assert.Contains(account.Items, each => each.ItemID == 501 && each.Number == 2);
+        CloseRoom();
+    }
+
     // A room of the tower opened by its press, once its building has opened.
     static T OpenRoom<T>(TowerRoomType type) where T : BuildUIBase
     {

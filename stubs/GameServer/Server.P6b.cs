@@ -47,6 +47,20 @@ namespace GameServer
                     got.Obj.Add(SerializationHelper.Serialize(account.SmithyData.ReserveList));
                     replies.Add(got);
                     break;
+                case 4358:
+                    // The reagents sold are paid and give a forge coin each (the stand-in's rate).
+                    List<Item> sold = request.ObjectTable[1].Deserialize<List<Item>>();
+                    int coins = 0;
+                    foreach (Item item in sold) coins += item.Number;
+                    replies.Add(DepositPay(account, DepositType.SmithySellReagent, GameValueType.Unknown, 0, sold));
+                    replies.Add(DepositGain(account, DepositType.SmithySellReagent, GameValueType.ForgeCoin, coins, new List<Item>()));
+                    Message sale = Reply(GameLogType.SmithySellReagent);
+                    sale.AddInt(1);
+                    sale.AddInt(0);
+                    sale.AddInt(0);
+                    sale.AddInt(coins);
+                    replies.Add(sale);
+                    break;
                 case (int)GameRequestType.CanteenQuery:
                     Message canteen = Reply(GameLogType.CanteenQuery);
                     canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
