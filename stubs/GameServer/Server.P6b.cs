@@ -1,0 +1,147 @@
+// P6b's requests: the bag, the tower's rooms (smithy, canteen, hotel, headquarters, money house, academy) and the wiki,
+// each answered from the account's state in the positions the client's dispatcher reads.
+using System;
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP6b(Session session, RequestData request, List<Message> replies)
+        {
+            Account account = session.Account;
+            if (account == null) return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.UseItem:
+                    // The used items are paid; what a use gives is not rebuilt.
+                    int itemID = int.Parse(Var(request, 1));
+                    int number = int.Parse(Var(request, 2));
+                    if (account.Items.Find(i => i.ItemID == itemID && i.Number >= number) == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(itemID, number) }));
+                    Message used = Reply(GameLogType.ItemUse);
+                    used.AddInt(itemID);
+                    used.AddInt(number);
+                    replies.Add(used);
+                    break;
+                case (int)GameRequestType.QuerySmithy:
+                    Message smithy = Reply(GameLogType.SmithyQuery);
+                    smithy.Obj.Add(SerializationHelper.Serialize(account.SmithyData));
+                    replies.Add(smithy);
+                    break;
+                case (int)GameRequestType.GetReserveItem:
+                    // The queue's product goes to the bag and the queue is empty again.
+                    SmithyReserve reserve = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    var products = new List<Item> { reserve.DropItem ?? new Item(reserve.ItemID, 1) };
+                    replies.Add(DepositGain(account, DepositType.SmithyGetReserve, GameValueType.Unknown, 0, products));
+                    reserve.ItemID = 0;
+                    reserve.DropItem = null;
+                    Message got = Reply(GameLogType.SmithyGetReserveItem);
+                    got.Obj.Add(SerializationHelper.Serialize(products));
+                    got.Obj.Add(SerializationHelper.Serialize(account.SmithyData.ReserveList));
+                    replies.Add(got);
+                    break;
+                case 4358:
+                    // The reagents sold are paid and give a forge coin each (the stand-in's rate).
+                    List<Item> sold = request.ObjectTable[1].Deserialize<List<Item>>();
+                    int coins = 0;
+                    foreach (Item item in sold) coins += item.Number;
+                    replies.Add(DepositPay(account, DepositType.SmithySellReagent, GameValueType.Unknown, 0, sold));
+                    replies.Add(DepositGain(account, DepositType.SmithySellReagent, GameValueType.ForgeCoin, coins, new List<Item>()));
+                    Message sale = Reply(GameLogType.SmithySellReagent);
+                    sale.AddInt(1);
+                    sale.AddInt(0);
+                    sale.AddInt(0);
+                    sale.AddInt(coins);
+                    replies.Add(sale);
+                    break;
+                case (int)GameRequestType.CanteenQuery:
+                    Message canteen = Reply(GameLogType.CanteenQuery);
+                    canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
+                    replies.Add(canteen);
+                    break;
+                case (int)GameRequestType.RewardMeal:
+                    // The hearth's meal is served to the meal table and the hearth is free again.
+                    CanteenHearth hearth = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    Meal meal = account.CanteenData.MealList.Find(m => m.MealID == hearth.MealID);
+                    if (meal == null) account.CanteenData.MealList.Add(meal = new Meal { MealID = hearth.MealID });
+                    meal.Number++;
+                    hearth.Reset();
+                    Message served = Reply(GameLogType.MealRenew);
+                    served.Obj.Add(SerializationHelper.Serialize(meal));
+                    replies.Add(served);
+                    Message free = Reply(GameLogType.CanteenHearthRenew);
+                    free.Obj.Add(SerializationHelper.Serialize(hearth));
+                    replies.Add(free);
+                    break;
+                case (int)GameRequestType.AdventureQuestQuery:
+                    Message adventure = Reply(GameLogType.AdventureQuestQuery);
+                    adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.QuestList));
+                    adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.UnlockPositionList));
+                    adventure.AddInt(1);
+                    adventure.AddInt(60);
+                    adventure.AddDateTime(account.AdventureData.LastRefreshTime);
+                    replies.Add(adventure);
+                    break;
+                case (int)GameRequestType.AdventurePositionUnlock:
+                    int positionID = int.Parse(Var(request, 1));
+                    account.AdventureData.UnlockPositionList.Add(positionID);
+                    Message unlocked = Reply(GameLogType.AdventurePositionUnlock);
+                    unlocked.Obj.Add(SerializationHelper.Serialize(account.AdventureData.UnlockPositionList));
+                    unlocked.AddInt(positionID);
+                    replies.Add(unlocked);
+                    break;
+                case (int)GameRequestType.AdventureQuestFinish:
+                    // The quest leaves the list and its reward, a stand-in's one iron, goes to the bag.
+                    int questID = int.Parse(Var(request, 1));
+                    account.AdventureData.QuestList.RemoveAll(q => q.AdventureQuestID == questID);
+                    var rewards = new List<Item> { new Item(501, 1) };
+                    replies.Add(DepositGain(account, DepositType.QuestReward, GameValueType.Unknown, 0, rewards));
+                    Message finished = Reply(GameLogType.AdventureQuestComplete);
+                    finished.AddInt(questID);
+                    finished.Obj.Add(SerializationHelper.Serialize(rewards));
+                    finished.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
+                    finished.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
+                    replies.Add(finished);
+                    break;
+                case (int)GameRequestType.MoneyHouseQuery:
+                    Message houses = Reply(GameLogType.MoneyHouseListQuery);
+                    houses.Obj.Add(SerializationHelper.Serialize(account.MoneyHouseList));
+                    replies.Add(houses);
+                    break;
+                case (int)GameRequestType.MoneyHouseGainReward:
+                    // The house's stored gold goes to the gamer and its store is empty again.
+                    MoneyHouseData house = account.MoneyHouseList.Find(h => h.HouseID == int.Parse(Var(request, 1)));
+                    replies.Add(DepositGain(account, DepositType.GetReward, GameValueType.Money, (int)house.TotalReward, new List<Item>()));
+                    house.TotalReward = 0;
+                    Message renewed = Reply(GameLogType.MoneyHouseRenew);
+                    renewed.Obj.Add(SerializationHelper.Serialize(house));
+                    replies.Add(renewed);
+                    break;
+                case (int)GameRequestType.QueryTechnologyList:
+                    Message tech = Reply(GameLogType.TechQuery);
+                    tech.Obj.Add(SerializationHelper.Serialize(account.TechData));
+                    replies.Add(tech);
+                    break;
+                case (int)GameRequestType.RewardTechnologyProductLine:
+                    // The line's modules go to the gamer and the line is free again.
+                    TechnologyProductLine line = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
+                    int modules = line.RewardValue;
+                    replies.Add(DepositGain(account, DepositType.GetReward, GameValueType.TechModule, modules, new List<Item>()));
+                    line.RewardValue = 0;
+                    line.Ratio = 0;
+                    Message produced = Reply(GameLogType.TechProductLineReward);
+                    produced.AddInt(line.Order);
+                    produced.AddInt(modules);
+                    replies.Add(produced);
+                    break;
+            }
+        }
+    }
+}

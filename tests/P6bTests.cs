@@ -1,0 +1,276 @@
+using System;
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+// P6b, the bag, the tower's rooms and the wiki, each from the town the player's way.
+[Collection("Engine")]
+public class P6bTests
+{
+    // J32: the HUD bag button lists the gamer's items; a token's use panel uses them up on the server; a material shows its sources.
+    [Fact]
+    public void TheBagButtonListsTheItemsAndUsingOneReachesTheServer()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("bagger");
+        account.Items.Add(new Item(701, 3));
+        account.Items.Add(new Item(501, 2));
+        GameSession.EnterTown("bagger");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageWindowController window = null;
+        PackageItem bread = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<PackageWindowController>()) != null
+            && (bread = window.GetComponentsInChildren<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 701)) != null));
+        Assert.Contains(window.GetComponentsInChildren<PackageItem>(), each => each.ItemData != null && each.ItemData.ItemID == 501);
+        Player.Press(bread);
+        Assert.Equal("Bread", window.UseFoodContent.TxtName.text);
+        Assert.Equal("3", window.UseFoodContent.TxtUseNumber.text);
+        Assert.True(Player.PressWired(window.UseFoodContent.BtnUse));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 701) == 0 && !window.UseFoodContent.gameObject.activeSelf));
+        Assert.DoesNotContain(account.Items, each => each.ItemID == 701);
+
+        // A material shows where it is found.
+        Player.Press(window.GetComponentsInChildren<PackageItem>().First(each => each.ItemData != null && each.ItemData.ItemID == 501));
+        MaterialFromListContent from = null;
+        Assert.True(Player.RunUntil(() => (from = Object.FindObjectOfType<MaterialFromListContent>()) != null && from.SourceName.text == "Iron"));
+        from.Close(null);
+        WindowManager.CloseWindow(WindowType.Package);
+    }
+
+    // J31: the tower's smithy room shows the melting queues from the server; a finished queue's product goes to the bag.
+    [Fact]
+    public void TheSmithyRoomShowsTheMeltingQueuesAndAFinishedOneGivesItsProduct()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("smith");
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 1, ItemID = 502, CompleteTime = DateTime.Now.AddMinutes(-1) });
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 2 });
+        EnterTownWithRoomData("smith");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        SmithyForgingItem queue = smithy.MeltingContent.ListForgingItem[0];
+        Assert.True(Player.RunUntil(() => queue.CompleteObj.activeSelf));
+        Assert.True(smithy.MeltingContent.ListForgingItem[1].IdleObj.activeSelf);
+        Assert.True(Player.PressWired(queue.gameObject));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 502) == 1 && queue.IdleObj.activeSelf));
+        Assert.Contains(account.Items, each => each.ItemID == 502);
+        CloseRoom();
+    }
+
+    // J33: the canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
+    [Fact]
+    public void TheCanteenKitchenShowsADoneMealAndReceivingItServesIt()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("cook");
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 1, MealID = 1, StartTime = DateTime.Now.AddHours(-2), FinishTime = DateTime.Now.AddHours(-1) });
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 2 });
+        EnterTownWithRoomData("cook");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        CanteenKitchenItem hearth = canteen.KitchenContent.ListKitchenItem[0];
+        Assert.True(Player.RunUntil(() => hearth.CompleteObj.activeSelf));
+        Assert.Equal(Vector3.one, canteen.KitchenContent.ListKitchenItem[1].transStandBy.localScale);
+        Assert.True(Player.PressWired(hearth.BtnReceive));
+        Assert.True(Player.RunUntil(() => !hearth.CompleteObj.activeSelf && hearth.transStandBy.localScale == Vector3.one));
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.MealList.Single(meal => meal.MealID == 1).Number);
+        Assert.Equal(1, account.CanteenData.MealList.Single(meal => meal.MealID == 1).Number);
+        CloseRoom();
+    }
+
+    // J34: the hotel room lists the quests on offer and those taken; a completed one's reward goes to the bag.
+    [Fact]
+    public void TheHotelListsTheQuestsAndACompletedOneGivesItsReward()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("innkeeper");
+        account.AdventureData.UnlockPositionList.Add(1);
+        account.AdventureData.QuestList.Add(new AdventureQuest { AdventureQuestID = 1, State = AdventureQuestState.Prepared });
+        account.AdventureData.QuestList.Add(new AdventureQuest { AdventureQuestID = 2, State = AdventureQuestState.Completed, HeroList = { 1 }, StartTime = DateTime.Now.AddHours(-2) });
+        EnterTownWithRoomData("innkeeper");
+
+        HotelBuildingController hotel = OpenRoom<HotelBuildingController>(TowerRoomType.Hotel);
+        HotelItem offered = null;
+        HotelAcceptedItem taken = null;
+        Assert.True(Player.RunUntil(() => (offered = hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelItem>().FirstOrDefault()) != null
+            && (taken = hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().FirstOrDefault()) != null));
+        Assert.Equal("Scout the woods", offered.NameLabel.text);
+        Assert.Equal(2, hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelLockedItem>().Length);
+        Player.Press(taken);
+        Assert.Equal("Guard the road", hotel.HotelDetailContent.QuestNameLabel.text);
+        Assert.True(Player.PressWired(hotel.HotelDetailContent.GetRewardBtn));
+        Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 0));
+        Assert.Equal(1, ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501));
+        Assert.DoesNotContain(account.AdventureData.QuestList, quest => quest.AdventureQuestID == 2);
+        CloseRoom();
+    }
+
+    // A hotel position the gamer's level is below stays locked with no confirm; one within it unlocks on the server.
+    [Fact]
+    public void AHotelPositionUnlocksOnlyFromItsLevel()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("traveller2");
+        account.AdventureData.UnlockPositionList.Add(1);
+        EnterTownWithRoomData("traveller2");
+
+        HotelBuildingController hotel = OpenRoom<HotelBuildingController>(TowerRoomType.Hotel);
+        Transform positions = hotel.HotelTaskContent.TaskListRoot;
+        HotelLockedItem[] locked = null;
+        Assert.True(Player.RunUntil(() => (locked = positions.GetComponentsInChildren<HotelLockedItem>()).Length == 2));
+        Player.Press(locked.Single(item => item.PosID == 2).UnlockBtn.transform);
+        ConfirmPanel confirm = Object.FindObjectOfType<ConfirmPanel>();
+        Assert.True(confirm == null || !confirm.gameObject.activeInHierarchy);
+
+        Player.Press(locked.Single(item => item.PosID == 3).UnlockBtn.transform);
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => positions.GetComponentsInChildren<HotelLockedItem>().Length == 1 && positions.GetComponentsInChildren<HotelIdleItem>().Length == 2));
+        Assert.Equal(new[] { 1, 3 }, account.AdventureData.UnlockPositionList);
+        CloseRoom();
+    }
+
+    // J36: the headquarters room lists the practice battles by kind; a battle's start opens its formation.
+    [Fact]
+    public void TheHeadquartersListsThePracticeBattlesAndOneOpensItsFormation()
+    {
+        GameSession.Start();
+        NewGamer("drillmaster");
+        EnterTownWithRoomData("drillmaster");
+
+        HQBuilding headquarters = OpenRoom<HQBuilding>(TowerRoomType.Headquater);
+        VitrualBattleContent battles = headquarters.CtxCitrualBattle;
+        VitrualBattleItem drill = battles.gridNormalOuter.GetComponentsInChildren<VitrualBattleItem>().Single();
+        Assert.Equal("Drill", drill.txtName.text);
+        Assert.Equal("Champion drill", battles.gridSpecialOuter.GetComponentsInChildren<VitrualBattleItem>().Single().txtName.text);
+        Assert.True(Player.PressWired(drill.btnStart.gameObject));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.TxtFormationType.text == "Drill"));
+        WindowManager.CloseWindow(WindowType.Formation);
+        CloseRoom();
+    }
+
+    // J37: the money house room lists the houses held and those to unlock; a house's stored gold goes to the gamer.
+    [Fact]
+    public void TheMoneyHouseListsTheHousesAndAHousesGoldIsCollected()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("banker");
+        account.Money = 100;
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, TotalReward = 300, MaxSingleValue = 10 });
+        EnterTownWithRoomData("banker");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        Transform houses = moneyHouse.MoneyHouseListContent.HouseListRoot;
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = houses.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.Equal("Gold mine", mine.HouseName.text);
+        Assert.Equal("300", mine.RewardTotal.text);
+        Assert.Equal(2, houses.GetComponentsInChildren<MoneyHouseLockedItem>().Single().HouseID);
+        Assert.True(Player.PressWired(mine.BuildingTexture.gameObject));
+        Assert.True(Player.RunUntil(() => mine.RewardTotal.text == "0" && LocalCache.Gamer.Money == 400));
+        Assert.Equal(400, account.Money);
+        CloseRoom();
+    }
+
+    // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer.
+    [Fact]
+    public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("scholar");
+        account.TechData.ProductLineList.Add(new TechnologyProductLine { Order = 1, Type = TechnologyProductLineType.Normal, RewardValue = 5, CompleteTime = DateTime.Now.AddMinutes(-1) });
+        account.TechData.ProductLineList.Add(new TechnologyProductLine { Order = 2, Type = TechnologyProductLineType.Higher });
+        EnterTownWithRoomData("scholar");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        TechnologyModuleBoard normal = academy.moduleContent.leftBoard;
+        Assert.True(Player.RunUntil(() => normal.mProductLine != null && normal.rewardItem.TxtNumber.text == "5"));
+        Assert.Equal("-", normal.txtTime.text);
+        Assert.Equal(0f, academy.moduleContent.rightBoard.spProgress.fillAmount);
+        Assert.True(Player.PressWired(normal.btnProcess.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechModule == 5 && normal.rewardItem.TxtNumber.text == "0"));
+        Assert.Equal(5, account.TechModule);
+        CloseRoom();
+    }
+
+    // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says.
+    [Fact]
+    public void TheWikiButtonOpensTheWiki()
+    {
+        GameSession.EnterTown("tester");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnWiki.gameObject));
+        WikiWindowController wiki = null;
+        Assert.True(Player.RunUntil(() => (wiki = Object.FindObjectOfType<WikiWindowController>()) != null && wiki.IsOpened));
+        Assert.Equal(GlobalVar.CollectionWikiSwitch, wiki.tabButton.activeSelf);
+        WindowManager.CloseWindow(WindowType.Wiki);
+    }
+
+    // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
+    static void EnterTownWithRoomData(string userName)
+    {
+        GameSession.EnterTown(userName);
+        if (!Player.RunUntil(() => LocalCache.HasQueryData, 5))
+        {
+            GameSession.LogOut();
+            GameSession.EnterTown(userName);
+            Assert.True(Player.RunUntil(() => LocalCache.HasQueryData));
+        }
+    }
+
+    // J31: the smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for forge coins.
+    [Fact]
+    public void TheSmithySellsTheChosenOresForForgeCoins()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("smelter");
+        account.Items.Add(new Item(801, 3));
+        account.Items.Add(new Item(501, 2));
+        EnterTownWithRoomData("smelter");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 3));
+        SmithyDecomposeContent decompose = smithy.ReagentContent;
+        SmithyDecomposeItem ore = decompose.EquipGrid.GetComponentsInChildren<SmithyDecomposeItem>().Single();
+        Assert.Equal(801, ore.itemData.ItemID);
+        Player.Press(ore);
+        Assert.True(Player.PressWired(decompose.BtnSellAllReagent));
+        Assert.True(Player.PressWired(decompose.DecomposeConfirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 3 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 801) == 0));
+        Assert.Empty(decompose.EquipGrid.GetComponentsInChildren<SmithyDecomposeItem>());
+        Assert.Equal(3, account.ForgeCoin);
+        Assert.Contains(account.Items, each => each.ItemID == 501 && each.Number == 2);
+        CloseRoom();
+    }
+
+    // A room of the tower opened by its press, once its building has opened.
+    static T OpenRoom<T>(TowerRoomType type) where T : BuildUIBase
+    {
+        TowerRoom room = Object.FindObjectsOfType<TowerRoom>().First(each => each.Type == type);
+        Assert.True(Player.PressWired(room.gameObject));
+        Assert.True(Player.RunUntil(() => TowerManager.towerController.OpenedUI is T));
+        return (T)TowerManager.towerController.OpenedUI;
+    }
+
+    static void CloseRoom()
+    {
+        Player.Press(WindowManager.ReturnButton.transform);
+        Assert.False(TowerManager.HasRoomOpen);
+    }
+
+    static GameServer.Account NewGamer(string userName)
+    {
+        GameServer.Account account = GameSession.Server.State.Register(userName, "secret");
+        account.GamerID = Guid.NewGuid().ToString();
+        account.GamerName = userName;
+        account.HasCreated = true;
+        account.Level = 30;
+        foreach (TowerRoomType room in new[] { TowerRoomType.Smithy, TowerRoomType.Canteen, TowerRoomType.Hotel, TowerRoomType.Headquater,
+            TowerRoomType.MoneyHouse, TowerRoomType.Academy })
+            account.UnlockRoomList.Add((int)room);
+        return account;
+    }
+}
