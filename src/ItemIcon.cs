@@ -48,6 +48,8 @@ public class ItemIcon : MonoBehaviour, IDataFill
             obj = ((MaterialItem)obj).ToItem();
         else if (obj is ItemReward)
             obj = ((ItemReward)obj).ToItem();
+        else if (obj is ItemDrop_UI)
+            obj = ((ItemDrop_UI)obj).Item;
         if (obj is GameValue)
             SetGameValue((GameValue)obj);
         else

@@ -30,7 +30,8 @@ return { __gc = gc,
   __newindex = function(obj, key, value) local s = setters[key] if s == nil then error('cannot set ' .. tostring(key)) end s(obj, value) end }";
 
         // Gives a class table its static getters and setters and puts it under CS by its full name.
-        const string ClassMetaSource = @"local cls, getters, setters, path = ...
+        const string ClassMetaSource = @"local cls, getters, setters, path, type = ...
+rawset(cls, 'UnderlyingSystemType', type)
 local meta = getmetatable(cls) or {}
 meta.__index = function(t, key) local g = getters[key] if g ~= nil then return g() end end
 meta.__newindex = function(t, key, value) local s = setters[key] if s == nil then rawset(t, key, value) else s(value) end end
@@ -42,6 +43,20 @@ for name in string.gmatch(path, '[^%.]+') do
 end
 node[last] = cls";
 
+        // CS resolves a name no wrapper registered through import_type (a class table of that type) or as a namespace;
+        // xlua.hotfix(cls, method, fn) sets the method's hot-fix slot.
+        const string CSSource = @"local import_type, hotfix = ...
+local function namespace(path)
+  return setmetatable({}, { __index = function(t, name)
+    local full = path and (path .. '.' .. name) or name
+    local value = import_type(full) or namespace(full)
+    rawset(t, name, value)
+    return value
+  end })
+end
+CS = namespace(nil)
+xlua = { hotfix = function(cls, method, fn) hotfix(rawget(cls, 'UnderlyingSystemType'), method, fn) end }";
+
         public LuaEnv()
         {
             state = new KeraLua.Lua();
@@ -51,14 +66,42 @@ node[last] = cls";
             errorFuncRef = LoadRef("return debug.traceback(tostring((...)), 2)");
             objectMetaRef = LoadRef(ObjectMetaSource);
             classMetaRef = LoadRef(ClassMetaSource);
-            state.NewTable();
-            state.SetGlobal("CS");
+            if (state.LoadString(CSSource) != KeraLua.LuaStatus.OK)
+                throw new LuaException(state.ToString(-1, false));
+            state.PushCFunction(translator.AddFunction(ImportType));
+            state.PushCFunction(translator.AddFunction(Hotfix));
+            state.Call(2, 0);
             foreach (var type in typeof(LuaEnv).Assembly.GetTypes())
             {
                 var register = type.Namespace == "CSObjectWrap" ? type.GetMethod("__Register", BindingFlags.Public | BindingFlags.Static) : null;
                 if (register != null)
                     register.Invoke(null, new object[] { L });
             }
+        }
+
+        // The class table of a type of the game found by its full name, or nil.
+        int ImportType(IntPtr L)
+        {
+            var type = typeof(LuaEnv).Assembly.GetType(state.ToString(1, false));
+            if (type == null)
+                return 0;
+            state.NewTable();
+            translator.Push(L, type);
+            state.SetField(-2, "UnderlyingSystemType");
+            return 1;
+        }
+
+        // Sets the static field __Hitfix0_<method> that the method tests on entry to a delegate calling the Lua
+        // function (the DelegateBridge makes it), or back to null for nil.
+        int Hotfix(IntPtr L)
+        {
+            var type = translator.FastGetCSObj(L, 1) as Type;
+            string method = state.ToString(2, false);
+            var field = type == null ? null : type.GetField("__Hitfix0_" + method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field == null)
+                return LuaDLL.Lua.luaL_error(L, "no hotfix for " + method);
+            field.SetValue(null, translator.GetObject(L, 3, field.FieldType));
+            return 0;
         }
 
         int LoadRef(string source)

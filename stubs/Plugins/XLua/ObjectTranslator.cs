@@ -30,6 +30,13 @@ namespace XLua
             plainMetaRef = state.Ref(LuaRegistry.Index);
         }
 
+        /// <summary>Keeps a C function handed to Lua from the garbage collector while the state lives.</summary>
+        internal LuaFunction AddFunction(LuaFunction function)
+        {
+            functions.Add(function);
+            return function;
+        }
+
         // __gc of every object userdata: drops the C# object's handle.
         int Collect(IntPtr L)
         {

@@ -87,7 +87,8 @@ namespace XLua
             for (int i = top - 2; i <= top; i++)
                 state.PushCopy(i);
             state.PushString(type.FullName.Replace('+', '.'));
-            state.Call(4, 0);
+            translator.Push(L, type);
+            state.Call(5, 0);
             state.SetTop(top - 3);
         }
     }
