@@ -21,6 +21,8 @@ public static class Program
                 firstLoad.ServerListContent, firstLoad.LastLoginContent, firstLoad.UserNameContent, firstLoad.NoticeContent })
                 content.gameObject.SetActive(false);
         }, typeof(FirstLoad));
+        // The developer login scene: its screen.
+        EngineHost.AddSceneRoot("wz", "wzContent", typeof(wzContent));
         // The battle scene: its control, and the side walls that bound the field.
         EngineHost.AddSceneRoot("Battle", "GameControl", typeof(Destiny.Game.CoreExecutor), typeof(Destiny.Game.GameControl));
         EngineHost.AddSceneRoot("Battle", "LeftWall");

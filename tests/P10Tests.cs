@@ -27,4 +27,33 @@ public class P10Tests
         Assert.True(Player.RunUntil(() => DropIconSprite() == "toud"));
         Assert.Throws<XLua.LuaException>(() => Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.HeroUIHelper, 'NoSuchMethod', nil)"));
     }
+
+    // J70: the developer login screen starts at this machine's address, logs in as the account typed in with
+    // GM_LOGIN_INFO and opens the town; an account the server does not know is refused.
+    [Fact]
+    public void TheDeveloperLoginScreenLogsInTheAccountItNamesAndOpensTheTown()
+    {
+        wzContent screen = DeveloperLoginScreen();
+        Assert.Equal("127.0.0.1", screen.lb1.value);
+        screen.lb2.value = GameSession.Server.TcpPort.ToString();
+        screen.lb3.value = "nobody";
+        Assert.True(Player.PressWired(screen.b));
+        Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<FixedMessage>().Any(m => m.IsPlaying && m.GetComponentsInChildren<UILabel>().Any(l => l.text == "登陆失败"))));
+
+        screen = DeveloperLoginScreen();
+        screen.lb3.value = "tester";
+        Assert.True(Player.PressWired(screen.b));
+        Assert.True(Player.RunUntil(Player.InTown));
+        Assert.Equal("tester", LocalCache.Gamer.UserName);
+    }
+
+    static wzContent DeveloperLoginScreen()
+    {
+        GameSession.Start();
+        GameSession.LogOut();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("wz");
+        wzContent screen = null;
+        Assert.True(Player.RunUntil(() => (screen = Object.FindObjectOfType<wzContent>()) != null && screen.lb5.value != null));
+        return screen;
+    }
 }
