@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,5 +56,26 @@ public class P10Tests
         wzContent screen = null;
         Assert.True(Player.RunUntil(() => (screen = Object.FindObjectOfType<wzContent>()) != null && screen.lb5.value != null));
         return screen;
+    }
+
+    // J71: the editor's part after an iOS build: the post-process edits the Xcode project's controller on disk with
+    // XClass (a line written below a marker, a call replaced); a marker the file lacks leaves it as it was.
+    [Fact]
+    public void ThePostProcessEditsTheXcodeProjectsSourceAfterABuild()
+    {
+        string project = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string controller = Path.Combine(project, "Classes", "UnityAppController.mm");
+        Directory.CreateDirectory(Path.GetDirectoryName(controller));
+        File.WriteAllText(controller, "#include \"UnityAppController.h\"\n- (void)start\n{\n    [self oldCall];\n}\n");
+        using (var xclass = new UnityEditor.XCodeEditor.XClass(controller))
+        {
+            xclass.WriteBelow("#include \"UnityAppController.h\"", "#import \"SDKBridge.h\"");
+            xclass.Replace("[self oldCall];", "[self newCall];");
+            string edited = File.ReadAllText(controller);
+            xclass.WriteBelow("no such marker", "lost");
+            Assert.Equal(edited, File.ReadAllText(controller));
+        }
+        XCodePostProcess.Log("edited " + controller);
+        Assert.Equal("#include \"UnityAppController.h\"\n#import \"SDKBridge.h\"\n\n- (void)start\n{\n    [self newCall];\n}\n", File.ReadAllText(controller));
     }
 }
