@@ -112,6 +112,15 @@ public static class Player
         return true;
     }
 
+    // The developer login screen (scene wz) once its fields have their first values; null if it never comes.
+    public static wzContent DeveloperLoginScreen()
+    {
+        wzContent screen = null;
+        if (!RunUntil(() => (screen = UnityEngine.Object.FindObjectOfType<wzContent>()) != null && !string.IsNullOrEmpty(screen.lb1.value)))
+            return null;
+        return screen;
+    }
+
     // The town is open with its HUD and the loading screen gone.
     public static bool InTown()
     {

@@ -1,5 +1,5 @@
 // The start: does the engine's part that the scene files would, then runs the game from its first scene, Splash.
-// dotnet run --project host [-- loginHttpPort [userName password]]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
+// dotnet run --project host [-- loginHttpPort [userName password]]   or   [-- wz [userName]]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -77,10 +77,21 @@ public static class Program
 
     public static void Main(string[] args)
     {
-        PointAtThisMachine(args.Length > 0 ? int.Parse(args[0]) : 7000);
+        // `-- wz [userName]`: the developer login screen instead, its GM login as that account (the tester by default).
+        bool developer = args.Length > 0 && args[0] == "wz";
+        PointAtThisMachine(args.Length > 0 && !developer ? int.Parse(args[0]) : 7000);
         RegisterScenes();
-        SceneManager.LoadScene("Splash");
-        if (!Player.LogIn(args.Length > 2 ? args[1] : "tester", args.Length > 2 ? args[2] : "secret"))
+        SceneManager.LoadScene(developer ? "wz" : "Splash");
+        bool loggingIn;
+        if (developer)
+        {
+            wzContent screen = Player.DeveloperLoginScreen();
+            screen.lb3.value = args.Length > 1 ? args[1] : "tester";
+            loggingIn = Player.PressWired(screen.b);
+        }
+        else
+            loggingIn = Player.LogIn(args.Length > 2 ? args[1] : "tester", args.Length > 2 ? args[2] : "secret");
+        if (!loggingIn)
             Debug.LogError("The login screen did not reach the server list.");
         else if (Player.RunUntil(Player.InTown))
         {

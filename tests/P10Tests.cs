@@ -53,8 +53,8 @@ public class P10Tests
         GameSession.Start();
         GameSession.LogOut();
         UnityEngine.SceneManagement.SceneManager.LoadScene("wz");
-        wzContent screen = null;
-        Assert.True(Player.RunUntil(() => (screen = Object.FindObjectOfType<wzContent>()) != null && screen.lb5.value != null));
+        wzContent screen = Player.DeveloperLoginScreen();
+        Assert.NotNull(screen);
         return screen;
     }
 
