@@ -29,6 +29,20 @@ public class P10Tests
         Assert.Throws<XLua.LuaException>(() => Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.HeroUIHelper, 'NoSuchMethod', nil)"));
     }
 
+    // A patch of a class in a namespace gets the method's arguments and answers for it; an error in the Lua function
+    // reaches the caller as a LuaException.
+    [Fact]
+    public void AHotFixGetsTheArgumentsAndItsErrorsReachTheCaller()
+    {
+        GameSession.EnterTown();
+        Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.Destiny.Game.RankingGameHelper, 'GetWeeklyMaxPoint', function(group) return group * 100 end)");
+        Assert.Equal(300, Destiny.Game.RankingGameHelper.GetWeeklyMaxPoint(3));
+        Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.Destiny.Game.RankingGameHelper, 'GetWeeklyMaxPoint', function(group) error('broken fix') end)");
+        Assert.Contains("broken fix", Assert.Throws<XLua.LuaException>(() => Destiny.Game.RankingGameHelper.GetWeeklyMaxPoint(3)).Message);
+        Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.Destiny.Game.RankingGameHelper, 'GetWeeklyMaxPoint', nil)");
+        Assert.NotEqual(300, Destiny.Game.RankingGameHelper.GetWeeklyMaxPoint(3));
+    }
+
     // J70: the developer login screen starts at this machine's address, logs in as the account typed in with
     // GM_LOGIN_INFO and opens the town; an account the server does not know is refused.
     [Fact]
