@@ -1,0 +1,60 @@
+using System.Linq;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// J15: the battle's HUD in a copy's battle: pause and go on, auto-fight, double speed, and leaving from the pause panel.
+[Collection("Engine")]
+public class BattleHudTests
+{
+    // From the town to copy 1's battle with both heroes placed.
+    internal static void EnterCopyBattle()
+    {
+        GameSession.EnterTown();
+        UIManager.ShowCopyDetail(1);
+        Assert.True(Player.PressWired(UIManager.CopyDetailCtx.EnterBtn));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
+            && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+    }
+
+    [Fact]
+    public void TheBattleIsPausedSpedUpAndLeftFromThePausePanel()
+    {
+        EnterCopyBattle();
+        GameServer.Account account = GameSession.Server.State.Find("tester");
+        int results = account.BattleResults.Count;
+        BattleUI hud = Object.FindObjectOfType<BattleUI>();
+        // Double speed, then pause: time stops and the pause panel shows; going on brings the doubled speed back.
+        BattleSpeedUpUI speed = hud.GetComponentInChildren<BattleSpeedUpUI>();
+        Assert.True(Player.RunUntil(() => speed.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(speed.gameObject, "OnPress", false);
+        Assert.Equal(2f, Time.timeScale);
+        Player.Press(hud.Btn_Pause);
+        Assert.True(hud.PausePanel.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(GameControl.Instance.GameIsPausing());
+        Player.Press(hud.transform.Find("BtnContinue"));
+        Assert.False(hud.PausePanel.activeSelf);
+        Assert.Equal(2f, Time.timeScale);
+        Assert.False(GameControl.Instance.GameIsPausing());
+        // Auto-fight goes on and off with its button.
+        bool auto = BattleCache.GetInstance().IsAuto;
+        Assert.True(Player.PressWired(hud.BtnAuto.gameObject));
+        Assert.Equal(!auto, BattleCache.GetInstance().IsAuto);
+        Assert.Equal(auto ? "AutoOff" : "AutoOn", hud.BtnAuto.spriteName);
+        Player.Press(hud.BtnAuto);
+        Assert.Equal(auto, BattleCache.GetInstance().IsAuto);
+        // Leaving from the pause panel ends the battle undecided: the server takes a draw, and the game goes back to the town.
+        Player.Press(hud.Btn_Pause);
+        Player.Press(hud.transform.Find("BtnExit"));
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > results));
+        Assert.Equal(BattleResultStatus.Draw, account.BattleResults.Last().Status);
+        Assert.True(Player.RunUntil(Player.InTown));
+        Assert.Equal(1f, Time.timeScale);
+    }
+}
