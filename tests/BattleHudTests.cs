@@ -7,18 +7,21 @@ using Xunit;
 [Collection("Engine")]
 public class BattleHudTests
 {
-    // From the town to copy 1's battle with both heroes placed.
-    internal static void EnterCopyBattle()
+    // From the town to a copy's battle with both heroes placed (a player of its own, with the tester's heroes).
+    internal static void EnterCopyBattle(int copyID = 1)
     {
-        GameSession.EnterTown();
-        UIManager.ShowCopyDetail(1);
+        if (!(Player.InTown() && LocalCache.Gamer.UserName == "battlehud"))
+            QuestTests.EnterTownAs("battlehud", account => { account.Energy = 80; account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes); });
+        UIManager.ShowCopyDetail(copyID);
         Assert.True(Player.PressWired(UIManager.CopyDetailCtx.EnterBtn));
         FormationWindow formation = null;
         Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
             && formation.heroListCtx.HeroItemClickEvent != null));
         foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
             Assert.True(Player.PressWired(hero.gameObject));
+        // A start within three seconds of the last one is dropped: the player presses again until it goes.
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => GameSession.Server.State.Find("battlehud").Battle != null || !Player.PressWired(formation.BtnStart.gameObject)));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
     }
 
@@ -26,7 +29,7 @@ public class BattleHudTests
     public void TheBattleIsPausedSpedUpAndLeftFromThePausePanel()
     {
         EnterCopyBattle();
-        GameServer.Account account = GameSession.Server.State.Find("tester");
+        GameServer.Account account = GameSession.Server.State.Find("battlehud");
         int results = account.BattleResults.Count;
         BattleUI hud = Object.FindObjectOfType<BattleUI>();
         // Double speed, then pause: time stops and the pause panel shows; going on brings the doubled speed back.
@@ -56,5 +59,25 @@ public class BattleHudTests
         Assert.Equal(BattleResultStatus.Draw, account.BattleResults.Last().Status);
         Assert.True(Player.RunUntil(Player.InTown));
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheTimeRunningOutLosesTheBattleAndItsScreenLeadsBackToTheTown()
+    {
+        // Copy 2's battle is lost when its two seconds are over with goblins still standing.
+        EnterCopyBattle(2);
+        GameServer.Account account = GameSession.Server.State.Find("battlehud");
+        int results = account.BattleResults.Count;
+        UILabel time = Object.FindObjectOfType<TimeSpanUI>().GetComponent<UILabel>();
+        Assert.True(Player.RunUntil(() => time.text == "00:01"));
+        BattleLoseResultUI lose = null;
+        Assert.True(Player.RunUntil(() => (lose = Object.FindObjectOfType<BattleLoseResultUI>()) != null));
+        Assert.Equal("00:00", time.text);
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > results));
+        Assert.Equal(BattleResultStatus.Lose, account.BattleResults.Last().Status);
+        Assert.Null(Object.FindObjectOfType<BattleRewardBoardUI>());
+        Assert.True(Player.RunUntil(() => !lose.BtnAgain.activeSelf));
+        Player.Press(lose.transform.Find("BtnExit"));
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 }
