@@ -58,10 +58,13 @@ public static class Program
             UnityEngine.Object.DestroyImmediate(map.CurrentActionNPC.gameObject);
             UnityEngine.Object.DestroyImmediate(map.CurrentActionMark.gameObject);
             UnityEngine.Object.DestroyImmediate(map._controller.gameObject);
-            // Town 1's place on the map.
-            MapPositionTag town = new GameObject("Town1").AddComponent<MapPositionTag>();
-            town.PosTag = "Town1";
-            town.transform.parent = map.transform;
+            // The towns' places on the map.
+            foreach (string tag in new[] { "Town1", "Town2" })
+            {
+                MapPositionTag town = new GameObject(tag).AddComponent<MapPositionTag>();
+                town.PosTag = tag;
+                town.transform.parent = map.transform;
+            }
         }, typeof(ZoneController));
     }
 

@@ -33,11 +33,13 @@ namespace Destiny.Game
         public static void InitBattleDataByType()
         {
             BattleCache cache = BattleCache.GetInstance();
-            // A battle the server sent (-1) is the first battle of its copy.
+            // A battle the server sent (-1) is the first battle of its copy or campaign.
             if (cache.CurrentBattleID == -1)
             {
                 CopySource copy = SourceCache<CopySource>.GetSource(cache.BattleInfo.Var.CopyID);
-                cache.CurrentBattleID = copy != null && copy.BattleList.Count > 0 ? copy.BattleList[0] : cache.BattleInfo.BattleID;
+                CampaignSource campaign = cache.BattleInfo.Type == BattleType.Campaign ? SourceCache<CampaignSource>.GetSource(cache.BattleInfo.Var.CampaignID) : null;
+                List<int> battles = campaign != null ? campaign.BattleList : copy != null ? copy.BattleList : null;
+                cache.CurrentBattleID = battles != null && battles.Count > 0 ? battles[0] : cache.BattleInfo.BattleID;
             }
             cache.IsPVPData = cache.IsPVP;
             cache.Events.Clear();

@@ -1,0 +1,61 @@
+// The campaign's requests (part P4b): a campaign's battle starts with the gamer's chosen heroes, and its won result
+// counts in the gamer's campaign history.
+using System;
+using System.Collections.Generic;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP4b(Session session, RequestData request, List<Message> replies)
+        {
+            Account account = session.Account;
+            if (account == null)
+                return;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.CampaignEnter:
+                    // Vars: gamer ID, campaign ID, the chosen heroes' IDs (comma-separated), pet, attack and defence index, groups.
+                    var group = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
+                    foreach (string id in Var(request, 2).Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        Hero hero = account.Heroes.Find(h => h.HeroID == int.Parse(id));
+                        if (hero != null)
+                            group.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+                    }
+                    var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Campaign, GroupList = { group } };
+                    battle.Var.CampaignID = int.Parse(Var(request, 1));
+                    account.Battle = battle;
+                    account.CampaignBattle = battle;
+                    CampaignHistory entered = account.CampaignHistoryList.Find(h => h.CampaignID == battle.Var.CampaignID) ?? new CampaignHistory { CampaignID = battle.Var.CampaignID };
+                    Message start = Reply(GameLogType.BattleStart);
+                    start.AddDateTime(DateTime.Now);
+                    replies.Add(start);
+                    Message enter = Reply(GameLogType.CampaignEnter);
+                    enter.Obj.Add(SerializationHelper.Serialize(entered));
+                    enter.Obj.Add(SerializationHelper.Serialize(battle));
+                    replies.Add(enter);
+                    break;
+                case (int)GameRequestType.FinishBattle:
+                    // The result itself is taken by the battle's part; a campaign's win counts in its history.
+                    BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
+                    if (account.CampaignBattle == null || result.BattleID != account.CampaignBattle.UniqueID)
+                        break;
+                    int campaignID = account.CampaignBattle.Var.CampaignID;
+                    account.CampaignBattle = null;
+                    if (result.Status != BattleResultStatus.Win)
+                        break;
+                    CampaignHistory history = account.CampaignHistoryList.Find(h => h.CampaignID == campaignID);
+                    if (history == null)
+                        account.CampaignHistoryList.Add(history = new CampaignHistory { CampaignID = campaignID });
+                    history.WinTimes++;
+                    Message renew = Reply(GameLogType.CampaignRenewHistory);
+                    renew.Obj.Add(SerializationHelper.Serialize(history));
+                    replies.Add(renew);
+                    break;
+            }
+        }
+    }
+}
