@@ -29,7 +29,7 @@ public class P2Tests
             var rows = (IList)typeof(SourceCache<>).MakeGenericType(table).GetMethod("GetSourceList", Type.EmptyTypes).Invoke(null, null);
             Assert.Equal(JsonDocument.Parse(File.ReadAllText(file)).RootElement.GetArrayLength(), rows.Count);
         }
-        Assert.Empty(SourceCache<CampaignSource>.GetSourceList());
+        Assert.Empty(SourceCache<BattleStatusSource>.GetSourceList());
         Assert.Equal("Knight", SourceCache<HeroSource>.GetSource(1).Name);
         Assert.Equal("10/60", WindowManager.GamerInfoContent.pbGamerExp.Label.text);
     }
