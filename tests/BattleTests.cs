@@ -11,11 +11,14 @@ public class BattleTests
     [Fact]
     public void ACopyBattleIsFoughtToItsResultAndBackToTheTown()
     {
-        GameSession.EnterTown();
+        // The HUD's Fight button, the hub's copy item, the chapter map's first copy, its detail's enter button.
+        FightWindow hub = P9aTests.OpenFightHub();
         GameServer.Account account = GameSession.Server.State.Find("tester");
         int results = account.BattleResults.Count;
-        UIManager.ShowCopyDetail(1);
-        Assert.True(Player.PressWired(UIManager.CopyDetailCtx.EnterBtn));
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyDetailContent>().EnterBtn));
         FormationWindow formation = null;
         Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
             && formation.heroListCtx.HeroItemClickEvent != null));

@@ -8,7 +8,7 @@ using Xunit;
 public class P9aTests
 {
     // The fight hub window, open from the HUD, its items filled from the server's answers.
-    static FightWindow OpenFightHub(string userName = "tester")
+    internal static FightWindow OpenFightHub(string userName = "tester")
     {
         GameSession.EnterTown(userName);
         if (!WindowManager.IsWindowOpened(WindowType.FightWindow))
@@ -31,7 +31,7 @@ public class P9aTests
         return account;
     }
 
-    static FightItem Item(FightWindow window, FightActivityType type)
+    internal static FightItem Item(FightWindow window, FightActivityType type)
     {
         return window.TabFight.ListItems.Find(item => item.Type == type);
     }
