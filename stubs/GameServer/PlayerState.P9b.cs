@@ -1,0 +1,13 @@
+// Part P9b's player state: the secret-land slots and the running mijing.
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public List<MiJingActivity> MiJingList = new List<MiJingActivity>();
+        public GamerMiJingData MiJingData = new GamerMiJingData();
+        public List<MiJingDisplay> MiJingDisplayList = new List<MiJingDisplay>();
+    }
+}
