@@ -63,6 +63,22 @@ public static class Program
             town.PosTag = "Town1";
             town.transform.parent = map.transform;
         }, typeof(ZoneController));
+        // The mijing crawl: its controller, and the main camera that follows the player.
+        EngineHost.AddSceneRoot("MijingScene", "Main Camera", root => root.tag = Tag.MAIN_CAMERA, typeof(Camera), typeof(Destiny.Mijing.MijingCameraFollow));
+        // The controller's UI and dialogue panel under its NGUI root, its card panel pointing back at it.
+        Transform mijingNguiRoot = null;
+        EngineHost.AddSceneRoot("MijingScene", "MijingControl", root =>
+        {
+            Destiny.Mijing.MijingController controller = root.GetComponent<Destiny.Mijing.MijingController>();
+            mijingNguiRoot = new GameObject("NGUIRoot").transform;
+            mijingNguiRoot.parent = root.transform;
+            controller.UIContent.transform.parent = mijingNguiRoot;
+            Destiny.Mijing.MijingPickCardContent pickCard = controller.UIContent.PickCardContent;
+            UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
+            pickCard._controller = controller;
+        }, typeof(Destiny.Mijing.MijingController));
+        EngineHost.AddSceneRoot("MijingScene", "DailogueContinuePanel", root => root.transform.parent = mijingNguiRoot,
+            typeof(Destiny.Game.DialogueContinueController));
     }
 
     // Points the login flow at the server stand-in on this machine.

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Destiny.Game;
+using Destiny.Mijing;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,12 @@ public class P9bTests
         GameSession.Start();
         GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
         account.Level = 30;
+        if (account.GamerID == string.Empty)
+        {
+            account.GamerID = Guid.NewGuid().ToString();
+            account.GamerName = userName;
+            account.HasCreated = true;
+        }
         account.MiJingData.SlotList.Clear();
         account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 1, TownID = 1, Status = MiJingDoorInfoStatus.Open,
             StartTime = DateTime.Now.AddHours(-1), MiJingActivity = new MiJingActivity { MiJingID = 1 } });
@@ -35,5 +42,24 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Length == 1));
         SecretLandPoint point = window.GetComponentsInChildren<SecretLandPoint>().Single();
         Assert.Equal("Crystal cave", point.txtName.text);
+    }
+
+    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
+    // and the player's place there reaches the server.
+    [Fact]
+    public void AMijingRunningAtLoginIsResumed()
+    {
+        GameServer.Account account = Account("crawler");
+        account.CurrentMiJingID = account.MiJingData.SlotList[0].MiJingActivity.UniqueID = Guid.NewGuid();
+        account.MiJing = new MiJing { MiJingID = 1, UniqueID = account.CurrentMiJingID, EndDate = DateTime.Now.AddMinutes(10),
+            RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
+            GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = "Crawler" } } };
+        GameSession.LogOut();
+        Assert.True(GameSession.LogIn("crawler", "secret"));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene")));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].X == 2 && account.MiJing.GamerList[0].Y == 3));
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
     }
 }

@@ -9,5 +9,7 @@ namespace GameServer
         public List<MiJingActivity> MiJingList = new List<MiJingActivity>();
         public GamerMiJingData MiJingData = new GamerMiJingData();
         public List<MiJingDisplay> MiJingDisplayList = new List<MiJingDisplay>();
+        // The mijing the gamer is in (its ID is CurrentMiJingID), null when none.
+        public MiJing MiJing;
     }
 }
