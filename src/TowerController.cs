@@ -23,6 +23,7 @@ public class TowerController : MonoBehaviour
     {
         WindowManager.CreateNUUIRoot();
         TowerManager.OpenWillOpenRoom();
+        WindowManager.OpenWillOpenWindow();
         // The town is up: the loading screen goes.
         LoadManager.SetProgress(100);
     }
