@@ -45,12 +45,13 @@ public class P9bTests
     }
 
     // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
-    // and the player's place there reaches the server.
+    // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
     [Fact]
     public void AMijingRunningAtLoginIsResumed()
     {
         GameServer.Account account = Account("crawler");
-        account.CurrentMiJingID = account.MiJingData.SlotList[0].MiJingActivity.UniqueID = Guid.NewGuid();
+        // A mijing of no slot's: leaving it goes back to the scene it was entered from, the town.
+        account.CurrentMiJingID = Guid.NewGuid();
         account.MiJing = new MiJing { MiJingID = 1, UniqueID = account.CurrentMiJingID, EndDate = DateTime.Now.AddMinutes(10),
             RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
             GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = "Crawler" } } };
@@ -61,5 +62,16 @@ public class P9bTests
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
         Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+
+        Assert.True(Player.PressWired(screen.BtnExit.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
+        Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.SecretLand) && account.MiJing == null));
+        Assert.Equal(Guid.Empty, LocalCache.Gamer.MiJingData.CurrentMiJingID);
+        // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
+        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
     }
 }

@@ -1,4 +1,5 @@
 // Part P9b's requests: the secret-land slots and the mijing crawl.
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Destiny.Framework;
@@ -50,6 +51,33 @@ namespace GameServer
                         mover.X = double.Parse(Var(request, 2), CultureInfo.InvariantCulture);
                         mover.Y = double.Parse(Var(request, 3), CultureInfo.InvariantCulture);
                     }
+                    break;
+                case (int)GameRequestType.MiJingCalculate:
+                    // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores (none kept), whether a record, its records.
+                    MiJingGamer scored = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    if (scored == null)
+                        break;
+                    scored.HasCalculated = true;
+                    message = Reply(GameLogType.MiJingMemberCalculated);
+                    message.AddString(account.GamerID);
+                    for (int i = 0; i < 9; i++)
+                        message.AddInt(i == 3 ? scored.Score : 0);
+                    message.AddBool(false);
+                    message.Obj.Add(SerializationHelper.Serialize(scored.ScoreRecordList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingLeave:
+                    // The gamer is out of its mijing: MiJingDispatcher.MijingLeave reads who left and whether a team member
+                    // (a solo player is not: it stays in the list, flagged as left).
+                    if (account.MiJing == null)
+                        break;
+                    account.MiJing = null;
+                    account.CurrentMiJingID = Guid.Empty;
+                    account.MiJingData.CurrentMiJingID = Guid.Empty;
+                    message = Reply(GameLogType.MiJingLeave);
+                    message.Obj.Add(SerializationHelper.Serialize(new Guid(account.GamerID)));
+                    message.AddBool(false);
+                    replies.Add(message);
                     break;
             }
         }
