@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
 using Destiny.Mijing;
@@ -23,25 +24,57 @@ public class P9bTests
         }
         account.MiJingData.SlotList.Clear();
         account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 1, TownID = 1, Status = MiJingDoorInfoStatus.Open,
-            StartTime = DateTime.Now.AddHours(-1), MiJingActivity = new MiJingActivity { MiJingID = 1 } });
+            StartTime = DateTime.Now.AddHours(-1), MiJingActivity = new MiJingActivity { MiJingID = 1, UniqueID = Guid.NewGuid() } });
         return account;
     }
 
-    // J67: the HUD's secret-land button opens the list, its point named after the slot's mijing.
-    [Fact]
-    public void TheSecretLandListShowsTheSlots()
+    // The secret-land list, opened from the HUD's button once the town's mijing query is answered (the button counts
+    // the slots open to enter).
+    static MiJingListWindow OpenList(string userName)
     {
-        Account("landwalker");
-        GameSession.EnterTown("landwalker");
-        // The button counts the slots open to enter, once the town's mijing query is answered.
+        GameSession.EnterTown(userName);
         ButtonBase button = UnityEngine.Object.FindObjectOfType<GamerInfoContent>().BtnMiJing;
         Assert.True(Player.RunUntil(() => button.txtNum.text == "1"));
         Assert.True(Player.PressWired(button.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.SecretLand)));
-        var window = UnityEngine.Object.FindObjectOfType<MiJingListWindow>();
-        Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Length == 1));
+        return UnityEngine.Object.FindObjectOfType<MiJingListWindow>();
+    }
+
+    // J67: the list shows a point for the open slot, named after its mijing; the point opens the mijing's detail.
+    [Fact]
+    public void TheSecretLandListShowsTheSlots()
+    {
+        Account("landwalker");
+        MiJingListWindow window = OpenList("landwalker");
         SecretLandPoint point = window.GetComponentsInChildren<SecretLandPoint>().Single();
         Assert.Equal("Crystal cave", point.txtName.text);
+        Assert.True(Player.PressWired(point.gameObject));
+        Assert.True(window.DetailContent.gameObject.activeInHierarchy);
+        Assert.Equal("Crystal cave", window.DetailContent.SecretLandDetailContent.txtName.text);
+    }
+
+    // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
+    // first room, and the server holds the player there.
+    [Fact]
+    public void AMijingIsEnteredFromItsDetail()
+    {
+        GameServer.Account account = Account("explorer");
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        MiJingListWindow window = OpenList("explorer");
+        Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
+        Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = UnityEngine.Object.FindObjectOfType<FormationWindow>()) != null
+            && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2 && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress));
+        Assert.Equal(1001, account.MiJing.GamerList.Single().RoomID);
+        Assert.Equal(account.MiJing.UniqueID, account.CurrentMiJingID);
+        Assert.Equal("Crystal hall", UnityEngine.Object.FindObjectOfType<MijingUIContent>().MiJingRoomNameLabel.text);
+        // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
+        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
     }
 
     // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,

@@ -12,4 +12,10 @@ namespace GameServer
         // The mijing the gamer is in (its ID is CurrentMiJingID), null when none.
         public MiJing MiJing;
     }
+
+    public partial class PlayerState
+    {
+        // Each mijing's rooms (by mijing ID), the first the one it is entered by.
+        public Dictionary<int, List<int>> MiJingRoomList = new Dictionary<int, List<int>>();
+    }
 }

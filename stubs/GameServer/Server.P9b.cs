@@ -31,6 +31,24 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(new List<MiJingDisplay>()));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.MiJingSingleEnter:
+                    // The gamer goes alone into the mijing, at its first room: MiJingDispatcher.MiJingEnter reads the mijing.
+                    int miJingID = int.Parse(Var(request, 1));
+                    MiJingSlotInfo slot = account.MiJingData.SlotList.Find(s => s.MiJingActivity != null && s.MiJingActivity.MiJingID == miJingID);
+                    if (slot == null || !State.MiJingRoomList.TryGetValue(miJingID, out List<int> rooms))
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    account.MiJing = new MiJing { MiJingID = miJingID, UniqueID = slot.MiJingActivity.UniqueID, Mode = MiJingMode.Single,
+                        StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1) };
+                    rooms.ForEach(r => account.MiJing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
+                    account.MiJing.GamerList.Add(new MiJingGamer { GamerID = new Guid(account.GamerID), Name = account.GamerName, Level = account.Level, RoomID = rooms[0] });
+                    account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
+                    message = Reply(GameLogType.MiJingEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingDetailQuery:
                     // MiJingDispatcher.MiJingDetailQuery: the running mijing, then the gamer's mijing data; none running, none.
                     if (account.MiJing == null)
