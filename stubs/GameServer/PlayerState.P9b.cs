@@ -1,0 +1,21 @@
+// Part P9b's player state: the secret-land slots and the running mijing.
+using System.Collections.Generic;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public List<MiJingActivity> MiJingList = new List<MiJingActivity>();
+        public GamerMiJingData MiJingData = new GamerMiJingData();
+        public List<MiJingDisplay> MiJingDisplayList = new List<MiJingDisplay>();
+        // The mijing the gamer is in (its ID is CurrentMiJingID), null when none.
+        public MiJing MiJing;
+    }
+
+    public partial class PlayerState
+    {
+        // Each mijing's rooms (by mijing ID), the first the one it is entered by.
+        public Dictionary<int, List<int>> MiJingRoomList = new Dictionary<int, List<int>>();
+    }
+}

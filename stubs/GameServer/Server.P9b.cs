@@ -1,0 +1,103 @@
+// Part P9b's requests: the secret-land slots and the mijing crawl.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Destiny.Framework;
+using Destiny.Game;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        partial void HandleP9b(Session session, RequestData request, List<Message> replies)
+        {
+            Account account = session.Account;
+            if (account == null)
+                return;
+            Message message;
+            switch (request.Type)
+            {
+                case (int)GameRequestType.MiJingQuery:
+                    // MiJingDispatcher.MiJingQuery: the activities, then the gamer's mijing data.
+                    message = Reply(GameLogType.MiJingQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingList));
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.QueryMultipleMiJingList:
+                    // MiJingDispatcher.MiJingMultipleQuery: the present list, then the reservations (none kept).
+                    message = Reply(GameLogType.MiJingMultipleQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingDisplayList));
+                    message.Obj.Add(SerializationHelper.Serialize(new List<MiJingDisplay>()));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingSingleEnter:
+                    // The gamer goes alone into the mijing, at its first room: MiJingDispatcher.MiJingEnter reads the mijing.
+                    int miJingID = int.Parse(Var(request, 1));
+                    MiJingSlotInfo slot = account.MiJingData.SlotList.Find(s => s.MiJingActivity != null && s.MiJingActivity.MiJingID == miJingID);
+                    if (slot == null || !State.MiJingRoomList.TryGetValue(miJingID, out List<int> rooms))
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    account.MiJing = new MiJing { MiJingID = miJingID, UniqueID = slot.MiJingActivity.UniqueID, Mode = MiJingMode.Single,
+                        StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1) };
+                    rooms.ForEach(r => account.MiJing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
+                    account.MiJing.GamerList.Add(new MiJingGamer { GamerID = new Guid(account.GamerID), Name = account.GamerName, Level = account.Level, RoomID = rooms[0] });
+                    account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
+                    message = Reply(GameLogType.MiJingEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingDetailQuery:
+                    // MiJingDispatcher.MiJingDetailQuery: the running mijing, then the gamer's mijing data; none running, none.
+                    if (account.MiJing == null)
+                    {
+                        replies.Add(Reply(GameLogType.GamerHasNoMiJing));
+                        break;
+                    }
+                    message = Reply(GameLogType.MiJingDetailQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingMove:
+                    // The gamer's place in its room, kept for the next detail query.
+                    MiJingGamer mover = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    if (mover != null)
+                    {
+                        mover.X = double.Parse(Var(request, 2), CultureInfo.InvariantCulture);
+                        mover.Y = double.Parse(Var(request, 3), CultureInfo.InvariantCulture);
+                    }
+                    break;
+                case (int)GameRequestType.MiJingCalculate:
+                    // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores (none kept), whether a record, its records.
+                    MiJingGamer scored = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    if (scored == null)
+                        break;
+                    scored.HasCalculated = true;
+                    message = Reply(GameLogType.MiJingMemberCalculated);
+                    message.AddString(account.GamerID);
+                    for (int i = 0; i < 9; i++)
+                        message.AddInt(i == 3 ? scored.Score : 0);
+                    message.AddBool(false);
+                    message.Obj.Add(SerializationHelper.Serialize(scored.ScoreRecordList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingLeave:
+                    // The gamer is out of its mijing: MiJingDispatcher.MijingLeave reads who left and whether a team member
+                    // (a solo player is not: it stays in the list, flagged as left).
+                    if (account.MiJing == null)
+                        break;
+                    account.MiJing = null;
+                    account.CurrentMiJingID = Guid.Empty;
+                    account.MiJingData.CurrentMiJingID = Guid.Empty;
+                    message = Reply(GameLogType.MiJingLeave);
+                    message.Obj.Add(SerializationHelper.Serialize(new Guid(account.GamerID)));
+                    message.AddBool(false);
+                    replies.Add(message);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Destiny.Game;
+using Destiny.Mijing;
+using UnityEngine;
+using Xunit;
+
+// P9b: the secret lands and the mijing crawl, from the HUD's secret-land button.
+[Collection("Engine")]
+public class P9bTests
+{
+    // A player of this test's own, holding one open secret-land slot in the first town.
+    static GameServer.Account Account(string userName)
+    {
+        GameSession.Start();
+        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        account.Level = 30;
+        if (account.GamerID == string.Empty)
+        {
+            account.GamerID = Guid.NewGuid().ToString();
+            account.GamerName = userName;
+            account.HasCreated = true;
+        }
+        account.MiJingData.SlotList.Clear();
+        account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 1, TownID = 1, Status = MiJingDoorInfoStatus.Open,
+            StartTime = DateTime.Now.AddHours(-1), MiJingActivity = new MiJingActivity { MiJingID = 1, UniqueID = Guid.NewGuid() } });
+        return account;
+    }
+
+    // The secret-land list, opened from the HUD's button once the town's mijing query is answered (the button counts
+    // the slots open to enter).
+    static MiJingListWindow OpenList(string userName)
+    {
+        GameSession.EnterTown(userName);
+        ButtonBase button = UnityEngine.Object.FindObjectOfType<GamerInfoContent>().BtnMiJing;
+        Assert.True(Player.RunUntil(() => button.txtNum.text == "1"));
+        Assert.True(Player.PressWired(button.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.SecretLand)));
+        return UnityEngine.Object.FindObjectOfType<MiJingListWindow>();
+    }
+
+    // J67: the list shows a point for the open slot, named after its mijing; the point opens the mijing's detail.
+    [Fact]
+    public void TheSecretLandListShowsTheSlots()
+    {
+        Account("landwalker");
+        MiJingListWindow window = OpenList("landwalker");
+        SecretLandPoint point = window.GetComponentsInChildren<SecretLandPoint>().Single();
+        Assert.Equal("Crystal cave", point.txtName.text);
+        Assert.True(Player.PressWired(point.gameObject));
+        Assert.True(window.DetailContent.gameObject.activeInHierarchy);
+        Assert.Equal("Crystal cave", window.DetailContent.SecretLandDetailContent.txtName.text);
+    }
+
+    // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
+    // first room, and the server holds the player there.
+    [Fact]
+    public void AMijingIsEnteredFromItsDetail()
+    {
+        GameServer.Account account = Account("explorer");
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        MiJingListWindow window = OpenList("explorer");
+        Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
+        Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = UnityEngine.Object.FindObjectOfType<FormationWindow>()) != null
+            && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2 && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress));
+        Assert.Equal(1001, account.MiJing.GamerList.Single().RoomID);
+        Assert.Equal(account.MiJing.UniqueID, account.CurrentMiJingID);
+        Assert.Equal("Crystal hall", UnityEngine.Object.FindObjectOfType<MijingUIContent>().MiJingRoomNameLabel.text);
+        // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
+        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+    }
+
+    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
+    // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
+    [Fact]
+    public void AMijingRunningAtLoginIsResumed()
+    {
+        GameServer.Account account = Account("crawler");
+        // A mijing of no slot's: leaving it goes back to the scene it was entered from, the town.
+        account.CurrentMiJingID = Guid.NewGuid();
+        account.MiJing = new MiJing { MiJingID = 1, UniqueID = account.CurrentMiJingID, EndDate = DateTime.Now.AddMinutes(10),
+            RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
+            GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = "Crawler" } } };
+        GameSession.LogOut();
+        Assert.True(GameSession.LogIn("crawler", "secret"));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene")));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].X == 2 && account.MiJing.GamerList[0].Y == 3));
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+
+        Assert.True(Player.PressWired(screen.BtnExit.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
+        Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.SecretLand) && account.MiJing == null));
+        Assert.Equal(Guid.Empty, LocalCache.Gamer.MiJingData.CurrentMiJingID);
+        // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
+        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+    }
+}
