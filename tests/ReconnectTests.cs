@@ -52,7 +52,8 @@ public class ReconnectTests
         LogInAndDrop(stop: true);
         ClientHelper.SendRequest(module, GameRequestType.Tick);
         Func<ReconnectConfirm> confirm = () => UnityEngine.Object.FindObjectOfType<ReconnectConfirm>();
-        Player.RunUntil(() => confirm() != null);
+        // A prompt may already show from the drop itself while the client still tries: wait for the tries to end.
+        Player.RunUntil(() => confirm() != null && !client.IsReconnecting);
 
         Assert.NotNull(confirm());
         Assert.False(client.IsReconnecting);
