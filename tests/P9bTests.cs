@@ -53,6 +53,21 @@ public class P9bTests
         Assert.Equal("Crystal cave", window.DetailContent.SecretLandDetailContent.txtName.text);
     }
 
+    // A closed slot asks for a key: without one in the bag the player is told so.
+    [Fact]
+    public void AClosedSlotWithoutAKeyOnlySaysSo()
+    {
+        GameServer.Account account = Account("keyless");
+        account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 2, TownID = 1, Status = MiJingDoorInfoStatus.Close,
+            MiJingActivity = new MiJingActivity { MiJingID = 1 } });
+        MiJingListWindow window = OpenList("keyless");
+        Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Length == 2));
+        SecretLandPoint closed = window.GetComponentsInChildren<SecretLandPoint>().Single(p => p.slotInfo.Status == MiJingDoorInfoStatus.Close);
+        Assert.True(Player.PressWired(closed.gameObject));
+        string text = TranslationHelper.Translate("Msg_ZWKSYDYS");
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FixedMessage>().Any(m => m.IsPlaying && m.GetComponentsInChildren<UILabel>().Any(l => l.text == text))));
+    }
+
     // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
     // first room, and the server holds the player there.
     [Fact]
