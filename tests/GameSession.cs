@@ -42,6 +42,18 @@ public static class GameSession
         EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     }
 
+    // A gamer of its own in the server's state (registered with the password "secret" where new), created and named.
+    public static GameServer.Account NewGamer(string userName)
+    {
+        Start();
+        GameServer.Account account = Server.State.Find(userName) ?? Server.State.Register(userName, "secret");
+        if (account.GamerID == string.Empty)
+            account.GamerID = System.Guid.NewGuid().ToString();
+        account.GamerName = userName;
+        account.HasCreated = true;
+        return account;
+    }
+
     // For a test that drives the game client itself: out of any session, a server stand-in of its own holding this account.
     public static GameServer.Server ServerWith(GameServer.Account account)
     {

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
@@ -13,12 +12,8 @@ public class P6aTests
     // A created gamer holding what the tester holds (in the town when it logs in).
     static GameServer.Account PlayerLikeTester(string userName)
     {
-        GameSession.Start();
+        GameServer.Account account = GameSession.NewGamer(userName);
         GameServer.Account tester = GameSession.Server.State.Find("tester");
-        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
-        account.GamerID = Guid.NewGuid().ToString();
-        account.GamerName = userName;
-        account.HasCreated = true;
         account.Level = tester.Level;
         // Without the Archer, whose fragments the tester holds.
         account.Heroes = tester.Heroes.FindAll(hero => hero.HeroID != 2).ConvertAll(hero => hero.NewClone());

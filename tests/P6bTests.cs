@@ -263,10 +263,7 @@ public class P6bTests
 
     static GameServer.Account NewGamer(string userName)
     {
-        GameServer.Account account = GameSession.Server.State.Register(userName, "secret");
-        account.GamerID = Guid.NewGuid().ToString();
-        account.GamerName = userName;
-        account.HasCreated = true;
+        GameServer.Account account = GameSession.NewGamer(userName);
         account.Level = 30;
         foreach (TowerRoomType room in new[] { TowerRoomType.Smithy, TowerRoomType.Canteen, TowerRoomType.Hotel, TowerRoomType.Headquater,
             TowerRoomType.MoneyHouse, TowerRoomType.Academy })

@@ -166,10 +166,7 @@ public class P7Tests
     // A gamer of its own in the server's state, before its first login.
     static GameServer.Account NewGamer(string userName)
     {
-        GameServer.Account account = GameSession.Server.State.Register(userName, "secret");
-        account.GamerID = Guid.NewGuid().ToString();
-        account.GamerName = userName;
-        account.HasCreated = true;
+        GameServer.Account account = GameSession.NewGamer(userName);
         account.Level = 30;
         return account;
     }

@@ -18,14 +18,7 @@ public class P8Tests
     // open, the sign-in windows) whatever server the last test's login met.
     static void EnterTown()
     {
-        GameSession.Start();
-        if (GameSession.Server.State.Find(Name) == null)
-        {
-            GameServer.Account account = GameSession.Server.State.Register(Name, "secret");
-            account.GamerID = System.Guid.NewGuid().ToString();
-            account.GamerName = Name;
-            account.HasCreated = true;
-        }
+        GameSession.NewGamer(Name);
         GameSession.EnterTown(Name);
     }
 

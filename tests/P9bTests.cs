@@ -13,15 +13,8 @@ public class P9bTests
     // A player of this test's own, holding one open secret-land slot in the first town.
     static GameServer.Account Account(string userName)
     {
-        GameSession.Start();
-        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        GameServer.Account account = GameSession.NewGamer(userName);
         account.Level = 30;
-        if (account.GamerID == string.Empty)
-        {
-            account.GamerID = Guid.NewGuid().ToString();
-            account.GamerName = userName;
-            account.HasCreated = true;
-        }
         account.MiJingData.SlotList.Clear();
         account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 1, TownID = 1, Status = MiJingDoorInfoStatus.Open,
             StartTime = DateTime.Now.AddHours(-1), MiJingActivity = new MiJingActivity { MiJingID = 1, UniqueID = Guid.NewGuid() } });

@@ -13,11 +13,10 @@ public class QuestTests
     // A player of the town (level 12, zone 1) whose server state the set-up fills.
     public static void EnterTownAs(string userName, Action<GameServer.Account> setUp)
     {
-        GameSession.Start();
-        var account = new GameServer.Account { UserName = userName, Password = "secret", GamerID = Guid.NewGuid().ToString(),
-            GamerName = userName, HasCreated = true, Level = 12, ZoneID = 1 };
+        GameServer.Account account = GameSession.NewGamer(userName);
+        account.Level = 12;
+        account.ZoneID = 1;
         setUp(account);
-        GameSession.Server.State.Accounts.Add(account);
         GameSession.EnterTown(userName);
     }
 
