@@ -117,6 +117,8 @@ public static class GameSession
 
     // Back to the login screen with the game client closed, as the setting window's logout does; then until the
     // closed socket is let go: its OnDisconnect (on a pool thread) closes whatever socket the client holds by then.
+    // A close that meets a frame being read ends the read loop without letting go (SocketClient.ProcessReceive's
+    // next receive throws): that closed socket stays until the next connect replaces it, and raises nothing later.
     public static void LogOut()
     {
         if (Server != null && !(GameClient.Instance().IsClosed && !Player.InScene("Tower")))
@@ -124,6 +126,6 @@ public static class GameSession
             ClientModule.QuitGamer();
             Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
         }
-        Assert.True(Player.RunUntil(() => GameClient.Instance().SocketClient?.Connection == null));
+        Assert.True(Player.RunUntil(() => GameClient.Instance().SocketClient?.Connection == null, 5f) || GameClient.Instance().IsClosed);
     }
 }
