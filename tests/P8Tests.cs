@@ -16,9 +16,16 @@ public class P8Tests
 
     // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
     // open, the sign-in windows) whatever server the last test's login met.
+    // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock.
     static void EnterTown()
     {
-        GameSession.NewGamer(Name);
+        GameServer.Account account = GameSession.NewGamer(Name);
+        if (account.ShopList.Count == 0)
+        {
+            account.UnlockRoomList.Add((int)TowerRoomType.Shop);
+            account.Money = 150;
+            account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
+        }
         GameSession.EnterTown(Name);
     }
 
@@ -133,5 +140,35 @@ public class P8Tests
         Assert.True(Player.PressWired(first.BtnRecharge));
         Assert.NotNull(Object.FindObjectOfType<RechargeContent>());
         WindowManager.CloseWindow(WindowType.FirstCharge);
+    }
+
+    // J52: the tower's shop room, its goods tab pressed, shows the gamer's shop; a good bought through the confirm
+    // panel costs its price and leaves one fewer in stock. Then the money left is short of the price: the confirm
+    // button is disabled.
+    [Fact]
+    public void BuysAGoodInTheTowerShop()
+    {
+        EnterTown();
+        TowerRoom room = Object.FindObjectsOfType<TowerRoom>().First(each => each.Type == TowerRoomType.Shop);
+        Assert.True(Player.PressWired(room.gameObject));
+        var building = (ShopBuildingController)TowerManager.towerController.OpenedUI;
+        Player.Press(building.listTabs.Find(tab => tab.Value == 1));
+        GoodsShopItem good = null;
+        Assert.True(Player.RunUntil(() => (good = building.GetComponentsInChildren<GoodsShopItem>().FirstOrDefault()) != null));
+        Assert.Equal("Bread", good.txtName.text);
+        Assert.Equal("2", good.txtLimitTimes.text);
+
+        Assert.True(Player.PressWired(good.gameObject));
+        var panel = Object.FindObjectOfType<ConfirmBuyPanel>();
+        Assert.True(Player.PressWired(panel.btnConfirm));
+        Assert.True(Player.RunUntil(() => good.txtLimitTimes.text == "1"));
+        Assert.Equal(50, LocalCache.Gamer.Money);
+        Assert.Equal(1, Account.Items.Single(item => item.ItemID == 701).Number);
+
+        Player.Press(good);
+        ConfirmBuyPanel second = Object.FindObjectsOfType<ConfirmBuyPanel>().Single(each => each != panel);
+        Assert.False(second.btnConfirm.GetComponent<ButtonBase>().GetEnable);
+        Player.Press(WindowManager.ReturnButton.transform);
+        Assert.False(TowerManager.HasRoomOpen);
     }
 }

@@ -1,4 +1,4 @@
-// Part P8's player state: sign-in, recharge orders, the daily activity.
+// Part P8's player state: sign-in, recharge orders, the daily activity, shops.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -11,5 +11,7 @@ namespace GameServer
         public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
         // Today's activity (DailyActivitySource), its quests' progress and buff.
         public GamerDailyActivityData DailyActivity = new GamerDailyActivityData();
+        // The gamer's shops and their goods (ShopSource), as ShopQuery answers them.
+        public List<Shop> ShopList = new List<Shop>();
     }
 }

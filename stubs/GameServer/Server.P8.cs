@@ -59,6 +59,38 @@ namespace GameServer
                     created.AddString(Var(request, 1));
                     replies.Add(created);
                     break;
+                case (int)GameRequestType.ShopQuery:
+                    // The goods of a shop the gamer's state holds; other shops are left unanswered.
+                    Shop queried = account.ShopList.Find(s => s.ShopID.ToString() == Var(request, 1));
+                    if (queried == null)
+                        break;
+                    Message shopQuery = Reply(GameLogType.ShopQuery);
+                    shopQuery.AddObj(queried);
+                    replies.Add(shopQuery);
+                    break;
+                case (int)GameRequestType.ShopBuy:
+                    Shop bought = account.ShopList.Find(s => s.ShopID.ToString() == Var(request, 1));
+                    ShopSale sale = bought == null ? null : bought.SaleList.Find(s => s.Index.ToString() == Var(request, 2));
+                    if (sale == null || sale.HasBought)
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotExist));
+                        break;
+                    }
+                    if ((int)typeof(Account).GetField(sale.CostType.ToString()).GetValue(account) < sale.CostValue)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerGameValueNotEnough));
+                        break;
+                    }
+                    if (sale.MaxStack > 0)
+                        sale.Stack--;
+                    replies.Add(DepositPay(account, DepositType.Unknown, sale.CostType, sale.CostValue, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(sale.ItemID, sale.Number) }));
+                    Message buy = Reply(GameLogType.ShopBuyItem);
+                    buy.AddInt(bought.ShopID);
+                    buy.AddInt(sale.Index);
+                    buy.AddObj(sale);
+                    replies.Add(buy);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
