@@ -47,7 +47,7 @@ namespace UnityEngine
         string stateName = "";
         float stateTime;
         bool stateEnded;
-        // State -> the method its clip's event calls at the clip's end (the prefab's animation event), on this object.
+        // State -> the methods its clip's events call ("A;B", in turn) at the clip's end (the prefab's animation events), on this object.
         internal Dictionary<string, string> stateEndEvents = new Dictionary<string, string>();
 
         public Animator()
@@ -117,7 +117,8 @@ namespace UnityEngine
             if (!stateEnded && stateTime >= StateClipLength() && stateEndEvents.TryGetValue(stateName, out string method))
             {
                 stateEnded = true;
-                gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+                foreach (string each in method.Split(';'))
+                    gameObject.SendMessage(each, SendMessageOptions.DontRequireReceiver);
             }
         }
 

@@ -133,7 +133,7 @@ namespace UnityEngine
         // where Member is a delegate, each element's Member is bound to the list owner's method named A (the prefab's
         // event binding). "Field.Member=Type": the object in Field gets in Member an inactive placeholder child carrying
         // Type (a list's item template), or a plain value; "Field.Button.onClick=Method": the component Button on Field's
-        // object calls, when clicked, the Method of the nearest part on the way that has one; "Animator.State=Method": the state's clip calls Method at its end.
+        // object calls, when clicked, the Method of the nearest part on the way that has one; "Animator.State=Method": the state's clip calls Method at its end ("A;B": its events in turn).
         // Leading "Part." names walk to a part's own fields first.
         static void AddListElements(GameObject prefab, Component component, string entry)
         {
@@ -277,7 +277,8 @@ namespace UnityEngine
         }
 
         // "Field.Member:Value": the member of the component the prefab's Field holds has the value the prefab gives it;
-        // a reference member refers to the prefab at that path (as a list's item prefab does), or with "." to the prefab itself.
+        // a reference member refers to the prefab at that path (as a list's item prefab does), or with "." to the prefab itself
+        // (".Field": to the part its field holds).
         static void SetMember(Component component, string entry)
         {
             Component root = component;
@@ -291,7 +292,8 @@ namespace UnityEngine
                 return;
             }
             LeaveEmpty(component, field.Name);
-            GameObject prefab = value == "." ? root.gameObject : (GameObject)Resources.Load(value, typeof(GameObject));
+            GameObject prefab = value == "." ? root.gameObject : value.StartsWith(".") ? Holder(root, value.Substring(1).Split('.')).gameObject
+                : (GameObject)Resources.Load(value, typeof(GameObject));
             field.SetValue(component, field.FieldType == typeof(GameObject) ? prefab : prefab.GetComponent(field.FieldType));
         }
 
