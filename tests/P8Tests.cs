@@ -16,7 +16,8 @@ public class P8Tests
 
     // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
     // open, the sign-in windows) whatever server the last test's login met.
-    // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock.
+    // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock; a
+    // lottery on offer, and a ticket for it.
     static void EnterTown()
     {
         GameServer.Account account = GameSession.NewGamer(Name);
@@ -25,6 +26,9 @@ public class P8Tests
             account.UnlockRoomList.Add((int)TowerRoomType.Shop);
             account.Money = 150;
             account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
+            account.Items.Add(new Item(901, 1));
+            account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
+            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1) };
         }
         GameSession.EnterTown(Name);
     }
@@ -170,5 +174,31 @@ public class P8Tests
         Assert.False(second.btnConfirm.GetComponent<ButtonBase>().GetEnable);
         Player.Press(WindowManager.ReturnButton.transform);
         Assert.False(TowerManager.HasRoomOpen);
+    }
+
+    // J54: the guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
+    // takes the ticket and shows the prize once the box's and the prize's animations have played, which lets the
+    // next draw through.
+    [Fact]
+    public void DrawsInTheGuildLottery()
+    {
+        EnterTown();
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && LocalCache.Gamer.LotteryData.HasData));
+        Assert.True(Player.PressWired(window.btnLottery.gameObject));
+        LotteryBoard board = window.LotteryCtx.listcacheBoard.Single();
+        Assert.True(Player.PressWired(board.txtureBG.gameObject));
+        var choice = Object.FindObjectOfType<LotteryChoiceContent>();
+        Assert.True(Player.RunUntil(() => choice.btnOnce.OnBtnClick != null));
+        Player.Press(choice.btnOnce);
+
+        LotteryDetailContent detail = null;
+        Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<LotteryDetailContent>()) != null));
+        Assert.True(Player.RunUntil(() => !LocalCache.IsLotteryEffectDisplay));
+        Assert.Equal(501, detail.GetComponentsInChildren<LotteryItemIcon>().Single().ItemID);
+        Assert.DoesNotContain(Account.Items, item => item.ItemID == 901);
+        Assert.Equal(1, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 501).Number);
+        WindowManager.CloseWindow(WindowType.Association);
     }
 }

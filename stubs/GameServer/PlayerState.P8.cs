@@ -1,4 +1,4 @@
-// Part P8's player state: sign-in, recharge orders, the daily activity, shops.
+// Part P8's player state: sign-in, recharge orders, the daily activity, shops, lotteries.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -13,5 +13,8 @@ namespace GameServer
         public GamerDailyActivityData DailyActivity = new GamerDailyActivityData();
         // The gamer's shops and their goods (ShopSource), as ShopQuery answers them.
         public List<Shop> ShopList = new List<Shop>();
+        // The lotteries on offer and their draw counts; lottery ID -> the items its draws give in turn.
+        public GamerLotteryData LotteryData = new GamerLotteryData();
+        public Dictionary<int, List<Item>> LotteryPrizes = new Dictionary<int, List<Item>>();
     }
 }

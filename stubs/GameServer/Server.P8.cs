@@ -91,6 +91,42 @@ namespace GameServer
                     buy.AddObj(sale);
                     replies.Add(buy);
                     break;
+                case (int)GameRequestType.QueryLottery:
+                    Message lotteries = Reply(GameLogType.LotteryQuery);
+                    lotteries.AddObj(account.LotteryData);
+                    replies.Add(lotteries);
+                    break;
+                case (int)GameRequestType.DrawLottery:
+                    // Each draw of a lottery on offer takes its ticket where the bag has one, else its price unless free,
+                    // and gives the lottery's prizes in turn.
+                    LotteryDisplay lottery = account.LotteryData.DisplayList.Find(d => d.LotteryID.ToString() == Var(request, 1));
+                    int times = int.Parse(Var(request, 2));
+                    if (lottery == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.LotteryNotOpen));
+                        break;
+                    }
+                    Item ticket = account.Items.Find(i => i.ItemID == lottery.ItemID && i.Number >= times);
+                    int price = ticket != null || bool.Parse(Var(request, 3)) ? 0 : lottery.CostValue * times;
+                    if ((int)typeof(Account).GetField(lottery.CostType.ToString()).GetValue(account) < price)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerGameValueNotEnough));
+                        break;
+                    }
+                    List<Item> prizes = account.LotteryPrizes[lottery.LotteryID];
+                    var drawn = new List<Item>();
+                    for (int i = 0; i < times; i++)
+                        drawn.Add(new Item(prizes[i % prizes.Count].ItemID, prizes[i % prizes.Count].Number));
+                    replies.Add(DepositPay(account, DepositType.LotteryDraw, lottery.CostType, price, ticket == null ? new List<Item>() : new List<Item> { new Item(ticket.ItemID, times) }));
+                    replies.Add(DepositGain(account, DepositType.LotteryDraw, GameValueType.Unknown, 0, drawn));
+                    Message draw = Reply(GameLogType.LotteryDraw);
+                    draw.AddObj(drawn);
+                    draw.AddObj(account.LotteryData);
+                    draw.AddObj(new List<int>());
+                    draw.AddInt(lottery.LotteryID);
+                    draw.AddInt(times);
+                    replies.Add(draw);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
