@@ -17,7 +17,7 @@ public class P8Tests
     // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
     // open, the sign-in windows) whatever server the last test's login met.
     // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock; a
-    // lottery on offer, and a ticket for it.
+    // lottery on offer, and a ticket for it; a faction's badge, its coins and standing, and the faction's shop.
     static void EnterTown()
     {
         GameServer.Account account = GameSession.NewGamer(Name);
@@ -29,6 +29,12 @@ public class P8Tests
             account.Items.Add(new Item(901, 1));
             account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
             account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1) };
+            account.Items.Add(new Item(503, 1));
+            account.ReputationCoin = 10;
+            account.ReputationData.ReputationList.Add(new Reputation { ReputationID = 1, Level = 1 });
+            account.ShopList.Add(new Shop { ShopID = 2, SaleList = {
+                new ShopSale { Index = 1, ItemID = 502, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, Stack = 1, MaxStack = 1 },
+                new ShopSale { Index = 2, ItemID = 801, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, RequireReputationID = 1, RequireReputationLevel = 2 } } });
         }
         GameSession.EnterTown(Name);
     }
@@ -200,5 +206,36 @@ public class P8Tests
         Assert.DoesNotContain(Account.Items, item => item.ItemID == 901);
         Assert.Equal(1, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 501).Number);
         WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J53: a badge in the bag shows where it is found: the faction's shop, whose goods the gamer's standing opens or
+    // locks (ReputationQuery). An open good bought pays the faction's coins and is sold out.
+    [Fact]
+    public void BuysInTheReputationShopFromTheBag()
+    {
+        EnterTown();
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem badge = null;
+        Assert.True(Player.RunUntil(() => (badge = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 503)) != null));
+        Player.Press(badge);
+        MaterialFromItem source = null;
+        Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.PrestigeShop)) != null));
+        Assert.True(Player.PressWired(source.BtnGo.gameObject));
+
+        ReputationShopContent shop = null;
+        Assert.True(Player.RunUntil(() => (shop = Object.FindObjectOfType<ReputationShopContent>()) != null && LocalCache.Gamer.ReputationData.HasData
+            && shop.GetComponentsInChildren<ReputationShopItem>().Length == 2));
+        Assert.Equal("Order of the Dawn", shop.TxtNPC.text);
+        ReputationShopItem[] goods = shop.GetComponentsInChildren<ReputationShopItem>().OrderBy(each => each.saleData.Index).ToArray();
+        Assert.Equal(Vector3.zero, goods[0].transLocked.localScale);
+        Assert.Equal(Vector3.one, goods[1].transLocked.localScale);
+
+        Assert.True(Player.PressWired(goods[0].gameObject));
+        Assert.True(Player.PressWired(shop.GetComponentsInChildren<ConfirmBuyPanel>().Single().btnConfirm));
+        Assert.True(Player.RunUntil(() => goods[0].transDark.localScale == Vector3.one));
+        Assert.Equal(0, Account.ReputationCoin);
+        Assert.Equal(0, LocalCache.Gamer.ReputationCoin);
+        WindowManager.CloseWindow(WindowType.NPCShop);
+        WindowManager.CloseWindow(WindowType.Package);
     }
 }

@@ -1,4 +1,4 @@
-// Part P8's player state: sign-in, recharge orders, the daily activity, shops, lotteries.
+// Part P8's player state: sign-in, recharge orders, the daily activity, shops, reputation, lotteries.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -13,6 +13,8 @@ namespace GameServer
         public GamerDailyActivityData DailyActivity = new GamerDailyActivityData();
         // The gamer's shops and their goods (ShopSource), as ShopQuery answers them.
         public List<Shop> ShopList = new List<Shop>();
+        // The gamer's standing with each faction (ReputationSource), which opens reputation goods.
+        public GamerReputationData ReputationData = new GamerReputationData();
         // The lotteries on offer and their draw counts; lottery ID -> the items its draws give in turn.
         public GamerLotteryData LotteryData = new GamerLotteryData();
         public Dictionary<int, List<Item>> LotteryPrizes = new Dictionary<int, List<Item>>();

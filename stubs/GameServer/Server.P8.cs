@@ -91,6 +91,11 @@ namespace GameServer
                     buy.AddObj(sale);
                     replies.Add(buy);
                     break;
+                case (int)GameRequestType.ReputationQuery:
+                    Message reputation = Reply(GameLogType.ReputationQuery);
+                    reputation.AddObj(account.ReputationData);
+                    replies.Add(reputation);
+                    break;
                 case (int)GameRequestType.QueryLottery:
                     Message lotteries = Reply(GameLogType.LotteryQuery);
                     lotteries.AddObj(account.LotteryData);
