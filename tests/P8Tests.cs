@@ -17,7 +17,8 @@ public class P8Tests
     // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
     // open, the sign-in windows) whatever server the last test's login met.
     // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock; a
-    // lottery on offer, and a ticket for it; a faction's badge, its coins and standing, and the faction's shop.
+    // lottery on offer, and a ticket for it; a faction's badge, its coins and standing, and the faction's shop; ore,
+    // and a pedlar who takes it.
     static void EnterTown()
     {
         GameServer.Account account = GameSession.NewGamer(Name);
@@ -35,6 +36,8 @@ public class P8Tests
             account.ShopList.Add(new Shop { ShopID = 2, SaleList = {
                 new ShopSale { Index = 1, ItemID = 502, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, Stack = 1, MaxStack = 1 },
                 new ShopSale { Index = 2, ItemID = 801, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, RequireReputationID = 1, RequireReputationLevel = 2 } } });
+            account.Items.Add(new Item(801, 2));
+            account.ShopList.Add(new Shop { ShopID = 3, SaleList = { new ShopSale { Index = 1, ItemID = 3001, Number = 1, CostItemID = 801, CostValue = 2, Stack = 1, MaxStack = 1 } } });
         }
         GameSession.EnterTown(Name);
     }
@@ -237,5 +240,28 @@ public class P8Tests
         Assert.Equal(0, LocalCache.Gamer.ReputationCoin);
         WindowManager.CloseWindow(WindowType.NPCShop);
         WindowManager.CloseWindow(WindowType.Package);
+    }
+
+    // J52, the town's goods pedlar: the walking town's NPC is another part's, so this starts from the call its click
+    // makes (ExploreManager.OpenGoodsShop). A good priced in an item is exchanged through the exchange panel.
+    [Fact]
+    public void ExchangesOreAtThePedlar()
+    {
+        EnterTown();
+        WindowManager.OpenWindow(WindowType.GoodsShop, false, 3);
+        GoodsShopContent shop = null;
+        GoodsShopItem good = null;
+        Assert.True(Player.RunUntil(() => (shop = Object.FindObjectOfType<GoodsShopContent>()) != null
+            && (good = shop.GetComponentsInChildren<GoodsShopItem>().FirstOrDefault()) != null));
+        Assert.Equal("Pedlar", shop.txtTitle.text);
+
+        Assert.True(Player.PressWired(good.gameObject));
+        GoodsExchangePanel exchange = shop.GetComponentsInChildren<GoodsExchangePanel>().Single();
+        Assert.Equal("2/2", exchange.txtCost.text);
+        Assert.True(Player.PressWired(exchange.btnConfirm));
+        Assert.True(Player.RunUntil(() => good.transSoldOut.localScale == Vector3.one));
+        Assert.DoesNotContain(Account.Items, item => item.ItemID == 801);
+        Assert.Contains(Account.Items, item => item.ItemID == 3001);
+        WindowManager.CloseWindow(WindowType.GoodsShop);
     }
 }

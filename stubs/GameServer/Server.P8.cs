@@ -76,14 +76,17 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.ItemNotExist));
                         break;
                     }
-                    if ((int)typeof(Account).GetField(sale.CostType.ToString()).GetValue(account) < sale.CostValue)
+                    // A good is paid with its cost item where it names one, else with the game value.
+                    Item costItem = sale.CostItemID > 0 ? account.Items.Find(i => i.ItemID == sale.CostItemID) ?? new Item(sale.CostItemID, 0) : null;
+                    if ((costItem != null ? costItem.Number : (int)typeof(Account).GetField(sale.CostType.ToString()).GetValue(account)) < sale.CostValue)
                     {
-                        replies.Add(Fail(GameExceptionType.GamerGameValueNotEnough));
+                        replies.Add(Fail(costItem != null ? GameExceptionType.ItemNotEnough : GameExceptionType.GamerGameValueNotEnough));
                         break;
                     }
                     if (sale.MaxStack > 0)
                         sale.Stack--;
-                    replies.Add(DepositPay(account, DepositType.Unknown, sale.CostType, sale.CostValue, new List<Item>()));
+                    replies.Add(costItem != null ? DepositPay(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(sale.CostItemID, sale.CostValue) })
+                        : DepositPay(account, DepositType.Unknown, sale.CostType, sale.CostValue, new List<Item>()));
                     replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(sale.ItemID, sale.Number) }));
                     Message buy = Reply(GameLogType.ShopBuyItem);
                     buy.AddInt(bought.ShopID);
