@@ -18,7 +18,7 @@ public class P8Tests
     // open, the sign-in windows) whatever server the last test's login met.
     // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock; a
     // lottery on offer, and a ticket for it; a faction's badge, its coins and standing, and the faction's shop; ore,
-    // and a pedlar who takes it.
+    // and a pedlar who takes it; food the faction's repeat quest asks for.
     static void EnterTown()
     {
         GameServer.Account account = GameSession.NewGamer(Name);
@@ -37,6 +37,7 @@ public class P8Tests
                 new ShopSale { Index = 1, ItemID = 502, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, Stack = 1, MaxStack = 1 },
                 new ShopSale { Index = 2, ItemID = 801, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, RequireReputationID = 1, RequireReputationLevel = 2 } } });
             account.Items.Add(new Item(801, 2));
+            account.Items.Add(new Item(778, 1));
             account.ShopList.Add(new Shop { ShopID = 3, SaleList = { new ShopSale { Index = 1, ItemID = 3001, Number = 1, CostItemID = 801, CostValue = 2, Stack = 1, MaxStack = 1 } } });
         }
         GameSession.EnterTown(Name);
@@ -263,5 +264,26 @@ public class P8Tests
         Assert.DoesNotContain(Account.Items, item => item.ItemID == 801);
         Assert.Contains(Account.Items, item => item.ItemID == 3001);
         WindowManager.CloseWindow(WindowType.GoodsShop);
+    }
+
+    // J53, the faction's repeat quest: the walking town's NPC talk is another part's, so this starts from the call it
+    // makes (BattleQuestHelper, QuestRepeatFinish). Handing in what the quest requires raises the standing it
+    // rewards; with nothing left to hand in, its button is disabled.
+    [Fact]
+    public void HandsInARepeatQuest()
+    {
+        EnterTown();
+        WindowManager.OpenWindow(WindowType.ReputationNPC, false, 401);
+        ReputationNPCContent npc = null;
+        Assert.True(Player.RunUntil(() => (npc = Object.FindObjectOfType<ReputationNPCContent>()) != null && npc.txtTitle.text == "Dawn patrol"));
+        Assert.Equal("Order of the Dawn", npc.txtRewardName.text);
+        Assert.True(npc.btnOnce.GetEnable);
+        Assert.False(npc.btnTenth.GetEnable);
+
+        Assert.True(Player.PressWired(npc.btnOnce.gameObject));
+        Assert.True(Player.RunUntil(() => !npc.btnOnce.GetEnable));
+        Assert.Equal(50, ReputationUIHelper.GetReputation(1).Exp);
+        Assert.DoesNotContain(Account.Items, item => item.ItemID == 778);
+        WindowManager.CloseWindow(WindowType.ReputationNPC);
     }
 }

@@ -19,4 +19,10 @@ namespace GameServer
         public GamerLotteryData LotteryData = new GamerLotteryData();
         public Dictionary<int, List<Item>> LotteryPrizes = new Dictionary<int, List<Item>>();
     }
+
+    public partial class PlayerState
+    {
+        // The repeat quests (quest ID -> what completing one requires and the standing it gives), as QuestSource has them.
+        public Dictionary<int, QuestSource> RepeatQuests = new Dictionary<int, QuestSource>();
+    }
 }

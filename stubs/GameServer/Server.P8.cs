@@ -99,6 +99,35 @@ namespace GameServer
                     reputation.AddObj(account.ReputationData);
                     replies.Add(reputation);
                     break;
+                case (int)GameRequestType.CompleteRepeatQuest:
+                    // A repeat quest done the times asked takes the items it requires that many times and raises the
+                    // standing it rewards.
+                    QuestSource repeat = State.RepeatQuests.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    int repeats = int.Parse(Var(request, 2));
+                    if (repeat == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.QuestNotFound));
+                        break;
+                    }
+                    var required = repeat.CompleteRequirement.ConvertAll(r => new Item(r.ItemID, r.Number * repeats));
+                    if (required.Exists(r => (account.Items.Find(i => i.ItemID == r.ItemID)?.Number ?? 0) < r.Number))
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Unknown, 0, required));
+                    Reputation standing = account.ReputationData.ReputationList.Find(r => r.ReputationID == repeat.RewardReputationID);
+                    if (standing == null)
+                        account.ReputationData.ReputationList.Add(standing = new Reputation { ReputationID = repeat.RewardReputationID, Level = 1 });
+                    standing.Exp += repeat.RewardReputationValue * repeats;
+                    Message gainExp = Reply(GameLogType.ReputationGainExp);
+                    gainExp.AddInt(standing.ReputationID);
+                    gainExp.AddInt(standing.Exp);
+                    gainExp.AddInt(standing.Level);
+                    gainExp.AddInt(repeat.RewardReputationValue * repeats);
+                    gainExp.AddInt(0);
+                    replies.Add(gainExp);
+                    break;
                 case (int)GameRequestType.QueryLottery:
                     Message lotteries = Reply(GameLogType.LotteryQuery);
                     lotteries.AddObj(account.LotteryData);
