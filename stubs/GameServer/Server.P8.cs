@@ -78,7 +78,7 @@ namespace GameServer
                     }
                     // A good is paid with its cost item where it names one, else with the game value.
                     Item costItem = sale.CostItemID > 0 ? account.Items.Find(i => i.ItemID == sale.CostItemID) ?? new Item(sale.CostItemID, 0) : null;
-                    if ((costItem != null ? costItem.Number : (int)typeof(Account).GetField(sale.CostType.ToString()).GetValue(account)) < sale.CostValue)
+                    if ((costItem != null ? costItem.Number : GameValueOf(account, sale.CostType)) < sale.CostValue)
                     {
                         replies.Add(Fail(costItem != null ? GameExceptionType.ItemNotEnough : GameExceptionType.GamerGameValueNotEnough));
                         break;
@@ -137,20 +137,20 @@ namespace GameServer
                     // Each draw of a lottery on offer takes its ticket where the bag has one, else its price unless free,
                     // and gives the lottery's prizes in turn.
                     LotteryDisplay lottery = account.LotteryData.DisplayList.Find(d => d.LotteryID.ToString() == Var(request, 1));
+                    List<Item> prizes = lottery == null ? null : account.LotteryPrizes.GetValueOrDefault(lottery.LotteryID);
                     int times = int.Parse(Var(request, 2));
-                    if (lottery == null)
+                    if (prizes == null || prizes.Count == 0)
                     {
                         replies.Add(Fail(GameExceptionType.LotteryNotOpen));
                         break;
                     }
                     Item ticket = account.Items.Find(i => i.ItemID == lottery.ItemID && i.Number >= times);
                     int price = ticket != null || bool.Parse(Var(request, 3)) ? 0 : lottery.CostValue * times;
-                    if ((int)typeof(Account).GetField(lottery.CostType.ToString()).GetValue(account) < price)
+                    if (GameValueOf(account, lottery.CostType) < price)
                     {
                         replies.Add(Fail(GameExceptionType.GamerGameValueNotEnough));
                         break;
                     }
-                    List<Item> prizes = account.LotteryPrizes[lottery.LotteryID];
                     var drawn = new List<Item>();
                     for (int i = 0; i < times; i++)
                         drawn.Add(new Item(prizes[i % prizes.Count].ItemID, prizes[i % prizes.Count].Number));
@@ -170,6 +170,13 @@ namespace GameServer
                     replies.Add(daily);
                     break;
             }
+        }
+
+        // The gamer's amount of a game value (the account's field of its name); 0 where the account keeps none.
+        static int GameValueOf(Account account, GameValueType type)
+        {
+            System.Reflection.FieldInfo field = typeof(Account).GetField(type.ToString());
+            return field != null && field.FieldType == typeof(int) ? (int)field.GetValue(account) : 0;
         }
 
         // The sign-in window of the day (the settings' "start_end;..." in minutes) that holds this time; -1 if none.
