@@ -17,7 +17,7 @@ public class P8Tests
     // A gamer of its own that exists before its login, so that the login's answer carries the settings (recharge
     // open, the sign-in windows) whatever server the last test's login met.
     // From its first login on it has the tower's shop room open, money, and a shop with a good of two in stock; a
-    // lottery on offer, and a ticket for it; a faction's badge, its coins and standing, and the faction's shop; ore,
+    // lottery on offer, and two tickets for it; a faction's badge, its coins and standing, and the faction's shop; ore,
     // and a pedlar who takes it; food the faction's repeat quest asks for.
     static void EnterTown()
     {
@@ -27,7 +27,7 @@ public class P8Tests
             account.UnlockRoomList.Add((int)TowerRoomType.Shop);
             account.Money = 150;
             account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
-            account.Items.Add(new Item(901, 1));
+            account.Items.Add(new Item(901, 2));
             account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
             account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1) };
             account.Items.Add(new Item(503, 1));
@@ -187,8 +187,7 @@ public class P8Tests
     }
 
     // J54: the guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
-    // takes the ticket and shows the prize once the box's and the prize's animations have played, which lets the
-    // next draw through.
+    // takes a ticket and shows the prize; the next draw waits until the box's and the prize's animations have played.
     [Fact]
     public void DrawsInTheGuildLottery()
     {
@@ -205,9 +204,11 @@ public class P8Tests
 
         LotteryDetailContent detail = null;
         Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<LotteryDetailContent>()) != null));
+        Assert.False(detail.btnOnce.GetComponent<ButtonBase>().GetEnable);
         Assert.True(Player.RunUntil(() => !LocalCache.IsLotteryEffectDisplay));
+        Assert.True(detail.btnOnce.GetComponent<ButtonBase>().GetEnable);
         Assert.Equal(501, detail.GetComponentsInChildren<LotteryItemIcon>().Single().ItemID);
-        Assert.DoesNotContain(Account.Items, item => item.ItemID == 901);
+        Assert.Equal(1, Account.Items.Single(item => item.ItemID == 901).Number);
         Assert.Equal(1, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 501).Number);
         WindowManager.CloseWindow(WindowType.Association);
     }
