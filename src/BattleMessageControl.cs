@@ -326,6 +326,8 @@ public class BattleMessageControl : MonoBehaviour
 
         BattleCache.GetInstance().BattleInfo = battleReplay.BattleInfo;
         BattleCache.GetInstance().ReplayID = battleReplay.BattleReplayID.ToString();
+        // The replayed battle is the one its battle info names, as for the other battles the server sends.
+        BattleCache.GetInstance().CurrentBattleID = -1;
 
         LocalCache.BattleMode = BattleModeEnum.Record;
 

@@ -1,5 +1,5 @@
 // The campaign's requests (part P4b): a campaign's battle starts with the gamer's chosen heroes, and its won result
-// counts in the gamer's campaign history.
+// counts in the gamer's campaign history; a battle's replay is loaded from those the gamer holds.
 using System;
 using System.Collections.Generic;
 using Destiny.Framework;
@@ -37,6 +37,18 @@ namespace GameServer
                     enter.Obj.Add(SerializationHelper.Serialize(entered));
                     enter.Obj.Add(SerializationHelper.Serialize(battle));
                     replies.Add(enter);
+                    break;
+                case (int)GameRequestType.BattleRecordLoad:
+                    // Vars: gamer ID, the replay's ID, gamer ID.
+                    BattleReplay replay = account.BattleReplayList.Find(r => r.BattleReplayID.ToString() == Var(request, 1));
+                    if (replay == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.BattleReplayNotFound));
+                        break;
+                    }
+                    Message load = Reply(GameLogType.BattleRecordLoad);
+                    load.Obj.Add(SerializationHelper.Serialize(replay));
+                    replies.Add(load);
                     break;
                 case (int)GameRequestType.FinishBattle:
                     // The result itself is taken by the battle's part; a campaign's win counts in its history.
