@@ -11,7 +11,12 @@ public class BattleHudTests
     internal static void EnterCopyBattle(int copyID = 1)
     {
         if (!(Player.InTown() && LocalCache.Gamer.UserName == "battlehud"))
-            QuestTests.EnterTownAs("battlehud", account => { account.Energy = 80; account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes); });
+            QuestTests.EnterTownAs("battlehud", account =>
+            {
+                account.Energy = 80;
+                if (account.Heroes.Count == 0)
+                    account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+            });
         UIManager.ShowCopyDetail(copyID);
         Assert.True(Player.PressWired(UIManager.CopyDetailCtx.EnterBtn));
         FormationWindow formation = null;
