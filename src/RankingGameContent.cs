@@ -16,10 +16,22 @@ public class RankingGameContent : MonoBehaviour
     public RankingGameInfoContent InfoContent;
     public List<RankingGameReward> ListRewards = new List<RankingGameReward>();
     public RankingGameShopContent ShopContent;
+    public GameObject BtnSearch;
 
     private RankingGameWindowController controller;
     private int group;
     private int dailyWin;
+
+    void Start()
+    {
+        UIEventListener.Get(BtnSearch).onClick = OnSearchClick;
+    }
+
+    // The search button starts matchmaking with the scuffle formation.
+    void OnSearchClick(GameObject go)
+    {
+        controller.SendSearch();
+    }
 
     public void InitData(RankingGameWindowController ctr)
     {

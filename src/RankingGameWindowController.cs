@@ -42,7 +42,7 @@ public class RankingGameWindowController : WindowBase
 		SendQueryRankingMatch();
 		RankingGameContent.InitData(this);
 		RankingGameContent.SetData(LocalCache.Gamer.RankingMatchData.Group, LocalCache.Gamer.RankingMatchData.Score,
-			LocalCache.Gamer.RankingMatchData.Win, LocalCache.Gamer.RankingMatchData.Lose,
+			LocalCache.Gamer.RankingMatchData.TotalWin, LocalCache.Gamer.RankingMatchData.TotalLose,
 			LocalCache.Gamer.RankingMatchData.DailyWin, LocalCache.Gamer.RankingMatchData.WeeklyRankingPoint);
 		UIManager.ShowLoading(string.Empty);
 		return base.Prepare(vars);

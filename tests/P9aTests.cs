@@ -3,7 +3,8 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// P9a: the fight hub and what it leads to (copies, arena, void tower, treasure maps), from the HUD's Fight button.
+// P9a: the fight hub and what it leads to (copies, arena, void tower, treasure maps), from the HUD's Fight button; the
+// ranking match and the wanted board, from the top bar.
 [Collection("Engine")]
 public class P9aTests
 {
@@ -156,5 +157,72 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
         window.OnReturn(null);
         Assert.True(Player.RunUntil(Player.InTown));
+    }
+
+    // J63: with cross-server play on and the match open, the top bar's ranking button opens the ranking match with the
+    // player's record; a search sends the scuffle formation and shows the wait, which the player cancels.
+    [Fact]
+    public void TheRankingMatchShowsTheRecordAndSearches()
+    {
+        GameServer.Account account = Account("ranker");
+        account.RankingMatchData = new RankingMatchGamerDisplay { Group = 2, Score = 640, TotalWin = 7, TotalLose = 3, DailyWin = 1 };
+        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        // The settings of every login: cross-server play (40) and the match's open times (text 1, all day).
+        System.Collections.Generic.List<int> settings = GameSession.Server.State.GlobalVar;
+        System.Collections.Generic.List<string> texts = GameSession.Server.State.GlobalVarText;
+        settings[40] = 1;
+        texts.Add("0_1440");
+        try
+        {
+            GameSession.EnterTown("ranker");
+            ButtonBase button = WindowManager.GamerInfoContent.btnRankingGame;
+            Assert.True(button.gameObject.activeSelf);
+            Assert.True(Player.PressWired(button.gameObject));
+            Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.RankingGame)));
+            var window = Object.FindObjectOfType<RankingGameWindowController>();
+            RankingGameContent record = window.RankingGameContent;
+            Assert.True(Player.RunUntil(() => record.LblScore.text == "640" && !UIManager.IsLoading));
+            Assert.Equal(new[] { "640", "7", "3", "1" }, new[] { record.LblScore, record.LblWin, record.LblLose, record.LblDailyWin }.Select(l => l.text));
+
+            Assert.True(Player.PressWired(record.BtnSearch));
+            RankingGameSearch search = window.RankingGameSearch;
+            Assert.True(Player.RunUntil(() => search.gameObject.activeSelf && search.LblLeftTime.text.Length > 0));
+            Assert.Equal("1,2,0,0,0", account.RankingMatchSearchHeroes);
+            Assert.True(Player.PressWired(search.BtnCancel));
+            Assert.False(search.gameObject.activeSelf);
+        }
+        finally
+        {
+            settings[40] = 0;
+            texts.RemoveAt(1);
+            GameSession.LogOut();
+        }
+    }
+
+    // J66: the top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
+    // lists (the top bar counts them); one given up goes from the board and from the server.
+    [Fact]
+    public void TheWantedBoardListsTheTargetsAndOneIsGivenUp()
+    {
+        GameServer.Account account = Account("hunter");
+        account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon,
+            NpcList = { new WantedNpc { WantedID = 1, TownID = 1 }, new WantedNpc { WantedID = 2, TownID = 1 } } });
+        GameSession.EnterTown("hunter");
+        ButtonBase button = WindowManager.GamerInfoContent.btnWanted;
+        Assert.True(Player.PressWired(button.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedList)));
+        // The board asks for the targets; the top bar counts them too.
+        var board = Object.FindObjectOfType<WantedListContent>();
+        WantedIconItem[] targets = null;
+        Assert.True(Player.RunUntil(() => (targets = board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).ToArray()).Length == 2));
+        Assert.Equal(new[] { "Goblin", "Knight" }, targets.Select(t => t.txtName.text));
+        Assert.Equal("2", button.txtNum.text);
+
+        Assert.True(Player.PressWired(targets[0].btnCancel.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<WantedIgnorePanel>().btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => button.txtNum.text == "1"));
+        Assert.Equal(2, account.WantedData.GroupList[0].NpcList.Single().WantedID);
+        Assert.Equal(new[] { "Knight" }, board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).Select(t => t.txtName.text));
+        WindowManager.CloseAllWindow();
     }
 }

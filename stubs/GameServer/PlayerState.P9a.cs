@@ -1,4 +1,4 @@
-// Part P9a's player state: copies, arena, void tower and treasure maps.
+// Part P9a's player state: copies, arena, void tower, treasure maps, ranking match and wanted.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -17,5 +17,9 @@ namespace GameServer
         public int VoidTestMaxFloor;
         public List<TreasuremapDisplay> TreasuremapList = new List<TreasuremapDisplay>();
         public int TreasuremapBuyQueueNumber;
+        public RankingMatchGamerDisplay RankingMatchData = new RankingMatchGamerDisplay();
+        // The heroes of the formation a ranking match search waits with, none while not searching.
+        public string RankingMatchSearchHeroes;
+        public GamerWantedData WantedData = new GamerWantedData();
     }
 }

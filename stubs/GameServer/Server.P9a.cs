@@ -1,4 +1,4 @@
-// Part P9a's requests: the fight hub's queries, copies, arena, void tower and treasure maps.
+// Part P9a's requests: the fight hub's queries, copies, arena, void tower, treasure maps, ranking match and wanted.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -59,6 +59,41 @@ namespace GameServer
                     message.AddInt(0);
                     message.AddInt(0);
                     message.AddInt(account.VoidTestMaxFloor);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.QueryRankingMatch:
+                    // RankingMatchDispatcher.RankingMatchQuery: the record in thirteen ints (no weak data, no heroes).
+                    RankingMatchGamerDisplay ranking = account.RankingMatchData;
+                    message = Reply(GameLogType.RankingMatchQuery);
+                    foreach (int value in new[] { ranking.Group, ranking.Score, ranking.TotalWin, ranking.TotalLose, ranking.DailyWin,
+                        ranking.WeeklyRankingPoint, ranking.GamerRank, 0, ranking.DailyScuffleID, ranking.Fighting, ranking.FightingScuffle,
+                        ranking.DailyLose, ranking.WinStreak })
+                        message.AddInt(value);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.Search:
+                    // The gamer waits for a match with the formation sent (the cross server that would find one is not here).
+                    account.RankingMatchSearchHeroes = Var(request, 1);
+                    replies.Add(Reply(GameLogType.RankingMatchWaiting));
+                    break;
+                case (int)GameRequestType.QueryWanted:
+                    message = Reply(GameLogType.WantedQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.WantedData));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.WantedGiveUp:
+                    // WantedDispatcher.WantedRemove: the rarity and the wanted given up, gone from its group.
+                    int rarity = int.Parse(Var(request, 1));
+                    int wantedID = int.Parse(Var(request, 2));
+                    WantedNpcGroup group = account.WantedData.GroupList.Find(g => (int)g.Rarity == rarity);
+                    if (group == null || group.NpcList.RemoveAll(n => n.WantedID == wantedID) == 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.WantedNpcNotFound));
+                        break;
+                    }
+                    message = Reply(GameLogType.WantedRemove);
+                    message.AddInt(rarity);
+                    message.AddInt(wantedID);
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.TreasuremapListQuery:
