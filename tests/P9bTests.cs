@@ -61,6 +61,38 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FixedMessage>().Any(m => m.IsPlaying && m.GetComponentsInChildren<UILabel>().Any(l => l.text == text))));
     }
 
+    // J67: the fight hub's mijing item counts the open slots and opens the list; a closed slot takes a key from the
+    // bag (the key panel's use), and the server opens it.
+    [Fact]
+    public void AKeyOpensAClosedSlotFromTheFightHub()
+    {
+        GameServer.Account account = Account("keyholder");
+        account.Items.Add(new Item(1801, 1));
+        account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 2, TownID = 1, Status = MiJingDoorInfoStatus.Close,
+            MiJingActivity = new MiJingActivity { MiJingID = 1 } });
+        GameSession.EnterTown("keyholder");
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<GamerInfoContent>().BtnMiJing.txtNum.text == "1"));
+        FightWindow hub = P9aTests.OpenFightHub("keyholder");
+        FightItem item = P9aTests.Item(hub, FightActivityType.MiJing);
+        Assert.Equal("1/2", item.txtCurDesc.text);
+        Assert.True(Player.PressWired(item.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.SecretLand)));
+        MiJingListWindow window = UnityEngine.Object.FindObjectOfType<MiJingListWindow>();
+        SecretLandPoint closed = null;
+        Assert.True(Player.RunUntil(() => (closed = window.GetComponentsInChildren<SecretLandPoint>().FirstOrDefault(p => p.slotInfo.Status == MiJingDoorInfoStatus.Close)) != null));
+
+        Assert.True(Player.PressWired(closed.gameObject));
+        SecretLandKeyContent keys = window.UseKeyContent;
+        Assert.True(keys.gameObject.activeInHierarchy);
+        Assert.Equal("Crystal cave", keys.NameLabel.text);
+        Assert.True(Player.PressWired(keys.BtnUse));
+        Assert.True(Player.RunUntil(() => !keys.gameObject.activeSelf));
+        Assert.Equal(MiJingDoorInfoStatus.Open, account.MiJingData.SlotList[1].Status);
+        Assert.DoesNotContain(account.Items, i => i.ItemID == 1801);
+        Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Count(p => p.slotInfo.Status == MiJingDoorInfoStatus.Open) == 2));
+        WindowManager.CloseAllWindow();
+    }
+
     // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
     // first room, and the server holds the player there.
     [Fact]

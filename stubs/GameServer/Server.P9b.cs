@@ -49,6 +49,25 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.MiJingUseKey:
+                    // The key goes from the bag and opens the closed slot on its mijing: the slots renewed, then the use.
+                    int keyID = int.Parse(Var(request, 1));
+                    int order = int.Parse(Var(request, 2));
+                    MiJingSlotInfo closed = account.MiJingData.SlotList.Find(s => s.Order == order && s.Status == MiJingDoorInfoStatus.Close);
+                    if (closed == null || closed.MiJingActivity == null || account.Items.Find(i => i.ItemID == keyID) == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    closed.Status = MiJingDoorInfoStatus.Open;
+                    closed.StartTime = DateTime.Now;
+                    closed.MiJingActivity.UniqueID = Guid.NewGuid();
+                    replies.Add(DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(keyID, 1) }));
+                    message = Reply(GameLogType.MiJingSlotDataRenew);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.SlotList));
+                    replies.Add(message);
+                    replies.Add(Reply(GameLogType.MiJingUseKey));
+                    break;
                 case (int)GameRequestType.MiJingDetailQuery:
                     // MiJingDispatcher.MiJingDetailQuery: the running mijing, then the gamer's mijing data; none running, none.
                     if (account.MiJing == null)
