@@ -93,6 +93,23 @@ public class P9bTests
         WindowManager.CloseAllWindow();
     }
 
+    // J67: the list's ladder button shows the player's best record of each mijing with its ladder's leaders.
+    [Fact]
+    public void TheLadderShowsTheBestRecordsAndTheLeaders()
+    {
+        GameServer.Account account = Account("recordholder");
+        account.MiJingData.BestRecordList.Add(new MiJingBestRecord { MiJingID = 1, DifficultyLevel = 1, Score = 420 });
+        GameSession.Server.State.MiJingLadderList.RemoveAll(l => l.MiJingID == 1);
+        GameSession.Server.State.MiJingLadderList.Add(new MiJingLadderTopDisplay { MiJingID = 1,
+            TopGamerList = { new MiJingLadder { Rank = 1, Display = new GamerLadderDisplay { GamerName = "Champion" } } } });
+        MiJingListWindow window = OpenList("recordholder");
+        Assert.True(Player.PressWired(window.btnLadder.gameObject));
+        SecretLandRecordListItem record = null;
+        Assert.True(Player.RunUntil(() => (record = window.RankContent.GetComponentsInChildren<SecretLandRecordListItem>().SingleOrDefault()) != null));
+        Assert.Equal(new[] { "Crystal cave", "420", "Champion" }, new[] { record.TxtName.text, record.TxtScore.text, record.TxtTopGamers.text });
+        WindowManager.CloseAllWindow();
+    }
+
     // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
     // first room, and the server holds the player there.
     [Fact]

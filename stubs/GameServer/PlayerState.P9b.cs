@@ -17,5 +17,7 @@ namespace GameServer
     {
         // Each mijing's rooms (by mijing ID), the first the one it is entered by.
         public Dictionary<int, List<int>> MiJingRoomList = new Dictionary<int, List<int>>();
+        // Each mijing's ladder: its leaders.
+        public List<MiJingLadderTopDisplay> MiJingLadderList = new List<MiJingLadderTopDisplay>();
     }
 }

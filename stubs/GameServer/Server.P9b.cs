@@ -68,6 +68,17 @@ namespace GameServer
                     replies.Add(message);
                     replies.Add(Reply(GameLogType.MiJingUseKey));
                     break;
+                case (int)GameRequestType.QueryMiJingTopLadderList:
+                    // The ladders' leaders of the mijings asked (IDs joined by ';'), then the gamer's best records, which
+                    // MiJingRankContent shows once they come.
+                    List<string> asked = new List<string>(Var(request, 1).Split(';'));
+                    message = Reply(GameLogType.MiJingTopLadderList);
+                    message.Obj.Add(SerializationHelper.Serialize(State.MiJingLadderList.FindAll(l => asked.Contains(l.MiJingID.ToString()))));
+                    replies.Add(message);
+                    message = Reply(GameLogType.MiJingBestRecordQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.BestRecordList));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingDetailQuery:
                     // MiJingDispatcher.MiJingDetailQuery: the running mijing, then the gamer's mijing data; none running, none.
                     if (account.MiJing == null)
