@@ -22,11 +22,10 @@ public class P9aTests
         return Object.FindObjectOfType<FightWindow>();
     }
 
-    // A player of this test's own, registered before its first login with what the server holds for it.
+    // A player of this test's own, created before its first login with what the server holds for it.
     static GameServer.Account Account(string userName)
     {
-        GameSession.Start();
-        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        GameServer.Account account = GameSession.NewGamer(userName);
         account.Level = 12;
         account.Energy = 80;
         return account;
@@ -74,6 +73,34 @@ public class P9aTests
         Assert.Equal("第1战", detail.SweepContent.ListRewardItem.Single().TimesLabel.text);
         Assert.Equal("4/5", copies[0].TxtTimes.text);
         Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
+    }
+
+    // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept.
+    [Fact]
+    public void AMaterialsDungeonOpensItsDetailAndIsSwept()
+    {
+        GameServer.Account account = Account("delver");
+        account.Items.Add(new Item(503, 1));
+        account.SecretLandData.SecretLandHistoryList.Add(new SecretLandHistory { SecretLandID = 1, StarLevel = 3 });
+        GameSession.EnterTown("delver");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem shard = null;
+        Assert.True(Player.RunUntil(() => (shard = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 503)) != null));
+        Player.Press(shard);
+        MaterialFromListContent from = null;
+        Assert.True(Player.RunUntil(() => (from = Object.FindObjectOfType<MaterialFromListContent>()) != null && from.SourceName.text == "Crystal shard"));
+        MaterialFromItem dungeon = from.GetComponentsInChildren<MaterialFromItem>().Single();
+        Assert.Equal("Goblin cellar", dungeon.PlaceBattle.text);
+
+        Assert.True(Player.PressWired(dungeon.BtnGo.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DungeonDetail)));
+        var detail = Object.FindObjectOfType<DungeonDetailContent>();
+        Assert.Equal("Goblin cellar", detail.NameLabel.text);
+        Assert.True(detail.StartList.All(star => star.transform.localScale == Vector3.one));
+        Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
+        Assert.True(Player.RunUntil(() => detail.SweepContent.gameObject.activeSelf && detail.SweepContent.ListRewardItem.Count == 1));
+        Assert.Equal(1, account.SecretLandData.SecretLandHistoryList.Single().DailyTimes);
+        WindowManager.CloseAllWindow();
     }
 
     // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an

@@ -1,4 +1,4 @@
-// Part P9a's requests: the fight hub's queries, copies, arena, void tower, treasure maps, ranking match and wanted.
+// Part P9a's requests: the fight hub's queries, copies, dungeons, arena, void tower, treasure maps, ranking match and wanted.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -40,6 +40,26 @@ namespace GameServer
                     message = Reply(GameLogType.CopyAuto);
                     message.Obj.Add(SerializationHelper.Serialize(drops));
                     message.Obj.Add(SerializationHelper.Serialize(history));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.SecretLandAuto:
+                    // As a copy's sweep: a dungeon already won is won the times asked, one drop a time; no rounds, time,
+                    // gold or experience told.
+                    int secretLandID = int.Parse(Var(request, 1));
+                    int sweeps = int.Parse(Var(request, 2));
+                    SecretLandHistory won = account.SecretLandData.SecretLandHistoryList.Find(h => h.SecretLandID == secretLandID);
+                    if (won == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.SecretLandRequireWin));
+                        break;
+                    }
+                    won.DailyTimes += sweeps;
+                    var sweepDrops = new List<CopyAutoDrop>();
+                    for (int i = 1; i <= sweeps; i++)
+                        sweepDrops.Add(new CopyAutoDrop { Times = i });
+                    message = Reply(GameLogType.SecretLandAuto);
+                    message.Obj.Add(SerializationHelper.Serialize(sweepDrops));
+                    message.Obj.Add(SerializationHelper.Serialize(won));
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.ArenaQuery:
