@@ -93,6 +93,39 @@ public class P9bTests
         WindowManager.CloseAllWindow();
     }
 
+    // J67: the list's forge button lists the treasure keys; five keys of one kind, put in the forge's five places,
+    // are forged on the server into the treasure key chosen.
+    [Fact]
+    public void FiveKeysAreForgedIntoATreasureKey()
+    {
+        GameServer.Account account = Account("forger");
+        account.Items.Add(new Item(1801, 5));
+        MiJingListWindow window = OpenList("forger");
+        Assert.True(Player.PressWired(window.btnForgeKey.gameObject));
+        SecretlandKeyMaterialContent treasureKeys = window.KeyMaterialContent;
+        SecretlandKeyMaterialItem vaultKey = null;
+        Assert.True(Player.RunUntil(() => (vaultKey = treasureKeys.GetComponentsInChildren<SecretlandKeyMaterialItem>().SingleOrDefault()) != null));
+        Assert.Equal("Sunken vault", vaultKey.txtName.text);
+        Assert.True(Player.PressWired(vaultKey.gameObject));
+        Assert.True(Player.PressWired(treasureKeys.btnChoose.gameObject));
+
+        SecretlandForgeKeyContent forge = treasureKeys.ForgeKeyContent;
+        SecretLandForgeKeyItem keys = forge.GetComponentsInChildren<SecretLandForgeKeyItem>().Single();
+        for (int i = 0; i < 5; i++)
+            Assert.True(Player.PressWired(keys.gameObject));
+        Assert.All(forge.listFormationKey, place => Assert.Equal("Crystal key", place.txtName.text));
+        Assert.True(Player.PressWired(forge.btnForge.gameObject));
+        Assert.True(Player.RunUntil(() => account.MiJingData.DailyForgeTreasureKeyTimes == 1 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1802) == 1));
+        Assert.DoesNotContain(account.Items, i => i.ItemID == 1801);
+        // Once the forge's effect is over, the new key is shown as gained; the player closes it.
+        GainRewardList gained = null;
+        Assert.True(Player.RunUntil(() => (gained = UnityEngine.Object.FindObjectOfType<GainRewardList>()) != null && gained.gameObject.activeInHierarchy));
+        Assert.Contains(gained.GetComponentsInChildren<ItemIcon>(), icon => icon.Item != null && icon.Item.ItemID == 1802);
+        Assert.True(Player.PressWired(gained.Determine.gameObject));
+        Assert.True(Player.RunUntil(() => gained == null || !gained.gameObject.activeInHierarchy));
+        WindowManager.CloseAllWindow();
+    }
+
     // J67: the list's ladder button shows the player's best record of each mijing with its ladder's leaders.
     [Fact]
     public void TheLadderShowsTheBestRecordsAndTheLeaders()

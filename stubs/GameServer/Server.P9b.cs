@@ -79,6 +79,24 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.BestRecordList));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.ForgeTreasureKey:
+                    // Five keys of one kind become the treasure key asked: the keys paid, the treasure key gained, then the
+                    // forge (its key, the forges of the day).
+                    int treasureKeyID = int.Parse(Var(request, 1));
+                    int materialID = int.Parse(Var(request, 2));
+                    if (account.Items.Find(i => i.ItemID == materialID && i.Number >= 5) == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.MiJingForgeKey, GameValueType.Unknown, 0, new List<Item> { new Item(materialID, 5) }));
+                    replies.Add(DepositGain(account, DepositType.MiJingForgeKey, GameValueType.Unknown, 0, new List<Item> { new Item(treasureKeyID, 1) }));
+                    account.MiJingData.DailyForgeTreasureKeyTimes++;
+                    message = Reply(GameLogType.MiJingKeyForge);
+                    message.Obj.Add(SerializationHelper.Serialize(new Item(treasureKeyID, 1)));
+                    message.AddInt(account.MiJingData.DailyForgeTreasureKeyTimes);
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingDetailQuery:
                     // MiJingDispatcher.MiJingDetailQuery: the running mijing, then the gamer's mijing data; none running, none.
                     if (account.MiJing == null)
