@@ -227,13 +227,15 @@ public class P9aTests
     }
 
     // J66: the top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
-    // lists (the top bar counts them); one given up goes from the board and from the server.
+    // lists (the top bar counts them); one given up goes from the board and from the server; the board's history.
     [Fact]
     public void TheWantedBoardListsTheTargetsAndOneIsGivenUp()
     {
         GameServer.Account account = Account("hunter");
         account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon,
             NpcList = { new WantedNpc { WantedID = 1, TownID = 1 }, new WantedNpc { WantedID = 2, TownID = 1 } } });
+        account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 1, RefreshTick = 10 });
+        account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 2, RefreshTick = 11 });
         GameSession.EnterTown("hunter");
         ButtonBase button = WindowManager.GamerInfoContent.btnWanted;
         Assert.True(Player.PressWired(button.gameObject));
@@ -250,6 +252,12 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => button.txtNum.text == "1"));
         Assert.Equal(2, account.WantedData.GroupList[0].NpcList.Single().WantedID);
         Assert.Equal(new[] { "Knight" }, board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).Select(t => t.txtName.text));
+
+        // The board's detail button shows the targets of past refreshes (their names cut to four letters).
+        Assert.True(Player.PressWired(board.btnRDDetail.gameObject));
+        WantedEnemyListItem[] refreshes = null;
+        Assert.True(Player.RunUntil(() => (refreshes = Object.FindObjectsOfType<WantedEnemyListItem>().Where(r => r.gameObject.activeInHierarchy).ToArray()).Length == 2));
+        Assert.Equal(new[] { "Gobl...", "Knig..." }, refreshes.OrderBy(r => r.txtTime.text).Select(r => r.listEnemyIcon.Single(i => i.gameObject.activeSelf).txtName.text));
         WindowManager.CloseAllWindow();
     }
 }

@@ -21,5 +21,6 @@ namespace GameServer
         // The heroes of the formation a ranking match search waits with, none while not searching.
         public string RankingMatchSearchHeroes;
         public GamerWantedData WantedData = new GamerWantedData();
+        public List<WantedRefreshData> WantedRefreshList = new List<WantedRefreshData>();
     }
 }

@@ -116,6 +116,12 @@ namespace GameServer
                     message.AddInt(wantedID);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.QueryWantedHistoryList:
+                    // The wanted of the board's past refreshes (WantedDispatcher.WantedQueryHistoryList).
+                    message = Reply(GameLogType.WantedQueryHistoryList);
+                    message.Obj.Add(SerializationHelper.Serialize(account.WantedRefreshList));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.TreasuremapListQuery:
                     message = Reply(GameLogType.TreasuremapListQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.TreasuremapList));
