@@ -3,7 +3,8 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// P9a: the fight hub and what it leads to (copies, arena, void tower, treasure maps), from the HUD's Fight button.
+// P9a: the fight hub and what it leads to (copies, arena, void tower, treasure maps), from the HUD's Fight button; the
+// ranking match and the wanted board, from the top bar.
 [Collection("Engine")]
 public class P9aTests
 {
@@ -21,11 +22,10 @@ public class P9aTests
         return Object.FindObjectOfType<FightWindow>();
     }
 
-    // A player of this test's own, registered before its first login with what the server holds for it.
+    // A player of this test's own, created before its first login with what the server holds for it.
     static GameServer.Account Account(string userName)
     {
-        GameSession.Start();
-        GameServer.Account account = GameSession.Server.State.Find(userName) ?? GameSession.Server.State.Register(userName, "secret");
+        GameServer.Account account = GameSession.NewGamer(userName);
         account.Level = 12;
         account.Energy = 80;
         return account;
@@ -73,6 +73,34 @@ public class P9aTests
         Assert.Equal("第1战", detail.SweepContent.ListRewardItem.Single().TimesLabel.text);
         Assert.Equal("4/5", copies[0].TxtTimes.text);
         Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
+    }
+
+    // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept.
+    [Fact]
+    public void AMaterialsDungeonOpensItsDetailAndIsSwept()
+    {
+        GameServer.Account account = Account("delver");
+        account.Items.Add(new Item(504, 1));
+        account.SecretLandData.SecretLandHistoryList.Add(new SecretLandHistory { SecretLandID = 1, StarLevel = 3 });
+        GameSession.EnterTown("delver");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem shard = null;
+        Assert.True(Player.RunUntil(() => (shard = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 504)) != null));
+        Player.Press(shard);
+        MaterialFromListContent from = null;
+        Assert.True(Player.RunUntil(() => (from = Object.FindObjectOfType<MaterialFromListContent>()) != null && from.SourceName.text == "Crystal shard"));
+        MaterialFromItem dungeon = from.GetComponentsInChildren<MaterialFromItem>().Single();
+        Assert.Equal("Goblin cellar", dungeon.PlaceBattle.text);
+
+        Assert.True(Player.PressWired(dungeon.BtnGo.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DungeonDetail)));
+        var detail = Object.FindObjectOfType<DungeonDetailContent>();
+        Assert.Equal("Goblin cellar", detail.NameLabel.text);
+        Assert.True(detail.StartList.All(star => star.transform.localScale == Vector3.one));
+        Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
+        Assert.True(Player.RunUntil(() => detail.SweepContent.gameObject.activeSelf && detail.SweepContent.ListRewardItem.Count == 1));
+        Assert.Equal(1, account.SecretLandData.SecretLandHistoryList.Single().DailyTimes);
+        WindowManager.CloseAllWindow();
     }
 
     // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an
@@ -156,5 +184,80 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
         window.OnReturn(null);
         Assert.True(Player.RunUntil(Player.InTown));
+    }
+
+    // J63: with cross-server play on and the match open, the top bar's ranking button opens the ranking match with the
+    // player's record; a search sends the scuffle formation and shows the wait, which the player cancels.
+    [Fact]
+    public void TheRankingMatchShowsTheRecordAndSearches()
+    {
+        GameServer.Account account = Account("ranker");
+        account.RankingMatchData = new RankingMatchGamerDisplay { Group = 2, Score = 640, TotalWin = 7, TotalLose = 3, DailyWin = 1 };
+        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        // The settings of every login: cross-server play (40) and the match's open times (text 1, all day).
+        System.Collections.Generic.List<int> settings = GameSession.Server.State.GlobalVar;
+        System.Collections.Generic.List<string> texts = GameSession.Server.State.GlobalVarText;
+        settings[40] = 1;
+        texts.Add("0_1440");
+        try
+        {
+            GameSession.EnterTown("ranker");
+            ButtonBase button = WindowManager.GamerInfoContent.btnRankingGame;
+            Assert.True(button.gameObject.activeSelf);
+            Assert.True(Player.PressWired(button.gameObject));
+            Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.RankingGame)));
+            var window = Object.FindObjectOfType<RankingGameWindowController>();
+            RankingGameContent record = window.RankingGameContent;
+            Assert.True(Player.RunUntil(() => record.LblScore.text == "640" && !UIManager.IsLoading));
+            Assert.Equal(new[] { "640", "7", "3", "1" }, new[] { record.LblScore, record.LblWin, record.LblLose, record.LblDailyWin }.Select(l => l.text));
+
+            Assert.True(Player.PressWired(record.BtnSearch));
+            RankingGameSearch search = window.RankingGameSearch;
+            Assert.True(Player.RunUntil(() => search.gameObject.activeSelf && search.LblLeftTime.text.Length > 0));
+            Assert.Equal("1,2,0,0,0", account.RankingMatchSearchHeroes);
+            Assert.True(Player.PressWired(search.BtnCancel));
+            Assert.False(search.gameObject.activeSelf);
+        }
+        finally
+        {
+            settings[40] = 0;
+            texts.RemoveAt(1);
+            GameSession.LogOut();
+        }
+    }
+
+    // J66: the top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
+    // lists (the top bar counts them); one given up goes from the board and from the server; the board's history.
+    [Fact]
+    public void TheWantedBoardListsTheTargetsAndOneIsGivenUp()
+    {
+        GameServer.Account account = Account("hunter");
+        account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon,
+            NpcList = { new WantedNpc { WantedID = 1, TownID = 1 }, new WantedNpc { WantedID = 2, TownID = 1 } } });
+        account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 1, RefreshTick = 10 });
+        account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 2, RefreshTick = 11 });
+        GameSession.EnterTown("hunter");
+        ButtonBase button = WindowManager.GamerInfoContent.btnWanted;
+        Assert.True(Player.PressWired(button.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedList)));
+        // The board asks for the targets; the top bar counts them too.
+        var board = Object.FindObjectOfType<WantedListContent>();
+        WantedIconItem[] targets = null;
+        Assert.True(Player.RunUntil(() => (targets = board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).ToArray()).Length == 2));
+        Assert.Equal(new[] { "Goblin", "Knight" }, targets.Select(t => t.txtName.text));
+        Assert.Equal("2", button.txtNum.text);
+
+        Assert.True(Player.PressWired(targets[0].btnCancel.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<WantedIgnorePanel>().btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => button.txtNum.text == "1"));
+        Assert.Equal(2, account.WantedData.GroupList[0].NpcList.Single().WantedID);
+        Assert.Equal(new[] { "Knight" }, board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).Select(t => t.txtName.text));
+
+        // The board's detail button shows the targets of past refreshes (their names cut to four letters).
+        Assert.True(Player.PressWired(board.btnRDDetail.gameObject));
+        WantedEnemyListItem[] refreshes = null;
+        Assert.True(Player.RunUntil(() => (refreshes = Object.FindObjectsOfType<WantedEnemyListItem>().Where(r => r.gameObject.activeInHierarchy).ToArray()).Length == 2));
+        Assert.Equal(new[] { "Gobl...", "Knig..." }, refreshes.OrderBy(r => r.txtTime.text).Select(r => r.listEnemyIcon.Single(i => i.gameObject.activeSelf).txtName.text));
+        WindowManager.CloseAllWindow();
     }
 }

@@ -61,6 +61,88 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FixedMessage>().Any(m => m.IsPlaying && m.GetComponentsInChildren<UILabel>().Any(l => l.text == text))));
     }
 
+    // J67: the fight hub's mijing item counts the open slots and opens the list; a closed slot takes a key from the
+    // bag (the key panel's use), and the server opens it.
+    [Fact]
+    public void AKeyOpensAClosedSlotFromTheFightHub()
+    {
+        GameServer.Account account = Account("keyholder");
+        account.Items.Add(new Item(1801, 1));
+        account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 2, TownID = 1, Status = MiJingDoorInfoStatus.Close,
+            MiJingActivity = new MiJingActivity { MiJingID = 1 } });
+        GameSession.EnterTown("keyholder");
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<GamerInfoContent>().BtnMiJing.txtNum.text == "1"));
+        FightWindow hub = P9aTests.OpenFightHub("keyholder");
+        FightItem item = P9aTests.Item(hub, FightActivityType.MiJing);
+        Assert.Equal("1/2", item.txtCurDesc.text);
+        Assert.True(Player.PressWired(item.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.SecretLand)));
+        MiJingListWindow window = UnityEngine.Object.FindObjectOfType<MiJingListWindow>();
+        SecretLandPoint closed = null;
+        Assert.True(Player.RunUntil(() => (closed = window.GetComponentsInChildren<SecretLandPoint>().FirstOrDefault(p => p.slotInfo.Status == MiJingDoorInfoStatus.Close)) != null));
+
+        Assert.True(Player.PressWired(closed.gameObject));
+        SecretLandKeyContent keys = window.UseKeyContent;
+        Assert.True(keys.gameObject.activeInHierarchy);
+        Assert.Equal("Crystal cave", keys.NameLabel.text);
+        Assert.True(Player.PressWired(keys.BtnUse));
+        Assert.True(Player.RunUntil(() => !keys.gameObject.activeSelf));
+        Assert.Equal(MiJingDoorInfoStatus.Open, account.MiJingData.SlotList[1].Status);
+        Assert.DoesNotContain(account.Items, i => i.ItemID == 1801);
+        Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Count(p => p.slotInfo.Status == MiJingDoorInfoStatus.Open) == 2));
+        WindowManager.CloseAllWindow();
+    }
+
+    // J67: the list's forge button lists the treasure keys; five keys of one kind, put in the forge's five places,
+    // are forged on the server into the treasure key chosen.
+    [Fact]
+    public void FiveKeysAreForgedIntoATreasureKey()
+    {
+        GameServer.Account account = Account("forger");
+        account.Items.Add(new Item(1801, 5));
+        MiJingListWindow window = OpenList("forger");
+        Assert.True(Player.PressWired(window.btnForgeKey.gameObject));
+        SecretlandKeyMaterialContent treasureKeys = window.KeyMaterialContent;
+        SecretlandKeyMaterialItem vaultKey = null;
+        Assert.True(Player.RunUntil(() => (vaultKey = treasureKeys.GetComponentsInChildren<SecretlandKeyMaterialItem>().SingleOrDefault()) != null));
+        Assert.Equal("Sunken vault", vaultKey.txtName.text);
+        Assert.True(Player.PressWired(vaultKey.gameObject));
+        Assert.True(Player.PressWired(treasureKeys.btnChoose.gameObject));
+
+        SecretlandForgeKeyContent forge = treasureKeys.ForgeKeyContent;
+        SecretLandForgeKeyItem keys = forge.GetComponentsInChildren<SecretLandForgeKeyItem>().Single();
+        for (int i = 0; i < 5; i++)
+            Assert.True(Player.PressWired(keys.gameObject));
+        Assert.All(forge.listFormationKey, place => Assert.Equal("Crystal key", place.txtName.text));
+        Assert.True(Player.PressWired(forge.btnForge.gameObject));
+        Assert.True(Player.RunUntil(() => account.MiJingData.DailyForgeTreasureKeyTimes == 1 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1802) == 1));
+        Assert.DoesNotContain(account.Items, i => i.ItemID == 1801);
+        // Once the forge's effect is over, the new key is shown as gained; the player closes it.
+        GainRewardList gained = null;
+        Assert.True(Player.RunUntil(() => (gained = UnityEngine.Object.FindObjectOfType<GainRewardList>()) != null && gained.gameObject.activeInHierarchy));
+        Assert.Contains(gained.GetComponentsInChildren<ItemIcon>(), icon => icon.Item != null && icon.Item.ItemID == 1802);
+        Assert.True(Player.PressWired(gained.Determine.gameObject));
+        Assert.True(Player.RunUntil(() => gained == null || !gained.gameObject.activeInHierarchy));
+        WindowManager.CloseAllWindow();
+    }
+
+    // J67: the list's ladder button shows the player's best record of each mijing with its ladder's leaders.
+    [Fact]
+    public void TheLadderShowsTheBestRecordsAndTheLeaders()
+    {
+        GameServer.Account account = Account("recordholder");
+        account.MiJingData.BestRecordList.Add(new MiJingBestRecord { MiJingID = 1, DifficultyLevel = 1, Score = 420 });
+        GameSession.Server.State.MiJingLadderList.RemoveAll(l => l.MiJingID == 1);
+        GameSession.Server.State.MiJingLadderList.Add(new MiJingLadderTopDisplay { MiJingID = 1,
+            TopGamerList = { new MiJingLadder { Rank = 1, Display = new GamerLadderDisplay { GamerName = "Champion" } } } });
+        MiJingListWindow window = OpenList("recordholder");
+        Assert.True(Player.PressWired(window.btnLadder.gameObject));
+        SecretLandRecordListItem record = null;
+        Assert.True(Player.RunUntil(() => (record = window.RankContent.GetComponentsInChildren<SecretLandRecordListItem>().SingleOrDefault()) != null));
+        Assert.Equal(new[] { "Crystal cave", "420", "Champion" }, new[] { record.TxtName.text, record.TxtScore.text, record.TxtTopGamers.text });
+        WindowManager.CloseAllWindow();
+    }
+
     // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
     // first room, and the server holds the player there.
     [Fact]

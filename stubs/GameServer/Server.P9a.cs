@@ -1,4 +1,4 @@
-// Part P9a's requests: the fight hub's queries, copies, arena, void tower and treasure maps.
+// Part P9a's requests: the fight hub's queries, copies, dungeons, arena, void tower, treasure maps, ranking match and wanted.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -42,6 +42,26 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(history));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.SecretLandAuto:
+                    // As a copy's sweep: a dungeon already won is won the times asked, one drop a time; no rounds, time,
+                    // gold or experience told.
+                    int secretLandID = int.Parse(Var(request, 1));
+                    int sweeps = int.Parse(Var(request, 2));
+                    SecretLandHistory won = account.SecretLandData.SecretLandHistoryList.Find(h => h.SecretLandID == secretLandID);
+                    if (won == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.SecretLandRequireWin));
+                        break;
+                    }
+                    won.DailyTimes += sweeps;
+                    var sweepDrops = new List<CopyAutoDrop>();
+                    for (int i = 1; i <= sweeps; i++)
+                        sweepDrops.Add(new CopyAutoDrop { Times = i });
+                    message = Reply(GameLogType.SecretLandAuto);
+                    message.Obj.Add(SerializationHelper.Serialize(sweepDrops));
+                    message.Obj.Add(SerializationHelper.Serialize(won));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.ArenaQuery:
                 case (int)GameRequestType.ArenaRefreshList:
                     // A refresh answers with the arena as a query does, its opponents those the state holds.
@@ -59,6 +79,47 @@ namespace GameServer
                     message.AddInt(0);
                     message.AddInt(0);
                     message.AddInt(account.VoidTestMaxFloor);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.QueryRankingMatch:
+                    // RankingMatchDispatcher.RankingMatchQuery: the record in thirteen ints (no weak data, no heroes).
+                    RankingMatchGamerDisplay ranking = account.RankingMatchData;
+                    message = Reply(GameLogType.RankingMatchQuery);
+                    foreach (int value in new[] { ranking.Group, ranking.Score, ranking.TotalWin, ranking.TotalLose, ranking.DailyWin,
+                        ranking.WeeklyRankingPoint, ranking.GamerRank, 0, ranking.DailyScuffleID, ranking.Fighting, ranking.FightingScuffle,
+                        ranking.DailyLose, ranking.WinStreak })
+                        message.AddInt(value);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.Search:
+                    // The gamer waits for a match with the formation sent (the cross server that would find one is not here).
+                    account.RankingMatchSearchHeroes = Var(request, 1);
+                    replies.Add(Reply(GameLogType.RankingMatchWaiting));
+                    break;
+                case (int)GameRequestType.QueryWanted:
+                    message = Reply(GameLogType.WantedQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.WantedData));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.WantedGiveUp:
+                    // WantedDispatcher.WantedRemove: the rarity and the wanted given up, gone from its group.
+                    int rarity = int.Parse(Var(request, 1));
+                    int wantedID = int.Parse(Var(request, 2));
+                    WantedNpcGroup group = account.WantedData.GroupList.Find(g => (int)g.Rarity == rarity);
+                    if (group == null || group.NpcList.RemoveAll(n => n.WantedID == wantedID) == 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.WantedNpcNotFound));
+                        break;
+                    }
+                    message = Reply(GameLogType.WantedRemove);
+                    message.AddInt(rarity);
+                    message.AddInt(wantedID);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.QueryWantedHistoryList:
+                    // The wanted of the board's past refreshes (WantedDispatcher.WantedQueryHistoryList).
+                    message = Reply(GameLogType.WantedQueryHistoryList);
+                    message.Obj.Add(SerializationHelper.Serialize(account.WantedRefreshList));
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.TreasuremapListQuery:

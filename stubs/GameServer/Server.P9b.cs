@@ -49,6 +49,54 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.MiJingUseKey:
+                    // The key goes from the bag and opens the closed slot on its mijing: the slots renewed, then the use.
+                    int keyID = int.Parse(Var(request, 1));
+                    int order = int.Parse(Var(request, 2));
+                    MiJingSlotInfo closed = account.MiJingData.SlotList.Find(s => s.Order == order && s.Status == MiJingDoorInfoStatus.Close);
+                    if (closed == null || closed.MiJingActivity == null || account.Items.Find(i => i.ItemID == keyID) == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    closed.Status = MiJingDoorInfoStatus.Open;
+                    closed.StartTime = DateTime.Now;
+                    closed.MiJingActivity.UniqueID = Guid.NewGuid();
+                    replies.Add(DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(keyID, 1) }));
+                    message = Reply(GameLogType.MiJingSlotDataRenew);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.SlotList));
+                    replies.Add(message);
+                    replies.Add(Reply(GameLogType.MiJingUseKey));
+                    break;
+                case (int)GameRequestType.QueryMiJingTopLadderList:
+                    // The ladders' leaders of the mijings asked (IDs joined by ';'), then the gamer's best records, which
+                    // MiJingRankContent shows once they come.
+                    List<string> asked = new List<string>(Var(request, 1).Split(';'));
+                    message = Reply(GameLogType.MiJingTopLadderList);
+                    message.Obj.Add(SerializationHelper.Serialize(State.MiJingLadderList.FindAll(l => asked.Contains(l.MiJingID.ToString()))));
+                    replies.Add(message);
+                    message = Reply(GameLogType.MiJingBestRecordQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.BestRecordList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.ForgeTreasureKey:
+                    // Five keys of one kind become the treasure key asked: the keys paid, the treasure key gained, then the
+                    // forge (its key, the forges of the day).
+                    int treasureKeyID = int.Parse(Var(request, 1));
+                    int materialID = int.Parse(Var(request, 2));
+                    if (account.Items.Find(i => i.ItemID == materialID && i.Number >= 5) == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.MiJingForgeKey, GameValueType.Unknown, 0, new List<Item> { new Item(materialID, 5) }));
+                    replies.Add(DepositGain(account, DepositType.MiJingForgeKey, GameValueType.Unknown, 0, new List<Item> { new Item(treasureKeyID, 1) }));
+                    account.MiJingData.DailyForgeTreasureKeyTimes++;
+                    message = Reply(GameLogType.MiJingKeyForge);
+                    message.Obj.Add(SerializationHelper.Serialize(new Item(treasureKeyID, 1)));
+                    message.AddInt(account.MiJingData.DailyForgeTreasureKeyTimes);
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingDetailQuery:
                     // MiJingDispatcher.MiJingDetailQuery: the running mijing, then the gamer's mijing data; none running, none.
                     if (account.MiJing == null)
