@@ -195,7 +195,7 @@ public class HeroListContent : MonoBehaviour
             Logger.Log("HeroUI Data Is Null");
             return;
         }
-        if (hero.UIType == HeroUIType.HaveList)
+        if (hero.UIType == HeroUIType.Normal)
         {
             Hero heroModal = hero.Hero;
             _heroWindowController.OpenDetailContent(hero);

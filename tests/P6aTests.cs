@@ -43,6 +43,40 @@ public class P6aTests
         GameSession.LogOut();
     }
 
+    // J27: the hero's detail feeds it exp food: a press eats one and the hero rises a level there, the release sends
+    // what was eaten, and the server keeps the hero's new level and takes the food.
+    [Fact]
+    public void FeedingAHeroExpFoodRaisesItsLevel()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-feed");
+        Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
+        knight.Level = 10;
+        knight.Exp = 225;
+        account.Items.Add(new Item(601, 2));
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroWindowController window = null;
+        HeroItem item = null;
+        Assert.True(Player.RunUntil(() => (item = (window = UnityEngine.Object.FindObjectOfType<HeroWindowController>())?.listHeroContent.HeroListComponent
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(each => each.HeroID == 1)) != null));
+        Player.Press(item);
+        HeroDetailContent detail = window.HeroDetailContent;
+        Assert.True(Player.RunUntil(() => detail.DetailInfo.TxtLevel.text == "10"));
+        Assert.True(Player.PressWired(detail.FoodBtn));
+        HeroEatFoodItem potion = detail.HeroUseFoodContent.GetComponentsInChildren<HeroEatFoodItem>().Single();
+        Assert.Equal("50", potion.ExpLabel.text);
+
+        UICamera.Notify(potion.gameObject, "OnPress", true);
+        Assert.Equal("11", detail.DetailInfo.TxtLevel.text);
+        UICamera.Notify(potion.gameObject, "OnPress", false);
+        // The gain and the paid food come back in one answer.
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 601) == 1));
+        Assert.Equal(new[] { 11, 275 }, new[] { HeroHelper.GetHero(LocalCache.Gamer, 1).Level, HeroHelper.GetHero(LocalCache.Gamer, 1).Exp });
+        Assert.Equal(new[] { 11, 275 }, new[] { knight.Level, knight.Exp });
+        Assert.Equal(1, account.Items.Single(each => each.ItemID == 601).Number);
+        GameSession.LogOut();
+    }
+
     // J27's rule: a hero short of fragments is not offered for forging; its item shows how many there are and a
     // press opens its detail instead.
     [Fact]

@@ -12,6 +12,10 @@ namespace GameServer
         public Dictionary<int, Item> PetUnlockItems = new Dictionary<int, Item>();
         // The god food a god eats to rise one level (as the god experience curve and the food's worth make it).
         public Item PetLevelFood = new Item();
+        // Item ID -> the experience a hero's food gives (as the item's effect value says).
+        public Dictionary<int, int> HeroExpFood = new Dictionary<int, int>();
+        // Level -> the hero's total experience that completes it (as the hero experience table says).
+        public Dictionary<int, int> HeroLevelExp = new Dictionary<int, int>();
     }
 
     public partial class Account

@@ -75,6 +75,45 @@ namespace GameServer
                     renewed.Obj.Add(SerializationHelper.Serialize(group));
                     replies.Add(renewed);
                     break;
+                case (int)GameRequestType.UseItem:
+                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's part pays the food.
+                    int foodID = int.Parse(Var(request, 1)), foodNumber = int.Parse(Var(request, 2)), foodExp;
+                    Hero eater = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 3));
+                    if (eater != null && State.HeroExpFood.TryGetValue(foodID, out foodExp) && account.Items.Exists(i => i.ItemID == foodID && i.Number >= foodNumber))
+                        replies.Add(HeroGainExp(account, eater, foodExp * foodNumber));
+                    break;
+                case (int)GameRequestType.HeroAutoEatExpItem:
+                    // Each hero (IDs joined by commas) eats the foods, in their order, until it is full for the gamer's level.
+                    string[] foods = Var(request, 2).Split(',');
+                    var eatenCounts = new List<int>(new int[foods.Length]);
+                    var fedHeroes = new List<int>();
+                    var heroGains = new List<Message>();
+                    foreach (string id in Var(request, 1).Split(','))
+                    {
+                        Hero fedHero = account.Heroes.Find(h => h.HeroID.ToString() == id);
+                        if (fedHero == null) continue;
+                        int eatenExp = 0;
+                        for (int i = 0; i < foods.Length; i++)
+                        {
+                            Item held = account.Items.Find(item => item.ItemID.ToString() == foods[i]);
+                            int worth = State.HeroExpFood.GetValueOrDefault(int.Parse(foods[i]));
+                            while (held != null && worth > 0 && held.Number > eatenCounts[i] && fedHero.Exp + eatenExp < HeroFullExp(account))
+                            {
+                                eatenExp += worth;
+                                eatenCounts[i]++;
+                            }
+                        }
+                        fedHeroes.Add(fedHero.HeroID);
+                        heroGains.Add(HeroGainExp(account, fedHero, eatenExp));
+                    }
+                    for (int i = 0; i < foods.Length; i++)
+                        if (eatenCounts[i] > 0) Pay(account, new Item(int.Parse(foods[i]), eatenCounts[i]), replies);
+                    replies.AddRange(heroGains);
+                    Message ate = Reply(GameLogType.HeroAutoEatExpItem);
+                    ate.Obj.Add(SerializationHelper.Serialize(fedHeroes));
+                    ate.Obj.Add(SerializationHelper.Serialize(eatenCounts));
+                    replies.Add(ate);
+                    break;
                 case (int)GameRequestType.HeroEquipMoJing:
                     // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
                     int wearerID = int.Parse(Var(request, 1));
@@ -98,6 +137,25 @@ namespace GameServer
                     replies.Add(bag);
                     break;
             }
+        }
+
+        // The experience that fills the highest level a hero may reach: the gamer's level, and at least 5 (Hero.GetMaxLevel).
+        int HeroFullExp(Account account)
+        {
+            return State.HeroLevelExp.GetValueOrDefault(Math.Max(5, account.Level));
+        }
+
+        // The hero gains the experience, up to what fills its highest level, and rises each level it completes
+        // (HeroDispatcher.HeroGainExp: hero, experience, level, the level before, the levels risen).
+        Message HeroGainExp(Account account, Hero hero, int exp)
+        {
+            int oldLevel = hero.Level, total;
+            hero.Exp = Math.Min(hero.Exp + exp, HeroFullExp(account));
+            while (hero.Level < Math.Max(5, account.Level) && State.HeroLevelExp.TryGetValue(hero.Level, out total) && hero.Exp >= total)
+                hero.Level++;
+            Message gained = Reply(GameLogType.HeroGainExp);
+            foreach (int value in new[] { hero.HeroID, hero.Exp, hero.Level, oldLevel, hero.Level - oldLevel }) gained.AddInt(value);
+            return gained;
         }
 
         // Takes the items from the bag and tells the client (CoreDispatcher.DepositPay); false, with the failure,
