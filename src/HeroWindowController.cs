@@ -541,7 +541,7 @@ public class HeroWindowController : WindowBase
     [Observer(GameLogType.GamerGainExp)]
     public void GamerGainExp(GameEvent evt)
     {
-        int levelUpTimes = evt.GetInt(1);
+        int levelUpTimes = evt.GetInt(5);
         // A player level-up can unlock tabs and abilities on the detail view, so it is refreshed
         // only when at least one level was gained.
         if (_HeroDetailContent != null && levelUpTimes > 0)

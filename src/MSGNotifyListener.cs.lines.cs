@@ -53,13 +53,13 @@ public class MSGNotifyListener : MonoBehaviour
         TimerManager.RemoveTask(_displayQuestTask);
     }
     /// <summary>
-    /// Args: [1] levels gained and [3] energy change. Several other handlers also observe
+    /// Args: [5] levels gained and [3] energy change. Several other handlers also observe
     /// GamerGainExp and each reads the same event independently.
     /// </summary>
     [Observer(GameLogType.GamerGainExp)]
     public void OnGamerGainExp(GameEvent evt)
     {
-        int Increase = (int)evt.getArgs()[1];
+        int Increase = (int)evt.getArgs()[5];
         int ChangeValue = (int)evt.getArgs()[3];
         IncreaseLevel = Increase;
         ChangeEnergy = ChangeValue;
@@ -976,7 +976,7 @@ public class MSGNotifyListener : MonoBehaviour
     [Observer(GameLogType.GamerGainExp)]
     public void OnGamerLevelUp(GameEvent evt)
     {
-        int lvlIncrease = (int)evt.getArgs()[1];
+        int lvlIncrease = (int)evt.getArgs()[5];
         int changeValue = (int)evt.getArgs()[3];
         if (lvlIncrease > 0)
         {
@@ -1009,6 +1009,7 @@ public class MSGNotifyListener : MonoBehaviour
         List<Hero> heroList = FormationHelper.GetFormationHeroList(LocalCache.Gamer, FormationType.Normal).Select(t => HeroHelper.GetHero(LocalCache.Gamer, t)).ToList();
         heroList.RemoveAll(t => t == null);
         heroList = heroList.Select(t => t.NewClone()).ToList();
+        heroList.ForEach(t => t.MaxLevel = t.GetMaxLevel(LocalCache.Gamer.Level));
         List<Item> eatFoodList = HeroHelper.HeroAutoEatFood(heroList);
         if (eatFoodList != null && eatFoodList.Count > 0)
         {

@@ -1,4 +1,4 @@
-// Part P3's requests: the red points the HUD lights and the novice guide's steps.
+// Part P3's requests: the red points the HUD lights, the novice guide's steps and the experience that levels the gamer up.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -20,6 +20,17 @@ namespace GameServer
                         points.AddBool(session.Account.RedPoints.Contains((RedPointSystemType)system));
                     points.AddInt(session.Account.Mails.Count);
                     replies.Add(points);
+                    break;
+                case (int)GameRequestType.AdventureCompleteQuest:
+                    // The guide quest's reward experience: the gamer rises each level it completes (the quest itself is P5's).
+                    int rewardExp;
+                    if (State.QuestExp.TryGetValue(int.Parse(Var(request, 1)), out rewardExp))
+                    {
+                        int exp = session.Account.Exp + rewardExp, level = session.Account.Level, total;
+                        while (State.GamerLevelExp.TryGetValue(level, out total) && exp >= total && State.GamerLevelExp.ContainsKey(level + 1))
+                            level++;
+                        replies.Add(GainExp(session.Account, level, exp));
+                    }
                     break;
                 case (int)GameRequestType.SetGuideStep:
                     session.Account.GuideStep = int.Parse(Var(request, 1));
