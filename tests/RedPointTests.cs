@@ -21,9 +21,10 @@ public class RedPointTests
     }
 
     // A guide quest's experience takes the gamer from level 12 to 13: the hero food prompt offers the formation's hero
-    // the food that fills it for the new level, its upgrade feeds the hero at the server, and then the level-up shows.
+    // the food that fills it for the new level, its upgrade feeds the hero at the server, then the level-up shows and
+    // what the level unlocks.
     [Fact]
-    public void ALevelUpOffersTheHeroesFoodAndShowsTheNewLevel()
+    public void ALevelUpOffersTheHeroesFoodAndShowsTheNewLevelAndWhatItUnlocks()
     {
         GameServer.Account account = null;
         QuestTests.EnterTownAs("climber", gamer =>
@@ -58,7 +59,12 @@ public class RedPointTests
         GamerUpContent levelUp = null;
         Assert.True(Player.RunUntil(() => (levelUp = Object.FindObjectOfType<GamerUpContent>()) != null));
         Assert.Equal(new[] { "12", "13" }, new[] { levelUp.TxtLastLevel.text, levelUp.TxtLevel.text });
-        Assert.True(Player.RunUntil(() => !LocalCache.IsMsgContentDisplay));
+
+        // Level 13 unlocks the god's destiny order (the novice guide's level-up node): its pop-up shows.
+        SystemOpenContent unlocked = null;
+        Assert.True(Player.RunUntil(() => (unlocked = Object.FindObjectOfType<SystemOpenContent>()) != null));
+        Assert.Equal(new[] { "Destiny order", "Your god can change its destiny order." }, new[] { unlocked.txtName.text, unlocked.txtDesc.text });
+        Assert.True(Player.RunUntil(() => !LocalCache.IsMsgContentDisplay && NoviceManager.Controller.CurrentNode == null));
         WindowManager.CloseWindow(WindowType.AdventureGuide);
     }
 
