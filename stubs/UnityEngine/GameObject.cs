@@ -22,6 +22,8 @@ namespace UnityEngine
         internal bool isPlaceholder;
         // How many placeholder children stand between it and its prefab's root (0 for the root).
         internal int placeholderGeneration;
+        // Made up by a placeholder when the code asked for a child of that name (Transform.Find).
+        internal bool standIn;
 
         public GameObject() : this("New Game Object")
         {

@@ -43,7 +43,15 @@ namespace UnityEngine
 
         static bool IsNull(Object value)
         {
-            return (object)value == null || value.destroyed;
+            return (object)value == null || value.destroyed || value.IsBlankStandIn();
+        }
+
+        // A child that a placeholder made up when the code asked for it by name, and that nothing has used since (no
+        // component, no child): the code's own "is it there yet" check finds nothing, as on a prefab that lacks it.
+        internal bool IsBlankStandIn()
+        {
+            GameObject gameObject = this as GameObject ?? (this as Component)?.owner;
+            return (object)gameObject != null && gameObject.standIn && gameObject.components.Count == 1 && gameObject.transform.childCount == 0;
         }
 
         public static bool operator ==(Object left, Object right)

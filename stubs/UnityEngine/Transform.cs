@@ -60,22 +60,21 @@ namespace UnityEngine
                 else
                 {
                     Transform next = null;
+                    // A made-up child gives way to a real one of the same name put there later.
                     foreach (Transform child in current.children)
-                        if (child.name == part)
-                        {
+                        if (child.name == part && ((object)next == null || next.IsBlankStandIn()))
                             next = child;
-                            break;
-                        }
-                    if (next == null && current.owner.isPlaceholder && part.Length > 0)
+                    if ((object)next == null && current.owner.isPlaceholder && part.Length > 0)
                     {
                         GameObject child = new GameObject(part, current.owner.isAsset);
                         child.isPlaceholder = true;
+                        child.standIn = true;
                         child.transform.SetParentRaw(current);
                         next = child.transform;
                     }
                     current = next;
                 }
-                if (current == null)
+                if ((object)current == null)
                     return null;
             }
             return current;
@@ -118,7 +117,7 @@ namespace UnityEngine
             SetParentRaw(parent);
             if (place != null)
                 RestoreWorldPlace(place);
-            if (parent != null && parent.owner.isAsset != owner.isAsset)
+            if ((object)parent != null && parent.owner.isAsset != owner.isAsset)
                 MarkAsset(owner, parent.owner.isAsset);
             bool nowActive = owner.activeInHierarchy;
             if (nowActive != wasActive)
@@ -131,7 +130,7 @@ namespace UnityEngine
             if (parentTransform != null)
                 parentTransform.children.Remove(this);
             parentTransform = parent;
-            if (parent != null)
+            if ((object)parent != null)
                 parent.children.Add(this);
             hasChanged = true;
         }

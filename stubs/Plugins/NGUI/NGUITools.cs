@@ -50,7 +50,7 @@ public static class NGUITools
 
     static void Attach(GameObject parent, GameObject go)
     {
-        if (parent == null) return;
+        if ((object)parent == null) return;
         Transform child = go.transform;
         child.parent = parent.transform;
         child.localPosition = Vector3.zero;
