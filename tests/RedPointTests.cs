@@ -22,7 +22,7 @@ public class RedPointTests
 
     // A guide quest's experience takes the gamer from level 12 to 13: the hero food prompt offers the formation's hero
     // the food that fills it for the new level, its upgrade feeds the hero at the server, then the level-up shows and
-    // what the level unlocks.
+    // what the level unlocks, with a hand on its button.
     [Fact]
     public void ALevelUpOffersTheHeroesFoodAndShowsTheNewLevelAndWhatItUnlocks()
     {
@@ -60,12 +60,19 @@ public class RedPointTests
         Assert.True(Player.RunUntil(() => (levelUp = Object.FindObjectOfType<GamerUpContent>()) != null));
         Assert.Equal(new[] { "12", "13" }, new[] { levelUp.TxtLastLevel.text, levelUp.TxtLevel.text });
 
-        // Level 13 unlocks the god's destiny order (the novice guide's level-up node): its pop-up shows.
+        // Level 13 unlocks the god's destiny order (the novice guide's level-up node): its pop-up, then a hand on the
+        // god button until the button is pressed.
         SystemOpenContent unlocked = null;
         Assert.True(Player.RunUntil(() => (unlocked = Object.FindObjectOfType<SystemOpenContent>()) != null));
         Assert.Equal(new[] { "Destiny order", "Your god can change its destiny order." }, new[] { unlocked.txtName.text, unlocked.txtDesc.text });
         Assert.True(Player.RunUntil(() => !LocalCache.IsMsgContentDisplay && NoviceManager.Controller.CurrentNode == null));
+        Transform god = WindowManager.BottomButtonContent.BtnGod.transform;
+        Assert.True(Player.RunUntil(() => god.Find("UnlockGuide") != null && god.Find("UnlockGuide").gameObject.activeSelf));
+        Assert.Equal(501, god.Find("UnlockGuide").GetComponent<UIPanel>().depth);
         WindowManager.CloseWindow(WindowType.AdventureGuide);
+        Assert.True(Player.PressWired(god.gameObject));
+        Assert.True(Player.RunUntil(() => god.Find("UnlockGuide") == null && WindowManager.IsWindowOpened(WindowType.Pet)));
+        WindowManager.CloseAllWindow();
     }
 
     // Experience short of the next level raises no level-up.
