@@ -54,14 +54,8 @@ public class P6aTests
         knight.Exp = 225;
         account.Items.Add(new Item(601, 2));
         GameSession.EnterTown(account.UserName, "secret");
-        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
-        HeroWindowController window = null;
-        HeroItem item = null;
-        Assert.True(Player.RunUntil(() => (item = (window = UnityEngine.Object.FindObjectOfType<HeroWindowController>())?.listHeroContent.HeroListComponent
-            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(each => each.HeroID == 1)) != null));
-        Player.Press(item);
-        HeroDetailContent detail = window.HeroDetailContent;
-        Assert.True(Player.RunUntil(() => detail.DetailInfo.TxtLevel.text == "10"));
+        HeroDetailContent detail = OpenHeroDetail(1);
+        Assert.Equal("10", detail.DetailInfo.TxtLevel.text);
         Assert.True(Player.PressWired(detail.FoodBtn));
         HeroEatFoodItem potion = detail.HeroUseFoodContent.GetComponentsInChildren<HeroEatFoodItem>().Single();
         Assert.Equal("50", potion.ExpLabel.text);
@@ -74,6 +68,37 @@ public class P6aTests
         Assert.Equal(new[] { 11, 275 }, new[] { HeroHelper.GetHero(LocalCache.Gamer, 1).Level, HeroHelper.GetHero(LocalCache.Gamer, 1).Exp });
         Assert.Equal(new[] { 11, 275 }, new[] { knight.Level, knight.Exp });
         Assert.Equal(1, account.Items.Single(each => each.ItemID == 601).Number);
+        GameSession.LogOut();
+    }
+
+    // The HUD's hero button, then the owned hero's item in the list: its detail, filled.
+    static HeroDetailContent OpenHeroDetail(int heroID)
+    {
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
+        HeroWindowController window = null;
+        HeroItem item = null;
+        Assert.True(Player.RunUntil(() => (item = (window = UnityEngine.Object.FindObjectOfType<HeroWindowController>())?.listHeroContent.HeroListComponent
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(each => each.HeroID == heroID)) != null));
+        Player.Press(item);
+        HeroDetailContent detail = window.HeroDetailContent;
+        Assert.True(Player.RunUntil(() => detail.DetailInfo.TxtLevel.text != string.Empty && detail.listResetTabs.Any(tab => tab.Checked)));
+        return detail;
+    }
+
+    // J27: the hero detail's notice switch turns the hero's notices off; the server keeps it and the client says so.
+    [Fact]
+    public void TurningAHerosNoticesOffIsKept()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-notice");
+        GameSession.EnterTown(account.UserName, "secret");
+        HeroDetailContent detail = OpenHeroDetail(1);
+        Assert.True(detail.listResetTabs[0].Checked);
+
+        Player.Press(detail.listResetTabs[1]);
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).IgnoreNotice));
+        Assert.True(account.Heroes.Single(hero => hero.HeroID == 1).IgnoreNotice);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<FixedMessage>(),
+            message => message.transform.Find("UIRoot/Content").GetComponent<UILabel>().text == TranslationHelper.Translate("Msg_YGBYXTS"));
         GameSession.LogOut();
     }
 

@@ -114,6 +114,20 @@ namespace GameServer
                     ate.Obj.Add(SerializationHelper.Serialize(eatenCounts));
                     replies.Add(ate);
                     break;
+                case (int)GameRequestType.SetIgnoreNotice:
+                    // The hero's notices are off (1) or on (0).
+                    Hero noticed = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1));
+                    if (noticed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroNotFound));
+                        break;
+                    }
+                    noticed.IgnoreNotice = Var(request, 2) == "1";
+                    Message notice = Reply(GameLogType.HeroIgnoreNoticeRenew);
+                    notice.AddInt(noticed.HeroID);
+                    notice.AddBool(noticed.IgnoreNotice);
+                    replies.Add(notice);
+                    break;
                 case (int)GameRequestType.HeroEquipMoJing:
                     // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
                     int wearerID = int.Parse(Var(request, 1));

@@ -59,6 +59,7 @@ namespace Destiny.Game
         public int AddExp;
         public int MaxLevel;
         public bool IsShadow;
+        [ProtoMember(18)]
         public bool IgnoreNotice;
         public List<MoJing> MoJingList_PvE = new List<MoJing>();
         public List<MoJing> MoJingList_PvP = new List<MoJing>();
