@@ -222,12 +222,14 @@ namespace UnityEngine
             foreach (string name in typed[0].Split('/', StringSplitOptions.RemoveEmptyEntries))
             {
                 Transform found = target.transform.Find(name);
-                if (found == null)
+                if ((object)found == null)
                 {
                     found = new GameObject(name, prefab.isAsset).transform;
                     found.gameObject.isPlaceholder = true;
                     found.SetParentRaw(target.transform);
                 }
+                // One the code asked for before this entry was read is the prefab's own child.
+                found.gameObject.standIn = false;
                 target = found.gameObject;
             }
             if (typed.Length > 1)
