@@ -589,6 +589,7 @@ public class BattleMessageControl : MonoBehaviour
 
         TownInfo townInfo = evt.getArgs()[0] as TownInfo;
         BattleCache.GetInstance().TownInfo = townInfo;
+        LocalCache.CacheLastTownID = townInfo.TownID;
         // The gamer display list is optional. When the reply has only one argument, the previous
         // list is left in place.
         if (evt.getArgs().Length > 1)

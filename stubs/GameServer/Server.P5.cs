@@ -13,6 +13,20 @@ namespace GameServer
             if (account == null) return;
             switch (request.Type)
             {
+                case (int)GameRequestType.TownEnter:
+                    // The gamer walks the town with its first hero; no other gamer is shown.
+                    account.TownID = int.Parse(Var(request, 1));
+                    var walker = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
+                    if (account.Heroes.Count > 0)
+                        walker.HeroInfoList.Add(new BattleHeroInfo { HeroID = account.Heroes[0].HeroID, Level = account.Heroes[0].Level, Rank = account.Heroes[0].Rank, Star = account.Heroes[0].StarLevel });
+                    Message town = Reply(GameLogType.TownEnter);
+                    town.Obj.Add(SerializationHelper.Serialize(new TownInfo { TownID = account.TownID, GroupList = { walker } }));
+                    town.Obj.Add(SerializationHelper.Serialize(new List<GamerTownDisplay>()));
+                    replies.Add(town);
+                    break;
+                case (int)GameRequestType.TownLeave:
+                    account.TownID = 0;
+                    break;
                 case (int)GameRequestType.EnterZone:
                     // The gamer stands in the zone it entered.
                     account.ZoneID = int.Parse(Var(request, 1));

@@ -45,7 +45,7 @@ namespace Destiny.Game
         public bool IsTownPointerActive;
         public bool TeleporterActive;
         public bool EnterringTeleporter;
-        public bool CanTalkToQuestBoard;
+        public bool CanTalkToQuestBoard = true;
         public int RecordTownData_NpcID;
         public int RecordTownData_ItemInterfacePhaseID = -1;
         public List<int> ListTownShownOpen = new List<int>();

@@ -41,6 +41,8 @@ namespace Destiny.Game
                 List<int> battles = campaign != null ? campaign.BattleList : copy != null ? copy.BattleList : null;
                 cache.CurrentBattleID = battles != null && battles.Count > 0 ? battles[0] : cache.BattleInfo.BattleID;
             }
+            // Mode 1 is the walking map of a town: its NPCs' stories, no chests, no pause.
+            if (cache.BattleInfo.Type == BattleType.Town) cache.BattleMode = 1;
             cache.IsPVPData = cache.IsPVP;
             cache.Events.Clear();
             cache.TimeCounter.Clear();
@@ -186,11 +188,13 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// Counts the units of each side for the battle's statistics and places the heroes.
+        /// Counts the units of each side for the battle's statistics, places the heroes and has the camera follow them.
         /// </summary>
         public static void StatisticAndPos()
         {
             UnitContainer.Instance.FindPosition();
+            // The camera follows the heroes' anchor.
+            GameControl.Instance.cameraFollow.SetTarget(GameControl.Instance.heroAnchor.transform);
         }
 
         /// <summary>
@@ -236,7 +240,12 @@ namespace Destiny.Game
             BaseController unit = MobFactory.CreateBattleUnit(data, index, data.MobID, defaultAnimator);
             if (unit == null) return null;
             MobController created = unit as MobController;
-            if (created != null) created.InitData(data);
+            if (created != null)
+            {
+                created.InitData(data);
+                // The unit's AI sets itself up from its data.
+                created.Reset();
+            }
             if (addToTurns && Executor != null) Executor.AddExecutable(unit);
             if (created != null && veiled) created.HideModel();
             if (created != null && triggerStart) TriggerMobAbilityStart(created);

@@ -2390,6 +2390,9 @@ namespace Destiny.Game
         {
             if (BattleCache.GetInstance().BattleMode == 1)
             {
+                // The town's HUD: the gamer's info and the system buttons over the walking map.
+                GamerInfoContent = BattleUIFactory.CreateBattleUI(BattleUIEnum.GamerInfoContent);
+                SystemButtonContent = BattleUIFactory.CreateBattleUI(BattleUIEnum.SystemButtonContent);
                 OtherPlayers = this.gameObject.AddComponent<OtherPlayersControl>();
 
                 this.gameObject.AddChild<TownAMBControl>();
