@@ -124,6 +124,12 @@ public class DramaQuestItem : MonoBehaviour, IDataFill
         if (Status == QuestStatus.Rewarded)
             return;
     }
+	// A click on the row hands its quest to the list.
+	void OnClick()
+	{
+		if (OnDramaQuestClick != null)
+			OnDramaQuestClick(DramaQuest, Status);
+	}
     void OnAcceptClick(GameObject go)
 	{
 		if (Status == QuestStatus.UnGet)

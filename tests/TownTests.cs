@@ -4,38 +4,25 @@ using UnityEngine;
 using Xunit;
 
 // The walking town: the zone map's town mark loads the town as a battle map, where the player's hero walks to the NPC
-// the player presses; the harbour master's quest board opens the town's drama quests (J24). Home leaves the town for
-// the tower, whose town button goes back to the town the player left.
+// the player presses and the NPC offers what he has. Home leaves the town for the tower, whose town button goes back
+// to the town the player left.
 [Collection("Engine")]
 public class TownTests
 {
     [Fact]
-    public void TheTownMarkOpensTheWalkingTownWhoseNPCOpensItsDramaQuests()
+    public void TheTownMarkOpensTheWalkingTownWhereTheHeroWalksToTheNPCPressed()
     {
         GameServer.Account account = null;
         QuestTests.EnterTownAs("walker", gamer => { account = gamer; if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 }); });
-        Player.Press(WindowManager.BottomButtonContent.BtnExplore);
-        MapMark mark = null;
-        Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress
-            && (mark = Object.FindObjectsOfType<MapMark>().FirstOrDefault(each => each.LablMapName.text == "First town")) != null));
-        Assert.True(Player.PressWired(mark.gameObject));
+        NPCDialogueController harbour = EnterFirstTown(account);
         float entered = Time.realtimeSinceStartup;
-        NPCDialogueController harbour = EnteredTown(account);
 
         // The player presses the harbour master: the hero walks up to him and he offers his quests and his quest board.
         HeroController hero = (HeroController)UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Single();
         Vector3 start = hero.transform.position;
-        Player.PressPointer(Camera.main.WorldToScreenPoint(harbour.transform.position + Vector3.up));
-        Player.ReleasePointer();
-        BattleTalkItemUI board = null;
-        Assert.True(Player.RunUntil(() => (board = Object.FindObjectsOfType<BattleTalkItemUI>().FirstOrDefault(item => item.SpriteIcon.spriteName == "window")) != null));
+        Talk(harbour, "exclamation_yellow", "The harbour");
         Assert.True(Vector3.Distance(hero.transform.position, harbour.transform.position) < Vector3.Distance(start, harbour.transform.position));
-        Assert.Contains(Object.FindObjectsOfType<BattleTalkItemUI>(), item => item.LblDesc.text == "The harbour" && item.SpriteIcon.spriteName == "exclamation_yellow");
-        Player.Press(board);
-        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DramaQuest)));
-        DramaQuestListContent dramas = Object.FindObjectOfType<DramaQuestListContent>();
-        Assert.Equal("First town", dramas.TownName.text);
-        WindowManager.CloseAllWindow();
+        Assert.Contains(Object.FindObjectsOfType<BattleTalkItemUI>(), item => item.SpriteIcon.spriteName == "window");
 
         // Home to the tower; its town button goes back to the town.
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
@@ -48,6 +35,52 @@ public class TownTests
         EnteredTown(account);
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
         Assert.True(Player.RunUntil(Player.InTown));
+    }
+
+    // J24: the quest board lists the town's drama quests; the one the player picks is guided to, and the harbour master
+    // gives it.
+    [Fact]
+    public void ADramaQuestOfTheBoardIsTakenFromItsNPC()
+    {
+        GameServer.Account account = null;
+        QuestTests.EnterTownAs("dramatist", gamer => { account = gamer; if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 }); });
+        NPCDialogueController harbour = EnterFirstTown(account);
+        Player.Press(Talk(harbour, "window"));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DramaQuest)));
+        Assert.Equal("First town", Object.FindObjectOfType<DramaQuestListContent>().TownName.text);
+        DramaQuestItem thief = null;
+        Assert.True(Player.RunUntil(() => (thief = Object.FindObjectsOfType<DramaQuestItem>().FirstOrDefault(item => item.QuestNameLabel.text == "The harbour thief")) != null));
+        Assert.Equal(QuestStatus.UnGet, thief.Status);
+        Player.Press(thief);
+        Assert.False(WindowManager.IsWindowOpened(WindowType.DramaQuest));
+        Assert.True(DirectionManager.IsNPCGuiding(1));
+
+        Player.Press(Talk(harbour, "exclamation_yellow", "The harbour thief"));
+        Assert.True(Player.RunUntil(() => account.QuestData.ProgressList.Exists(quest => quest.SourceID == 103) && QuestHelper.HasQuest(103)));
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
+    // From the tower, the zone map's mark of the first town.
+    static NPCDialogueController EnterFirstTown(GameServer.Account account)
+    {
+        Player.Press(WindowManager.BottomButtonContent.BtnExplore);
+        MapMark mark = null;
+        Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress
+            && (mark = Object.FindObjectsOfType<MapMark>().FirstOrDefault(each => each.LablMapName.text == "First town")) != null));
+        Assert.True(Player.PressWired(mark.gameObject));
+        return EnteredTown(account);
+    }
+
+    // Presses the NPC on the map and waits for his offer with the icon (and text) given.
+    static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
+    {
+        Player.PressPointer(Camera.main.WorldToScreenPoint(npc.transform.position + Vector3.up));
+        Player.ReleasePointer();
+        BattleTalkItemUI offer = null;
+        Assert.True(Player.RunUntil(() => (offer = Object.FindObjectsOfType<BattleTalkItemUI>().FirstOrDefault(item => item.gameObject.activeInHierarchy
+            && item.SpriteIcon.spriteName == icon && (text == null || item.LblDesc.text == text))) != null));
+        return offer;
     }
 
     // The town loaded as its battle map: the player's hero and the town's NPC in it, the server holding the gamer there.
