@@ -100,13 +100,12 @@ public class CanteenBuildingController : BuildUIBase
     }
 
 
-    public void OnTabButtonClick(GameObject go)
+    public void OnTabButtonClick(TabButtonBase _tab)
     {
-        UIToggle _toggle = go.GetComponent<UIToggle>();
-        TabButtonBase _tab = go.GetComponent<TabButtonBase>();
-        // NGUI toggles fire for both checking and unchecking; only the newly checked tab switches
+        UIToggle _toggle = _tab.GetComponent<UIToggle>();
+        // Tabs report both checking and unchecking; only the newly checked tab switches
         // content.
-        if (!_toggle.value)
+        if (!_tab.Checked)
         {
             return;
         }

@@ -81,6 +81,50 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J33: an idle hearth cooks the meal chosen from the recipes the gamer holds.
+    [Fact]
+    public void AnIdleHearthCooksTheChosenMeal()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("chef");
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 1 });
+        account.CanteenData.MealList.Add(new Meal { MealID = 1 });
+        EnterTownWithRoomData("chef");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        CanteenKitchenItem hearth = canteen.KitchenContent.ListKitchenItem[0];
+        Assert.True(Player.PressWired(hearth.BtnMake));
+        SelectMealContent recipes = CanteenKitchenContent._selectMeal;
+        Assert.Equal("Stew", recipes.txtName.text);
+        Assert.True(Player.PressWired(recipes.btnMake.gameObject));
+        Assert.True(Player.RunUntil(() => hearth.transOnGoing.localScale == Vector3.one && !recipes.gameObject.activeSelf));
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.HearthList.Single().MealID);
+        Assert.Equal(1, account.CanteenData.HearthList.Single().MealID);
+        CloseRoom();
+    }
+
+    // J33: the meal table's tab lists the meals held; eating one fills the gamer on the server.
+    [Fact]
+    public void TheMealTableTabEatsAHeldMeal()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("diner");
+        account.CanteenData.MealList.Add(new Meal { MealID = 1, Number = 2 });
+        EnterTownWithRoomData("diner");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        Player.Press(canteen.listTabs.Single(tab => tab.Value == 1));
+        CanteenMealItem stew = null;
+        Assert.True(Player.RunUntil(() => (stew = canteen.MealContent.gridFoodOuter.GetComponentsInChildren<CanteenMealItem>().FirstOrDefault()) != null));
+        Assert.Equal("Stew", stew.TxtMealName.text);
+        Assert.True(stew.BtnEat.gameObject.activeSelf);
+        Assert.True(Player.PressWired(stew.BtnEat.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.CanteenData.FullValue == 10));
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.MealList.Single().Number);
+        Assert.Equal(1, account.CanteenData.MealList.Single().Number);
+        CloseRoom();
+    }
+
     // J34: the hotel room lists the quests on offer and those taken; a completed one's reward goes to the bag.
     [Fact]
     public void TheHotelListsTheQuestsAndACompletedOneGivesItsReward()

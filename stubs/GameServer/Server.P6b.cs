@@ -80,6 +80,27 @@ namespace GameServer
                     free.Obj.Add(SerializationHelper.Serialize(hearth));
                     replies.Add(free);
                     break;
+                case (int)GameRequestType.MakeMeal:
+                    // The chosen meal goes on the hearth, cooking for the stand-in's hour.
+                    CanteenHearth cooking = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    cooking.MealID = int.Parse(Var(request, 2));
+                    cooking.StartTime = DateTime.Now;
+                    cooking.FinishTime = DateTime.Now.AddHours(1);
+                    Message cook = Reply(GameLogType.CanteenMakeMeal);
+                    cook.Obj.Add(SerializationHelper.Serialize(cooking));
+                    replies.Add(cook);
+                    break;
+                case (int)GameRequestType.EatMeal:
+                    // One of the meals is eaten and fills the gamer by the stand-in's ten; its buffs are not rebuilt.
+                    Meal eaten = account.CanteenData.MealList.Find(m => m.MealID == int.Parse(Var(request, 1)));
+                    eaten.Number--;
+                    account.CanteenData.FullValue += 10;
+                    Message eat = Reply(GameLogType.MealEat);
+                    eat.AddInt(account.CanteenData.FullValue);
+                    eat.Obj.Add(SerializationHelper.Serialize(eaten));
+                    eat.Obj.Add(SerializationHelper.Serialize(account.CanteenData.BuffList));
+                    replies.Add(eat);
+                    break;
                 case (int)GameRequestType.AdventureQuestQuery:
                     Message adventure = Reply(GameLogType.AdventureQuestQuery);
                     adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.QuestList));
