@@ -60,6 +60,28 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J31: an idle melting queue takes the ore picked from the smithy's ore list and melts it.
+    [Fact]
+    public void AnIdleMeltingQueueMeltsThePickedOre()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("founder");
+        account.Money = 100;
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 1 });
+        EnterTownWithRoomData("founder");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        SmithyForgingItem queue = smithy.MeltingContent.ListForgingItem[0];
+        Assert.True(Player.RunUntil(() => queue.IdleObj.activeSelf));
+        Assert.True(Player.PressWired(queue.gameObject));
+        SmithyOreContent ores = smithy.OreContent;
+        Assert.Equal("Iron", ores.gridOreOuter.GetComponentsInChildren<SmithyOreItem>().Single().TxtName.text);
+        Assert.True(Player.PressWired(ores.BtnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => queue.WorkingObj.activeSelf && !ores.gameObject.activeSelf));
+        Assert.Equal(501, account.SmithyData.ReserveList.Single().ItemID);
+        CloseRoom();
+    }
+
     // J33: the canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
     [Fact]
     public void TheCanteenKitchenShowsADoneMealAndReceivingItServesIt()

@@ -35,6 +35,17 @@ namespace GameServer
                     smithy.Obj.Add(SerializationHelper.Serialize(account.SmithyData));
                     replies.Add(smithy);
                     break;
+                case (int)GameRequestType.SmithyReserve:
+                    // The picked ore melts in the queue for the stand-in's hour.
+                    SmithyReserve melting = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    melting.ItemID = int.Parse(Var(request, 2));
+                    melting.CompleteTime = DateTime.Now.AddHours(1);
+                    Message reserved = Reply(GameLogType.SmithyReserve);
+                    reserved.AddInt(melting.ItemID);
+                    reserved.AddInt(++account.SmithyData.TotalReserveTimes);
+                    reserved.Obj.Add(SerializationHelper.Serialize(melting));
+                    replies.Add(reserved);
+                    break;
                 case (int)GameRequestType.GetReserveItem:
                     // The queue's product goes to the bag and the queue is empty again.
                     SmithyReserve reserve = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
