@@ -174,6 +174,36 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J34: a quest on offer takes the hero chosen for its slot and sets out on the server.
+    [Fact]
+    public void AnOfferedQuestTakesTheChosenHeroAndSetsOut()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("adventurer");
+        account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.AdventureData.UnlockPositionList.Add(1);
+        account.AdventureData.QuestList.Add(new AdventureQuest { AdventureQuestID = 1, State = AdventureQuestState.Prepared });
+        EnterTownWithRoomData("adventurer");
+
+        HotelBuildingController hotel = OpenRoom<HotelBuildingController>(TowerRoomType.Hotel);
+        HotelItem offered = null;
+        Assert.True(Player.RunUntil(() => (offered = hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelItem>().FirstOrDefault()) != null));
+        Player.Press(offered);
+        HotelDetailContent detail = hotel.HotelDetailContent;
+        Assert.False(detail.HeroList[1].gameObject.activeSelf);
+        Assert.True(Player.PressWired(detail.HeroList[0].PosSprite));
+        HeroChooseItem knight = null;
+        Assert.True(Player.RunUntil(() => (knight = hotel.HeroChooseContent.GetComponentsInChildren<HeroChooseItem>().FirstOrDefault(item => item.HeroData != null)) != null));
+        Assert.True(Player.PressWired(knight.gameObject));
+        Assert.Equal(1, detail.HeroList[0].HeroID);
+        Assert.True(Player.PressWired(detail.AcceptBtn));
+        Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 1));
+        AdventureQuest quest = account.AdventureData.QuestList.Single();
+        Assert.Equal(AdventureQuestState.OnGoing, quest.State);
+        Assert.Equal(new[] { 1 }, quest.HeroList);
+        CloseRoom();
+    }
+
     // A hotel position the gamer's level is below stays locked with no confirm; one within it unlocks on the server.
     [Fact]
     public void AHotelPositionUnlocksOnlyFromItsLevel()

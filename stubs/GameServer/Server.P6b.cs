@@ -121,6 +121,16 @@ namespace GameServer
                     adventure.AddDateTime(account.AdventureData.LastRefreshTime);
                     replies.Add(adventure);
                     break;
+                case (int)GameRequestType.AdventureQuestAccept:
+                    // The quest sets out with the heroes sent to it.
+                    AdventureQuest accepted = account.AdventureData.QuestList.Find(q => q.AdventureQuestID == int.Parse(Var(request, 1)));
+                    accepted.State = AdventureQuestState.OnGoing;
+                    accepted.HeroList = new List<string>(Var(request, 2).Split(',')).ConvertAll(int.Parse);
+                    accepted.StartTime = DateTime.Now;
+                    Message started = Reply(GameLogType.AdventureQuestStart);
+                    started.Obj.Add(SerializationHelper.Serialize(accepted));
+                    replies.Add(started);
+                    break;
                 case (int)GameRequestType.AdventurePositionUnlock:
                     int positionID = int.Parse(Var(request, 1));
                     account.AdventureData.UnlockPositionList.Add(positionID);
