@@ -272,6 +272,32 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J37: a house's detail sends the hero chosen for an empty slot to work there.
+    [Fact]
+    public void AHousesDetailSendsTheChosenHeroToWork()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("foreman");
+        account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, Speed = 1, MaxSingleValue = 10 });
+        EnterTownWithRoomData("foreman");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = moneyHouse.MoneyHouseListContent.HouseListRoot.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(mine.DetailBtn.gameObject));
+        MoneyHouseDetailContent detail = moneyHouse.MoneyHouseDetailContent;
+        Assert.Equal("Gold mine", detail.HouseNameLabel.text);
+        Assert.True(detail.HeroList[0].IsEmpty);
+        Assert.True(Player.PressWired(detail.HeroList[0].PosSprite));
+        HeroChooseItem knight = null;
+        Assert.True(Player.RunUntil(() => (knight = moneyHouse.HeroChooseContent.GetComponentsInChildren<HeroChooseItem>().FirstOrDefault(item => item.HeroData != null)) != null));
+        Assert.True(Player.PressWired(knight.gameObject));
+        Assert.True(Player.RunUntil(() => detail.HeroList[0].HeroID == 1 && !detail.HeroList[0].IsEmpty));
+        Assert.Equal(new[] { 1 }, account.MoneyHouseList.Single().HeroList);
+        CloseRoom();
+    }
+
     // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer.
     [Fact]
     public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()

@@ -157,6 +157,14 @@ namespace GameServer
                     houses.Obj.Add(SerializationHelper.Serialize(account.MoneyHouseList));
                     replies.Add(houses);
                     break;
+                case (int)GameRequestType.MoneyHouseSendHero:
+                    // The heroes sent replace those working in the house.
+                    MoneyHouseData staffed = account.MoneyHouseList.Find(h => h.HouseID == int.Parse(Var(request, 1)));
+                    staffed.HeroList = new List<string>(Var(request, 2).Split(';', StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
+                    Message staff = Reply(GameLogType.MoneyHouseRenew);
+                    staff.Obj.Add(SerializationHelper.Serialize(staffed));
+                    replies.Add(staff);
+                    break;
                 case (int)GameRequestType.MoneyHouseGainReward:
                     // The house's stored gold goes to the gamer and its store is empty again.
                     MoneyHouseData house = account.MoneyHouseList.Find(h => h.HouseID == int.Parse(Var(request, 1)));
