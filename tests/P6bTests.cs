@@ -319,6 +319,28 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J38: the academy's study tab lists the rank's technologies; one not learned yet is researched on the server.
+    [Fact]
+    public void TheStudyTabResearchesATechnology()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("researcher");
+        EnterTownWithRoomData("researcher");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        Player.Press(academy.ListTabs.Single(tab => tab.Value == 1));
+        TechnologyIcon lore = academy.studyContent.tableCurOuter.GetComponentsInChildren<TechnologyIcon>().Single();
+        Assert.Equal("Forging lore", lore.TxtName.text);
+        Player.Press(lore);
+        TechnologyActiveContent research = academy.studyContent.ActiveContent;
+        Assert.True(research.gameObject.activeSelf);
+        Assert.Equal("Forging lore", research.TxtName.text);
+        Assert.True(Player.PressWired(research.BtnConfirm));
+        Assert.True(Player.RunUntil(() => TechnologyHelper.HasBaseTechnology(LocalCache.Gamer.TechData, 1) && !research.gameObject.activeSelf));
+        Assert.Contains(account.TechData.TechList, tech => tech.TechnologyID == 1);
+        CloseRoom();
+    }
+
     // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says.
     [Fact]
     public void TheWikiButtonOpensTheWiki()

@@ -179,6 +179,14 @@ namespace GameServer
                     tech.Obj.Add(SerializationHelper.Serialize(account.TechData));
                     replies.Add(tech);
                     break;
+                case (int)GameRequestType.UpgradeTechnology:
+                    // The technology researched is learned; what it costs is not rebuilt.
+                    Technology learned = new Technology { TechnologyID = int.Parse(Var(request, 1)) };
+                    account.TechData.TechList.Add(learned);
+                    Message learnt = Reply(GameLogType.TechAdd);
+                    learnt.Obj.Add(SerializationHelper.Serialize(learned));
+                    replies.Add(learnt);
+                    break;
                 case (int)GameRequestType.RewardTechnologyProductLine:
                     // The line's modules go to the gamer and the line is free again.
                     TechnologyProductLine line = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
