@@ -82,6 +82,34 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J31: the smithy's forging tab shows the heroes' equipment; a piece is forged into the one it upgrades to.
+    [Fact]
+    public void TheForgingTabForgesAHerosEquipmentIntoTheNext()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("armourer");
+        Hero knight = new Hero { HeroID = 1, Level = 12 };
+        knight.EquipList.Add(new Equip(901, EquipPosition.Weapon));
+        account.Heroes.Add(knight);
+        account.Items.Add(new Item(501, 2));
+        EnterTownWithRoomData("armourer");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
+        SmithyForgingContent forging = smithy.ForgingContent;
+        HeroDetailEquip weapon = forging.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
+        Assert.Equal(901, weapon.equipData.ItemID);
+        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
+        Player.Press(weapon.HeroEquipItem);
+        HeroEquipDetailContent detail = forging.EquipDetailContent;
+        Assert.Equal("Iron sword", detail.TxtName.text);
+        Assert.True(Player.PressWired(detail.EquipDetail.BtnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => detail.TxtName.text == "Steel sword"));
+        Assert.Equal(902, weapon.equipData.ItemID);
+        Assert.Equal(902, account.Heroes.Single().EquipList.Single().ItemID);
+        CloseRoom();
+    }
+
     // J33: the canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
     [Fact]
     public void TheCanteenKitchenShowsADoneMealAndReceivingItServesIt()

@@ -72,6 +72,19 @@ namespace GameServer
                     sale.AddInt(coins);
                     replies.Add(sale);
                     break;
+                case (int)GameRequestType.HeroUpgradeEquip:
+                    // The equipment forged takes the place of the hero's one in its position; what it costs is not rebuilt.
+                    Hero forger = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
+                    Equip forged = new Equip(int.Parse(Var(request, 2)), (EquipPosition)int.Parse(Var(request, 3)));
+                    forger.EquipList.RemoveAll(e => e.Position == forged.Position);
+                    forger.EquipList.Add(forged);
+                    Message upgraded = Reply(GameLogType.HeroEquipUpgrade);
+                    upgraded.AddInt(forger.HeroID);
+                    upgraded.AddInt((int)forged.Position);
+                    upgraded.AddInt(1);
+                    upgraded.Obj.Add(SerializationHelper.Serialize(forged));
+                    replies.Add(upgraded);
+                    break;
                 case (int)GameRequestType.CanteenQuery:
                     Message canteen = Reply(GameLogType.CanteenQuery);
                     canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
