@@ -277,6 +277,34 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J36: a practice battle's formation starts its battle with the heroes chosen; once it is over the player is back in the headquarters.
+    [Fact]
+    public void APracticeBattleIsFoughtAndLeadsBackToTheHeadquarters()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("cadet");
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes.ConvertAll(hero => hero.NewClone()));
+        EnterTownWithRoomData("cadet");
+
+        HQBuilding headquarters = OpenRoom<HQBuilding>(TowerRoomType.Headquater);
+        Assert.True(Player.PressWired(headquarters.CtxCitrualBattle.gridNormalOuter.GetComponentsInChildren<VitrualBattleItem>().Single().btnStart.gameObject));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
+            && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        Assert.Equal(BattleType.Sciamachy, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(new[] { 1, 2 }, account.Battle.GroupList[0].HeroInfoList.Select(hero => hero.HeroID));
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > 0, 60));
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(exit.gameObject, "OnPress", false);
+        Assert.True(Player.RunUntil(() => Player.InScene("Tower") && !LoadManager.HasLoadingProgress && TowerManager.towerController.OpenedUI is HQBuilding));
+        CloseRoom();
+    }
+
     // J37: the money house room lists the houses held and those to unlock; a house's stored gold goes to the gamer.
     [Fact]
     public void TheMoneyHouseListsTheHousesAndAHousesGoldIsCollected()
