@@ -328,6 +328,28 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J37: a house to unlock, once confirmed, is unlocked on the server and listed among those held.
+    [Fact]
+    public void AHouseToUnlockIsUnlockedOnConfirm()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("landlord");
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, MaxSingleValue = 10 });
+        EnterTownWithRoomData("landlord");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        Transform houses = moneyHouse.MoneyHouseListContent.HouseListRoot;
+        MoneyHouseLockedItem bank = null;
+        Assert.True(Player.RunUntil(() => (bank = houses.GetComponentsInChildren<MoneyHouseLockedItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(bank.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => houses.GetComponentsInChildren<MoneyHouseItem>().Length == 2 && houses.GetComponentsInChildren<MoneyHouseLockedItem>().Length == 0));
+        Assert.Contains(account.MoneyHouseList, house => house.HouseID == 2);
+        CloseRoom();
+    }
+
     // J37: a house's detail sends the hero chosen for an empty slot to work there.
     [Fact]
     public void AHousesDetailSendsTheChosenHeroToWork()
@@ -372,6 +394,28 @@ public class P6bTests
         Assert.True(Player.PressWired(normal.btnProcess.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechModule == 5 && normal.rewardItem.TxtNumber.text == "0"));
         Assert.Equal(5, account.TechModule);
+        CloseRoom();
+    }
+
+    // J38: an idle production line, given the time chosen, produces modules on the server.
+    [Fact]
+    public void AnIdleProductionLineProducesForTheTimeChosen()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("artificer");
+        account.TechData.ProductLineList.Add(new TechnologyProductLine { Order = 1, Type = TechnologyProductLineType.Normal });
+        EnterTownWithRoomData("artificer");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        TechnologyModuleBoard normal = academy.moduleContent.leftBoard;
+        Assert.True(Player.RunUntil(() => normal.mProductLine != null && !normal.mProductLine.IsBusy));
+        Assert.True(Player.PressWired(normal.btnProcess.gameObject));
+        TechnologyTimeChooseContent times = normal.TimeChooseContent;
+        Assert.True(times.gameObject.activeSelf);
+        Assert.True(Player.RunUntil(() => times.timeList[1].OnClickAction != null));
+        Player.Press(times.timeList[1]);
+        Assert.True(Player.RunUntil(() => normal.mProductLine.IsBusy && normal.rewardItem.TxtNumber.text == "10"));
+        Assert.Equal(10, account.TechData.ProductLineList.Single().RewardValue);
         CloseRoom();
     }
 

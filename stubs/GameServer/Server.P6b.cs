@@ -184,6 +184,14 @@ namespace GameServer
                     houses.Obj.Add(SerializationHelper.Serialize(account.MoneyHouseList));
                     replies.Add(houses);
                     break;
+                case (int)GameRequestType.MoneyHouseUnlock:
+                    // The house unlocked joins those held, at its first level.
+                    MoneyHouseData built = new MoneyHouseData { HouseID = int.Parse(Var(request, 1)), Level = 1 };
+                    account.MoneyHouseList.Add(built);
+                    Message opened = Reply(GameLogType.MoneyHouseUnLock);
+                    opened.Obj.Add(SerializationHelper.Serialize(built));
+                    replies.Add(opened);
+                    break;
                 case (int)GameRequestType.MoneyHouseSendHero:
                     // The heroes sent replace those working in the house.
                     MoneyHouseData staffed = account.MoneyHouseList.Find(h => h.HouseID == int.Parse(Var(request, 1)));
@@ -213,6 +221,16 @@ namespace GameServer
                     Message learnt = Reply(GameLogType.TechAdd);
                     learnt.Obj.Add(SerializationHelper.Serialize(learned));
                     replies.Add(learnt);
+                    break;
+                case (int)GameRequestType.ProduceTechnologyModule:
+                    // The line produces for the hours of the option chosen, five modules an hour at the stand-in's rate.
+                    TechnologyProductLine producing = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
+                    int hours = int.Parse(Var(request, 2));
+                    producing.RewardValue = 5 * hours;
+                    producing.CompleteTime = DateTime.Now.AddHours(hours);
+                    Message production = Reply(GameLogType.TechProductLineRenew);
+                    production.Obj.Add(SerializationHelper.Serialize(producing));
+                    replies.Add(production);
                     break;
                 case (int)GameRequestType.RewardTechnologyProductLine:
                     // The line's modules go to the gamer and the line is free again.
