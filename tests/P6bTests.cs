@@ -175,6 +175,27 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J33: the HUD's buff button lists the meal whose buff the gamer has among those eaten.
+    [Fact]
+    public void TheHudBuffButtonListsTheMealsWhoseBuffIsOn()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("feaster");
+        account.CanteenData.BuffList.Add(new MealBuff { MealBuffID = 1, ExpiredTime = DateTime.Now.AddHours(1) });
+        EnterTownWithRoomData("feaster");
+
+        ButtonBase buffs = WindowManager.GamerInfoContent.BtnBuff;
+        Assert.True(Player.RunUntil(() => buffs.gameObject.activeInHierarchy && buffs.txtNum.text == "1"));
+        Assert.True(Player.PressWired(buffs.gameObject));
+        CanteenBuffContent list = null;
+        CanteenBuffItem stew = null;
+        Assert.True(Player.RunUntil(() => (list = Object.FindObjectOfType<CanteenBuffContent>()) != null
+            && (stew = list.gridEatOuter.GetComponentsInChildren<CanteenBuffItem>().FirstOrDefault()) != null));
+        Assert.Equal("Stew", stew.TxtMealName.text);
+        Assert.True(stew.TxtDuration.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.CanteenBuffList);
+    }
+
     // J34: the hotel room lists the quests on offer and those taken; a completed one's reward goes to the bag.
     [Fact]
     public void TheHotelListsTheQuestsAndACompletedOneGivesItsReward()
