@@ -110,6 +110,28 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J31: a working melting queue, its price in diamonds confirmed, is done at once.
+    [Fact]
+    public void AWorkingMeltingQueueIsDoneAtOnceForDiamonds()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("hastener");
+        account.RMB = 1000;
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 1, ItemID = 501, CompleteTime = DateTime.Now.AddHours(1) });
+        EnterTownWithRoomData("hastener");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        SmithyForgingItem queue = smithy.MeltingContent.ListForgingItem[0];
+        Assert.True(Player.RunUntil(() => queue.WorkingObj.activeSelf));
+        Assert.True(Player.PressWired(queue.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => queue.CompleteObj.activeSelf));
+        Assert.True(account.SmithyData.ReserveList.Single().CompleteTime <= DateTime.Now);
+        CloseRoom();
+    }
+
     // J33: the canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
     [Fact]
     public void TheCanteenKitchenShowsADoneMealAndReceivingItServesIt()
@@ -150,6 +172,28 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => hearth.transOnGoing.localScale == Vector3.one && !recipes.gameObject.activeSelf));
         Assert.Equal(1, LocalCache.Gamer.CanteenData.HearthList.Single().MealID);
         Assert.Equal(1, account.CanteenData.HearthList.Single().MealID);
+        CloseRoom();
+    }
+
+    // J33: a cooking hearth, its price in diamonds confirmed, is done at once.
+    [Fact]
+    public void ACookingHearthIsDoneAtOnceForDiamonds()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("hurrier");
+        account.RMB = 1000;
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 1, MealID = 1, StartTime = DateTime.Now, FinishTime = DateTime.Now.AddHours(1) });
+        EnterTownWithRoomData("hurrier");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        CanteenKitchenItem hearth = canteen.KitchenContent.ListKitchenItem[0];
+        Assert.True(Player.RunUntil(() => hearth.transOnGoing.localScale == Vector3.one));
+        Assert.True(Player.PressWired(hearth.BtnSpeedUp));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => hearth.CompleteObj.activeSelf));
+        Assert.True(account.CanteenData.HearthList.Single().FinishTime <= DateTime.Now);
         CloseRoom();
     }
 

@@ -46,6 +46,15 @@ namespace GameServer
                     reserved.Obj.Add(SerializationHelper.Serialize(melting));
                     replies.Add(reserved);
                     break;
+                case (int)GameRequestType.CompleteReserve:
+                    // The queue's melting is done at once; its price in diamonds is not rebuilt.
+                    SmithyReserve hastened = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    hastened.CompleteTime = DateTime.Now;
+                    Message hurried = Reply(GameLogType.SmithyCompleteReserve);
+                    hurried.AddInt(++account.SmithyData.TotalFastTimes);
+                    hurried.Obj.Add(SerializationHelper.Serialize(hastened));
+                    replies.Add(hurried);
+                    break;
                 case (int)GameRequestType.GetReserveItem:
                     // The queue's product goes to the bag and the queue is empty again.
                     SmithyReserve reserve = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
@@ -113,6 +122,14 @@ namespace GameServer
                     Message cook = Reply(GameLogType.CanteenMakeMeal);
                     cook.Obj.Add(SerializationHelper.Serialize(cooking));
                     replies.Add(cook);
+                    break;
+                case (int)GameRequestType.FastMeal:
+                    // The hearth's meal is done at once; its price in diamonds is not rebuilt.
+                    CanteenHearth hastenedHearth = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    hastenedHearth.FinishTime = DateTime.Now;
+                    Message cooked = Reply(GameLogType.CanteenHearthComplete);
+                    cooked.Obj.Add(SerializationHelper.Serialize(hastenedHearth));
+                    replies.Add(cooked);
                     break;
                 case (int)GameRequestType.EatMeal:
                     // One of the meals is eaten and fills the gamer by the stand-in's ten; its buffs are not rebuilt.
