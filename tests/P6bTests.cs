@@ -506,6 +506,28 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J38: the study tab's reset, confirmed, forgets the technologies learned.
+    [Fact]
+    public void TheStudyTabsResetForgetsTheTechnologiesLearned()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("forgetter");
+        account.TechData.TechLevel = 1;
+        account.TechData.TechList.Add(new Technology { TechnologyID = 1 });
+        EnterTownWithRoomData("forgetter");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        Player.Press(academy.ListTabs.Single(tab => tab.Value == 1));
+        Assert.True(Player.PressWired(academy.studyContent.btnReset.gameObject));
+        TechnologyResetPanel confirm = Object.FindObjectOfType<TechnologyResetPanel>();
+        Assert.True(confirm.gameObject.activeSelf);
+        Assert.True(Player.PressWired(confirm.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechData.HasReset && LocalCache.Gamer.TechData.TechList.Count == 0));
+        Assert.False(confirm.gameObject.activeSelf);
+        Assert.Empty(account.TechData.TechList);
+        CloseRoom();
+    }
+
     // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says.
     [Fact]
     public void TheWikiButtonOpensTheWiki()

@@ -249,6 +249,18 @@ namespace GameServer
                     production.Obj.Add(SerializationHelper.Serialize(producing));
                     replies.Add(production);
                     break;
+                case (int)GameRequestType.ResetTechnology:
+                    // The technologies learned are forgotten, once a day; its price in diamonds is not rebuilt.
+                    account.TechData.TechList.Clear();
+                    account.TechData.TechLevel = 0;
+                    account.TechData.HasReset = true;
+                    Message reset = Reply(GameLogType.TechReset);
+                    reset.AddBool(true);
+                    replies.Add(reset);
+                    Message forgotten = Reply(GameLogType.TechResetExcute);
+                    forgotten.Obj.Add(SerializationHelper.Serialize(account.TechData));
+                    replies.Add(forgotten);
+                    break;
                 case (int)GameRequestType.RewardTechnologyProductLine:
                     // The line's modules go to the gamer and the line is free again.
                     TechnologyProductLine line = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
