@@ -40,6 +40,30 @@ public class P6bTests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
+    // J32: a material's source, from the bag, leads to the copy that drops it.
+    [Fact]
+    public void AMaterialsSourceLeadsToTheCopyThatDropsIt()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("forager");
+        account.Items.Add(new Item(502, 1));
+        GameSession.EnterTown("forager");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem wood = null;
+        Assert.True(Player.RunUntil(() => (wood = Object.FindObjectOfType<PackageWindowController>()?.GetComponentsInChildren<PackageItem>()
+            .FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 502)) != null));
+        Player.Press(wood);
+        MaterialFromItem camp = null;
+        Assert.True(Player.RunUntil(() => (camp = Object.FindObjectOfType<MaterialFromItem>()) != null && camp.PlaceBattle.text == "Goblin Camp"));
+        Assert.True(Player.PressWired(camp.BtnGo.gameObject));
+        CopyDetailContent detail = UIManager.CopyDetailCtx;
+        Assert.True(detail.gameObject.activeInHierarchy);
+        Assert.Equal("Goblin Camp", detail.CopyNameLabel.text);
+        detail.Close();
+        WindowManager.CloseWindow(WindowType.Package);
+    }
+
     // J31: the tower's smithy room shows the melting queues from the server; a finished queue's product goes to the bag.
     [Fact]
     public void TheSmithyRoomShowsTheMeltingQueuesAndAFinishedOneGivesItsProduct()
