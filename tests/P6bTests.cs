@@ -547,7 +547,7 @@ public class P6bTests
         Assert.True(confirm.gameObject.activeSelf);
         Assert.True(Player.PressWired(confirm.btnConfirm.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechData.HasReset && LocalCache.Gamer.TechData.TechList.Count == 0));
-        Assert.False(confirm.gameObject.activeSelf);
+        Assert.False(academy.studyContent.btnReset.GetEnable);
         Assert.Empty(account.TechData.TechList);
         CloseRoom();
     }
