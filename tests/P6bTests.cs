@@ -465,6 +465,31 @@ public class P6bTests
         CloseRoom();
     }
 
+    // An occupied slot of a house, once its removal is confirmed, sends the house's heroes without that one.
+    [Fact]
+    public void AHeroTakenOffAHouseLeavesItsSlotEmpty()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("foreman2");
+        account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, Speed = 1, MaxSingleValue = 10, HeroList = { 1 } });
+        EnterTownWithRoomData("foreman2");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = moneyHouse.MoneyHouseListContent.HouseListRoot.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(mine.DetailBtn.gameObject));
+        MoneyHouseHeroPos slot = moneyHouse.MoneyHouseDetailContent.HeroList[0];
+        Assert.Equal(1, slot.HeroID);
+        Assert.True(Player.PressWired(slot.PosSprite));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => slot.IsEmpty));
+        Assert.Empty(account.MoneyHouseList.Single().HeroList);
+        CloseRoom();
+    }
+
     // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer.
     [Fact]
     public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()
