@@ -545,12 +545,14 @@ public class P6bTests
         Player.Press(academy.ListTabs.Single(tab => tab.Value == 1));
         TechnologyIcon lore = academy.studyContent.tableCurOuter.GetComponentsInChildren<TechnologyIcon>().Single();
         Assert.Equal("Forging lore", lore.TxtName.text);
+        Assert.True(lore.GetComponent<GrayPower>().IsGray);
         Player.Press(lore);
         TechnologyActiveContent research = academy.studyContent.ActiveContent;
         Assert.True(research.gameObject.activeSelf);
         Assert.Equal("Forging lore", research.TxtName.text);
         Assert.True(Player.PressWired(research.BtnConfirm));
-        Assert.True(Player.RunUntil(() => TechnologyHelper.HasBaseTechnology(LocalCache.Gamer.TechData, 1) && !research.gameObject.activeSelf));
+        Assert.True(Player.RunUntil(() => TechnologyHelper.HasBaseTechnology(LocalCache.Gamer.TechData, 1) && !research.gameObject.activeSelf
+            && !lore.GetComponent<GrayPower>().IsGray));
         Assert.Contains(account.TechData.TechList, tech => tech.TechnologyID == 1);
         CloseRoom();
     }
