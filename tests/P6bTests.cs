@@ -40,6 +40,30 @@ public class P6bTests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
+    // J32: a material's source, from the bag, leads to the copy that drops it.
+    [Fact]
+    public void AMaterialsSourceLeadsToTheCopyThatDropsIt()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("forager");
+        account.Items.Add(new Item(502, 1));
+        GameSession.EnterTown("forager");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem wood = null;
+        Assert.True(Player.RunUntil(() => (wood = Object.FindObjectOfType<PackageWindowController>()?.GetComponentsInChildren<PackageItem>()
+            .FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 502)) != null));
+        Player.Press(wood);
+        MaterialFromItem camp = null;
+        Assert.True(Player.RunUntil(() => (camp = Object.FindObjectOfType<MaterialFromItem>()) != null && camp.PlaceBattle.text == "Goblin Camp"));
+        Assert.True(Player.PressWired(camp.BtnGo.gameObject));
+        CopyDetailContent detail = UIManager.CopyDetailCtx;
+        Assert.True(detail.gameObject.activeInHierarchy);
+        Assert.Equal("Goblin Camp", detail.CopyNameLabel.text);
+        detail.Close();
+        WindowManager.CloseWindow(WindowType.Package);
+    }
+
     // J31: the tower's smithy room shows the melting queues from the server; a finished queue's product goes to the bag.
     [Fact]
     public void TheSmithyRoomShowsTheMeltingQueuesAndAFinishedOneGivesItsProduct()
@@ -57,6 +81,78 @@ public class P6bTests
         Assert.True(Player.PressWired(queue.gameObject));
         Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 502) == 1 && queue.IdleObj.activeSelf));
         Assert.Contains(account.Items, each => each.ItemID == 502);
+        CloseRoom();
+    }
+
+    // J31: an idle melting queue takes the ore picked from the smithy's ore list and melts it.
+    [Fact]
+    public void AnIdleMeltingQueueMeltsThePickedOre()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("founder");
+        account.Money = 100;
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 1 });
+        EnterTownWithRoomData("founder");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        SmithyForgingItem queue = smithy.MeltingContent.ListForgingItem[0];
+        Assert.True(Player.RunUntil(() => queue.IdleObj.activeSelf));
+        Assert.True(Player.PressWired(queue.gameObject));
+        SmithyOreContent ores = smithy.OreContent;
+        Assert.Equal("Iron", ores.gridOreOuter.GetComponentsInChildren<SmithyOreItem>().Single().TxtName.text);
+        Assert.True(Player.PressWired(ores.BtnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => queue.WorkingObj.activeSelf && !ores.gameObject.activeSelf));
+        Assert.Equal(501, account.SmithyData.ReserveList.Single().ItemID);
+        CloseRoom();
+    }
+
+    // J31: the smithy's forging tab shows the heroes' equipment; a piece is forged into the one it upgrades to.
+    [Fact]
+    public void TheForgingTabForgesAHerosEquipmentIntoTheNext()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("armourer");
+        Hero knight = new Hero { HeroID = 1, Level = 12 };
+        knight.EquipList.Add(new Equip(911, EquipPosition.Weapon));
+        account.Heroes.Add(knight);
+        account.Items.Add(new Item(501, 2));
+        EnterTownWithRoomData("armourer");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
+        SmithyForgingContent forging = smithy.ForgingContent;
+        HeroDetailEquip weapon = forging.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
+        Assert.Equal(911, weapon.equipData.ItemID);
+        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
+        Player.Press(weapon.HeroEquipItem);
+        HeroEquipDetailContent detail = forging.EquipDetailContent;
+        Assert.Equal("Iron sword", detail.TxtName.text);
+        Assert.True(Player.PressWired(detail.EquipDetail.BtnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => detail.TxtName.text == "Steel sword"));
+        Assert.Equal(912, weapon.equipData.ItemID);
+        Assert.Equal(912, account.Heroes.Single().EquipList.Single().ItemID);
+        CloseRoom();
+    }
+
+    // J31: a working melting queue, its price in diamonds confirmed, is done at once.
+    [Fact]
+    public void AWorkingMeltingQueueIsDoneAtOnceForDiamonds()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("hastener");
+        account.RMB = 1000;
+        account.SmithyData.ReserveList.Add(new SmithyReserve { Index = 1, ItemID = 501, CompleteTime = DateTime.Now.AddHours(1) });
+        EnterTownWithRoomData("hastener");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        SmithyForgingItem queue = smithy.MeltingContent.ListForgingItem[0];
+        Assert.True(Player.RunUntil(() => queue.WorkingObj.activeSelf));
+        Assert.True(Player.PressWired(queue.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => queue.CompleteObj.activeSelf));
+        Assert.True(account.SmithyData.ReserveList.Single().CompleteTime <= DateTime.Now);
         CloseRoom();
     }
 
@@ -79,6 +175,93 @@ public class P6bTests
         Assert.Equal(1, LocalCache.Gamer.CanteenData.MealList.Single(meal => meal.MealID == 1).Number);
         Assert.Equal(1, account.CanteenData.MealList.Single(meal => meal.MealID == 1).Number);
         CloseRoom();
+    }
+
+    // J33: an idle hearth cooks the meal chosen from the recipes the gamer holds.
+    [Fact]
+    public void AnIdleHearthCooksTheChosenMeal()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("chef");
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 1 });
+        account.CanteenData.MealList.Add(new Meal { MealID = 1 });
+        EnterTownWithRoomData("chef");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        CanteenKitchenItem hearth = canteen.KitchenContent.ListKitchenItem[0];
+        Assert.True(Player.PressWired(hearth.BtnMake));
+        SelectMealContent recipes = CanteenKitchenContent._selectMeal;
+        Assert.Equal("Stew", recipes.txtName.text);
+        Assert.True(Player.PressWired(recipes.btnMake.gameObject));
+        Assert.True(Player.RunUntil(() => hearth.transOnGoing.localScale == Vector3.one && !recipes.gameObject.activeSelf));
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.HearthList.Single().MealID);
+        Assert.Equal(1, account.CanteenData.HearthList.Single().MealID);
+        CloseRoom();
+    }
+
+    // J33: a cooking hearth, its price in diamonds confirmed, is done at once.
+    [Fact]
+    public void ACookingHearthIsDoneAtOnceForDiamonds()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("hurrier");
+        account.RMB = 1000;
+        account.CanteenData.HearthList.Add(new CanteenHearth { Index = 1, MealID = 1, StartTime = DateTime.Now, FinishTime = DateTime.Now.AddHours(1) });
+        EnterTownWithRoomData("hurrier");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        CanteenKitchenItem hearth = canteen.KitchenContent.ListKitchenItem[0];
+        Assert.True(Player.RunUntil(() => hearth.transOnGoing.localScale == Vector3.one));
+        Assert.True(Player.PressWired(hearth.BtnSpeedUp));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => hearth.CompleteObj.activeSelf));
+        Assert.True(account.CanteenData.HearthList.Single().FinishTime <= DateTime.Now);
+        CloseRoom();
+    }
+
+    // J33: the meal table's tab lists the meals held; eating one fills the gamer on the server.
+    [Fact]
+    public void TheMealTableTabEatsAHeldMeal()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("diner");
+        account.CanteenData.MealList.Add(new Meal { MealID = 1, Number = 2 });
+        EnterTownWithRoomData("diner");
+
+        CanteenBuildingController canteen = OpenRoom<CanteenBuildingController>(TowerRoomType.Canteen);
+        Player.Press(canteen.listTabs.Single(tab => tab.Value == 1));
+        CanteenMealItem stew = null;
+        Assert.True(Player.RunUntil(() => (stew = canteen.MealContent.gridFoodOuter.GetComponentsInChildren<CanteenMealItem>().FirstOrDefault()) != null));
+        Assert.Equal("Stew", stew.TxtMealName.text);
+        Assert.True(stew.BtnEat.gameObject.activeSelf);
+        Assert.True(Player.PressWired(stew.BtnEat.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.CanteenData.FullValue == 10));
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.MealList.Single().Number);
+        Assert.Equal(1, account.CanteenData.MealList.Single().Number);
+        CloseRoom();
+    }
+
+    // J33: the HUD's buff button lists the meal whose buff the gamer has among those eaten.
+    [Fact]
+    public void TheHudBuffButtonListsTheMealsWhoseBuffIsOn()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("feaster");
+        account.CanteenData.BuffList.Add(new MealBuff { MealBuffID = 1, ExpiredTime = DateTime.Now.AddHours(1) });
+        EnterTownWithRoomData("feaster");
+
+        ButtonBase buffs = WindowManager.GamerInfoContent.BtnBuff;
+        Assert.True(Player.RunUntil(() => buffs.gameObject.activeInHierarchy && buffs.txtNum.text == "1"));
+        Assert.True(Player.PressWired(buffs.gameObject));
+        CanteenBuffContent list = null;
+        CanteenBuffItem stew = null;
+        Assert.True(Player.RunUntil(() => (list = Object.FindObjectOfType<CanteenBuffContent>()) != null
+            && (stew = list.gridEatOuter.GetComponentsInChildren<CanteenBuffItem>().FirstOrDefault()) != null));
+        Assert.Equal("Stew", stew.TxtMealName.text);
+        Assert.True(stew.TxtDuration.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.CanteenBuffList);
     }
 
     // J34: the hotel room lists the quests on offer and those taken; a completed one's reward goes to the bag.
@@ -105,6 +288,36 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 0));
         Assert.Equal(1, ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501));
         Assert.DoesNotContain(account.AdventureData.QuestList, quest => quest.AdventureQuestID == 2);
+        CloseRoom();
+    }
+
+    // J34: a quest on offer takes the hero chosen for its slot and sets out on the server.
+    [Fact]
+    public void AnOfferedQuestTakesTheChosenHeroAndSetsOut()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("adventurer");
+        account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.AdventureData.UnlockPositionList.Add(1);
+        account.AdventureData.QuestList.Add(new AdventureQuest { AdventureQuestID = 1, State = AdventureQuestState.Prepared });
+        EnterTownWithRoomData("adventurer");
+
+        HotelBuildingController hotel = OpenRoom<HotelBuildingController>(TowerRoomType.Hotel);
+        HotelItem offered = null;
+        Assert.True(Player.RunUntil(() => (offered = hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelItem>().FirstOrDefault()) != null));
+        Player.Press(offered);
+        HotelDetailContent detail = hotel.HotelDetailContent;
+        Assert.False(detail.HeroList[1].gameObject.activeSelf);
+        Assert.True(Player.PressWired(detail.HeroList[0].PosSprite));
+        HeroChooseItem knight = null;
+        Assert.True(Player.RunUntil(() => (knight = hotel.HeroChooseContent.GetComponentsInChildren<HeroChooseItem>().FirstOrDefault(item => item.HeroData != null)) != null));
+        Assert.True(Player.PressWired(knight.gameObject));
+        Assert.Equal(1, detail.HeroList[0].HeroID);
+        Assert.True(Player.PressWired(detail.AcceptBtn));
+        Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 1));
+        AdventureQuest quest = account.AdventureData.QuestList.Single();
+        Assert.Equal(AdventureQuestState.OnGoing, quest.State);
+        Assert.Equal(new[] { 1 }, quest.HeroList);
         CloseRoom();
     }
 
@@ -153,6 +366,34 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J36: a practice battle's formation starts its battle with the heroes chosen; once it is over the player is back in the headquarters.
+    [Fact]
+    public void APracticeBattleIsFoughtAndLeadsBackToTheHeadquarters()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("cadet");
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes.ConvertAll(hero => hero.NewClone()));
+        EnterTownWithRoomData("cadet");
+
+        HQBuilding headquarters = OpenRoom<HQBuilding>(TowerRoomType.Headquater);
+        Assert.True(Player.PressWired(headquarters.CtxCitrualBattle.gridNormalOuter.GetComponentsInChildren<VitrualBattleItem>().Single().btnStart.gameObject));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
+            && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        Assert.Equal(BattleType.Sciamachy, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(new[] { 1, 2 }, account.Battle.GroupList[0].HeroInfoList.Select(hero => hero.HeroID));
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > 0, 60));
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(exit.gameObject, "OnPress", false);
+        Assert.True(Player.RunUntil(() => Player.InScene("Tower") && !LoadManager.HasLoadingProgress && TowerManager.towerController.OpenedUI is HQBuilding));
+        CloseRoom();
+    }
+
     // J37: the money house room lists the houses held and those to unlock; a house's stored gold goes to the gamer.
     [Fact]
     public void TheMoneyHouseListsTheHousesAndAHousesGoldIsCollected()
@@ -176,6 +417,79 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J37: a house to unlock, once confirmed, is unlocked on the server and listed among those held.
+    [Fact]
+    public void AHouseToUnlockIsUnlockedOnConfirm()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("landlord");
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, MaxSingleValue = 10 });
+        EnterTownWithRoomData("landlord");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        Transform houses = moneyHouse.MoneyHouseListContent.HouseListRoot;
+        MoneyHouseLockedItem bank = null;
+        Assert.True(Player.RunUntil(() => (bank = houses.GetComponentsInChildren<MoneyHouseLockedItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(bank.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => houses.GetComponentsInChildren<MoneyHouseItem>().Length == 2 && houses.GetComponentsInChildren<MoneyHouseLockedItem>().Length == 0));
+        Assert.Contains(account.MoneyHouseList, house => house.HouseID == 2);
+        CloseRoom();
+    }
+
+    // J37: a house's detail sends the hero chosen for an empty slot to work there.
+    [Fact]
+    public void AHousesDetailSendsTheChosenHeroToWork()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("foreman");
+        account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, Speed = 1, MaxSingleValue = 10 });
+        EnterTownWithRoomData("foreman");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = moneyHouse.MoneyHouseListContent.HouseListRoot.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(mine.DetailBtn.gameObject));
+        MoneyHouseDetailContent detail = moneyHouse.MoneyHouseDetailContent;
+        Assert.Equal("Gold mine", detail.HouseNameLabel.text);
+        Assert.True(detail.HeroList[0].IsEmpty);
+        Assert.True(Player.PressWired(detail.HeroList[0].PosSprite));
+        HeroChooseItem knight = null;
+        Assert.True(Player.RunUntil(() => (knight = moneyHouse.HeroChooseContent.GetComponentsInChildren<HeroChooseItem>().FirstOrDefault(item => item.HeroData != null)) != null));
+        Assert.True(Player.PressWired(knight.gameObject));
+        Assert.True(Player.RunUntil(() => detail.HeroList[0].HeroID == 1 && !detail.HeroList[0].IsEmpty));
+        Assert.Equal(new[] { 1 }, account.MoneyHouseList.Single().HeroList);
+        CloseRoom();
+    }
+
+    // An occupied slot of a house, once its removal is confirmed, sends the house's heroes without that one.
+    [Fact]
+    public void AHeroTakenOffAHouseLeavesItsSlotEmpty()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("foreman2");
+        account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, Speed = 1, MaxSingleValue = 10, HeroList = { 1 } });
+        EnterTownWithRoomData("foreman2");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = moneyHouse.MoneyHouseListContent.HouseListRoot.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(mine.DetailBtn.gameObject));
+        MoneyHouseHeroPos slot = moneyHouse.MoneyHouseDetailContent.HeroList[0];
+        Assert.Equal(1, slot.HeroID);
+        Assert.True(Player.PressWired(slot.PosSprite));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => slot.IsEmpty));
+        Assert.Empty(account.MoneyHouseList.Single().HeroList);
+        CloseRoom();
+    }
+
     // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer.
     [Fact]
     public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()
@@ -194,6 +508,74 @@ public class P6bTests
         Assert.True(Player.PressWired(normal.btnProcess.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechModule == 5 && normal.rewardItem.TxtNumber.text == "0"));
         Assert.Equal(5, account.TechModule);
+        CloseRoom();
+    }
+
+    // J38: an idle production line, given the time chosen, produces modules on the server.
+    [Fact]
+    public void AnIdleProductionLineProducesForTheTimeChosen()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("artificer");
+        account.TechData.ProductLineList.Add(new TechnologyProductLine { Order = 1, Type = TechnologyProductLineType.Normal });
+        EnterTownWithRoomData("artificer");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        TechnologyModuleBoard normal = academy.moduleContent.leftBoard;
+        Assert.True(Player.RunUntil(() => normal.mProductLine != null && !normal.mProductLine.IsBusy));
+        Assert.True(Player.PressWired(normal.btnProcess.gameObject));
+        TechnologyTimeChooseContent times = normal.TimeChooseContent;
+        Assert.True(times.gameObject.activeSelf);
+        Assert.True(Player.RunUntil(() => times.timeList[1].OnClickAction != null));
+        Player.Press(times.timeList[1]);
+        Assert.True(Player.RunUntil(() => normal.mProductLine.IsBusy && normal.rewardItem.TxtNumber.text == "10"));
+        Assert.Equal(10, account.TechData.ProductLineList.Single().RewardValue);
+        CloseRoom();
+    }
+
+    // J38: the academy's study tab lists the rank's technologies; one not learned yet is researched on the server.
+    [Fact]
+    public void TheStudyTabResearchesATechnology()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("researcher");
+        EnterTownWithRoomData("researcher");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        Player.Press(academy.ListTabs.Single(tab => tab.Value == 1));
+        TechnologyIcon lore = academy.studyContent.tableCurOuter.GetComponentsInChildren<TechnologyIcon>().Single();
+        Assert.Equal("Forging lore", lore.TxtName.text);
+        Assert.True(lore.GetComponent<GrayPower>().IsGray);
+        Player.Press(lore);
+        TechnologyActiveContent research = academy.studyContent.ActiveContent;
+        Assert.True(research.gameObject.activeSelf);
+        Assert.Equal("Forging lore", research.TxtName.text);
+        Assert.True(Player.PressWired(research.BtnConfirm));
+        Assert.True(Player.RunUntil(() => TechnologyHelper.HasBaseTechnology(LocalCache.Gamer.TechData, 1) && !research.gameObject.activeSelf
+            && !lore.GetComponent<GrayPower>().IsGray));
+        Assert.Contains(account.TechData.TechList, tech => tech.TechnologyID == 1);
+        CloseRoom();
+    }
+
+    // J38: the study tab's reset, confirmed, forgets the technologies learned.
+    [Fact]
+    public void TheStudyTabsResetForgetsTheTechnologiesLearned()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("forgetter");
+        account.TechData.TechLevel = 1;
+        account.TechData.TechList.Add(new Technology { TechnologyID = 1 });
+        EnterTownWithRoomData("forgetter");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        Player.Press(academy.ListTabs.Single(tab => tab.Value == 1));
+        Assert.True(Player.PressWired(academy.studyContent.btnReset.gameObject));
+        TechnologyResetPanel confirm = Object.FindObjectOfType<TechnologyResetPanel>();
+        Assert.True(confirm.gameObject.activeSelf);
+        Assert.True(Player.PressWired(confirm.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechData.HasReset && LocalCache.Gamer.TechData.TechList.Count == 0));
+        Assert.False(academy.studyContent.btnReset.GetEnable);
+        Assert.Empty(account.TechData.TechList);
         CloseRoom();
     }
 

@@ -35,6 +35,26 @@ namespace GameServer
                     smithy.Obj.Add(SerializationHelper.Serialize(account.SmithyData));
                     replies.Add(smithy);
                     break;
+                case (int)GameRequestType.SmithyReserve:
+                    // The picked ore melts in the queue for the stand-in's hour.
+                    SmithyReserve melting = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    melting.ItemID = int.Parse(Var(request, 2));
+                    melting.CompleteTime = DateTime.Now.AddHours(1);
+                    Message reserved = Reply(GameLogType.SmithyReserve);
+                    reserved.AddInt(melting.ItemID);
+                    reserved.AddInt(++account.SmithyData.TotalReserveTimes);
+                    reserved.Obj.Add(SerializationHelper.Serialize(melting));
+                    replies.Add(reserved);
+                    break;
+                case (int)GameRequestType.CompleteReserve:
+                    // The queue's melting is done at once; its price in diamonds is not rebuilt.
+                    SmithyReserve hastened = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    hastened.CompleteTime = DateTime.Now;
+                    Message hurried = Reply(GameLogType.SmithyCompleteReserve);
+                    hurried.AddInt(++account.SmithyData.TotalFastTimes);
+                    hurried.Obj.Add(SerializationHelper.Serialize(hastened));
+                    replies.Add(hurried);
+                    break;
                 case (int)GameRequestType.GetReserveItem:
                     // The queue's product goes to the bag and the queue is empty again.
                     SmithyReserve reserve = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
@@ -61,6 +81,19 @@ namespace GameServer
                     sale.AddInt(coins);
                     replies.Add(sale);
                     break;
+                case (int)GameRequestType.HeroUpgradeEquip:
+                    // The equipment forged takes the place of the hero's one in its position; what it costs is not rebuilt.
+                    Hero forger = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
+                    Equip forged = new Equip(int.Parse(Var(request, 2)), (EquipPosition)int.Parse(Var(request, 3)));
+                    forger.EquipList.RemoveAll(e => e.Position == forged.Position);
+                    forger.EquipList.Add(forged);
+                    Message upgraded = Reply(GameLogType.HeroEquipUpgrade);
+                    upgraded.AddInt(forger.HeroID);
+                    upgraded.AddInt((int)forged.Position);
+                    upgraded.AddInt(1);
+                    upgraded.Obj.Add(SerializationHelper.Serialize(forged));
+                    replies.Add(upgraded);
+                    break;
                 case (int)GameRequestType.CanteenQuery:
                     Message canteen = Reply(GameLogType.CanteenQuery);
                     canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
@@ -80,6 +113,35 @@ namespace GameServer
                     free.Obj.Add(SerializationHelper.Serialize(hearth));
                     replies.Add(free);
                     break;
+                case (int)GameRequestType.MakeMeal:
+                    // The chosen meal goes on the hearth, cooking for the stand-in's hour.
+                    CanteenHearth cooking = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    cooking.MealID = int.Parse(Var(request, 2));
+                    cooking.StartTime = DateTime.Now;
+                    cooking.FinishTime = DateTime.Now.AddHours(1);
+                    Message cook = Reply(GameLogType.CanteenMakeMeal);
+                    cook.Obj.Add(SerializationHelper.Serialize(cooking));
+                    replies.Add(cook);
+                    break;
+                case (int)GameRequestType.FastMeal:
+                    // The hearth's meal is done at once; its price in diamonds is not rebuilt.
+                    CanteenHearth hastenedHearth = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    hastenedHearth.FinishTime = DateTime.Now;
+                    Message cooked = Reply(GameLogType.CanteenHearthComplete);
+                    cooked.Obj.Add(SerializationHelper.Serialize(hastenedHearth));
+                    replies.Add(cooked);
+                    break;
+                case (int)GameRequestType.EatMeal:
+                    // One of the meals is eaten and fills the gamer by the stand-in's ten; its buffs are not rebuilt.
+                    Meal eaten = account.CanteenData.MealList.Find(m => m.MealID == int.Parse(Var(request, 1)));
+                    eaten.Number--;
+                    account.CanteenData.FullValue += 10;
+                    Message eat = Reply(GameLogType.MealEat);
+                    eat.AddInt(account.CanteenData.FullValue);
+                    eat.Obj.Add(SerializationHelper.Serialize(eaten));
+                    eat.Obj.Add(SerializationHelper.Serialize(account.CanteenData.BuffList));
+                    replies.Add(eat);
+                    break;
                 case (int)GameRequestType.AdventureQuestQuery:
                     Message adventure = Reply(GameLogType.AdventureQuestQuery);
                     adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.QuestList));
@@ -88,6 +150,16 @@ namespace GameServer
                     adventure.AddInt(60);
                     adventure.AddDateTime(account.AdventureData.LastRefreshTime);
                     replies.Add(adventure);
+                    break;
+                case (int)GameRequestType.AdventureQuestAccept:
+                    // The quest sets out with the heroes sent to it.
+                    AdventureQuest accepted = account.AdventureData.QuestList.Find(q => q.AdventureQuestID == int.Parse(Var(request, 1)));
+                    accepted.State = AdventureQuestState.OnGoing;
+                    accepted.HeroList = new List<string>(Var(request, 2).Split(',')).ConvertAll(int.Parse);
+                    accepted.StartTime = DateTime.Now;
+                    Message started = Reply(GameLogType.AdventureQuestStart);
+                    started.Obj.Add(SerializationHelper.Serialize(accepted));
+                    replies.Add(started);
                     break;
                 case (int)GameRequestType.AdventurePositionUnlock:
                     int positionID = int.Parse(Var(request, 1));
@@ -110,10 +182,40 @@ namespace GameServer
                     finished.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
                     replies.Add(finished);
                     break;
+                case (int)GameRequestType.FightNormal:
+                    // Vars: gamer ID, the practice battle's ID, the chosen heroes' IDs (comma-separated), pet, positions, groups.
+                    // Every practice battle of the stand-in plays battle 1; its result is taken by the battle's part.
+                    var drillGroup = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
+                    foreach (Hero hero in account.Heroes.FindAll(h => Array.IndexOf(Var(request, 2).Split(','), h.HeroID.ToString()) >= 0))
+                        drillGroup.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = 1, GroupList = { drillGroup } };
+                    Message drillStart = Reply(GameLogType.BattleStart);
+                    drillStart.AddDateTime(DateTime.Now);
+                    replies.Add(drillStart);
+                    Message drill = Reply(GameLogType.SciamachyEnter);
+                    drill.Obj.Add(SerializationHelper.Serialize(account.Battle));
+                    replies.Add(drill);
+                    break;
                 case (int)GameRequestType.MoneyHouseQuery:
                     Message houses = Reply(GameLogType.MoneyHouseListQuery);
                     houses.Obj.Add(SerializationHelper.Serialize(account.MoneyHouseList));
                     replies.Add(houses);
+                    break;
+                case (int)GameRequestType.MoneyHouseUnlock:
+                    // The house unlocked joins those held, at its first level.
+                    MoneyHouseData built = new MoneyHouseData { HouseID = int.Parse(Var(request, 1)), Level = 1 };
+                    account.MoneyHouseList.Add(built);
+                    Message opened = Reply(GameLogType.MoneyHouseUnLock);
+                    opened.Obj.Add(SerializationHelper.Serialize(built));
+                    replies.Add(opened);
+                    break;
+                case (int)GameRequestType.MoneyHouseSendHero:
+                    // The heroes sent replace those working in the house.
+                    MoneyHouseData staffed = account.MoneyHouseList.Find(h => h.HouseID == int.Parse(Var(request, 1)));
+                    staffed.HeroList = new List<string>(Var(request, 2).Split(';', StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
+                    Message staff = Reply(GameLogType.MoneyHouseRenew);
+                    staff.Obj.Add(SerializationHelper.Serialize(staffed));
+                    replies.Add(staff);
                     break;
                 case (int)GameRequestType.MoneyHouseGainReward:
                     // The house's stored gold goes to the gamer and its store is empty again.
@@ -128,6 +230,36 @@ namespace GameServer
                     Message tech = Reply(GameLogType.TechQuery);
                     tech.Obj.Add(SerializationHelper.Serialize(account.TechData));
                     replies.Add(tech);
+                    break;
+                case (int)GameRequestType.UpgradeTechnology:
+                    // The technology researched is learned; what it costs is not rebuilt.
+                    Technology learned = new Technology { TechnologyID = int.Parse(Var(request, 1)) };
+                    account.TechData.TechList.Add(learned);
+                    Message learnt = Reply(GameLogType.TechAdd);
+                    learnt.Obj.Add(SerializationHelper.Serialize(learned));
+                    replies.Add(learnt);
+                    break;
+                case (int)GameRequestType.ProduceTechnologyModule:
+                    // The line produces for the hours of the option chosen, five modules an hour at the stand-in's rate.
+                    TechnologyProductLine producing = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
+                    int hours = int.Parse(Var(request, 2));
+                    producing.RewardValue = 5 * hours;
+                    producing.CompleteTime = DateTime.Now.AddHours(hours);
+                    Message production = Reply(GameLogType.TechProductLineRenew);
+                    production.Obj.Add(SerializationHelper.Serialize(producing));
+                    replies.Add(production);
+                    break;
+                case (int)GameRequestType.ResetTechnology:
+                    // The technologies learned are forgotten, once a day; its price in diamonds is not rebuilt.
+                    account.TechData.TechList.Clear();
+                    account.TechData.TechLevel = 0;
+                    account.TechData.HasReset = true;
+                    Message reset = Reply(GameLogType.TechReset);
+                    reset.AddBool(true);
+                    replies.Add(reset);
+                    Message forgotten = Reply(GameLogType.TechResetExcute);
+                    forgotten.Obj.Add(SerializationHelper.Serialize(account.TechData));
+                    replies.Add(forgotten);
                     break;
                 case (int)GameRequestType.RewardTechnologyProductLine:
                     // The line's modules go to the gamer and the line is free again.
