@@ -102,6 +102,7 @@ public class DataListener : MonoBehaviour
 
         yield return 0;
         ClientHelper.SendRequest(this, GameRequestType.QuerySpecialActivityList);
+        ClientHelper.SendRequest(this, GameRequestType.QueryRedPacketList);
 
         yield return 0;
         if (!SystemLockHelper.IsSystemLock(SystemType.ChatCheck,false))

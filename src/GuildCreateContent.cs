@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Panel for founding a guild: a name, a badge from the badge picker, and the cost in diamonds.
+/// Panel for founding a guild: a name, a badge from the badge picker, and the cost in diamonds;
+/// beside it the guilds to join instead.
 /// </summary>
 public class GuildCreateContent : EffectAnimator
 {
@@ -10,6 +11,7 @@ public class GuildCreateContent : EffectAnimator
     public UILabel txtCost;
     public GameObject BtnIcon;
     public GameObject BtnCreate;
+    public GuildContent GuildList;
 
     private int curIcon = 1;
 

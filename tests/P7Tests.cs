@@ -154,8 +154,67 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.HasGuild && window.objGuild.activeSelf));
         Assert.Equal("1", window.txtGuildLevel.text);
         GuildDetailDisplay guild = GameSession.Server.State.Guilds.Find(each => each.GuildName == "Founders");
-        Assert.Equal(guild.GuildID, account.GuildID);
+        Assert.Equal(guild.GuildID, account.GuildData.GuildID);
         WindowManager.CloseWindow(WindowType.Association);
+        // The next login brings the guild back.
+        GameSession.LogOut();
+        GameSession.EnterTown("founder");
+        Assert.Equal(guild.GuildID, LocalCache.Gamer.GuildData.GuildID);
+    }
+
+    // J43: a gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.
+    [Fact]
+    public void AGamerWithoutAGuildJoinsOneFromTheList()
+    {
+        GameSession.Start();
+        var account = NewGamer("joiner");
+        var open = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Open Door", Icon = "2", Level = 3, MemberNumber = 4, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(open);
+        GameSession.EnterTown("joiner");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.btnGuild.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnGuild.gameObject));
+        GuildListItem item = null;
+        Assert.True(Player.RunUntil(() => (item = Object.FindObjectOfType<GuildCreateContent>().GuildList.ListTab.listItems.Find(each => each.GuildID == open.GuildID)) != null));
+        Assert.Equal("Open Door", item.txtName.text);
+        Assert.Equal(Vector3.one, item.BtnJoin.transform.localScale);
+        Assert.True(Player.PressWired(item.BtnJoin));
+        // Its detail, asked for once the gamer is in, shows the guild's level.
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.HasGuild && window.objGuild.activeSelf && window.txtGuildLevel.text == "3"));
+        Assert.Equal(open.GuildID, account.GuildData.GuildID);
+        Assert.Equal(5, open.MemberNumber);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J45: a red packet on the server shows its button in the HUD's activity column; its window opens it for the gamer's share.
+    [Fact]
+    public void TheRedPacketButtonOpensThePacketForTheGamersShare()
+    {
+        GameSession.Start();
+        var account = NewGamer("packetopener");
+        var packet = new RedPacketDisplay { UniqueID = Guid.NewGuid(), Text = "Lucky day", StartTime = DateTime.Now.AddHours(-1), EndTime = DateTime.Now.AddHours(1),
+            LimitNumber = 10, RemainNumber = 10, RemainValue = 1000, HasOpened = true };
+        account.RedPackets.Add(packet);
+        GameSession.EnterTown("packetopener");
+        int diamonds = account.RMB;
+
+        ButtonBase button = WindowManager.GamerInfoContent.leftBtnContent.btnRedPacket;
+        Assert.True(Player.RunUntil(() => button.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(button.gameObject));
+        RedPacketWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RedPacketWindow>()) != null && window.txtTitle.text == "Lucky day"));
+        Assert.True(Player.PressWired(window.btnOpen.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialActivityData.RedPacketHistoryList.Exists(each => each.RedPacketID == packet.UniqueID)));
+        Assert.True(Player.RunUntil(() => window.txtCurRmb.text == Destiny.Framework.MathHelper.ToDigital(900)));
+        Assert.Equal(diamonds + 100, account.RMB);
+        Assert.Equal(diamonds + 100, LocalCache.Gamer.RMB);
+        // A packet gives the gamer one share only.
+        Player.Press(window.btnOpen);
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("GameExceptionType_RedPacketOverRewardTimes"))));
+        Assert.Equal(900, packet.RemainValue);
+        WindowManager.CloseWindow(WindowType.RedPacket);
     }
 
     static bool Shown(string message)

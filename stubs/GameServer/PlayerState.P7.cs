@@ -24,9 +24,9 @@ namespace GameServer
         public List<Guid> FriendPointsSent = new List<Guid>();
         // The other players this gamer asked to be friends.
         public List<Guid> FriendApplications = new List<Guid>();
-        // The guild this gamer is in (empty for none).
-        public Guid GuildID;
         public string Slogan = string.Empty;
+        // The red packets this gamer may open, each as this gamer sees it.
+        public List<RedPacketDisplay> RedPackets = new List<RedPacketDisplay>();
     }
 
     // Another player as the social screens show it.

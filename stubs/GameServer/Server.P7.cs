@@ -83,11 +83,39 @@ namespace GameServer
                     // The founder's new guild, at level 1 with the founder as its one member.
                     var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
                     lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
-                    session.Account.GuildID = guild.GuildID;
+                    session.Account.GuildData = new GamerGuildData { GuildID = guild.GuildID };
                     Message created = Reply(GameLogType.GuildCreate);
-                    created.Obj.Add(SerializationHelper.Serialize(new GamerGuildData { GuildID = guild.GuildID }));
+                    created.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
                     created.Obj.Add(SerializationHelper.Serialize(guild));
                     replies.Add(created);
+                    break;
+                case (int)GameRequestType.GuildQueryList:
+                    // A page of ten guilds from the last index, those whose name holds the keyword.
+                    Message guildList = Reply(GameLogType.GuildListQuery);
+                    lock (State.Guilds)
+                        guildList.Obj.Add(SerializationHelper.Serialize(State.Guilds.FindAll(g => g.GuildName.Contains(Var(request, 1))).Skip(int.Parse(Var(request, 2))).Take(10)
+                            .Select(g => new GuildDisplay { GuildID = g.GuildID, GuildName = g.GuildName, Icon = int.TryParse(g.Icon, out int icon) ? icon : 1, Level = g.Level,
+                                MemberNumber = g.MemberNumber, MaxMemberNumber = g.MaxMemberNumber, Announcement = g.Announcement, ApplyStatus = g.ApplyStatus }).ToList()));
+                    replies.Add(guildList);
+                    break;
+                case (int)GameRequestType.GuildJoin:
+                    // A guild open to all takes the gamer in at once; any other is only asked.
+                    GuildDetailDisplay joined;
+                    lock (State.Guilds) joined = State.Guilds.Find(g => g.GuildID.ToString() == Var(request, 1));
+                    if (joined == null || session.Account.GuildData.HasGuild)
+                        break;
+                    if (joined.ApplyStatus != GuildApplyStatus.DirectlyJoin)
+                    {
+                        Message asked = Reply(GameLogType.GuildJoinRequest);
+                        asked.AddString(Var(request, 1));
+                        replies.Add(asked);
+                        break;
+                    }
+                    joined.MemberNumber++;
+                    session.Account.GuildData = new GamerGuildData { GuildID = joined.GuildID };
+                    Message member = Reply(GameLogType.GamerGuildDataUpdate);
+                    member.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
+                    replies.Add(member);
                     break;
                 case (int)GameRequestType.GuildQuery:
                     GuildDetailDisplay queried;
@@ -97,6 +125,45 @@ namespace GameServer
                     Message detail = Reply(GameLogType.GuildQuery);
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
+                    break;
+                case (int)GameRequestType.QueryRedPacketList:
+                    Message packets = Reply(GameLogType.RedPacketListQuery);
+                    packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));
+                    replies.Add(packets);
+                    break;
+                case (int)GameRequestType.QueryRedPacket:
+                case (int)GameRequestType.GetRedPacketReward:
+                    RedPacketDisplay packet = session.Account.RedPackets.Find(p => p.UniqueID.ToString() == Var(request, 1));
+                    if (packet == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.RedPacketNotFound));
+                        break;
+                    }
+                    if (request.Type == (int)GameRequestType.QueryRedPacket)
+                    {
+                        Message query = Reply(GameLogType.RedPacketQuery);
+                        query.Obj.Add(SerializationHelper.Serialize(packet));
+                        replies.Add(query);
+                        break;
+                    }
+                    if (!packet.HasOpened || packet.HasRewarded || packet.RemainNumber <= 0)
+                    {
+                        replies.Add(Fail(!packet.HasOpened ? GameExceptionType.RedPacketNotOpen : packet.HasRewarded ? GameExceptionType.RedPacketOverRewardTimes : GameExceptionType.RedPacketIsOver));
+                        break;
+                    }
+                    // An even share of what is left goes to the gamer.
+                    int share = packet.RemainValue / packet.RemainNumber;
+                    packet.RemainValue -= share;
+                    packet.RemainNumber--;
+                    packet.RewardNumber++;
+                    packet.RewardValue = share;
+                    packet.HasRewarded = true;
+                    packet.HistoryList.Add(new RedPacketHistory { GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, ValueType = GameValueType.RMB, Value = share });
+                    replies.Add(DepositGain(session.Account, DepositType.RedPacketReward, GameValueType.RMB, share, new List<Item>()));
+                    Message reward = Reply(GameLogType.RedPacketReward);
+                    reward.Obj.Add(SerializationHelper.Serialize(packet));
+                    reward.Obj.Add(SerializationHelper.Serialize(new RedPacketRewardHistory { UniqueID = Guid.NewGuid(), ValueType = GameValueType.RMB, Value = share, RewardTime = DateTime.Now, RedPacketID = packet.UniqueID }));
+                    replies.Add(reward);
                     break;
                 case (int)GameRequestType.GamerChangeSlogan:
                     session.Account.Slogan = Var(request, 1);

@@ -47,6 +47,6 @@ namespace Destiny.Game
         public bool HasExpired;
 
         [ProtoMember(13)]
-        public List<RedPacketHistory> HistoryList;
+        public List<RedPacketHistory> HistoryList = new List<RedPacketHistory>();
     }
 }
