@@ -30,6 +30,58 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
+    // (with the gamer's title in its guild).
+    [Fact]
+    public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
+    {
+        GameSession.Start();
+        var account = NewGamer("whisperer");
+        GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
+        account.Friends.Add(aria.GamerID);
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Whisperers", Icon = "1", Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        GameSession.EnterTown("whisperer");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        FriendItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
+            && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(item.HeadBtn.gameObject));
+        Assert.True(Player.RunUntil(() => window.SocialGamerDetailContent.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.SocialGamerDetailContent.ChatBtn.gameObject));
+        Chat chat = null;
+        Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<Chat>()) != null && chat.privateChat.gameObject.activeSelf
+            && chat.privateChat.currentChatWith.text == "Aria"));
+        // The guild window the chat opens in asks for the gamer's own member display.
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.MyGuildGamer != null));
+        chat.txtMsg.value = "Hello, Aria";
+        Assert.True(Player.PressWired(chat.BtnSend));
+        ChatDailog said = null;
+        Assert.True(Player.RunUntil(() => (said = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().FirstOrDefault(each => each.GetChatMsg().Content == "Hello, Aria")) != null));
+        Assert.Equal("会长", said.guildTitleLabel.text);
+        Assert.Contains(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), said => said.Content == "Hello, Aria");
+
+        // Hold to talk: a voice message let go of too soon is refused; one held long enough goes to the friend as a voice line.
+        GameObject talk = chat.privateChat.voiceBtn.gameObject;
+        UICamera.Notify(talk, "OnPress", true);
+        Assert.True(Player.RunUntil(() => ChatVoiceHelper.Recording));
+        UICamera.Notify(talk, "OnPress", false);
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("Msg_Voice_Too_Short"))));
+        UICamera.Notify(talk, "OnPress", true);
+        Assert.True(Player.RunUntil(() => ChatVoiceHelper.Recording));
+        DateTime held = DateTime.Now.AddSeconds(1.5);
+        Player.RunUntil(() => DateTime.Now > held);
+        UICamera.Notify(talk, "OnPress", false);
+        Assert.True(Player.RunUntil(() => chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().Any(each => each.GetChatMsg().Mode == ChatMode.OnlySound)));
+        Assert.Single(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), each => each.Mode == ChatMode.OnlySound && each.Time >= 1.2);
+        WindowManager.CloseWindow(WindowType.Association);
+        WindowManager.CloseWindow(WindowType.Social);
+    }
+
     // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()

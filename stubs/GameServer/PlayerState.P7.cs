@@ -24,6 +24,8 @@ namespace GameServer
         public List<Guid> FriendPointsSent = new List<Guid>();
         // The other players this gamer asked to be friends.
         public List<Guid> FriendApplications = new List<Guid>();
+        // This gamer's title in its guild.
+        public Title GuildTitle;
         public string Slogan = string.Empty;
         // The red packets this gamer may open, each as this gamer sees it.
         public List<RedPacketDisplay> RedPackets = new List<RedPacketDisplay>();

@@ -38,6 +38,35 @@ namespace GameServer
                     chat.Obj.Add(SerializationHelper.Serialize(said));
                     replies.Add(chat);
                     break;
+                case (int)GameRequestType.ChatToFriend:
+                    // The whisper comes back to its sender, filed under the gamer it went to.
+                    Message whisper = Reply(GameLogType.ChatWhisper);
+                    whisper.AddString(Var(request, 1));
+                    whisper.Obj.Add(SerializationHelper.Serialize(new ChatMessage {
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
+                        Avatar = session.Account.Avatar, Content = Var(request, 2), CreateTime = DateTime.Now,
+                        Mode = Var(request, 3) == bool.TrueString ? ChatMode.Emoji : ChatMode.Text }));
+                    replies.Add(whisper);
+                    break;
+                case (int)GameRequestType.ChatSendSoundMessage:
+                    // A voice message (its file on the voice service) said on a channel or whispered ("w:" and the gamer's id).
+                    ChatSoundMessage sound = SerializationHelper.Deserialize<ChatSoundMessage>(request.ObjectTable[1]);
+                    var spoken = new ChatMessage {
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
+                        Avatar = session.Account.Avatar, CreateTime = DateTime.Now, Mode = ChatMode.OnlySound, HasSound = true,
+                        SoundUniqueID = sound.SoundUniqueID, Time = sound.Time };
+                    Message soundSent = Reply(GameLogType.ChatSoundMessage);
+                    soundSent.AddDateTime(DateTime.Now);
+                    soundSent.Obj.Add(SerializationHelper.Serialize(sound));
+                    replies.Add(soundSent);
+                    bool whispered = Var(request, 1).StartsWith("w:");
+                    if (Var(request, 1) == GlobalVar.ChannelWorld)
+                        lock (State.WorldChat) State.WorldChat.Add(spoken);
+                    Message heard = Reply(whispered ? GameLogType.ChatWhisper : GameLogType.ChatMessage);
+                    heard.AddString(whispered ? Var(request, 1).Substring(2) : Var(request, 1));
+                    heard.Obj.Add(SerializationHelper.Serialize(spoken));
+                    replies.Add(heard);
+                    break;
                 case (int)GameRequestType.SocialFriendQuery:
                     Message friends = Reply(GameLogType.SocialFriendListQuery);
                     friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.Friends.Contains(g.GamerID)).Select(SocialGamer).ToList()));
@@ -84,6 +113,7 @@ namespace GameServer
                     var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
                     lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
                     session.Account.GuildData = new GamerGuildData { GuildID = guild.GuildID };
+                    session.Account.GuildTitle = Title.Leader;
                     Message created = Reply(GameLogType.GuildCreate);
                     created.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
                     created.Obj.Add(SerializationHelper.Serialize(guild));
@@ -113,6 +143,7 @@ namespace GameServer
                     }
                     joined.MemberNumber++;
                     session.Account.GuildData = new GamerGuildData { GuildID = joined.GuildID };
+                    session.Account.GuildTitle = Title.Normal;
                     Message member = Reply(GameLogType.GamerGuildDataUpdate);
                     member.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
                     replies.Add(member);
@@ -164,6 +195,15 @@ namespace GameServer
                     reward.Obj.Add(SerializationHelper.Serialize(packet));
                     reward.Obj.Add(SerializationHelper.Serialize(new RedPacketRewardHistory { UniqueID = Guid.NewGuid(), ValueType = GameValueType.RMB, Value = share, RewardTime = DateTime.Now, RedPacketID = packet.UniqueID }));
                     replies.Add(reward);
+                    break;
+                case (int)GameRequestType.GuildQueryGamerDisplay:
+                    // The members of the guild among the gamers asked for, by their ids joined with ";".
+                    List<Account> members;
+                    lock (State.Accounts) members = State.Accounts.FindAll(a => a.GuildData.GuildID.ToString() == Var(request, 1) && Var(request, 2).Split(';').Contains(a.GamerID));
+                    Message memberDisplays = Reply(GameLogType.GuildGamerDisplayQuery);
+                    memberDisplays.Obj.Add(SerializationHelper.Serialize(members.Select(a => new GuildGamerDisplay {
+                        GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Avatar = a.Avatar.ToString(), Level = a.Level, GuildID = a.GuildData.GuildID, Title = a.GuildTitle }).ToList()));
+                    replies.Add(memberDisplays);
                     break;
                 case (int)GameRequestType.GamerChangeSlogan:
                     session.Account.Slogan = Var(request, 1);
