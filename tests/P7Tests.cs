@@ -269,6 +269,39 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.RedPacket);
     }
 
+    // J49: a copy's detail opens its comments, where the gamer likes another's comment and writes its own.
+    [Fact]
+    public void ACopysCommentsAreLikedAndWritten()
+    {
+        GameSession.Start();
+        var account = NewGamer("commenter");
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 1 });
+        var aria = new Comment { UniqueID = Guid.NewGuid(), Type = CommentType.Copy, SourceID = 101, CreateGamerID = Guid.NewGuid(), CreateGamerName = "Aria",
+            CreateTime = DateTime.Now, Content = "Mind the goblins", Up = 2 };
+        lock (GameSession.Server.State.Comments) GameSession.Server.State.Comments.Add(aria);
+        FightWindow hub = P9aTests.OpenFightHub("commenter");
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
+        CopyDetailContent detail = null;
+        Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<CopyDetailContent>()) != null));
+        Assert.True(Player.PressWired(detail.btnComment.gameObject));
+
+        CommentItem item = null;
+        Assert.True(Player.RunUntil(() => (item = detail.CommentList.tableOuter.GetComponentsInChildren<CommentItem>().FirstOrDefault(each => each.txtGamer.text == "Aria")) != null));
+        Assert.Equal("Mind the goblins", item.txtComment.text);
+        Assert.Equal("2", item.txtCommentNum.text);
+        Assert.True(Player.PressWired(item.btnUp.gameObject));
+        Assert.True(Player.RunUntil(() => item.txtCommentNum.text == "3"));
+        Assert.Equal(new[] { aria.UniqueID }, account.CommentData.UpCommentList);
+
+        detail.CommentList.inputComment.value = "Easy with three heroes";
+        Assert.True(Player.PressWired(detail.CommentList.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => detail.CommentList.tableOuter.GetComponentsInChildren<CommentItem>().Any(each => each.txtComment.text == "Easy with three heroes")));
+        Assert.Equal("commenter", GameSession.Server.State.Comments.Find(each => each.Content == "Easy with three heroes").CreateGamerName);
+        WindowManager.CloseAllWindow();
+    }
+
     static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));

@@ -13,6 +13,8 @@ namespace GameServer
         // What was said on the world channel, oldest first.
         public List<ChatMessage> WorldChat = new List<ChatMessage>();
         public List<GuildDetailDisplay> Guilds = new List<GuildDetailDisplay>();
+        // The comments on heroes, gods, stones and copies.
+        public List<Comment> Comments = new List<Comment>();
     }
 
     public partial class Account
@@ -27,6 +29,8 @@ namespace GameServer
         // This gamer's title in its guild.
         public Title GuildTitle;
         public string Slogan = string.Empty;
+        // The comments this gamer liked and disliked.
+        public GamerCommentData CommentData = new GamerCommentData();
         // The red packets this gamer may open, each as this gamer sees it.
         public List<RedPacketDisplay> RedPackets = new List<RedPacketDisplay>();
     }

@@ -205,6 +205,76 @@ namespace GameServer
                         GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Avatar = a.Avatar.ToString(), Level = a.Level, GuildID = a.GuildData.GuildID, Title = a.GuildTitle }).ToList()));
                     replies.Add(memberDisplays);
                     break;
+                case (int)GameRequestType.QueryComment:
+                    // The comments on a subject: on the first tab the most liked first, on the other the newest first.
+                    CommentType commented = (CommentType)int.Parse(Var(request, 1));
+                    int subject = int.Parse(Var(request, 2));
+                    List<Comment> comments;
+                    lock (State.Comments) comments = State.Comments.FindAll(c => c.Type == commented && c.SourceID == subject);
+                    comments = (Var(request, 3) == "0" ? comments.OrderByDescending(c => c.Up) : comments.OrderByDescending(c => c.CreateTime)).ToList();
+                    Message commentList = Reply(GameLogType.CommentListQuery);
+                    commentList.Obj.Add(SerializationHelper.Serialize(comments));
+                    commentList.AddInt(0);
+                    commentList.AddInt(subject);
+                    commentList.AddInt(int.Parse(Var(request, 4)));
+                    replies.Add(commentList);
+                    break;
+                case (int)GameRequestType.SubmitComment:
+                    // The gamer's comment on a subject replaces its earlier one.
+                    var comment = new Comment { UniqueID = Guid.NewGuid(), Type = Enum.Parse<CommentType>(Var(request, 1)), SourceID = int.Parse(Var(request, 2)),
+                        CreateGamerID = Guid.Parse(session.Account.GamerID), CreateGamerName = session.Account.GamerName, CreateTime = DateTime.Now, Content = Var(request, 3) };
+                    lock (State.Comments)
+                    {
+                        State.Comments.RemoveAll(c => c.CreateGamerID == comment.CreateGamerID && c.Type == comment.Type && c.SourceID == comment.SourceID);
+                        State.Comments.Add(comment);
+                    }
+                    Message submitted = Reply(GameLogType.CommentSubmit);
+                    submitted.Obj.Add(SerializationHelper.Serialize(comment));
+                    replies.Add(submitted);
+                    break;
+                case (int)GameRequestType.QueryCommentNumber:
+                    Message commentNumber = Reply(GameLogType.CommentNumberQuery);
+                    commentNumber.AddInt(int.Parse(Var(request, 1)));
+                    commentNumber.AddInt(int.Parse(Var(request, 2)));
+                    lock (State.Comments) commentNumber.AddInt(State.Comments.Count(c => (int)c.Type == int.Parse(Var(request, 1)) && c.SourceID == int.Parse(Var(request, 2))));
+                    replies.Add(commentNumber);
+                    break;
+                case (int)GameRequestType.UpComment:
+                case (int)GameRequestType.DownComment:
+                    Comment voted;
+                    lock (State.Comments) voted = State.Comments.Find(c => c.UniqueID.ToString() == Var(request, 1));
+                    if (voted == null)
+                        break;
+                    // A like given again is taken back, one given to a disliked comment turns the dislike; a dislike stands once given.
+                    bool up = request.Type == (int)GameRequestType.UpComment;
+                    Guid votedID = voted.UniqueID;
+                    bool hadUp = session.Account.CommentData.UpCommentList.Contains(votedID), hadDown = session.Account.CommentData.DownCommentList.Contains(votedID);
+                    if (up && hadUp)
+                        voted.Up--;
+                    else if (up || !hadDown)
+                    {
+                        voted.Up += up ? 1 : hadUp ? -1 : 0;
+                        voted.Down += up ? (hadDown ? -1 : 0) : 1;
+                    }
+                    session.Account.CommentData.UpCommentList.Remove(votedID);
+                    session.Account.CommentData.DownCommentList.Remove(votedID);
+                    if (up && !hadUp)
+                        session.Account.CommentData.UpCommentList.Add(votedID);
+                    if (!up)
+                        session.Account.CommentData.DownCommentList.Add(votedID);
+                    Message vote = Reply(up ? GameLogType.CommentUp : GameLogType.CommentDown);
+                    vote.AddString(Var(request, 1));
+                    vote.AddInt(voted.Up);
+                    vote.AddInt(voted.Down);
+                    vote.AddBool(up ? hadDown : hadUp);
+                    vote.AddBool(up ? hadUp : hadDown);
+                    replies.Add(vote);
+                    break;
+                case (int)GameRequestType.QueryMyCommentData:
+                    Message myComments = Reply(GameLogType.CommentMyDataQuery);
+                    myComments.Obj.Add(SerializationHelper.Serialize(session.Account.CommentData));
+                    replies.Add(myComments);
+                    break;
                 case (int)GameRequestType.GamerChangeSlogan:
                     session.Account.Slogan = Var(request, 1);
                     Message slogan = Reply(GameLogType.GamerSloganChange);
