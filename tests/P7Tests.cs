@@ -302,6 +302,37 @@ public class P7Tests
         WindowManager.CloseAllWindow();
     }
 
+    // J48: the guild window's hero lending shows a slot for each role; the gamer lends its archer in the attack slot.
+    [Fact]
+    public void TheGuildWindowLendsAHeroForOthersToHire()
+    {
+        GameSession.Start();
+        var account = NewGamer("lender");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        GameSession.EnterTown("lender");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.btnHire.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnHire.gameObject));
+        LendHeroItem striker = null;
+        Assert.True(Player.RunUntil(() => (striker = window.LendHeroCtx.listLendItem.Find(each => each.gameObject.activeSelf && each.txtName.text == "Striker")) != null));
+        Assert.True(Player.PressWired(striker.btnAdd.gameObject));
+        LendHeroChooseContent choose = null;
+        HireHeroContentItem archer = null;
+        Assert.True(Player.RunUntil(() => (choose = Object.FindObjectOfType<LendHeroChooseContent>()) != null
+            && (archer = choose.listHeroItems.Find(each => each.gameObject.activeSelf)) != null));
+        // Only the heroes of the slot's role are offered.
+        Assert.Equal(new[] { 2 }, choose.listHeroItems.FindAll(each => each.gameObject.activeSelf).Select(each => each.HeroID));
+        Assert.True(Player.PressWired(archer.gameObject));
+        Assert.True(Player.PressWired(choose.btnLend.gameObject));
+        // The slots are shown again, the filled one first.
+        Assert.True(Player.RunUntil(() => window.LendHeroCtx.listLendItem[0].txtName.text == "Archer"));
+        Assert.Equal(BasicRoleType.Attack, Assert.Single(account.ShadowHeroes).RoleType);
+        Assert.Equal(2, account.ShadowHeroes[0].Hero.HeroID);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
     static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));

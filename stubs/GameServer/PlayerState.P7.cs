@@ -13,6 +13,8 @@ namespace GameServer
         // What was said on the world channel, oldest first.
         public List<ChatMessage> WorldChat = new List<ChatMessage>();
         public List<GuildDetailDisplay> Guilds = new List<GuildDetailDisplay>();
+        // The basic roles (BasicRoleSource) whose heroes a gamer may lend.
+        public List<int> LendableBasicRoles = new List<int> { 1, 2 };
         // The comments on heroes, gods, stones and copies.
         public List<Comment> Comments = new List<Comment>();
     }
@@ -29,6 +31,9 @@ namespace GameServer
         // This gamer's title in its guild.
         public Title GuildTitle;
         public string Slogan = string.Empty;
+        // The heroes this gamer lent out for others to hire, and its hire data.
+        public List<ShadowHero> ShadowHeroes = new List<ShadowHero>();
+        public GamerShadowHeroData ShadowHeroData = new GamerShadowHeroData();
         // The comments this gamer liked and disliked.
         public GamerCommentData CommentData = new GamerCommentData();
         // The red packets this gamer may open, each as this gamer sees it.

@@ -275,6 +275,28 @@ namespace GameServer
                     myComments.Obj.Add(SerializationHelper.Serialize(session.Account.CommentData));
                     replies.Add(myComments);
                     break;
+                case (int)GameRequestType.QueryMyShadowHero:
+                    // The basic roles whose heroes may be lent, the gamer's hire data, its lent heroes, none in hire.
+                    Message shadows = Reply(GameLogType.ShadowHeroQuery);
+                    shadows.Obj.Add(SerializationHelper.Serialize(State.LendableBasicRoles));
+                    shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData));
+                    shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroes));
+                    shadows.Obj.Add(SerializationHelper.Serialize(new List<ShadowHero>()));
+                    replies.Add(shadows);
+                    break;
+                case (int)GameRequestType.SetMyShadowHero:
+                    // The gamer's hero lent in the slot of its role type.
+                    Hero lent = session.Account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 2));
+                    if (lent == null)
+                        break;
+                    var shadow = new ShadowHero { Hero = lent, RoleType = (BasicRoleType)int.Parse(Var(request, 1)) };
+                    session.Account.ShadowHeroes.Add(shadow);
+                    session.Account.ShadowHeroData.HasSetList.Add(new ShadowHeroSetData());
+                    Message set = Reply(GameLogType.ShadowHeroSet);
+                    set.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HasSetList));
+                    set.Obj.Add(SerializationHelper.Serialize(shadow));
+                    replies.Add(set);
+                    break;
                 case (int)GameRequestType.GamerChangeSlogan:
                     session.Account.Slogan = Var(request, 1);
                     Message slogan = Reply(GameLogType.GamerSloganChange);
