@@ -78,6 +78,10 @@ public class P7Tests
         UICamera.Notify(talk, "OnPress", false);
         Assert.True(Player.RunUntil(() => chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().Any(each => each.GetChatMsg().Mode == ChatMode.OnlySound)));
         Assert.Single(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), each => each.Mode == ChatMode.OnlySound && each.Time >= 1.2);
+        // A tap on the voice line plays it.
+        ChatDailog voice = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().First(each => each.GetChatMsg().Mode == ChatMode.OnlySound);
+        Assert.True(Player.PressWired(voice.voiceBar.gameObject));
+        Assert.True(ChatCache.Instance.IsSoundPlayed(voice.GetChatMsg().SoundUniqueID));
         WindowManager.CloseWindow(WindowType.Association);
         WindowManager.CloseWindow(WindowType.Social);
     }
@@ -231,6 +235,12 @@ public class P7Tests
         GuildListItem item = null;
         Assert.True(Player.RunUntil(() => (item = Object.FindObjectOfType<GuildCreateContent>().GuildList.ListTab.listItems.Find(each => each.GuildID == open.GuildID)) != null));
         Assert.Equal("Open Door", item.txtName.text);
+        // The search tab finds it by a word of its name; there it is joined.
+        GuildContent guilds = Object.FindObjectOfType<GuildCreateContent>().GuildList;
+        Assert.True(Player.PressWired(guilds.BtnSearchTab));
+        guilds.SearchTab.txtSearch.value = "Door";
+        Assert.True(Player.PressWired(guilds.SearchTab.BtnSearch));
+        Assert.True(Player.RunUntil(() => (item = guilds.SearchTab.transItemOuter.GetComponentsInChildren<GuildListItem>().FirstOrDefault(each => each.GuildID == open.GuildID)) != null));
         Assert.Equal(Vector3.one, item.BtnJoin.transform.localScale);
         Assert.True(Player.PressWired(item.BtnJoin));
         // Its detail, asked for once the gamer is in, shows the guild's level.
