@@ -343,6 +343,31 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
+    [Fact]
+    public void TheFollowersButtonShowsItAndItTalks()
+    {
+        GameSession.Start();
+        var account = NewGamer("followed");
+        account.FollowerData.FollowerList.Add(1);
+        GameSession.EnterTown("followed");
+        // The followers are asked for with the town's later queries, which the first login of a run leaves out.
+        if (!LocalCache.HasQueryData)
+        {
+            GameSession.LogOut();
+            GameSession.EnterTown("followed");
+        }
+
+        GamerInfoContent hud = WindowManager.GamerInfoContent;
+        Assert.True(Player.RunUntil(() => hud.btnFollow.gameObject.activeSelf && hud.btnFollow.Text == "Pip"));
+        // A tap closes an open bubble (the placeholder HUD shows its own from the start); the next has the follower talk,
+        // its line written out a letter at a time in the bubble's colour.
+        Assert.True(Player.PressWired(hud.btnFollow.gameObject));
+        Assert.False(hud.bubbleObj.gameObject.activeSelf);
+        Player.Press(hud.btnFollow);
+        Assert.True(Player.RunUntil(() => hud.txtBubble.text.Contains("Onward, to the tower!")));
+    }
+
     static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));

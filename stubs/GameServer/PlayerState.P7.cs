@@ -34,6 +34,8 @@ namespace GameServer
         // The heroes this gamer lent out for others to hire, and its hire data.
         public List<ShadowHero> ShadowHeroes = new List<ShadowHero>();
         public GamerShadowHeroData ShadowHeroData = new GamerShadowHeroData();
+        // The followers (FollowerSource) going with this gamer.
+        public GamerFollowerData FollowerData = new GamerFollowerData();
         // The comments this gamer liked and disliked.
         public GamerCommentData CommentData = new GamerCommentData();
         // The red packets this gamer may open, each as this gamer sees it.

@@ -297,6 +297,13 @@ namespace GameServer
                     set.Obj.Add(SerializationHelper.Serialize(shadow));
                     replies.Add(set);
                     break;
+                case (int)GameRequestType.QueryFollower:
+                    // The gamer's followers, and the followers the server offers.
+                    Message followers = Reply(GameLogType.FollowerQuery);
+                    followers.Obj.Add(SerializationHelper.Serialize(session.Account.FollowerData));
+                    followers.Obj.Add(SerializationHelper.Serialize(session.Account.FollowerData.FollowerList));
+                    replies.Add(followers);
+                    break;
                 case (int)GameRequestType.GamerChangeSlogan:
                     session.Account.Slogan = Var(request, 1);
                     Message slogan = Reply(GameLogType.GamerSloganChange);
