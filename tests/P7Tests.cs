@@ -30,6 +30,62 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
+    // (with the gamer's title in its guild).
+    [Fact]
+    public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
+    {
+        GameSession.Start();
+        var account = NewGamer("whisperer");
+        GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
+        account.Friends.Add(aria.GamerID);
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Whisperers", Icon = "1", Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        GameSession.EnterTown("whisperer");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        FriendItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
+            && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(item.HeadBtn.gameObject));
+        Assert.True(Player.RunUntil(() => window.SocialGamerDetailContent.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.SocialGamerDetailContent.ChatBtn.gameObject));
+        Chat chat = null;
+        Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<Chat>()) != null && chat.privateChat.gameObject.activeSelf
+            && chat.privateChat.currentChatWith.text == "Aria"));
+        // The guild window the chat opens in asks for the gamer's own member display.
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.MyGuildGamer != null));
+        chat.txtMsg.value = "Hello, Aria";
+        Assert.True(Player.PressWired(chat.BtnSend));
+        ChatDailog said = null;
+        Assert.True(Player.RunUntil(() => (said = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().FirstOrDefault(each => each.GetChatMsg().Content == "Hello, Aria")) != null));
+        Assert.Equal("会长", said.guildTitleLabel.text);
+        Assert.Contains(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), said => said.Content == "Hello, Aria");
+
+        // Hold to talk: a voice message let go of too soon is refused; one held long enough goes to the friend as a voice line.
+        GameObject talk = chat.privateChat.voiceBtn.gameObject;
+        UICamera.Notify(talk, "OnPress", true);
+        Assert.True(Player.RunUntil(() => ChatVoiceHelper.Recording));
+        UICamera.Notify(talk, "OnPress", false);
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("Msg_Voice_Too_Short"))));
+        UICamera.Notify(talk, "OnPress", true);
+        Assert.True(Player.RunUntil(() => ChatVoiceHelper.Recording));
+        DateTime held = DateTime.Now.AddSeconds(1.5);
+        Player.RunUntil(() => DateTime.Now > held);
+        UICamera.Notify(talk, "OnPress", false);
+        Assert.True(Player.RunUntil(() => chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().Any(each => each.GetChatMsg().Mode == ChatMode.OnlySound)));
+        Assert.Single(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), each => each.Mode == ChatMode.OnlySound && each.Time >= 1.2);
+        // A tap on the voice line plays it.
+        ChatDailog voice = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().First(each => each.GetChatMsg().Mode == ChatMode.OnlySound);
+        Assert.True(Player.PressWired(voice.voiceBar.gameObject));
+        Assert.True(ChatCache.Instance.IsSoundPlayed(voice.GetChatMsg().SoundUniqueID));
+        WindowManager.CloseWindow(WindowType.Association);
+        WindowManager.CloseWindow(WindowType.Social);
+    }
+
     // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
@@ -154,8 +210,162 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.HasGuild && window.objGuild.activeSelf));
         Assert.Equal("1", window.txtGuildLevel.text);
         GuildDetailDisplay guild = GameSession.Server.State.Guilds.Find(each => each.GuildName == "Founders");
-        Assert.Equal(guild.GuildID, account.GuildID);
+        Assert.Equal(guild.GuildID, account.GuildData.GuildID);
         WindowManager.CloseWindow(WindowType.Association);
+        // The next login brings the guild back.
+        GameSession.LogOut();
+        GameSession.EnterTown("founder");
+        Assert.Equal(guild.GuildID, LocalCache.Gamer.GuildData.GuildID);
+    }
+
+    // J43: a gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.
+    [Fact]
+    public void AGamerWithoutAGuildJoinsOneFromTheList()
+    {
+        GameSession.Start();
+        var account = NewGamer("joiner");
+        var open = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Open Door", Icon = "2", Level = 3, MemberNumber = 4, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(open);
+        GameSession.EnterTown("joiner");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.btnGuild.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnGuild.gameObject));
+        GuildListItem item = null;
+        Assert.True(Player.RunUntil(() => (item = Object.FindObjectOfType<GuildCreateContent>().GuildList.ListTab.listItems.Find(each => each.GuildID == open.GuildID)) != null));
+        Assert.Equal("Open Door", item.txtName.text);
+        // The search tab finds it by a word of its name; there it is joined.
+        GuildContent guilds = Object.FindObjectOfType<GuildCreateContent>().GuildList;
+        Assert.True(Player.PressWired(guilds.BtnSearchTab));
+        guilds.SearchTab.txtSearch.value = "Door";
+        Assert.True(Player.PressWired(guilds.SearchTab.BtnSearch));
+        Assert.True(Player.RunUntil(() => (item = guilds.SearchTab.transItemOuter.GetComponentsInChildren<GuildListItem>().FirstOrDefault(each => each.GuildID == open.GuildID)) != null));
+        Assert.Equal(Vector3.one, item.BtnJoin.transform.localScale);
+        Assert.True(Player.PressWired(item.BtnJoin));
+        // Its detail, asked for once the gamer is in, shows the guild's level.
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.HasGuild && window.objGuild.activeSelf && window.txtGuildLevel.text == "3"));
+        Assert.Equal(open.GuildID, account.GuildData.GuildID);
+        Assert.Equal(5, open.MemberNumber);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J45: a red packet on the server shows its button in the HUD's activity column; its window opens it for the gamer's share.
+    [Fact]
+    public void TheRedPacketButtonOpensThePacketForTheGamersShare()
+    {
+        GameSession.Start();
+        var account = NewGamer("packetopener");
+        var packet = new RedPacketDisplay { UniqueID = Guid.NewGuid(), Text = "Lucky day", StartTime = DateTime.Now.AddHours(-1), EndTime = DateTime.Now.AddHours(1),
+            LimitNumber = 10, RemainNumber = 10, RemainValue = 1000, HasOpened = true };
+        account.RedPackets.Add(packet);
+        GameSession.EnterTown("packetopener");
+        int diamonds = account.RMB;
+
+        ButtonBase button = WindowManager.GamerInfoContent.leftBtnContent.btnRedPacket;
+        Assert.True(Player.RunUntil(() => button.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(button.gameObject));
+        RedPacketWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RedPacketWindow>()) != null && window.txtTitle.text == "Lucky day"));
+        Assert.True(Player.PressWired(window.btnOpen.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialActivityData.RedPacketHistoryList.Exists(each => each.RedPacketID == packet.UniqueID)));
+        Assert.True(Player.RunUntil(() => window.txtCurRmb.text == Destiny.Framework.MathHelper.ToDigital(900)));
+        Assert.Equal(diamonds + 100, account.RMB);
+        Assert.Equal(diamonds + 100, LocalCache.Gamer.RMB);
+        // A packet gives the gamer one share only.
+        Player.Press(window.btnOpen);
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("GameExceptionType_RedPacketOverRewardTimes"))));
+        Assert.Equal(900, packet.RemainValue);
+        WindowManager.CloseWindow(WindowType.RedPacket);
+    }
+
+    // J49: a copy's detail opens its comments, where the gamer likes another's comment and writes its own.
+    [Fact]
+    public void ACopysCommentsAreLikedAndWritten()
+    {
+        GameSession.Start();
+        var account = NewGamer("commenter");
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 1 });
+        var aria = new Comment { UniqueID = Guid.NewGuid(), Type = CommentType.Copy, SourceID = 101, CreateGamerID = Guid.NewGuid(), CreateGamerName = "Aria",
+            CreateTime = DateTime.Now, Content = "Mind the goblins", Up = 2 };
+        lock (GameSession.Server.State.Comments) GameSession.Server.State.Comments.Add(aria);
+        FightWindow hub = P9aTests.OpenFightHub("commenter");
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
+        CopyDetailContent detail = null;
+        Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<CopyDetailContent>()) != null));
+        Assert.True(Player.PressWired(detail.btnComment.gameObject));
+
+        CommentItem item = null;
+        Assert.True(Player.RunUntil(() => (item = detail.CommentList.tableOuter.GetComponentsInChildren<CommentItem>().FirstOrDefault(each => each.txtGamer.text == "Aria")) != null));
+        Assert.Equal("Mind the goblins", item.txtComment.text);
+        Assert.Equal("2", item.txtCommentNum.text);
+        Assert.True(Player.PressWired(item.btnUp.gameObject));
+        Assert.True(Player.RunUntil(() => item.txtCommentNum.text == "3"));
+        Assert.Equal(new[] { aria.UniqueID }, account.CommentData.UpCommentList);
+
+        detail.CommentList.inputComment.value = "Easy with three heroes";
+        Assert.True(Player.PressWired(detail.CommentList.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => detail.CommentList.tableOuter.GetComponentsInChildren<CommentItem>().Any(each => each.txtComment.text == "Easy with three heroes")));
+        Assert.Equal("commenter", GameSession.Server.State.Comments.Find(each => each.Content == "Easy with three heroes").CreateGamerName);
+        WindowManager.CloseAllWindow();
+    }
+
+    // J48: the guild window's hero lending shows a slot for each role; the gamer lends its archer in the attack slot.
+    [Fact]
+    public void TheGuildWindowLendsAHeroForOthersToHire()
+    {
+        GameSession.Start();
+        var account = NewGamer("lender");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        GameSession.EnterTown("lender");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.btnHire.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnHire.gameObject));
+        LendHeroItem striker = null;
+        Assert.True(Player.RunUntil(() => (striker = window.LendHeroCtx.listLendItem.Find(each => each.gameObject.activeSelf && each.txtName.text == "Striker")) != null));
+        Assert.True(Player.PressWired(striker.btnAdd.gameObject));
+        LendHeroChooseContent choose = null;
+        HireHeroContentItem archer = null;
+        Assert.True(Player.RunUntil(() => (choose = Object.FindObjectOfType<LendHeroChooseContent>()) != null
+            && (archer = choose.listHeroItems.Find(each => each.gameObject.activeSelf)) != null));
+        // Only the heroes of the slot's role are offered.
+        Assert.Equal(new[] { 2 }, choose.listHeroItems.FindAll(each => each.gameObject.activeSelf).Select(each => each.HeroID));
+        Assert.True(Player.PressWired(archer.gameObject));
+        Assert.True(Player.PressWired(choose.btnLend.gameObject));
+        // The slots are shown again, the filled one first.
+        Assert.True(Player.RunUntil(() => window.LendHeroCtx.listLendItem[0].txtName.text == "Archer"));
+        Assert.Equal(BasicRoleType.Attack, Assert.Single(account.ShadowHeroes).RoleType);
+        Assert.Equal(2, account.ShadowHeroes[0].Hero.HeroID);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
+    [Fact]
+    public void TheFollowersButtonShowsItAndItTalks()
+    {
+        GameSession.Start();
+        var account = NewGamer("followed");
+        account.FollowerData.FollowerList.Add(1);
+        GameSession.EnterTown("followed");
+        // The followers are asked for with the town's later queries, which the first login of a run leaves out.
+        if (!LocalCache.HasQueryData)
+        {
+            GameSession.LogOut();
+            GameSession.EnterTown("followed");
+        }
+
+        GamerInfoContent hud = WindowManager.GamerInfoContent;
+        Assert.True(Player.RunUntil(() => hud.btnFollow.gameObject.activeSelf && hud.btnFollow.Text == "Pip"));
+        // A tap closes an open bubble (the placeholder HUD shows its own from the start); the next has the follower talk,
+        // its line written out a letter at a time in the bubble's colour.
+        Assert.True(Player.PressWired(hud.btnFollow.gameObject));
+        Assert.False(hud.bubbleObj.gameObject.activeSelf);
+        Player.Press(hud.btnFollow);
+        Assert.True(Player.RunUntil(() => hud.txtBubble.text.Contains("Onward, to the tower!")));
     }
 
     static bool Shown(string message)

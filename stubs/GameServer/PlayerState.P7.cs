@@ -13,6 +13,10 @@ namespace GameServer
         // What was said on the world channel, oldest first.
         public List<ChatMessage> WorldChat = new List<ChatMessage>();
         public List<GuildDetailDisplay> Guilds = new List<GuildDetailDisplay>();
+        // The basic roles (BasicRoleSource) whose heroes a gamer may lend.
+        public List<int> LendableBasicRoles = new List<int> { 1, 2 };
+        // The comments on heroes, gods, stones and copies.
+        public List<Comment> Comments = new List<Comment>();
     }
 
     public partial class Account
@@ -24,9 +28,18 @@ namespace GameServer
         public List<Guid> FriendPointsSent = new List<Guid>();
         // The other players this gamer asked to be friends.
         public List<Guid> FriendApplications = new List<Guid>();
-        // The guild this gamer is in (empty for none).
-        public Guid GuildID;
+        // This gamer's title in its guild.
+        public Title GuildTitle;
         public string Slogan = string.Empty;
+        // The heroes this gamer lent out for others to hire, and its hire data.
+        public List<ShadowHero> ShadowHeroes = new List<ShadowHero>();
+        public GamerShadowHeroData ShadowHeroData = new GamerShadowHeroData();
+        // The followers (FollowerSource) going with this gamer.
+        public GamerFollowerData FollowerData = new GamerFollowerData();
+        // The comments this gamer liked and disliked.
+        public GamerCommentData CommentData = new GamerCommentData();
+        // The red packets this gamer may open, each as this gamer sees it.
+        public List<RedPacketDisplay> RedPackets = new List<RedPacketDisplay>();
     }
 
     // Another player as the social screens show it.

@@ -38,6 +38,35 @@ namespace GameServer
                     chat.Obj.Add(SerializationHelper.Serialize(said));
                     replies.Add(chat);
                     break;
+                case (int)GameRequestType.ChatToFriend:
+                    // The whisper comes back to its sender, filed under the gamer it went to.
+                    Message whisper = Reply(GameLogType.ChatWhisper);
+                    whisper.AddString(Var(request, 1));
+                    whisper.Obj.Add(SerializationHelper.Serialize(new ChatMessage {
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
+                        Avatar = session.Account.Avatar, Content = Var(request, 2), CreateTime = DateTime.Now,
+                        Mode = Var(request, 3) == bool.TrueString ? ChatMode.Emoji : ChatMode.Text }));
+                    replies.Add(whisper);
+                    break;
+                case (int)GameRequestType.ChatSendSoundMessage:
+                    // A voice message (its file on the voice service) said on a channel or whispered ("w:" and the gamer's id).
+                    ChatSoundMessage sound = SerializationHelper.Deserialize<ChatSoundMessage>(request.ObjectTable[1]);
+                    var spoken = new ChatMessage {
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
+                        Avatar = session.Account.Avatar, CreateTime = DateTime.Now, Mode = ChatMode.OnlySound, HasSound = true,
+                        SoundUniqueID = sound.SoundUniqueID, Time = sound.Time };
+                    Message soundSent = Reply(GameLogType.ChatSoundMessage);
+                    soundSent.AddDateTime(DateTime.Now);
+                    soundSent.Obj.Add(SerializationHelper.Serialize(sound));
+                    replies.Add(soundSent);
+                    bool whispered = Var(request, 1).StartsWith("w:");
+                    if (Var(request, 1) == GlobalVar.ChannelWorld)
+                        lock (State.WorldChat) State.WorldChat.Add(spoken);
+                    Message heard = Reply(whispered ? GameLogType.ChatWhisper : GameLogType.ChatMessage);
+                    heard.AddString(whispered ? Var(request, 1).Substring(2) : Var(request, 1));
+                    heard.Obj.Add(SerializationHelper.Serialize(spoken));
+                    replies.Add(heard);
+                    break;
                 case (int)GameRequestType.SocialFriendQuery:
                     Message friends = Reply(GameLogType.SocialFriendListQuery);
                     friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.Friends.Contains(g.GamerID)).Select(SocialGamer).ToList()));
@@ -83,11 +112,41 @@ namespace GameServer
                     // The founder's new guild, at level 1 with the founder as its one member.
                     var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
                     lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
-                    session.Account.GuildID = guild.GuildID;
+                    session.Account.GuildData = new GamerGuildData { GuildID = guild.GuildID };
+                    session.Account.GuildTitle = Title.Leader;
                     Message created = Reply(GameLogType.GuildCreate);
-                    created.Obj.Add(SerializationHelper.Serialize(new GamerGuildData { GuildID = guild.GuildID }));
+                    created.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
                     created.Obj.Add(SerializationHelper.Serialize(guild));
                     replies.Add(created);
+                    break;
+                case (int)GameRequestType.GuildQueryList:
+                    // A page of ten guilds from the last index, those whose name holds the keyword.
+                    Message guildList = Reply(GameLogType.GuildListQuery);
+                    lock (State.Guilds)
+                        guildList.Obj.Add(SerializationHelper.Serialize(State.Guilds.FindAll(g => g.GuildName.Contains(Var(request, 1))).Skip(int.Parse(Var(request, 2))).Take(10)
+                            .Select(g => new GuildDisplay { GuildID = g.GuildID, GuildName = g.GuildName, Icon = int.TryParse(g.Icon, out int icon) ? icon : 1, Level = g.Level,
+                                MemberNumber = g.MemberNumber, MaxMemberNumber = g.MaxMemberNumber, Announcement = g.Announcement, ApplyStatus = g.ApplyStatus }).ToList()));
+                    replies.Add(guildList);
+                    break;
+                case (int)GameRequestType.GuildJoin:
+                    // A guild open to all takes the gamer in at once; any other is only asked.
+                    GuildDetailDisplay joined;
+                    lock (State.Guilds) joined = State.Guilds.Find(g => g.GuildID.ToString() == Var(request, 1));
+                    if (joined == null || session.Account.GuildData.HasGuild)
+                        break;
+                    if (joined.ApplyStatus != GuildApplyStatus.DirectlyJoin)
+                    {
+                        Message asked = Reply(GameLogType.GuildJoinRequest);
+                        asked.AddString(Var(request, 1));
+                        replies.Add(asked);
+                        break;
+                    }
+                    joined.MemberNumber++;
+                    session.Account.GuildData = new GamerGuildData { GuildID = joined.GuildID };
+                    session.Account.GuildTitle = Title.Normal;
+                    Message member = Reply(GameLogType.GamerGuildDataUpdate);
+                    member.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
+                    replies.Add(member);
                     break;
                 case (int)GameRequestType.GuildQuery:
                     GuildDetailDisplay queried;
@@ -97,6 +156,153 @@ namespace GameServer
                     Message detail = Reply(GameLogType.GuildQuery);
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
+                    break;
+                case (int)GameRequestType.QueryRedPacketList:
+                    Message packets = Reply(GameLogType.RedPacketListQuery);
+                    packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));
+                    replies.Add(packets);
+                    break;
+                case (int)GameRequestType.QueryRedPacket:
+                case (int)GameRequestType.GetRedPacketReward:
+                    RedPacketDisplay packet = session.Account.RedPackets.Find(p => p.UniqueID.ToString() == Var(request, 1));
+                    if (packet == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.RedPacketNotFound));
+                        break;
+                    }
+                    if (request.Type == (int)GameRequestType.QueryRedPacket)
+                    {
+                        Message query = Reply(GameLogType.RedPacketQuery);
+                        query.Obj.Add(SerializationHelper.Serialize(packet));
+                        replies.Add(query);
+                        break;
+                    }
+                    if (!packet.HasOpened || packet.HasRewarded || packet.RemainNumber <= 0)
+                    {
+                        replies.Add(Fail(!packet.HasOpened ? GameExceptionType.RedPacketNotOpen : packet.HasRewarded ? GameExceptionType.RedPacketOverRewardTimes : GameExceptionType.RedPacketIsOver));
+                        break;
+                    }
+                    // An even share of what is left goes to the gamer.
+                    int share = packet.RemainValue / packet.RemainNumber;
+                    packet.RemainValue -= share;
+                    packet.RemainNumber--;
+                    packet.RewardNumber++;
+                    packet.RewardValue = share;
+                    packet.HasRewarded = true;
+                    packet.HistoryList.Add(new RedPacketHistory { GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, ValueType = GameValueType.RMB, Value = share });
+                    replies.Add(DepositGain(session.Account, DepositType.RedPacketReward, GameValueType.RMB, share, new List<Item>()));
+                    Message reward = Reply(GameLogType.RedPacketReward);
+                    reward.Obj.Add(SerializationHelper.Serialize(packet));
+                    reward.Obj.Add(SerializationHelper.Serialize(new RedPacketRewardHistory { UniqueID = Guid.NewGuid(), ValueType = GameValueType.RMB, Value = share, RewardTime = DateTime.Now, RedPacketID = packet.UniqueID }));
+                    replies.Add(reward);
+                    break;
+                case (int)GameRequestType.GuildQueryGamerDisplay:
+                    // The members of the guild among the gamers asked for, by their ids joined with ";".
+                    List<Account> members;
+                    lock (State.Accounts) members = State.Accounts.FindAll(a => a.GuildData.GuildID.ToString() == Var(request, 1) && Var(request, 2).Split(';').Contains(a.GamerID));
+                    Message memberDisplays = Reply(GameLogType.GuildGamerDisplayQuery);
+                    memberDisplays.Obj.Add(SerializationHelper.Serialize(members.Select(a => new GuildGamerDisplay {
+                        GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Avatar = a.Avatar.ToString(), Level = a.Level, GuildID = a.GuildData.GuildID, Title = a.GuildTitle }).ToList()));
+                    replies.Add(memberDisplays);
+                    break;
+                case (int)GameRequestType.QueryComment:
+                    // The comments on a subject: on the first tab the most liked first, on the other the newest first.
+                    CommentType commented = (CommentType)int.Parse(Var(request, 1));
+                    int subject = int.Parse(Var(request, 2));
+                    List<Comment> comments;
+                    lock (State.Comments) comments = State.Comments.FindAll(c => c.Type == commented && c.SourceID == subject);
+                    comments = (Var(request, 3) == "0" ? comments.OrderByDescending(c => c.Up) : comments.OrderByDescending(c => c.CreateTime)).ToList();
+                    Message commentList = Reply(GameLogType.CommentListQuery);
+                    commentList.Obj.Add(SerializationHelper.Serialize(comments));
+                    commentList.AddInt(0);
+                    commentList.AddInt(subject);
+                    commentList.AddInt(int.Parse(Var(request, 4)));
+                    replies.Add(commentList);
+                    break;
+                case (int)GameRequestType.SubmitComment:
+                    // The gamer's comment on a subject replaces its earlier one.
+                    var comment = new Comment { UniqueID = Guid.NewGuid(), Type = Enum.Parse<CommentType>(Var(request, 1)), SourceID = int.Parse(Var(request, 2)),
+                        CreateGamerID = Guid.Parse(session.Account.GamerID), CreateGamerName = session.Account.GamerName, CreateTime = DateTime.Now, Content = Var(request, 3) };
+                    lock (State.Comments)
+                    {
+                        State.Comments.RemoveAll(c => c.CreateGamerID == comment.CreateGamerID && c.Type == comment.Type && c.SourceID == comment.SourceID);
+                        State.Comments.Add(comment);
+                    }
+                    Message submitted = Reply(GameLogType.CommentSubmit);
+                    submitted.Obj.Add(SerializationHelper.Serialize(comment));
+                    replies.Add(submitted);
+                    break;
+                case (int)GameRequestType.QueryCommentNumber:
+                    Message commentNumber = Reply(GameLogType.CommentNumberQuery);
+                    commentNumber.AddInt(int.Parse(Var(request, 1)));
+                    commentNumber.AddInt(int.Parse(Var(request, 2)));
+                    lock (State.Comments) commentNumber.AddInt(State.Comments.Count(c => (int)c.Type == int.Parse(Var(request, 1)) && c.SourceID == int.Parse(Var(request, 2))));
+                    replies.Add(commentNumber);
+                    break;
+                case (int)GameRequestType.UpComment:
+                case (int)GameRequestType.DownComment:
+                    Comment voted;
+                    lock (State.Comments) voted = State.Comments.Find(c => c.UniqueID.ToString() == Var(request, 1));
+                    if (voted == null)
+                        break;
+                    // A like given again is taken back, one given to a disliked comment turns the dislike; a dislike stands once given.
+                    bool up = request.Type == (int)GameRequestType.UpComment;
+                    Guid votedID = voted.UniqueID;
+                    bool hadUp = session.Account.CommentData.UpCommentList.Contains(votedID), hadDown = session.Account.CommentData.DownCommentList.Contains(votedID);
+                    if (up && hadUp)
+                        voted.Up--;
+                    else if (up || !hadDown)
+                    {
+                        voted.Up += up ? 1 : hadUp ? -1 : 0;
+                        voted.Down += up ? (hadDown ? -1 : 0) : 1;
+                    }
+                    session.Account.CommentData.UpCommentList.Remove(votedID);
+                    session.Account.CommentData.DownCommentList.Remove(votedID);
+                    if (up && !hadUp)
+                        session.Account.CommentData.UpCommentList.Add(votedID);
+                    if (!up)
+                        session.Account.CommentData.DownCommentList.Add(votedID);
+                    Message vote = Reply(up ? GameLogType.CommentUp : GameLogType.CommentDown);
+                    vote.AddString(Var(request, 1));
+                    vote.AddInt(voted.Up);
+                    vote.AddInt(voted.Down);
+                    vote.AddBool(up ? hadDown : hadUp);
+                    vote.AddBool(up ? hadUp : hadDown);
+                    replies.Add(vote);
+                    break;
+                case (int)GameRequestType.QueryMyCommentData:
+                    Message myComments = Reply(GameLogType.CommentMyDataQuery);
+                    myComments.Obj.Add(SerializationHelper.Serialize(session.Account.CommentData));
+                    replies.Add(myComments);
+                    break;
+                case (int)GameRequestType.QueryMyShadowHero:
+                    // The basic roles whose heroes may be lent, the gamer's hire data, its lent heroes, none in hire.
+                    Message shadows = Reply(GameLogType.ShadowHeroQuery);
+                    shadows.Obj.Add(SerializationHelper.Serialize(State.LendableBasicRoles));
+                    shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData));
+                    shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroes));
+                    shadows.Obj.Add(SerializationHelper.Serialize(new List<ShadowHero>()));
+                    replies.Add(shadows);
+                    break;
+                case (int)GameRequestType.SetMyShadowHero:
+                    // The gamer's hero lent in the slot of its role type.
+                    Hero lent = session.Account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 2));
+                    if (lent == null)
+                        break;
+                    var shadow = new ShadowHero { Hero = lent, RoleType = (BasicRoleType)int.Parse(Var(request, 1)) };
+                    session.Account.ShadowHeroes.Add(shadow);
+                    session.Account.ShadowHeroData.HasSetList.Add(new ShadowHeroSetData());
+                    Message set = Reply(GameLogType.ShadowHeroSet);
+                    set.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HasSetList));
+                    set.Obj.Add(SerializationHelper.Serialize(shadow));
+                    replies.Add(set);
+                    break;
+                case (int)GameRequestType.QueryFollower:
+                    // The gamer's followers, and the followers the server offers.
+                    Message followers = Reply(GameLogType.FollowerQuery);
+                    followers.Obj.Add(SerializationHelper.Serialize(session.Account.FollowerData));
+                    followers.Obj.Add(SerializationHelper.Serialize(session.Account.FollowerData.FollowerList));
+                    replies.Add(followers);
                     break;
                 case (int)GameRequestType.GamerChangeSlogan:
                     session.Account.Slogan = Var(request, 1);
