@@ -4,12 +4,12 @@ namespace Destiny.Framework
     public static class StringHelper
     {
         /// <summary>
-        /// Splits text at separator into trimmed parts (empty ones kept, so positions hold); null text
-        /// gives no parts.
+        /// Splits text at separator into trimmed parts (empty ones kept, so positions hold); null or
+        /// empty text (a list saved empty) gives no parts.
         /// </summary>
         public static string[] SplitTrim(this string text, string separator)
         {
-            if (text == null)
+            if (string.IsNullOrEmpty(text))
             {
                 return new string[0];
             }
