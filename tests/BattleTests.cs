@@ -32,10 +32,16 @@ public class BattleTests
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         Assert.Equal(2, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Count);
+        MobController knight = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 1);
+        float start = knight.transform.position.z;
         // The goblins come on; the archer casts her skill on one.
         MobController archer = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 2);
         Assert.True(Player.RunUntil(() => archer.GetSkill().HistoryTargets.Count > 0));
         Assert.Equal(FacadeCategoryEnum.Enemy, archer.GetSkill().HistoryTargets[0].Category);
+        // The knight walks up to a goblin by himself and strikes it.
+        Assert.True(Player.RunUntil(() => knight.State == MobActionState.Atk));
+        Assert.True(knight.transform.position.z > start + 1);
+        Assert.Equal(FacadeCategoryEnum.Enemy, knight.targetController[0].Category);
         Assert.True(Player.RunUntil(() => account.BattleResults.Count > results, 60));
         Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
         BattleExitUI exit = null;
@@ -44,4 +50,5 @@ public class BattleTests
         UICamera.Notify(exit.gameObject, "OnPress", false);
         Assert.True(Player.RunUntil(Player.InTown));
     }
+
 }

@@ -334,7 +334,8 @@ namespace Destiny.Game
             myTransform = transform;
             if (MobModel == null) MobModel = new MobModel();
             if (animator == null) animator = GetComponent<AnimatorEx>();
-            if (nav == null) nav = GetComponent<NavMeshAgentExtend>();
+            // The unit's own mover: it moves the unit's transform.
+            nav = GetComponent<NavMeshAgentExtend>();
             State = MobActionState.Idle;
             SetCategory();
         }
