@@ -51,4 +51,20 @@ public class BattleTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
+    // The goblins cut down both heroes: the battle is lost, the server takes the loss, and the lose screen leads back to the town.
+    [Fact]
+    public void ACopyBattleWhoseHeroesAllDieIsLost()
+    {
+        BattleHudTests.EnterCopyBattle();
+        GameServer.Account account = GameSession.Server.State.Find("battlehud");
+        int results = account.BattleResults.Count;
+        foreach (MobController hero in UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().ToList())
+            hero.AddjustHp(new BattleDamage { Damage = -hero.MobModel.GetAttribute(AttributeType.HitPoint) }, null);
+        BattleLoseResultUI lose = null;
+        Assert.True(Player.RunUntil(() => (lose = Object.FindObjectOfType<BattleLoseResultUI>()) != null));
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > results));
+        Assert.Equal(BattleResultStatus.Lose, account.BattleResults.Last().Status);
+        Player.Press(lose.transform.Find("BtnExit"));
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
 }
