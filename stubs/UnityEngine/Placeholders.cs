@@ -73,9 +73,9 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName").
         static Dictionary<string, string> prefabComponents;
-        // Prefab path -> a third column "Field,List.Member=A;B,Field.Member=A,Button>Method,Field@Parent,+Type.Member=A;B":
-        // reference fields the prefab leaves empty, lists it fills, a child's member it sets, clicks it binds, children it
-        // nests, children carrying other components.
+        // Prefab path -> a third column "Field,List.Member=A;B,Field.Member=A,Button>Method,Field@Parent,+Type.Member=A;B,
+        // /Path:Type.Member=A": reference fields the prefab leaves empty, lists it fills, a child's member it sets, clicks it
+        // binds, children it nests, children carrying other components, a member of a component on a child at a path.
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -105,7 +105,9 @@ namespace UnityEngine
                 {
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
-                        if (entry.StartsWith("#") || entry.StartsWith("/"))
+                        if (entry.StartsWith("/") && entry.Contains('='))
+                            SetChildMember(prefab, entry.Trim());
+                        else if (entry.StartsWith("#") || entry.StartsWith("/"))
                             AddChild(prefab, entry.Trim());
                         else if (entry.StartsWith("+"))
                             AddChildren(prefab, entry.Substring(1));
@@ -236,6 +238,65 @@ namespace UnityEngine
                 target.AddComponent(FindType(typed[1]));
             if (tagged.Length > 1)
                 target.tag = tagged[1];
+        }
+
+        // "/Path:Type.Member=A": the component Type on the child at Path (made along the way) has in Member: where Member is a
+        // delegate, the method A of the nearest part above the child that has it (the prefab's event binding); where it is
+        // a list or an array, the children at the paths "/A:TypeA;/B" (game objects so listed stand hidden, as the objects a
+        // tab shows do), carrying its element type; else the plain value A.
+        static void SetChildMember(GameObject prefab, string entry)
+        {
+            string[] sides = entry.Split('=');
+            int dot = sides[0].LastIndexOf('.');
+            Component part = Child(prefab, sides[0].Substring(0, dot));
+            FieldInfo field = part.GetType().GetField(sides[0].Substring(dot + 1).Trim(), InstanceFields);
+            string value = sides[1].Trim();
+            if (typeof(Delegate).IsAssignableFrom(field.FieldType))
+            {
+                for (Transform holder = part.transform.parent; holder != null; holder = holder.parent)
+                {
+                    Component receiver = Array.Find(holder.gameObject.GetComponents<Component>(), each => each.GetType().GetMethod(value) != null);
+                    if (receiver != null)
+                    {
+                        field.SetValue(part, Delegate.CreateDelegate(field.FieldType, receiver, value));
+                        return;
+                    }
+                }
+                return;
+            }
+            if (!typeof(IList).IsAssignableFrom(field.FieldType))
+            {
+                field.SetValue(part, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value) : Convert.ChangeType(value, field.FieldType));
+                return;
+            }
+            Type elementType = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+            var elements = new List<object>();
+            foreach (string path in value.Split(';'))
+            {
+                GameObject child = Child(prefab, path).gameObject;
+                if (elementType == typeof(GameObject))
+                    child.SetActive(false);
+                elements.Add(elementType == typeof(GameObject) ? child : (object)child.GetComponent(elementType));
+            }
+            if (field.FieldType.IsArray)
+            {
+                Array array = Array.CreateInstance(elementType, elements.Count);
+                for (int i = 0; i < elements.Count; i++)
+                    array.SetValue(elements[i], i);
+                field.SetValue(part, array);
+            }
+            else
+                foreach (object element in elements)
+                    ((IList)field.GetValue(part)).Add(element);
+        }
+
+        // The child at "/Path" (made along the way), or the component Type on it for "/Path:Type".
+        static Component Child(GameObject prefab, string path)
+        {
+            string[] typed = path.Split(':');
+            AddChild(prefab, typed[0]);
+            Transform child = prefab.transform.Find(typed[0].Trim('/'));
+            return typed.Length > 1 ? child.gameObject.GetComponent(FindType(typed[1])) : child;
         }
 
         // "+Type" or "+Type.Member=A;B": the prefab holds a child carrying that component (one a value, its
