@@ -66,4 +66,27 @@ public class QuestTests
         Assert.Equal(new[] { "Defeat the first boss", "Clear the first zone" },
             window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Select(item => item.txtName.text));
     }
+    // J25: the quest window's world tab shows the day's world quests by their slots; a finished one is claimed at once.
+    [Fact]
+    public void TheWorldTabShowsTheWorldQuestsAndClaimsAFinishedOne()
+    {
+        EnterTownAs("worldquester", account => account.WorldQuestData.ProgressList.AddRange(new[]
+        {
+            new WorldQuest { QuestID = 1300, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 1, ObjectiveList = { new ProgressObjective { MaxStatus = 1 } } },
+            new WorldQuest { QuestID = 1301, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 2 },
+        }));
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnQuest.gameObject));
+        QuestWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<QuestWindow>()) != null && window.listTabs[0].Checked));
+        WorldQuestContent world = window.GetComponentInChildren<WorldQuestContent>(true);
+        Assert.False(world.gameObject.activeSelf);
+
+        Player.Press(window.listTabs[2]);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.WorldQuestData.ProgressList.Count == 1));
+        Assert.DoesNotContain(GameSession.Server.State.Find("worldquester").WorldQuestData.ProgressList, quest => quest.QuestID == 1301);
+        Assert.True(world.gameObject.activeSelf);
+        Assert.Equal("Clear the goblin camp", world.ListQuestItems[0].QuestItem.txtTitle.text);
+        Assert.Null(world.ListQuestItems[1].mQuest);
+        WindowManager.CloseWindow(WindowType.Quest);
+    }
 }

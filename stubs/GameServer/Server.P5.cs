@@ -70,6 +70,25 @@ namespace GameServer
                     rewarded.Obj.Add(SerializationHelper.Serialize(history));
                     replies.Add(rewarded);
                     break;
+                case (int)GameRequestType.QueryWorldQuestList:
+                    Message worldQuests = Reply(GameLogType.WorldQuestQuery);
+                    worldQuests.Obj.Add(SerializationHelper.Serialize(account.WorldQuestData));
+                    replies.Add(worldQuests);
+                    break;
+                case (int)GameRequestType.GetWorldQuestReward:
+                    // Each finished quest named ("101;205") is claimed: it leaves the list, its rewards sent with it.
+                    foreach (string id in Var(request, 1).Split(';'))
+                    {
+                        WorldQuest claimed = account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(id));
+                        if (claimed == null) continue;
+                        account.WorldQuestData.ProgressList.Remove(claimed);
+                        Message reward = Reply(GameLogType.WorldQuestGetReward);
+                        reward.AddInt(claimed.QuestID);
+                        reward.Obj.Add(SerializationHelper.Serialize(claimed.RewardItemList));
+                        reward.Obj.Add(SerializationHelper.Serialize(claimed.RewardValueList));
+                        replies.Add(reward);
+                    }
+                    break;
                 case (int)GameRequestType.EventQuery:
                     Message events = Reply(GameLogType.EventDataQuery);
                     events.Obj.Add(SerializationHelper.Serialize(new List<EventData>()));
