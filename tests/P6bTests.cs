@@ -579,7 +579,8 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says.
+    // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says; the stone page's tabs
+    // fill its grid with the table's stones in their order, all of them or those of one gear.
     [Fact]
     public void TheWikiButtonOpensTheWiki()
     {
@@ -588,7 +589,17 @@ public class P6bTests
         WikiWindowController wiki = null;
         Assert.True(Player.RunUntil(() => (wiki = Object.FindObjectOfType<WikiWindowController>()) != null && wiki.IsOpened));
         Assert.Equal(GlobalVar.CollectionWikiSwitch, wiki.tabButton.activeSelf);
+        Player.Press(wiki.stoneWikiContent.transform.Find("Tab0").GetComponent<TabButtonBase>());
+        Assert.Equal(new[] { 1301, 1300 }, ShownStones(wiki));
+        Assert.Equal("No.001", wiki.stoneWikiContent.GridOuter.GetItemList<WikiGodStoneIcon>()[0].NoLabel.text);
+        Player.Press(wiki.stoneWikiContent.transform.Find("Tab1").GetComponent<TabButtonBase>());
+        Assert.Equal(new[] { 1300 }, ShownStones(wiki));
         WindowManager.CloseWindow(WindowType.Wiki);
+    }
+
+    static int[] ShownStones(WikiWindowController wiki)
+    {
+        return wiki.stoneWikiContent.GridOuter.GetItemList<WikiGodStoneIcon>().Where(icon => icon.gameObject.activeSelf).Select(icon => icon.stoneID).ToArray();
     }
 
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
