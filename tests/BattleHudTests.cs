@@ -85,4 +85,23 @@ public class BattleHudTests
         Player.Press(lose.transform.Find("BtnExit"));
         Assert.True(Player.RunUntil(Player.InTown));
     }
+
+    // J17: the lost battle's statistics button shows the board of the battle's heroes in place of the lose screen; closing
+    // the board brings the screen back.
+    [Fact]
+    public void TheLoseScreenShowsTheBattlesStatistics()
+    {
+        EnterCopyBattle(2);
+        BattleLoseResultUI lose = null;
+        Assert.True(Player.RunUntil(() => (lose = Object.FindObjectOfType<BattleLoseResultUI>()) != null && !lose.BtnAgain.activeSelf));
+        Player.Press(lose.transform.Find("BtnStatistic"));
+        BattleStatisticMain board = UIContainer.Instance.StatisticMain;
+        Assert.True(board.Container.activeSelf);
+        Assert.False(lose.gameObject.activeSelf);
+        Assert.Equal(new[] { "Knight", "Archer" }, board.PVEItems.Where(item => item.gameObject.activeSelf).Select(item => item.LabelName.text));
+        Assert.True(Player.PressWired(board.CloseBG));
+        Assert.True(lose.gameObject.activeSelf);
+        Player.Press(lose.transform.Find("BtnExit"));
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
 }

@@ -57,6 +57,7 @@ namespace Destiny.Game
         {
             BattleFacade.GetInstance().Clear();
             UnitContainer.Instance.Clear();
+            BattleStatisticControl.Instance.Clear();
             for (int i = 0; i < listMap.Count; i++)
             {
                 if (listMap[i] != null) Object.Destroy(listMap[i]);
@@ -192,6 +193,7 @@ namespace Destiny.Game
         /// </summary>
         public static void StatisticAndPos()
         {
+            BattleStatisticControl.Instance.Initailize();
             UnitContainer.Instance.FindPosition();
             // The camera follows the heroes' anchor.
             GameControl.Instance.cameraFollow.SetTarget(GameControl.Instance.heroAnchor.transform);
