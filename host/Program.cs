@@ -89,11 +89,18 @@ public static class Program
             Destiny.Mijing.MijingController controller = root.GetComponent<Destiny.Mijing.MijingController>();
             mijingNguiRoot = new GameObject("NGUIRoot").transform;
             mijingNguiRoot.parent = root.transform;
+            // The NGUI root's camera, which the heads' labels above the units are placed by.
+            GameObject nguiCamera = new GameObject("Camera");
+            nguiCamera.transform.parent = mijingNguiRoot;
+            controller.nguiCamera = nguiCamera.AddComponent<Camera>();
+            nguiCamera.AddComponent<UICamera>();
             controller.UIContent.transform.parent = mijingNguiRoot;
             Destiny.Mijing.MijingPickCardContent pickCard = controller.UIContent.PickCardContent;
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;
         }, typeof(Destiny.Mijing.MijingController));
+        // The player's taps in the crawl: on the ground to walk, on an item (door, chest, monster) to go to it.
+        EngineHost.AddSceneRoot("MijingScene", "MijingOperation", typeof(Destiny.Mijing.MijingOperationController));
         EngineHost.AddSceneRoot("MijingScene", "DailogueContinuePanel", root => root.transform.parent = mijingNguiRoot,
             typeof(Destiny.Game.DialogueContinueController));
     }

@@ -167,25 +167,30 @@ public class P9bTests
         UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
     }
 
-    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
-    // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
-    [Fact]
-    public void AMijingRunningAtLoginIsResumed()
+    // A player of this test's own, who logged out inside a mijing of no slot's (leaving it goes back to the scene
+    // it was entered from, the town), logs in again: the crawl scene loads. The first room's doors lead to rooms of their own.
+    static GameServer.Account LogInInsideAMijing(string userName, params MiJingDoor[] doors)
     {
-        GameServer.Account account = Account("crawler");
-        // A mijing of no slot's: leaving it goes back to the scene it was entered from, the town.
+        GameServer.Account account = Account(userName);
         account.CurrentMiJingID = Guid.NewGuid();
         account.MiJing = new MiJing { MiJingID = 1, UniqueID = account.CurrentMiJingID, EndDate = DateTime.Now.AddMinutes(10),
             RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
-            GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = "Crawler" } } };
+            GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = userName,
+                HeroList = { new HPHero { HeroID = 1, HPRatio = 1 } } } } };
+        foreach (MiJingDoor door in doors)
+        {
+            account.MiJing.RoomList[0].DoorList.Add(door);
+            account.MiJing.RoomList.Add(new MiJingRoom { RoomID = door.NextRoomID });
+        }
         GameSession.LogOut();
-        Assert.True(GameSession.LogIn("crawler", "secret"));
+        Assert.True(GameSession.LogIn(userName, "secret"));
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene")));
-        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].X == 2 && account.MiJing.GamerList[0].Y == 3));
-        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
-        Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
-        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        return account;
+    }
 
+    // The player leaves the mijing through its result, back to the town and its secret-land list.
+    static void LeaveThroughTheResult(GameServer.Account account, MijingUIContent screen)
+    {
         Assert.True(Player.PressWired(screen.BtnExit.gameObject));
         ConfirmPanel confirm = null;
         Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
@@ -196,5 +201,35 @@ public class P9bTests
         Assert.Equal(Guid.Empty, LocalCache.Gamer.MiJingData.CurrentMiJingID);
         // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
         UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+    }
+
+    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
+    // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
+    [Fact]
+    public void AMijingRunningAtLoginIsResumed()
+    {
+        GameServer.Account account = LogInInsideAMijing("crawler");
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].X == 2 && account.MiJing.GamerList[0].Y == 3));
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        LeaveThroughTheResult(account, screen);
+    }
+
+    // J68: the player presses an open door of the room: the hero walks to it and goes through, the server moves the
+    // gamer to the door's next room, and the crawl shows that room.
+    [Fact]
+    public void AnOpenDoorLeadsToTheNextRoom()
+    {
+        GameServer.Account account = LogInInsideAMijing("doorwalker", new MiJingDoor { Tag = "Door1", RoomID = 1001, NextRoomID = 1401, IsOpen = true });
+        GameObject door = null;
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.DictTagToGameObject.TryGetValue("Door1", out door)));
+        Player.PressPointer(Camera.main.WorldToScreenPoint(door.transform.position));
+        Player.ReleasePointer();
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].RoomID == 1401 && screen.MiJingRoomNameLabel.text == "Crystal well"));
+        Assert.True(account.MiJing.RoomList[1].IsUnlock);
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.CurRoom.RoomID == 1401));
+        LeaveThroughTheResult(account, screen);
     }
 }

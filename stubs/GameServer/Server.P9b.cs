@@ -118,6 +118,26 @@ namespace GameServer
                         mover.Y = double.Parse(Var(request, 3), CultureInfo.InvariantCulture);
                     }
                     break;
+                case (int)GameRequestType.MiJingTriggerEvent:
+                    // The gamer sets off an event of its room, by its tag: an open door takes it to the door's next room
+                    // (MiJingDispatcher.MiJingEnterRoom reads who, the room, whether from a battle).
+                    MiJingGamer trigger = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    MiJingRoom room = trigger == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == int.Parse(Var(request, 2)));
+                    MiJingDoor door = room == null ? null : room.DoorList.Find(d => d.Tag == Var(request, 3));
+                    if (door == null || !door.IsOpen)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    trigger.RoomID = door.NextRoomID;
+                    trigger.X = trigger.Y = 0;
+                    account.MiJing.RoomList.Find(r => r.RoomID == door.NextRoomID).IsUnlock = true;
+                    message = Reply(GameLogType.MiJingEnterRoom);
+                    message.Obj.Add(SerializationHelper.Serialize(trigger.GamerID));
+                    message.AddInt(door.NextRoomID);
+                    message.AddBool(false);
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingCalculate:
                     // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores (none kept), whether a record, its records.
                     MiJingGamer scored = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
