@@ -1,6 +1,7 @@
 // The start: does the engine's part that the scene files would, then runs the game from its first scene, Splash.
 // dotnet run --project host [-- loginHttpPort [userName password]]   or   [-- wz [userName]]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -95,6 +96,28 @@ public static class Program
             controller.nguiCamera = nguiCamera.AddComponent<Camera>();
             nguiCamera.AddComponent<UICamera>();
             controller.UIContent.transform.parent = mijingNguiRoot;
+            // The units' UI root: the panels of the heads' labels and of the bubbles.
+            Transform unitUIRoot = new GameObject("MijingUIRoot").transform;
+            unitUIRoot.parent = root.transform;
+            new GameObject("HPSliderPanel").transform.parent = unitUIRoot;
+            new GameObject("BubblePanel").transform.parent = unitUIRoot;
+            // The team panel of a monster's challengers: the places of the gamers (each with its wait label) and of the heroes.
+            MijingTeamContent team = controller.UIContent.MyMijingTeamContent;
+            team.listTransGamerOuter = new List<Transform>();
+            team.listTransHeroOuter = new List<Transform>();
+            for (int i = 1; i <= 3; i++)
+            {
+                Transform gamer = new GameObject("Gamer" + i).transform;
+                gamer.parent = team.transform;
+                new GameObject("Label_Wait").transform.parent = gamer;
+                team.listTransGamerOuter.Add(gamer);
+            }
+            for (int i = 1; i <= 6; i++)
+            {
+                Transform hero = new GameObject("Hero" + i).transform;
+                hero.parent = team.transform;
+                team.listTransHeroOuter.Add(hero);
+            }
             Destiny.Mijing.MijingPickCardContent pickCard = controller.UIContent.PickCardContent;
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;

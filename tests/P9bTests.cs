@@ -168,8 +168,8 @@ public class P9bTests
     }
 
     // A player of this test's own, who logged out inside a mijing of no slot's (leaving it goes back to the scene
-    // it was entered from, the town), logs in again: the crawl scene loads. The first room's doors lead to rooms of their own.
-    static GameServer.Account LogInInsideAMijing(string userName, params MiJingDoor[] doors)
+    // it was entered from, the town), with two heroes, logs in again: the crawl scene loads.
+    static GameServer.Account LogInInsideAMijing(string userName, Action<MiJing> setUp = null)
     {
         GameServer.Account account = Account(userName);
         account.CurrentMiJingID = Guid.NewGuid();
@@ -177,11 +177,10 @@ public class P9bTests
             RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
             GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = userName,
                 HeroList = { new HPHero { HeroID = 1, HPRatio = 1 } } } } };
-        foreach (MiJingDoor door in doors)
-        {
-            account.MiJing.RoomList[0].DoorList.Add(door);
-            account.MiJing.RoomList.Add(new MiJingRoom { RoomID = door.NextRoomID });
-        }
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        account.MiJing.GamerList[0].HeroList.Add(new HPHero { HeroID = 2, HPRatio = 1 });
+        account.MiJing.GamerList[0].HeroDisplayList.AddRange(account.Heroes.Select(h => new HeroDisplay { HeroID = h.HeroID, Level = h.Level }));
+        setUp?.Invoke(account.MiJing);
         GameSession.LogOut();
         Assert.True(GameSession.LogIn(userName, "secret"));
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene")));
@@ -221,15 +220,58 @@ public class P9bTests
     [Fact]
     public void AnOpenDoorLeadsToTheNextRoom()
     {
-        GameServer.Account account = LogInInsideAMijing("doorwalker", new MiJingDoor { Tag = "Door1", RoomID = 1001, NextRoomID = 1401, IsOpen = true });
-        GameObject door = null;
-        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.DictTagToGameObject.TryGetValue("Door1", out door)));
-        Player.PressPointer(Camera.main.WorldToScreenPoint(door.transform.position));
-        Player.ReleasePointer();
+        GameServer.Account account = LogInInsideAMijing("doorwalker", mijing =>
+        {
+            mijing.RoomList[0].DoorList.Add(new MiJingDoor { Tag = "Door1", RoomID = 1001, NextRoomID = 1401, IsOpen = true });
+            mijing.RoomList.Add(new MiJingRoom { RoomID = 1401 });
+        });
+        PressInTheRoom("Door1");
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].RoomID == 1401 && screen.MiJingRoomNameLabel.text == "Crystal well"));
         Assert.True(account.MiJing.RoomList[1].IsUnlock);
         Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.CurRoom.RoomID == 1401));
         LeaveThroughTheResult(account, screen);
+    }
+
+    // The player presses a thing of the room (a door, a monster, a chest) where it stands.
+    static GameObject PressInTheRoom(string tag)
+    {
+        GameObject unit = null;
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.DictTagToGameObject.TryGetValue(tag, out unit)));
+        Player.PressPointer(Camera.main.WorldToScreenPoint(unit.transform.position));
+        Player.ReleasePointer();
+        return unit;
+    }
+
+    // J68: the player presses a monster of the room: the hero walks up to it and the gamer, with its heroes, is its
+    // challenger; the team panel's confirm starts the monster's battle, fought to its end, and the crawl comes back.
+    [Fact]
+    public void AMonsterOfTheRoomIsFought()
+    {
+        GameServer.Account account = LogInInsideAMijing("monsterhunter", mijing =>
+            mijing.RoomList[0].MonsterList.Add(new MiJingMonster { Tag = "Monster1", RoomID = 1001, BattleID = 1 }));
+        PressInTheRoom("Monster1");
+        MijingTeamContent team = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MyMijingTeamContent;
+        MijingTeamItem challenger = null;
+        Assert.True(Player.RunUntil(() => team.gameObject.activeInHierarchy
+            && (challenger = team.listTransGamerOuter[0].GetComponentInChildren<MijingTeamItem>()) != null));
+        Assert.Equal("monsterhunter", challenger.txtGamerName.text);
+        Assert.Equal(Vector3.one, team.BtnConfirm.transform.localScale);
+        MiJingMonster monster = account.MiJing.RoomList[0].MonsterList[0];
+        Assert.Equal(new[] { 1, 2 }, monster.HeroList.Select(h => h.HeroID));
+        // The crawl's controller, hidden through the battle, stays apart from the one the crawl's scene brings back.
+        GameObject crawlBeforeTheBattle = MijingCache.Instance.MijingPrefab;
+        Assert.True(Player.PressWired(team.BtnConfirm));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
+        Assert.Equal(BattleType.MiJingBattle, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(2, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Count);
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > 0, 60));
+        Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = UnityEngine.Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(exit.gameObject, "OnPress", false);
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && MijingCache.Instance.CanTouch, 30));
+        LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
+        UnityEngine.Object.Destroy(crawlBeforeTheBattle);
     }
 }

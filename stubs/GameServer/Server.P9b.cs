@@ -123,6 +123,23 @@ namespace GameServer
                     // (MiJingDispatcher.MiJingEnterRoom reads who, the room, whether from a battle).
                     MiJingGamer trigger = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
                     MiJingRoom room = trigger == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == int.Parse(Var(request, 2)));
+                    MiJingMonster monster = room == null ? null : room.MonsterList.Find(m => m.Tag == Var(request, 3));
+                    if (monster != null)
+                    {
+                        // A monster: the gamer, with its heroes, is its challenger (MiJingDispatcher.MiJingBattleMemberChange).
+                        MiJingChallangeGamer challenger = new MiJingChallangeGamer { GamerID = trigger.GamerID, JoinTime = DateTime.Now };
+                        monster.Status = MiJingMonsterStatus.Waiting;
+                        monster.ChallengeList.Add(challenger);
+                        monster.HeroList = trigger.HeroList.ConvertAll(h => new MiJingChallengeHero { GamerID = trigger.GamerID, HeroID = h.HeroID });
+                        message = Reply(GameLogType.MiJingBattleMemberChange);
+                        message.AddString(monster.Tag);
+                        message.AddInt((int)monster.Status);
+                        message.AddBool(true);
+                        message.Obj.Add(SerializationHelper.Serialize(challenger));
+                        message.Obj.Add(SerializationHelper.Serialize(monster.HeroList));
+                        replies.Add(message);
+                        break;
+                    }
                     MiJingDoor door = room == null ? null : room.DoorList.Find(d => d.Tag == Var(request, 3));
                     if (door == null || !door.IsOpen)
                     {
@@ -136,6 +153,33 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(trigger.GamerID));
                     message.AddInt(door.NextRoomID);
                     message.AddBool(false);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingEnterMonsterBattle:
+                    // The challenger fights the monster's battle with the heroes of its formation (MiJingDispatcher.MiJingBattleEnter).
+                    MiJingGamer fighter = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    MiJingMonster fought = fighter == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == fighter.RoomID).MonsterList.Find(m => m.Tag == Var(request, 2));
+                    if (fought == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    fought.Status = MiJingMonsterStatus.Fighting;
+                    BattleGroupInfo challengers = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
+                    foreach (MiJingChallengeHero challengeHero in fought.HeroList)
+                    {
+                        Hero hero = account.Heroes.Find(h => h.HeroID == challengeHero.HeroID);
+                        if (hero != null)
+                            challengers.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+                    }
+                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.MiJingBattle, BattleID = fought.BattleID, GroupList = { challengers } };
+                    account.Battle.Var.MiJingMonsterTag = fought.Tag;
+                    account.Battle.Var.MiJingRoomID = fighter.RoomID;
+                    message = Reply(GameLogType.BattleStart);
+                    message.AddDateTime(DateTime.Now);
+                    replies.Add(message);
+                    message = Reply(GameLogType.MiJingBattleEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(account.Battle));
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.MiJingCalculate:
