@@ -119,6 +119,10 @@ public static class Program
                 team.listTransHeroOuter.Add(hero);
             }
             Destiny.Mijing.MijingPickCardContent pickCard = controller.UIContent.PickCardContent;
+            // The card panel's three cards.
+            pickCard.CardList = new List<MijingCardItem>();
+            for (int i = 1; i <= 3; i++)
+                pickCard.CardList.Add(pickCard.transform.Find("Card" + i).GetComponent<MijingCardItem>());
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;
         }, typeof(Destiny.Mijing.MijingController));

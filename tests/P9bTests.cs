@@ -274,4 +274,35 @@ public class P9bTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
         UnityEngine.Object.Destroy(crawlBeforeTheBattle);
     }
+
+    // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
+    // then the player leaves the mijing from the cards.
+    [Fact]
+    public void ACardIsPickedFromTheResult()
+    {
+        GameServer.Account account = LogInInsideAMijing("cardpicker", mijing =>
+        {
+            for (int i = 0; i < 3; i++)
+                mijing.GamerList[0].CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, Item = new Item(1801, 1) });
+        });
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch));
+        Assert.True(Player.PressWired(screen.BtnExit.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(screen.ResultContent.BtnGoPickCard));
+        MijingPickCardContent cards = screen.PickCardContent;
+        Assert.True(cards.gameObject.activeInHierarchy);
+        Assert.True(Player.PressWired(cards.CardList[1].CardTypeSprite.gameObject));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasPickedCard && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 1));
+        Assert.Equal(1801, cards.CardList[1].ItemIcon.Item.ItemID);
+
+        Assert.True(Player.PressWired(cards.BtnOK));
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => Player.InTown() && account.MiJing == null));
+        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+    }
 }

@@ -196,6 +196,25 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(scored.ScoreRecordList));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.MiJingPickCard:
+                    // The scored gamer turns one of its cards: its item is gained (MiJingDispatcher.MiJingMemberPickCard reads
+                    // who, the score used, the card, whether paid).
+                    MiJingGamer picker = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    MiJingCard card = picker == null || picker.HasPickedCard ? null : picker.CardList.Find(c => c.Index == int.Parse(Var(request, 2)));
+                    if (card == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    picker.HasPickedCard = true;
+                    replies.Add(DepositGain(account, DepositType.MiJingLeave, GameValueType.Unknown, 0, new List<Item> { card.Item }));
+                    message = Reply(GameLogType.MiJingMemberPickCard);
+                    message.AddString(account.GamerID);
+                    message.AddInt(picker.UseScore);
+                    message.Obj.Add(SerializationHelper.Serialize(card));
+                    message.AddBool(false);
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingLeave:
                     // The gamer is out of its mijing: MiJingDispatcher.MijingLeave reads who left and whether a team member
                     // (a solo player is not: it stays in the list, flagged as left).
