@@ -1,6 +1,7 @@
 // The start: does the engine's part that the scene files would, then runs the game from its first scene, Splash.
 // dotnet run --project host [-- loginHttpPort [userName password]]   or   [-- wz [userName]]   (the server stand-in runs apart: dotnet run --project stubs/GameServer)
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -89,11 +90,44 @@ public static class Program
             Destiny.Mijing.MijingController controller = root.GetComponent<Destiny.Mijing.MijingController>();
             mijingNguiRoot = new GameObject("NGUIRoot").transform;
             mijingNguiRoot.parent = root.transform;
+            // The NGUI root's camera, which the heads' labels above the units are placed by.
+            GameObject nguiCamera = new GameObject("Camera");
+            nguiCamera.transform.parent = mijingNguiRoot;
+            controller.nguiCamera = nguiCamera.AddComponent<Camera>();
+            nguiCamera.AddComponent<UICamera>();
             controller.UIContent.transform.parent = mijingNguiRoot;
+            // The units' UI root: the panels of the heads' labels and of the bubbles.
+            Transform unitUIRoot = new GameObject("MijingUIRoot").transform;
+            unitUIRoot.parent = root.transform;
+            new GameObject("HPSliderPanel").transform.parent = unitUIRoot;
+            new GameObject("BubblePanel").transform.parent = unitUIRoot;
+            // The team panel of a monster's challengers: the places of the gamers (each with its wait label) and of the heroes.
+            MijingTeamContent team = controller.UIContent.MyMijingTeamContent;
+            team.listTransGamerOuter = new List<Transform>();
+            team.listTransHeroOuter = new List<Transform>();
+            for (int i = 1; i <= 3; i++)
+            {
+                Transform gamer = new GameObject("Gamer" + i).transform;
+                gamer.parent = team.transform;
+                new GameObject("Label_Wait").transform.parent = gamer;
+                team.listTransGamerOuter.Add(gamer);
+            }
+            for (int i = 1; i <= 6; i++)
+            {
+                Transform hero = new GameObject("Hero" + i).transform;
+                hero.parent = team.transform;
+                team.listTransHeroOuter.Add(hero);
+            }
             Destiny.Mijing.MijingPickCardContent pickCard = controller.UIContent.PickCardContent;
+            // The card panel's three cards.
+            pickCard.CardList = new List<MijingCardItem>();
+            for (int i = 1; i <= 3; i++)
+                pickCard.CardList.Add(pickCard.transform.Find("Card" + i).GetComponent<MijingCardItem>());
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;
         }, typeof(Destiny.Mijing.MijingController));
+        // The player's taps in the crawl: on the ground to walk, on an item (door, chest, monster) to go to it.
+        EngineHost.AddSceneRoot("MijingScene", "MijingOperation", typeof(Destiny.Mijing.MijingOperationController));
         EngineHost.AddSceneRoot("MijingScene", "DailogueContinuePanel", root => root.transform.parent = mijingNguiRoot,
             typeof(Destiny.Game.DialogueContinueController));
     }

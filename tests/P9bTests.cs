@@ -167,25 +167,29 @@ public class P9bTests
         UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
     }
 
-    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
-    // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
-    [Fact]
-    public void AMijingRunningAtLoginIsResumed()
+    // A player of this test's own, who logged out inside a mijing of no slot's (leaving it goes back to the scene
+    // it was entered from, the town), with two heroes, logs in again: the crawl scene loads.
+    static GameServer.Account LogInInsideAMijing(string userName, Action<MiJing> setUp = null)
     {
-        GameServer.Account account = Account("crawler");
-        // A mijing of no slot's: leaving it goes back to the scene it was entered from, the town.
+        GameServer.Account account = Account(userName);
         account.CurrentMiJingID = Guid.NewGuid();
         account.MiJing = new MiJing { MiJingID = 1, UniqueID = account.CurrentMiJingID, EndDate = DateTime.Now.AddMinutes(10),
             RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
-            GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = "Crawler" } } };
+            GamerList = { new MiJingGamer { GamerID = new Guid(account.GamerID), RoomID = 1001, Name = userName,
+                HeroList = { new HPHero { HeroID = 1, HPRatio = 1 } } } } };
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        account.MiJing.GamerList[0].HeroList.Add(new HPHero { HeroID = 2, HPRatio = 1 });
+        account.MiJing.GamerList[0].HeroDisplayList.AddRange(account.Heroes.Select(h => new HeroDisplay { HeroID = h.HeroID, Level = h.Level }));
+        setUp?.Invoke(account.MiJing);
         GameSession.LogOut();
-        Assert.True(GameSession.LogIn("crawler", "secret"));
+        Assert.True(GameSession.LogIn(userName, "secret"));
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene")));
-        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].X == 2 && account.MiJing.GamerList[0].Y == 3));
-        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
-        Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
-        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        return account;
+    }
 
+    // The player leaves the mijing through its result, back to the town and its secret-land list.
+    static void LeaveThroughTheResult(GameServer.Account account, MijingUIContent screen)
+    {
         Assert.True(Player.PressWired(screen.BtnExit.gameObject));
         ConfirmPanel confirm = null;
         Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
@@ -195,6 +199,110 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.SecretLand) && account.MiJing == null));
         Assert.Equal(Guid.Empty, LocalCache.Gamer.MiJingData.CurrentMiJingID);
         // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
+        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+    }
+
+    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
+    // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
+    [Fact]
+    public void AMijingRunningAtLoginIsResumed()
+    {
+        GameServer.Account account = LogInInsideAMijing("crawler");
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].X == 2 && account.MiJing.GamerList[0].Y == 3));
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        LeaveThroughTheResult(account, screen);
+    }
+
+    // J68: the player presses an open door of the room: the hero walks to it and goes through, the server moves the
+    // gamer to the door's next room, and the crawl shows that room.
+    [Fact]
+    public void AnOpenDoorLeadsToTheNextRoom()
+    {
+        GameServer.Account account = LogInInsideAMijing("doorwalker", mijing =>
+        {
+            mijing.RoomList[0].DoorList.Add(new MiJingDoor { Tag = "Door1", RoomID = 1001, NextRoomID = 1401, IsOpen = true });
+            mijing.RoomList.Add(new MiJingRoom { RoomID = 1401 });
+        });
+        PressInTheRoom("Door1");
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].RoomID == 1401 && screen.MiJingRoomNameLabel.text == "Crystal well"));
+        Assert.True(account.MiJing.RoomList[1].IsUnlock);
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.CurRoom.RoomID == 1401));
+        LeaveThroughTheResult(account, screen);
+    }
+
+    // The player presses a thing of the room (a door, a monster, a chest) where it stands.
+    static GameObject PressInTheRoom(string tag)
+    {
+        GameObject unit = null;
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.DictTagToGameObject.TryGetValue(tag, out unit)));
+        Player.PressPointer(Camera.main.WorldToScreenPoint(unit.transform.position));
+        Player.ReleasePointer();
+        return unit;
+    }
+
+    // J68: the player presses a monster of the room: the hero walks up to it and the gamer, with its heroes, is its
+    // challenger; the team panel's confirm starts the monster's battle, fought to its end, and the crawl comes back.
+    [Fact]
+    public void AMonsterOfTheRoomIsFought()
+    {
+        GameServer.Account account = LogInInsideAMijing("monsterhunter", mijing =>
+            mijing.RoomList[0].MonsterList.Add(new MiJingMonster { Tag = "Monster1", RoomID = 1001, BattleID = 1 }));
+        PressInTheRoom("Monster1");
+        MijingTeamContent team = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MyMijingTeamContent;
+        MijingTeamItem challenger = null;
+        Assert.True(Player.RunUntil(() => team.gameObject.activeInHierarchy
+            && (challenger = team.listTransGamerOuter[0].GetComponentInChildren<MijingTeamItem>()) != null));
+        Assert.Equal("monsterhunter", challenger.txtGamerName.text);
+        Assert.Equal(Vector3.one, team.BtnConfirm.transform.localScale);
+        MiJingMonster monster = account.MiJing.RoomList[0].MonsterList[0];
+        Assert.Equal(new[] { 1, 2 }, monster.HeroList.Select(h => h.HeroID));
+        // The crawl's controller, hidden through the battle, stays apart from the one the crawl's scene brings back.
+        GameObject crawlBeforeTheBattle = MijingCache.Instance.MijingPrefab;
+        Assert.True(Player.PressWired(team.BtnConfirm));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
+        Assert.Equal(BattleType.MiJingBattle, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(2, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Count);
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > 0, 60));
+        Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = UnityEngine.Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(exit.gameObject, "OnPress", false);
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && MijingCache.Instance.CanTouch, 30));
+        LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
+        UnityEngine.Object.Destroy(crawlBeforeTheBattle);
+    }
+
+    // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
+    // then the player leaves the mijing from the cards.
+    [Fact]
+    public void ACardIsPickedFromTheResult()
+    {
+        GameServer.Account account = LogInInsideAMijing("cardpicker", mijing =>
+        {
+            for (int i = 0; i < 3; i++)
+                mijing.GamerList[0].CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, Item = new Item(1801, 1) });
+        });
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch));
+        Assert.True(Player.PressWired(screen.BtnExit.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(screen.ResultContent.BtnGoPickCard));
+        MijingPickCardContent cards = screen.PickCardContent;
+        Assert.True(cards.gameObject.activeInHierarchy);
+        Assert.True(Player.PressWired(cards.CardList[1].CardTypeSprite.gameObject));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasPickedCard && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 1));
+        Assert.Equal(1801, cards.CardList[1].ItemIcon.Item.ItemID);
+
+        Assert.True(Player.PressWired(cards.BtnOK));
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => Player.InTown() && account.MiJing == null));
         UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
     }
 }

@@ -118,6 +118,70 @@ namespace GameServer
                         mover.Y = double.Parse(Var(request, 3), CultureInfo.InvariantCulture);
                     }
                     break;
+                case (int)GameRequestType.MiJingTriggerEvent:
+                    // The gamer sets off an event of its room, by its tag: an open door takes it to the door's next room
+                    // (MiJingDispatcher.MiJingEnterRoom reads who, the room, whether from a battle).
+                    MiJingGamer trigger = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    MiJingRoom room = trigger == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == int.Parse(Var(request, 2)));
+                    MiJingMonster monster = room == null ? null : room.MonsterList.Find(m => m.Tag == Var(request, 3));
+                    if (monster != null)
+                    {
+                        // A monster: the gamer, with its heroes, is its challenger (MiJingDispatcher.MiJingBattleMemberChange).
+                        MiJingChallangeGamer challenger = new MiJingChallangeGamer { GamerID = trigger.GamerID, JoinTime = DateTime.Now };
+                        monster.Status = MiJingMonsterStatus.Waiting;
+                        monster.ChallengeList.Add(challenger);
+                        monster.HeroList = trigger.HeroList.ConvertAll(h => new MiJingChallengeHero { GamerID = trigger.GamerID, HeroID = h.HeroID });
+                        message = Reply(GameLogType.MiJingBattleMemberChange);
+                        message.AddString(monster.Tag);
+                        message.AddInt((int)monster.Status);
+                        message.AddBool(true);
+                        message.Obj.Add(SerializationHelper.Serialize(challenger));
+                        message.Obj.Add(SerializationHelper.Serialize(monster.HeroList));
+                        replies.Add(message);
+                        break;
+                    }
+                    MiJingDoor door = room == null ? null : room.DoorList.Find(d => d.Tag == Var(request, 3));
+                    if (door == null || !door.IsOpen)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    trigger.RoomID = door.NextRoomID;
+                    trigger.X = trigger.Y = 0;
+                    account.MiJing.RoomList.Find(r => r.RoomID == door.NextRoomID).IsUnlock = true;
+                    message = Reply(GameLogType.MiJingEnterRoom);
+                    message.Obj.Add(SerializationHelper.Serialize(trigger.GamerID));
+                    message.AddInt(door.NextRoomID);
+                    message.AddBool(false);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingEnterMonsterBattle:
+                    // The challenger fights the monster's battle with the heroes of its formation (MiJingDispatcher.MiJingBattleEnter).
+                    MiJingGamer fighter = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    MiJingMonster fought = fighter == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == fighter.RoomID).MonsterList.Find(m => m.Tag == Var(request, 2));
+                    if (fought == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    fought.Status = MiJingMonsterStatus.Fighting;
+                    BattleGroupInfo challengers = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
+                    foreach (MiJingChallengeHero challengeHero in fought.HeroList)
+                    {
+                        Hero hero = account.Heroes.Find(h => h.HeroID == challengeHero.HeroID);
+                        if (hero != null)
+                            challengers.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+                    }
+                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.MiJingBattle, BattleID = fought.BattleID, GroupList = { challengers } };
+                    account.Battle.Var.MiJingMonsterTag = fought.Tag;
+                    account.Battle.Var.MiJingRoomID = fighter.RoomID;
+                    message = Reply(GameLogType.BattleStart);
+                    message.AddDateTime(DateTime.Now);
+                    replies.Add(message);
+                    message = Reply(GameLogType.MiJingBattleEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(account.Battle));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingCalculate:
                     // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores (none kept), whether a record, its records.
                     MiJingGamer scored = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
@@ -130,6 +194,25 @@ namespace GameServer
                         message.AddInt(i == 3 ? scored.Score : 0);
                     message.AddBool(false);
                     message.Obj.Add(SerializationHelper.Serialize(scored.ScoreRecordList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingPickCard:
+                    // The scored gamer turns one of its cards: its item is gained (MiJingDispatcher.MiJingMemberPickCard reads
+                    // who, the score used, the card, whether paid).
+                    MiJingGamer picker = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+                    MiJingCard card = picker == null || picker.HasPickedCard ? null : picker.CardList.Find(c => c.Index == int.Parse(Var(request, 2)));
+                    if (card == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    picker.HasPickedCard = true;
+                    replies.Add(DepositGain(account, DepositType.MiJingLeave, GameValueType.Unknown, 0, new List<Item> { card.Item }));
+                    message = Reply(GameLogType.MiJingMemberPickCard);
+                    message.AddString(account.GamerID);
+                    message.AddInt(picker.UseScore);
+                    message.Obj.Add(SerializationHelper.Serialize(card));
+                    message.AddBool(false);
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.MiJingLeave:
