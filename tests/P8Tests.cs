@@ -38,6 +38,9 @@ public class P8Tests
                 new ShopSale { Index = 2, ItemID = 801, Number = 1, CostType = GameValueType.ReputationCoin, CostValue = 10, RequireReputationID = 1, RequireReputationLevel = 2 } } });
             account.Items.Add(new Item(801, 2));
             account.Items.Add(new Item(778, 1));
+            // The walking town's pedlar and envoy are met with a hero, from the zone the town is in.
+            account.ZoneID = 1;
+            account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
             account.ShopList.Add(new Shop { ShopID = 3, SaleList = { new ShopSale { Index = 1, ItemID = 3001, Number = 1, CostItemID = 801, CostValue = 2, Stack = 1, MaxStack = 1 } } });
         }
         GameSession.EnterTown(Name);
@@ -244,13 +247,14 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
-    // J52, the town's goods pedlar: the walking town's NPC is another part's, so this starts from the call its click
-    // makes (ExploreManager.OpenGoodsShop). A good priced in an item is exchanged through the exchange panel.
+    // J52, the town's goods pedlar: pressed in the walking town, he opens his shop (ExploreManager.OpenGoodsShop). A
+    // good priced in an item is exchanged through the exchange panel.
     [Fact]
     public void ExchangesOreAtThePedlar()
     {
         EnterTown();
-        WindowManager.OpenWindow(WindowType.GoodsShop, false, 3);
+        TownTests.EnterFirstTown(Account);
+        TownTests.PressNPC(TownTests.NPC(11));
         GoodsShopContent shop = null;
         GoodsShopItem good = null;
         Assert.True(Player.RunUntil(() => (shop = Object.FindObjectOfType<GoodsShopContent>()) != null
@@ -265,16 +269,19 @@ public class P8Tests
         Assert.DoesNotContain(Account.Items, item => item.ItemID == 801);
         Assert.Contains(Account.Items, item => item.ItemID == 3001);
         WindowManager.CloseWindow(WindowType.GoodsShop);
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J53, the faction's repeat quest: the walking town's NPC talk is another part's, so this starts from the call it
-    // makes (BattleQuestHelper, QuestRepeatFinish). Handing in what the quest requires raises the standing it
-    // rewards; with nothing left to hand in, its button is disabled.
+    // J53, the faction's repeat quest: the walking town's envoy who gives it, pressed, offers it (BattleQuestHelper,
+    // QuestRepeatFinish). Handing in what the quest requires raises the standing it rewards; with nothing left to hand
+    // in, its button is disabled.
     [Fact]
     public void HandsInARepeatQuest()
     {
         EnterTown();
-        WindowManager.OpenWindow(WindowType.ReputationNPC, false, 401);
+        TownTests.EnterFirstTown(Account);
+        TownTests.PressNPC(TownTests.NPC(13));
         ReputationNPCContent npc = null;
         Assert.True(Player.RunUntil(() => (npc = Object.FindObjectOfType<ReputationNPCContent>()) != null && npc.txtTitle.text == "Dawn patrol"));
         Assert.Equal("Order of the Dawn", npc.txtRewardName.text);
@@ -286,5 +293,7 @@ public class P8Tests
         Assert.Equal(50, ReputationUIHelper.GetReputation(1).Exp);
         Assert.DoesNotContain(Account.Items, item => item.ItemID == 778);
         WindowManager.CloseWindow(WindowType.ReputationNPC);
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 }

@@ -103,6 +103,32 @@ public class P9aTests
         WindowManager.CloseAllWindow();
     }
 
+    // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
+    // of the list opens its detail.
+    [Fact]
+    public void TheTownsDelverListsItsDungeons()
+    {
+        GameServer.Account account = Account("spelunker");
+        account.ZoneID = 1;
+        if (account.Heroes.Count == 0) account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        GameSession.EnterTown("spelunker");
+        TownTests.EnterFirstTown(account);
+        TownTests.PressNPC(TownTests.NPC(12));
+        DungeonListContent list = null;
+        DungeonItem cellar = null;
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Dungeons) && (list = Object.FindObjectOfType<DungeonListContent>()) != null
+            && (cellar = list.GetComponentsInChildren<DungeonItem>().FirstOrDefault()) != null));
+        Assert.Equal("First town", list.TownName.text);
+        Assert.Equal("Goblin cellar", cellar.NameLabel.text);
+
+        Assert.True(Player.PressWired(cellar.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DungeonDetail)));
+        Assert.Equal("Goblin cellar", Object.FindObjectOfType<DungeonDetailContent>().NameLabel.text);
+        WindowManager.CloseAllWindow();
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an
     // opponent's detail leads to the challenge's formation.
     [Fact]

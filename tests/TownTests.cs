@@ -62,8 +62,16 @@ public class TownTests
     }
 
     // From the tower, the zone map's mark of the first town.
-    static NPCDialogueController EnterFirstTown(GameServer.Account account)
+    internal static NPCDialogueController EnterFirstTown(GameServer.Account account)
     {
+        if (WindowManager.BottomButtonContent.BtnPub.gameObject.activeInHierarchy)
+        {
+            // Back from the town, the tower's town button goes back to it (a town is entered at most once in three seconds).
+            float left = Time.realtimeSinceStartup;
+            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > left + 3));
+            Player.Press(WindowManager.BottomButtonContent.BtnPub);
+            return EnteredTown(account);
+        }
         Player.Press(WindowManager.BottomButtonContent.BtnExplore);
         MapMark mark = null;
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress
@@ -72,11 +80,25 @@ public class TownTests
         return EnteredTown(account);
     }
 
-    // Presses the NPC on the map and waits for his offer with the icon (and text) given.
-    static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
+    // Presses the NPC on the map: the hero walks up to him, and he offers his talks (or does his one thing).
+    internal static void PressNPC(NPCDialogueController npc)
     {
         Player.PressPointer(Camera.main.WorldToScreenPoint(npc.transform.position + Vector3.up));
         Player.ReleasePointer();
+    }
+
+    // The town's NPC of the NPC ID given.
+    internal static NPCDialogueController NPC(int npcID)
+    {
+        NPCDialogueController npc = null;
+        Assert.True(Player.RunUntil(() => (npc = Object.FindObjectsOfType<NPCDialogueController>().FirstOrDefault(each => each.NpcID == npcID)) != null));
+        return npc;
+    }
+
+    // Presses the NPC on the map and waits for his offer with the icon (and text) given.
+    static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
+    {
+        PressNPC(npc);
         BattleTalkItemUI offer = null;
         Assert.True(Player.RunUntil(() => (offer = Object.FindObjectsOfType<BattleTalkItemUI>().FirstOrDefault(item => item.gameObject.activeInHierarchy
             && item.SpriteIcon.spriteName == icon && (text == null || item.LblDesc.text == text))) != null));
@@ -90,9 +112,8 @@ public class TownTests
         Assert.Equal(BattleType.Town, BattleCache.GetInstance().BattleInfo.Type);
         Assert.Equal(1, account.TownID);
         Assert.Single(UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero));
-        NPCDialogueController harbour = null;
-        Assert.True(Player.RunUntil(() => (harbour = Object.FindObjectOfType<NPCDialogueController>()) != null && GameControl.Instance.state == GameState.Normal));
-        Assert.Equal(1, harbour.NpcID);
+        NPCDialogueController harbour = NPC(1);
+        Assert.True(Player.RunUntil(() => GameControl.Instance.state == GameState.Normal));
         return harbour;
     }
 }
