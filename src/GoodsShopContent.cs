@@ -33,6 +33,8 @@ public class GoodsShopContent : WindowBase
         // With no arguments the window queries shop 0.
         int shopID = vars.Length <= 0 ? 0 : (int)vars.Get(0);
         curShopID = shopID;
+        // Bound before asking: the answer may come before Start.
+        ClientNotifier.GetInstance().Bind(this);
         ClientHelper.SendRequest(this, GameRequestType.ShopQuery, shopID);
 
         return base.Prepare(vars);

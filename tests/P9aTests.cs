@@ -286,4 +286,35 @@ public class P9aTests
         Assert.Equal(new[] { "Gobl...", "Knig..." }, refreshes.OrderBy(r => r.txtTime.text).Select(r => r.listEnemyIcon.Single(i => i.gameObject.activeSelf).txtName.text));
         WindowManager.CloseAllWindow();
     }
+
+    // J66: the board's Go flies to the chosen target's town (TownManager.EnterToUnitByUnitTagInTown): the walking town
+    // loads with the target at its place, and the trip is one of the day's airship trips.
+    [Fact]
+    public void TheWantedBoardsGoFliesToTheTargetsTown()
+    {
+        GameServer.Account account = Account("tracker");
+        account.ZoneID = 1;
+        account.AirshipTranportTimes = 2;
+        if (account.Heroes.Count == 0) account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.WantedData.GroupList.Clear();
+        account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon, NpcList = { new WantedNpc { WantedID = 1, TownID = 1, TownPositionTag = "wanted1" } } });
+        GameSession.EnterTown("tracker");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
+        WantedListContent board = null;
+        Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
+
+        Assert.True(Player.PressWired(board.btnGoto.gameObject));
+        TownTests.EnteredTown(account);
+        Assert.Equal(1, account.AirshipTranportTimes);
+        MobController target = null;
+        Assert.True(Player.RunUntil(() => (target = UnitContainer.Instance.GetControllerByMobIDTag(3, "wanted1")?.FirstOrDefault()) != null));
+        Assert.Equal(FacadeCategoryEnum.Enemy, target.Category);
+        // The hero lands three steps before the target, the way it faces (TownManager.SetHeroPosByTargetTransform).
+        Transform hero = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Single().transform;
+        Assert.Equal(target.transform.position.z - 3, hero.position.z, 1);
+        Assert.Equal(1, LocalCache.Gamer.AirshipTranportTimes);
+        WindowManager.CloseAllWindow();
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
 }

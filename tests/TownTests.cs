@@ -64,13 +64,12 @@ public class TownTests
     // From the tower, the zone map's mark of the first town.
     internal static NPCDialogueController EnterFirstTown(GameServer.Account account)
     {
-        if (WindowManager.BottomButtonContent.BtnPub.gameObject.activeInHierarchy)
+        if (!WindowManager.BottomButtonContent.BtnExplore.gameObject.activeInHierarchy)
         {
-            // Back from the town, the tower's town button goes back to it (a town is entered at most once in three seconds).
-            float left = Time.realtimeSinceStartup;
-            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > left + 3));
-            Player.Press(WindowManager.BottomButtonContent.BtnPub);
-            return EnteredTown(account);
+            // Back from a town, the tower offers only its way back to where the hero stood: a new login has the zone map.
+            string userName = LocalCache.Gamer.UserName;
+            GameSession.LogOut();
+            GameSession.EnterTown(userName);
         }
         Player.Press(WindowManager.BottomButtonContent.BtnExplore);
         MapMark mark = null;
@@ -106,7 +105,7 @@ public class TownTests
     }
 
     // The town loaded as its battle map: the player's hero and the town's NPC in it, the server holding the gamer there.
-    static NPCDialogueController EnteredTown(GameServer.Account account)
+    internal static NPCDialogueController EnteredTown(GameServer.Account account)
     {
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
         Assert.Equal(BattleType.Town, BattleCache.GetInstance().BattleInfo.Type);

@@ -116,6 +116,15 @@ namespace GameServer
                     message.AddInt(wantedID);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.TransportToTown:
+                    // The airship's trip to the target's town takes one of the day's trips (AirshipDispatcher.AirshipTimesChange).
+                    account.AirshipTranportTimes--;
+                    message = Reply(GameLogType.AirshipTimesChange);
+                    message.AddInt(account.AirshipTranportTimes);
+                    message.AddInt(int.Parse(Var(request, 1)));
+                    message.AddDateTime(account.NextAirshipTransportTime);
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.QueryWantedHistoryList:
                     // The wanted of the board's past refreshes (WantedDispatcher.WantedQueryHistoryList).
                     message = Reply(GameLogType.WantedQueryHistoryList);
