@@ -312,6 +312,10 @@ public class P9aTests
         // The hero lands three steps before the target, the way it faces (TownManager.SetHeroPosByTargetTransform).
         Transform hero = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Single().transform;
         Assert.Equal(target.transform.position.z - 3, hero.position.z, 1);
+        // The target, pressed, shows its detail (ExploreManager.GetWanted).
+        TownTests.PressNPC(target);
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedDetail)));
+        Assert.Equal("Goblin", Object.FindObjectOfType<WantedDetailContent>().txtName.text);
         Assert.Equal(1, LocalCache.Gamer.AirshipTranportTimes);
         WindowManager.CloseAllWindow();
         Player.Press(WindowManager.BottomButtonContent.BtnHome);

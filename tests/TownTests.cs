@@ -80,7 +80,7 @@ public class TownTests
     }
 
     // Presses the NPC on the map: the hero walks up to him, and he offers his talks (or does his one thing).
-    internal static void PressNPC(NPCDialogueController npc)
+    internal static void PressNPC(Component npc)
     {
         Player.PressPointer(Camera.main.WorldToScreenPoint(npc.transform.position + Vector3.up));
         Player.ReleasePointer();
