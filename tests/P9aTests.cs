@@ -103,6 +103,32 @@ public class P9aTests
         WindowManager.CloseAllWindow();
     }
 
+    // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
+    // of the list opens its detail.
+    [Fact]
+    public void TheTownsDelverListsItsDungeons()
+    {
+        GameServer.Account account = Account("spelunker");
+        account.ZoneID = 1;
+        if (account.Heroes.Count == 0) account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        GameSession.EnterTown("spelunker");
+        TownTests.EnterFirstTown(account);
+        TownTests.PressNPC(TownTests.NPC(12));
+        DungeonListContent list = null;
+        DungeonItem cellar = null;
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Dungeons) && (list = Object.FindObjectOfType<DungeonListContent>()) != null
+            && (cellar = list.GetComponentsInChildren<DungeonItem>().FirstOrDefault()) != null));
+        Assert.Equal("First town", list.TownName.text);
+        Assert.Equal("Goblin cellar", cellar.NameLabel.text);
+
+        Assert.True(Player.PressWired(cellar.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DungeonDetail)));
+        Assert.Equal("Goblin cellar", Object.FindObjectOfType<DungeonDetailContent>().NameLabel.text);
+        WindowManager.CloseAllWindow();
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an
     // opponent's detail leads to the challenge's formation.
     [Fact]
@@ -259,5 +285,40 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => (refreshes = Object.FindObjectsOfType<WantedEnemyListItem>().Where(r => r.gameObject.activeInHierarchy).ToArray()).Length == 2));
         Assert.Equal(new[] { "Gobl...", "Knig..." }, refreshes.OrderBy(r => r.txtTime.text).Select(r => r.listEnemyIcon.Single(i => i.gameObject.activeSelf).txtName.text));
         WindowManager.CloseAllWindow();
+    }
+
+    // J66: the board's Go flies to the chosen target's town (TownManager.EnterToUnitByUnitTagInTown): the walking town
+    // loads with the target at its place, and the trip is one of the day's airship trips.
+    [Fact]
+    public void TheWantedBoardsGoFliesToTheTargetsTown()
+    {
+        GameServer.Account account = Account("tracker");
+        account.ZoneID = 1;
+        account.AirshipTranportTimes = 2;
+        if (account.Heroes.Count == 0) account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        account.WantedData.GroupList.Clear();
+        account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon, NpcList = { new WantedNpc { WantedID = 1, TownID = 1, TownPositionTag = "wanted1" } } });
+        GameSession.EnterTown("tracker");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
+        WantedListContent board = null;
+        Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
+
+        Assert.True(Player.PressWired(board.btnGoto.gameObject));
+        TownTests.EnteredTown(account);
+        Assert.Equal(1, account.AirshipTranportTimes);
+        MobController target = null;
+        Assert.True(Player.RunUntil(() => (target = UnitContainer.Instance.GetControllerByMobIDTag(3, "wanted1")?.FirstOrDefault()) != null));
+        Assert.Equal(FacadeCategoryEnum.Enemy, target.Category);
+        // The hero lands three steps before the target, the way it faces (TownManager.SetHeroPosByTargetTransform).
+        Transform hero = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Single().transform;
+        Assert.Equal(target.transform.position.z - 3, hero.position.z, 1);
+        // The target, pressed, shows its detail (ExploreManager.GetWanted).
+        TownTests.PressNPC(target);
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedDetail)));
+        Assert.Equal("Goblin", Object.FindObjectOfType<WantedDetailContent>().txtName.text);
+        Assert.Equal(1, LocalCache.Gamer.AirshipTranportTimes);
+        WindowManager.CloseAllWindow();
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 }

@@ -62,8 +62,15 @@ public class TownTests
     }
 
     // From the tower, the zone map's mark of the first town.
-    static NPCDialogueController EnterFirstTown(GameServer.Account account)
+    internal static NPCDialogueController EnterFirstTown(GameServer.Account account)
     {
+        if (!WindowManager.BottomButtonContent.BtnExplore.gameObject.activeInHierarchy)
+        {
+            // Back from a town, the tower offers only its way back to where the hero stood: a new login has the zone map.
+            string userName = LocalCache.Gamer.UserName;
+            GameSession.LogOut();
+            GameSession.EnterTown(userName);
+        }
         Player.Press(WindowManager.BottomButtonContent.BtnExplore);
         MapMark mark = null;
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress
@@ -72,11 +79,25 @@ public class TownTests
         return EnteredTown(account);
     }
 
-    // Presses the NPC on the map and waits for his offer with the icon (and text) given.
-    static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
+    // Presses the NPC on the map: the hero walks up to him, and he offers his talks (or does his one thing).
+    internal static void PressNPC(Component npc)
     {
         Player.PressPointer(Camera.main.WorldToScreenPoint(npc.transform.position + Vector3.up));
         Player.ReleasePointer();
+    }
+
+    // The town's NPC of the NPC ID given.
+    internal static NPCDialogueController NPC(int npcID)
+    {
+        NPCDialogueController npc = null;
+        Assert.True(Player.RunUntil(() => (npc = Object.FindObjectsOfType<NPCDialogueController>().FirstOrDefault(each => each.NpcID == npcID)) != null));
+        return npc;
+    }
+
+    // Presses the NPC on the map and waits for his offer with the icon (and text) given.
+    static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
+    {
+        PressNPC(npc);
         BattleTalkItemUI offer = null;
         Assert.True(Player.RunUntil(() => (offer = Object.FindObjectsOfType<BattleTalkItemUI>().FirstOrDefault(item => item.gameObject.activeInHierarchy
             && item.SpriteIcon.spriteName == icon && (text == null || item.LblDesc.text == text))) != null));
@@ -84,15 +105,14 @@ public class TownTests
     }
 
     // The town loaded as its battle map: the player's hero and the town's NPC in it, the server holding the gamer there.
-    static NPCDialogueController EnteredTown(GameServer.Account account)
+    internal static NPCDialogueController EnteredTown(GameServer.Account account)
     {
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
         Assert.Equal(BattleType.Town, BattleCache.GetInstance().BattleInfo.Type);
         Assert.Equal(1, account.TownID);
         Assert.Single(UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero));
-        NPCDialogueController harbour = null;
-        Assert.True(Player.RunUntil(() => (harbour = Object.FindObjectOfType<NPCDialogueController>()) != null && GameControl.Instance.state == GameState.Normal));
-        Assert.Equal(1, harbour.NpcID);
+        NPCDialogueController harbour = NPC(1);
+        Assert.True(Player.RunUntil(() => GameControl.Instance.state == GameState.Normal));
         return harbour;
     }
 }
