@@ -19,11 +19,7 @@ public class BattleHudTests
             });
         UIManager.ShowCopyDetail(copyID);
         Assert.True(Player.PressWired(UIManager.CopyDetailCtx.EnterBtn));
-        FormationWindow formation = null;
-        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
-            && formation.heroListCtx.HeroItemClickEvent != null));
-        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
-            Assert.True(Player.PressWired(hero.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
         // A start within three seconds of the last one is dropped: the player presses again until it goes.
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => GameSession.Server.State.Find("battlehud").Battle != null || !Player.PressWired(formation.BtnStart.gameObject)));

@@ -67,4 +67,15 @@ public class BattleTests
         Player.Press(lose.transform.Find("BtnExit"));
         Assert.True(Player.RunUntil(Player.InTown));
     }
+
+    // The formation window, once it lists the gamer's two heroes, with both of them placed.
+    public static FormationWindow PlaceBothHeroes()
+    {
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
+            && formation.heroListCtx.HeroItemClickEvent != null));
+        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
+            Assert.True(Player.PressWired(hero.gameObject));
+        return formation;
+    }
 }

@@ -24,11 +24,7 @@ public class CampaignTests
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress
             && (fort = Object.FindObjectsOfType<MapMark>().FirstOrDefault(mark => mark.LablMapName.text == "Goblin fort")) != null));
         Assert.True(Player.PressWired(fort.gameObject));
-        FormationWindow formation = null;
-        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
-            && formation.heroListCtx.HeroItemClickEvent != null));
-        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
-            Assert.True(Player.PressWired(hero.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         Assert.Equal(new[] { 1, 2 }, campaigner.Battle.GroupList[0].HeroInfoList.Select(hero => hero.HeroID));

@@ -377,11 +377,7 @@ public class P6bTests
 
         HQBuilding headquarters = OpenRoom<HQBuilding>(TowerRoomType.Headquater);
         Assert.True(Player.PressWired(headquarters.CtxCitrualBattle.gridNormalOuter.GetComponentsInChildren<VitrualBattleItem>().Single().btnStart.gameObject));
-        FormationWindow formation = null;
-        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
-            && formation.heroListCtx.HeroItemClickEvent != null));
-        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
-            Assert.True(Player.PressWired(hero.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         Assert.Equal(BattleType.Sciamachy, BattleCache.GetInstance().BattleInfo.Type);

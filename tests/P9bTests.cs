@@ -153,11 +153,7 @@ public class P9bTests
         MiJingListWindow window = OpenList("explorer");
         Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
         Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
-        FormationWindow formation = null;
-        Assert.True(Player.RunUntil(() => (formation = UnityEngine.Object.FindObjectOfType<FormationWindow>()) != null
-            && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2 && formation.heroListCtx.HeroItemClickEvent != null));
-        foreach (FormationHeroItem hero in formation.GetComponentsInChildren<FormationHeroItem>())
-            Assert.True(Player.PressWired(hero.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress));
         Assert.Equal(1001, account.MiJing.GamerList.Single().RoomID);
