@@ -182,14 +182,7 @@ namespace GameServer
                 replies.Add(Fail(GameExceptionType.ItemNotEnough));
                 return false;
             }
-            held.Number -= cost.Number;
-            if (held.Number == 0) account.Items.Remove(held);
-            Message pay = Reply(GameLogType.DepositPay);
-            pay.AddInt(DepositType.Unknown);
-            pay.AddInt(0);
-            pay.AddInt(0);
-            pay.Obj.Add(SerializationHelper.Serialize(new List<Item> { new Item(cost.ItemID, cost.Number) }));
-            replies.Add(pay);
+            replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(cost.ItemID, cost.Number) }));
             return true;
         }
     }
