@@ -2,11 +2,12 @@ using Destiny.Game;
 using UnityEngine;
 
 /// <summary>
-/// The detail of a hero's equipment: what it is, and forging it into the next one.
+/// The detail of a hero's equipment: what it is, and its tabs: forging it into the next one, refining it.
 /// </summary>
 public class HeroEquipDetailContent : MonoBehaviour
 {
     public EquipForgingTabContent EquipDetail;
+    public EquipRefineTabContent RefineDetail;
     public UILabel TxtName;
     public GameObject NewSign;
 
@@ -21,6 +22,7 @@ public class HeroEquipDetailContent : MonoBehaviour
         _position = equip.Position;
         TxtName.text = equip.Data == null ? string.Empty : equip.Data.Name;
         EquipDetail.RenewData(hero, equip.Data);
+        RefineDetail.RenewData(hero, equip);
     }
 
     /// <summary>

@@ -134,6 +134,31 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J31: the equipment's detail, from the smithy's forging tab, refines the piece a level.
+    [Fact]
+    public void TheEquipmentDetailRefinesAHerosEquipmentALevel()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("refiner");
+        Hero knight = new Hero { HeroID = 1, Level = 12 };
+        knight.EquipList.Add(new Equip(911, EquipPosition.Weapon));
+        account.Heroes.Add(knight);
+        EnterTownWithRoomData("refiner");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
+        HeroDetailEquip weapon = smithy.ForgingContent.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
+        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
+        Player.Press(weapon.HeroEquipItem);
+        EquipRefineTabContent refine = smithy.ForgingContent.EquipDetailContent.RefineDetail;
+        Assert.Equal(new[] { "0", "1" }, new[] { refine.txtBeforeLevel.text, refine.txtAfterLevel.text });
+        Assert.True(Player.PressWired(refine.BtnRefine));
+        Assert.True(Player.RunUntil(() => refine.txtBeforeLevel.text == "1"));
+        Assert.Equal("2", refine.txtAfterLevel.text);
+        Assert.Equal(1, account.Heroes.Single().EquipList.Single().RefineLevel);
+        CloseRoom();
+    }
+
     // J31: a working melting queue, its price in diamonds confirmed, is done at once.
     [Fact]
     public void AWorkingMeltingQueueIsDoneAtOnceForDiamonds()

@@ -94,6 +94,17 @@ namespace GameServer
                     upgraded.Obj.Add(SerializationHelper.Serialize(forged));
                     replies.Add(upgraded);
                     break;
+                case (int)GameRequestType.SmithyRefine:
+                    // The hero's equipment in the position is refined a level; what it costs is not rebuilt.
+                    Hero refiner = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
+                    Equip refined = refiner.EquipList.Find(e => e.Position == (EquipPosition)int.Parse(Var(request, 2)));
+                    refined.RefineLevel++;
+                    Message refine = Reply(GameLogType.SmithyRefine);
+                    refine.AddBool(true);
+                    refine.AddInt(refiner.HeroID);
+                    refine.Obj.Add(SerializationHelper.Serialize(refined));
+                    replies.Add(refine);
+                    break;
                 case (int)GameRequestType.CanteenQuery:
                     Message canteen = Reply(GameLogType.CanteenQuery);
                     canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
