@@ -2,12 +2,14 @@ using Destiny.Game;
 using UnityEngine;
 
 /// <summary>
-/// The detail of a hero's equipment: what it is, and its tabs: forging it into the next one, refining it.
+/// The detail of a hero's equipment: what it is, and its tabs: forging it into the next one, refining it, changing it for
+/// another of the bag's.
 /// </summary>
 public class HeroEquipDetailContent : MonoBehaviour
 {
     public EquipForgingTabContent EquipDetail;
     public EquipRefineTabContent RefineDetail;
+    public EquipChangeTabContent ChangeDetail;
     public UILabel TxtName;
     public GameObject NewSign;
 
@@ -23,6 +25,7 @@ public class HeroEquipDetailContent : MonoBehaviour
         TxtName.text = equip.Data == null ? string.Empty : equip.Data.Name;
         EquipDetail.RenewData(hero, equip.Data);
         RefineDetail.RenewData(hero, equip);
+        ChangeDetail.RenewData(hero, equip);
     }
 
     /// <summary>

@@ -71,6 +71,33 @@ public class P6aTests
         GameSession.LogOut();
     }
 
+    // J27 equipping: the detail's weapon opens its equipment detail, whose change tab offers the bag's better blade;
+    // confirmed, the hero wears it and the sword it replaces goes to the bag.
+    [Fact]
+    public void ChangingAHerosWeaponForTheBagsPutsItOn()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-equip");
+        account.Heroes.Single(hero => hero.HeroID == 1).EquipList.Add(new Equip(911, EquipPosition.Weapon));
+        account.Items.Add(new Item(2200, 1));
+        GameSession.EnterTown(account.UserName, "secret");
+        HeroDetailContent detail = OpenHeroDetail(1);
+        HeroDetailEquip weapon = detail.DetailInfo.EquipList.Single(slot => slot.Position == EquipPosition.Weapon);
+        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
+        Player.Press(weapon.HeroEquipItem);
+        HeroEquipDetailContent equipDetail = UnityEngine.Object.FindObjectOfType<HeroWindowController>().EquipDetailContent;
+        Assert.Equal("Iron sword", equipDetail.TxtName.text);
+        EquipChangeListItem blade = equipDetail.ChangeDetail.GetComponentsInChildren<EquipChangeListItem>().Single(item => item.ItemID == 2200);
+
+        Assert.True(Player.PressWired(blade.gameObject));
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<EquipChangePanel>().btnConfirm));
+        Assert.True(Player.RunUntil(() => equipDetail.TxtName.text == "Knight's blade"));
+        Assert.Equal(2200, HeroHelper.GetHero(LocalCache.Gamer, 1).EquipList.Single().ItemID);
+        Assert.Equal(2200, account.Heroes.Single(hero => hero.HeroID == 1).EquipList.Single().ItemID);
+        Assert.Contains(account.Items, item => item.ItemID == 911);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 2200);
+        GameSession.LogOut();
+    }
+
     // The HUD's hero button, then the owned hero's item in the list: its detail, filled.
     static HeroDetailContent OpenHeroDetail(int heroID)
     {

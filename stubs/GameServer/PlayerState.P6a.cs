@@ -16,6 +16,8 @@ namespace GameServer
         public Dictionary<int, int> HeroExpFood = new Dictionary<int, int>();
         // Level -> the hero's total experience that completes it (as the hero experience table says).
         public Dictionary<int, int> HeroLevelExp = new Dictionary<int, int>();
+        // Item ID -> the position a hero wears the equipment in (as the item table says).
+        public Dictionary<int, EquipPosition> EquipPositions = new Dictionary<int, EquipPosition>();
     }
 
     public partial class Account

@@ -128,6 +128,24 @@ namespace GameServer
                     notice.AddBool(noticed.IgnoreNotice);
                     replies.Add(notice);
                     break;
+                case (int)GameRequestType.HeroEquipItem:
+                    // The piece leaves the bag for the hero's position; the piece it takes the place of goes to the bag.
+                    Hero wearer = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
+                    Item piece = new Item(int.Parse(Var(request, 2)), 1);
+                    if (wearer == null || !Pay(account, piece, replies)) break;
+                    Equip put = new Equip(piece.ItemID, State.EquipPositions.GetValueOrDefault(piece.ItemID));
+                    Equip taken = wearer.EquipList.Find(e => e.Position == put.Position);
+                    if (taken != null) replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(taken.ItemID, 1) }));
+                    wearer.EquipList.Remove(taken);
+                    wearer.EquipList.Add(put);
+                    Message equipped = Reply(GameLogType.ItemEquip);
+                    equipped.AddInt(wearer.HeroID);
+                    equipped.AddInt(wearer.Fighting);
+                    equipped.Obj.Add(SerializationHelper.Serialize(put));
+                    equipped.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
+                    if (taken != null) equipped.Obj.Add(SerializationHelper.Serialize(taken));
+                    replies.Add(equipped);
+                    break;
                 case (int)GameRequestType.HeroEquipMoJing:
                     // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
                     int wearerID = int.Parse(Var(request, 1));
