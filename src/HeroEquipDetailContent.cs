@@ -2,14 +2,15 @@ using Destiny.Game;
 using UnityEngine;
 
 /// <summary>
-/// The detail of a hero's equipment: what it is, and its tabs: forging it into the next one, refining it, changing it for
-/// another of the bag's.
+/// The detail of a hero's equipment: what it is, and its tabs: forging it into the next one, refining it, enchanting it,
+/// changing it for another of the bag's.
 /// </summary>
 public class HeroEquipDetailContent : MonoBehaviour
 {
     public EquipForgingTabContent EquipDetail;
     public EquipRefineTabContent RefineDetail;
     public EquipChangeTabContent ChangeDetail;
+    public EquipEnchantTabContent EnchantDetail;
     public UILabel TxtName;
     public GameObject NewSign;
 
@@ -26,6 +27,7 @@ public class HeroEquipDetailContent : MonoBehaviour
         EquipDetail.RenewData(hero, equip.Data);
         RefineDetail.RenewData(hero, equip);
         ChangeDetail.RenewData(hero, equip);
+        EnchantDetail.RenewData(hero, equip);
     }
 
     /// <summary>

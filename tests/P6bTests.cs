@@ -159,6 +159,39 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J31: the equipment's detail, from the smithy's forging tab, enchants a rare weapon: the enchanting offers the
+    // weapon enchants, and the one chosen is the weapon's.
+    [Fact]
+    public void TheEquipmentDetailEnchantsARareWeaponWithTheChosenOffer()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("enchanter");
+        account.Money = 20000;
+        account.ForgeCoin = 200;
+        account.ForgeCoinBlue = 100;
+        Hero knight = new Hero { HeroID = 1, Level = 12 };
+        knight.EquipList.Add(new Equip(2200, EquipPosition.Weapon));
+        account.Heroes.Add(knight);
+        EnterTownWithRoomData("enchanter");
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
+        HeroDetailEquip weapon = smithy.ForgingContent.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
+        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
+        Player.Press(weapon.HeroEquipItem);
+        Assert.True(Player.PressWired(smithy.ForgingContent.EquipDetailContent.EnchantDetail.btnEnchant.gameObject));
+        EquipEnchantContent enchant = Object.FindObjectOfType<EquipEnchantContent>();
+        Assert.True(Player.PressWired(enchant.btnEnchant.gameObject));
+        EquipEnchantItem frost = enchant.listChoostItems[1];
+        Assert.True(Player.RunUntil(() => frost.txtDesc.text.Contains("The blade chills its foe.")));
+        Assert.True(Player.PressWired(frost.gameObject));
+        Assert.True(Player.PressWired(enchant.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => enchant.currentItem.txtDesc.text.Contains("The blade chills its foe.")));
+        Assert.Equal(2201, account.Heroes.Single().EquipList.Single().Ability.AbilityID);
+        Assert.Equal(2201, HeroHelper.GetHero(LocalCache.Gamer, 1).EquipList.Single().Ability.AbilityID);
+        CloseRoom();
+    }
+
     // J31: a working melting queue, its price in diamonds confirmed, is done at once.
     [Fact]
     public void AWorkingMeltingQueueIsDoneAtOnceForDiamonds()

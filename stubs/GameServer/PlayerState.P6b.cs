@@ -4,6 +4,12 @@ using Destiny.Game;
 
 namespace GameServer
 {
+    public partial class PlayerState
+    {
+        // The abilities a weapon's enchanting offers to choose from (as the ability table's weapon enchants are).
+        public List<int> WeaponEnchantAbilities = new List<int>();
+    }
+
     public partial class Account
     {
         public Smithy SmithyData = new Smithy();

@@ -105,6 +105,31 @@ namespace GameServer
                     refine.Obj.Add(SerializationHelper.Serialize(refined));
                     replies.Add(refine);
                     break;
+                case (int)GameRequestType.WeaponEnchant:
+                    // The hero's weapon is offered the weapon enchants to choose from; what it costs is not rebuilt.
+                    int enchanterID = int.Parse(Var(request, 1));
+                    Equip enchanted = account.Heroes.Find(h => h.HeroID == enchanterID).EquipList.Find(e => e.ItemID == int.Parse(Var(request, 2)));
+                    enchanted.TempAbilityList = State.WeaponEnchantAbilities.ConvertAll(id => new Ability { AbilityID = id, Level = 1 });
+                    Message enchant = Reply(GameLogType.HeroEquipEnchant);
+                    enchant.AddInt(enchanterID);
+                    enchant.Obj.Add(SerializationHelper.Serialize(enchanted));
+                    replies.Add(enchant);
+                    break;
+                case (int)GameRequestType.WeaponChooseEnchantAbility:
+                    // The chosen offer becomes the weapon's enchant (index -1 keeps the one it has) and the offers are gone.
+                    int chooserID = int.Parse(Var(request, 1));
+                    Equip chosen = account.Heroes.Find(h => h.HeroID == chooserID).EquipList.Find(e => e.ItemID == int.Parse(Var(request, 2)));
+                    int offer = int.Parse(Var(request, 3));
+                    Ability replaced = offer < 0 ? null : chosen.Ability;
+                    if (offer >= 0) chosen.Ability = chosen.TempAbilityList[offer];
+                    chosen.TempAbilityList = new List<Ability>();
+                    chosen.EnchantTimes++;
+                    Message choose = Reply(GameLogType.HeroEquipEnchantChoose);
+                    choose.AddInt(chooserID);
+                    choose.AddInt(replaced == null ? 0 : replaced.AbilityID);
+                    choose.Obj.Add(SerializationHelper.Serialize(chosen));
+                    replies.Add(choose);
+                    break;
                 case (int)GameRequestType.CanteenQuery:
                     Message canteen = Reply(GameLogType.CanteenQuery);
                     canteen.Obj.Add(SerializationHelper.Serialize(account.CanteenData));
