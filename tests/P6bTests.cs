@@ -486,7 +486,7 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer.
+    // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer, toasted.
     [Fact]
     public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()
     {
@@ -504,6 +504,9 @@ public class P6bTests
         Assert.True(Player.PressWired(normal.btnProcess.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechModule == 5 && normal.rewardItem.TxtNumber.text == "0"));
         Assert.Equal(5, account.TechModule);
+        // J12: the modules gained are toasted.
+        GainReward toast = null;
+        Assert.True(Player.RunUntil(() => (toast = Object.FindObjectOfType<GainReward>()) != null && toast.TxtNum.text == "x5"));
         CloseRoom();
     }
 

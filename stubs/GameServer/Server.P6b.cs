@@ -265,7 +265,7 @@ namespace GameServer
                     // The line's modules go to the gamer and the line is free again.
                     TechnologyProductLine line = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
                     int modules = line.RewardValue;
-                    replies.Add(DepositGain(account, DepositType.GetReward, GameValueType.TechModule, modules, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.AcademyProduce, GameValueType.TechModule, modules, new List<Item>()));
                     line.RewardValue = 0;
                     line.Ratio = 0;
                     Message produced = Reply(GameLogType.TechProductLineReward);
