@@ -89,4 +89,53 @@ public class QuestTests
         Assert.Null(world.ListQuestItems[1].mQuest);
         WindowManager.CloseWindow(WindowType.Quest);
     }
+
+    // J25: a world quest is changed, once a day, for the next the server offers; another's detail leads to its copy on the
+    // chapter map, whose quest row's challenge enters the copy's battle as the quest's, left from the pause panel.
+    [Fact]
+    public void AWorldQuestIsChangedAndAnothersCopyBattleIsEntered()
+    {
+        EnterTownAs("worldfighter", account =>
+        {
+            account.Energy = 80;
+            account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+            account.WorldQuestData.ProgressList.AddRange(new[]
+            {
+                new WorldQuest { QuestID = 1300, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 1, ObjectiveList = { new ProgressObjective { MaxStatus = 1 } } },
+                new WorldQuest { QuestID = 2400, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 101, ObjectiveList = { new ProgressObjective { MaxStatus = 1 } } },
+            });
+        });
+        GameServer.Account account = GameSession.Server.State.Find("worldfighter");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnQuest.gameObject));
+        QuestWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<QuestWindow>()) != null && window.listTabs[0].Checked));
+        Player.Press(window.listTabs[2]);
+        WorldQuestContent world = window.GetComponentInChildren<WorldQuestContent>(true);
+        Assert.True(Player.RunUntil(() => world.ListQuestItems[0].QuestItem.txtTitle.text == "Clear the goblin camp" && world.ListQuestItems[0].QuestItem.btnChange.gameObject.activeSelf));
+        Assert.True(Player.PressWired(world.ListQuestItems[0].QuestItem.btnChange.gameObject));
+        Assert.True(Player.RunUntil(() => world.ListQuestItems[0].QuestItem.txtTitle.text == "Rout the goblin warband"));
+        Assert.False(world.ListQuestItems[0].QuestItem.btnChange.gameObject.activeSelf);
+        Assert.Equal(new[] { 1301, 2400 }, account.WorldQuestData.ProgressList.Select(quest => quest.QuestID));
+
+        Assert.True(Player.PressWired(world.ListQuestItems[1].QuestItem.gameObject));
+        Assert.Equal("Storm the forest gate", world.QuestDetailContent.txtTitle.text);
+        Assert.True(Player.PressWired(world.QuestDetailContent.btnGoTo.gameObject));
+        CopyWinController copies = null;
+        Assert.True(Player.RunUntil(() => (copies = UnityEngine.Object.FindObjectOfType<CopyWinController>()) != null
+            && copies.MapItemOuter.GetComponentsInChildren<CopyEnemyItem>().Any(item => item.CopyID == 101)));
+        Assert.True(Player.PressWired(copies.MapItemOuter.GetComponentsInChildren<CopyEnemyItem>().First(item => item.CopyID == 101).gameObject));
+        QuestCopyItem row = copies.CopyQuestCtx.ListQuestItem[0];
+        Assert.Equal("Storm the forest gate", row.txtName.text);
+        Assert.True(Player.PressWired(row.btnChallenge.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        Assert.True(Player.RunUntil(() => account.Battle != null || !Player.PressWired(formation.BtnStart.gameObject)));
+        Assert.Equal(BattleType.WorldQuestCopy, account.Battle.Type);
+        Assert.Equal(101, account.Battle.Var.CopyID);
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        BattleUI hud = UnityEngine.Object.FindObjectOfType<BattleUI>();
+        Player.Press(hud.Btn_Pause);
+        Player.Press(hud.transform.Find("BtnExit"));
+        Assert.True(Player.RunUntil(() => account.Battle == null && Player.InTown()));
+        WindowManager.CloseAllWindow(false);
+    }
 }

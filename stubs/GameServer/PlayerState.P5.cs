@@ -1,4 +1,4 @@
-// P5's state: the town the gamer walks (0 when in none), the world quests.
+// P5's state: the town the gamer walks (0 when in none), the world quests; the world quests the server offers.
 namespace GameServer
 {
     public partial class Account
@@ -6,5 +6,11 @@ namespace GameServer
         public int TownID;
         // The day's world quests and how many were changed today.
         public Destiny.Game.GamerWorldQuestData WorldQuestData = new Destiny.Game.GamerWorldQuestData();
+    }
+
+    public partial class PlayerState
+    {
+        // The world quests on offer, in order: a quest changed gives way to the first of them the gamer doesn't hold.
+        public System.Collections.Generic.List<Destiny.Game.WorldQuest> WorldQuests = new System.Collections.Generic.List<Destiny.Game.WorldQuest>();
     }
 }

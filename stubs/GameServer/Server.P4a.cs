@@ -15,6 +15,7 @@ namespace GameServer
             switch (request.Type)
             {
                 case (int)GameRequestType.CopyEnter:
+                case (int)GameRequestType.EnterWorldQuestCopy:
                     // Vars: gamer ID, copy ID, the chosen heroes' IDs (comma-separated), pet, attack and defence index, groups.
                     var group = new BattleGroupInfo { GamerID = session.Account.GamerID, Group = 1, ControllerName = session.Account.GamerName, Level = session.Account.Level };
                     foreach (string id in Var(request, 2).Split(',', StringSplitOptions.RemoveEmptyEntries))
@@ -23,14 +24,15 @@ namespace GameServer
                         if (hero != null)
                             group.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
                     }
-                    // The client plays the copy's battles from its tables.
-                    var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Copy, GroupList = { group } };
-                    battle.Var.CopyID = int.Parse(Var(request, 1));
+                    // The client plays the copy's battles from its tables; a world quest's battle (Var 1 names the quest) is its copy's.
+                    bool worldQuest = request.Type == (int)GameRequestType.EnterWorldQuestCopy;
+                    var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = worldQuest ? BattleType.WorldQuestCopy : BattleType.Copy, GroupList = { group } };
+                    battle.Var.CopyID = worldQuest ? session.Account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(Var(request, 1))).CopyID : int.Parse(Var(request, 1));
                     session.Account.Battle = battle;
                     Message start = Reply(GameLogType.BattleStart);
                     start.AddDateTime(DateTime.Now);
                     replies.Add(start);
-                    Message enter = Reply(GameLogType.CopyEnter);
+                    Message enter = Reply(worldQuest ? GameLogType.WorldQuestCopyEnter : GameLogType.CopyEnter);
                     enter.Obj.Add(SerializationHelper.Serialize(battle));
                     replies.Add(enter);
                     break;

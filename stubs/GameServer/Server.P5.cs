@@ -89,6 +89,20 @@ namespace GameServer
                         replies.Add(reward);
                     }
                     break;
+                case (int)GameRequestType.ChangeWorldQuest:
+                    // The quest named gives way to the first quest the server offers that the gamer doesn't hold; one change a day.
+                    List<WorldQuest> held = account.WorldQuestData.ProgressList;
+                    int changedIndex = held.FindIndex(quest => quest.QuestID == int.Parse(Var(request, 1)));
+                    WorldQuest offered = State.WorldQuests.Find(offer => !held.Exists(quest => quest.QuestID == offer.QuestID));
+                    if (changedIndex < 0 || offered == null) break;
+                    held[changedIndex] = SerializationHelper.Deserialize<WorldQuest>(SerializationHelper.Serialize(offered));
+                    account.WorldQuestData.DailyChangedTimes++;
+                    Message changed = Reply(GameLogType.WorldQuestChange);
+                    changed.AddInt(changedIndex);
+                    changed.AddInt(account.WorldQuestData.DailyChangedTimes);
+                    changed.Obj.Add(SerializationHelper.Serialize(held[changedIndex]));
+                    replies.Add(changed);
+                    break;
                 case (int)GameRequestType.EventQuery:
                     Message events = Reply(GameLogType.EventDataQuery);
                     events.Obj.Add(SerializationHelper.Serialize(new List<EventData>()));
