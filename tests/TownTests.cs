@@ -61,6 +61,27 @@ public class TownTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
+    // J21: the gamers standing in the town walk in it: Aria walks where the server says she went; the player's own walk
+    // reaches the server.
+    [Fact]
+    public void AGamerOfTheTownWalksWhereTheServerSaysSheWent()
+    {
+        GameServer.Account account = null;
+        QuestTests.EnterTownAs("townsman", gamer => { account = gamer; if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 }); });
+        NPCDialogueController harbour = EnterFirstTown(account);
+        OtherPlayerController aria = Object.FindObjectsOfType<OtherPlayerController>().Single();
+        Assert.Equal("Aria", aria.GetGamerName());
+        Assert.True(aria.gameObject.activeSelf);
+        Vector3 start = aria.transform.position;
+        GameSession.Server.Push(account, GameServer.Server.TownGamerMove("Aria", 0, start.x + 4, start.z));
+        Assert.True(Player.RunUntil(() => aria.transform.position.x > start.x + 3.9f));
+
+        PressNPC(harbour);
+        Assert.True(Player.RunUntil(() => account.TownZ != 0));
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     // From the tower, the zone map's mark of the first town.
     internal static NPCDialogueController EnterFirstTown(GameServer.Account account)
     {

@@ -1,9 +1,11 @@
-// P5's state: the town the gamer walks (0 when in none), the world quests; the world quests the server offers.
+// P5's state: the town the gamer walks (0 when in none) and where it stands, the world quests; the world quests the server
+// offers, the gamers standing in each town.
 namespace GameServer
 {
     public partial class Account
     {
         public int TownID;
+        public double TownX, TownZ;
         // The day's world quests and how many were changed today.
         public Destiny.Game.GamerWorldQuestData WorldQuestData = new Destiny.Game.GamerWorldQuestData();
     }
@@ -12,5 +14,7 @@ namespace GameServer
     {
         // The world quests on offer, in order: a quest changed gives way to the first of them the gamer doesn't hold.
         public System.Collections.Generic.List<Destiny.Game.WorldQuest> WorldQuests = new System.Collections.Generic.List<Destiny.Game.WorldQuest>();
+        // Town ID -> the gamers standing in it, each with the hero it walks with.
+        public System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.BattleGroupInfo>> TownGamers = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.BattleGroupInfo>>();
     }
 }

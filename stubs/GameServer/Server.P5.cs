@@ -7,6 +7,18 @@ namespace GameServer
 {
     public partial class Server
     {
+        // A gamer of the town walked to the point (x, z) of the town's screen.
+        public static Message TownGamerMove(string gamerName, int screen, double x, double z)
+        {
+            Message moved = Reply(GameLogType.TownGamerMove);
+            moved.AddString(gamerName);
+            moved.AddInt(screen);
+            moved.AddInt(0);
+            moved.AddDouble(x);
+            moved.AddDouble(z);
+            return moved;
+        }
+
         partial void HandleP5(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
@@ -14,15 +26,27 @@ namespace GameServer
             switch (request.Type)
             {
                 case (int)GameRequestType.TownEnter:
-                    // The gamer walks the town with its first hero; no other gamer is shown.
+                    // The gamer walks the town with its first hero, beside the gamers standing in it.
                     account.TownID = int.Parse(Var(request, 1));
+                    List<BattleGroupInfo> standing = State.TownGamers.GetValueOrDefault(account.TownID, new List<BattleGroupInfo>());
                     var walker = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
                     if (account.Heroes.Count > 0)
                         walker.HeroInfoList.Add(new BattleHeroInfo { HeroID = account.Heroes[0].HeroID, Level = account.Heroes[0].Level, Rank = account.Heroes[0].Rank, Star = account.Heroes[0].StarLevel });
                     Message town = Reply(GameLogType.TownEnter);
-                    town.Obj.Add(SerializationHelper.Serialize(new TownInfo { TownID = account.TownID, GroupList = { walker } }));
-                    town.Obj.Add(SerializationHelper.Serialize(new List<GamerTownDisplay>()));
+                    TownInfo townInfo = new TownInfo { TownID = account.TownID, GroupList = { walker } };
+                    townInfo.GroupList.AddRange(standing);
+                    town.Obj.Add(SerializationHelper.Serialize(townInfo));
+                    town.Obj.Add(SerializationHelper.Serialize(standing.ConvertAll(gamer => new GamerTownDisplay { GamerID = System.Guid.Parse(gamer.GamerID), GamerName = gamer.ControllerName, Avatar = gamer.Avatar })));
                     replies.Add(town);
+                    break;
+                case (int)GameRequestType.TownMove:
+                    // Vars: gamer ID, town, screen, x, z. The gamer stands there; the other gamers in the town see it walk there.
+                    account.TownX = double.Parse(Var(request, 3));
+                    account.TownZ = double.Parse(Var(request, 4));
+                    Message walked = TownGamerMove(account.GamerName, int.Parse(Var(request, 2)), account.TownX, account.TownZ);
+                    List<Account> townsfolk;
+                    lock (State.Accounts) townsfolk = State.Accounts.FindAll(other => other != account && other.TownID == account.TownID);
+                    townsfolk.ForEach(other => Push(other, walked));
                     break;
                 case (int)GameRequestType.TownLeave:
                     account.TownID = 0;

@@ -272,13 +272,16 @@ namespace Destiny.Game
             data.rank = hero == null ? 0 : hero.Rank;
             data.category = category;
             data.originalCategory = category;
-            data.ai = string.IsNullOrEmpty(group.GamerID) || group.GamerID == LocalCache.Gamer.GamerID ? AIEnum.Controllable : AIEnum.EnemyHero;
+            // In a town, another gamer's hero is that gamer walking there (OtherPlayersControl moves it).
+            bool town = BattleCache.GetInstance().BattleInfo.Type == BattleType.Town;
+            data.ai = string.IsNullOrEmpty(group.GamerID) || group.GamerID == LocalCache.Gamer.GamerID ? AIEnum.Controllable : town ? AIEnum.OtherPlayer : AIEnum.EnemyHero;
             data.position = pos;
             data.rotation = angle;
             data.scale = Vector3.one * mob.ModelScale;
             data.Height = mob.Model.ModelHeight;
             MobController unit = CreateUnit(data) as MobController;
             if (unit != null) unit.GamerID = group.GamerID;
+            if (unit is OtherPlayerController) (unit as OtherPlayerController).InitGamer(BattleCache.GetInstance().ListGamerTownDisplay.Find(display => display.GamerID.ToString() == group.GamerID), true);
             return unit;
         }
 
