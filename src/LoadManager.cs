@@ -139,9 +139,12 @@ public static class LoadManager
             WindowManager.WillOpenParams = vars;
         }
         LoadingRoot root = CreateRootFor(sceneName);
-        if (root == null)
+        // The PK screen plays in without loading (its battle shows it, PlayInNoLoad): the scene loads at once, and the
+        // screen tells the load (IsPKLoading) until the battle takes it down.
+        if (root == null || root == PKRoot)
         {
             ExecuteLoading();
+            _isLoading = root == null;
             return;
         }
         root.PlayIn();

@@ -243,6 +243,8 @@ public class P9aTests
             Assert.Equal("1,2,0,0,0", account.RankingMatchSearchHeroes);
             Assert.True(Player.PressWired(search.BtnCancel));
             Assert.False(search.gameObject.activeSelf);
+            // The cancel goes to the cross server the search was sent to.
+            Assert.True(Player.RunUntil(() => account.RankingMatchSearchHeroes == null));
         }
         finally
         {

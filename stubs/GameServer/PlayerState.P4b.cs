@@ -1,4 +1,5 @@
 // The campaign's state (part P4b): the campaign battle a gamer is in, and the battles' replays the gamer can load.
+using System;
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -8,5 +9,7 @@ namespace GameServer
     {
         public BattleInfo CampaignBattle;
         public List<BattleReplay> BattleReplayList = new List<BattleReplay>();
+        // When the gamers of the synced battle were ready, from which its turns run.
+        public DateTime BattleSyncStart;
     }
 }

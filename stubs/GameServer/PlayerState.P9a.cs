@@ -20,6 +20,8 @@ namespace GameServer
         public RankingMatchGamerDisplay RankingMatchData = new RankingMatchGamerDisplay();
         // The heroes of the formation a ranking match search waits with, none while not searching.
         public string RankingMatchSearchHeroes;
+        // The token the gamer's search gave it, by which the cross server knows it.
+        public string CrossServerToken;
         public GamerWantedData WantedData = new GamerWantedData();
         public List<WantedRefreshData> WantedRefreshList = new List<WantedRefreshData>();
     }

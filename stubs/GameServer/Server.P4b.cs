@@ -1,5 +1,6 @@
 // The campaign's requests (part P4b): a campaign's battle starts with the gamer's chosen heroes, and its won result
-// counts in the gamer's campaign history; a battle's replay is loaded from those the gamer holds.
+// counts in the gamer's campaign history; a battle's replay is loaded from those the gamer holds; a synced (online)
+// battle's loading, turns and operations go to its gamers as its battle server relays them.
 using System;
 using System.Collections.Generic;
 using Destiny.Framework;
@@ -50,6 +51,50 @@ namespace GameServer
                     load.Obj.Add(SerializationHelper.Serialize(replay));
                     replies.Add(load);
                     break;
+                case (int)GameRequestType.BattleSyncLoadProgress:
+                    // Vars: gamer ID, battle, progress. Each gamer's progress goes to the battle's gamers; the other side's
+                    // client, not here, is taken to load as fast.
+                    if (account.Battle == null)
+                        break;
+                    foreach (BattleGroupInfo gamer in account.Battle.GroupList)
+                    {
+                        Message progress = Reply(GameLogType.BattleSyncLoadingProgress);
+                        progress.AddString(gamer.GamerID);
+                        progress.AddInt(int.Parse(Var(request, 2)));
+                        replies.Add(progress);
+                    }
+                    break;
+                case (int)GameRequestType.BattleSyncReady:
+                    // Loaded: the battle's turns run from now, 30 a second, told every sync interval (20 turns) one interval
+                    // ahead (PVPBattleDispatch.BattleSync, lag rate 1), until the battle's result is taken.
+                    BattleInfo synced = account.Battle;
+                    if (synced == null)
+                        break;
+                    account.BattleSyncStart = DateTime.Now;
+                    System.Threading.Timer ticker = null;
+                    ticker = new System.Threading.Timer(_ =>
+                    {
+                        Message check = Reply(GameLogType.BattleSyncCheck);
+                        check.AddInt(SyncTurn(account));
+                        check.AddInt(1);
+                        if (account.Battle != synced || !Send(session, 0, new List<Message> { check }))
+                            ticker.Dispose();
+                    }, null, 2000 / 3, 2000 / 3);
+                    break;
+                case (int)GameRequestType.BattleOperate:
+                    // Vars: gamer ID, battle; objects: the passport, the records. The operations go back, as to every gamer
+                    // of the battle, to be played at the server's turn.
+                    Message operate = Reply(GameLogType.BattleSyncOperate);
+                    operate.AddInt(SyncTurn(account));
+                    operate.AddString(Var(request, 0));
+                    operate.Obj.Add(request.ObjectTable[1]);
+                    replies.Add(operate);
+                    break;
+                case (int)GameRequestType.Tick_CrossServer:
+                    Message tick = Reply(GameLogType.CrossServer_Tick);
+                    tick.AddBool(false);
+                    replies.Add(tick);
+                    break;
                 case (int)GameRequestType.FinishBattle:
                     // The result itself is taken by the battle's part; a campaign's win counts in its history.
                     BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
@@ -68,6 +113,12 @@ namespace GameServer
                     replies.Add(renew);
                     break;
             }
+        }
+
+        // The synced battle's turn: those run since its gamers were ready, and one sync interval ahead.
+        static int SyncTurn(Account account)
+        {
+            return (int)((DateTime.Now - account.BattleSyncStart).TotalSeconds * 30) + 20;
         }
     }
 }

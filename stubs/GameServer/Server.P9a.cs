@@ -1,4 +1,5 @@
 // Part P9a's requests: the fight hub's queries, copies, dungeons, arena, void tower, treasure maps, ranking match and wanted.
+using System;
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -9,6 +10,9 @@ namespace GameServer
     {
         partial void HandleP9a(Session session, RequestData request, List<Message> replies)
         {
+            // The cross server's first request names the gamer by the token the match search gave.
+            if (request.Type == (int)GameRequestType.CrossServer_RankingSearch)
+                lock (State.Accounts) session.Account = State.Accounts.Find(a => a.CrossServerToken == Var(request, 0));
             Account account = session.Account;
             if (account == null)
                 return;
@@ -92,9 +96,40 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.Search:
-                    // The gamer waits for a match with the formation sent (the cross server that would find one is not here).
+                    // The gamer searches with the formation sent, on the cross server: this server, at the address the
+                    // server list gives, with a token naming the gamer there (type 13, a ranking match).
                     account.RankingMatchSearchHeroes = Var(request, 1);
+                    account.CrossServerToken = Guid.NewGuid().ToString();
+                    message = Reply(GameLogType.CrossServer_Connect);
+                    message.AddString("127.0.0.1");
+                    message.AddString(TcpPort.ToString());
+                    message.AddString(account.CrossServerToken);
+                    message.AddInt(13);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.CrossServer_RankingSearch:
+                    // The gamer waits; a gamer found searching too is matched with it, in a ranking match on the ranking
+                    // map, the searcher's group first (PVPBattleDispatch.JoinPVPBattle).
                     replies.Add(Reply(GameLogType.RankingMatchWaiting));
+                    Account rival;
+                    lock (State.Accounts) rival = State.Accounts.Find(a => a != account && a.RankingMatchSearchHeroes != null);
+                    if (rival == null)
+                        break;
+                    var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.RankingMatch, BattleID = 2100,
+                        GroupList = { BattleGroup(account, 1, account.RankingMatchSearchHeroes), BattleGroup(rival, 2, rival.RankingMatchSearchHeroes) } };
+                    account.RankingMatchSearchHeroes = rival.RankingMatchSearchHeroes = null;
+                    account.Battle = battle;
+                    message = Reply(GameLogType.BattleStart);
+                    message.AddDateTime(DateTime.Now);
+                    replies.Add(message);
+                    message = Reply(GameLogType.PVPBattleEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(battle));
+                    message.AddBool(false);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.CrossServer_RankingCancelSearch:
+                    account.RankingMatchSearchHeroes = null;
+                    replies.Add(Reply(GameLogType.RankingMatchCancelled));
                     break;
                 case (int)GameRequestType.QueryWanted:
                     message = Reply(GameLogType.WantedQuery);
@@ -139,6 +174,19 @@ namespace GameServer
                     replies.Add(message);
                     break;
             }
+        }
+
+        // A gamer's side of a battle: the gamer and the heroes of the IDs given (comma-separated).
+        static BattleGroupInfo BattleGroup(Account account, int group, string heroIDs)
+        {
+            var info = new BattleGroupInfo { GamerID = account.GamerID, Group = group, ControllerName = account.GamerName, Level = account.Level };
+            foreach (string id in heroIDs.Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                Hero hero = account.Heroes.Find(h => h.HeroID == int.Parse(id));
+                if (hero != null)
+                    info.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+            }
+            return info;
         }
     }
 }

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Linq;
+using Destiny.Framework;
+using Destiny.Game;
+using UnityEngine;
+using Xunit;
+
+// J63 and J16: a ranking match found on the cross server, its online battle synced by that server to its result, and
+// back to the town.
+[Collection("Engine")]
+public class PvpTests
+{
+    // The ranking match window open from the top bar, with cross-server play on and the match open all day; the
+    // settings go back at the end.
+    static RankingGameWindowController OpenRankingMatch(string userName)
+    {
+        GameSession.Server.State.GlobalVar[40] = 1;
+        GameSession.Server.State.GlobalVarText.Add("0_1440");
+        GameSession.EnterTown(userName);
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnRankingGame.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.RankingGame) && !UIManager.IsLoading));
+        return Object.FindObjectOfType<RankingGameWindowController>();
+    }
+
+    static void CloseRankingMatch()
+    {
+        GameSession.Server.State.GlobalVar[40] = 0;
+        GameSession.Server.State.GlobalVarText.RemoveAt(1);
+        GameSession.LogOut();
+    }
+
+    // A gamer of this test's own with the tester's heroes, its scuffle formation of the first two.
+    static GameServer.Account Gamer(string userName)
+    {
+        GameServer.Account account = GameSession.NewGamer(userName);
+        account.Level = 12;
+        if (account.Heroes.Count == 0)
+            account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        return account;
+    }
+
+    // J63/J16: a search finds the rival searching too: the client goes to the cross server the search names, which
+    // starts the match; the battle loads with the rival's heroes as the enemy, its turns run as the server's sync
+    // checks allow, the win is taken over the cross server and the win board leads back to the town's ranking match.
+    [Fact]
+    public void ARankingMatchIsFoundAndFoughtOnTheCrossServer()
+    {
+        GameServer.Account account = Gamer("matcher");
+        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        GameServer.Account rival = Gamer("rival");
+        rival.RankingMatchSearchHeroes = "1,2";
+        try
+        {
+            RankingGameWindowController window = OpenRankingMatch("matcher");
+            Assert.True(Player.PressWired(window.RankingGameContent.BtnSearch));
+            Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+            Assert.True(BattleCache.GetInstance().IsCrossServer);
+            Assert.Equal(GameSession.Server.TcpPort, GameClient.Instance().ServerPort_CrossServer);
+            Assert.Null(rival.RankingMatchSearchHeroes);
+            Assert.Equal(BattleType.RankingMatch, BattleCache.GetInstance().BattleInfo.Type);
+            List<BaseController> enemies = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Enemy);
+            Assert.Equal(2, enemies.Count);
+            // The battle runs only up to the turn the server's checks give.
+            CoreExecutor executor = GameControl.Instance.CoreExecutor;
+            Assert.True(Player.RunUntil(() => executor.GetTurn(true) > 20));
+            Assert.True(executor.GetTurn(true) <= executor.SyncTurn);
+
+            int results = account.BattleResults.Count;
+            foreach (MobController enemy in enemies.Cast<MobController>().ToList())
+                enemy.AddjustHp(new BattleDamage { Damage = -enemy.MobModel.GetAttribute(AttributeType.HitPoint) }, null);
+            Assert.True(Player.RunUntil(() => account.BattleResults.Count > results));
+            Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
+            BattleExitUI exit = null;
+            Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+            UICamera.Notify(exit.gameObject, "OnPress", false);
+            Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.RankingGame)));
+        }
+        finally
+        {
+            rival.RankingMatchSearchHeroes = null;
+            CloseRankingMatch();
+        }
+    }
+}
