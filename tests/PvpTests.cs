@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // J63 and J16: a ranking match found on the cross server, its online battle synced by that server to its result, and
-// back to the town.
+// back to the town; the ranking match's daily chest.
 [Collection("Engine")]
 public class PvpTests
 {
@@ -78,6 +78,28 @@ public class PvpTests
         finally
         {
             rival.RankingMatchSearchHeroes = null;
+            CloseRankingMatch();
+        }
+    }
+
+    // J63: the day's chest of one win, that win reached, opens from the ranking match's reward row: the server holds it
+    // opened and the row's button goes dark.
+    [Fact]
+    public void TheDaysChestOfAWinOpensOnce()
+    {
+        GameServer.Account account = Gamer("chester");
+        account.RankingMatchData = new RankingMatchGamerDisplay { Group = 2, DailyWin = 1 };
+        try
+        {
+            RankingGameReward chest = OpenRankingMatch("chester").RankingGameContent.ListRewards[0];
+            Assert.True(chest.gameObject.activeSelf);
+            Assert.False(chest.BtnLingquDark.activeSelf);
+            Assert.True(Player.PressWired(chest.BtnLingqu));
+            Assert.True(Player.RunUntil(() => chest.BtnLingquDark.activeSelf));
+            Assert.Equal(new[] { 1 }, account.RankingMatchData.RewardedWinTimes);
+        }
+        finally
+        {
             CloseRankingMatch();
         }
     }

@@ -93,6 +93,25 @@ namespace GameServer
                         ranking.WeeklyRankingPoint, ranking.GamerRank, 0, ranking.DailyScuffleID, ranking.Fighting, ranking.FightingScuffle,
                         ranking.DailyLose, ranking.WinStreak })
                         message.AddInt(value);
+                    AddChestsOpened(message, ranking);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.GetChestReward:
+                    // The day's chest of the wins given opens once, with those wins reached (RankingMatchDailyReward).
+                    int winNumber = int.Parse(Var(request, 1));
+                    if (account.RankingMatchData.DailyWin < winNumber)
+                    {
+                        replies.Add(Fail(GameExceptionType.RankingMatchDailyWinNumberNotEnough));
+                        break;
+                    }
+                    if (account.RankingMatchData.RewardedWinTimes.Contains(winNumber))
+                    {
+                        replies.Add(Fail(GameExceptionType.RankingMatchDailyWinChestOpened));
+                        break;
+                    }
+                    account.RankingMatchData.RewardedWinTimes.Add(winNumber);
+                    message = Reply(GameLogType.RankingMatchDailyReward);
+                    AddChestsOpened(message, account.RankingMatchData);
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.Search:
@@ -174,6 +193,13 @@ namespace GameServer
                     replies.Add(message);
                     break;
             }
+        }
+
+        // Whether the day's chests of 1, 3 and 5 wins are opened, the bools the ranking match's dispatcher reads.
+        static void AddChestsOpened(Message message, RankingMatchGamerDisplay ranking)
+        {
+            foreach (int wins in new[] { 1, 3, 5 })
+                message.AddBool(ranking.RewardedWinTimes.Contains(wins));
         }
 
         // A gamer's side of a battle: the gamer and the heroes of the IDs given (comma-separated).
