@@ -343,6 +343,42 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
+    // its stronghold panel gives the guild's rank and dominion there.
+    [Fact]
+    public void TheGuildsActivitiesShowItsStronghold()
+    {
+        GameSession.Start();
+        var account = NewGamer("warlord");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        var mill = new GuildPointDisplay { PointID = 2300, OwnGuildID = guild.GuildID, GuildName = "Millers", Prosperity = 120, VisitGuildList = new System.Collections.Generic.List<GuildPointGuildDisplay>(),
+            GuildDisplayList = new System.Collections.Generic.List<GuildPointGuildDisplay> {
+                new GuildPointGuildDisplay { GuildID = Guid.NewGuid(), GuildName = "Bakers", Reputation = 400 },
+                new GuildPointGuildDisplay { GuildID = guild.GuildID, GuildName = "Millers", Reputation = 250 } } };
+        lock (GameSession.Server.State.GuildPoints) GameSession.Server.State.GuildPoints.Add(mill);
+        GameSession.EnterTown("warlord");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && LocalCache.Gamer.GuildPointData != null));
+        // The activity button shows once the guild's detail has come.
+        Assert.True(Player.RunUntil(() => window.btnActivity.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnActivity.gameObject));
+        GuildActivityContent activities = window.GuildActivityCtx;
+        Assert.True(activities.goGuildPointEnter.activeSelf);
+        Assert.EndsWith("Old mill", activities.txtPoint.text);
+        Assert.EndsWith("120/500", activities.txtBoom.text);
+        Assert.True(Player.PressWired(activities.btnGuildPoint.gameObject));
+        GuildPointAssociationContent stronghold = activities.GuildPointContent;
+        Assert.True(Player.RunUntil(() => stronghold.gameObject.activeSelf && stronghold.txtDominionRank.text == "No.2"));
+        Assert.Equal("Old mill", stronghold.txtGuildPointName.text);
+        Assert.Equal("25.00%", stronghold.txtDominionValue.text);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
     // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
     [Fact]
     public void TheFollowersButtonShowsItAndItTalks()

@@ -17,6 +17,8 @@ namespace GameServer
         public List<int> LendableBasicRoles = new List<int> { 1, 2 };
         // The comments on heroes, gods, stones and copies.
         public List<Comment> Comments = new List<Comment>();
+        // The guild points on the map, each with its holder and the guilds fighting for it.
+        public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
     }
 
     public partial class Account

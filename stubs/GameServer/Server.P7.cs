@@ -157,6 +157,25 @@ namespace GameServer
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
                     break;
+                case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
+                case (int)GameRequestType.QueryMyGuildPointOverview:
+                    // The guild points the gamer's guild holds, or (its overview) those it fights for.
+                    Message points = Reply(GameLogType.GuildPointQuerySelf);
+                    Guid myGuild = session.Account.GuildData.GuildID;
+                    lock (State.GuildPoints)
+                        points.Obj.Add(SerializationHelper.Serialize(State.GuildPoints.FindAll(p => request.Type == (int)GameRequestType.QueryGuildPointsOwnedByMyGuild
+                            ? p.OwnGuildID == myGuild : p.GuildDisplayList.Exists(g => g.GuildID == myGuild))));
+                    replies.Add(points);
+                    break;
+                case (int)GameRequestType.GuildPointQuery:
+                    GuildPointDisplay point;
+                    lock (State.GuildPoints) point = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    if (point == null)
+                        break;
+                    Message pointReply = Reply(GameLogType.GuildPointQuery);
+                    pointReply.Obj.Add(SerializationHelper.Serialize(point));
+                    replies.Add(pointReply);
+                    break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
                     packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));

@@ -188,6 +188,7 @@ namespace Destiny.Game
         if (LoadManager.IsLoading) { LoadManager.SetProgress(18); } yield return null;
         LoadSourceFromFile<NoticeSource>(true);
         LoadSourceFromFile<CommentSource>(true);
+        LoadSourceFromFile<GuildPointSource>(true);
         if (LoadManager.IsLoading) { LoadManager.SetProgress(19); } yield return null;
 
         // The flag is set before the language is applied, so the tables count as loaded even if
@@ -326,6 +327,7 @@ namespace Destiny.Game
 
         LoadSourceFromFile<NoticeSource>(false);
         LoadSourceFromFile<CommentSource>(false);
+        LoadSourceFromFile<GuildPointSource>(false);
 
         hasLoad = true;
 
