@@ -357,7 +357,8 @@ namespace UnityEngine
             LeaveEmpty(component, field.Name);
             GameObject prefab = value == "." ? root.gameObject : value.StartsWith(".") ? Holder(root, value.Substring(1).Split('.')).gameObject
                 : (GameObject)Resources.Load(value, typeof(GameObject));
-            field.SetValue(component, field.FieldType == typeof(GameObject) ? prefab : prefab.GetComponent(field.FieldType));
+            // A field of GameObject or of Object itself holds the prefab's game object.
+            field.SetValue(component, field.FieldType.IsAssignableFrom(typeof(GameObject)) ? prefab : prefab.GetComponent(field.FieldType));
         }
 
         // The component the fields hold, each in the one before ("Field.Field2.*": its own reference fields filled too);
