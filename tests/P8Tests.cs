@@ -107,6 +107,44 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
+    // pack; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
+    [Fact]
+    public void ASpecialPackEndsUnpaid()
+    {
+        GameServer.Account account = GameSession.NewGamer("packbuyer");
+        if (account.SpecialShops.Count == 0)
+            account.SpecialShops.Add(new SpecialShop { SpecialShopID = 2300, ChargeIndex = 2, Name = "Adventurer's pack", Cash = 30, MaxTimes = 1, Rank = 1,
+                StartDate = System.DateTime.Now.AddDays(-1), EndDate = System.DateTime.Now.AddDays(1) });
+        GameSession.EnterTown("packbuyer");
+        // The packs are asked for with the town's later queries, which the first login of a run leaves out.
+        if (!LocalCache.HasQueryData)
+        {
+            GameSession.LogOut();
+            GameSession.EnterTown("packbuyer");
+        }
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialShopList.Count == 1));
+        int rmb = LocalCache.Gamer.RMB;
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Assert.True(hall.dicCacheTab[(int)ActivityTabType.SpecialShop].Checked);
+        SpecialShopGiftItem pack = null;
+        Assert.True(Player.RunUntil(() => (pack = hall.TabSpecialShop.listShopItem.SelectMany(each => each.listGiftItems)
+            .FirstOrDefault(each => each.gameObject.activeSelf && each.SpecialShopID == 2300)) != null));
+        Assert.Equal("Adventurer's pack", pack.txtTitle.text);
+        Assert.Equal("1/1", pack.txtLimitTimes.text);
+
+        Assert.True(Player.PressWired(pack.gameObject));
+        var detail = Object.FindObjectOfType<SpecialShopBuyContent>();
+        Assert.Equal("30", detail.txtPriceCost.text);
+        Assert.True(Player.PressWired(detail.btnBuy.gameObject));
+        Assert.True(Player.RunUntil(() => account.UnpaidOrders.Count == 1));
+        Assert.Equal(2, account.UnpaidOrders.Values.Single());
+        Assert.Equal(rmb, LocalCache.Gamer.RMB);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
     // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff.
     [Fact]
     public void DailyActivityShowsTheDayBuff()

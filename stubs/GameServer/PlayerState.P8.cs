@@ -7,7 +7,7 @@ namespace GameServer
     public partial class Account
     {
         // Today's signed windows and the month's count are SignData (PlayerState.P2.cs), which the login sends.
-        // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID).
+        // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID, a special pack's ChargeIndex).
         public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
         // Today's activity (DailyActivitySource), its quests' progress and buff.
         public GamerDailyActivityData DailyActivity = new GamerDailyActivityData();
@@ -18,6 +18,8 @@ namespace GameServer
         // The lotteries on offer and their draw counts; lottery ID -> the items its draws give in turn.
         public GamerLotteryData LotteryData = new GamerLotteryData();
         public Dictionary<int, List<Item>> LotteryPrizes = new Dictionary<int, List<Item>>();
+        // The special packs (SpecialShopSource) on offer to the gamer for real money.
+        public List<SpecialShop> SpecialShops = new List<SpecialShop>();
     }
 
     public partial class PlayerState

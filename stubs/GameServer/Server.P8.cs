@@ -164,6 +164,24 @@ namespace GameServer
                     draw.AddInt(times);
                     replies.Add(draw);
                     break;
+                case (int)GameRequestType.QuerySpecialShop:
+                    Message specialShops = Reply(GameLogType.SpecialShopQuery);
+                    specialShops.AddObj(account.SpecialShops);
+                    specialShops.AddObj(new List<SpecialShopHistory>());
+                    replies.Add(specialShops);
+                    break;
+                case (int)GameRequestType.BuySpecialShopItem:
+                    // A special pack costs real money: its order waits for the platform's payment, as a recharge's does.
+                    SpecialShop pack = account.SpecialShops.Find(each => each.SpecialShopID.ToString() == Var(request, 1));
+                    if (pack == null)
+                        break;
+                    string packOrder = Guid.NewGuid().ToString("N");
+                    account.UnpaidOrders[packOrder] = pack.ChargeIndex;
+                    Message packCreated = Reply(GameLogType.PaymentCreated);
+                    packCreated.AddString(packOrder);
+                    packCreated.AddString(pack.ChargeIndex.ToString());
+                    replies.Add(packCreated);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
