@@ -379,6 +379,35 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J43 members: the guild's detail lists its members, asked for from the server a page at a time; the leader may
+    // manage the others but not itself.
+    [Fact]
+    public void TheGuildsDetailListsItsMembers()
+    {
+        GameSession.Start();
+        var leader = NewGamer("guildleader");
+        var member = NewGamer("guildmember");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Tanners", Icon = "1", Level = 2, MemberNumber = 2, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        leader.GuildData.GuildID = member.GuildData.GuildID = guild.GuildID;
+        leader.GuildTitle = Title.Leader;
+        member.GuildTitle = Title.Normal;
+        GameSession.EnterTown("guildleader");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && GuildCache.Instance.MyGuildDetail != null
+            && GuildCache.Instance.MyGuildGamer != null));
+        Assert.True(Player.PressWired(window.btnGuildDetail.gameObject));
+        GuildDetailContent detail = Object.FindObjectOfType<GuildDetailContent>();
+        Assert.Equal("2/30", detail.txtMember.text);
+        GuildPlayerItem[] rows = null;
+        Assert.True(Player.RunUntil(() => (rows = detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
+        Assert.Equal(new[] { "guildleader", "guildmember" }, rows.Select(each => each.txtName.text).OrderBy(name => name));
+        Assert.Equal(new[] { false, true }, rows.OrderBy(each => each.txtName.text).Select(each => each.BtnManage.activeSelf));
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
     // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
     [Fact]
     public void TheFollowersButtonShowsItAndItTalks()

@@ -220,9 +220,18 @@ namespace GameServer
                     List<Account> members;
                     lock (State.Accounts) members = State.Accounts.FindAll(a => a.GuildData.GuildID.ToString() == Var(request, 1) && Var(request, 2).Split(';').Contains(a.GamerID));
                     Message memberDisplays = Reply(GameLogType.GuildGamerDisplayQuery);
-                    memberDisplays.Obj.Add(SerializationHelper.Serialize(members.Select(a => new GuildGamerDisplay {
-                        GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Avatar = a.Avatar.ToString(), Level = a.Level, GuildID = a.GuildData.GuildID, Title = a.GuildTitle }).ToList()));
+                    memberDisplays.Obj.Add(SerializationHelper.Serialize(members.Select(GuildGamer).ToList()));
                     replies.Add(memberDisplays);
+                    break;
+                case (int)GameRequestType.GuildQueryGamerList:
+                    // A page of twenty of the guild's members from the last index.
+                    List<Account> guildMembers;
+                    lock (State.Accounts) guildMembers = State.Accounts.FindAll(a => a.GuildData.GuildID.ToString() == Var(request, 1)).Skip(int.Parse(Var(request, 2))).Take(20).ToList();
+                    Message memberList = Reply(GameLogType.GuildGamerList);
+                    memberList.AddString(Var(request, 1));
+                    memberList.Obj.Add(SerializationHelper.Serialize(guildMembers.Select(GuildGamer).ToList()));
+                    memberList.AddInt(int.Parse(Var(request, 2)) + guildMembers.Count);
+                    replies.Add(memberList);
                     break;
                 case (int)GameRequestType.QueryComment:
                     // The comments on a subject: on the first tab the most liked first, on the other the newest first.
@@ -358,6 +367,12 @@ namespace GameServer
                     replies.Add(deleteReply);
                     break;
             }
+        }
+
+        static GuildGamerDisplay GuildGamer(Account account)
+        {
+            return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
+                GuildID = account.GuildData.GuildID, Title = account.GuildTitle };
         }
 
         static SocialGamer SocialGamer(OtherGamer gamer)
