@@ -408,6 +408,34 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J50: the activity hall's weekly share shares one of the gamer's heroes: its share card, with the gamer's name, is
+    // captured to a picture for the platform, which is not here (off a phone), so no share is done and nothing is owed.
+    [Fact]
+    public void TheWeeklyShareCapturesAHerosCardForThePlatform()
+    {
+        GameSession.Start();
+        var account = NewGamer("sharer");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
+        GameSession.EnterTown("sharer");
+        string picture = Application.persistentDataPath + "/Screenshot.jpg";
+        System.IO.File.Delete(picture);
+
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        ActivityHallContent hall = null;
+        Assert.True(Player.RunUntil(() => (hall = Object.FindObjectOfType<ActivityHallContent>()) != null && hall.dicCacheTab.ContainsKey((int)ActivityTabType.InviteShare)));
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.InviteShare].tabButton);
+        ShareEveryWeekTab share = hall.shareEveryWeek;
+        Assert.True(Player.RunUntil(() => share.shareBtn.gameObject.activeSelf));
+        Assert.True(Player.PressWired(share.shareBtn.gameObject));
+        Assert.True(Player.RunUntil(() => System.IO.File.Exists(picture) && !ShareManager.Instance.ShareUIRoot.gameObject.activeSelf));
+        var card = ShareManager.Instance.ShareUIRoot.GetComponentInChildren<ShareGainHeroOrFashionPanel>(true);
+        Assert.Equal("Knight", card.txtName.text);
+        Assert.Equal("sharer", card.txtGamerName.text);
+        Assert.Equal(0, LocalCache.Gamer.ShareRewardID);
+        Assert.True(share.shareBtn.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
     // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
     [Fact]
     public void TheFollowersButtonShowsItAndItTalks()
