@@ -436,6 +436,34 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent.
+    [Fact]
+    public void ACopysFormationHiresAHeroAnotherGamerLent()
+    {
+        GameSession.Start();
+        NewGamer("worldlender").ShadowHeroes.Add(new ShadowHero { Hero = new Hero { HeroID = 2, Level = 20 }, RoleType = BasicRoleType.Attack });
+        var account = NewGamer("hirer");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
+        account.Energy = 80;
+        FightWindow hub = P9aTests.OpenFightHub("hirer");
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyDetailContent>().EnterBtn));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.btnHire.gameObject.activeSelf));
+
+        Assert.True(Player.PressWired(formation.btnHire.gameObject));
+        HireListItem item = null;
+        Assert.True(Player.RunUntil(() => (item = formation.HireListCtx.gridOuter.GetItemList<HireListItem>().FirstOrDefault(each => each.gameObject.activeSelf
+            && each.txtName.text == "worldlender")) != null));
+        Assert.True(Player.PressWired(item.btnHire.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ShadowHeroData.HireHero != null));
+        Assert.Equal(2, LocalCache.Gamer.ShadowHeroData.HireHero.Hero.HeroID);
+        Assert.Equal(1, account.ShadowHeroData.HireTimes);
+        WindowManager.CloseAllWindow();
+    }
+
     // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
     [Fact]
     public void TheFollowersButtonShowsItAndItTalks()

@@ -305,6 +305,11 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.QueryMyShadowHero:
                     // The basic roles whose heroes may be lent, the gamer's hire data, its lent heroes, none in hire.
+                    // The world's hire table: the heroes the other gamers lent.
+                    lock (State.Accounts)
+                        session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { new ShadowHeroHireTable { Type = ShadowHireType.World,
+                            HireList = State.Accounts.Where(a => a != session.Account).SelectMany(a => a.ShadowHeroes.Select(s => new ShadowHeroHire {
+                                GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() } };
                     Message shadows = Reply(GameLogType.ShadowHeroQuery);
                     shadows.Obj.Add(SerializationHelper.Serialize(State.LendableBasicRoles));
                     shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData));
@@ -324,6 +329,18 @@ namespace GameServer
                     set.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HasSetList));
                     set.Obj.Add(SerializationHelper.Serialize(shadow));
                     replies.Add(set);
+                    break;
+                case (int)GameRequestType.HireShadowHero:
+                    // A lent hero of the table the gamer hires from, hired for the day.
+                    ShadowHeroHireTable table = session.Account.ShadowHeroData.HireList.Find(t => ((int)t.Type).ToString() == Var(request, 1));
+                    ShadowHeroHire hired = table == null ? null : table.HireList.Find(h => h.GamerID.ToString() == Var(request, 2) && h.Hero.HeroID.ToString() == Var(request, 3));
+                    if (hired == null)
+                        break;
+                    session.Account.ShadowHeroData.HireHero = hired;
+                    session.Account.ShadowHeroData.HireTimes++;
+                    Message hire = Reply(GameLogType.ShadowHeroHire);
+                    hire.Obj.Add(SerializationHelper.Serialize(hired));
+                    replies.Add(hire);
                     break;
                 case (int)GameRequestType.QueryFollower:
                     // The gamer's followers, and the followers the server offers.
