@@ -343,6 +343,127 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
+    // its stronghold panel gives the guild's rank and dominion there.
+    [Fact]
+    public void TheGuildsActivitiesShowItsStronghold()
+    {
+        GameSession.Start();
+        var account = NewGamer("warlord");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        var mill = new GuildPointDisplay { PointID = 2300, OwnGuildID = guild.GuildID, GuildName = "Millers", Prosperity = 120, VisitGuildList = new System.Collections.Generic.List<GuildPointGuildDisplay>(),
+            GuildDisplayList = new System.Collections.Generic.List<GuildPointGuildDisplay> {
+                new GuildPointGuildDisplay { GuildID = Guid.NewGuid(), GuildName = "Bakers", Reputation = 400 },
+                new GuildPointGuildDisplay { GuildID = guild.GuildID, GuildName = "Millers", Reputation = 250 } } };
+        lock (GameSession.Server.State.GuildPoints) GameSession.Server.State.GuildPoints.Add(mill);
+        GameSession.EnterTown("warlord");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && LocalCache.Gamer.GuildPointData != null));
+        // The activity button shows once the guild's detail has come.
+        Assert.True(Player.RunUntil(() => window.btnActivity.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnActivity.gameObject));
+        GuildActivityContent activities = window.GuildActivityCtx;
+        Assert.True(activities.goGuildPointEnter.activeSelf);
+        Assert.EndsWith("Old mill", activities.txtPoint.text);
+        Assert.EndsWith("120/500", activities.txtBoom.text);
+        Assert.True(Player.PressWired(activities.btnGuildPoint.gameObject));
+        GuildPointAssociationContent stronghold = activities.GuildPointContent;
+        Assert.True(Player.RunUntil(() => stronghold.gameObject.activeSelf && stronghold.txtDominionRank.text == "No.2"));
+        Assert.Equal("Old mill", stronghold.txtGuildPointName.text);
+        Assert.Equal("25.00%", stronghold.txtDominionValue.text);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J43 members: the guild's detail lists its members, asked for from the server a page at a time; the leader may
+    // manage the others but not itself.
+    [Fact]
+    public void TheGuildsDetailListsItsMembers()
+    {
+        GameSession.Start();
+        var leader = NewGamer("guildleader");
+        var member = NewGamer("guildmember");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Tanners", Icon = "1", Level = 2, MemberNumber = 2, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        leader.GuildData.GuildID = member.GuildData.GuildID = guild.GuildID;
+        leader.GuildTitle = Title.Leader;
+        member.GuildTitle = Title.Normal;
+        GameSession.EnterTown("guildleader");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && GuildCache.Instance.MyGuildDetail != null
+            && GuildCache.Instance.MyGuildGamer != null));
+        Assert.True(Player.PressWired(window.btnGuildDetail.gameObject));
+        GuildDetailContent detail = Object.FindObjectOfType<GuildDetailContent>();
+        Assert.Equal("2/30", detail.txtMember.text);
+        GuildPlayerItem[] rows = null;
+        Assert.True(Player.RunUntil(() => (rows = detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
+        Assert.Equal(new[] { "guildleader", "guildmember" }, rows.Select(each => each.txtName.text).OrderBy(name => name));
+        Assert.Equal(new[] { false, true }, rows.OrderBy(each => each.txtName.text).Select(each => each.BtnManage.activeSelf));
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
+    // J50: the activity hall's weekly share shares one of the gamer's heroes: its share card, with the gamer's name, is
+    // captured to a picture for the platform, which is not here (off a phone), so no share is done and nothing is owed.
+    [Fact]
+    public void TheWeeklyShareCapturesAHerosCardForThePlatform()
+    {
+        GameSession.Start();
+        var account = NewGamer("sharer");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
+        GameSession.EnterTown("sharer");
+        string picture = Application.persistentDataPath + "/Screenshot.jpg";
+        System.IO.File.Delete(picture);
+
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        ActivityHallContent hall = null;
+        Assert.True(Player.RunUntil(() => (hall = Object.FindObjectOfType<ActivityHallContent>()) != null && hall.dicCacheTab.ContainsKey((int)ActivityTabType.InviteShare)));
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.InviteShare].tabButton);
+        ShareEveryWeekTab share = hall.shareEveryWeek;
+        Assert.True(Player.RunUntil(() => share.shareBtn.gameObject.activeSelf));
+        Assert.True(Player.PressWired(share.shareBtn.gameObject));
+        Assert.True(Player.RunUntil(() => System.IO.File.Exists(picture) && !ShareManager.Instance.ShareUIRoot.gameObject.activeSelf));
+        var card = ShareManager.Instance.ShareUIRoot.GetComponentInChildren<ShareGainHeroOrFashionPanel>(true);
+        Assert.Equal("Knight", card.txtName.text);
+        Assert.Equal("sharer", card.txtGamerName.text);
+        Assert.Equal(0, LocalCache.Gamer.ShareRewardID);
+        Assert.True(share.shareBtn.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
+    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent.
+    [Fact]
+    public void ACopysFormationHiresAHeroAnotherGamerLent()
+    {
+        GameSession.Start();
+        NewGamer("worldlender").ShadowHeroes.Add(new ShadowHero { Hero = new Hero { HeroID = 2, Level = 20 }, RoleType = BasicRoleType.Attack });
+        var account = NewGamer("hirer");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
+        account.Energy = 80;
+        FightWindow hub = P9aTests.OpenFightHub("hirer");
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<CopyDetailContent>().EnterBtn));
+        FormationWindow formation = null;
+        Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.btnHire.gameObject.activeSelf));
+
+        Assert.True(Player.PressWired(formation.btnHire.gameObject));
+        HireListItem item = null;
+        Assert.True(Player.RunUntil(() => (item = formation.HireListCtx.gridOuter.GetItemList<HireListItem>().FirstOrDefault(each => each.gameObject.activeSelf
+            && each.txtName.text == "worldlender")) != null));
+        Assert.True(Player.PressWired(item.btnHire.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ShadowHeroData.HireHero != null));
+        Assert.Equal(2, LocalCache.Gamer.ShadowHeroData.HireHero.Hero.HeroID);
+        Assert.Equal(1, account.ShadowHeroData.HireTimes);
+        WindowManager.CloseAllWindow();
+    }
+
     // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
     [Fact]
     public void TheFollowersButtonShowsItAndItTalks()

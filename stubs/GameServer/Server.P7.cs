@@ -157,6 +157,25 @@ namespace GameServer
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
                     break;
+                case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
+                case (int)GameRequestType.QueryMyGuildPointOverview:
+                    // The guild points the gamer's guild holds, or (its overview) those it fights for.
+                    Message points = Reply(GameLogType.GuildPointQuerySelf);
+                    Guid myGuild = session.Account.GuildData.GuildID;
+                    lock (State.GuildPoints)
+                        points.Obj.Add(SerializationHelper.Serialize(State.GuildPoints.FindAll(p => request.Type == (int)GameRequestType.QueryGuildPointsOwnedByMyGuild
+                            ? p.OwnGuildID == myGuild : p.GuildDisplayList.Exists(g => g.GuildID == myGuild))));
+                    replies.Add(points);
+                    break;
+                case (int)GameRequestType.GuildPointQuery:
+                    GuildPointDisplay point;
+                    lock (State.GuildPoints) point = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    if (point == null)
+                        break;
+                    Message pointReply = Reply(GameLogType.GuildPointQuery);
+                    pointReply.Obj.Add(SerializationHelper.Serialize(point));
+                    replies.Add(pointReply);
+                    break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
                     packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));
@@ -201,9 +220,18 @@ namespace GameServer
                     List<Account> members;
                     lock (State.Accounts) members = State.Accounts.FindAll(a => a.GuildData.GuildID.ToString() == Var(request, 1) && Var(request, 2).Split(';').Contains(a.GamerID));
                     Message memberDisplays = Reply(GameLogType.GuildGamerDisplayQuery);
-                    memberDisplays.Obj.Add(SerializationHelper.Serialize(members.Select(a => new GuildGamerDisplay {
-                        GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Avatar = a.Avatar.ToString(), Level = a.Level, GuildID = a.GuildData.GuildID, Title = a.GuildTitle }).ToList()));
+                    memberDisplays.Obj.Add(SerializationHelper.Serialize(members.Select(GuildGamer).ToList()));
                     replies.Add(memberDisplays);
+                    break;
+                case (int)GameRequestType.GuildQueryGamerList:
+                    // A page of twenty of the guild's members from the last index.
+                    List<Account> guildMembers;
+                    lock (State.Accounts) guildMembers = State.Accounts.FindAll(a => a.GuildData.GuildID.ToString() == Var(request, 1)).Skip(int.Parse(Var(request, 2))).Take(20).ToList();
+                    Message memberList = Reply(GameLogType.GuildGamerList);
+                    memberList.AddString(Var(request, 1));
+                    memberList.Obj.Add(SerializationHelper.Serialize(guildMembers.Select(GuildGamer).ToList()));
+                    memberList.AddInt(int.Parse(Var(request, 2)) + guildMembers.Count);
+                    replies.Add(memberList);
                     break;
                 case (int)GameRequestType.QueryComment:
                     // The comments on a subject: on the first tab the most liked first, on the other the newest first.
@@ -277,6 +305,11 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.QueryMyShadowHero:
                     // The basic roles whose heroes may be lent, the gamer's hire data, its lent heroes, none in hire.
+                    // The world's hire table: the heroes the other gamers lent.
+                    lock (State.Accounts)
+                        session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { new ShadowHeroHireTable { Type = ShadowHireType.World,
+                            HireList = State.Accounts.Where(a => a != session.Account).SelectMany(a => a.ShadowHeroes.Select(s => new ShadowHeroHire {
+                                GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() } };
                     Message shadows = Reply(GameLogType.ShadowHeroQuery);
                     shadows.Obj.Add(SerializationHelper.Serialize(State.LendableBasicRoles));
                     shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData));
@@ -296,6 +329,18 @@ namespace GameServer
                     set.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HasSetList));
                     set.Obj.Add(SerializationHelper.Serialize(shadow));
                     replies.Add(set);
+                    break;
+                case (int)GameRequestType.HireShadowHero:
+                    // A lent hero of the table the gamer hires from, hired for the day.
+                    ShadowHeroHireTable table = session.Account.ShadowHeroData.HireList.Find(t => ((int)t.Type).ToString() == Var(request, 1));
+                    ShadowHeroHire hired = table == null ? null : table.HireList.Find(h => h.GamerID.ToString() == Var(request, 2) && h.Hero.HeroID.ToString() == Var(request, 3));
+                    if (hired == null)
+                        break;
+                    session.Account.ShadowHeroData.HireHero = hired;
+                    session.Account.ShadowHeroData.HireTimes++;
+                    Message hire = Reply(GameLogType.ShadowHeroHire);
+                    hire.Obj.Add(SerializationHelper.Serialize(hired));
+                    replies.Add(hire);
                     break;
                 case (int)GameRequestType.QueryFollower:
                     // The gamer's followers, and the followers the server offers.
@@ -339,6 +384,12 @@ namespace GameServer
                     replies.Add(deleteReply);
                     break;
             }
+        }
+
+        static GuildGamerDisplay GuildGamer(Account account)
+        {
+            return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
+                GuildID = account.GuildData.GuildID, Title = account.GuildTitle };
         }
 
         static SocialGamer SocialGamer(OtherGamer gamer)
