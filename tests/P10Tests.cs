@@ -13,14 +13,29 @@ public class P10Tests
         return drop == null ? null : drop.itemIcon.IconSprite.spriteName;
     }
 
-    // J69: the update's luafix script patches HeroUIHelper.GetDefaultHeroIcon; the copy detail's hero drop shows
-    // the Lua function's icon, and a nil patch brings the C# body back.
+    // J69: the server's data version asks for an update that carries a luafix script; the start downloads it and runs
+    // it, patching HeroUIHelper.GetDefaultHeroIcon: the copy detail's hero drop shows the Lua function's icon, and a nil
+    // patch brings the C# body back.
     [Fact]
     public void ALuaFixPatchesAMethodAndTheScreenShowsTheLuaResult()
     {
-        GameSession.EnterTown();
-        // What FirstLoad hands on from the update's Data/luafix.
-        Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.HeroUIHelper, 'GetDefaultHeroIcon', function() return 'lua_icon' end)");
+        GameSession.Start();
+        GameSession.Server.State.UpdateFiles["Data/luafix"] = "xlua.hotfix(CS.HeroUIHelper, 'GetDefaultHeroIcon', function() return 'lua_icon' end)";
+        GameSession.Server.State.DataVersion = "luafix";
+        try
+        {
+            GameSession.LogOut();
+            GameSession.EnterTown();
+        }
+        finally
+        {
+            // The update goes, and with it the downloaded files, so that later logins run no fix.
+            GameSession.Server.State.UpdateFiles.Clear();
+            GameSession.Server.State.DataVersion = string.Empty;
+            File.Delete(Path.Combine(Application.persistentDataPath, "updatemd5.bytes"));
+        }
+        Assert.Equal("xlua.hotfix(CS.HeroUIHelper, 'GetDefaultHeroIcon', function() return 'lua_icon' end)",
+            File.ReadAllText(Path.Combine(Application.persistentDataPath, "Data/luafix")));
         UIManager.ShowCopyDetail(1);
         Assert.True(Player.RunUntil(() => DropIconSprite() == "lua_icon"));
         Lua_Main.GetInstance().HotFix("xlua.hotfix(CS.HeroUIHelper, 'GetDefaultHeroIcon', nil)");

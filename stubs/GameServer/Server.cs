@@ -75,9 +75,10 @@ namespace GameServer
                 try { context = http.GetContext(); }
                 catch (Exception) { return; }
                 string body;
-                try { body = Answer(context.Request.Url.AbsolutePath, context.Request.QueryString); }
+                byte[] file = null;
+                try { body = Answer(context.Request.Url.AbsolutePath, context.Request.QueryString) ?? ((file = PatchFile(context.Request.Url.AbsolutePath)) == null ? null : string.Empty); }
                 catch (Exception e) { body = e.Message; context.Response.StatusCode = 500; }
-                byte[] bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
+                byte[] bytes = file ?? Encoding.UTF8.GetBytes(body ?? string.Empty);
                 if (body == null) context.Response.StatusCode = 404;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
@@ -231,8 +232,9 @@ namespace GameServer
                     Message version = Reply(GameLogType.ServerVersion);
                     version.AddString(Version);
                     version.AddString(Url("patch/"));
-                    // An empty "all" version means nothing needs downloading.
-                    version.AddObj(new VersionData { Version = Version, InfoList = new List<KeyValueString> { new KeyValueString(GlobalVar.AllResourceVersionKey, string.Empty) } });
+                    // An empty "all" version means nothing needs downloading; the data version, the update's data files.
+                    version.AddObj(new VersionData { Version = Version, InfoList = new List<KeyValueString> { new KeyValueString(GlobalVar.AllResourceVersionKey, string.Empty),
+                        new KeyValueString("data", State.DataVersion) } });
                     version.AddInt(0);
                     version.AddBool(false);
                     replies.Add(version);
