@@ -328,14 +328,16 @@ namespace UnityEngine
         }
 
         // "Field@Parent": the field's placeholder child sits under a child of that name, which the prefab's code reaches
-        // as its parent.
+        // as its parent ("Part.Field@Parent": a field of the part that the prefab's field holds, nested in that part).
         static void Nest(GameObject prefab, Component component, string entry)
         {
             string[] names = entry.Split('@');
-            object held = component.GetType().GetField(names[0].Trim(), InstanceFields).GetValue(component);
+            string[] fieldNames = names[0].Trim().Split('.');
+            component = Holder(component, fieldNames[..^1]);
+            object held = component.GetType().GetField(fieldNames[^1], InstanceFields).GetValue(component);
             GameObject parent = new GameObject(names[1].Trim(), prefab.isAsset);
             parent.isPlaceholder = true;
-            parent.transform.SetParentRaw(prefab.transform);
+            parent.transform.SetParentRaw(component.transform);
             (held is Component part ? part.gameObject : (GameObject)held).transform.SetParentRaw(parent.transform);
         }
 
