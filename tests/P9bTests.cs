@@ -190,7 +190,7 @@ public class P9bTests
         ConfirmPanel confirm = null;
         Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
         Assert.True(Player.PressWired(confirm.BtnConfirm));
-        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList.Find(g => g.Name == account.GamerName).HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
         Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.SecretLand) && account.MiJing == null));
         Assert.Equal(Guid.Empty, LocalCache.Gamer.MiJingData.CurrentMiJingID);
@@ -227,6 +227,46 @@ public class P9bTests
         Assert.True(account.MiJing.RoomList[1].IsUnlock);
         Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch && MijingCache.Instance.CurRoom.RoomID == 1401));
         LeaveThroughTheResult(account, screen);
+    }
+
+    // J68 together: the secret-land list's team tab shows the mijing another gamer runs for its team; the player joins
+    // it from its detail and formation, and the crawl shows the other gamer, who moves (the server stand-in playing its
+    // client's MiJingMove): the player sees it walk there.
+    [Fact]
+    public void APlayerJoinsATeamsMijingAndSeesTheOtherMove()
+    {
+        GameServer.Account leader = GameSession.NewGamer("teamleader");
+        leader.MiJing = new MiJing { MiJingID = 1, UniqueID = Guid.NewGuid(), Mode = MiJingMode.Multiple, EndDate = DateTime.Now.AddMinutes(10),
+            RoomList = { new MiJingRoom { RoomID = 1001, IsUnlock = true } },
+            GamerList = { new MiJingGamer { GamerID = new Guid(leader.GamerID), RoomID = 1001, Name = "teamleader", X = 4, Y = 4,
+                HeroList = { new HPHero { HeroID = 1, HPRatio = 1 } }, HeroDisplayList = { new HeroDisplay { HeroID = 1, Level = 12 } } } } };
+        GameServer.Account account = Account("teamjoiner");
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = leader.MiJing.UniqueID,
+            Mode = MiJingMode.Multiple, CreateGamerName = "teamleader", CurrentNumber = 1, RemainSeconds = 600 } };
+        MiJingListWindow window = OpenList("teamjoiner");
+        Assert.True(Player.RunUntil(() => window.tabList[1].TabChangeAction != null));
+        Player.Press(window.tabList[1]);
+        MijingActivityItem item = null;
+        Assert.True(Player.RunUntil(() => (item = window.activityContent.GetComponentsInChildren<MijingActivityItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(item.btnOtherEnter.gameObject));
+        // The player has no card picks of the team's mijings left: it is asked whether to go in all the same.
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress && MijingCache.Instance.CanTouch));
+        Assert.Same(leader.MiJing, account.MiJing);
+        Assert.Equal(2, account.MiJing.GamerList.Count);
+
+        GameObject other = MijingCache.Instance.DictGamerIDToListUnits[leader.GamerID][0].gameObject;
+        Assert.Equal(new Vector2(4, 4), new Vector2(other.transform.position.x, other.transform.position.z));
+        GameSession.Server.MiJingMove(leader, 8, 6);
+        Assert.True(Player.RunUntil(() => Vector3.Distance(other.transform.position, new Vector3(8, 0, 6)) < 1));
+        LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
+        leader.MiJing = null;
     }
 
     // The player presses a thing of the room (a door, a monster, a chest) where it stands.

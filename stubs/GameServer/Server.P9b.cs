@@ -109,14 +109,35 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJingData));
                     replies.Add(message);
                     break;
-                case (int)GameRequestType.MiJingMove:
-                    // The gamer's place in its room, kept for the next detail query.
-                    MiJingGamer mover = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
-                    if (mover != null)
+                case (int)GameRequestType.MiJingMultipleEnter:
+                    // The gamer joins the team's running mijing that the display names (its unique ID after the formation's
+                    // four), at its first room: the members in it are told (MiJingDispatcher.MiJingGamerEnter), the gamer
+                    // gets the mijing (MiJingEnter).
+                    Account leader = State.Accounts.Find(a => a.MiJing != null && a.MiJing.UniqueID.ToString() == Var(request, 5));
+                    if (leader == null)
                     {
-                        mover.X = double.Parse(Var(request, 2), CultureInfo.InvariantCulture);
-                        mover.Y = double.Parse(Var(request, 3), CultureInfo.InvariantCulture);
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
                     }
+                    MiJingGamer joined = new MiJingGamer { GamerID = new Guid(account.GamerID), Name = account.GamerName, Level = account.Level, RoomID = leader.MiJing.RoomList[0].RoomID };
+                    // With the heroes of its formation, at their full health.
+                    foreach (Hero hero in account.Heroes.FindAll(h => Array.IndexOf(Var(request, 1).Split(','), h.HeroID.ToString()) >= 0))
+                    {
+                        joined.HeroList.Add(new HPHero { HeroID = hero.HeroID, HPRatio = 1 });
+                        joined.HeroDisplayList.Add(new HeroDisplay { HeroID = hero.HeroID, Level = hero.Level });
+                    }
+                    message = Reply(GameLogType.MiJingGamerEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(joined));
+                    State.Accounts.FindAll(a => a.MiJing == leader.MiJing).ForEach(a => Push(a, message));
+                    leader.MiJing.GamerList.Add(joined);
+                    account.MiJing = leader.MiJing;
+                    account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
+                    message = Reply(GameLogType.MiJingEnter);
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingMove:
+                    MiJingMove(account, double.Parse(Var(request, 2), CultureInfo.InvariantCulture), double.Parse(Var(request, 3), CultureInfo.InvariantCulture));
                     break;
                 case (int)GameRequestType.MiJingTriggerEvent:
                     // The gamer sets off an event of its room, by its tag: an open door takes it to the door's next room
@@ -229,6 +250,22 @@ namespace GameServer
                     replies.Add(message);
                     break;
             }
+        }
+
+        // The gamer's place in its room, kept for the next detail query; the other members of its mijing see it move
+        // (MiJingDispatcher.MiJingMemberMove reads who, then x and y).
+        public void MiJingMove(Account account, double x, double y)
+        {
+            MiJingGamer mover = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+            if (mover == null)
+                return;
+            mover.X = x;
+            mover.Y = y;
+            Message message = Reply(GameLogType.MiJingMemberMove);
+            message.Obj.Add(SerializationHelper.Serialize(mover.GamerID));
+            message.Dbl.Add(x);
+            message.Dbl.Add(y);
+            State.Accounts.FindAll(a => a != account && a.MiJing == account.MiJing).ForEach(a => Push(a, message));
         }
     }
 }
