@@ -22,6 +22,12 @@ public class TechnologyBreachBoard : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(BtnBreach).onClick = OnBreachClick;
+        ClientNotifier.GetInstance().Bind(this);
+    }
+
+    void OnDestroy()
+    {
+        ClientNotifier.GetInstance().Unbind(this);
     }
 
     public void RenewData()
@@ -34,5 +40,26 @@ public class TechnologyBreachBoard : MonoBehaviour
     void OnBreachClick(GameObject go)
     {
         ClientHelper.SendRequest(this, GameRequestType.TechnologyUpgradeRank);
+    }
+
+    /// <summary>
+    /// The rank broken through: the board plays its breakthrough animation, the effect shown while it plays.
+    /// </summary>
+    [Observer(GameLogType.TechRankRenew)]
+    public void OnTechRankRenew(GameEvent evt)
+    {
+        UnityHelper.SetGOActive(EffectObj, true);
+        GetComponent<Animator>().Play("Breach");
+    }
+
+    /// <summary>
+    /// The breakthrough animation's event at its end: the effect hides and the study screen shows the new rank.
+    /// </summary>
+    void OnBreachEffectEnd()
+    {
+        UnityHelper.SetGOActive(EffectObj, false);
+        GameEvent evt = new GameEvent();
+        evt.addArgs(GameLogType.TechRankRenew);
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.ClientAnimatorEvent_Client, evt);
     }
 }

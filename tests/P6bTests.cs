@@ -636,6 +636,26 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J38: the study tab's breakthrough reaches the next rank on the server; at its animation's end the tab shows that rank.
+    [Fact]
+    public void TheStudyTabsBreakthroughShowsTheNextRank()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("pioneer");
+        EnterTownWithRoomData("pioneer");
+
+        AcademyBuildingController academy = OpenRoom<AcademyBuildingController>(TowerRoomType.Academy);
+        Player.Press(academy.ListTabs.Single(tab => tab.Value == 1));
+        TechnologyStudyContent study = academy.studyContent;
+        Assert.True(Player.PressWired(study.breachBoard.BtnBreach));
+        Assert.True(Player.RunUntil(() => study.breachBoard.HasEffect));
+        Assert.Equal("Forging lore", study.tableCurOuter.GetComponentsInChildren<TechnologyIcon>().Single().TxtName.text);
+        Assert.True(Player.RunUntil(() => !study.breachBoard.HasEffect));
+        Assert.Equal("Smelting lore", study.tableCurOuter.GetComponentsInChildren<TechnologyIcon>().Single().TxtName.text);
+        Assert.Equal(1, account.TechData.Rank);
+        CloseRoom();
+    }
+
     // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says; the stone page's tabs
     // fill its grid with the table's stones in their order, all of them or those of one gear.
     [Fact]

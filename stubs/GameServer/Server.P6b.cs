@@ -297,6 +297,15 @@ namespace GameServer
                     forgotten.Obj.Add(SerializationHelper.Serialize(account.TechData));
                     replies.Add(forgotten);
                     break;
+                case (int)GameRequestType.TechnologyUpgradeRank:
+                    // The technologies break through to the next rank.
+                    account.TechData.Rank++;
+                    account.TechData.MaxRank = Math.Max(account.TechData.MaxRank, account.TechData.Rank);
+                    Message ranked = Reply(GameLogType.TechRankRenew);
+                    ranked.AddInt(account.TechData.Rank);
+                    ranked.AddInt(account.TechData.MaxRank);
+                    replies.Add(ranked);
+                    break;
                 case (int)GameRequestType.RewardTechnologyProductLine:
                     // The line's modules go to the gamer and the line is free again.
                     TechnologyProductLine line = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
