@@ -112,19 +112,9 @@ public class P6bTests
     {
         GameSession.Start();
         GameServer.Account account = NewGamer("armourer");
-        Hero knight = new Hero { HeroID = 1, Level = 12 };
-        knight.EquipList.Add(new Equip(911, EquipPosition.Weapon));
-        account.Heroes.Add(knight);
         account.Items.Add(new Item(501, 2));
-        EnterTownWithRoomData("armourer");
-
-        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
-        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
-        SmithyForgingContent forging = smithy.ForgingContent;
+        SmithyForgingContent forging = PressTheKnightsWeaponInTheForgingTab(account, 911).ForgingContent;
         HeroDetailEquip weapon = forging.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
-        Assert.Equal(911, weapon.equipData.ItemID);
-        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
-        Player.Press(weapon.HeroEquipItem);
         HeroEquipDetailContent detail = forging.EquipDetailContent;
         Assert.Equal("Iron sword", detail.TxtName.text);
         Assert.True(Player.PressWired(detail.EquipDetail.BtnConfirm.gameObject));
@@ -140,16 +130,7 @@ public class P6bTests
     {
         GameSession.Start();
         GameServer.Account account = NewGamer("refiner");
-        Hero knight = new Hero { HeroID = 1, Level = 12 };
-        knight.EquipList.Add(new Equip(911, EquipPosition.Weapon));
-        account.Heroes.Add(knight);
-        EnterTownWithRoomData("refiner");
-
-        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
-        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
-        HeroDetailEquip weapon = smithy.ForgingContent.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
-        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
-        Player.Press(weapon.HeroEquipItem);
+        SmithyBuildingController smithy = PressTheKnightsWeaponInTheForgingTab(account, 911);
         EquipRefineTabContent refine = smithy.ForgingContent.EquipDetailContent.RefineDetail;
         Assert.Equal(new[] { "0", "1" }, new[] { refine.txtBeforeLevel.text, refine.txtAfterLevel.text });
         Assert.True(Player.PressWired(refine.BtnRefine));
@@ -169,16 +150,7 @@ public class P6bTests
         account.Money = 20000;
         account.ForgeCoin = 200;
         account.ForgeCoinBlue = 100;
-        Hero knight = new Hero { HeroID = 1, Level = 12 };
-        knight.EquipList.Add(new Equip(2200, EquipPosition.Weapon));
-        account.Heroes.Add(knight);
-        EnterTownWithRoomData("enchanter");
-
-        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
-        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
-        HeroDetailEquip weapon = smithy.ForgingContent.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
-        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
-        Player.Press(weapon.HeroEquipItem);
+        SmithyBuildingController smithy = PressTheKnightsWeaponInTheForgingTab(account, 2200);
         Assert.True(Player.PressWired(smithy.ForgingContent.EquipDetailContent.EnchantDetail.btnEnchant.gameObject));
         EquipEnchantContent enchant = Object.FindObjectOfType<EquipEnchantContent>();
         Assert.True(Player.PressWired(enchant.btnEnchant.gameObject));
@@ -677,6 +649,23 @@ public class P6bTests
     static int[] ShownStones(WikiWindowController wiki)
     {
         return wiki.stoneWikiContent.GridOuter.GetItemList<WikiGodStoneIcon>().Where(icon => icon.gameObject.activeSelf).Select(icon => icon.stoneID).ToArray();
+    }
+
+    // The town with the gamer's knight holding the weapon; the smithy's forging tab, the weapon pressed for its detail.
+    static SmithyBuildingController PressTheKnightsWeaponInTheForgingTab(GameServer.Account account, int weaponID)
+    {
+        Hero knight = new Hero { HeroID = 1, Level = 12 };
+        knight.EquipList.Add(new Equip(weaponID, EquipPosition.Weapon));
+        account.Heroes.Add(knight);
+        EnterTownWithRoomData(account.UserName);
+
+        SmithyBuildingController smithy = OpenRoom<SmithyBuildingController>(TowerRoomType.Smithy);
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 2));
+        HeroDetailEquip weapon = smithy.ForgingContent.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
+        Assert.Equal(weaponID, weapon.equipData.ItemID);
+        Assert.True(Player.RunUntil(() => weapon.HeroEquipItem.OnItemClick != null));
+        Player.Press(weapon.HeroEquipItem);
+        return smithy;
     }
 
     // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
