@@ -82,6 +82,43 @@ public class PvpTests
         }
     }
 
+    // J17: in a ranking match the heroes' hits on the rival's heroes, and the rival's on them, are counted: the lost
+    // match's screen names the rival, and its statistics button shows each side's damage on its heroes' rows.
+    [Fact]
+    public void TheLostRankingMatchsStatisticsShowBothSidesDamage()
+    {
+        Gamer("counter").FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        GameServer.Account rival = Gamer("counted");
+        rival.RankingMatchSearchHeroes = "1,2";
+        try
+        {
+            Assert.True(Player.PressWired(OpenRankingMatch("counter").RankingGameContent.BtnSearch));
+            Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+            List<MobController> heroes = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().ToList();
+            List<MobController> enemies = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Enemy).Cast<MobController>().ToList();
+            System.Func<List<MobController>, bool> hurt = units => units.Any(unit => unit.MobModel.GetAttribute(AttributeType.HitPoint) < unit.MobModel.GetAttribute(AttributeType.MaxHitPoint));
+            Assert.True(Player.RunUntil(() => hurt(heroes) && hurt(enemies)));
+            foreach (MobController hero in heroes)
+                hero.AddjustHp(new BattleDamage { Damage = -hero.MobModel.GetAttribute(AttributeType.HitPoint) }, null);
+            BattleLoseResultUI lose = null;
+            Assert.True(Player.RunUntil(() => (lose = Object.FindObjectOfType<BattleLoseResultUI>()) != null && !lose.BtnAgain.activeSelf));
+            Assert.Equal(rival.GamerName, lose.RankingMatchGamerName.text);
+            Player.Press(lose.transform.Find("BtnStatistic"));
+            BattleStatisticMain board = UIContainer.Instance.StatisticMain;
+            Assert.True(board.PVPContainer.activeSelf);
+            foreach (BattleStatisticMainItemUI[] rows in new[] { board.MyItems, board.EnemyItems })
+                Assert.True(rows.Where(row => row.gameObject.activeSelf).Sum(row => int.Parse(row.LabelNumValue.text.Replace(",", ""))) > 0);
+            Assert.True(Player.PressWired(board.CloseBG));
+            Player.Press(lose.transform.Find("BtnExit"));
+            Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.RankingGame)));
+        }
+        finally
+        {
+            rival.RankingMatchSearchHeroes = null;
+            CloseRankingMatch();
+        }
+    }
+
     // J63: the day's chest of one win, that win reached, opens from the ranking match's reward row: the server holds it
     // opened and the row's button goes dark.
     [Fact]

@@ -120,5 +120,12 @@ namespace GameServer
         {
             return (int)((DateTime.Now - account.BattleSyncStart).TotalSeconds * 30) + 20;
         }
+
+        // A gamer's ranking record as a ranking match's battle names it (its loading and lose screens show it).
+        static RankingMatchGamerDisplay RankingDisplay(Account account)
+        {
+            RankingMatchGamerDisplay ranking = account.RankingMatchData;
+            return new RankingMatchGamerDisplay { GamerID = Guid.Parse(account.GamerID), Group = ranking.Group, Score = ranking.Score, Win = ranking.TotalWin, Lose = ranking.TotalLose };
+        }
     }
 }

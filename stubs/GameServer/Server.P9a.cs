@@ -136,6 +136,8 @@ namespace GameServer
                         break;
                     var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.RankingMatch, BattleID = 2100,
                         GroupList = { BattleGroup(account, 1, account.RankingMatchSearchHeroes), BattleGroup(rival, 2, rival.RankingMatchSearchHeroes) } };
+                    battle.Var.MyRankingMatchGamerDisplay = RankingDisplay(account);
+                    battle.Var.TargetRankingMatchGamerDisplay = RankingDisplay(rival);
                     account.RankingMatchSearchHeroes = rival.RankingMatchSearchHeroes = null;
                     account.Battle = battle;
                     message = Reply(GameLogType.BattleStart);

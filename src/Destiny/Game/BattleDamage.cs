@@ -23,7 +23,8 @@ namespace Destiny.Game
         public int Penetration;
         public int IgnoreDefendPercent;
 
-        public bool IsHit;
+        // A change that is not rolled (a heal, a set HP) lands; only the hit's roll misses.
+        public bool IsHit = true;
         public bool IsCritical;
         public bool IsRange;
         public bool IsNormalAttack;

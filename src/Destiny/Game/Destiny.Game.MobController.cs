@@ -202,7 +202,10 @@ namespace Destiny.Game
                 return;
             }
             if (animator != null) animator.Play("Attack", true, true);
-            target.GetHurtDamage(MobModel.CastNormalAttack(), this);
+            BattleDamage damage = MobModel.CastNormalAttack();
+            // The hit is credited to this unit (its gamer and mob), as an ability's is.
+            damage.SetAbilityIDorStatusID(new BattleActionInstance { CasterUnit = this });
+            target.GetHurtDamage(damage, this);
         }
 
         private int nextAttackTurn;
@@ -275,6 +278,10 @@ namespace Destiny.Game
             MobModel.ChangeAttributeWithLimit(AttributeType.HitPoint, AttributeType.MaxHitPoint, change);
             if (change < 0 && GameControl.Instance != null) lastBeatenTime = GameControl.Instance.CoreExecutor.GetTime();
             if (showNumber) ShowHudText(change, isCritical);
+            // The battle statistics take it on this unit (AddData leaves out what SetNoStatistic marked).
+            damage.GamerIDTo = GamerID;
+            damage.MobIDTo = MobModel.mobID;
+            BattleStatisticControl.Instance.AddData(damage);
             if (MobModel.GetAttribute(AttributeType.HitPoint) <= 0 && !(CannotDieInStory && isDoingStory)) Die();
         }
 
@@ -515,6 +522,8 @@ namespace Destiny.Game
             IsCastingSkill = false;
             CurrentAction = null;
             BattleManager.RemoveUnit(this, true);
+            // A gamer's hero ends its time in the battle statistics.
+            if (!string.IsNullOrEmpty(GamerID)) BattleStatisticControl.Instance.Die(GamerID, MobModel.mobID);
             if (!silent) DispatchDie();
             if (!keepBody) Destroy(gameObject);
         }
