@@ -44,6 +44,7 @@ namespace UnityEngine
             copy.tag = source.tag;
             copy.isPlaceholder = source.isPlaceholder;
             copy.placeholderGeneration = source.placeholderGeneration;
+            copy.prop = source.prop;
             if (!source.activeSelf)
                 copy.SetActive(false);
             map[source] = copy;

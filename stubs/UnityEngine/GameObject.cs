@@ -22,6 +22,8 @@ namespace UnityEngine
         internal bool isPlaceholder;
         // How many placeholder children stand between it and its prefab's root (0 for the root).
         internal int placeholderGeneration;
+        // A prop's prefab (its Prefabs.txt line names a collider) or a child its line makes, or a copy: it makes up no script.
+        internal bool prop;
         // Made up by a placeholder when the code asked for a child of that name (Transform.Find).
         internal bool standIn;
 
@@ -150,7 +152,8 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component found = FindComponent(type);
-            if (found == null && isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (found == null && isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+                && !(prop && type.Assembly != typeof(Object).Assembly))
                 found = AddComponent(type);
             // A prefab's animator has a controller with its clips; the placeholder's holds one blank clip, Idle.
             if (found is Animator animator && animator.runtimeAnimatorController == null && isPlaceholder)

@@ -71,7 +71,9 @@ namespace UnityEngine
         }
 
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
-        // (lines "path<TAB>TypeName").
+        // (lines "path<TAB>TypeName"). A prop's line (its type a collider: a wall, a chest) names every script the prop
+        // carries: the prop, its copies and the children its line makes ("+Type") make up no other script, only the
+        // engine's parts.
         static Dictionary<string, string> prefabComponents;
         // Prefab path -> a third column "Field,List.Member=A;B,Field.Member=A,Button>Method,Field@Parent,+Type.Member=A;B,
         // /Path:Type.Member=A": reference fields the prefab leaves empty, lists it fills, a child's member it sets, clicks it
@@ -103,6 +105,7 @@ namespace UnityEngine
                 Type type = FindType(typeName);
                 if (type != null)
                 {
+                    prefab.prop = typeof(Collider).IsAssignableFrom(type);
                     Component component = prefab.AddComponent(type);
                     foreach (string entry in prefabFields.GetValueOrDefault(path, Array.Empty<string>()))
                         if (entry.StartsWith("/") && entry.Contains('='))
@@ -308,6 +311,7 @@ namespace UnityEngine
             foreach (string value in entry.Contains('=') ? entry.Split('=')[1].Split(';') : new[] { string.Empty })
             {
                 object child = PlaceholderChild(type, names[0] + value, prefab);
+                ((Component)child).gameObject.prop = prefab.prop;
                 FieldInfo member = names.Length > 1 ? type.GetField(names[1], InstanceFields) : null;
                 member?.SetValue(child, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
             }
