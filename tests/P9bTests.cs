@@ -311,6 +311,26 @@ public class P9bTests
         UnityEngine.Object.Destroy(crawlBeforeTheBattle);
     }
 
+    // J68: the player presses a chest of the room: the hero walks up to it and opens it, the items of its drop group
+    // reach the bag (a gain toast), and the chest, opened, goes from the room; the server holds the gamer as its picker.
+    [Fact]
+    public void AChestOfTheRoomIsOpened()
+    {
+        GameServer.Account account = LogInInsideAMijing("chestopener", mijing =>
+        {
+            mijing.RoomList[0].ChestList.Add(new MiJingChest { Tag = "Chest1", RoomID = 1001, ItemDropGroupID = 2800 });
+            GameSession.Server.State.ItemDropGroups[2800] = new List<Item> { new Item(1801, 2) };
+        });
+        GameObject chest = PressInTheRoom("Chest1");
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 2));
+        GainReward toast = null;
+        Assert.True(Player.RunUntil(() => (toast = UnityEngine.Object.FindObjectOfType<GainReward>()) != null && toast.TxtNum.text == "x2"));
+        Assert.True(Player.RunUntil(() => chest == null && !MijingCache.Instance.DictTagToGameObject.ContainsKey("Chest1")));
+        Assert.Equal(2, account.Items.Find(i => i.ItemID == 1801).Number);
+        Assert.Equal(new Guid(account.GamerID), account.MiJing.RoomList[0].ChestList[0].PickedGamerList.Single());
+        LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
+    }
+
     // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
     // then the player leaves the mijing from the cards.
     [Fact]

@@ -19,5 +19,7 @@ namespace GameServer
         public Dictionary<int, List<int>> MiJingRoomList = new Dictionary<int, List<int>>();
         // Each mijing's ladder: its leaders.
         public List<MiJingLadderTopDisplay> MiJingLadderList = new List<MiJingLadderTopDisplay>();
+        // Each drop group's items (by its ID), as a mijing chest drops them.
+        public Dictionary<int, List<Item>> ItemDropGroups = new Dictionary<int, List<Item>>();
     }
 }

@@ -140,8 +140,8 @@ namespace GameServer
                     MiJingMove(account, double.Parse(Var(request, 2), CultureInfo.InvariantCulture), double.Parse(Var(request, 3), CultureInfo.InvariantCulture));
                     break;
                 case (int)GameRequestType.MiJingTriggerEvent:
-                    // The gamer sets off an event of its room, by its tag: an open door takes it to the door's next room
-                    // (MiJingDispatcher.MiJingEnterRoom reads who, the room, whether from a battle).
+                    // The gamer sets off an event of its room, by its tag: a chest drops its items, an open door takes it to
+                    // the door's next room (MiJingDispatcher.MiJingEnterRoom reads who, the room, whether from a battle).
                     MiJingGamer trigger = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
                     MiJingRoom room = trigger == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == int.Parse(Var(request, 2)));
                     MiJingMonster monster = room == null ? null : room.MonsterList.Find(m => m.Tag == Var(request, 3));
@@ -158,6 +158,22 @@ namespace GameServer
                         message.AddBool(true);
                         message.Obj.Add(SerializationHelper.Serialize(challenger));
                         message.Obj.Add(SerializationHelper.Serialize(monster.HeroList));
+                        replies.Add(message);
+                        break;
+                    }
+                    MiJingChest chest = room == null ? null : room.ChestList.Find(c => c.Tag == Var(request, 3) && !c.PickedGamerList.Contains(trigger.GamerID));
+                    if (chest != null)
+                    {
+                        // A chest: the gamer gains its drop group's items and is one who picked it
+                        // (MiJingDispatcher.MiJingPickChest reads the room, the tag, the items, the values).
+                        List<Item> drops = State.ItemDropGroups.GetValueOrDefault(chest.ItemDropGroupID, new List<Item>());
+                        chest.PickedGamerList.Add(trigger.GamerID);
+                        replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, drops));
+                        message = Reply(GameLogType.MiJingPickChest);
+                        message.AddInt(room.RoomID);
+                        message.AddString(chest.Tag);
+                        message.Obj.Add(SerializationHelper.Serialize(drops));
+                        message.Obj.Add(SerializationHelper.Serialize(chest.GameValueList));
                         replies.Add(message);
                         break;
                     }
