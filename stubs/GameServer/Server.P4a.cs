@@ -17,13 +17,7 @@ namespace GameServer
                 case (int)GameRequestType.CopyEnter:
                 case (int)GameRequestType.EnterWorldQuestCopy:
                     // Vars: gamer ID, copy ID, the chosen heroes' IDs (comma-separated), pet, attack and defence index, groups.
-                    var group = new BattleGroupInfo { GamerID = session.Account.GamerID, Group = 1, ControllerName = session.Account.GamerName, Level = session.Account.Level };
-                    foreach (string id in Var(request, 2).Split(',', StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        Hero hero = session.Account.Heroes.Find(h => h.HeroID == int.Parse(id));
-                        if (hero != null)
-                            group.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
-                    }
+                    var group = BattleGroup(session.Account, 1, Var(request, 2));
                     // The client plays the copy's battles from its tables; a world quest's battle (Var 1 names the quest) is its copy's.
                     bool worldQuest = request.Type == (int)GameRequestType.EnterWorldQuestCopy;
                     var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = worldQuest ? BattleType.WorldQuestCopy : BattleType.Copy, GroupList = { group } };
@@ -53,6 +47,19 @@ namespace GameServer
                     session.Account.Battle = null;
                     break;
             }
+        }
+
+        // A gamer's side of a battle: the gamer and the heroes of the IDs given (comma-separated).
+        static BattleGroupInfo BattleGroup(Account account, int group, string heroIDs)
+        {
+            var info = new BattleGroupInfo { GamerID = account.GamerID, Group = group, ControllerName = account.GamerName, Level = account.Level };
+            foreach (string id in heroIDs.Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                Hero hero = account.Heroes.Find(h => h.HeroID == int.Parse(id));
+                if (hero != null)
+                    info.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+            }
+            return info;
         }
     }
 }

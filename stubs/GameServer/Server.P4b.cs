@@ -19,13 +19,7 @@ namespace GameServer
             {
                 case (int)GameRequestType.CampaignEnter:
                     // Vars: gamer ID, campaign ID, the chosen heroes' IDs (comma-separated), pet, attack and defence index, groups.
-                    var group = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
-                    foreach (string id in Var(request, 2).Split(',', StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        Hero hero = account.Heroes.Find(h => h.HeroID == int.Parse(id));
-                        if (hero != null)
-                            group.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
-                    }
+                    var group = BattleGroup(account, 1, Var(request, 2));
                     var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Campaign, GroupList = { group } };
                     battle.Var.CampaignID = int.Parse(Var(request, 1));
                     account.Battle = battle;

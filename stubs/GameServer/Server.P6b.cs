@@ -221,9 +221,7 @@ namespace GameServer
                 case (int)GameRequestType.FightNormal:
                     // Vars: gamer ID, the practice battle's ID, the chosen heroes' IDs (comma-separated), pet, positions, groups.
                     // Every practice battle of the stand-in plays battle 1; its result is taken by the battle's part.
-                    var drillGroup = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
-                    foreach (Hero hero in account.Heroes.FindAll(h => Array.IndexOf(Var(request, 2).Split(','), h.HeroID.ToString()) >= 0))
-                        drillGroup.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
+                    var drillGroup = BattleGroup(account, 1, Var(request, 2));
                     account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = 1, GroupList = { drillGroup } };
                     Message drillStart = Reply(GameLogType.BattleStart);
                     drillStart.AddDateTime(DateTime.Now);

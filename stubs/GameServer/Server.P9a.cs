@@ -203,18 +203,5 @@ namespace GameServer
             foreach (int wins in new[] { 1, 3, 5 })
                 message.AddBool(ranking.RewardedWinTimes.Contains(wins));
         }
-
-        // A gamer's side of a battle: the gamer and the heroes of the IDs given (comma-separated).
-        static BattleGroupInfo BattleGroup(Account account, int group, string heroIDs)
-        {
-            var info = new BattleGroupInfo { GamerID = account.GamerID, Group = group, ControllerName = account.GamerName, Level = account.Level };
-            foreach (string id in heroIDs.Split(',', StringSplitOptions.RemoveEmptyEntries))
-            {
-                Hero hero = account.Heroes.Find(h => h.HeroID == int.Parse(id));
-                if (hero != null)
-                    info.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
-            }
-            return info;
-        }
     }
 }

@@ -202,13 +202,7 @@ namespace GameServer
                         break;
                     }
                     fought.Status = MiJingMonsterStatus.Fighting;
-                    BattleGroupInfo challengers = new BattleGroupInfo { GamerID = account.GamerID, Group = 1, ControllerName = account.GamerName, Level = account.Level };
-                    foreach (MiJingChallengeHero challengeHero in fought.HeroList)
-                    {
-                        Hero hero = account.Heroes.Find(h => h.HeroID == challengeHero.HeroID);
-                        if (hero != null)
-                            challengers.HeroInfoList.Add(new BattleHeroInfo { HeroID = hero.HeroID, Level = hero.Level, Rank = hero.Rank, Star = hero.StarLevel, AbilityList = hero.AbilityList });
-                    }
+                    BattleGroupInfo challengers = BattleGroup(account, 1, string.Join(",", fought.HeroList.ConvertAll(h => h.HeroID)));
                     account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.MiJingBattle, BattleID = fought.BattleID, GroupList = { challengers } };
                     account.Battle.Var.MiJingMonsterTag = fought.Tag;
                     account.Battle.Var.MiJingRoomID = fighter.RoomID;
