@@ -84,7 +84,8 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J31: an idle melting queue takes the ore picked from the smithy's ore list and melts it.
+    // J31: an idle melting queue takes the ore picked from the smithy's ore list and melts it, for the time and price the
+    // list shows for the mode chosen (ten times the row's minute, five times its 10 money).
     [Fact]
     public void AnIdleMeltingQueueMeltsThePickedOre()
     {
@@ -103,10 +104,13 @@ public class P6bTests
         Assert.True(Player.PressWired(ores.BtnConfirm.gameObject));
         Assert.True(Player.RunUntil(() => queue.WorkingObj.activeSelf && !ores.gameObject.activeSelf));
         Assert.Equal(501, account.SmithyData.ReserveList.Single().ItemID);
+        Assert.InRange(account.SmithyData.ReserveList.Single().CompleteTime, DateTime.Now.AddMinutes(9), DateTime.Now.AddMinutes(10));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 50));
+        Assert.Equal(50, account.Money);
         CloseRoom();
     }
 
-    // J31: the smithy's forging tab shows the heroes' equipment; a piece is forged into the one it upgrades to.
+    // J31: the smithy's forging tab shows the heroes' equipment; a piece is forged into the one it upgrades to, for its 2 iron.
     [Fact]
     public void TheForgingTabForgesAHerosEquipmentIntoTheNext()
     {
@@ -121,15 +125,18 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => detail.TxtName.text == "Steel sword"));
         Assert.Equal(912, weapon.equipData.ItemID);
         Assert.Equal(912, account.Heroes.Single().EquipList.Single().ItemID);
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501) == 0));
+        Assert.DoesNotContain(account.Items, each => each.ItemID == 501);
         CloseRoom();
     }
 
-    // J31: the equipment's detail, from the smithy's forging tab, refines the piece a level.
+    // J31: the equipment's detail, from the smithy's forging tab, refines the piece a level for the level's 5 forge coins.
     [Fact]
     public void TheEquipmentDetailRefinesAHerosEquipmentALevel()
     {
         GameSession.Start();
         GameServer.Account account = NewGamer("refiner");
+        account.ForgeCoin = 8;
         SmithyBuildingController smithy = PressTheKnightsWeaponInTheForgingTab(account, 911);
         EquipRefineTabContent refine = smithy.ForgingContent.EquipDetailContent.RefineDetail;
         Assert.Equal(new[] { "0", "1" }, new[] { refine.txtBeforeLevel.text, refine.txtAfterLevel.text });
@@ -137,11 +144,13 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => refine.txtBeforeLevel.text == "1"));
         Assert.Equal("2", refine.txtAfterLevel.text);
         Assert.Equal(1, account.Heroes.Single().EquipList.Single().RefineLevel);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 3));
+        Assert.Equal(3, account.ForgeCoin);
         CloseRoom();
     }
 
     // J31: the equipment's detail, from the smithy's forging tab, enchants a rare weapon: the enchanting offers the
-    // weapon enchants, and the one chosen is the weapon's.
+    // weapon enchants for the price its panel shows, and the one chosen is the weapon's.
     [Fact]
     public void TheEquipmentDetailEnchantsARareWeaponWithTheChosenOffer()
     {
@@ -156,6 +165,7 @@ public class P6bTests
         Assert.True(Player.PressWired(enchant.btnEnchant.gameObject));
         EquipEnchantItem frost = enchant.listChoostItems[1];
         Assert.True(Player.RunUntil(() => frost.txtDesc.text.Contains("The blade chills its foe.")));
+        Assert.Equal(new[] { 10000, 99, 50 }, new[] { account.Money, account.ForgeCoin, account.ForgeCoinBlue });
         Assert.True(Player.PressWired(frost.gameObject));
         Assert.True(Player.PressWired(enchant.btnConfirm.gameObject));
         Assert.True(Player.RunUntil(() => enchant.currentItem.txtDesc.text.Contains("The blade chills its foe.")));
@@ -164,7 +174,7 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J31: a working melting queue, its price in diamonds confirmed, is done at once.
+    // J31: a working melting queue, its price in diamonds confirmed, is done at once for that price.
     [Fact]
     public void AWorkingMeltingQueueIsDoneAtOnceForDiamonds()
     {
@@ -183,6 +193,8 @@ public class P6bTests
         Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => queue.CompleteObj.activeSelf));
         Assert.True(account.SmithyData.ReserveList.Single().CompleteTime <= DateTime.Now);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 998));
+        Assert.Equal(998, account.RMB);
         CloseRoom();
     }
 
@@ -680,7 +692,7 @@ public class P6bTests
         }
     }
 
-    // J31: the smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for forge coins.
+    // J31: the smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for their row's 2 forge coins each.
     [Fact]
     public void TheSmithySellsTheChosenOresForForgeCoins()
     {
@@ -698,9 +710,9 @@ public class P6bTests
         Player.Press(ore);
         Assert.True(Player.PressWired(decompose.BtnSellAllReagent));
         Assert.True(Player.PressWired(decompose.DecomposeConfirm.BtnConfirm));
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 3 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 801) == 0));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 6 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 801) == 0));
         Assert.Empty(decompose.EquipGrid.GetComponentsInChildren<SmithyDecomposeItem>());
-        Assert.Equal(3, account.ForgeCoin);
+        Assert.Equal(6, account.ForgeCoin);
         Assert.Contains(account.Items, each => each.ItemID == 501 && each.Number == 2);
         CloseRoom();
     }

@@ -8,6 +8,13 @@ namespace GameServer
     {
         // The abilities a weapon's enchanting offers to choose from (as the ability table's weapon enchants are).
         public List<int> WeaponEnchantAbilities = new List<int>();
+        // Ore ID -> the smithy's row for melting it (its time in seconds and its price), as the smithy table has it.
+        public Dictionary<int, ReserveItem> SmithyReserveItems = new Dictionary<int, ReserveItem>();
+        // Item ID -> what the smithy's prices read of its row (an ore's forge coins, an equipment's materials, level and
+        // rarity), as the item table has it.
+        public Dictionary<int, ItemSource> ItemRows = new Dictionary<int, ItemSource>();
+        // Refine level -> the forge coins refining to it takes (as the formula table's EquipRefineForgeCoin says).
+        public Dictionary<int, int> RefineForgeCoins = new Dictionary<int, int>();
     }
 
     public partial class Account

@@ -36,10 +36,15 @@ namespace GameServer
                     replies.Add(smithy);
                     break;
                 case (int)GameRequestType.SmithyReserve:
-                    // The picked ore melts in the queue for the stand-in's hour.
+                    // The picked ore melts in the queue for its row's time (in seconds) at the price its row gives, both
+                    // as the ore list shows them for the mode chosen (SmithyOreContent: mode 1 four times as long for
+                    // twice the price, mode 2 ten times for five times).
                     SmithyReserve melting = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
                     melting.ItemID = int.Parse(Var(request, 2));
-                    melting.CompleteTime = DateTime.Now.AddHours(1);
+                    ReserveItem ore = State.SmithyReserveItems.GetValueOrDefault(melting.ItemID, new ReserveItem());
+                    int mode = int.Parse(Var(request, 3));
+                    replies.Add(DepositPay(account, DepositType.Unknown, ore.CostType, ore.CostValue * new[] { 1, 2, 5 }[mode], new List<Item>()));
+                    melting.CompleteTime = DateTime.Now.AddSeconds(ore.Duration * new[] { 1, 4, 10 }[mode]);
                     Message reserved = Reply(GameLogType.SmithyReserve);
                     reserved.AddInt(melting.ItemID);
                     reserved.AddInt(++account.SmithyData.TotalReserveTimes);
@@ -47,8 +52,11 @@ namespace GameServer
                     replies.Add(reserved);
                     break;
                 case (int)GameRequestType.CompleteReserve:
-                    // The queue's melting is done at once; its price in diamonds is not rebuilt.
+                    // The queue's melting is done at once for the diamonds its confirm showed (SmithyUIHelper.GetReserveCompleteCost:
+                    // the quarter hours left times the ore's level in tens, two at least).
                     SmithyReserve hastened = account.SmithyData.ReserveList.Find(r => r.Index == int.Parse(Var(request, 1)));
+                    int quarters = (int)Math.Ceiling((hastened.CompleteTime - DateTime.Now).TotalSeconds / 900d);
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, Math.Max(2, quarters * (int)Math.Ceiling(ItemRow(hastened.ItemID).RequireLevel / 10d)), new List<Item>()));
                     hastened.CompleteTime = DateTime.Now;
                     Message hurried = Reply(GameLogType.SmithyCompleteReserve);
                     hurried.AddInt(++account.SmithyData.TotalFastTimes);
@@ -68,10 +76,10 @@ namespace GameServer
                     replies.Add(got);
                     break;
                 case 4358:
-                    // The reagents sold are paid and give a forge coin each (the stand-in's rate).
+                    // The reagents sold are paid and give the forge coins their rows say each.
                     List<Item> sold = request.ObjectTable[1].Deserialize<List<Item>>();
                     int coins = 0;
-                    foreach (Item item in sold) coins += item.Number;
+                    foreach (Item item in sold) coins += item.Number * ItemRow(item.ItemID).DecomposeGain;
                     replies.Add(DepositPay(account, DepositType.SmithySellReagent, GameValueType.Unknown, 0, sold));
                     replies.Add(DepositGain(account, DepositType.SmithySellReagent, GameValueType.ForgeCoin, coins, new List<Item>()));
                     Message sale = Reply(GameLogType.SmithySellReagent);
@@ -82,9 +90,14 @@ namespace GameServer
                     replies.Add(sale);
                     break;
                 case (int)GameRequestType.HeroUpgradeEquip:
-                    // The equipment forged takes the place of the hero's one in its position; what it costs is not rebuilt.
+                    // The equipment forged takes the place of the hero's one in its position, for the materials its row
+                    // lists besides that one (the items and the values).
                     Hero forger = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
                     Equip forged = new Equip(int.Parse(Var(request, 2)), (EquipPosition)int.Parse(Var(request, 3)));
+                    List<MaterialItem> materials = ItemRow(forged.ItemID).MaterialList;
+                    replies.Add(DepositPay(account, DepositType.Equip, GameValueType.Unknown, 0, materials.FindAll(m => m.ItemID > 0
+                        && !forger.EquipList.Exists(e => e.Position == forged.Position && e.ItemID == m.ItemID)).ConvertAll(m => new Item(m.ItemID, m.Number))));
+                    PayValues(account, DepositType.Equip, GameValueHelper.ToGameValueList(materials), replies);
                     forger.EquipList.RemoveAll(e => e.Position == forged.Position);
                     forger.EquipList.Add(forged);
                     Message upgraded = Reply(GameLogType.HeroEquipUpgrade);
@@ -95,10 +108,11 @@ namespace GameServer
                     replies.Add(upgraded);
                     break;
                 case (int)GameRequestType.SmithyRefine:
-                    // The hero's equipment in the position is refined a level; what it costs is not rebuilt.
+                    // The hero's equipment in the position is refined a level, for the forge coins that level takes.
                     Hero refiner = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
                     Equip refined = refiner.EquipList.Find(e => e.Position == (EquipPosition)int.Parse(Var(request, 2)));
                     refined.RefineLevel++;
+                    replies.Add(DepositPay(account, DepositType.Equip, GameValueType.ForgeCoin, State.RefineForgeCoins.GetValueOrDefault(refined.RefineLevel), new List<Item>()));
                     Message refine = Reply(GameLogType.SmithyRefine);
                     refine.AddBool(true);
                     refine.AddInt(refiner.HeroID);
@@ -106,9 +120,17 @@ namespace GameServer
                     replies.Add(refine);
                     break;
                 case (int)GameRequestType.WeaponEnchant:
-                    // The hero's weapon is offered the weapon enchants to choose from; what it costs is not rebuilt.
+                    // The hero's weapon is offered the weapon enchants to choose from, for the price its panel shows
+                    // (EquipEnchantContent: money and forge coins growing with the enchants done and the weapon's level,
+                    // blue forge coins for a rare one, purple for an epic one).
                     int enchanterID = int.Parse(Var(request, 1));
                     Equip enchanted = account.Heroes.Find(h => h.HeroID == enchanterID).EquipList.Find(e => e.ItemID == int.Parse(Var(request, 2)));
+                    ItemSource weapon = ItemRow(enchanted.ItemID);
+                    int times = enchanted.EnchantTimes + 1;
+                    var price = new List<GameValue> { new GameValue(GameValueType.Money, 10000 + enchanted.EnchantTimes * 5000), new GameValue(GameValueType.ForgeCoin, (100 + weapon.RequireLevel) * times) };
+                    if (weapon.Rarity == Rarity.Rare) price.Add(new GameValue(GameValueType.ForgeCoinBlue, 50 + weapon.RequireLevel * times / 2));
+                    if (weapon.Rarity == Rarity.Epic) price.Add(new GameValue(GameValueType.ForgeCoinPurple, 30 + weapon.RequireLevel * times / 2));
+                    PayValues(account, DepositType.Equip, price, replies);
                     enchanted.TempAbilityList = State.WeaponEnchantAbilities.ConvertAll(id => new Ability { AbilityID = id, Level = 1 });
                     Message enchant = Reply(GameLogType.HeroEquipEnchant);
                     enchant.AddInt(enchanterID);
@@ -317,6 +339,19 @@ namespace GameServer
                     replies.Add(produced);
                     break;
             }
+        }
+
+
+        // The item's row as the server holds it (an empty one for an item it has none of).
+        ItemSource ItemRow(int itemID)
+        {
+            return State.ItemRows.GetValueOrDefault(itemID) ?? new ItemSource();
+        }
+
+        // The values paid, each with the push the client reads.
+        static void PayValues(Account account, DepositType deposit, List<GameValue> values, List<Message> replies)
+        {
+            foreach (GameValue value in values) replies.Add(DepositPay(account, deposit, value.Type, value.Value, new List<Item>()));
         }
     }
 }
