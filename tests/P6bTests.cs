@@ -241,7 +241,7 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J33: a cooking hearth, its price in diamonds confirmed, is done at once.
+    // J33: a cooking hearth, its price in diamonds confirmed, is done at once for that price.
     [Fact]
     public void ACookingHearthIsDoneAtOnceForDiamonds()
     {
@@ -260,10 +260,13 @@ public class P6bTests
         Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => hearth.CompleteObj.activeSelf));
         Assert.True(account.CanteenData.HearthList.Single().FinishTime <= DateTime.Now);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 950));
+        Assert.Equal(950, account.RMB);
         CloseRoom();
     }
 
-    // J33: the meal table's tab lists the meals held; eating one fills the gamer on the server.
+    // J33: the meal table's tab lists the meals held; eating one fills the gamer by its row's fullness and gives its buff,
+    // counted by the HUD's buff button.
     [Fact]
     public void TheMealTableTabEatsAHeldMeal()
     {
@@ -282,6 +285,9 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.CanteenData.FullValue == 10));
         Assert.Equal(1, LocalCache.Gamer.CanteenData.MealList.Single().Number);
         Assert.Equal(1, account.CanteenData.MealList.Single().Number);
+        Assert.Equal(1, LocalCache.Gamer.CanteenData.BuffList.Single().MealBuffID);
+        Assert.Equal("1", WindowManager.GamerInfoContent.BtnBuff.txtNum.text);
+        Assert.InRange(account.CanteenData.BuffList.Single().ExpiredTime, DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(60));
         CloseRoom();
     }
 

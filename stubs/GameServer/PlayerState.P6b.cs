@@ -15,6 +15,8 @@ namespace GameServer
         public Dictionary<int, ItemSource> ItemRows = new Dictionary<int, ItemSource>();
         // Refine level -> the forge coins refining to it takes (as the formula table's EquipRefineForgeCoin says).
         public Dictionary<int, int> RefineForgeCoins = new Dictionary<int, int>();
+        // Meal ID -> its row: the fullness and the buffs eating it gives, as the meal table has it.
+        public Dictionary<int, MealSource> Meals = new Dictionary<int, MealSource>();
     }
 
     public partial class Account

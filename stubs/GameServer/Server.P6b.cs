@@ -182,18 +182,26 @@ namespace GameServer
                     replies.Add(cook);
                     break;
                 case (int)GameRequestType.FastMeal:
-                    // The hearth's meal is done at once; its price in diamonds is not rebuilt.
+                    // The hearth's meal is done at once for the diamonds its confirm showed.
                     CanteenHearth hastenedHearth = account.CanteenData.HearthList.Find(h => h.Index == int.Parse(Var(request, 1)));
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, CanteenUIHelper.GetFastCompleteCost(), new List<Item>()));
                     hastenedHearth.FinishTime = DateTime.Now;
                     Message cooked = Reply(GameLogType.CanteenHearthComplete);
                     cooked.Obj.Add(SerializationHelper.Serialize(hastenedHearth));
                     replies.Add(cooked);
                     break;
                 case (int)GameRequestType.EatMeal:
-                    // One of the meals is eaten and fills the gamer by the stand-in's ten; its buffs are not rebuilt.
+                    // One of the meals is eaten: the gamer is filled by its row's fullness and has its row's buffs for
+                    // their minutes (one eaten again lasts anew).
                     Meal eaten = account.CanteenData.MealList.Find(m => m.MealID == int.Parse(Var(request, 1)));
                     eaten.Number--;
-                    account.CanteenData.FullValue += 10;
+                    MealSource dish = State.Meals.GetValueOrDefault(eaten.MealID, new MealSource());
+                    account.CanteenData.FullValue += dish.FullValue;
+                    foreach (MealBuffConfig buff in dish.BuffList)
+                    {
+                        account.CanteenData.BuffList.RemoveAll(b => b.MealBuffID == buff.MealBuffID);
+                        account.CanteenData.BuffList.Add(new MealBuff { MealBuffID = buff.MealBuffID, ExpiredTime = DateTime.Now.AddMinutes(buff.Duration) });
+                    }
                     Message eat = Reply(GameLogType.MealEat);
                     eat.AddInt(account.CanteenData.FullValue);
                     eat.Obj.Add(SerializationHelper.Serialize(eaten));
