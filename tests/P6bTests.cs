@@ -312,7 +312,8 @@ public class P6bTests
         WindowManager.CloseWindow(WindowType.CanteenBuffList);
     }
 
-    // J34: the hotel room lists the quests on offer and those taken; a completed one's reward goes to the bag.
+    // J34: the hotel room lists the quests on offer and those taken (refreshed now); a completed one's rewards, its row's
+    // drop and money, go to the gamer.
     [Fact]
     public void TheHotelListsTheQuestsAndACompletedOneGivesItsReward()
     {
@@ -330,16 +331,18 @@ public class P6bTests
             && (taken = hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().FirstOrDefault()) != null));
         Assert.Equal("Scout the woods", offered.NameLabel.text);
         Assert.Equal(2, hotel.HotelTaskContent.TaskListRoot.GetComponentsInChildren<HotelLockedItem>().Length);
+        Assert.InRange(LocalCache.Gamer.AdventureData.LastRefreshTime, DateTime.Now.AddMinutes(-1), DateTime.Now);
         Player.Press(taken);
         Assert.Equal("Guard the road", hotel.HotelDetailContent.QuestNameLabel.text);
         Assert.True(Player.PressWired(hotel.HotelDetailContent.GetRewardBtn));
         Assert.True(Player.RunUntil(() => hotel.HotelAcceptedContent.QuestListRoot.GetComponentsInChildren<HotelAcceptedItem>().Length == 0));
-        Assert.Equal(1, ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501) == 3 && LocalCache.Gamer.Money == 200));
+        Assert.Equal(200, account.Money);
         Assert.DoesNotContain(account.AdventureData.QuestList, quest => quest.AdventureQuestID == 2);
         CloseRoom();
     }
 
-    // J34: a quest on offer takes the hero chosen for its slot and sets out on the server.
+    // J34: a quest on offer, accepted with no hero chosen, is refused; it takes the hero chosen for its slot and sets out on the server.
     [Fact]
     public void AnOfferedQuestTakesTheChosenHeroAndSetsOut()
     {
@@ -356,6 +359,7 @@ public class P6bTests
         Player.Press(offered);
         HotelDetailContent detail = hotel.HotelDetailContent;
         Assert.False(detail.HeroList[1].gameObject.activeSelf);
+        Assert.True(Player.PressWired(detail.AcceptBtn));
         Assert.True(Player.PressWired(detail.HeroList[0].PosSprite));
         HeroChooseItem knight = null;
         Assert.True(Player.RunUntil(() => (knight = hotel.HeroChooseContent.GetComponentsInChildren<HeroChooseItem>().FirstOrDefault(item => item.HeroData != null)) != null));

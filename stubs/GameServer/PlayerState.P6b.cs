@@ -17,6 +17,8 @@ namespace GameServer
         public Dictionary<int, int> RefineForgeCoins = new Dictionary<int, int>();
         // Meal ID -> its row: the fullness and the buffs eating it gives, as the meal table has it.
         public Dictionary<int, MealSource> Meals = new Dictionary<int, MealSource>();
+        // Hotel quest ID -> its row: the drop groups and the values it rewards, as the hotel quest table has it.
+        public Dictionary<int, AdventureQuestSource> AdventureQuests = new Dictionary<int, AdventureQuestSource>();
     }
 
     public partial class Account

@@ -2,6 +2,7 @@
 // each answered from the account's state in the positions the client's dispatcher reads.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -209,19 +210,27 @@ namespace GameServer
                     replies.Add(eat);
                     break;
                 case (int)GameRequestType.AdventureQuestQuery:
+                    // The quests on offer count as refreshed once the refresh minutes since the last time are over.
+                    if (account.AdventureData.LastRefreshTime.AddMinutes(AdventureRefreshMinutes) <= DateTime.Now) account.AdventureData.LastRefreshTime = DateTime.Now;
                     Message adventure = Reply(GameLogType.AdventureQuestQuery);
                     adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.QuestList));
                     adventure.Obj.Add(SerializationHelper.Serialize(account.AdventureData.UnlockPositionList));
                     adventure.AddInt(1);
-                    adventure.AddInt(60);
+                    adventure.AddInt(AdventureRefreshMinutes);
                     adventure.AddDateTime(account.AdventureData.LastRefreshTime);
                     replies.Add(adventure);
                     break;
                 case (int)GameRequestType.AdventureQuestAccept:
-                    // The quest sets out with the heroes sent to it.
+                    // The quest sets out with the heroes sent to it; none sent is refused.
+                    List<int> sent = new List<string>(Var(request, 2).Split(',', StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
+                    if (sent.Count == 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroNotFound));
+                        break;
+                    }
                     AdventureQuest accepted = account.AdventureData.QuestList.Find(q => q.AdventureQuestID == int.Parse(Var(request, 1)));
                     accepted.State = AdventureQuestState.OnGoing;
-                    accepted.HeroList = new List<string>(Var(request, 2).Split(',')).ConvertAll(int.Parse);
+                    accepted.HeroList = sent;
                     accepted.StartTime = DateTime.Now;
                     Message started = Reply(GameLogType.AdventureQuestStart);
                     started.Obj.Add(SerializationHelper.Serialize(accepted));
@@ -236,16 +245,20 @@ namespace GameServer
                     replies.Add(unlocked);
                     break;
                 case (int)GameRequestType.AdventureQuestFinish:
-                    // The quest leaves the list and its reward, a stand-in's one iron, goes to the bag.
+                    // The quest leaves the list and its row's rewards go to the gamer: its drop's items, its extra drop's
+                    // and its values.
                     int questID = int.Parse(Var(request, 1));
                     account.AdventureData.QuestList.RemoveAll(q => q.AdventureQuestID == questID);
-                    var rewards = new List<Item> { new Item(501, 1) };
-                    replies.Add(DepositGain(account, DepositType.QuestReward, GameValueType.Unknown, 0, rewards));
+                    AdventureQuestSource questRow = State.AdventureQuests.GetValueOrDefault(questID, new AdventureQuestSource());
+                    List<Item> rewards = State.ItemDropGroups.GetValueOrDefault(questRow.ItemDropSourceID, new List<Item>());
+                    List<Item> extraRewards = State.ItemDropGroups.GetValueOrDefault(questRow.ExtraDropID, new List<Item>());
+                    replies.Add(DepositGain(account, DepositType.QuestReward, GameValueType.Unknown, 0, rewards.Concat(extraRewards).ToList()));
+                    foreach (GameValue value in questRow.RewardValueList) replies.Add(DepositGain(account, DepositType.QuestReward, value.Type, value.Value, new List<Item>()));
                     Message finished = Reply(GameLogType.AdventureQuestComplete);
                     finished.AddInt(questID);
                     finished.Obj.Add(SerializationHelper.Serialize(rewards));
-                    finished.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
-                    finished.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
+                    finished.Obj.Add(SerializationHelper.Serialize(extraRewards));
+                    finished.Obj.Add(SerializationHelper.Serialize(questRow.RewardValueList));
                     replies.Add(finished);
                     break;
                 case (int)GameRequestType.FightNormal:
@@ -349,6 +362,8 @@ namespace GameServer
             }
         }
 
+        // The minutes after which the hotel's quests on offer count as refreshed.
+        const int AdventureRefreshMinutes = 60;
 
         // The item's row as the server holds it (an empty one for an item it has none of).
         ItemSource ItemRow(int itemID)
