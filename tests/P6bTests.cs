@@ -418,7 +418,7 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J36: a practice battle's formation starts its battle with the heroes chosen; once it is over the player is back in the headquarters.
+    // J36: a practice battle's formation starts its row's battle with the heroes chosen; once it is over the player is back in the headquarters.
     [Fact]
     public void APracticeBattleIsFoughtAndLeadsBackToTheHeadquarters()
     {
@@ -433,6 +433,7 @@ public class P6bTests
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         Assert.Equal(BattleType.Sciamachy, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(3, BattleCache.GetInstance().BattleInfo.BattleID);
         Assert.Equal(new[] { 1, 2 }, account.Battle.GroupList[0].HeroInfoList.Select(hero => hero.HeroID));
         Assert.True(Player.RunUntil(() => account.BattleResults.Count > 0, 60));
         BattleExitUI exit = null;

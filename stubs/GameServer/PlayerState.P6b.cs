@@ -19,6 +19,8 @@ namespace GameServer
         public Dictionary<int, MealSource> Meals = new Dictionary<int, MealSource>();
         // Hotel quest ID -> its row: the drop groups and the values it rewards, as the hotel quest table has it.
         public Dictionary<int, AdventureQuestSource> AdventureQuests = new Dictionary<int, AdventureQuestSource>();
+        // Practice battle ID -> the battle it plays, as the practice table's row says.
+        public Dictionary<int, int> SciamachyBattles = new Dictionary<int, int>();
     }
 
     public partial class Account

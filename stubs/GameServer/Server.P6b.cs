@@ -263,9 +263,10 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.FightNormal:
                     // Vars: gamer ID, the practice battle's ID, the chosen heroes' IDs (comma-separated), pet, positions, groups.
-                    // Every practice battle of the stand-in plays battle 1; its result is taken by the battle's part.
+                    // The practice battle plays its row's battle; its result is taken by the battle's part.
                     var drillGroup = BattleGroup(account, 1, Var(request, 2));
-                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = 1, GroupList = { drillGroup } };
+                    int drillBattleID = State.SciamachyBattles.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = drillBattleID, GroupList = { drillGroup } };
                     Message drillStart = Reply(GameLogType.BattleStart);
                     drillStart.AddDateTime(DateTime.Now);
                     replies.Add(drillStart);
