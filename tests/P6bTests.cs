@@ -585,7 +585,8 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J38: the academy's study tab lists the rank's technologies; one not learned yet is researched on the server.
+    // J38: the academy's study tab lists the rank's technologies; one not learned yet is researched on the server, which
+    // raises the technology level (so there is something to reset).
     [Fact]
     public void TheStudyTabResearchesATechnology()
     {
@@ -606,6 +607,7 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => TechnologyHelper.HasBaseTechnology(LocalCache.Gamer.TechData, 1) && !research.gameObject.activeSelf
             && !lore.GetComponent<GrayPower>().IsGray));
         Assert.Contains(account.TechData.TechList, tech => tech.TechnologyID == 1);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechData.TechLevel == 1 && academy.studyContent.btnReset.GetEnable));
         CloseRoom();
     }
 

@@ -310,16 +310,25 @@ namespace GameServer
                     replies.Add(tech);
                     break;
                 case (int)GameRequestType.UpgradeTechnology:
-                    // The technology researched is learned; what it costs is not rebuilt.
+                    // The technology researched is learned and raises the gamer's technology level by one.
                     Technology learned = new Technology { TechnologyID = int.Parse(Var(request, 1)) };
                     account.TechData.TechList.Add(learned);
                     Message learnt = Reply(GameLogType.TechAdd);
                     learnt.Obj.Add(SerializationHelper.Serialize(learned));
                     replies.Add(learnt);
+                    Message level = Reply(GameLogType.TechRefresh);
+                    level.AddInt(++account.TechData.TechLevel);
+                    replies.Add(level);
                     break;
                 case (int)GameRequestType.ProduceTechnologyModule:
-                    // The line produces for the hours of the option chosen, five modules an hour at the stand-in's rate.
+                    // The line produces for the hours of the option chosen, five modules an hour at the stand-in's rate;
+                    // a line the gamer has not is refused.
                     TechnologyProductLine producing = account.TechData.ProductLineList.Find(l => l.Order == int.Parse(Var(request, 1)));
+                    if (producing == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.TechLineNotFound));
+                        break;
+                    }
                     int hours = int.Parse(Var(request, 2));
                     producing.RewardValue = 5 * hours;
                     producing.CompleteTime = DateTime.Now.AddHours(hours);
