@@ -27,6 +27,9 @@ public class TabButtonBase : MonoBehaviour
 
     public bool Locked;
 
+    /// <summary>Checked when the tab starts, as its prefab holds it (the page a window first shows).</summary>
+    public bool startsChecked;
+
     private bool mChecked;
 
     public bool Checked
@@ -77,6 +80,12 @@ public class TabButtonBase : MonoBehaviour
     public void RemoveActivateObject(GameObject go)
     {
         activateObjects.Remove(go);
+    }
+
+    void Start()
+    {
+        if (startsChecked && !mChecked)
+            Checked = true;
     }
 
     void OnClick()

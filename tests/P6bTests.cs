@@ -653,8 +653,9 @@ public class P6bTests
         CloseRoom();
     }
 
-    // J39: the HUD wiki button opens the wiki, its collection tab shown as the game's switch says; the stone page's tabs
-    // fill its grid with the table's stones in their order, all of them or those of one gear.
+    // J39: the HUD wiki button opens the wiki on its stone page, its collection tab shown as the game's switch says; its
+    // hero and food tabs show their pages instead; the stone page's tabs fill its grid with the table's stones in their
+    // order, all of them or those of one gear.
     [Fact]
     public void TheWikiButtonOpensTheWiki()
     {
@@ -663,12 +664,26 @@ public class P6bTests
         WikiWindowController wiki = null;
         Assert.True(Player.RunUntil(() => (wiki = Object.FindObjectOfType<WikiWindowController>()) != null && wiki.IsOpened));
         Assert.Equal(GlobalVar.CollectionWikiSwitch, wiki.tabButton.activeSelf);
+        Assert.True(wiki.stoneWikiContent.gameObject.activeSelf);
+        Player.Press(WikiTab(wiki, "HeroTab"));
+        Assert.True(wiki.GetComponentInChildren<WikiHeroContent>(true).gameObject.activeSelf);
+        Assert.False(wiki.stoneWikiContent.gameObject.activeSelf);
+        Player.Press(WikiTab(wiki, "FoodTab"));
+        Assert.True(wiki.GetComponentInChildren<WikiFoodContent>(true).gameObject.activeSelf);
+        Assert.False(wiki.GetComponentInChildren<WikiHeroContent>(true).gameObject.activeSelf);
+        Player.Press(WikiTab(wiki, "StoneTab"));
+        Assert.True(wiki.stoneWikiContent.gameObject.activeSelf);
         Player.Press(wiki.stoneWikiContent.transform.Find("Tab0").GetComponent<TabButtonBase>());
         Assert.Equal(new[] { 1301, 1300 }, ShownStones(wiki));
         Assert.Equal("No.001", wiki.stoneWikiContent.GridOuter.GetItemList<WikiGodStoneIcon>()[0].NoLabel.text);
         Player.Press(wiki.stoneWikiContent.transform.Find("Tab1").GetComponent<TabButtonBase>());
         Assert.Equal(new[] { 1300 }, ShownStones(wiki));
         WindowManager.CloseWindow(WindowType.Wiki);
+    }
+
+    static TabButtonBase WikiTab(WikiWindowController wiki, string name)
+    {
+        return wiki.gridTabs.transform.Find(name).GetComponent<TabButtonBase>();
     }
 
     static int[] ShownStones(WikiWindowController wiki)

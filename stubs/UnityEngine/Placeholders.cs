@@ -339,10 +339,15 @@ namespace UnityEngine
             string[] fieldNames = names[0].Trim().Split('.');
             component = Holder(component, fieldNames[..^1]);
             object held = component.GetType().GetField(fieldNames[^1], InstanceFields).GetValue(component);
-            GameObject parent = new GameObject(names[1].Trim(), prefab.isAsset);
-            parent.isPlaceholder = true;
-            parent.transform.SetParentRaw(component.transform);
-            (held is Component part ? part.gameObject : (GameObject)held).transform.SetParentRaw(parent.transform);
+            // A child of that name the prefab has already (one a field holds, as a grid of tabs) is the parent.
+            Transform parent = component.transform.Find(names[1].Trim());
+            if ((object)parent == null)
+            {
+                parent = new GameObject(names[1].Trim(), prefab.isAsset).transform;
+                parent.gameObject.isPlaceholder = true;
+                parent.SetParentRaw(component.transform);
+            }
+            (held is Component part ? part.gameObject : (GameObject)held).transform.SetParentRaw(parent);
         }
 
         // "Field.Member:Value": the member of the component the prefab's Field holds has the value the prefab gives it;
