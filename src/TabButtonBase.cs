@@ -42,6 +42,7 @@ public class TabButtonBase : MonoBehaviour
                         tab.Checked = false;
                 }
             }
+            bool changed = mChecked != value;
             mChecked = value;
             if (checkedObject != null)
                 checkedObject.SetActive(value);
@@ -50,7 +51,7 @@ public class TabButtonBase : MonoBehaviour
                 if (go != null)
                     go.SetActive(value);
             }
-            if (TabChangeAction != null)
+            if (changed && TabChangeAction != null)
                 TabChangeAction(this);
         }
     }

@@ -86,7 +86,7 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order.
+    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
     {
@@ -100,6 +100,10 @@ public class P7Tests
         var names = window.RankContent.transOuter.GetComponentsInChildren<RankPlayerItem>().Select(item => item.TxtName.text).ToList();
         Assert.Equal(new[] { "Aria", "Bram", LocalCache.Gamer.GamerName }, names);
         Assert.Equal(LocalCache.Gamer.GamerName, window.RankContent.SelfPlayerItem.TxtName.text);
+        // The guild tab, pressed, turns to the guild ladder, whose handler checks the first sub tab again.
+        TabButtonBase guildTab = window.listTab.Find(tab => tab.Value == 3);
+        Player.Press(guildTab);
+        Assert.True(guildTab.Checked && window.RankContent.listTab[0].Checked);
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
