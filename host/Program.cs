@@ -28,11 +28,13 @@ public static class Program
         EngineHost.AddSceneRoot("Battle", "GameControl", typeof(Destiny.Game.CoreExecutor), typeof(Destiny.Game.GameControl));
         EngineHost.AddSceneRoot("Battle", "LeftWall");
         EngineHost.AddSceneRoot("Battle", "RightWall");
-        // The tower holds one room a type that has a building (Prestige and Lottery have none); its camera is the main one.
+        // The tower holds one room a type that has a building (Prestige and Lottery have none), and no room's interface
+        // open yet; its camera is the main one.
         EngineHost.AddSceneRoot("Tower", "Tower", root =>
         {
             TowerController tower = root.GetComponent<TowerController>();
             tower.towerCamera.tag = Tag.BLUR_CAMERA;
+            UnityEngine.Object.DestroyImmediate(tower.OpenedUI.gameObject);
             foreach (TowerRoomType type in new[] { TowerRoomType.Smithy, TowerRoomType.Hotel, TowerRoomType.Academy, TowerRoomType.MoneyHouse,
                 TowerRoomType.Hall, TowerRoomType.Canteen, TowerRoomType.Headquater, TowerRoomType.Shop, TowerRoomType.Airport })
             {

@@ -9,7 +9,8 @@ using Xunit;
 [Collection("Engine")]
 public class P7Tests
 {
-    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back.
+    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back;
+    // the chat closed, the HUD is back.
     [Fact]
     public void TheChatBarOpensTheWorldChatAndASaidLineComesBack()
     {
@@ -27,7 +28,10 @@ public class P7Tests
         Player.Press(chat.ChatContent.BtnMsg);
         Assert.True(Player.RunUntil(() => chat.ChatContent.TabGlobal.listMsgItem.Exists(each => each.txtMsgLabel.text == "Hello, world")));
         Assert.Equal("Hello, world", Assert.Single(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter").Content);
-        WindowManager.CloseWindow(WindowType.Association);
+        // Its return button closes it, and the HUD's head and chat bar (with its chat and mail buttons) come back.
+        Player.Press(WindowManager.ReturnButton.transform);
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Association)));
+        Assert.True(WindowManager.GamerChatCtx.gameObject.activeInHierarchy && WindowManager.GamerInfoContent.transHead.gameObject.activeSelf);
     }
 
     // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
