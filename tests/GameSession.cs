@@ -106,14 +106,12 @@ public static class GameSession
         LogOut();
         Assert.True(LogIn(userName, password));
         Assert.True(Player.RunUntil(Player.InTown));
-        // From the second login of a run on, the town's first queries go out a frame each (DataListener.DelayToQuery):
-        // a logout before they are all out would send the rest on the closed connection and start a reconnect.
-        Player.RunUntil(() => LocalCache.HasQueryData || (int)gamerNotifies.GetValue(Object.FindObjectOfType<DataListener>()) < 2);
+        // The town's first queries go out a frame each (DataListener.DelayToQuery): a logout before they are all out
+        // would send the rest on the closed connection and start a reconnect.
+        Player.RunUntil(() => LocalCache.HasQueryData);
         // A new player's guide (its welcome, then its step reported) runs to its end as the player lets it.
         Player.RunUntil(() => LocalCache.Gamer.HasCreated || Server.State.Find(userName).GuideStep > 0 && NoviceManager.Controller.CurrentNode == null, 10f);
     }
-
-    static readonly System.Reflection.FieldInfo gamerNotifies = typeof(DataListener).GetField("receiveGamerTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
     // Back to the login screen with the game client closed, as the setting window's logout does; then until the
     // closed socket is let go: its OnDisconnect (on a pool thread) closes whatever socket the client holds by then.

@@ -668,16 +668,11 @@ public class P6bTests
         return smithy;
     }
 
-    // The town, once the rooms' data came (DataListener.DelayToQuery): it is queried from the second login of a run on.
+    // The town, once the rooms' data came (DataListener.DelayToQuery).
     static void EnterTownWithRoomData(string userName)
     {
         GameSession.EnterTown(userName);
-        if (!Player.RunUntil(() => LocalCache.HasQueryData, 5))
-        {
-            GameSession.LogOut();
-            GameSession.EnterTown(userName);
-            Assert.True(Player.RunUntil(() => LocalCache.HasQueryData));
-        }
+        Assert.True(LocalCache.HasQueryData);
     }
 
     // J31: the smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for forge coins.

@@ -480,12 +480,6 @@ public class P7Tests
         var account = NewGamer("followed");
         account.FollowerData.FollowerList.Add(1);
         GameSession.EnterTown("followed");
-        // The followers are asked for with the town's later queries, which the first login of a run leaves out.
-        if (!LocalCache.HasQueryData)
-        {
-            GameSession.LogOut();
-            GameSession.EnterTown("followed");
-        }
 
         GamerInfoContent hud = WindowManager.GamerInfoContent;
         Assert.True(Player.RunUntil(() => hud.btnFollow.gameObject.activeSelf && hud.btnFollow.Text == "Pip"));

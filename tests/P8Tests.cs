@@ -117,12 +117,6 @@ public class P8Tests
             account.SpecialShops.Add(new SpecialShop { SpecialShopID = 2300, ChargeIndex = 2, Name = "Adventurer's pack", Cash = 30, MaxTimes = 1, Rank = 1,
                 StartDate = System.DateTime.Now.AddDays(-1), EndDate = System.DateTime.Now.AddDays(1) });
         GameSession.EnterTown("packbuyer");
-        // The packs are asked for with the town's later queries, which the first login of a run leaves out.
-        if (!LocalCache.HasQueryData)
-        {
-            GameSession.LogOut();
-            GameSession.EnterTown("packbuyer");
-        }
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialShopList.Count == 1));
         int rmb = LocalCache.Gamer.RMB;
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));

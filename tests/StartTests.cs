@@ -13,5 +13,7 @@ public class StartTests
         Assert.Equal("Tester", LocalCache.Gamer.GamerName);
         Assert.Equal("12", hud.LevelTxt.text);
         Assert.Equal("25,000", hud.ValueList.Find(value => value.Type == GameValueType.Money).ValueLabel.text);
+        // The login brings each system's data: the rooms', the follower's (DataListener.DelayToQuery).
+        Assert.True(LocalCache.HasQueryData);
     }
 }

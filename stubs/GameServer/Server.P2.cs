@@ -13,6 +13,9 @@ namespace GameServer
         {
             switch (request.Type)
             {
+                // The gamer, its data loaded, enters the game (the client's empty request): it is told the server's time, the
+                // first of which in a run the client takes for a new day and asks each system's data for (DataListener).
+                case 0 when session.Account != null:
                 case (int)GameRequestType.QueryServerTime:
                     Message time = Reply(GameLogType.RefreshServerTime);
                     time.AddDateTime(DateTime.Now);
