@@ -45,6 +45,7 @@ public class TabButtonBase : MonoBehaviour
                         tab.Checked = false;
                 }
             }
+            bool changed = mChecked != value;
             mChecked = value;
             if (checkedObject != null)
                 checkedObject.SetActive(value);
@@ -53,7 +54,7 @@ public class TabButtonBase : MonoBehaviour
                 if (go != null)
                     go.SetActive(value);
             }
-            if (TabChangeAction != null)
+            if (changed && TabChangeAction != null)
                 TabChangeAction(this);
         }
     }

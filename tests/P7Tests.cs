@@ -9,7 +9,8 @@ using Xunit;
 [Collection("Engine")]
 public class P7Tests
 {
-    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back.
+    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back;
+    // the chat closed, the HUD is back.
     [Fact]
     public void TheChatBarOpensTheWorldChatAndASaidLineComesBack()
     {
@@ -27,7 +28,10 @@ public class P7Tests
         Player.Press(chat.ChatContent.BtnMsg);
         Assert.True(Player.RunUntil(() => chat.ChatContent.TabGlobal.listMsgItem.Exists(each => each.txtMsgLabel.text == "Hello, world")));
         Assert.Equal("Hello, world", Assert.Single(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter").Content);
-        WindowManager.CloseWindow(WindowType.Association);
+        // Its return button closes it, and the HUD's head and chat bar (with its chat and mail buttons) come back.
+        Player.Press(WindowManager.ReturnButton.transform);
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Association)));
+        Assert.True(WindowManager.GamerChatCtx.gameObject.activeInHierarchy && WindowManager.GamerInfoContent.transHead.gameObject.activeSelf);
     }
 
     // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
@@ -86,7 +90,7 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order.
+    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
     {
@@ -100,6 +104,10 @@ public class P7Tests
         var names = window.RankContent.transOuter.GetComponentsInChildren<RankPlayerItem>().Select(item => item.TxtName.text).ToList();
         Assert.Equal(new[] { "Aria", "Bram", LocalCache.Gamer.GamerName }, names);
         Assert.Equal(LocalCache.Gamer.GamerName, window.RankContent.SelfPlayerItem.TxtName.text);
+        // The guild tab, pressed, turns to the guild ladder, whose handler checks the first sub tab again.
+        TabButtonBase guildTab = window.listTab.Find(tab => tab.Value == 3);
+        Player.Press(guildTab);
+        Assert.True(guildTab.Checked && window.RankContent.listTab[0].Checked);
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
@@ -472,12 +480,6 @@ public class P7Tests
         var account = NewGamer("followed");
         account.FollowerData.FollowerList.Add(1);
         GameSession.EnterTown("followed");
-        // The followers are asked for with the town's later queries, which the first login of a run leaves out.
-        if (!LocalCache.HasQueryData)
-        {
-            GameSession.LogOut();
-            GameSession.EnterTown("followed");
-        }
 
         GamerInfoContent hud = WindowManager.GamerInfoContent;
         Assert.True(Player.RunUntil(() => hud.btnFollow.gameObject.activeSelf && hud.btnFollow.Text == "Pip"));
