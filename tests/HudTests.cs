@@ -4,7 +4,7 @@ using Xunit;
 
 // J10: the town's HUD, its top bar showing the gamer, its top bar and bottom bar buttons each opening their window, the avatar (a button the
 // prefab binds) opening the venture licence, the board switch showing the extra buttons, and a locked system's
-// button kept hidden.
+// button kept hidden; the setting and quest windows close with their own close button.
 [Collection("Engine")]
 public class HudTests
 {
@@ -22,7 +22,8 @@ public class HudTests
         Opens(bottom.BtnBoat, WindowType.Worldmap);
         Opens(bottom.BtnGuild, WindowType.Association);
         Opens(bottom.BtnWiki, WindowType.Wiki);
-        Opens(top.BtnQuest, WindowType.Quest);
+        Closes(bottom.BtnSetting, WindowType.Setting);
+        Closes(top.BtnQuest, WindowType.Quest);
         Opens(top.BtnDailyQuest, WindowType.QuestDaily);
 
         Player.Press(top.AvtarSprite);
@@ -58,6 +59,15 @@ public class HudTests
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(type) && !UIManager.IsLoading), type.ToString());
         Assert.Single(WindowManager.listOpenedWindows);
         WindowManager.CloseAllWindow();
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(type)), type.ToString());
+    }
+
+    // The button opens its window, whose own close button closes it.
+    static void Closes(Component button, WindowType type)
+    {
+        Assert.True(Player.PressWired(button.gameObject), type.ToString());
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(type) && !UIManager.IsLoading), type.ToString());
+        Player.Press(WindowManager._GetOpenedWindow(type).transform.Find("BtnClose"));
         Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(type)), type.ToString());
     }
 }
