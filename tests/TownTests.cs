@@ -76,6 +76,14 @@ public class TownTests
         GameSession.Server.Push(account, GameServer.Server.TownGamerMove("Aria", 0, start.x + 4, start.z));
         Assert.True(Player.RunUntil(() => aria.transform.position.x > start.x + 3.9f));
 
+        // Pressed, Aria shows her panel, whose add-friend button asks her to be the player's friend.
+        PressNPC(aria);
+        OtherPlayerUI panel = null;
+        Assert.True(Player.RunUntil(() => (panel = Object.FindObjectOfType<OtherPlayerUI>()) != null));
+        Assert.Equal("Aria", panel.LabelName.text);
+        Assert.True(Player.PressWired(panel.GoAddFriend));
+        Assert.True(Player.RunUntil(() => account.FriendApplications.Contains(System.Guid.Parse(aria.GamerID))));
+
         PressNPC(harbour);
         Assert.True(Player.RunUntil(() => account.TownZ != 0));
         Player.Press(WindowManager.BottomButtonContent.BtnHome);

@@ -275,6 +275,9 @@ namespace Destiny.Game
             // In a town, another gamer's hero is that gamer walking there (OtherPlayersControl moves it).
             bool town = BattleCache.GetInstance().BattleInfo.Type == BattleType.Town;
             data.ai = string.IsNullOrEmpty(group.GamerID) || group.GamerID == LocalCache.Gamer.GamerID ? AIEnum.Controllable : town ? AIEnum.OtherPlayer : AIEnum.EnemyHero;
+            // It stands among the neutral units (as BattleSyncManager places another gamer of the player's side), to which
+            // OperationListener hands a press on it.
+            if (data.ai == AIEnum.OtherPlayer) data.category = data.originalCategory = FacadeCategoryEnum.Neutral;
             data.position = pos;
             data.rotation = angle;
             data.scale = Vector3.one * mob.ModelScale;

@@ -41,14 +41,14 @@ namespace Destiny.Game
         // The unit of the town's gamer of that name (BattleManager.AddUnit gives them their displays).
         OtherPlayerController FindPlayer(string gamerName)
         {
-            return UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero, false, false, true)
+            return UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Neutral, false, false, true)
                 .OfType<OtherPlayerController>().FirstOrDefault(player => player.GetGamerName() == gamerName);
         }
 
-        // Shows the clicked player's panel (avatar, name, detail and add-friend buttons).
+        // Shows the clicked player's panel, its prefab's (avatar, name, detail and add-friend buttons).
         public void SetUIData(GamerTownDisplay display)
         {
-            if (playerUI == null) playerUI = gameObject.AddChild<OtherPlayerUI>();
+            if (playerUI == null) playerUI = AssetBundleLoader.getInstance().CreateGameObject("UI/Components/Town/OtherPlayerUI").GetComponent<OtherPlayerUI>();
             playerUI.SetData(display);
         }
     }
