@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // J26: the HUD's adventure guide button opens the guide on its quests; a done quest's reward and then the guide's
-// own reward are taken at the server.
+// own reward (its money and items) are taken at the server.
 [Collection("Engine")]
 public class AdventureGuideTests
 {
@@ -27,7 +27,11 @@ public class AdventureGuideTests
         Assert.True(window.btnTotalReward.GetEnable);
         Assert.True(Player.PressWired(window.btnTotalReward.gameObject));
         Assert.True(Player.RunUntil(() => !window.btnTotalReward.GetEnable));
-        Assert.True(GameSession.Server.State.Find("adventurer").AdventureGuideData.HistoryList.Find(history => history.GuideID == 1).HasRewarded);
+        GameServer.Account account = GameSession.Server.State.Find("adventurer");
+        Assert.True(account.AdventureGuideData.HistoryList.Find(history => history.GuideID == 1).HasRewarded);
+        // The guide's reward: 500 money, on the HUD, and two irons in the bag.
+        Assert.True(Player.RunUntil(() => WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.Money).ValueLabel.text == "500"));
+        Assert.Equal(new[] { 500, 2 }, new[] { account.Money, account.Items.Find(item => item.ItemID == 501).Number });
         WindowManager.CloseWindow(WindowType.AdventureGuide);
     }
 }

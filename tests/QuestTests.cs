@@ -50,6 +50,29 @@ public class QuestTests
         Assert.Contains(GameSession.Server.State.Find("questfollower").QuestData.ProgressList, quest => quest.SourceID == 102);
     }
 
+    // A quest done is handed in to the NPC who ends it: its reward's money and experience reach the server and the HUD,
+    // and the quest's pop-up shows.
+    [Fact]
+    public void ADoneQuestIsHandedInToItsNPCForItsReward()
+    {
+        GameServer.Account account = null;
+        EnterTownAs("handingin", gamer =>
+        {
+            account = gamer;
+            gamer.Money = 1000;
+            gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+            gamer.QuestData.ProgressList.Add(Progress(101));
+        });
+        NPCDialogueController harbour = TownTests.EnterFirstTown(account);
+        Player.Press(TownTests.Talk(harbour, "question_yellow", "The lost map"));
+        Assert.True(Player.RunUntil(() => WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == GameValueType.Money).ValueLabel.text == "1,300"));
+        Assert.Equal(new[] { 1300, 50 }, new[] { account.Money, account.Exp });
+        Assert.Contains(101, account.QuestData.QuestHistory);
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<QuestCompleteContent>() != null));
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     // Achievements: the HUD's achievement button lists the main quests in progress and the main chain's finished ends.
     [Fact]
     public void TheAchievementWindowListsTheMainQuestsInProgressAndThoseDone()
@@ -66,14 +89,15 @@ public class QuestTests
         Assert.Equal(new[] { "Defeat the first boss", "Clear the first zone" },
             window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Select(item => item.txtName.text));
     }
-    // J25: the quest window's world tab shows the day's world quests by their slots; a finished one is claimed at once.
+    // J25: the quest window's world tab shows the day's world quests by their slots; a finished one is claimed at once, its
+    // money gained.
     [Fact]
     public void TheWorldTabShowsTheWorldQuestsAndClaimsAFinishedOne()
     {
         EnterTownAs("worldquester", account => account.WorldQuestData.ProgressList.AddRange(new[]
         {
             new WorldQuest { QuestID = 1300, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 1, ObjectiveList = { new ProgressObjective { MaxStatus = 1 } } },
-            new WorldQuest { QuestID = 1301, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 2 },
+            new WorldQuest { QuestID = 1301, QuestMode = WorldQuestBaseMode.ChallengeCopy, CopyID = 2, RewardValueList = { new GameValue { Type = GameValueType.Money, Value = 250 } } },
         }));
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnQuest.gameObject));
         QuestWindow window = null;
@@ -84,6 +108,8 @@ public class QuestTests
         Player.Press(window.listTabs[2]);
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.WorldQuestData.ProgressList.Count == 1));
         Assert.DoesNotContain(GameSession.Server.State.Find("worldquester").WorldQuestData.ProgressList, quest => quest.QuestID == 1301);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 250));
+        Assert.Equal(250, GameSession.Server.State.Find("worldquester").Money);
         Assert.True(world.gameObject.activeSelf);
         Assert.Equal("Clear the goblin camp", world.ListQuestItems[0].QuestItem.txtTitle.text);
         Assert.Null(world.ListQuestItems[1].mQuest);

@@ -124,7 +124,7 @@ public class TownTests
     }
 
     // Presses the NPC on the map and waits for his offer with the icon (and text) given.
-    static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
+    internal static BattleTalkItemUI Talk(NPCDialogueController npc, string icon, string text = null)
     {
         PressNPC(npc);
         BattleTalkItemUI offer = null;

@@ -1,12 +1,10 @@
-// Part P3's player state: the systems that have something new for the gamer, the novice guide's step, and the gamer's experience rewards and levels.
+// Part P3's player state: the systems that have something new for the gamer, the novice guide's step, and the gamer's levels.
 using System.Collections.Generic;
 
 namespace GameServer
 {
     public partial class PlayerState
     {
-        // Quest ID -> the gamer experience its reward gives (as the quest's reward values say).
-        public Dictionary<int, int> QuestExp = new Dictionary<int, int>();
         // Level -> the gamer's total experience that completes it (as the gamer experience table says).
         public Dictionary<int, int> GamerLevelExp = new Dictionary<int, int>();
     }

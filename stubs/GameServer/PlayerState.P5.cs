@@ -1,5 +1,5 @@
 // P5's state: the town the gamer walks (0 when in none) and where it stands, the world quests; the world quests the server
-// offers, the gamers standing in each town.
+// offers, the gamers standing in each town, the quests' and guides' rewards.
 namespace GameServer
 {
     public partial class Account
@@ -16,5 +16,9 @@ namespace GameServer
         public System.Collections.Generic.List<Destiny.Game.WorldQuest> WorldQuests = new System.Collections.Generic.List<Destiny.Game.WorldQuest>();
         // Town ID -> the gamers standing in it, each with the hero it walks with.
         public System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.BattleGroupInfo>> TownGamers = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.BattleGroupInfo>>();
+        // Quest ID -> the values and items its reward gives, and guide ID -> the guide's own reward, as QuestSource and
+        // AdventureGuideSource have them.
+        public System.Collections.Generic.Dictionary<int, Destiny.Game.QuestSource> QuestRewards = new System.Collections.Generic.Dictionary<int, Destiny.Game.QuestSource>();
+        public System.Collections.Generic.Dictionary<int, Destiny.Game.AdventureGuideSource> GuideRewards = new System.Collections.Generic.Dictionary<int, Destiny.Game.AdventureGuideSource>();
     }
 }

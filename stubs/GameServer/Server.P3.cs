@@ -7,6 +7,15 @@ namespace GameServer
 {
     public partial class Server
     {
+        // The experience a reward gives the gamer: it rises each level it completes.
+        Message RewardExp(Account account, int rewardExp)
+        {
+            int exp = account.Exp + rewardExp, level = account.Level, total;
+            while (State.GamerLevelExp.TryGetValue(level, out total) && exp >= total && State.GamerLevelExp.ContainsKey(level + 1))
+                level++;
+            return GainExp(account, level, exp);
+        }
+
         partial void HandleP3(Session session, RequestData request, List<Message> replies)
         {
             if (session.Account == null)
@@ -20,17 +29,6 @@ namespace GameServer
                         points.AddBool(session.Account.RedPoints.Contains((RedPointSystemType)system));
                     points.AddInt(session.Account.Mails.Count);
                     replies.Add(points);
-                    break;
-                case (int)GameRequestType.AdventureCompleteQuest:
-                    // The guide quest's reward experience: the gamer rises each level it completes (the quest itself is P5's).
-                    int rewardExp;
-                    if (State.QuestExp.TryGetValue(int.Parse(Var(request, 1)), out rewardExp))
-                    {
-                        int exp = session.Account.Exp + rewardExp, level = session.Account.Level, total;
-                        while (State.GamerLevelExp.TryGetValue(level, out total) && exp >= total && State.GamerLevelExp.ContainsKey(level + 1))
-                            level++;
-                        replies.Add(GainExp(session.Account, level, exp));
-                    }
                     break;
                 case (int)GameRequestType.SetGuideStep:
                     session.Account.GuideStep = int.Parse(Var(request, 1));

@@ -19,6 +19,21 @@ namespace GameServer
             return moved;
         }
 
+        // Gains the reward of the quest (as its row says), of the deposit kind given.
+        void GainQuestReward(Account account, int questID, DepositType deposit, List<Message> replies)
+        {
+            QuestSource quest = State.QuestRewards.GetValueOrDefault(questID);
+            if (quest != null) GainReward(account, deposit, quest.RewardValueList, quest.RewardItemList.ConvertAll(reward => reward.ToItem()), replies);
+        }
+
+        // Gains the values and the items: experience as the gamer's, each other value and the items deposited of that kind.
+        void GainReward(Account account, DepositType deposit, List<GameValue> values, List<Item> items, List<Message> replies)
+        {
+            foreach (GameValue value in values)
+                replies.Add(value.Type == GameValueType.Exp ? RewardExp(account, value.Value) : DepositGain(account, deposit, value.Type, value.Value, new List<Item>()));
+            if (items.Count > 0) replies.Add(DepositGain(account, deposit, GameValueType.Unknown, 0, items));
+        }
+
         partial void HandleP5(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
@@ -69,8 +84,9 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.QuestComplete:
                 case (int)GameRequestType.CancelPrestigeQuest:
-                    // A finished or given-up quest leaves the quests in progress for the history.
+                    // A finished or given-up quest leaves the quests in progress for the history; a finished one gives its reward.
                     int questID = int.Parse(Var(request, 1));
+                    if (request.Type == (int)GameRequestType.QuestComplete) GainQuestReward(account, questID, DepositType.QuestReward, replies);
                     account.QuestData.ProgressList.RemoveAll(quest => quest.SourceID == questID);
                     if (!account.QuestData.QuestHistory.Contains(questID)) account.QuestData.QuestHistory.Add(questID);
                     Message ended = Reply(request.Type == (int)GameRequestType.QuestComplete ? GameLogType.QuestComplete : GameLogType.QuestCancel);
@@ -80,13 +96,18 @@ namespace GameServer
                 case (int)GameRequestType.AdventureCompleteQuest:
                     // The guide quest's reward is taken: it leaves the guide quests in progress.
                     int guideQuestID = int.Parse(Var(request, 1));
+                    GainQuestReward(account, guideQuestID, DepositType.AdventureGuideQuest, replies);
                     account.AdventureGuideData.ProgressList.RemoveAll(quest => quest.SourceID == guideQuestID);
                     Message finished = Reply(GameLogType.AdventureGuideQuestFinish);
                     finished.AddInt(guideQuestID);
                     replies.Add(finished);
                     break;
                 case (int)GameRequestType.AdventureGetTotalReward:
+                    // The guide's own reward: each of its rows a value (of a value type) or an item.
                     int guideID = int.Parse(Var(request, 1));
+                    List<MaterialItem> guideRewards = State.GuideRewards.GetValueOrDefault(guideID, new AdventureGuideSource()).RewardList;
+                    GainReward(account, DepositType.AdventureGuideChest, guideRewards.FindAll(reward => reward.ValueType != GameValueType.Unknown).ConvertAll(reward => new GameValue { Type = reward.ValueType, Value = reward.Number }),
+                        guideRewards.FindAll(reward => reward.ValueType == GameValueType.Unknown).ConvertAll(reward => new Item(reward.ItemID, reward.Number)), replies);
                     AdventureGuideHistory history = account.AdventureGuideData.HistoryList.Find(each => each.GuideID == guideID);
                     if (history == null) account.AdventureGuideData.HistoryList.Add(history = new AdventureGuideHistory { GuideID = guideID });
                     history.HasRewarded = true;
@@ -100,12 +121,13 @@ namespace GameServer
                     replies.Add(worldQuests);
                     break;
                 case (int)GameRequestType.GetWorldQuestReward:
-                    // Each finished quest named ("101;205") is claimed: it leaves the list, its rewards sent with it.
+                    // Each finished quest named ("101;205") is claimed: it leaves the list, its rewards gained and sent with it.
                     foreach (string id in Var(request, 1).Split(';'))
                     {
                         WorldQuest claimed = account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(id));
                         if (claimed == null) continue;
                         account.WorldQuestData.ProgressList.Remove(claimed);
+                        GainReward(account, DepositType.WorldQuestGetReward, claimed.RewardValueList, claimed.RewardItemList, replies);
                         Message reward = Reply(GameLogType.WorldQuestGetReward);
                         reward.AddInt(claimed.QuestID);
                         reward.Obj.Add(SerializationHelper.Serialize(claimed.RewardItemList));
