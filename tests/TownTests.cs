@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The walking town: the zone map's town mark loads the town as a battle map, where the player's hero walks to the NPC
-// the player presses and the NPC offers what he has. Home leaves the town for the tower, whose town button goes back
+// the player presses and the NPC offers what he has (a word with him ends a quest's objective). Home leaves the town for the tower, whose town button goes back
 // to the town the player left.
 [Collection("Engine")]
 public class TownTests
@@ -13,7 +13,12 @@ public class TownTests
     public void TheTownMarkOpensTheWalkingTownWhereTheHeroWalksToTheNPCPressed()
     {
         GameServer.Account account = null;
-        QuestTests.EnterTownAs("walker", gamer => { account = gamer; if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 }); });
+        QuestTests.EnterTownAs("walker", gamer =>
+        {
+            account = gamer;
+            if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+            gamer.QuestData.ProgressList.Add(QuestTests.Progress(7100, new ProgressObjective { Code = "150:1", MaxStatus = 1 }));
+        });
         NPCDialogueController harbour = EnterFirstTown(account);
         float entered = Time.realtimeSinceStartup;
 
@@ -23,6 +28,10 @@ public class TownTests
         Talk(harbour, "exclamation_yellow", "The harbour");
         Assert.True(Vector3.Distance(hero.transform.position, harbour.transform.position) < Vector3.Distance(start, harbour.transform.position));
         Assert.Contains(Object.FindObjectsOfType<BattleTalkItemUI>(), item => item.SpriteIcon.spriteName == "window");
+        // A word with him is what a quest asked: its objective is done.
+        Player.Press(Talk(harbour, "talk"));
+        Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7100)));
+        Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7100).HasComplete);
 
         // Home to the tower; its town button goes back to the town.
         Player.Press(WindowManager.BottomButtonContent.BtnHome);

@@ -66,6 +66,29 @@ namespace GameServer
                 case (int)GameRequestType.TownLeave:
                     account.TownID = 0;
                     break;
+                case (int)GameRequestType.TownTalkToNPC:
+                    // The gamer talked to the NPC: each objective of its quests to find him is done.
+                    int npcID = int.Parse(Var(request, 1));
+                    foreach (QuestProgress quest in account.QuestData.ProgressList)
+                        foreach (ProgressObjective objective in quest.ObjectiveList.FindAll(each => each.TriggerType == ObjectiveTriggerType.FindNPC && each.TargetID == npcID && !each.IsComplete))
+                        {
+                            objective.Status = objective.MaxStatus;
+                            Message renewed = Reply(GameLogType.ObjectiveRenew);
+                            renewed.AddString(quest.SourceID.ToString());
+                            renewed.AddInt(ProgressType.Quest);
+                            renewed.Obj.Add(SerializationHelper.Serialize(quest));
+                            replies.Add(renewed);
+                        }
+                    replies.Add(Reply(GameLogType.TownNPCTalk));
+                    break;
+                case (int)GameRequestType.UnlockTowerRoom:
+                    // The room (its TowerRoomType) is open to the gamer.
+                    int room = int.Parse(Var(request, 1));
+                    if (!account.UnlockRoomList.Contains(room)) account.UnlockRoomList.Add(room);
+                    Message opened = Reply(GameLogType.TowerRoomUnlock);
+                    opened.AddInt(room);
+                    replies.Add(opened);
+                    break;
                 case (int)GameRequestType.EnterZone:
                     // The gamer stands in the zone it entered.
                     account.ZoneID = int.Parse(Var(request, 1));
