@@ -109,8 +109,8 @@ namespace GameServer
                 case (int)GameRequestType.CancelPrestigeQuest:
                     // A finished or given-up quest leaves the quests in progress for the history; a finished one gives its reward.
                     int questID = int.Parse(Var(request, 1));
-                    if (request.Type == (int)GameRequestType.QuestComplete) GainQuestReward(account, questID, DepositType.QuestReward, replies);
-                    account.QuestData.ProgressList.RemoveAll(quest => quest.SourceID == questID);
+                    if (account.QuestData.ProgressList.RemoveAll(quest => quest.SourceID == questID) > 0 && request.Type == (int)GameRequestType.QuestComplete)
+                        GainQuestReward(account, questID, DepositType.QuestReward, replies);
                     if (!account.QuestData.QuestHistory.Contains(questID)) account.QuestData.QuestHistory.Add(questID);
                     Message ended = Reply(request.Type == (int)GameRequestType.QuestComplete ? GameLogType.QuestComplete : GameLogType.QuestCancel);
                     ended.AddInt(questID);
@@ -119,20 +119,20 @@ namespace GameServer
                 case (int)GameRequestType.AdventureCompleteQuest:
                     // The guide quest's reward is taken: it leaves the guide quests in progress.
                     int guideQuestID = int.Parse(Var(request, 1));
-                    GainQuestReward(account, guideQuestID, DepositType.AdventureGuideQuest, replies);
-                    account.AdventureGuideData.ProgressList.RemoveAll(quest => quest.SourceID == guideQuestID);
+                    if (account.AdventureGuideData.ProgressList.RemoveAll(quest => quest.SourceID == guideQuestID) > 0)
+                        GainQuestReward(account, guideQuestID, DepositType.AdventureGuideQuest, replies);
                     Message finished = Reply(GameLogType.AdventureGuideQuestFinish);
                     finished.AddInt(guideQuestID);
                     replies.Add(finished);
                     break;
                 case (int)GameRequestType.AdventureGetTotalReward:
-                    // The guide's own reward: each of its rows a value (of a value type) or an item.
+                    // The guide's own reward, once: each of its rows a value (of a value type) or an item.
                     int guideID = int.Parse(Var(request, 1));
-                    List<MaterialItem> guideRewards = State.GuideRewards.GetValueOrDefault(guideID, new AdventureGuideSource()).RewardList;
-                    GainReward(account, DepositType.AdventureGuideChest, guideRewards.FindAll(reward => reward.ValueType != GameValueType.Unknown).ConvertAll(reward => new GameValue { Type = reward.ValueType, Value = reward.Number }),
-                        guideRewards.FindAll(reward => reward.ValueType == GameValueType.Unknown).ConvertAll(reward => new Item(reward.ItemID, reward.Number)), replies);
                     AdventureGuideHistory history = account.AdventureGuideData.HistoryList.Find(each => each.GuideID == guideID);
                     if (history == null) account.AdventureGuideData.HistoryList.Add(history = new AdventureGuideHistory { GuideID = guideID });
+                    List<MaterialItem> guideRewards = history.HasRewarded ? new List<MaterialItem>() : State.GuideRewards.GetValueOrDefault(guideID, new AdventureGuideSource()).RewardList;
+                    GainReward(account, DepositType.AdventureGuideChest, guideRewards.FindAll(reward => reward.ValueType != GameValueType.Unknown).ConvertAll(reward => new GameValue { Type = reward.ValueType, Value = reward.Number }),
+                        guideRewards.FindAll(reward => reward.ValueType == GameValueType.Unknown).ConvertAll(reward => new Item(reward.ItemID, reward.Number)), replies);
                     history.HasRewarded = true;
                     Message rewarded = Reply(GameLogType.AdventureGuideHistoryRenew);
                     rewarded.Obj.Add(SerializationHelper.Serialize(history));
