@@ -62,14 +62,14 @@ public class P9bTests
     }
 
     // J67: the fight hub's mijing item counts the open slots and opens the list; a closed slot takes a key from the
-    // bag (the key panel's use), and the server opens it.
+    // bag (the key panel's use), and the server opens it on the key's mijing.
     [Fact]
     public void AKeyOpensAClosedSlotFromTheFightHub()
     {
         GameServer.Account account = Account("keyholder");
         account.Items.Add(new Item(1801, 1));
         account.MiJingData.SlotList.Add(new MiJingSlotInfo { Order = 2, TownID = 1, Status = MiJingDoorInfoStatus.Close,
-            MiJingActivity = new MiJingActivity { MiJingID = 1 } });
+            MiJingActivity = new MiJingActivity { MiJingID = 2 } });
         GameSession.EnterTown("keyholder");
         Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<GamerInfoContent>().BtnMiJing.txtNum.text == "1"));
         FightWindow hub = P9aTests.OpenFightHub("keyholder");
@@ -88,8 +88,9 @@ public class P9bTests
         Assert.True(Player.PressWired(keys.BtnUse));
         Assert.True(Player.RunUntil(() => !keys.gameObject.activeSelf));
         Assert.Equal(MiJingDoorInfoStatus.Open, account.MiJingData.SlotList[1].Status);
+        Assert.Equal(1, account.MiJingData.SlotList[1].MiJingActivity.MiJingID);
         Assert.DoesNotContain(account.Items, i => i.ItemID == 1801);
-        Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Count(p => p.slotInfo.Status == MiJingDoorInfoStatus.Open) == 2));
+        Assert.True(Player.RunUntil(() => window.GetComponentsInChildren<SecretLandPoint>().Count(p => p.slotInfo.Status == MiJingDoorInfoStatus.Open && p.txtName.text == "Crystal cave") == 2));
         WindowManager.CloseAllWindow();
     }
 

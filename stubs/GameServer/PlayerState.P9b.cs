@@ -17,6 +17,8 @@ namespace GameServer
     {
         // Each mijing's rooms (by mijing ID), the first the one it is entered by.
         public Dictionary<int, List<int>> MiJingRoomList = new Dictionary<int, List<int>>();
+        // Each mijing key's mijing (by the key's item ID), as the key's item row names it.
+        public Dictionary<int, int> MiJingKeys = new Dictionary<int, int>();
         // Each mijing's ladder: its leaders.
         public List<MiJingLadderTopDisplay> MiJingLadderList = new List<MiJingLadderTopDisplay>();
         // Each drop group's items (by its ID), as a mijing chest drops them.

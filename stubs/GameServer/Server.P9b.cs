@@ -50,18 +50,18 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.MiJingUseKey:
-                    // The key goes from the bag and opens the closed slot on its mijing: the slots renewed, then the use.
+                    // The key goes from the bag and opens the closed slot on the key's mijing: the slots renewed, then the use.
                     int keyID = int.Parse(Var(request, 1));
                     int order = int.Parse(Var(request, 2));
                     MiJingSlotInfo closed = account.MiJingData.SlotList.Find(s => s.Order == order && s.Status == MiJingDoorInfoStatus.Close);
-                    if (closed == null || closed.MiJingActivity == null || account.Items.Find(i => i.ItemID == keyID) == null)
+                    if (closed == null || !State.MiJingKeys.TryGetValue(keyID, out int keyMiJingID) || account.Items.Find(i => i.ItemID == keyID) == null)
                     {
                         replies.Add(Fail(GameExceptionType.MiJingNotFound));
                         break;
                     }
                     closed.Status = MiJingDoorInfoStatus.Open;
                     closed.StartTime = DateTime.Now;
-                    closed.MiJingActivity.UniqueID = Guid.NewGuid();
+                    closed.MiJingActivity = new MiJingActivity { MiJingID = keyMiJingID, UniqueID = Guid.NewGuid(), IsFromKey = true };
                     replies.Add(DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(keyID, 1) }));
                     message = Reply(GameLogType.MiJingSlotDataRenew);
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.SlotList));
