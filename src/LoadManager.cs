@@ -180,6 +180,14 @@ public static class LoadManager
     {
         _isLoading = true;
         LastScene = loadedLevelName;
+        // A crawl's controller is kept across loads, hidden through its battles (GameControl.HideOrDestroyMijingPrefab):
+        // it goes with the load that leaves the crawl, or that brings the crawl's scene back with a controller of its own.
+        Destiny.Mijing.MijingCache mijing = Destiny.Mijing.MijingCache.Instance;
+        if ((mijing.Leaving || LoadSceneName == SceneType.MijingScene.ToString()) && mijing.MijingPrefab != null)
+        {
+            UnityEngine.Object.Destroy(mijing.MijingPrefab);
+            mijing.MijingPrefab = null;
+        }
         SceneManager.LoadScene(LoadSceneName);
     }
 

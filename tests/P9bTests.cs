@@ -145,23 +145,44 @@ public class P9bTests
     }
 
     // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
-    // first room, and the server holds the player there.
+    // first room and takes the player's touches, the server holds the player there with the formation's heroes, and
+    // the result's ladder shows the player's own row. Its result shows the crawl's score as the new best; leaving
+    // goes back to the town of the mijing's slot, where the crawl's controller has gone; home is the tower.
     [Fact]
     public void AMijingIsEnteredFromItsDetail()
     {
         GameServer.Account account = Account("explorer");
         account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        GameSession.Server.State.MiJingLadderList.RemoveAll(l => l.MiJingID == 1);
+        GameSession.Server.State.MiJingLadderList.Add(new MiJingLadderTopDisplay { MiJingID = 1,
+            TopGamerList = { new MiJingLadder { Rank = 1, Display = new GamerLadderDisplay { GamerName = "Champion" } } } });
         MiJingListWindow window = OpenList("explorer");
         Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
         Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
         FormationWindow formation = BattleTests.PlaceBothHeroes();
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
-        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress));
+        float entered = Time.realtimeSinceStartup;
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress && MijingCache.Instance.CanTouch));
         Assert.Equal(1001, account.MiJing.GamerList.Single().RoomID);
+        Assert.Equal(new[] { 1, 2 }, account.MiJing.GamerList.Single().HeroList.Select(h => h.HeroID));
         Assert.Equal(account.MiJing.UniqueID, account.CurrentMiJingID);
-        Assert.Equal("Crystal hall", UnityEngine.Object.FindObjectOfType<MijingUIContent>().MiJingRoomNameLabel.text);
-        // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
-        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        Assert.True(Player.RunUntil(() => screen.ResultContent.SelfRank.TxtName.text == "explorer"));
+
+        // The crawl's score, as the server keeps it; a town is entered at most once in three seconds of the formation's
+        // start (BattleMessageControl.SendEnterTown).
+        account.MiJing.GamerList[0].Score = 300;
+        Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > entered + 3));
+        ShowTheResult(account, screen);
+        Assert.True(Player.RunUntil(() => screen.ResultContent.HighScoreLabel.text.Contains("300")));
+        Assert.Equal(300, account.MiJingData.BestRecordList.Single().Score);
+        Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
+        TownTests.EnteredTown(account);
+        Assert.True(MijingCache.Instance.MijingPrefab == null && UnityEngine.Object.FindObjectOfType<MijingController>() == null);
+        Assert.True(Player.RunUntil(() => WindowManager.BottomButtonContent != null && WindowManager.BottomButtonContent.BtnHome.gameObject.activeInHierarchy));
+        Player.Press(WindowManager.BottomButtonContent.BtnHome);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 
     // A player of this test's own, who logged out inside a mijing of no slot's (leaving it goes back to the scene
@@ -184,19 +205,25 @@ public class P9bTests
         return account;
     }
 
-    // The player leaves the mijing through its result, back to the town and its secret-land list.
-    static void LeaveThroughTheResult(GameServer.Account account, MijingUIContent screen)
+    // The player leaves the mijing: its exit, confirmed, computes the player's score, and the result shows.
+    static void ShowTheResult(GameServer.Account account, MijingUIContent screen)
     {
         Assert.True(Player.PressWired(screen.BtnExit.gameObject));
         ConfirmPanel confirm = null;
         Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
         Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => account.MiJing.GamerList.Find(g => g.Name == account.GamerName).HasCalculated && screen.ResultContent.gameObject.activeInHierarchy));
+    }
+
+    // The player leaves a mijing of no slot's through its result, back to the town and its secret-land list; the
+    // crawl's controller goes with its scene.
+    static void LeaveThroughTheResult(GameServer.Account account, MijingUIContent screen)
+    {
+        ShowTheResult(account, screen);
         Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.SecretLand) && account.MiJing == null));
         Assert.Equal(Guid.Empty, LocalCache.Gamer.MiJingData.CurrentMiJingID);
-        // The crawl's controller outlives its scene (until a battle); it goes, so that later logins don't meet it.
-        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<MijingController>());
     }
 
     // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
@@ -296,8 +323,6 @@ public class P9bTests
         Assert.Equal(Vector3.one, team.BtnConfirm.transform.localScale);
         MiJingMonster monster = account.MiJing.RoomList[0].MonsterList[0];
         Assert.Equal(new[] { 1, 2 }, monster.HeroList.Select(h => h.HeroID));
-        // The crawl's controller, hidden through the battle, stays apart from the one the crawl's scene brings back.
-        GameObject crawlBeforeTheBattle = MijingCache.Instance.MijingPrefab;
         Assert.True(Player.PressWired(team.BtnConfirm));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
         Assert.Equal(BattleType.MiJingBattle, BattleCache.GetInstance().BattleInfo.Type);
@@ -309,7 +334,6 @@ public class P9bTests
         UICamera.Notify(exit.gameObject, "OnPress", false);
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && MijingCache.Instance.CanTouch, 30));
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
-        UnityEngine.Object.Destroy(crawlBeforeTheBattle);
     }
 
     // J68: the player presses a chest of the room: the hero walks up to it and opens it, the items of its drop group
@@ -360,6 +384,5 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
         Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => Player.InTown() && account.MiJing == null));
-        UnityEngine.Object.Destroy(MijingCache.Instance.MijingPrefab);
     }
 }

@@ -32,7 +32,8 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.MiJingSingleEnter:
-                    // The gamer goes alone into the mijing, at its first room: MiJingDispatcher.MiJingEnter reads the mijing.
+                    // The gamer goes alone into the mijing, at its first room, with the heroes of its formation (after the
+                    // mijing's ID): MiJingDispatcher.MiJingEnter reads the mijing.
                     int miJingID = int.Parse(Var(request, 1));
                     MiJingSlotInfo slot = account.MiJingData.SlotList.Find(s => s.MiJingActivity != null && s.MiJingActivity.MiJingID == miJingID);
                     if (slot == null || !State.MiJingRoomList.TryGetValue(miJingID, out List<int> rooms))
@@ -43,7 +44,7 @@ namespace GameServer
                     account.MiJing = new MiJing { MiJingID = miJingID, UniqueID = slot.MiJingActivity.UniqueID, Mode = MiJingMode.Single,
                         StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1) };
                     rooms.ForEach(r => account.MiJing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
-                    account.MiJing.GamerList.Add(new MiJingGamer { GamerID = new Guid(account.GamerID), Name = account.GamerName, Level = account.Level, RoomID = rooms[0] });
+                    account.MiJing.GamerList.Add(EnteringGamer(account, Var(request, 2), rooms[0]));
                     account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
                     message = Reply(GameLogType.MiJingEnter);
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
@@ -69,11 +70,14 @@ namespace GameServer
                     replies.Add(Reply(GameLogType.MiJingUseKey));
                     break;
                 case (int)GameRequestType.QueryMiJingTopLadderList:
-                    // The ladders' leaders of the mijings asked (IDs joined by ';'), then the gamer's best records, which
-                    // MiJingRankContent shows once they come.
+                    // The ladders' leaders of the mijings asked (IDs joined by ';'), each with the gamer's own entry (an empty
+                    // one when the gamer is not among them: MijingResultContent makes it from the best record), then the
+                    // gamer's best records, which MiJingRankContent shows once they come.
                     List<string> asked = new List<string>(Var(request, 1).Split(';'));
                     message = Reply(GameLogType.MiJingTopLadderList);
-                    message.Obj.Add(SerializationHelper.Serialize(State.MiJingLadderList.FindAll(l => asked.Contains(l.MiJingID.ToString()))));
+                    message.Obj.Add(SerializationHelper.Serialize(State.MiJingLadderList.FindAll(l => asked.Contains(l.MiJingID.ToString())).ConvertAll(l =>
+                        new MiJingLadderTopDisplay { MiJingID = l.MiJingID, TopGamerList = l.TopGamerList,
+                            SelfLadder = l.TopGamerList.Find(g => g.Key.ToString() == account.GamerID) ?? new MiJingLadder() })));
                     replies.Add(message);
                     message = Reply(GameLogType.MiJingBestRecordQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.BestRecordList));
@@ -119,13 +123,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.MiJingNotFound));
                         break;
                     }
-                    MiJingGamer joined = new MiJingGamer { GamerID = new Guid(account.GamerID), Name = account.GamerName, Level = account.Level, RoomID = leader.MiJing.RoomList[0].RoomID };
-                    // With the heroes of its formation, at their full health.
-                    foreach (Hero hero in account.Heroes.FindAll(h => Array.IndexOf(Var(request, 1).Split(','), h.HeroID.ToString()) >= 0))
-                    {
-                        joined.HeroList.Add(new HPHero { HeroID = hero.HeroID, HPRatio = 1 });
-                        joined.HeroDisplayList.Add(new HeroDisplay { HeroID = hero.HeroID, Level = hero.Level });
-                    }
+                    MiJingGamer joined = EnteringGamer(account, Var(request, 1), leader.MiJing.RoomList[0].RoomID);
                     message = Reply(GameLogType.MiJingGamerEnter);
                     message.Obj.Add(SerializationHelper.Serialize(joined));
                     State.Accounts.FindAll(a => a.MiJing == leader.MiJing).ForEach(a => Push(a, message));
@@ -214,16 +212,32 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.MiJingCalculate:
-                    // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores (none kept), whether a record, its records.
+                    // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores as MijingResultContent.SetScoreData shows
+                    // them (the crawl's score, no time or difficulty score, the final score, the best score, no experience or
+                    // energy, the best score's difficulty), whether a record, its records. A score above the best record is
+                    // the new best record (MiJingBestRecordRenew).
                     MiJingGamer scored = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
                     if (scored == null)
                         break;
+                    MiJingBestRecord best = account.MiJingData.BestRecordList.Find(r => r.MiJingID == account.MiJing.MiJingID);
                     scored.HasCalculated = true;
+                    scored.FinalScore = scored.Score;
+                    scored.NewRecord = scored.Score > (best == null ? 0 : best.Score);
+                    scored.ScoreRecordList.Add(new MiJingMemberScoreRecord { Difficulty = account.MiJing.Difficulty, Score = scored.Score });
+                    if (scored.NewRecord)
+                    {
+                        account.MiJingData.BestRecordList.Remove(best);
+                        best = new MiJingBestRecord { MiJingID = account.MiJing.MiJingID, DifficultyLevel = account.MiJing.Difficulty, Score = scored.Score };
+                        account.MiJingData.BestRecordList.Add(best);
+                        message = Reply(GameLogType.MiJingBestRecordRenew);
+                        message.Obj.Add(SerializationHelper.Serialize(best));
+                        replies.Add(message);
+                    }
                     message = Reply(GameLogType.MiJingMemberCalculated);
                     message.AddString(account.GamerID);
-                    for (int i = 0; i < 9; i++)
-                        message.AddInt(i == 3 ? scored.Score : 0);
-                    message.AddBool(false);
+                    foreach (int value in new[] { scored.Score, 0, 0, scored.FinalScore, best == null ? 0 : best.Score, 0, 0, 0, best == null ? 0 : best.DifficultyLevel })
+                        message.AddInt(value);
+                    message.AddBool(scored.NewRecord);
                     message.Obj.Add(SerializationHelper.Serialize(scored.ScoreRecordList));
                     replies.Add(message);
                     break;
@@ -260,6 +274,19 @@ namespace GameServer
                     replies.Add(message);
                     break;
             }
+        }
+
+        // The gamer in a mijing, at the room given, with the heroes of its formation (their IDs joined by ','), at their
+        // full health: the crawl shows the first of them walking.
+        static MiJingGamer EnteringGamer(Account account, string heroIDs, int roomID)
+        {
+            MiJingGamer gamer = new MiJingGamer { GamerID = new Guid(account.GamerID), Name = account.GamerName, Level = account.Level, RoomID = roomID };
+            foreach (Hero hero in account.Heroes.FindAll(h => Array.IndexOf(heroIDs.Split(','), h.HeroID.ToString()) >= 0))
+            {
+                gamer.HeroList.Add(new HPHero { HeroID = hero.HeroID, HPRatio = 1 });
+                gamer.HeroDisplayList.Add(new HeroDisplay { HeroID = hero.HeroID, Level = hero.Level });
+            }
+            return gamer;
         }
 
         // The gamer's place in its room, kept for the next detail query; the other members of its mijing see it move
