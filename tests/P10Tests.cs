@@ -87,10 +87,10 @@ public class P10Tests
         return screen;
     }
 
-    // J71: the editor's part after an iOS build: the post-process edits the Xcode project's controller on disk with
-    // XClass (a line written below a marker, a call replaced); a marker the file lacks leaves it as it was.
+    // J71: the editor's XClass edits an Xcode project's controller on disk as its methods say (a line written below a
+    // marker, a call replaced); a marker the file lacks leaves it as it was. No post-build step calls it (README).
     [Fact]
-    public void ThePostProcessEditsTheXcodeProjectsSourceAfterABuild()
+    public void XClassEditsAnXcodeProjectsSource()
     {
         string project = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         string controller = Path.Combine(project, "Classes", "UnityAppController.mm");
@@ -104,7 +104,6 @@ public class P10Tests
             xclass.WriteBelow("no such marker", "lost");
             Assert.Equal(edited, File.ReadAllText(controller));
         }
-        XCodePostProcess.Log("edited " + controller);
         Assert.Equal("#include \"UnityAppController.h\"\n#import \"SDKBridge.h\"\n\n- (void)start\n{\n    [self newCall];\n}\n", File.ReadAllText(controller));
     }
 }
