@@ -134,6 +134,76 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
+    // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
+    [Fact]
+    public void AMailsAttachmentIsCollected()
+    {
+        GameSession.Start();
+        var template = new GameMailTemplate { TemplateID = Guid.NewGuid(), Title = "Gift", SenderName = "Clerk", Body = "For you" };
+        GameSession.Server.State.MailTemplates.Add(template);
+        var mail = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasReward = true,
+            Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 300) } } };
+        var account = NewGamer("mailcollector");
+        account.MailRecords.Add(mail);
+        account.Mails.Add(mail.UniqueID);
+        GameSession.EnterTown("mailcollector");
+        int money = account.Money;
+
+        Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnMail.gameObject));
+        MailWindow window = null;
+        HallMailItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<MailWindow>()) != null
+            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record != null)) != null));
+        Player.Press(item);
+        Assert.True(Player.RunUntil(() => window.RewardContent.gameObject.activeSelf && window.RewardContent.BtnGetReward.activeSelf));
+        Assert.True(Player.PressWired(window.RewardContent.BtnGetReward));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 300 && MailHelper.GetMail(mail.UniqueID.ToString()).HasRewarded));
+        Assert.Equal(money + 300, account.Money);
+        Assert.True(mail.HasRewarded);
+        WindowManager.CloseWindow(WindowType.MailWindow);
+    }
+
+    // J41: the apply tab's agree-all takes a player's request in; a friend's point is taken, and a friend removed.
+    [Fact]
+    public void AFriendRequestIsAcceptedAPointTakenAndAFriendRemoved()
+    {
+        GameSession.Start();
+        var account = NewGamer("acceptor");
+        GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
+        GameServer.OtherGamer bram = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Bram");
+        account.Friends.Add(aria.GamerID);
+        account.FriendPointsReceived.Add(aria.GamerID);
+        account.FriendApplicants.Add(bram.GamerID);
+        GameSession.EnterTown("acceptor");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        FriendItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
+            && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(window.FriendListContent.btnReceive.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.AcceptGiftList.Contains(aria.GamerID)));
+        Assert.Equal(10, account.RewardFriendPoint);
+        Assert.Equal(10, LocalCache.Gamer.SocialData.RewardFriendPoint);
+
+        Assert.True(Player.PressWired(window.TabOuter.GetChild(2).gameObject));
+        Assert.True(Player.RunUntil(() => window.ApplyListContent.btnAgreeAll.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(window.ApplyListContent.btnAgreeAll.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == bram.GamerID)));
+        Assert.Equal(new[] { aria.GamerID, bram.GamerID }, account.Friends);
+        Assert.Empty(account.FriendApplicants);
+
+        // The list's delete mode shows each friend's delete button.
+        Player.Press(window.TabOuter.GetChild(0));
+        Assert.True(Player.PressWired(window.FriendListContent.DeleteBtn.gameObject));
+        Assert.True(Player.RunUntil(() => (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf
+            && each.GamerID == aria.GamerID.ToString())) != null && item.DeleteBtn.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(item.DeleteBtn.gameObject));
+        Assert.True(Player.RunUntil(() => !LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == aria.GamerID)));
+        Assert.Equal(new[] { bram.GamerID }, account.Friends);
+        WindowManager.CloseWindow(WindowType.Social);
+    }
+
     // J41: the HUD social button lists the gamer's friends from the server; friend points go to them, and a searched player is asked.
     [Fact]
     public void TheSocialButtonListsTheFriendsAndAFriendPointReachesTheServer()

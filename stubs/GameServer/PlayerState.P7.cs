@@ -30,6 +30,14 @@ namespace GameServer
         public List<Guid> FriendPointsSent = new List<Guid>();
         // The other players this gamer asked to be friends.
         public List<Guid> FriendApplications = new List<Guid>();
+        // The other players who asked this gamer to be friends.
+        public List<Guid> FriendApplicants = new List<Guid>();
+        // The friends who sent this gamer friend points today, those it took, the points it holds toward the chest and
+        // the chests it opened today.
+        public List<Guid> FriendPointsReceived = new List<Guid>();
+        public List<Guid> FriendPointsAccepted = new List<Guid>();
+        public int RewardFriendPoint;
+        public int RewardFriendPointChestTimes;
         // This gamer's title in its guild.
         public Title GuildTitle;
         public string Slogan = string.Empty;

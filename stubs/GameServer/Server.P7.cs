@@ -71,13 +71,13 @@ namespace GameServer
                     Message friends = Reply(GameLogType.SocialFriendListQuery);
                     friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.Friends.Contains(g.GamerID)).Select(SocialGamer).ToList()));
                     friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsSent));
-                    friends.Obj.Add(SerializationHelper.Serialize(new List<SocialGamer>()));
-                    friends.Obj.Add(SerializationHelper.Serialize(new List<Guid>()));
-                    friends.Obj.Add(SerializationHelper.Serialize(new List<Guid>()));
+                    friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.FriendApplicants.Contains(g.GamerID)).Select(SocialGamer).ToList()));
+                    friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsReceived));
+                    friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsAccepted));
                     friends.AddInt(50);
                     friends.AddString(session.Account.GamerID.Substring(0, 8));
-                    friends.AddInt(0);
-                    friends.AddInt(0);
+                    friends.AddInt(session.Account.RewardFriendPoint);
+                    friends.AddInt(session.Account.RewardFriendPointChestTimes);
                     replies.Add(friends);
                     break;
                 case (int)GameRequestType.SocialFriendSearch:
@@ -107,6 +107,98 @@ namespace GameServer
                     sent.AddBool(true);
                     sent.Obj.Add(SerializationHelper.Serialize(sentTo));
                     replies.Add(sent);
+                    break;
+                case (int)GameRequestType.SocialFriendAccept:
+                case (int)GameRequestType.SocialAcceptAllFriend:
+                    // One player who asked, or all of them, become friends.
+                    List<OtherGamer> accepted = State.OtherGamers.FindAll(g => session.Account.FriendApplicants.Contains(g.GamerID)
+                        && (request.Type == (int)GameRequestType.SocialAcceptAllFriend || g.GamerID.ToString() == Var(request, 1)));
+                    if (accepted.Count == 0 && request.Type == (int)GameRequestType.SocialFriendAccept)
+                        break;
+                    session.Account.FriendApplicants.RemoveAll(id => accepted.Exists(g => g.GamerID == id));
+                    session.Account.Friends.AddRange(accepted.Select(g => g.GamerID));
+                    Message friendAccepted = Reply(request.Type == (int)GameRequestType.SocialFriendAccept ? GameLogType.SocialFriendAccept : GameLogType.SocialFriendAcceptAll);
+                    if (request.Type == (int)GameRequestType.SocialFriendAccept)
+                        friendAccepted.AddBool(true);
+                    friendAccepted.Obj.Add(request.Type == (int)GameRequestType.SocialFriendAccept ? SerializationHelper.Serialize(SocialGamer(accepted[0]))
+                        : SerializationHelper.Serialize(accepted.Select(SocialGamer).ToList()));
+                    replies.Add(friendAccepted);
+                    break;
+                case (int)GameRequestType.SocialFriendDecline:
+                    session.Account.FriendApplicants.RemoveAll(id => id.ToString() == Var(request, 1));
+                    Message declined = Reply(GameLogType.SocialFriendDecline);
+                    declined.AddBool(true);
+                    declined.AddString(Var(request, 1));
+                    replies.Add(declined);
+                    break;
+                case (int)GameRequestType.SocialRemoveAllApply:
+                    session.Account.FriendApplicants.Clear();
+                    replies.Add(Reply(GameLogType.SocialApplyClear));
+                    break;
+                case (int)GameRequestType.SocialFriendRemove:
+                    session.Account.Friends.RemoveAll(id => id.ToString() == Var(request, 1));
+                    Message removed = Reply(GameLogType.SocialFriendRemove);
+                    removed.AddString(Var(request, 1));
+                    replies.Add(removed);
+                    break;
+                case (int)GameRequestType.AcceptFriendPoint:
+                case (int)GameRequestType.AcceptAllFriendPoint:
+                    // The friend points one friend, or every friend, sent and not yet taken, each worth the settings' single point (93).
+                    List<Guid> taken = session.Account.FriendPointsReceived.FindAll(id => !session.Account.FriendPointsAccepted.Contains(id)
+                        && (request.Type == (int)GameRequestType.AcceptAllFriendPoint || id.ToString() == Var(request, 1)));
+                    session.Account.FriendPointsAccepted.AddRange(taken);
+                    session.Account.RewardFriendPoint += taken.Count * State.GlobalVar.ElementAtOrDefault(93);
+                    Message pointsTaken = Reply(GameLogType.SocialAcceptFriendPoint);
+                    pointsTaken.Obj.Add(SerializationHelper.Serialize(taken));
+                    pointsTaken.AddInt(session.Account.RewardFriendPoint);
+                    replies.Add(pointsTaken);
+                    break;
+                case (int)GameRequestType.OpenFriendPointChest:
+                    // The full bar of friend points (94) opens the chest of the settings' drop group (95).
+                    if (session.Account.RewardFriendPoint < State.GlobalVar.ElementAtOrDefault(94))
+                        break;
+                    session.Account.RewardFriendPoint -= State.GlobalVar.ElementAtOrDefault(94);
+                    session.Account.RewardFriendPointChestTimes++;
+                    replies.Add(DepositGain(session.Account, DepositType.SocialFriendPointChest, GameValueType.Unknown, 0,
+                        State.ItemDropGroups.GetValueOrDefault(State.GlobalVar.ElementAtOrDefault(95), new List<Item>())));
+                    Message chest = Reply(GameLogType.SocialFriendPointChestReward);
+                    chest.AddInt(session.Account.RewardFriendPointChestTimes);
+                    replies.Add(chest);
+                    break;
+                case (int)GameRequestType.SocialFriendFight:
+                    // The challenge goes out to the friend, who has this long to answer.
+                    Message challenge = Reply(GameLogType.SocialFightFriendSend);
+                    challenge.AddString(Var(request, 1));
+                    challenge.AddDateTime(DateTime.Now.AddSeconds(30));
+                    replies.Add(challenge);
+                    break;
+                case (int)GameRequestType.GetMailReward:
+                case (int)GameRequestType.ReceiveAll:
+                    // One mail's attachment, or every one not yet collected: its values and items gained, the mail marked collected.
+                    List<MailRecord> collected = session.Account.MailRecords.FindAll(m => m.HasReward && !m.HasRewarded
+                        && (request.Type == (int)GameRequestType.ReceiveAll || m.UniqueID.ToString() == Var(request, 1)));
+                    DepositType mailDeposit = request.Type == (int)GameRequestType.ReceiveAll ? DepositType.GetMailRewardAll : DepositType.GetMailReward;
+                    foreach (MailRecord each in collected)
+                    {
+                        each.HasRead = each.HasRewarded = true;
+                        foreach (GameValue value in each.Reward.RewardValueList)
+                            replies.Add(DepositGain(session.Account, mailDeposit, value.Type, value.Value, new List<Item>()));
+                        if (each.Reward.RewardItemList.Count > 0)
+                            replies.Add(DepositGain(session.Account, mailDeposit, GameValueType.Unknown, 0, each.Reward.RewardItemList));
+                    }
+                    if (request.Type == (int)GameRequestType.GetMailReward)
+                    {
+                        if (collected.Count == 0)
+                            break;
+                        Message mailReward = Reply(GameLogType.MailGetReward);
+                        mailReward.AddString(Var(request, 1));
+                        replies.Add(mailReward);
+                        break;
+                    }
+                    Message allReceived = Reply(GameLogType.MailReceiveAll);
+                    allReceived.Obj.Add(SerializationHelper.Serialize(collected.Select(m => m.UniqueID).ToList()));
+                    allReceived.AddBool(session.Account.MailRecords.Exists(m => !m.HasRead));
+                    replies.Add(allReceived);
                     break;
                 case (int)GameRequestType.GuildCreate:
                     // The founder's new guild, at level 1 with the founder as its one member.
