@@ -103,6 +103,27 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
+    // J46: the ladders' guild tab lists the server's guilds by their level.
+    [Fact]
+    public void TheLaddersGuildTabListsTheGuilds()
+    {
+        GameSession.Start();
+        var lords = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Ladder Lords", Icon = "1", Level = 99, MemberNumber = 7, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(lords);
+        NewGamer("guildranker");
+        GameSession.EnterTown("guildranker");
+        RankCache.Instance.NeedQuery = true;
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
+        RankWindowController window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankWindowController>()) != null
+            && window.RankContent.transOuter.GetComponentsInChildren<RankPlayerItem>().Length > 0));
+        Player.Press(window.listTab.Find(tab => tab.Value == (int)LadderType.Guild));
+        RankGuildItem first = null;
+        Assert.True(Player.RunUntil(() => (first = window.RankContent.transOuter.GetComponentsInChildren<RankGuildItem>().FirstOrDefault()) != null));
+        Assert.Equal("Ladder Lords", first.txtName.text);
+        WindowManager.CloseWindow(WindowType.Rank);
+    }
+
     // J42: the chat bar's mail button opens the mail window on the gamer's mail; opening a mail reads it on the server.
     [Fact]
     public void TheMailButtonListsTheMailAndOpeningOneReadsIt()

@@ -489,7 +489,7 @@ namespace GameServer
             return new SocialGamer { GamerID = gamer.GamerID, GamerName = gamer.Name, Avatar = gamer.Avatar.ToString(), Level = gamer.Level, Fighting = gamer.Fighting };
         }
 
-        // The level and fighting ladders of the other players and this gamer, in the order of their value.
+        // The level and fighting ladders of the other players and this gamer, in the order of their value; the guilds' ladder.
         Message Ladder(Account account, LadderType type)
         {
             var gamers = State.OtherGamers.Select(g => new { Key = g.GamerID, g.Name, g.Level, g.Fighting, g.Avatar }).ToList();
@@ -502,6 +502,17 @@ namespace GameServer
                 message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(g => g.Level).Select((g, i) => new LevelLadder {
                     Key = g.Key, Rank = i + 1, CompareValue = g.Level, Level = g.Level,
                     Display = new GamerLadderDisplay { GamerName = g.Name, HeadIndex = g.Avatar, Level = g.Level, Fighting = g.Fighting } }).ToList()));
+                return message;
+            }
+            if (type == LadderType.Guild)
+            {
+                // The guilds by their level.
+                message = Reply(GameLogType.LadderQuery_Guild);
+                message.AddInt(type);
+                lock (State.Guilds)
+                    message.Obj.Add(SerializationHelper.Serialize(State.Guilds.OrderByDescending(g => g.Level).Select((g, i) => new GuildLevelLadder {
+                        Key = g.GuildID, Rank = i + 1, CompareValue = g.Level,
+                        Display = new GuildLadderDisplay { GuildName = g.GuildName, Icon = g.Icon, Level = g.Level, MemberNumber = g.MemberNumber, MaxMemberNumber = g.MaxMemberNumber } }).ToList()));
                 return message;
             }
             if (type != LadderType.Fighting)
