@@ -283,6 +283,37 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
+    // J51: the licence's head picker lists the gamer's heads and auras; the picked ones become its avatar and aura.
+    [Fact]
+    public void TheLicencesHeadPickerChangesTheAvatarAndAura()
+    {
+        GameSession.Start();
+        var account = NewGamer("headpicker");
+        account.Avatar = 10;
+        account.AvatarList.AddRange(new[] { 10, 11 });
+        account.AvatarAuraList.Add(1);
+        GameSession.EnterTown("headpicker");
+
+        Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
+        VentureLicenceController licence = null;
+        Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null
+            && UIEventListener.Get(licence.VentureLicenceTabOverviewContent.BtnChange).onClick != null && LocalCache.Gamer.AvatarAuraList.Contains(1)));
+        Assert.True(Player.PressWired(licence.VentureLicenceTabOverviewContent.BtnChange));
+        VentureChooseHead picker = licence.VentrueChooseHead;
+        LicenceHeadItem archer = null;
+        LicenceHeadFrameItem ring = null;
+        Assert.True(Player.RunUntil(() => (archer = picker.HeadListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null
+            && (ring = picker.HeadFrameListGrid.GetComponentsInChildren<LicenceHeadFrameItem>().FirstOrDefault(each => each.Frame == 1)) != null));
+        Assert.Equal(2, picker.HeadListGrid.GetComponentsInChildren<LicenceHeadItem>().Length);
+        Assert.True(Player.PressWired(archer.gameObject));
+        Assert.True(Player.PressWired(ring.gameObject));
+        Assert.True(Player.PressWired(picker.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Avatar == 11 && LocalCache.Gamer.AvatarAura == 1));
+        Assert.Equal(11, account.Avatar);
+        Assert.Equal(1, account.AvatarAura);
+        WindowManager.CloseWindow(WindowType.VentureLicence);
+    }
+
     // J43: the HUD guild button opens the association window, where a gamer without a guild founds one.
     [Fact]
     public void TheGuildButtonLetsAGamerWithoutAGuildFoundOne()

@@ -19,6 +19,8 @@ namespace GameServer
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.
         public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
+        // Avatar item (ItemSource) -> the head it unlocks.
+        public Dictionary<int, int> AvatarItems = new Dictionary<int, int>();
     }
 
     public partial class Account
@@ -41,6 +43,9 @@ namespace GameServer
         // This gamer's title in its guild.
         public Title GuildTitle;
         public string Slogan = string.Empty;
+        // The heads and auras (ItemSource's AvatarID) this gamer owns.
+        public List<int> AvatarList = new List<int>();
+        public List<int> AvatarAuraList = new List<int>();
         // The heroes this gamer lent out for others to hire, and its hire data.
         public List<ShadowHero> ShadowHeroes = new List<ShadowHero>();
         public GamerShadowHeroData ShadowHeroData = new GamerShadowHeroData();

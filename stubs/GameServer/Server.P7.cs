@@ -447,6 +447,47 @@ namespace GameServer
                     slogan.AddString(session.Account.Slogan);
                     replies.Add(slogan);
                     break;
+                case (int)GameRequestType.VentureQuery:
+                    // The licence's record (slogan, totals this server does not count) and the heads and auras the gamer owns.
+                    Message licence = Reply(GameLogType.VentureLicenceQuery);
+                    licence.AddString(session.Account.Slogan);
+                    for (int total = 0; total < 13; total++)
+                        licence.AddInt(0);
+                    licence.AddDouble(0);
+                    licence.Obj.Add(SerializationHelper.Serialize(session.Account.AvatarList));
+                    licence.Obj.Add(SerializationHelper.Serialize(session.Account.AvatarAuraList));
+                    replies.Add(licence);
+                    break;
+                case (int)GameRequestType.ChangeAvtar:
+                case (int)GameRequestType.ChangeAvtarAura:
+                    // One of the gamer's own heads or auras becomes its avatar or aura.
+                    bool aura = request.Type == (int)GameRequestType.ChangeAvtarAura;
+                    int picked = int.Parse(Var(request, 1));
+                    if (!(aura ? session.Account.AvatarAuraList : session.Account.AvatarList).Contains(picked))
+                    {
+                        replies.Add(Fail(aura ? GameExceptionType.GamerAuraNotFound : GameExceptionType.GamerAvatarNotFound));
+                        break;
+                    }
+                    if (aura)
+                        session.Account.AvatarAura = picked;
+                    else
+                        session.Account.Avatar = picked;
+                    Message changed = Reply(aura ? GameLogType.GamerChangeAvtarAura : GameLogType.GamerChangeAvtar);
+                    changed.AddInt(picked);
+                    replies.Add(changed);
+                    break;
+                case (int)GameRequestType.UnlockAvatar:
+                    // The head an avatar item stands for joins the gamer's heads.
+                    if (!State.AvatarItems.TryGetValue(int.Parse(Var(request, 1)), out int unlocked) || session.Account.AvatarList.Contains(unlocked))
+                    {
+                        replies.Add(Fail(unlocked == 0 ? GameExceptionType.GamerAvatarNotFound : GameExceptionType.GamerAvatarAlreadyHad));
+                        break;
+                    }
+                    session.Account.AvatarList.Add(unlocked);
+                    Message added = Reply(GameLogType.GamerAddAvatar);
+                    added.AddInt(unlocked);
+                    replies.Add(added);
+                    break;
                 case (int)GameRequestType.QueryMailList:
                     List<MailRecord> mails = session.Account.MailRecords.FindAll(m => Var(request, 1).Split(';').Contains(m.UniqueID.ToString()));
                     Message mailList = Reply(GameLogType.MailListQuery);
