@@ -558,6 +558,30 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward.
+    [Fact]
+    public void TheInviteTabShowsTheCodeAndBindsAnothers()
+    {
+        GameSession.Start();
+        var inviter = NewGamer("inviter");
+        var account = NewGamer("invitee");
+        GameSession.EnterTown("invitee");
+        int diamonds = account.RMB;
+
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        ActivityHallContent hall = null;
+        Assert.True(Player.RunUntil(() => (hall = Object.FindObjectOfType<ActivityHallContent>()) != null && hall.dicCacheTab.ContainsKey((int)ActivityTabType.InviteFriends)));
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.InviteFriends].tabButton);
+        InviteFriendsTab invite = hall.InviteFriendTab;
+        Assert.True(Player.RunUntil(() => invite.txtMyCode.text == account.GamerID.Substring(0, 8) && invite.inputCodeItemObj.activeSelf));
+        invite.inputCodeLabel.value = inviter.GamerID.Substring(0, 8);
+        Assert.True(Player.PressWired(invite.btnGetInviteReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && !invite.inputCodeItemObj.activeSelf));
+        Assert.Equal(inviter.GamerID.Substring(0, 8), account.BoundShareCode);
+        Assert.Equal(diamonds + 50, account.RMB);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
     // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent.
     [Fact]
     public void ACopysFormationHiresAHeroAnotherGamerLent()

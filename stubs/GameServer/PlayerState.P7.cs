@@ -19,6 +19,8 @@ namespace GameServer
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.
         public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
+        // What binding another gamer's invite code gives (the ShareCodeBind row of RewardSource).
+        public Reward ShareCodeBindReward = new Reward { RewardID = 7400, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
         // Avatar item (ItemSource) -> the head it unlocks.
         public Dictionary<int, int> AvatarItems = new Dictionary<int, int>();
     }
@@ -43,6 +45,8 @@ namespace GameServer
         // This gamer's title in its guild.
         public Title GuildTitle;
         public string Slogan = string.Empty;
+        // The invite code of the gamer who invited this one, once bound.
+        public string BoundShareCode = string.Empty;
         // The heads and auras (ItemSource's AvatarID) this gamer owns.
         public List<int> AvatarList = new List<int>();
         public List<int> AvatarAuraList = new List<int>();

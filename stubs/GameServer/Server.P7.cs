@@ -75,7 +75,7 @@ namespace GameServer
                     friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsReceived));
                     friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsAccepted));
                     friends.AddInt(50);
-                    friends.AddString(session.Account.GamerID.Substring(0, 8));
+                    friends.AddString(InviteCode(session.Account));
                     friends.AddInt(session.Account.RewardFriendPoint);
                     friends.AddInt(session.Account.RewardFriendPointChestTimes);
                     replies.Add(friends);
@@ -488,6 +488,32 @@ namespace GameServer
                     added.AddInt(unlocked);
                     replies.Add(added);
                     break;
+                case (int)GameRequestType.QueryMyShareData:
+                    // The gamer's invite code (its friend code) and the gamers who bound it.
+                    Message shareCode = Reply(GameLogType.SocialShareCodeQuery);
+                    shareCode.AddString(InviteCode(session.Account));
+                    lock (State.Accounts) shareCode.AddInt(State.Accounts.Count(a => a.BoundShareCode == InviteCode(session.Account)));
+                    replies.Add(shareCode);
+                    break;
+                case (int)GameRequestType.BindShareCode:
+                    // Another gamer's invite code, bound once, gives the binding reward.
+                    Account inviter;
+                    lock (State.Accounts) inviter = State.Accounts.Find(a => a.GamerID != string.Empty && InviteCode(a) == Var(request, 1));
+                    if (inviter == null || inviter == session.Account || session.Account.BoundShareCode != string.Empty)
+                    {
+                        replies.Add(Fail(inviter == null ? GameExceptionType.ShareCodeInvalid : inviter == session.Account
+                            ? GameExceptionType.ShareCodeCannotBindSelf : GameExceptionType.ShareCodeGamerAlreadyBind));
+                        break;
+                    }
+                    session.Account.BoundShareCode = Var(request, 1);
+                    foreach (GameValue value in State.ShareCodeBindReward.RewardValueList)
+                        replies.Add(DepositGain(session.Account, DepositType.ShareCodeBind, value.Type, value.Value, new List<Item>()));
+                    session.Account.RewardHistoryList.Add(new RewardHistory { RewardID = State.ShareCodeBindReward.RewardID, DailyNumber = 1, TotalNumber = 1 });
+                    Message bindHistory = Reply(GameLogType.RewardHistoryAdd);
+                    bindHistory.AddInt(State.ShareCodeBindReward.RewardID);
+                    replies.Add(bindHistory);
+                    replies.Add(Reply(GameLogType.SocialShareCodeBindResult));
+                    break;
                 case (int)GameRequestType.QueryMailList:
                     List<MailRecord> mails = session.Account.MailRecords.FindAll(m => Var(request, 1).Split(';').Contains(m.UniqueID.ToString()));
                     Message mailList = Reply(GameLogType.MailListQuery);
@@ -523,6 +549,12 @@ namespace GameServer
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
                 GuildID = account.GuildData.GuildID, Title = account.GuildTitle };
+        }
+
+        // A gamer's invite code: its friend code, the first eight letters of its id.
+        static string InviteCode(Account account)
+        {
+            return account.GamerID.Substring(0, 8);
         }
 
         static SocialGamer SocialGamer(OtherGamer gamer)
