@@ -320,6 +320,7 @@ public class P7Tests
     {
         GameSession.Start();
         var account = NewGamer("founder");
+        account.RMB = 300;
         GameSession.EnterTown("founder");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -333,11 +334,50 @@ public class P7Tests
         Assert.Equal("1", window.txtGuildLevel.text);
         GuildDetailDisplay guild = GameSession.Server.State.Guilds.Find(each => each.GuildName == "Founders");
         Assert.Equal(guild.GuildID, account.GuildData.GuildID);
+        // Founding took the 200 diamonds the panel shows.
+        Assert.Equal("200", create.txtCost.text);
+        Assert.Equal(100, account.RMB);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 100));
         WindowManager.CloseWindow(WindowType.Association);
         // The next login brings the guild back.
         GameSession.LogOut();
         GameSession.EnterTown("founder");
         Assert.Equal(guild.GuildID, LocalCache.Gamer.GuildData.GuildID);
+    }
+
+    // J43: the guild window's donation takes its price and gives its guild coins, once a day; the guild shop lists its goods.
+    [Fact]
+    public void TheGuildsDonationGivesCoinsAndItsShopListsGoods()
+    {
+        GameSession.Start();
+        var account = NewGamer("donor");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Givers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        account.Money = 60000;
+        account.ShopList.Add(new Shop { ShopID = 7400, SaleList = new System.Collections.Generic.List<ShopSale> {
+            new ShopSale { Index = 1, ItemID = 2002, Number = 1, CostType = GameValueType.GuildCoin, CostValue = 20 } } });
+        GameSession.EnterTown("donor");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.objGuild.activeSelf));
+        Assert.True(Player.PressWired(window.btnTribute.gameObject));
+        GuildDonateItem gold = null;
+        Assert.True(Player.RunUntil(() => (gold = Object.FindObjectOfType<GuildDonateContent>()?.ListDonateItem.Find(each => each.DonateType == 0)) != null
+            && gold.txtCost.text == Destiny.Framework.MathHelper.ToDigital(50000)));
+        Assert.True(Player.PressWired(gold.btnDonate.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildCoin == 20 && LocalCache.Gamer.Money == 10000));
+        Assert.Equal(20, account.GuildCoin);
+        Assert.Equal(10000, account.Money);
+        // A second donation the same day is refused.
+        Player.Press(gold.btnDonate);
+        Assert.Equal(20, account.GuildCoin);
+
+        Assert.True(Player.PressWired(window.btnGuildShop.gameObject));
+        Assert.True(Player.RunUntil(() => window.ShopContent.listItems.Exists(each => each.gameObject.activeSelf && each.saleData != null && each.saleData.ItemID == 2002)));
+        WindowManager.CloseAllWindow();
     }
 
     // J43: a gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.
@@ -501,8 +541,8 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
-    // J43 members: the guild's detail lists its members, asked for from the server a page at a time; the leader may
-    // manage the others but not itself.
+    // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
+    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out.
     [Fact]
     public void TheGuildsDetailListsItsMembers()
     {
@@ -514,6 +554,7 @@ public class P7Tests
         leader.GuildData.GuildID = member.GuildData.GuildID = guild.GuildID;
         leader.GuildTitle = Title.Leader;
         member.GuildTitle = Title.Normal;
+        NewGamer("guildapplicant").GuildApplications.Add(guild.GuildID);
         GameSession.EnterTown("guildleader");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -527,6 +568,18 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => (rows = detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
         Assert.Equal(new[] { "guildleader", "guildmember" }, rows.Select(each => each.txtName.text).OrderBy(name => name));
         Assert.Equal(new[] { false, true }, rows.OrderBy(each => each.txtName.text).Select(each => each.BtnManage.activeSelf));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.ListGuildApply.Exists(each => each.Name == "guildapplicant")));
+
+        GuildPlayerItem managed = rows.First(each => each.txtName.text == "guildmember");
+        Assert.True(Player.PressWired(managed.BtnManage));
+        Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnGrowGovernor));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(member.GamerID)).Title == Title.Governor));
+        Assert.Equal(Title.Governor, member.GuildTitle);
+        Assert.True(Player.PressWired(managed.BtnManage));
+        Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnExpel));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(member.GamerID)) == null));
+        Assert.Equal(Guid.Empty, member.GuildData.GuildID);
+        Assert.Equal(1, guild.MemberNumber);
         WindowManager.CloseWindow(WindowType.Association);
     }
 

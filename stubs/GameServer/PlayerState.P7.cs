@@ -19,6 +19,10 @@ namespace GameServer
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.
         public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
+        // A guild's founding price in diamonds, and the guild donations' prices and the guild coins each gives (GuildUIHelper's).
+        public int GuildCreateRMB = 200;
+        public List<GameValue> GuildDonateCosts = new List<GameValue> { new GameValue(GameValueType.Money, 50000), new GameValue(GameValueType.RMB, 30), new GameValue(GameValueType.RMB, 100) };
+        public List<int> GuildDonateGains = new List<int> { 20, 60, 200 };
         // What binding another gamer's invite code gives (the ShareCodeBind row of RewardSource).
         public Reward ShareCodeBindReward = new Reward { RewardID = 7400, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
         // Avatar item (ItemSource) -> the head it unlocks.
@@ -44,6 +48,10 @@ namespace GameServer
         public int RewardFriendPointChestTimes;
         // This gamer's title in its guild.
         public Title GuildTitle;
+        // The guilds this gamer asked to join, and the guild coins it donated today and in all.
+        public List<Guid> GuildApplications = new List<Guid>();
+        public int GuildDailyDonation;
+        public int GuildTotalDonation;
         public string Slogan = string.Empty;
         // The invite code of the gamer who invited this one, once bound.
         public string BoundShareCode = string.Empty;

@@ -201,7 +201,13 @@ namespace GameServer
                     replies.Add(allReceived);
                     break;
                 case (int)GameRequestType.GuildCreate:
-                    // The founder's new guild, at level 1 with the founder as its one member.
+                    // The founder's new guild, at level 1 with the founder as its one member, for the founding price.
+                    if (session.Account.RMB < State.GuildCreateRMB)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(session.Account, DepositType.Unknown, GameValueType.RMB, State.GuildCreateRMB, new List<Item>()));
                     var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
                     lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
                     session.Account.GuildData = new GamerGuildData { GuildID = guild.GuildID };
@@ -228,6 +234,8 @@ namespace GameServer
                         break;
                     if (joined.ApplyStatus != GuildApplyStatus.DirectlyJoin)
                     {
+                        if (!session.Account.GuildApplications.Contains(joined.GuildID))
+                            session.Account.GuildApplications.Add(joined.GuildID);
                         Message asked = Reply(GameLogType.GuildJoinRequest);
                         asked.AddString(Var(request, 1));
                         replies.Add(asked);
@@ -248,6 +256,78 @@ namespace GameServer
                     Message detail = Reply(GameLogType.GuildQuery);
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
+                    break;
+                case (int)GameRequestType.GuildQueryApplyList:
+                    // The gamers asking to join the gamer's guild.
+                    Message applyList = Reply(GameLogType.GuildApplyListQuery);
+                    lock (State.Accounts)
+                        applyList.Obj.Add(SerializationHelper.Serialize(State.Accounts.FindAll(a => a.GuildApplications.Contains(session.Account.GuildData.GuildID)).Select(a => new ApplyGamer {
+                            GamerID = Guid.Parse(a.GamerID), Name = a.GamerName, Avatar = a.Avatar.ToString(), AvatarAura = a.AvatarAura.ToString(), Level = a.Level,
+                            Fighting = a.Fighting, RequestTime = DateTime.Now }).ToList()));
+                    replies.Add(applyList);
+                    break;
+                case (int)GameRequestType.GuildKick:
+                case (int)GameRequestType.GuildChangeTitle:
+                    // A leader or governor puts a member of its guild out, or gives it a title.
+                    Account target;
+                    lock (State.Accounts) target = State.Accounts.Find(a => a.GamerID == Var(request, 1) && a.GuildData.GuildID == session.Account.GuildData.GuildID);
+                    if (target == null || session.Account.GuildTitle != Title.Leader && session.Account.GuildTitle != Title.Governor)
+                    {
+                        replies.Add(Fail(target == null ? GameExceptionType.TargetIsNotInYourGuild : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    Message managed = Reply(request.Type == (int)GameRequestType.GuildKick ? GameLogType.GuildKick : GameLogType.GuildTitleChange);
+                    managed.AddString(Var(request, 1));
+                    if (request.Type == (int)GameRequestType.GuildChangeTitle)
+                    {
+                        // The guild is told of the member's new title with its display.
+                        target.GuildTitle = (Title)int.Parse(Var(request, 2));
+                        managed.AddInt((int)target.GuildTitle);
+                        replies.Add(managed);
+                        Message titled = Reply(GameLogType.Guild_MemberTitleChange);
+                        titled.Obj.Add(SerializationHelper.Serialize(GuildGamer(target)));
+                        replies.Add(titled);
+                        break;
+                    }
+                    lock (State.Guilds) State.Guilds.Find(g => g.GuildID == target.GuildData.GuildID).MemberNumber--;
+                    target.GuildData = new GamerGuildData();
+                    target.GuildTitle = Title.Unknown;
+                    Message kicked = Reply(GameLogType.GamerGuildDataUpdate);
+                    kicked.Obj.Add(SerializationHelper.Serialize(target.GuildData));
+                    Push(target, kicked);
+                    replies.Add(managed);
+                    break;
+                case (int)GameRequestType.GuildDonate:
+                    // A donation of its kind, once a day: its price paid, its guild coins gained.
+                    int donation = int.Parse(Var(request, 1));
+                    GameValue donationCost = State.GuildDonateCosts.ElementAtOrDefault(donation);
+                    if (donationCost == null || session.Account.GuildData.DonateDate >= DateTime.Now)
+                    {
+                        replies.Add(Fail(donationCost == null ? GameExceptionType.InvalidParameter : GameExceptionType.GuildAlreadyDonateToday));
+                        break;
+                    }
+                    replies.Add(DepositPay(session.Account, DepositType.Unknown, donationCost.Type, donationCost.Value, new List<Item>()));
+                    replies.Add(DepositGain(session.Account, DepositType.Unknown, GameValueType.GuildCoin, State.GuildDonateGains[donation], new List<Item>()));
+                    session.Account.GuildData.DonateDate = DateTime.Today.AddDays(1);
+                    session.Account.GuildDailyDonation += State.GuildDonateGains[donation];
+                    session.Account.GuildTotalDonation += State.GuildDonateGains[donation];
+                    Message donated = Reply(GameLogType.GuildGamerDonate);
+                    donated.AddString(session.Account.GamerID);
+                    donated.AddInt(session.Account.GuildTotalDonation);
+                    donated.AddInt(session.Account.GuildDailyDonation);
+                    donated.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
+                    replies.Add(donated);
+                    break;
+                case (int)GameRequestType.GuildIWant:
+                    // The gamer's wish for an item, told to its guild.
+                    session.Account.GuildData.DailyWantTimes++;
+                    Message wish = Reply(GameLogType.GuildWant);
+                    wish.Obj.Add(SerializationHelper.Serialize(new GuildTreasuremapDonateMessage { Type = GuildMessageType.Want, Date = DateTime.Now, UniqueID = Guid.NewGuid(),
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level, Avatar = session.Account.Avatar,
+                        AvatarAura = session.Account.AvatarAura, Title = session.Account.GuildTitle, ItemID = int.Parse(Var(request, 1)),
+                        DonateList = new List<TreasuremapDonate>(), ExpritedDate = DateTime.Now.AddDays(1) }));
+                    wish.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
+                    replies.Add(wish);
                     break;
                 case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
                 case (int)GameRequestType.QueryMyGuildPointOverview:
@@ -548,7 +628,7 @@ namespace GameServer
         static GuildGamerDisplay GuildGamer(Account account)
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
-                GuildID = account.GuildData.GuildID, Title = account.GuildTitle };
+                GuildID = account.GuildData.GuildID, Title = account.GuildTitle, DailyDonation = account.GuildDailyDonation, TotalDonation = account.GuildTotalDonation };
         }
 
         // A gamer's invite code: its friend code, the first eight letters of its id.
