@@ -506,12 +506,13 @@ public class P7Tests
     }
 
     // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
-    // its stronghold panel gives the guild's rank and dominion there.
+    // its stronghold panel gives the guild's rank and dominion there, and builds it.
     [Fact]
     public void TheGuildsActivitiesShowItsStronghold()
     {
         GameSession.Start();
         var account = NewGamer("warlord");
+        account.Items.Add(new Item(501, 5));
         var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
         lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
         account.GuildData.GuildID = guild.GuildID;
@@ -538,6 +539,14 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => stronghold.gameObject.activeSelf && stronghold.txtDominionRank.text == "No.2"));
         Assert.Equal("Old mill", stronghold.txtGuildPointName.text);
         Assert.Equal("25.00%", stronghold.txtDominionValue.text);
+        // Its build panel offers the build; building it takes its material and grows the stronghold.
+        Assert.True(Player.PressWired(stronghold.btnGreen.gameObject));
+        GuildPointBuildItem palisade = null;
+        Assert.True(Player.RunUntil(() => (palisade = Object.FindObjectOfType<GuildPointBuildContent>()?.buildItemList[0]) != null && palisade.txtItemNumber.text.Contains("5")));
+        Assert.True(Player.PressWired(palisade.btnBuild.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.DailyPointBuildNumber == 1));
+        Assert.Equal(3, account.Items.Find(each => each.ItemID == 501).Number);
+        Assert.Equal(130, mill.Prosperity);
         WindowManager.CloseWindow(WindowType.Association);
     }
 

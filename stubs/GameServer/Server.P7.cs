@@ -348,6 +348,45 @@ namespace GameServer
                     pointReply.Obj.Add(SerializationHelper.Serialize(point));
                     replies.Add(pointReply);
                     break;
+                case (int)GameRequestType.GuildPointBuild:
+                    // A build of the stronghold paid with its material (or its diamonds where the gamer lacks it): the point's
+                    // prosperity grows, the build's reward is gained, the day's builds counted.
+                    GuildPointBuildSource build = State.GuildPointBuilds.Find(b => b.GuildPointBuildID.ToString() == Var(request, 2));
+                    GuildPointDisplay built;
+                    lock (State.GuildPoints) built = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    MaterialItem material = build == null ? null : build.MaterialList.Find(m => m.ItemID.ToString() == Var(request, 3));
+                    if (built == null || material == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.InvalidParameter));
+                        break;
+                    }
+                    replies.Add(Var(request, 4) == bool.TrueString ? DepositPay(session.Account, DepositType.GuildPointBuild, GameValueType.RMB, build.RMB, new List<Item>())
+                        : DepositPay(session.Account, DepositType.GuildPointBuild, material.ValueType, material.ItemID > 0 ? 0 : material.Number,
+                            material.ItemID > 0 ? new List<Item> { new Item(material.ItemID, material.Number) } : new List<Item>()));
+                    replies.Add(DepositGain(session.Account, DepositType.GuildPointBuild, GameValueType.Unknown, 0,
+                        build.RewardValueList.FindAll(r => r.ItemID > 0).Select(r => new Item(r.ItemID, r.Number)).ToList()));
+                    built.Prosperity += build.Prosperity;
+                    session.Account.GuildData.DailyPointBuildNumber++;
+                    Message buildCount = Reply(GameLogType.GuildPointBuild);
+                    buildCount.AddInt(session.Account.GuildData.DailyPointBuildNumber);
+                    replies.Add(buildCount);
+                    break;
+                case (int)GameRequestType.GuildPointAttack:
+                    // The defenders of the stronghold to attack: the members of the guild holding it.
+                    GuildPointDisplay attacked;
+                    lock (State.GuildPoints) attacked = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    if (attacked == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.InvalidParameter));
+                        break;
+                    }
+                    Message defenders = Reply(GameLogType.GuildPointAttack);
+                    defenders.AddInt(attacked.PointID);
+                    lock (State.Accounts)
+                        defenders.Obj.Add(SerializationHelper.Serialize(State.Accounts.FindAll(a => a.GuildData.GuildID == attacked.OwnGuildID).Select(a => new GuildPointDefenderDisplay {
+                            GamerID = Guid.Parse(a.GamerID), Name = a.GamerName, Avatar = a.Avatar, Level = a.Level }).ToList()));
+                    replies.Add(defenders);
+                    break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
                     packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));

@@ -189,6 +189,7 @@ namespace Destiny.Game
         LoadSourceFromFile<NoticeSource>(true);
         LoadSourceFromFile<CommentSource>(true);
         LoadSourceFromFile<GuildPointSource>(true);
+        LoadSourceFromFile<GuildPointBuildSource>(true);
         if (LoadManager.IsLoading) { LoadManager.SetProgress(19); } yield return null;
 
         // The flag is set before the language is applied, so the tables count as loaded even if
@@ -328,6 +329,7 @@ namespace Destiny.Game
         LoadSourceFromFile<NoticeSource>(false);
         LoadSourceFromFile<CommentSource>(false);
         LoadSourceFromFile<GuildPointSource>(false);
+        LoadSourceFromFile<GuildPointBuildSource>(false);
 
         hasLoad = true;
 
