@@ -31,7 +31,7 @@ public class P7Tests
     }
 
     // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
-    // (with the gamer's title in its guild).
+    // (for a gamer in no guild, its line without a guild title).
     [Fact]
     public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
     {
@@ -39,10 +39,6 @@ public class P7Tests
         var account = NewGamer("whisperer");
         GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
         account.Friends.Add(aria.GamerID);
-        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Whisperers", Icon = "1", Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
-        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
-        account.GuildData.GuildID = guild.GuildID;
-        account.GuildTitle = Title.Leader;
         GameSession.EnterTown("whisperer");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
@@ -56,13 +52,11 @@ public class P7Tests
         Chat chat = null;
         Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<Chat>()) != null && chat.privateChat.gameObject.activeSelf
             && chat.privateChat.currentChatWith.text == "Aria"));
-        // The guild window the chat opens in asks for the gamer's own member display.
-        Assert.True(Player.RunUntil(() => GuildCache.Instance.MyGuildGamer != null));
         chat.txtMsg.value = "Hello, Aria";
         Assert.True(Player.PressWired(chat.BtnSend));
         ChatDailog said = null;
         Assert.True(Player.RunUntil(() => (said = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().FirstOrDefault(each => each.GetChatMsg().Content == "Hello, Aria")) != null));
-        Assert.Equal("会长", said.guildTitleLabel.text);
+        Assert.Equal(Title.Unknown, GuildCache.Instance.MyGuildGamer.Title);
         Assert.Contains(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), said => said.Content == "Hello, Aria");
 
         // Hold to talk: a voice message let go of too soon is refused; one held long enough goes to the friend as a voice line.

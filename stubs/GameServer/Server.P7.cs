@@ -39,7 +39,8 @@ namespace GameServer
                     replies.Add(chat);
                     break;
                 case (int)GameRequestType.ChatToFriend:
-                    // The whisper comes back to its sender, filed under the gamer it went to.
+                    // The whisper comes back to its sender, filed under the gamer it went to, after the sender's guild display.
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message whisper = Reply(GameLogType.ChatWhisper);
                     whisper.AddString(Var(request, 1));
                     whisper.Obj.Add(SerializationHelper.Serialize(new ChatMessage {
@@ -55,6 +56,7 @@ namespace GameServer
                         GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
                         Avatar = session.Account.Avatar, CreateTime = DateTime.Now, Mode = ChatMode.OnlySound, HasSound = true,
                         SoundUniqueID = sound.SoundUniqueID, Time = sound.Time };
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message soundSent = Reply(GameLogType.ChatSoundMessage);
                     soundSent.AddDateTime(DateTime.Now);
                     soundSent.Obj.Add(SerializationHelper.Serialize(sound));
@@ -674,6 +676,14 @@ namespace GameServer
         static string InviteCode(Account account)
         {
             return account.GamerID.Substring(0, 8);
+        }
+
+        // The speaker's guild display (its title there, none outside a guild), which its own chat line shows.
+        static Message SpeakerDisplay(Account account)
+        {
+            Message message = Reply(GameLogType.GuildGamerDisplayQuery);
+            message.Obj.Add(SerializationHelper.Serialize(new List<GuildGamerDisplay> { GuildGamer(account) }));
+            return message;
         }
 
         static SocialGamer SocialGamer(OtherGamer gamer)
