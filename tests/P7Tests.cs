@@ -178,7 +178,8 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
-    // J41: the apply tab's agree-all takes a player's request in; a friend's point is taken, and a friend removed.
+    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab's agree-all takes a player's
+    // request in; a friend is removed.
     [Fact]
     public void AFriendRequestIsAcceptedAPointTakenAndAFriendRemoved()
     {
@@ -189,6 +190,7 @@ public class P7Tests
         account.Friends.Add(aria.GamerID);
         account.FriendPointsReceived.Add(aria.GamerID);
         account.FriendApplicants.Add(bram.GamerID);
+        account.RewardFriendPoint = 90;
         GameSession.EnterTown("acceptor");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
@@ -198,8 +200,11 @@ public class P7Tests
             && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
         Assert.True(Player.PressWired(window.FriendListContent.btnReceive.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.AcceptGiftList.Contains(aria.GamerID)));
-        Assert.Equal(10, account.RewardFriendPoint);
-        Assert.Equal(10, LocalCache.Gamer.SocialData.RewardFriendPoint);
+        Assert.Equal(100, LocalCache.Gamer.SocialData.RewardFriendPoint);
+        // The full bar opens the friend-point chest.
+        Assert.True(Player.PressWired(window.FriendListContent.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.RewardFriendPointChestTimes == 1));
+        Assert.Equal(0, account.RewardFriendPoint);
 
         Assert.True(Player.PressWired(window.TabOuter.GetChild(2).gameObject));
         Assert.True(Player.RunUntil(() => window.ApplyListContent.btnAgreeAll.gameObject.activeInHierarchy));
