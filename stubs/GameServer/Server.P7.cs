@@ -116,7 +116,10 @@ namespace GameServer
                     List<OtherGamer> accepted = State.OtherGamers.FindAll(g => session.Account.FriendApplicants.Contains(g.GamerID)
                         && (request.Type == (int)GameRequestType.SocialAcceptAllFriend || g.GamerID.ToString() == Var(request, 1)));
                     if (accepted.Count == 0 && request.Type == (int)GameRequestType.SocialFriendAccept)
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialApplyIsNotExist));
                         break;
+                    }
                     session.Account.FriendApplicants.RemoveAll(id => accepted.Exists(g => g.GamerID == id));
                     session.Account.Friends.AddRange(accepted.Select(g => g.GamerID));
                     Message friendAccepted = Reply(request.Type == (int)GameRequestType.SocialFriendAccept ? GameLogType.SocialFriendAccept : GameLogType.SocialFriendAcceptAll);
@@ -158,7 +161,10 @@ namespace GameServer
                 case (int)GameRequestType.OpenFriendPointChest:
                     // The full bar of friend points (94) opens the chest of the settings' drop group (95).
                     if (session.Account.RewardFriendPoint < State.GlobalVar.ElementAtOrDefault(94))
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialGiftIsNull));
                         break;
+                    }
                     session.Account.RewardFriendPoint -= State.GlobalVar.ElementAtOrDefault(94);
                     session.Account.RewardFriendPointChestTimes++;
                     replies.Add(DepositGain(session.Account, DepositType.SocialFriendPointChest, GameValueType.Unknown, 0,
@@ -191,7 +197,10 @@ namespace GameServer
                     if (request.Type == (int)GameRequestType.GetMailReward)
                     {
                         if (collected.Count == 0)
+                        {
+                            replies.Add(Fail(GameExceptionType.MailHasRewarded));
                             break;
+                        }
                         Message mailReward = Reply(GameLogType.MailGetReward);
                         mailReward.AddString(Var(request, 1));
                         replies.Add(mailReward);
