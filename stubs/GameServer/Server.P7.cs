@@ -300,7 +300,7 @@ namespace GameServer
                         replies.Add(titled);
                         break;
                     }
-                    lock (State.Guilds) State.Guilds.Find(g => g.GuildID == target.GuildData.GuildID).MemberNumber--;
+                    lock (State.Guilds) State.Guilds.FindAll(g => g.GuildID == target.GuildData.GuildID).ForEach(g => g.MemberNumber--);
                     target.GuildData = new GamerGuildData();
                     target.GuildTitle = Title.Unknown;
                     Message kicked = Reply(GameLogType.GamerGuildDataUpdate);
