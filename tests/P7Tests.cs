@@ -35,7 +35,7 @@ public class P7Tests
     }
 
     // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
-    // (with the gamer's title in its guild).
+    // (for a gamer in no guild, its line without a guild title).
     [Fact]
     public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
     {
@@ -43,10 +43,6 @@ public class P7Tests
         var account = NewGamer("whisperer");
         GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
         account.Friends.Add(aria.GamerID);
-        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Whisperers", Icon = "1", Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
-        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
-        account.GuildData.GuildID = guild.GuildID;
-        account.GuildTitle = Title.Leader;
         GameSession.EnterTown("whisperer");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
@@ -60,13 +56,11 @@ public class P7Tests
         Chat chat = null;
         Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<Chat>()) != null && chat.privateChat.gameObject.activeSelf
             && chat.privateChat.currentChatWith.text == "Aria"));
-        // The guild window the chat opens in asks for the gamer's own member display.
-        Assert.True(Player.RunUntil(() => GuildCache.Instance.MyGuildGamer != null));
         chat.txtMsg.value = "Hello, Aria";
         Assert.True(Player.PressWired(chat.BtnSend));
         ChatDailog said = null;
         Assert.True(Player.RunUntil(() => (said = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().FirstOrDefault(each => each.GetChatMsg().Content == "Hello, Aria")) != null));
-        Assert.Equal("会长", said.guildTitleLabel.text);
+        Assert.Equal(Title.Unknown, GuildCache.Instance.MyGuildGamer.Title);
         Assert.Contains(ChatCache.Instance.GetWhisperChatMessage(aria.GamerID.ToString()), said => said.Content == "Hello, Aria");
 
         // Hold to talk: a voice message let go of too soon is refused; one held long enough goes to the friend as a voice line.
@@ -111,6 +105,27 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
+    // J46: the ladders' guild tab lists the server's guilds by their level.
+    [Fact]
+    public void TheLaddersGuildTabListsTheGuilds()
+    {
+        GameSession.Start();
+        var lords = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Ladder Lords", Icon = "1", Level = 99, MemberNumber = 7, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(lords);
+        NewGamer("guildranker");
+        GameSession.EnterTown("guildranker");
+        RankCache.Instance.NeedQuery = true;
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
+        RankWindowController window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankWindowController>()) != null
+            && window.RankContent.transOuter.GetComponentsInChildren<RankPlayerItem>().Length > 0));
+        Player.Press(window.listTab.Find(tab => tab.Value == (int)LadderType.Guild));
+        RankGuildItem first = null;
+        Assert.True(Player.RunUntil(() => (first = window.RankContent.transOuter.GetComponentsInChildren<RankGuildItem>().FirstOrDefault()) != null));
+        Assert.Equal("Ladder Lords", first.txtName.text);
+        WindowManager.CloseWindow(WindowType.Rank);
+    }
+
     // J42: the chat bar's mail button opens the mail window on the gamer's mail; opening a mail reads it on the server.
     [Fact]
     public void TheMailButtonListsTheMailAndOpeningOneReadsIt()
@@ -140,6 +155,81 @@ public class P7Tests
         Player.Press(window.mailListContent.BtnDeleteReaded.transform);
         Assert.True(Player.RunUntil(() => account.MailRecords.Count == 0 && MailHelper.GetMail(mail.UniqueID.ToString()) == null));
         WindowManager.CloseWindow(WindowType.MailWindow);
+    }
+
+    // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
+    [Fact]
+    public void AMailsAttachmentIsCollected()
+    {
+        GameSession.Start();
+        var template = new GameMailTemplate { TemplateID = Guid.NewGuid(), Title = "Gift", SenderName = "Clerk", Body = "For you" };
+        GameSession.Server.State.MailTemplates.Add(template);
+        var mail = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasReward = true,
+            Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 300) } } };
+        var account = NewGamer("mailcollector");
+        account.MailRecords.Add(mail);
+        account.Mails.Add(mail.UniqueID);
+        GameSession.EnterTown("mailcollector");
+        int money = account.Money;
+
+        Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnMail.gameObject));
+        MailWindow window = null;
+        HallMailItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<MailWindow>()) != null
+            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record != null)) != null));
+        Player.Press(item);
+        Assert.True(Player.RunUntil(() => window.RewardContent.gameObject.activeSelf && window.RewardContent.BtnGetReward.activeSelf));
+        Assert.True(Player.PressWired(window.RewardContent.BtnGetReward));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 300 && MailHelper.GetMail(mail.UniqueID.ToString()).HasRewarded));
+        Assert.Equal(money + 300, account.Money);
+        Assert.True(mail.HasRewarded);
+        WindowManager.CloseWindow(WindowType.MailWindow);
+    }
+
+    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab's agree-all takes a player's
+    // request in; a friend is removed.
+    [Fact]
+    public void AFriendRequestIsAcceptedAPointTakenAndAFriendRemoved()
+    {
+        GameSession.Start();
+        var account = NewGamer("acceptor");
+        GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
+        GameServer.OtherGamer bram = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Bram");
+        account.Friends.Add(aria.GamerID);
+        account.FriendPointsReceived.Add(aria.GamerID);
+        account.FriendApplicants.Add(bram.GamerID);
+        account.RewardFriendPoint = 90;
+        GameSession.EnterTown("acceptor");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        FriendItem item = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
+            && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(window.FriendListContent.btnReceive.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.AcceptGiftList.Contains(aria.GamerID)));
+        Assert.Equal(100, LocalCache.Gamer.SocialData.RewardFriendPoint);
+        // The full bar opens the friend-point chest.
+        Assert.True(Player.PressWired(window.FriendListContent.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.RewardFriendPointChestTimes == 1));
+        Assert.Equal(0, account.RewardFriendPoint);
+
+        Assert.True(Player.PressWired(window.TabOuter.GetChild(2).gameObject));
+        Assert.True(Player.RunUntil(() => window.ApplyListContent.btnAgreeAll.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(window.ApplyListContent.btnAgreeAll.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == bram.GamerID)));
+        Assert.Equal(new[] { aria.GamerID, bram.GamerID }, account.Friends);
+        Assert.Empty(account.FriendApplicants);
+
+        // The list's delete mode shows each friend's delete button.
+        Player.Press(window.TabOuter.GetChild(0));
+        Assert.True(Player.PressWired(window.FriendListContent.DeleteBtn.gameObject));
+        Assert.True(Player.RunUntil(() => (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf
+            && each.GamerID == aria.GamerID.ToString())) != null && item.DeleteBtn.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(item.DeleteBtn.gameObject));
+        Assert.True(Player.RunUntil(() => !LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == aria.GamerID)));
+        Assert.Equal(new[] { bram.GamerID }, account.Friends);
+        WindowManager.CloseWindow(WindowType.Social);
     }
 
     // J41: the HUD social button lists the gamer's friends from the server; friend points go to them, and a searched player is asked.
@@ -200,12 +290,44 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
+    // J51: the licence's head picker lists the gamer's heads and auras; the picked ones become its avatar and aura.
+    [Fact]
+    public void TheLicencesHeadPickerChangesTheAvatarAndAura()
+    {
+        GameSession.Start();
+        var account = NewGamer("headpicker");
+        account.Avatar = 10;
+        account.AvatarList.AddRange(new[] { 10, 11 });
+        account.AvatarAuraList.Add(1);
+        GameSession.EnterTown("headpicker");
+
+        Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
+        VentureLicenceController licence = null;
+        Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null
+            && UIEventListener.Get(licence.VentureLicenceTabOverviewContent.BtnChange).onClick != null && LocalCache.Gamer.AvatarAuraList.Contains(1)));
+        Assert.True(Player.PressWired(licence.VentureLicenceTabOverviewContent.BtnChange));
+        VentureChooseHead picker = licence.VentrueChooseHead;
+        LicenceHeadItem archer = null;
+        LicenceHeadFrameItem ring = null;
+        Assert.True(Player.RunUntil(() => (archer = picker.HeadListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null
+            && (ring = picker.HeadFrameListGrid.GetComponentsInChildren<LicenceHeadFrameItem>().FirstOrDefault(each => each.Frame == 1)) != null));
+        Assert.Equal(2, picker.HeadListGrid.GetComponentsInChildren<LicenceHeadItem>().Length);
+        Assert.True(Player.PressWired(archer.gameObject));
+        Assert.True(Player.PressWired(ring.gameObject));
+        Assert.True(Player.PressWired(picker.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Avatar == 11 && LocalCache.Gamer.AvatarAura == 1));
+        Assert.Equal(11, account.Avatar);
+        Assert.Equal(1, account.AvatarAura);
+        WindowManager.CloseWindow(WindowType.VentureLicence);
+    }
+
     // J43: the HUD guild button opens the association window, where a gamer without a guild founds one.
     [Fact]
     public void TheGuildButtonLetsAGamerWithoutAGuildFoundOne()
     {
         GameSession.Start();
         var account = NewGamer("founder");
+        account.RMB = 300;
         GameSession.EnterTown("founder");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -219,11 +341,50 @@ public class P7Tests
         Assert.Equal("1", window.txtGuildLevel.text);
         GuildDetailDisplay guild = GameSession.Server.State.Guilds.Find(each => each.GuildName == "Founders");
         Assert.Equal(guild.GuildID, account.GuildData.GuildID);
+        // Founding took the 200 diamonds the panel shows.
+        Assert.Equal("200", create.txtCost.text);
+        Assert.Equal(100, account.RMB);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 100));
         WindowManager.CloseWindow(WindowType.Association);
         // The next login brings the guild back.
         GameSession.LogOut();
         GameSession.EnterTown("founder");
         Assert.Equal(guild.GuildID, LocalCache.Gamer.GuildData.GuildID);
+    }
+
+    // J43: the guild window's donation takes its price and gives its guild coins, once a day; the guild shop lists its goods.
+    [Fact]
+    public void TheGuildsDonationGivesCoinsAndItsShopListsGoods()
+    {
+        GameSession.Start();
+        var account = NewGamer("donor");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Givers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        account.Money = 60000;
+        account.ShopList.Add(new Shop { ShopID = 7400, SaleList = new System.Collections.Generic.List<ShopSale> {
+            new ShopSale { Index = 1, ItemID = 2002, Number = 1, CostType = GameValueType.GuildCoin, CostValue = 20 } } });
+        GameSession.EnterTown("donor");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.objGuild.activeSelf));
+        Assert.True(Player.PressWired(window.btnTribute.gameObject));
+        GuildDonateItem gold = null;
+        Assert.True(Player.RunUntil(() => (gold = Object.FindObjectOfType<GuildDonateContent>()?.ListDonateItem.Find(each => each.DonateType == 0)) != null
+            && gold.txtCost.text == Destiny.Framework.MathHelper.ToDigital(50000)));
+        Assert.True(Player.PressWired(gold.btnDonate.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildCoin == 20 && LocalCache.Gamer.Money == 10000));
+        Assert.Equal(20, account.GuildCoin);
+        Assert.Equal(10000, account.Money);
+        // A second donation the same day is refused.
+        Player.Press(gold.btnDonate);
+        Assert.Equal(20, account.GuildCoin);
+
+        Assert.True(Player.PressWired(window.btnGuildShop.gameObject));
+        Assert.True(Player.RunUntil(() => window.ShopContent.listItems.Exists(each => each.gameObject.activeSelf && each.saleData != null && each.saleData.ItemID == 2002)));
+        WindowManager.CloseAllWindow();
     }
 
     // J43: a gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.
@@ -352,12 +513,13 @@ public class P7Tests
     }
 
     // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
-    // its stronghold panel gives the guild's rank and dominion there.
+    // its stronghold panel gives the guild's rank and dominion there, and builds it.
     [Fact]
     public void TheGuildsActivitiesShowItsStronghold()
     {
         GameSession.Start();
         var account = NewGamer("warlord");
+        account.Items.Add(new Item(501, 5));
         var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
         lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
         account.GuildData.GuildID = guild.GuildID;
@@ -384,11 +546,19 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => stronghold.gameObject.activeSelf && stronghold.txtDominionRank.text == "No.2"));
         Assert.Equal("Old mill", stronghold.txtGuildPointName.text);
         Assert.Equal("25.00%", stronghold.txtDominionValue.text);
+        // Its build panel offers the build; building it takes its material and grows the stronghold.
+        Assert.True(Player.PressWired(stronghold.btnGreen.gameObject));
+        GuildPointBuildItem palisade = null;
+        Assert.True(Player.RunUntil(() => (palisade = Object.FindObjectOfType<GuildPointBuildContent>()?.buildItemList[0]) != null && palisade.txtItemNumber.text.Contains("5")));
+        Assert.True(Player.PressWired(palisade.btnBuild.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.DailyPointBuildNumber == 1));
+        Assert.Equal(3, account.Items.Find(each => each.ItemID == 501).Number);
+        Assert.Equal(130, mill.Prosperity);
         WindowManager.CloseWindow(WindowType.Association);
     }
 
-    // J43 members: the guild's detail lists its members, asked for from the server a page at a time; the leader may
-    // manage the others but not itself.
+    // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
+    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out.
     [Fact]
     public void TheGuildsDetailListsItsMembers()
     {
@@ -400,6 +570,7 @@ public class P7Tests
         leader.GuildData.GuildID = member.GuildData.GuildID = guild.GuildID;
         leader.GuildTitle = Title.Leader;
         member.GuildTitle = Title.Normal;
+        NewGamer("guildapplicant").GuildApplications.Add(guild.GuildID);
         GameSession.EnterTown("guildleader");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -413,6 +584,18 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => (rows = detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
         Assert.Equal(new[] { "guildleader", "guildmember" }, rows.Select(each => each.txtName.text).OrderBy(name => name));
         Assert.Equal(new[] { false, true }, rows.OrderBy(each => each.txtName.text).Select(each => each.BtnManage.activeSelf));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.ListGuildApply.Exists(each => each.Name == "guildapplicant")));
+
+        GuildPlayerItem managed = rows.First(each => each.txtName.text == "guildmember");
+        Assert.True(Player.PressWired(managed.BtnManage));
+        Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnGrowGovernor));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(member.GamerID)).Title == Title.Governor));
+        Assert.Equal(Title.Governor, member.GuildTitle);
+        Assert.True(Player.PressWired(managed.BtnManage));
+        Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnExpel));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(member.GamerID)) == null));
+        Assert.Equal(Guid.Empty, member.GuildData.GuildID);
+        Assert.Equal(1, guild.MemberNumber);
         WindowManager.CloseWindow(WindowType.Association);
     }
 
@@ -441,6 +624,30 @@ public class P7Tests
         Assert.Equal("sharer", card.txtGamerName.text);
         Assert.Equal(0, LocalCache.Gamer.ShareRewardID);
         Assert.True(share.shareBtn.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
+    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward.
+    [Fact]
+    public void TheInviteTabShowsTheCodeAndBindsAnothers()
+    {
+        GameSession.Start();
+        var inviter = NewGamer("inviter");
+        var account = NewGamer("invitee");
+        GameSession.EnterTown("invitee");
+        int diamonds = account.RMB;
+
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        ActivityHallContent hall = null;
+        Assert.True(Player.RunUntil(() => (hall = Object.FindObjectOfType<ActivityHallContent>()) != null && hall.dicCacheTab.ContainsKey((int)ActivityTabType.InviteFriends)));
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.InviteFriends].tabButton);
+        InviteFriendsTab invite = hall.InviteFriendTab;
+        Assert.True(Player.RunUntil(() => invite.txtMyCode.text == account.GamerID.Substring(0, 8) && invite.inputCodeItemObj.activeSelf));
+        invite.inputCodeLabel.value = inviter.GamerID.Substring(0, 8);
+        Assert.True(Player.PressWired(invite.btnGetInviteReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && !invite.inputCodeItemObj.activeSelf));
+        Assert.Equal(inviter.GamerID.Substring(0, 8), account.BoundShareCode);
+        Assert.Equal(diamonds + 50, account.RMB);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 

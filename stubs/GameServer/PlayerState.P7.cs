@@ -19,6 +19,17 @@ namespace GameServer
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.
         public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
+        // The stronghold builds (GuildPointBuildSource): their prosperity, material, diamonds and reward.
+        public List<GuildPointBuildSource> GuildPointBuilds = new List<GuildPointBuildSource> { new GuildPointBuildSource { GuildPointBuildID = 7400, Level = 1, Prosperity = 10, RMB = 20,
+            MaterialList = new List<MaterialItem> { new MaterialItem { ItemID = 501, Number = 2 } }, RewardValueList = new List<MaterialItem> { new MaterialItem { ItemID = 2002, Number = 1 } } } };
+        // A guild's founding price in diamonds, and the guild donations' prices and the guild coins each gives (GuildUIHelper's).
+        public int GuildCreateRMB = 200;
+        public List<GameValue> GuildDonateCosts = new List<GameValue> { new GameValue(GameValueType.Money, 50000), new GameValue(GameValueType.RMB, 30), new GameValue(GameValueType.RMB, 100) };
+        public List<int> GuildDonateGains = new List<int> { 20, 60, 200 };
+        // What binding another gamer's invite code gives (the ShareCodeBind row of RewardSource).
+        public Reward ShareCodeBindReward = new Reward { RewardID = 7400, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
+        // Avatar item (ItemSource) -> the head it unlocks.
+        public Dictionary<int, int> AvatarItems = new Dictionary<int, int>();
     }
 
     public partial class Account
@@ -30,9 +41,26 @@ namespace GameServer
         public List<Guid> FriendPointsSent = new List<Guid>();
         // The other players this gamer asked to be friends.
         public List<Guid> FriendApplications = new List<Guid>();
+        // The other players who asked this gamer to be friends.
+        public List<Guid> FriendApplicants = new List<Guid>();
+        // The friends who sent this gamer friend points today, those it took, the points it holds toward the chest and
+        // the chests it opened today.
+        public List<Guid> FriendPointsReceived = new List<Guid>();
+        public List<Guid> FriendPointsAccepted = new List<Guid>();
+        public int RewardFriendPoint;
+        public int RewardFriendPointChestTimes;
         // This gamer's title in its guild.
         public Title GuildTitle;
+        // The guilds this gamer asked to join, and the guild coins it donated today and in all.
+        public List<Guid> GuildApplications = new List<Guid>();
+        public int GuildDailyDonation;
+        public int GuildTotalDonation;
         public string Slogan = string.Empty;
+        // The invite code of the gamer who invited this one, once bound.
+        public string BoundShareCode = string.Empty;
+        // The heads and auras (ItemSource's AvatarID) this gamer owns.
+        public List<int> AvatarList = new List<int>();
+        public List<int> AvatarAuraList = new List<int>();
         // The heroes this gamer lent out for others to hire, and its hire data.
         public List<ShadowHero> ShadowHeroes = new List<ShadowHero>();
         public GamerShadowHeroData ShadowHeroData = new GamerShadowHeroData();

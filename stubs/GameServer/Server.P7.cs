@@ -39,7 +39,8 @@ namespace GameServer
                     replies.Add(chat);
                     break;
                 case (int)GameRequestType.ChatToFriend:
-                    // The whisper comes back to its sender, filed under the gamer it went to.
+                    // The whisper comes back to its sender, filed under the gamer it went to, after the sender's guild display.
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message whisper = Reply(GameLogType.ChatWhisper);
                     whisper.AddString(Var(request, 1));
                     whisper.Obj.Add(SerializationHelper.Serialize(new ChatMessage {
@@ -55,6 +56,7 @@ namespace GameServer
                         GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level,
                         Avatar = session.Account.Avatar, CreateTime = DateTime.Now, Mode = ChatMode.OnlySound, HasSound = true,
                         SoundUniqueID = sound.SoundUniqueID, Time = sound.Time };
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message soundSent = Reply(GameLogType.ChatSoundMessage);
                     soundSent.AddDateTime(DateTime.Now);
                     soundSent.Obj.Add(SerializationHelper.Serialize(sound));
@@ -71,13 +73,13 @@ namespace GameServer
                     Message friends = Reply(GameLogType.SocialFriendListQuery);
                     friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.Friends.Contains(g.GamerID)).Select(SocialGamer).ToList()));
                     friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsSent));
-                    friends.Obj.Add(SerializationHelper.Serialize(new List<SocialGamer>()));
-                    friends.Obj.Add(SerializationHelper.Serialize(new List<Guid>()));
-                    friends.Obj.Add(SerializationHelper.Serialize(new List<Guid>()));
+                    friends.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => session.Account.FriendApplicants.Contains(g.GamerID)).Select(SocialGamer).ToList()));
+                    friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsReceived));
+                    friends.Obj.Add(SerializationHelper.Serialize(session.Account.FriendPointsAccepted));
                     friends.AddInt(50);
-                    friends.AddString(session.Account.GamerID.Substring(0, 8));
-                    friends.AddInt(0);
-                    friends.AddInt(0);
+                    friends.AddString(InviteCode(session.Account));
+                    friends.AddInt(session.Account.RewardFriendPoint);
+                    friends.AddInt(session.Account.RewardFriendPointChestTimes);
                     replies.Add(friends);
                     break;
                 case (int)GameRequestType.SocialFriendSearch:
@@ -108,8 +110,115 @@ namespace GameServer
                     sent.Obj.Add(SerializationHelper.Serialize(sentTo));
                     replies.Add(sent);
                     break;
+                case (int)GameRequestType.SocialFriendAccept:
+                case (int)GameRequestType.SocialAcceptAllFriend:
+                    // One player who asked, or all of them, become friends.
+                    List<OtherGamer> accepted = State.OtherGamers.FindAll(g => session.Account.FriendApplicants.Contains(g.GamerID)
+                        && (request.Type == (int)GameRequestType.SocialAcceptAllFriend || g.GamerID.ToString() == Var(request, 1)));
+                    if (accepted.Count == 0 && request.Type == (int)GameRequestType.SocialFriendAccept)
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialApplyIsNotExist));
+                        break;
+                    }
+                    session.Account.FriendApplicants.RemoveAll(id => accepted.Exists(g => g.GamerID == id));
+                    session.Account.Friends.AddRange(accepted.Select(g => g.GamerID));
+                    Message friendAccepted = Reply(request.Type == (int)GameRequestType.SocialFriendAccept ? GameLogType.SocialFriendAccept : GameLogType.SocialFriendAcceptAll);
+                    if (request.Type == (int)GameRequestType.SocialFriendAccept)
+                        friendAccepted.AddBool(true);
+                    friendAccepted.Obj.Add(request.Type == (int)GameRequestType.SocialFriendAccept ? SerializationHelper.Serialize(SocialGamer(accepted[0]))
+                        : SerializationHelper.Serialize(accepted.Select(SocialGamer).ToList()));
+                    replies.Add(friendAccepted);
+                    break;
+                case (int)GameRequestType.SocialFriendDecline:
+                    session.Account.FriendApplicants.RemoveAll(id => id.ToString() == Var(request, 1));
+                    Message declined = Reply(GameLogType.SocialFriendDecline);
+                    declined.AddBool(true);
+                    declined.AddString(Var(request, 1));
+                    replies.Add(declined);
+                    break;
+                case (int)GameRequestType.SocialRemoveAllApply:
+                    session.Account.FriendApplicants.Clear();
+                    replies.Add(Reply(GameLogType.SocialApplyClear));
+                    break;
+                case (int)GameRequestType.SocialFriendRemove:
+                    session.Account.Friends.RemoveAll(id => id.ToString() == Var(request, 1));
+                    Message removed = Reply(GameLogType.SocialFriendRemove);
+                    removed.AddString(Var(request, 1));
+                    replies.Add(removed);
+                    break;
+                case (int)GameRequestType.AcceptFriendPoint:
+                case (int)GameRequestType.AcceptAllFriendPoint:
+                    // The friend points one friend, or every friend, sent and not yet taken, each worth the settings' single point (93).
+                    List<Guid> taken = session.Account.FriendPointsReceived.FindAll(id => !session.Account.FriendPointsAccepted.Contains(id)
+                        && (request.Type == (int)GameRequestType.AcceptAllFriendPoint || id.ToString() == Var(request, 1)));
+                    session.Account.FriendPointsAccepted.AddRange(taken);
+                    session.Account.RewardFriendPoint += taken.Count * State.GlobalVar.ElementAtOrDefault(93);
+                    Message pointsTaken = Reply(GameLogType.SocialAcceptFriendPoint);
+                    pointsTaken.Obj.Add(SerializationHelper.Serialize(taken));
+                    pointsTaken.AddInt(session.Account.RewardFriendPoint);
+                    replies.Add(pointsTaken);
+                    break;
+                case (int)GameRequestType.OpenFriendPointChest:
+                    // The full bar of friend points (94) opens the chest of the settings' drop group (95).
+                    if (session.Account.RewardFriendPoint < State.GlobalVar.ElementAtOrDefault(94))
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialGiftIsNull));
+                        break;
+                    }
+                    session.Account.RewardFriendPoint -= State.GlobalVar.ElementAtOrDefault(94);
+                    session.Account.RewardFriendPointChestTimes++;
+                    replies.Add(DepositGain(session.Account, DepositType.SocialFriendPointChest, GameValueType.Unknown, 0,
+                        State.ItemDropGroups.GetValueOrDefault(State.GlobalVar.ElementAtOrDefault(95), new List<Item>())));
+                    Message chest = Reply(GameLogType.SocialFriendPointChestReward);
+                    chest.AddInt(session.Account.RewardFriendPointChestTimes);
+                    replies.Add(chest);
+                    break;
+                case (int)GameRequestType.SocialFriendFight:
+                    // The challenge goes out to the friend, who has this long to answer.
+                    Message challenge = Reply(GameLogType.SocialFightFriendSend);
+                    challenge.AddString(Var(request, 1));
+                    challenge.AddDateTime(DateTime.Now.AddSeconds(30));
+                    replies.Add(challenge);
+                    break;
+                case (int)GameRequestType.GetMailReward:
+                case (int)GameRequestType.ReceiveAll:
+                    // One mail's attachment, or every one not yet collected: its values and items gained, the mail marked collected.
+                    List<MailRecord> collected = session.Account.MailRecords.FindAll(m => m.HasReward && !m.HasRewarded
+                        && (request.Type == (int)GameRequestType.ReceiveAll || m.UniqueID.ToString() == Var(request, 1)));
+                    DepositType mailDeposit = request.Type == (int)GameRequestType.ReceiveAll ? DepositType.GetMailRewardAll : DepositType.GetMailReward;
+                    foreach (MailRecord each in collected)
+                    {
+                        each.HasRead = each.HasRewarded = true;
+                        foreach (GameValue value in each.Reward.RewardValueList)
+                            replies.Add(DepositGain(session.Account, mailDeposit, value.Type, value.Value, new List<Item>()));
+                        if (each.Reward.RewardItemList.Count > 0)
+                            replies.Add(DepositGain(session.Account, mailDeposit, GameValueType.Unknown, 0, each.Reward.RewardItemList));
+                    }
+                    if (request.Type == (int)GameRequestType.GetMailReward)
+                    {
+                        if (collected.Count == 0)
+                        {
+                            replies.Add(Fail(GameExceptionType.MailHasRewarded));
+                            break;
+                        }
+                        Message mailReward = Reply(GameLogType.MailGetReward);
+                        mailReward.AddString(Var(request, 1));
+                        replies.Add(mailReward);
+                        break;
+                    }
+                    Message allReceived = Reply(GameLogType.MailReceiveAll);
+                    allReceived.Obj.Add(SerializationHelper.Serialize(collected.Select(m => m.UniqueID).ToList()));
+                    allReceived.AddBool(session.Account.MailRecords.Exists(m => !m.HasRead));
+                    replies.Add(allReceived);
+                    break;
                 case (int)GameRequestType.GuildCreate:
-                    // The founder's new guild, at level 1 with the founder as its one member.
+                    // The founder's new guild, at level 1 with the founder as its one member, for the founding price.
+                    if (session.Account.RMB < State.GuildCreateRMB)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(session.Account, DepositType.Unknown, GameValueType.RMB, State.GuildCreateRMB, new List<Item>()));
                     var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
                     lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
                     session.Account.GuildData = new GamerGuildData { GuildID = guild.GuildID };
@@ -136,6 +245,8 @@ namespace GameServer
                         break;
                     if (joined.ApplyStatus != GuildApplyStatus.DirectlyJoin)
                     {
+                        if (!session.Account.GuildApplications.Contains(joined.GuildID))
+                            session.Account.GuildApplications.Add(joined.GuildID);
                         Message asked = Reply(GameLogType.GuildJoinRequest);
                         asked.AddString(Var(request, 1));
                         replies.Add(asked);
@@ -157,6 +268,78 @@ namespace GameServer
                     detail.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(detail);
                     break;
+                case (int)GameRequestType.GuildQueryApplyList:
+                    // The gamers asking to join the gamer's guild.
+                    Message applyList = Reply(GameLogType.GuildApplyListQuery);
+                    lock (State.Accounts)
+                        applyList.Obj.Add(SerializationHelper.Serialize(State.Accounts.FindAll(a => a.GuildApplications.Contains(session.Account.GuildData.GuildID)).Select(a => new ApplyGamer {
+                            GamerID = Guid.Parse(a.GamerID), Name = a.GamerName, Avatar = a.Avatar.ToString(), AvatarAura = a.AvatarAura.ToString(), Level = a.Level,
+                            Fighting = a.Fighting, RequestTime = DateTime.Now }).ToList()));
+                    replies.Add(applyList);
+                    break;
+                case (int)GameRequestType.GuildKick:
+                case (int)GameRequestType.GuildChangeTitle:
+                    // A leader or governor puts a member of its guild out, or gives it a title.
+                    Account target;
+                    lock (State.Accounts) target = State.Accounts.Find(a => a.GamerID == Var(request, 1) && a.GuildData.GuildID == session.Account.GuildData.GuildID);
+                    if (target == null || session.Account.GuildTitle != Title.Leader && session.Account.GuildTitle != Title.Governor)
+                    {
+                        replies.Add(Fail(target == null ? GameExceptionType.TargetIsNotInYourGuild : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    Message managed = Reply(request.Type == (int)GameRequestType.GuildKick ? GameLogType.GuildKick : GameLogType.GuildTitleChange);
+                    managed.AddString(Var(request, 1));
+                    if (request.Type == (int)GameRequestType.GuildChangeTitle)
+                    {
+                        // The guild is told of the member's new title with its display.
+                        target.GuildTitle = (Title)int.Parse(Var(request, 2));
+                        managed.AddInt((int)target.GuildTitle);
+                        replies.Add(managed);
+                        Message titled = Reply(GameLogType.Guild_MemberTitleChange);
+                        titled.Obj.Add(SerializationHelper.Serialize(GuildGamer(target)));
+                        replies.Add(titled);
+                        break;
+                    }
+                    lock (State.Guilds) State.Guilds.FindAll(g => g.GuildID == target.GuildData.GuildID).ForEach(g => g.MemberNumber--);
+                    target.GuildData = new GamerGuildData();
+                    target.GuildTitle = Title.Unknown;
+                    Message kicked = Reply(GameLogType.GamerGuildDataUpdate);
+                    kicked.Obj.Add(SerializationHelper.Serialize(target.GuildData));
+                    Push(target, kicked);
+                    replies.Add(managed);
+                    break;
+                case (int)GameRequestType.GuildDonate:
+                    // A donation of its kind, once a day: its price paid, its guild coins gained.
+                    int donation = int.Parse(Var(request, 1));
+                    GameValue donationCost = State.GuildDonateCosts.ElementAtOrDefault(donation);
+                    if (donationCost == null || session.Account.GuildData.DonateDate >= DateTime.Now)
+                    {
+                        replies.Add(Fail(donationCost == null ? GameExceptionType.InvalidParameter : GameExceptionType.GuildAlreadyDonateToday));
+                        break;
+                    }
+                    replies.Add(DepositPay(session.Account, DepositType.Unknown, donationCost.Type, donationCost.Value, new List<Item>()));
+                    replies.Add(DepositGain(session.Account, DepositType.Unknown, GameValueType.GuildCoin, State.GuildDonateGains[donation], new List<Item>()));
+                    session.Account.GuildData.DonateDate = DateTime.Today.AddDays(1);
+                    session.Account.GuildDailyDonation += State.GuildDonateGains[donation];
+                    session.Account.GuildTotalDonation += State.GuildDonateGains[donation];
+                    Message donated = Reply(GameLogType.GuildGamerDonate);
+                    donated.AddString(session.Account.GamerID);
+                    donated.AddInt(session.Account.GuildTotalDonation);
+                    donated.AddInt(session.Account.GuildDailyDonation);
+                    donated.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
+                    replies.Add(donated);
+                    break;
+                case (int)GameRequestType.GuildIWant:
+                    // The gamer's wish for an item, told to its guild.
+                    session.Account.GuildData.DailyWantTimes++;
+                    Message wish = Reply(GameLogType.GuildWant);
+                    wish.Obj.Add(SerializationHelper.Serialize(new GuildTreasuremapDonateMessage { Type = GuildMessageType.Want, Date = DateTime.Now, UniqueID = Guid.NewGuid(),
+                        GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level, Avatar = session.Account.Avatar,
+                        AvatarAura = session.Account.AvatarAura, Title = session.Account.GuildTitle, ItemID = int.Parse(Var(request, 1)),
+                        DonateList = new List<TreasuremapDonate>(), ExpritedDate = DateTime.Now.AddDays(1) }));
+                    wish.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
+                    replies.Add(wish);
+                    break;
                 case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
                 case (int)GameRequestType.QueryMyGuildPointOverview:
                     // The guild points the gamer's guild holds, or (its overview) those it fights for.
@@ -175,6 +358,45 @@ namespace GameServer
                     Message pointReply = Reply(GameLogType.GuildPointQuery);
                     pointReply.Obj.Add(SerializationHelper.Serialize(point));
                     replies.Add(pointReply);
+                    break;
+                case (int)GameRequestType.GuildPointBuild:
+                    // A build of the stronghold paid with its material (or its diamonds where the gamer lacks it): the point's
+                    // prosperity grows, the build's reward is gained, the day's builds counted.
+                    GuildPointBuildSource build = State.GuildPointBuilds.Find(b => b.GuildPointBuildID.ToString() == Var(request, 2));
+                    GuildPointDisplay built;
+                    lock (State.GuildPoints) built = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    MaterialItem material = build == null ? null : build.MaterialList.Find(m => m.ItemID.ToString() == Var(request, 3));
+                    if (built == null || material == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.InvalidParameter));
+                        break;
+                    }
+                    replies.Add(Var(request, 4) == bool.TrueString ? DepositPay(session.Account, DepositType.GuildPointBuild, GameValueType.RMB, build.RMB, new List<Item>())
+                        : DepositPay(session.Account, DepositType.GuildPointBuild, material.ValueType, material.ItemID > 0 ? 0 : material.Number,
+                            material.ItemID > 0 ? new List<Item> { new Item(material.ItemID, material.Number) } : new List<Item>()));
+                    replies.Add(DepositGain(session.Account, DepositType.GuildPointBuild, GameValueType.Unknown, 0,
+                        build.RewardValueList.FindAll(r => r.ItemID > 0).Select(r => new Item(r.ItemID, r.Number)).ToList()));
+                    built.Prosperity += build.Prosperity;
+                    session.Account.GuildData.DailyPointBuildNumber++;
+                    Message buildCount = Reply(GameLogType.GuildPointBuild);
+                    buildCount.AddInt(session.Account.GuildData.DailyPointBuildNumber);
+                    replies.Add(buildCount);
+                    break;
+                case (int)GameRequestType.GuildPointAttack:
+                    // The defenders of the stronghold to attack: the members of the guild holding it.
+                    GuildPointDisplay attacked;
+                    lock (State.GuildPoints) attacked = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    if (attacked == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.InvalidParameter));
+                        break;
+                    }
+                    Message defenders = Reply(GameLogType.GuildPointAttack);
+                    defenders.AddInt(attacked.PointID);
+                    lock (State.Accounts)
+                        defenders.Obj.Add(SerializationHelper.Serialize(State.Accounts.FindAll(a => a.GuildData.GuildID == attacked.OwnGuildID).Select(a => new GuildPointDefenderDisplay {
+                            GamerID = Guid.Parse(a.GamerID), Name = a.GamerName, Avatar = a.Avatar, Level = a.Level }).ToList()));
+                    replies.Add(defenders);
                     break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
@@ -355,6 +577,73 @@ namespace GameServer
                     slogan.AddString(session.Account.Slogan);
                     replies.Add(slogan);
                     break;
+                case (int)GameRequestType.VentureQuery:
+                    // The licence's record (slogan, totals this server does not count) and the heads and auras the gamer owns.
+                    Message licence = Reply(GameLogType.VentureLicenceQuery);
+                    licence.AddString(session.Account.Slogan);
+                    for (int total = 0; total < 13; total++)
+                        licence.AddInt(0);
+                    licence.AddDouble(0);
+                    licence.Obj.Add(SerializationHelper.Serialize(session.Account.AvatarList));
+                    licence.Obj.Add(SerializationHelper.Serialize(session.Account.AvatarAuraList));
+                    replies.Add(licence);
+                    break;
+                case (int)GameRequestType.ChangeAvtar:
+                case (int)GameRequestType.ChangeAvtarAura:
+                    // One of the gamer's own heads or auras becomes its avatar or aura.
+                    bool aura = request.Type == (int)GameRequestType.ChangeAvtarAura;
+                    int picked = int.Parse(Var(request, 1));
+                    if (!(aura ? session.Account.AvatarAuraList : session.Account.AvatarList).Contains(picked))
+                    {
+                        replies.Add(Fail(aura ? GameExceptionType.GamerAuraNotFound : GameExceptionType.GamerAvatarNotFound));
+                        break;
+                    }
+                    if (aura)
+                        session.Account.AvatarAura = picked;
+                    else
+                        session.Account.Avatar = picked;
+                    Message changed = Reply(aura ? GameLogType.GamerChangeAvtarAura : GameLogType.GamerChangeAvtar);
+                    changed.AddInt(picked);
+                    replies.Add(changed);
+                    break;
+                case (int)GameRequestType.UnlockAvatar:
+                    // The head an avatar item stands for joins the gamer's heads.
+                    if (!State.AvatarItems.TryGetValue(int.Parse(Var(request, 1)), out int unlocked) || session.Account.AvatarList.Contains(unlocked))
+                    {
+                        replies.Add(Fail(unlocked == 0 ? GameExceptionType.GamerAvatarNotFound : GameExceptionType.GamerAvatarAlreadyHad));
+                        break;
+                    }
+                    session.Account.AvatarList.Add(unlocked);
+                    Message added = Reply(GameLogType.GamerAddAvatar);
+                    added.AddInt(unlocked);
+                    replies.Add(added);
+                    break;
+                case (int)GameRequestType.QueryMyShareData:
+                    // The gamer's invite code (its friend code) and the gamers who bound it.
+                    Message shareCode = Reply(GameLogType.SocialShareCodeQuery);
+                    shareCode.AddString(InviteCode(session.Account));
+                    lock (State.Accounts) shareCode.AddInt(State.Accounts.Count(a => a.BoundShareCode == InviteCode(session.Account)));
+                    replies.Add(shareCode);
+                    break;
+                case (int)GameRequestType.BindShareCode:
+                    // Another gamer's invite code, bound once, gives the binding reward.
+                    Account inviter;
+                    lock (State.Accounts) inviter = State.Accounts.Find(a => a.GamerID != string.Empty && InviteCode(a) == Var(request, 1));
+                    if (inviter == null || inviter == session.Account || session.Account.BoundShareCode != string.Empty)
+                    {
+                        replies.Add(Fail(inviter == null ? GameExceptionType.ShareCodeInvalid : inviter == session.Account
+                            ? GameExceptionType.ShareCodeCannotBindSelf : GameExceptionType.ShareCodeGamerAlreadyBind));
+                        break;
+                    }
+                    session.Account.BoundShareCode = Var(request, 1);
+                    foreach (GameValue value in State.ShareCodeBindReward.RewardValueList)
+                        replies.Add(DepositGain(session.Account, DepositType.ShareCodeBind, value.Type, value.Value, new List<Item>()));
+                    session.Account.RewardHistoryList.Add(new RewardHistory { RewardID = State.ShareCodeBindReward.RewardID, DailyNumber = 1, TotalNumber = 1 });
+                    Message bindHistory = Reply(GameLogType.RewardHistoryAdd);
+                    bindHistory.AddInt(State.ShareCodeBindReward.RewardID);
+                    replies.Add(bindHistory);
+                    replies.Add(Reply(GameLogType.SocialShareCodeBindResult));
+                    break;
                 case (int)GameRequestType.QueryMailList:
                     List<MailRecord> mails = session.Account.MailRecords.FindAll(m => Var(request, 1).Split(';').Contains(m.UniqueID.ToString()));
                     Message mailList = Reply(GameLogType.MailListQuery);
@@ -389,7 +678,21 @@ namespace GameServer
         static GuildGamerDisplay GuildGamer(Account account)
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
-                GuildID = account.GuildData.GuildID, Title = account.GuildTitle };
+                GuildID = account.GuildData.GuildID, Title = account.GuildTitle, DailyDonation = account.GuildDailyDonation, TotalDonation = account.GuildTotalDonation };
+        }
+
+        // A gamer's invite code: its friend code, the first eight letters of its id.
+        static string InviteCode(Account account)
+        {
+            return account.GamerID.Substring(0, 8);
+        }
+
+        // The speaker's guild display (its title there, none outside a guild), which its own chat line shows.
+        static Message SpeakerDisplay(Account account)
+        {
+            Message message = Reply(GameLogType.GuildGamerDisplayQuery);
+            message.Obj.Add(SerializationHelper.Serialize(new List<GuildGamerDisplay> { GuildGamer(account) }));
+            return message;
         }
 
         static SocialGamer SocialGamer(OtherGamer gamer)
@@ -397,7 +700,7 @@ namespace GameServer
             return new SocialGamer { GamerID = gamer.GamerID, GamerName = gamer.Name, Avatar = gamer.Avatar.ToString(), Level = gamer.Level, Fighting = gamer.Fighting };
         }
 
-        // The level and fighting ladders of the other players and this gamer, in the order of their value.
+        // The level and fighting ladders of the other players and this gamer, in the order of their value; the guilds' ladder.
         Message Ladder(Account account, LadderType type)
         {
             var gamers = State.OtherGamers.Select(g => new { Key = g.GamerID, g.Name, g.Level, g.Fighting, g.Avatar }).ToList();
@@ -410,6 +713,17 @@ namespace GameServer
                 message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(g => g.Level).Select((g, i) => new LevelLadder {
                     Key = g.Key, Rank = i + 1, CompareValue = g.Level, Level = g.Level,
                     Display = new GamerLadderDisplay { GamerName = g.Name, HeadIndex = g.Avatar, Level = g.Level, Fighting = g.Fighting } }).ToList()));
+                return message;
+            }
+            if (type == LadderType.Guild)
+            {
+                // The guilds by their level.
+                message = Reply(GameLogType.LadderQuery_Guild);
+                message.AddInt(type);
+                lock (State.Guilds)
+                    message.Obj.Add(SerializationHelper.Serialize(State.Guilds.OrderByDescending(g => g.Level).Select((g, i) => new GuildLevelLadder {
+                        Key = g.GuildID, Rank = i + 1, CompareValue = g.Level,
+                        Display = new GuildLadderDisplay { GuildName = g.GuildName, Icon = g.Icon, Level = g.Level, MemberNumber = g.MemberNumber, MaxMemberNumber = g.MaxMemberNumber } }).ToList()));
                 return message;
             }
             if (type != LadderType.Fighting)
