@@ -330,6 +330,9 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => !npc.btnOnce.GetEnable));
         Assert.Equal(50, ReputationUIHelper.GetReputation(1).Exp);
         Assert.DoesNotContain(Account.Items, item => item.ItemID == 778);
+        // The standing's gain pops up at its place for the window it is shown over.
+        var gain = Object.FindObjectOfType<PrestigeUpgrade>();
+        Assert.Contains(gain.Content.transform.parent, gain._Pos);
         WindowManager.CloseWindow(WindowType.ReputationNPC);
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
         Assert.True(Player.RunUntil(Player.InTown));
