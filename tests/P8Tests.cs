@@ -29,7 +29,7 @@ public class P8Tests
             account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
             account.Items.Add(new Item(901, 2));
             account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
-            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1) };
+            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1), new Item(502, 1) };
             account.Items.Add(new Item(503, 1));
             account.ReputationCoin = 10;
             account.ReputationData.ReputationList.Add(new Reputation { ReputationID = 1, Level = 1 });
@@ -108,14 +108,17 @@ public class P8Tests
     }
 
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
-    // pack; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
+    // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
     [Fact]
     public void ASpecialPackEndsUnpaid()
     {
         GameServer.Account account = GameSession.NewGamer("packbuyer");
         if (account.SpecialShops.Count == 0)
-            account.SpecialShops.Add(new SpecialShop { SpecialShopID = 2300, ChargeIndex = 2, Name = "Adventurer's pack", Cash = 30, MaxTimes = 1, Rank = 1,
+        {
+            account.SpecialShops.Add(new SpecialShop { SpecialShopID = 2300, ChargeIndex = 2, Name = "Adventurer's pack", Cash = 30, MaxTimes = 2, Rank = 1,
                 StartDate = System.DateTime.Now.AddDays(-1), EndDate = System.DateTime.Now.AddDays(1) });
+            account.SpecialShopHistory.Add(new SpecialShopHistory { SpecialShopID = 2300, BuyTimes = 1 });
+        }
         GameSession.EnterTown("packbuyer");
         // The packs are asked for with the town's later queries, which the first login of a run leaves out.
         if (!LocalCache.HasQueryData)
@@ -133,7 +136,7 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => (pack = hall.TabSpecialShop.listShopItem.SelectMany(each => each.listGiftItems)
             .FirstOrDefault(each => each.gameObject.activeSelf && each.SpecialShopID == 2300)) != null));
         Assert.Equal("Adventurer's pack", pack.txtTitle.text);
-        Assert.Equal("1/1", pack.txtLimitTimes.text);
+        Assert.Equal("1/2", pack.txtLimitTimes.text);
 
         Assert.True(Player.PressWired(pack.gameObject));
         var detail = Object.FindObjectOfType<SpecialShopBuyContent>();
@@ -251,6 +254,11 @@ public class P8Tests
         Assert.Equal(501, detail.GetComponentsInChildren<LotteryItemIcon>().Single().ItemID);
         Assert.Equal(1, Account.Items.Single(item => item.ItemID == 901).Number);
         Assert.Equal(1, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 501).Number);
+
+        // The next single draw goes on to the next prize.
+        Player.Press(detail.btnOnce);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 502)));
+        Assert.DoesNotContain(Account.Items, item => item.ItemID == 901);
         WindowManager.CloseWindow(WindowType.Association);
     }
 

@@ -18,8 +18,12 @@ namespace GameServer
         // The lotteries on offer and their draw counts; lottery ID -> the items its draws give in turn.
         public GamerLotteryData LotteryData = new GamerLotteryData();
         public Dictionary<int, List<Item>> LotteryPrizes = new Dictionary<int, List<Item>>();
+        // Lottery ID -> the draws made, where the next draw goes on in the lottery's prizes.
+        public Dictionary<int, int> LotteryDrawn = new Dictionary<int, int>();
         // The special packs (SpecialShopSource) on offer to the gamer for real money.
         public List<SpecialShop> SpecialShops = new List<SpecialShop>();
+        // The times each special pack has been bought (paid orders), as the special shop shows them.
+        public List<SpecialShopHistory> SpecialShopHistory = new List<SpecialShopHistory>();
     }
 
     public partial class PlayerState

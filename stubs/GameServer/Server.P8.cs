@@ -152,8 +152,10 @@ namespace GameServer
                         break;
                     }
                     var drawn = new List<Item>();
-                    for (int i = 0; i < times; i++)
+                    int next = account.LotteryDrawn.GetValueOrDefault(lottery.LotteryID);
+                    for (int i = next; i < next + times; i++)
                         drawn.Add(new Item(prizes[i % prizes.Count].ItemID, prizes[i % prizes.Count].Number));
+                    account.LotteryDrawn[lottery.LotteryID] = next + times;
                     replies.Add(DepositPay(account, DepositType.LotteryDraw, lottery.CostType, price, ticket == null ? new List<Item>() : new List<Item> { new Item(ticket.ItemID, times) }));
                     replies.Add(DepositGain(account, DepositType.LotteryDraw, GameValueType.Unknown, 0, drawn));
                     Message draw = Reply(GameLogType.LotteryDraw);
@@ -167,7 +169,7 @@ namespace GameServer
                 case (int)GameRequestType.QuerySpecialShop:
                     Message specialShops = Reply(GameLogType.SpecialShopQuery);
                     specialShops.AddObj(account.SpecialShops);
-                    specialShops.AddObj(new List<SpecialShopHistory>());
+                    specialShops.AddObj(account.SpecialShopHistory);
                     replies.Add(specialShops);
                     break;
                 case (int)GameRequestType.BuySpecialShopItem:
