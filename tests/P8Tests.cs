@@ -104,6 +104,8 @@ public class P8Tests
         Assert.True(hall.dicCacheTab[(int)ActivityTabType.VIPCard].Checked);
         var card = Object.FindObjectOfType<VIPCardTab>();
         Assert.True(card.txtUnBought.gameObject.activeSelf);
+        // Its tip for a gamer without a card quotes a day's RMB and tech coins (the daily VIP reward's row).
+        Assert.True(Player.RunUntil(() => card.txtNoVIPTip.text == "Msg_GMHBXXFL"));
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
