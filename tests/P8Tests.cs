@@ -47,21 +47,42 @@ public class P8Tests
     }
 
     // J56: the left column's sign button opens the sign window, which queries the week and signs the window of now.
+    // The day's windows (the settings at the login, of a gamer of its own) put now in the third: the two before it,
+    // missed, are filled for their price in RMB.
     [Fact]
     public void SignsTheWindowOfNow()
     {
-        EnterTown();
-        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
-        var window = Object.FindObjectOfType<SignWindowController>();
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
-        Assert.True(window.BtnSign.GetComponent<ButtonBase>().GetEnable);
+        GameServer.Account account = GameSession.NewGamer("signer");
+        account.RMB = 50;
+        System.Collections.Generic.List<string> settings = GameSession.Server.State.GlobalVarText;
+        string windows = settings[0];
+        int minute = (int)System.DateTime.Now.TimeOfDay.TotalMinutes;
+        settings[0] = (minute - 2) + "_" + (minute - 1) + ";" + (minute - 1) + "_" + minute + ";" + minute + "_1440";
+        try
+        {
+            GameSession.EnterTown("signer");
+            Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
+            var window = Object.FindObjectOfType<SignWindowController>();
+            Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
+            Assert.True(window.BtnSign.GetComponent<ButtonBase>().GetEnable);
 
-        Assert.True(Player.PressWired(window.BtnSign));
-        Assert.True(Player.RunUntil(() => !window.BtnSign.GetComponent<ButtonBase>().GetEnable));
-        int index = Account.SignData.SignIndexList.Single();
-        Assert.Equal(Vector3.one, window.ListRewardIcon[index].transSigned.localScale);
-        Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
-        WindowManager.CloseWindow(WindowType.Sign);
+            Assert.True(Player.PressWired(window.BtnSign));
+            Assert.True(Player.RunUntil(() => !window.BtnSign.GetComponent<ButtonBase>().GetEnable));
+            Assert.Equal(2, account.SignData.SignIndexList.Single());
+            Assert.Equal(Vector3.one, window.ListRewardIcon[2].transSigned.localScale);
+            Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
+
+            Assert.True(Player.PressWired(window.btnResign.gameObject));
+            Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+            Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignData.MonthlySignTimes == 3));
+            Assert.Equal(Vector3.one, window.ListRewardIcon[0].transSigned.localScale);
+            Assert.Equal(30, LocalCache.Gamer.RMB);
+            WindowManager.CloseWindow(WindowType.Sign);
+        }
+        finally
+        {
+            settings[0] = windows;
+        }
     }
 
     // J55: the top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the

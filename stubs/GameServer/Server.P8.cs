@@ -39,16 +39,23 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.SignInCD));
                         break;
                     }
-                    account.SignData.SignIndexList.Add(index);
-                    account.SignData.DailySignRewardTimes++;
-                    account.SignData.MonthlySignTimes++;
-                    account.SignData.LastSignTime = DateTime.Now;
-                    Message signed = Reply(GameLogType.GamerSign);
-                    signed.AddInt(account.SignData.DailySignRewardTimes);
-                    signed.AddInt(account.SignData.MonthlySignTimes);
-                    signed.AddInt(index);
-                    signed.AddDateTime(account.SignData.LastSignTime);
-                    replies.Add(signed);
+                    replies.Add(Signed(account, index));
+                    break;
+                case (int)GameRequestType.FillSign:
+                    // The day's windows before the window of now left unsigned are signed, each for the settings' price in RMB.
+                    int now = SignWindow(DateTime.Now);
+                    var missed = new List<int>();
+                    for (int i = 0; i < now; i++)
+                        if (!account.SignData.SignIndexList.Contains(i))
+                            missed.Add(i);
+                    int fillCost = missed.Count * State.GlobalVar[44];
+                    if (account.RMB < fillCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, fillCost, new List<Item>()));
+                    replies.AddRange(missed.ConvertAll(i => Signed(account, i)));
                     break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
@@ -197,6 +204,21 @@ namespace GameServer
         {
             System.Reflection.FieldInfo field = typeof(Account).GetField(type.ToString());
             return field != null && field.FieldType == typeof(int) ? (int)field.GetValue(account) : 0;
+        }
+
+        // Signs the day's window of this index, answered as GamerDispatcher.Sign reads it.
+        static Message Signed(Account account, int index)
+        {
+            account.SignData.SignIndexList.Add(index);
+            account.SignData.DailySignRewardTimes++;
+            account.SignData.MonthlySignTimes++;
+            account.SignData.LastSignTime = DateTime.Now;
+            Message signed = Reply(GameLogType.GamerSign);
+            signed.AddInt(account.SignData.DailySignRewardTimes);
+            signed.AddInt(account.SignData.MonthlySignTimes);
+            signed.AddInt(index);
+            signed.AddDateTime(account.SignData.LastSignTime);
+            return signed;
         }
 
         // The sign-in window of the day (the settings' "start_end;..." in minutes) that holds this time; -1 if none.
