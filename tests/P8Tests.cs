@@ -113,6 +113,33 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.VIP);
     }
 
+    // J55: the top bar's energy "+" opens the energy buy, whose buy costs its RMB and gives its energy; the money "+"
+    // opens the gold buy, which does the same for money.
+    [Fact]
+    public void BuysEnergyAndGold()
+    {
+        GameServer.Account account = GameSession.NewGamer("goldbuyer");
+        account.RMB = 30;
+        GameSession.EnterTown("goldbuyer");
+        System.Func<GameValueType, GameObject> add = type => WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == type).transform.Find("Button_Add").gameObject;
+        Assert.True(Player.PressWired(add(GameValueType.Energy)));
+        var energy = Object.FindObjectOfType<BuyEnergyContent>();
+        Assert.Equal("20", energy.TxtCost.text);
+        int before = LocalCache.Gamer.Energy;
+        Assert.True(Player.PressWired(energy.BtnBuy));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Energy == before + 120));
+        Assert.Equal(10, LocalCache.Gamer.RMB);
+        Assert.True(Player.PressWired(energy.BtnCancel));
+
+        Assert.True(Player.RunUntil(() => !UIManager.HasBuyGoldOrBuyEnergy()));
+        Assert.True(Player.PressWired(add(GameValueType.Money)));
+        var gold = Object.FindObjectOfType<BuyGoldContent>();
+        Assert.Equal("10", gold.CostTxt.text);
+        Assert.True(Player.PressWired(gold.BtnBuy));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 1000));
+        Assert.Equal(0, account.RMB);
+    }
+
     // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
     // and a gamer without a card sees it unbought.
     [Fact]

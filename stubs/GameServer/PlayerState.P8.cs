@@ -30,5 +30,11 @@ namespace GameServer
     {
         // The repeat quests (quest ID -> what completing one requires and the standing it gives), as QuestSource has them.
         public Dictionary<int, QuestSource> RepeatQuests = new Dictionary<int, QuestSource>();
+        // A buy of money and of energy: its RMB price and what it gives (CalculationSource's BuyMoneyCost,
+        // DailyBuyMoneyValue and DailyBuyEnergyCost, GlobalVar.BuyEnergyGainValue).
+        public int BuyMoneyCost;
+        public int BuyMoneyGain;
+        public int BuyEnergyCost;
+        public int BuyEnergyGain;
     }
 }

@@ -14,7 +14,7 @@ namespace GameServer
         public List<Account> Accounts = new List<Account>();
         // CD key -> what it deposits.
         public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
-        // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (23: recharge is open, 31: the CD-key
+        // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (11: a day's money buys; 23: recharge is open, 31: the CD-key
         // exchange is open; 36: sharing is open; 38: a day's hires; 42: the void tower's top floor; 44: a missed sign-in's price in RMB; 78: the guild war is on; 88: team mijings are open; 89: the guild's
         // activities are open).
         public List<int> GlobalVar = new List<int>();

@@ -54,8 +54,40 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
                         break;
                     }
-                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, fillCost, new List<Item>()));
+                    replies.Add(DepositPay(account, DepositType.Sign, GameValueType.RMB, fillCost, new List<Item>()));
                     replies.AddRange(missed.ConvertAll(i => Signed(account, i)));
+                    break;
+                case (int)GameRequestType.BuyMoney:
+                    // Each buy of the times asked costs the state's RMB and gives its money, with no critical.
+                    int buys = int.Parse(Var(request, 1));
+                    if (account.RMB < buys * State.BuyMoneyCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    var boughtMoney = new List<BuyMoneyReward>();
+                    for (int i = 0; i < buys; i++)
+                        boughtMoney.Add(new BuyMoneyReward { RMBCost = State.BuyMoneyCost, Money = State.BuyMoneyGain, Ratio = 1 });
+                    account.DailyBuyMoneyTimes += buys;
+                    replies.Add(DepositPay(account, DepositType.BuyMoney, GameValueType.RMB, buys * State.BuyMoneyCost, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.BuyMoney, GameValueType.Money, buys * State.BuyMoneyGain, new List<Item>()));
+                    Message moneyBought = Reply(GameLogType.GamerBuyMoney);
+                    moneyBought.AddInt(account.DailyBuyMoneyTimes);
+                    moneyBought.AddObj(boughtMoney);
+                    replies.Add(moneyBought);
+                    break;
+                case (int)GameRequestType.BuyEnergy:
+                    if (account.RMB < State.BuyEnergyCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    account.DailyBuyEnergyTimes++;
+                    replies.Add(DepositPay(account, DepositType.BuyEnergy, GameValueType.RMB, State.BuyEnergyCost, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.BuyEnergy, GameValueType.Energy, State.BuyEnergyGain, new List<Item>()));
+                    Message energyBought = Reply(GameLogType.GamerBuyEnergy);
+                    energyBought.AddInt(account.DailyBuyEnergyTimes);
+                    replies.Add(energyBought);
                     break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
