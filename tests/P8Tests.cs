@@ -157,6 +157,26 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // J57 online reward: a minute online, the left column's online button opens the online reward, whose lights run to
+    // the reward won; got, it is the gamer's, and the button goes.
+    [Fact]
+    public void GetsTheOnlineReward()
+    {
+        GameServer.Account account = GameSession.NewGamer("onliner");
+        account.RewardOnlineTime = 60;
+        GameSession.EnterTown("onliner");
+        int money = LocalCache.Gamer.Money;
+        GamerLeftActivityContent left = WindowManager.GamerInfoContent.leftBtnContent;
+        Assert.True(Player.PressWired(left.btnOnlineReward.gameObject));
+        OnlineWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<OnlineWindow>()) != null && LocalCache.Gamer.OnlineRewardData.HistoryList.Count == 1));
+        Assert.False(window.btnReward.GetEnable);
+        Assert.True(Player.RunUntil(() => window.btnReward.GetEnable));
+        Assert.True(Player.PressWired(window.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 500));
+        Assert.False(left.btnOnlineReward.gameObject.activeSelf);
+    }
+
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
     // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
     [Fact]

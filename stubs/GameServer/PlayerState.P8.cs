@@ -36,5 +36,7 @@ namespace GameServer
         public int BuyMoneyGain;
         public int BuyEnergyCost;
         public int BuyEnergyGain;
+        // The online rewards (OnlineRewardSource rows): ID -> its order and rewards with their chances.
+        public Dictionary<int, OnlineRewardSource> OnlineRewards = new Dictionary<int, OnlineRewardSource>();
     }
 }

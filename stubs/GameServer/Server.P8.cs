@@ -1,6 +1,7 @@
 // Part P8's requests: sign-in, shops, lottery, recharge and VIP, activities.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -88,6 +89,29 @@ namespace GameServer
                     Message energyBought = Reply(GameLogType.GamerBuyEnergy);
                     energyBought.AddInt(account.DailyBuyEnergyTimes);
                     replies.Add(energyBought);
+                    break;
+                case (int)GameRequestType.GetOnlineReward:
+                    // The online reward not yet got gives one of its rewards, drawn by their chances.
+                    OnlineRewardSource online = State.OnlineRewards.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    if (online == null || account.OnlineRewardData.HistoryList.Contains(online.Order))
+                    {
+                        replies.Add(Fail(GameExceptionType.OnlineTimeNotEnough));
+                        break;
+                    }
+                    int roll = Random.Shared.Next(online.RewardList.Sum(each => each.Chance));
+                    int won = online.RewardList.FindIndex(each => (roll -= each.Chance) < 0);
+                    ChanceValueRewardConfig prize = online.RewardList[won];
+                    var prizeItems = prize.ItemID > 0 ? new List<Item> { new Item(prize.ItemID, prize.Number) } : new List<Item>();
+                    replies.Add(prize.ItemID > 0 ? DepositGain(account, DepositType.GetOnlineReward, GameValueType.Unknown, 0, prizeItems)
+                        : DepositGain(account, DepositType.GetOnlineReward, prize.ValueType, prize.Number, prizeItems));
+                    account.OnlineRewardData.HistoryList.Add(online.Order);
+                    Message onlineGot = Reply(GameLogType.GamerOnlineRewardGet);
+                    onlineGot.AddObj(account.OnlineRewardData);
+                    onlineGot.AddObj(prizeItems);
+                    onlineGot.AddObj(prize.ItemID > 0 ? new List<GameValue>() : new List<GameValue> { new GameValue(prize.ValueType, prize.Number) });
+                    onlineGot.AddInt(account.RewardOnlineTime);
+                    onlineGot.AddInt(won);
+                    replies.Add(onlineGot);
                     break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
