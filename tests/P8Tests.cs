@@ -28,6 +28,7 @@ public class P8Tests
             account.Money = 150;
             account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
             account.Items.Add(new Item(901, 2));
+            account.RMB = 20;
             account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
             account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1), new Item(502, 1) };
             account.Items.Add(new Item(503, 1));
@@ -218,17 +219,23 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff.
+    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff,
+    // not yet active; the buff bought from its panel costs its RMB and is active.
     [Fact]
     public void DailyActivityShowsTheDayBuff()
     {
         EnterTown();
         Account.DailyActivity.DailyActivityID = 1;
-        Account.DailyActivity.BuffLevel = 1;
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnDailyQuest.gameObject));
         var window = Object.FindObjectOfType<DailyActivityWindow>();
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.DailyActivityData.DailyActivityID == 1));
-        Assert.EndsWith("Refine cost -10%", window.txtExtraBuff.text);
+        Assert.Equal("Msg_KJHZYRefine cost -10%", window.txtExtraBuff.text);
+
+        Assert.True(Player.PressWired(window.btnBuffIcon.gameObject));
+        var buff = Object.FindObjectOfType<DailyActivityBuffContent>();
+        Assert.True(Player.PressWired(buff.btnActive.gameObject));
+        Assert.True(Player.RunUntil(() => window.txtExtraBuff.text == "Msg_YJHZYRefine cost -10%"));
+        Assert.Equal(0, Account.RMB);
         WindowManager.CloseWindow(WindowType.QuestDaily);
     }
 

@@ -38,5 +38,7 @@ namespace GameServer
         public int BuyEnergyGain;
         // The online rewards (OnlineRewardSource rows): ID -> its order and rewards with their chances.
         public Dictionary<int, OnlineRewardSource> OnlineRewards = new Dictionary<int, OnlineRewardSource>();
+        // The daily activities' buffs (DailyActivitySource's BuffList): activity ID -> each level's buff and price.
+        public Dictionary<int, List<DailyActivityBuff>> DailyActivityBuffs = new Dictionary<int, List<DailyActivityBuff>>();
     }
 }

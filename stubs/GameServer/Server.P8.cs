@@ -247,6 +247,22 @@ namespace GameServer
                     packCreated.AddString(pack.ChargeIndex.ToString());
                     replies.Add(packCreated);
                     break;
+                case (int)GameRequestType.BuyDailyAcitivityBuff:
+                    // The day's buff of the next level (the activity's buffs the state holds) for its price.
+                    DailyActivityBuff buff = State.DailyActivityBuffs.GetValueOrDefault(account.DailyActivity.DailyActivityID)?.Find(each => each.Level == account.DailyActivity.BuffLevel + 1);
+                    if (buff == null || GameValueOf(account, buff.CostType) < buff.CostValue)
+                    {
+                        replies.Add(Fail(buff == null ? GameExceptionType.DailyActivityNoBuff : GameExceptionType.GamerGameValueNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, buff.CostType, buff.CostValue, new List<Item>()));
+                    account.DailyActivity.BuffType = buff.Type;
+                    account.DailyActivity.BuffLevel = buff.Level;
+                    Message buffRenew = Reply(GameLogType.DailyActivityDailyBuffRenew);
+                    buffRenew.AddInt(buff.Type);
+                    buffRenew.AddInt(buff.Level);
+                    replies.Add(buffRenew);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
