@@ -239,6 +239,28 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.QuestDaily);
     }
 
+    // J58 theme: with a theme collection on, the left column's theme button opens its window, which queries the
+    // collection and shows its dates and a tab for each of its activities.
+    [Fact]
+    public void TheThemeWindowShowsItsCollection()
+    {
+        GameServer.Account account = GameSession.NewGamer("themer");
+        System.DateTime start = System.DateTime.Today.AddDays(-1);
+        if (account.SpecialActivityCollections.Count == 0)
+        {
+            account.CurrentSpecialActivityCollectionIDList.Add(7600);
+            account.SpecialActivityCollections.Add(new SpecialActivityCollection { CollectionID = 7600, StartTime = start, EndTime = start.AddDays(7),
+                SpecialActivityList = { new SpecialActivity { SpecialActivityID = 7600, StartTime = start, EndTime = start.AddDays(7) } } });
+        }
+        GameSession.EnterTown("themer");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.btnThemeActivity.gameObject));
+        ThemeActivityWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<ThemeActivityWindow>()) != null && window.txtActivityDate.text != ""));
+        Assert.Equal("Msg_HDSJ：" + start.Month + "Msg_YUE" + start.Day + "Msg_RI-" + start.AddDays(7).Month + "Msg_YUE" + start.AddDays(7).Day + "Msg_RI", window.txtActivityDate.text);
+        Assert.Single(window.listTabs.FindAll(tab => tab.gameObject.activeSelf));
+        WindowManager.CloseWindow(WindowType.ThemeActivity);
+    }
+
     // With recharge closed in the settings, the RMB "+" says so and opens no shop.
     [Fact]
     public void ClosedRechargeOpensNoShop()

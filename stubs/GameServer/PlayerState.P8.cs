@@ -24,6 +24,8 @@ namespace GameServer
         public List<SpecialShop> SpecialShops = new List<SpecialShop>();
         // The times each special pack has been bought (paid orders), as the special shop shows them.
         public List<SpecialShopHistory> SpecialShopHistory = new List<SpecialShopHistory>();
+        // The theme collections (SpecialActivityCollectionSource) on for the gamer, with their activities and progress.
+        public List<SpecialActivityCollection> SpecialActivityCollections = new List<SpecialActivityCollection>();
     }
 
     public partial class PlayerState

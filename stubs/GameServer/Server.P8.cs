@@ -263,6 +263,18 @@ namespace GameServer
                     buffRenew.AddInt(buff.Level);
                     replies.Add(buffRenew);
                     break;
+                case (int)GameRequestType.QuerySpecialActivityCollection:
+                    // A theme collection the gamer has, with its activities and their progress.
+                    SpecialActivityCollection collection = account.SpecialActivityCollections.Find(each => each.CollectionID.ToString() == Var(request, 1));
+                    if (collection == null)
+                        break;
+                    Message collectionQuery = Reply(GameLogType.SpecialActivityCollectionQuery);
+                    collectionQuery.AddObj(collection);
+                    collectionQuery.AddObj(collection.SpecialActivityList);
+                    collectionQuery.AddObj(collection.ProgressList);
+                    collectionQuery.AddInt(collection.CollectionID);
+                    replies.Add(collectionQuery);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
