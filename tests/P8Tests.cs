@@ -299,6 +299,25 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.FirstCharge);
     }
 
+    // J55: a gamer whose first charge's reward waits gets it from the first-charge window: its RMB is the gamer's and
+    // the window shows it got.
+    [Fact]
+    public void GetsTheFirstChargeReward()
+    {
+        GameServer.Account account = GameSession.NewGamer("firstcharger");
+        if (account.RewardList.Count == 0)
+            account.RewardList.Add(new Reward { RewardID = 1, RewardValueList = { new GameValue(GameValueType.RMB, 100) } });
+        GameSession.EnterTown("firstcharger");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnFirstCharge.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.FirstCharge)));
+        var first = Object.FindObjectOfType<RechargeFirstContent>();
+        Assert.True(first.BtnGetReward.activeSelf);
+        Assert.True(Player.PressWired(first.BtnGetReward));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 100));
+        Assert.False(first.BtnGetReward.GetComponent<ButtonBase>().GetEnable);
+        WindowManager.CloseWindow(WindowType.FirstCharge);
+    }
+
     // J52: the tower's shop room, its goods tab pressed, shows the gamer's shop; a good bought through the confirm
     // panel costs its price and leaves one fewer in stock. Then the money left is short of the price: the confirm
     // button is disabled.

@@ -113,6 +113,35 @@ namespace GameServer
                     onlineGot.AddInt(won);
                     replies.Add(onlineGot);
                     break;
+                case (int)GameRequestType.GetReward:
+                    // A reward waiting for the gamer (by its unique ID where one is sent) gives its values and items and goes
+                    // to the gamer's history.
+                    Reward reward = account.RewardList.Find(each => each.RewardID.ToString() == Var(request, 1) && (Var(request, 2) == "" || each.UniqueID.ToString() == Var(request, 2)));
+                    if (reward == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.RewardNotFound));
+                        break;
+                    }
+                    account.RewardList.Remove(reward);
+                    RewardHistory history = account.RewardHistoryList.Find(each => each.RewardID == reward.RewardID);
+                    if (history == null)
+                        account.RewardHistoryList.Add(history = new RewardHistory { RewardID = reward.RewardID });
+                    history.DailyNumber++;
+                    history.TotalNumber++;
+                    foreach (GameValue value in reward.RewardValueList)
+                        replies.Add(DepositGain(account, reward.DepositType, value.Type, (int)value.Value, new List<Item>()));
+                    if (reward.RewardItemList.Count > 0)
+                        replies.Add(DepositGain(account, reward.DepositType, GameValueType.Unknown, 0, reward.RewardItemList));
+                    Message historyAdd = Reply(GameLogType.RewardHistoryAdd);
+                    historyAdd.AddInt(reward.RewardID);
+                    replies.Add(historyAdd);
+                    Message removed = Reply(Var(request, 2) == "" ? GameLogType.RewardRemove : GameLogType.RewardRemove_UniqueID);
+                    if (Var(request, 2) == "")
+                        removed.AddObj(new List<int> { reward.RewardID });
+                    else
+                        removed.AddObj(new List<string> { Var(request, 2) });
+                    replies.Add(removed);
+                    break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
                     string order = Guid.NewGuid().ToString("N");
