@@ -348,6 +348,32 @@ public class P8Tests
         Assert.False(TowerManager.HasRoomOpen);
     }
 
+    // J52 refresh: the arena's exchange shop, refreshed for the day's first refresh's tokens, has its sold goods back.
+    [Fact]
+    public void RefreshesTheArenaShop()
+    {
+        GameServer.Account account = GameSession.NewGamer("refresher");
+        account.Level = 12;
+        if (account.ShopList.Count == 0)
+        {
+            account.PvPToken = 10;
+            account.ShopList.Add(new Shop { ShopID = 7600, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.PvPToken, CostValue = 5, Stack = 0, MaxStack = 1 } } });
+        }
+        FightWindow hub = P9aTests.OpenFightHub("refresher");
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Arena).gameObject));
+        ArenaChallengeContent arena = null;
+        Assert.True(Player.RunUntil(() => (arena = Object.FindObjectOfType<ArenaWindowController>()?.ArenaChallengeContent) != null));
+        Assert.True(Player.PressWired(arena.ArenaShopBtn.gameObject));
+        ArenaShopContent shop = arena.ShopContent;
+        Assert.True(Player.RunUntil(() => ShopHelper.GetShop(7600) != null));
+        Assert.True(Player.PressWired(shop.RefreshBtn.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => ShopHelper.GetShop(7600).DailyRefreshTimes == 1));
+        Assert.False(ShopHelper.GetShop(7600).SaleList.Single().HasBought);
+        Assert.Equal(0, LocalCache.Gamer.PvPToken);
+        WindowManager.CloseAllWindow();
+    }
+
     // J54: the guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
     // takes a ticket and shows the prize; the next draw waits until the box's and the prize's animations have played.
     [Fact]

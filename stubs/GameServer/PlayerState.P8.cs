@@ -42,5 +42,7 @@ namespace GameServer
         public Dictionary<int, OnlineRewardSource> OnlineRewards = new Dictionary<int, OnlineRewardSource>();
         // The daily activities' buffs (DailyActivitySource's BuffList): activity ID -> each level's buff and price.
         public Dictionary<int, List<DailyActivityBuff>> DailyActivityBuffs = new Dictionary<int, List<DailyActivityBuff>>();
+        // The shops' refresh prices (ShopSource's RefreshCostType and RefreshCostValueList): shop ID -> its refresh.
+        public Dictionary<int, ShopSource> ShopRefreshes = new Dictionary<int, ShopSource>();
     }
 }

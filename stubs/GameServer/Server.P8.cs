@@ -186,6 +186,30 @@ namespace GameServer
                     buy.AddObj(sale);
                     replies.Add(buy);
                     break;
+                case (int)GameRequestType.ShopRefresh:
+                    // A shop's refresh, at the price of the day's next refresh where the shop has one, puts its goods
+                    // back in stock.
+                    Shop refreshed = account.ShopList.Find(s => s.ShopID.ToString() == Var(request, 1));
+                    if (refreshed == null)
+                        break;
+                    ShopSource refresh = State.ShopRefreshes.GetValueOrDefault(refreshed.ShopID);
+                    int refreshCost = refresh == null || refresh.RefreshCostValueList.Count == 0 ? 0
+                        : refresh.RefreshCostValueList[Math.Min(refreshed.DailyRefreshTimes, refresh.RefreshCostValueList.Count - 1)];
+                    if (refreshCost > 0 && GameValueOf(account, refresh.RefreshCostType) < refreshCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerGameValueNotEnough));
+                        break;
+                    }
+                    if (refreshCost > 0)
+                    {
+                        replies.Add(DepositPay(account, DepositType.Unknown, refresh.RefreshCostType, refreshCost, new List<Item>()));
+                        refreshed.DailyRefreshTimes++;
+                    }
+                    refreshed.SaleList.ForEach(each => each.Stack = each.MaxStack);
+                    Message shopRefresh = Reply(GameLogType.ShopRefresh);
+                    shopRefresh.AddObj(refreshed);
+                    replies.Add(shopRefresh);
+                    break;
                 case (int)GameRequestType.ReputationQuery:
                     Message reputation = Reply(GameLogType.ReputationQuery);
                     reputation.AddObj(account.ReputationData);
