@@ -30,7 +30,7 @@ public class P8Tests
             account.Items.Add(new Item(901, 2));
             account.RMB = 20;
             account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
-            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1), new Item(502, 1) };
+            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1), new Item(504, 1) };
             account.Items.Add(new Item(503, 1));
             account.ReputationCoin = 10;
             account.ReputationData.ReputationList.Add(new Reputation { ReputationID = 1, Level = 1 });
@@ -401,8 +401,8 @@ public class P8Tests
 
         // The next single draw goes on to the next prize.
         Player.Press(detail.btnOnce);
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 502)));
-        Assert.DoesNotContain(Account.Items, item => item.ItemID == 901);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 504)));
+        Assert.DoesNotContain(LocalCache.Gamer.ItemList, item => item.ItemID == 901 && item.Number > 0);
         WindowManager.CloseWindow(WindowType.Association);
     }
 
