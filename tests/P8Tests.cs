@@ -178,6 +178,25 @@ public class P8Tests
         Assert.False(left.btnOnlineReward.gameObject.activeSelf);
     }
 
+    // J57 investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so.
+    [Fact]
+    public void BuysTheLevelInvestment()
+    {
+        GameServer.Account account = GameSession.NewGamer("investor");
+        account.RMB = 450;
+        GameSession.EnterTown("investor");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.Invest].tabButton);
+        Assert.True(Player.RunUntil(() => hall.TabInvestment.txtCost.text == "450"));
+        Assert.False(hall.TabInvestment.btnBouht.gameObject.activeSelf);
+        Assert.True(Player.PressWired(hall.TabInvestment.btnInvest.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 0));
+        Assert.True(hall.TabInvestment.btnBouht.gameObject.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
     // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
     [Fact]

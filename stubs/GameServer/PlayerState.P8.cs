@@ -38,6 +38,8 @@ namespace GameServer
         public int BuyMoneyGain;
         public int BuyEnergyCost;
         public int BuyEnergyGain;
+        // The level investment's RMB price (GlobalVar.LevelInvestmentCost).
+        public int LevelInvestmentCost;
         // The online rewards (OnlineRewardSource rows): ID -> its order and rewards with their chances.
         public Dictionary<int, OnlineRewardSource> OnlineRewards = new Dictionary<int, OnlineRewardSource>();
         // The daily activities' buffs (DailyActivitySource's BuffList): activity ID -> each level's buff and price.

@@ -142,6 +142,19 @@ namespace GameServer
                         removed.AddObj(new List<string> { Var(request, 2) });
                     replies.Add(removed);
                     break;
+                case (int)GameRequestType.BuyLevelInvestment:
+                    // The level investment, bought once for its RMB price.
+                    if (account.VIPData.HasBoughtInvestLevel || account.RMB < State.LevelInvestmentCost)
+                    {
+                        replies.Add(Fail(account.VIPData.HasBoughtInvestLevel ? GameExceptionType.LevelInvestmentHasBought : GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, State.LevelInvestmentCost, new List<Item>()));
+                    account.VIPData.HasBoughtInvestLevel = true;
+                    Message invested = Reply(GameLogType.LevelInvestmentBought);
+                    invested.AddBool(true);
+                    replies.Add(invested);
+                    break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
                     string order = Guid.NewGuid().ToString("N");
