@@ -29,7 +29,9 @@ public class P8Tests
             account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
             account.Items.Add(new Item(901, 2));
             account.RMB = 20;
-            account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
+            account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1),
+                BigRewardScore = 10, BigRewardList = { new MaterialItem { ItemID = 911, Number = 1 } } });
+            account.LotteryData.BigLotteryScoreList.Add(new BigLotteryScore { LotteryID = 1, Score = 10 });
             account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1), new Item(504, 1) };
             account.Items.Add(new Item(503, 1));
             account.ReputationCoin = 10;
@@ -395,6 +397,7 @@ public class P8Tests
 
     // J54: the guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
     // takes a ticket and shows the prize; the next draw waits until the box's and the prize's animations have played.
+    // Its score exchanges a big prize.
     [Fact]
     public void DrawsInTheGuildLottery()
     {
@@ -407,6 +410,13 @@ public class P8Tests
         Assert.True(Player.PressWired(board.txtureBG.gameObject));
         var choice = Object.FindObjectOfType<LotteryChoiceContent>();
         Assert.True(Player.RunUntil(() => choice.btnOnce.OnBtnClick != null));
+        // The lottery's score is enough for a big prize, chosen and exchanged from the board's prize list.
+        Assert.True(Player.PressWired(choice.btnRecored.gameObject));
+        var choose = Object.FindObjectOfType<LotteryChooseContent>();
+        Player.Press(choose.listTabs[0]);
+        Assert.True(Player.PressWired(choose.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 911)));
+        Assert.Equal(0, LocalCache.Gamer.LotteryData.BigLotteryScoreList.Single().Score);
         Player.Press(choice.btnOnce);
 
         LotteryDetailContent detail = null;

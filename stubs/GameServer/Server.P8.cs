@@ -295,6 +295,23 @@ namespace GameServer
                     draw.AddInt(times);
                     replies.Add(draw);
                     break;
+                case (int)GameRequestType.ExchangeBigReward:
+                    // A big prize of the lottery chosen for its score (kept under the lottery's own ID, its root here).
+                    LotteryDisplay exchanged = account.LotteryData.DisplayList.Find(d => d.LotteryID.ToString() == Var(request, 1));
+                    MaterialItem bigReward = exchanged?.BigRewardList.Find(each => each.ItemID.ToString() == Var(request, 2));
+                    BigLotteryScore score = exchanged == null ? null : account.LotteryData.BigLotteryScoreList.Find(each => each.LotteryID == exchanged.LotteryID);
+                    if (bigReward == null || score == null || score.Score < exchanged.BigRewardScore)
+                    {
+                        replies.Add(Fail(GameExceptionType.LotteryBigRewardScoreNotEnough));
+                        break;
+                    }
+                    score.Score -= exchanged.BigRewardScore;
+                    replies.Add(DepositGain(account, DepositType.LotteryExchangeBigReward, GameValueType.Unknown, 0, new List<Item> { new Item(bigReward.ItemID, bigReward.Number) }));
+                    Message exchange = Reply(GameLogType.LotteryExchange);
+                    exchange.AddObj(account.LotteryData);
+                    exchange.AddInt(exchanged.LotteryID);
+                    replies.Add(exchange);
+                    break;
                 case (int)GameRequestType.QuerySpecialShop:
                     Message specialShops = Reply(GameLogType.SpecialShopQuery);
                     specialShops.AddObj(account.SpecialShops);
