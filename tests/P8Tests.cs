@@ -28,8 +28,11 @@ public class P8Tests
             account.Money = 150;
             account.ShopList.Add(new Shop { ShopID = 1, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.Money, CostValue = 100, Stack = 2, MaxStack = 2 } } });
             account.Items.Add(new Item(901, 2));
-            account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1) });
-            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1) };
+            account.RMB = 20;
+            account.LotteryData.DisplayList.Add(new LotteryDisplay { LotteryID = 1, Type = LotteryType.Level1, ItemID = 901, CostType = GameValueType.RMB, CostValue = 100, EndTime = System.DateTime.Now.AddDays(1),
+                BigRewardScore = 10, BigRewardList = { new MaterialItem { ItemID = 911, Number = 1 } } });
+            account.LotteryData.BigLotteryScoreList.Add(new BigLotteryScore { LotteryID = 1, Score = 10 });
+            account.LotteryPrizes[1] = new System.Collections.Generic.List<Item> { new Item(501, 1), new Item(504, 1) };
             account.Items.Add(new Item(503, 1));
             account.ReputationCoin = 10;
             account.ReputationData.ReputationList.Add(new Reputation { ReputationID = 1, Level = 1 });
@@ -47,21 +50,42 @@ public class P8Tests
     }
 
     // J56: the left column's sign button opens the sign window, which queries the week and signs the window of now.
+    // The day's windows (the settings at the login, of a gamer of its own) put now in the third: the two before it,
+    // missed, are filled for their price in RMB.
     [Fact]
     public void SignsTheWindowOfNow()
     {
-        EnterTown();
-        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
-        var window = Object.FindObjectOfType<SignWindowController>();
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
-        Assert.True(window.BtnSign.GetComponent<ButtonBase>().GetEnable);
+        GameServer.Account account = GameSession.NewGamer("signer");
+        account.RMB = 50;
+        System.Collections.Generic.List<string> settings = GameSession.Server.State.GlobalVarText;
+        string windows = settings[0];
+        int minute = (int)System.DateTime.Now.TimeOfDay.TotalMinutes;
+        settings[0] = (minute - 2) + "_" + (minute - 1) + ";" + (minute - 1) + "_" + minute + ";" + minute + "_1440";
+        try
+        {
+            GameSession.EnterTown("signer");
+            Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnSign.gameObject));
+            var window = Object.FindObjectOfType<SignWindowController>();
+            Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignRewardList.Count == 7));
+            Assert.True(window.BtnSign.GetComponent<ButtonBase>().GetEnable);
 
-        Assert.True(Player.PressWired(window.BtnSign));
-        Assert.True(Player.RunUntil(() => !window.BtnSign.GetComponent<ButtonBase>().GetEnable));
-        int index = Account.SignData.SignIndexList.Single();
-        Assert.Equal(Vector3.one, window.ListRewardIcon[index].transSigned.localScale);
-        Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
-        WindowManager.CloseWindow(WindowType.Sign);
+            Assert.True(Player.PressWired(window.BtnSign));
+            Assert.True(Player.RunUntil(() => !window.BtnSign.GetComponent<ButtonBase>().GetEnable));
+            Assert.Equal(2, account.SignData.SignIndexList.Single());
+            Assert.Equal(Vector3.one, window.ListRewardIcon[2].transSigned.localScale);
+            Assert.Equal(1, LocalCache.Gamer.SignData.MonthlySignTimes);
+
+            Assert.True(Player.PressWired(window.btnResign.gameObject));
+            Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+            Assert.True(Player.RunUntil(() => LocalCache.Gamer.SignData.MonthlySignTimes == 3));
+            Assert.Equal(Vector3.one, window.ListRewardIcon[0].transSigned.localScale);
+            Assert.Equal(30, LocalCache.Gamer.RMB);
+            WindowManager.CloseWindow(WindowType.Sign);
+        }
+        finally
+        {
+            settings[0] = windows;
+        }
     }
 
     // J55: the top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the
@@ -92,6 +116,33 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.VIP);
     }
 
+    // J55: the top bar's energy "+" opens the energy buy, whose buy costs its RMB and gives its energy; the money "+"
+    // opens the gold buy, which does the same for money.
+    [Fact]
+    public void BuysEnergyAndGold()
+    {
+        GameServer.Account account = GameSession.NewGamer("goldbuyer");
+        account.RMB = 30;
+        GameSession.EnterTown("goldbuyer");
+        System.Func<GameValueType, GameObject> add = type => WindowManager.GamerInfoContent.ValueList.Find(value => value.Type == type).transform.Find("Button_Add").gameObject;
+        Assert.True(Player.PressWired(add(GameValueType.Energy)));
+        var energy = Object.FindObjectOfType<BuyEnergyContent>();
+        Assert.Equal("20", energy.TxtCost.text);
+        int before = LocalCache.Gamer.Energy;
+        Assert.True(Player.PressWired(energy.BtnBuy));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Energy == before + 120));
+        Assert.Equal(10, LocalCache.Gamer.RMB);
+        Assert.True(Player.PressWired(energy.BtnCancel));
+
+        Assert.True(Player.RunUntil(() => !UIManager.HasBuyGoldOrBuyEnergy()));
+        Assert.True(Player.PressWired(add(GameValueType.Money)));
+        var gold = Object.FindObjectOfType<BuyGoldContent>();
+        Assert.Equal("10", gold.CostTxt.text);
+        Assert.True(Player.PressWired(gold.BtnBuy));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 1000));
+        Assert.Equal(0, account.RMB);
+    }
+
     // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
     // and a gamer without a card sees it unbought.
     [Fact]
@@ -104,18 +155,62 @@ public class P8Tests
         Assert.True(hall.dicCacheTab[(int)ActivityTabType.VIPCard].Checked);
         var card = Object.FindObjectOfType<VIPCardTab>();
         Assert.True(card.txtUnBought.gameObject.activeSelf);
+        // Its tip for a gamer without a card quotes a day's RMB and tech coins (the daily VIP reward's row).
+        Assert.True(Player.RunUntil(() => card.txtNoVIPTip.text == "Msg_GMHBXXFL"));
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
+    // J57 online reward: a minute online, the left column's online button opens the online reward, whose lights run to
+    // the reward won; got, it is the gamer's, and the button goes.
+    [Fact]
+    public void GetsTheOnlineReward()
+    {
+        GameServer.Account account = GameSession.NewGamer("onliner");
+        account.RewardOnlineTime = 60;
+        GameSession.EnterTown("onliner");
+        int money = LocalCache.Gamer.Money;
+        GamerLeftActivityContent left = WindowManager.GamerInfoContent.leftBtnContent;
+        Assert.True(Player.PressWired(left.btnOnlineReward.gameObject));
+        OnlineWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<OnlineWindow>()) != null && LocalCache.Gamer.OnlineRewardData.HistoryList.Count == 1));
+        Assert.False(window.btnReward.GetEnable);
+        Assert.True(Player.RunUntil(() => window.btnReward.GetEnable));
+        Assert.True(Player.PressWired(window.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 500));
+        Assert.False(left.btnOnlineReward.gameObject.activeSelf);
+    }
+
+    // J57 investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so.
+    [Fact]
+    public void BuysTheLevelInvestment()
+    {
+        GameServer.Account account = GameSession.NewGamer("investor");
+        account.RMB = 450;
+        GameSession.EnterTown("investor");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.Invest].tabButton);
+        Assert.True(Player.RunUntil(() => hall.TabInvestment.txtCost.text == "450"));
+        Assert.False(hall.TabInvestment.btnBouht.gameObject.activeSelf);
+        Assert.True(Player.PressWired(hall.TabInvestment.btnInvest.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 0));
+        Assert.True(hall.TabInvestment.btnBouht.gameObject.activeSelf);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
-    // pack; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
+    // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
     [Fact]
     public void ASpecialPackEndsUnpaid()
     {
         GameServer.Account account = GameSession.NewGamer("packbuyer");
         if (account.SpecialShops.Count == 0)
-            account.SpecialShops.Add(new SpecialShop { SpecialShopID = 2300, ChargeIndex = 2, Name = "Adventurer's pack", Cash = 30, MaxTimes = 1, Rank = 1,
+        {
+            account.SpecialShops.Add(new SpecialShop { SpecialShopID = 2300, ChargeIndex = 2, Name = "Adventurer's pack", Cash = 30, MaxTimes = 2, Rank = 1,
                 StartDate = System.DateTime.Now.AddDays(-1), EndDate = System.DateTime.Now.AddDays(1) });
+            account.SpecialShopHistory.Add(new SpecialShopHistory { SpecialShopID = 2300, BuyTimes = 1 });
+        }
         GameSession.EnterTown("packbuyer");
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialShopList.Count == 1));
         int rmb = LocalCache.Gamer.RMB;
@@ -127,7 +222,7 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => (pack = hall.TabSpecialShop.listShopItem.SelectMany(each => each.listGiftItems)
             .FirstOrDefault(each => each.gameObject.activeSelf && each.SpecialShopID == 2300)) != null));
         Assert.Equal("Adventurer's pack", pack.txtTitle.text);
-        Assert.Equal("1/1", pack.txtLimitTimes.text);
+        Assert.Equal("1/2", pack.txtLimitTimes.text);
 
         Assert.True(Player.PressWired(pack.gameObject));
         var detail = Object.FindObjectOfType<SpecialShopBuyContent>();
@@ -139,18 +234,46 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff.
+    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff,
+    // not yet active; the buff bought from its panel costs its RMB and is active.
     [Fact]
     public void DailyActivityShowsTheDayBuff()
     {
         EnterTown();
         Account.DailyActivity.DailyActivityID = 1;
-        Account.DailyActivity.BuffLevel = 1;
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnDailyQuest.gameObject));
         var window = Object.FindObjectOfType<DailyActivityWindow>();
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.DailyActivityData.DailyActivityID == 1));
-        Assert.EndsWith("Refine cost -10%", window.txtExtraBuff.text);
+        Assert.Equal("Msg_KJHZYRefine cost -10%", window.txtExtraBuff.text);
+
+        Assert.True(Player.PressWired(window.btnBuffIcon.gameObject));
+        var buff = Object.FindObjectOfType<DailyActivityBuffContent>();
+        Assert.True(Player.PressWired(buff.btnActive.gameObject));
+        Assert.True(Player.RunUntil(() => window.txtExtraBuff.text == "Msg_YJHZYRefine cost -10%"));
+        Assert.Equal(0, Account.RMB);
         WindowManager.CloseWindow(WindowType.QuestDaily);
+    }
+
+    // J58 theme: with a theme collection on, the left column's theme button opens its window, which queries the
+    // collection and shows its dates and a tab for each of its activities.
+    [Fact]
+    public void TheThemeWindowShowsItsCollection()
+    {
+        GameServer.Account account = GameSession.NewGamer("themer");
+        System.DateTime start = System.DateTime.Today.AddDays(-1);
+        if (account.SpecialActivityCollections.Count == 0)
+        {
+            account.CurrentSpecialActivityCollectionIDList.Add(7600);
+            account.SpecialActivityCollections.Add(new SpecialActivityCollection { CollectionID = 7600, StartTime = start, EndTime = start.AddDays(7),
+                SpecialActivityList = { new SpecialActivity { SpecialActivityID = 7600, StartTime = start, EndTime = start.AddDays(7) } } });
+        }
+        GameSession.EnterTown("themer");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.btnThemeActivity.gameObject));
+        ThemeActivityWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<ThemeActivityWindow>()) != null && window.txtActivityDate.text != ""));
+        Assert.Equal("Msg_HDSJ：" + start.Month + "Msg_YUE" + start.Day + "Msg_RI-" + start.AddDays(7).Month + "Msg_YUE" + start.AddDays(7).Day + "Msg_RI", window.txtActivityDate.text);
+        Assert.Single(window.listTabs.FindAll(tab => tab.gameObject.activeSelf));
+        WindowManager.CloseWindow(WindowType.ThemeActivity);
     }
 
     // With recharge closed in the settings, the RMB "+" says so and opens no shop.
@@ -191,6 +314,25 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.FirstCharge);
     }
 
+    // J55: a gamer whose first charge's reward waits gets it from the first-charge window: its RMB is the gamer's and
+    // the window shows it got.
+    [Fact]
+    public void GetsTheFirstChargeReward()
+    {
+        GameServer.Account account = GameSession.NewGamer("firstcharger");
+        if (account.RewardList.Count == 0)
+            account.RewardList.Add(new Reward { RewardID = 1, RewardValueList = { new GameValue(GameValueType.RMB, 100) } });
+        GameSession.EnterTown("firstcharger");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnFirstCharge.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.FirstCharge)));
+        var first = Object.FindObjectOfType<RechargeFirstContent>();
+        Assert.True(first.BtnGetReward.activeSelf);
+        Assert.True(Player.PressWired(first.BtnGetReward));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 100));
+        Assert.False(first.BtnGetReward.GetComponent<ButtonBase>().GetEnable);
+        WindowManager.CloseWindow(WindowType.FirstCharge);
+    }
+
     // J52: the tower's shop room, its goods tab pressed, shows the gamer's shop; a good bought through the confirm
     // panel costs its price and leaves one fewer in stock. Then the money left is short of the price: the confirm
     // button is disabled.
@@ -221,8 +363,35 @@ public class P8Tests
         Assert.False(TowerManager.HasRoomOpen);
     }
 
+    // J52 refresh: the arena's exchange shop, refreshed for the day's first refresh's tokens, has its sold goods back.
+    [Fact]
+    public void RefreshesTheArenaShop()
+    {
+        GameServer.Account account = GameSession.NewGamer("refresher");
+        account.Level = 12;
+        if (account.ShopList.Count == 0)
+        {
+            account.PvPToken = 10;
+            account.ShopList.Add(new Shop { ShopID = 7600, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.PvPToken, CostValue = 5, Stack = 0, MaxStack = 1 } } });
+        }
+        FightWindow hub = P9aTests.OpenFightHub("refresher");
+        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Arena).gameObject));
+        ArenaChallengeContent arena = null;
+        Assert.True(Player.RunUntil(() => (arena = Object.FindObjectOfType<ArenaWindowController>()?.ArenaChallengeContent) != null));
+        Assert.True(Player.PressWired(arena.ArenaShopBtn.gameObject));
+        ArenaShopContent shop = arena.ShopContent;
+        Assert.True(Player.RunUntil(() => ShopHelper.GetShop(7600) != null));
+        Assert.True(Player.PressWired(shop.RefreshBtn.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => ShopHelper.GetShop(7600).DailyRefreshTimes == 1));
+        Assert.False(ShopHelper.GetShop(7600).SaleList.Single().HasBought);
+        Assert.Equal(0, LocalCache.Gamer.PvPToken);
+        WindowManager.CloseAllWindow();
+    }
+
     // J54: the guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
     // takes a ticket and shows the prize; the next draw waits until the box's and the prize's animations have played.
+    // Its score exchanges a big prize.
     [Fact]
     public void DrawsInTheGuildLottery()
     {
@@ -235,6 +404,13 @@ public class P8Tests
         Assert.True(Player.PressWired(board.txtureBG.gameObject));
         var choice = Object.FindObjectOfType<LotteryChoiceContent>();
         Assert.True(Player.RunUntil(() => choice.btnOnce.OnBtnClick != null));
+        // The lottery's score is enough for a big prize, chosen and exchanged from the board's prize list.
+        Assert.True(Player.PressWired(choice.btnRecored.gameObject));
+        var choose = Object.FindObjectOfType<LotteryChooseContent>();
+        Player.Press(choose.listTabs[0]);
+        Assert.True(Player.PressWired(choose.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 911)));
+        Assert.Equal(0, LocalCache.Gamer.LotteryData.BigLotteryScoreList.Single().Score);
         Player.Press(choice.btnOnce);
 
         LotteryDetailContent detail = null;
@@ -245,6 +421,11 @@ public class P8Tests
         Assert.Equal(501, detail.GetComponentsInChildren<LotteryItemIcon>().Single().ItemID);
         Assert.Equal(1, Account.Items.Single(item => item.ItemID == 901).Number);
         Assert.Equal(1, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 501).Number);
+
+        // The next single draw goes on to the next prize.
+        Player.Press(detail.btnOnce);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 504)));
+        Assert.DoesNotContain(LocalCache.Gamer.ItemList, item => item.ItemID == 901 && item.Number > 0);
         WindowManager.CloseWindow(WindowType.Association);
     }
 
@@ -324,6 +505,9 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => !npc.btnOnce.GetEnable));
         Assert.Equal(50, ReputationUIHelper.GetReputation(1).Exp);
         Assert.DoesNotContain(Account.Items, item => item.ItemID == 778);
+        // The standing's gain pops up at its place for the window it is shown over.
+        var gain = Object.FindObjectOfType<PrestigeUpgrade>();
+        Assert.Contains(gain.Content.transform.parent, gain._Pos);
         WindowManager.CloseWindow(WindowType.ReputationNPC);
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
         Assert.True(Player.RunUntil(Player.InTown));

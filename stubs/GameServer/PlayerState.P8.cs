@@ -18,13 +18,33 @@ namespace GameServer
         // The lotteries on offer and their draw counts; lottery ID -> the items its draws give in turn.
         public GamerLotteryData LotteryData = new GamerLotteryData();
         public Dictionary<int, List<Item>> LotteryPrizes = new Dictionary<int, List<Item>>();
+        // Lottery ID -> the draws made, where the next draw goes on in the lottery's prizes.
+        public Dictionary<int, int> LotteryDrawn = new Dictionary<int, int>();
         // The special packs (SpecialShopSource) on offer to the gamer for real money.
         public List<SpecialShop> SpecialShops = new List<SpecialShop>();
+        // The times each special pack has been bought (paid orders), as the special shop shows them.
+        public List<SpecialShopHistory> SpecialShopHistory = new List<SpecialShopHistory>();
+        // The theme collections (SpecialActivityCollectionSource) on for the gamer, with their activities and progress.
+        public List<SpecialActivityCollection> SpecialActivityCollections = new List<SpecialActivityCollection>();
     }
 
     public partial class PlayerState
     {
         // The repeat quests (quest ID -> what completing one requires and the standing it gives), as QuestSource has them.
         public Dictionary<int, QuestSource> RepeatQuests = new Dictionary<int, QuestSource>();
+        // A buy of money and of energy: its RMB price and what it gives (CalculationSource's BuyMoneyCost,
+        // DailyBuyMoneyValue and DailyBuyEnergyCost, GlobalVar.BuyEnergyGainValue).
+        public int BuyMoneyCost;
+        public int BuyMoneyGain;
+        public int BuyEnergyCost;
+        public int BuyEnergyGain;
+        // The level investment's RMB price (GlobalVar.LevelInvestmentCost).
+        public int LevelInvestmentCost;
+        // The online rewards (OnlineRewardSource rows): ID -> its order and rewards with their chances.
+        public Dictionary<int, OnlineRewardSource> OnlineRewards = new Dictionary<int, OnlineRewardSource>();
+        // The daily activities' buffs (DailyActivitySource's BuffList): activity ID -> each level's buff and price.
+        public Dictionary<int, List<DailyActivityBuff>> DailyActivityBuffs = new Dictionary<int, List<DailyActivityBuff>>();
+        // The shops' refresh prices (ShopSource's RefreshCostType and RefreshCostValueList): shop ID -> its refresh.
+        public Dictionary<int, ShopSource> ShopRefreshes = new Dictionary<int, ShopSource>();
     }
 }

@@ -1,6 +1,7 @@
 // Part P8's requests: sign-in, shops, lottery, recharge and VIP, activities.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -39,16 +40,120 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.SignInCD));
                         break;
                     }
-                    account.SignData.SignIndexList.Add(index);
-                    account.SignData.DailySignRewardTimes++;
-                    account.SignData.MonthlySignTimes++;
-                    account.SignData.LastSignTime = DateTime.Now;
-                    Message signed = Reply(GameLogType.GamerSign);
-                    signed.AddInt(account.SignData.DailySignRewardTimes);
-                    signed.AddInt(account.SignData.MonthlySignTimes);
-                    signed.AddInt(index);
-                    signed.AddDateTime(account.SignData.LastSignTime);
-                    replies.Add(signed);
+                    replies.Add(Signed(account, index));
+                    break;
+                case (int)GameRequestType.FillSign:
+                    // The day's windows before the window of now left unsigned are signed, each for the settings' price in RMB.
+                    int now = SignWindow(DateTime.Now);
+                    var missed = new List<int>();
+                    for (int i = 0; i < now; i++)
+                        if (!account.SignData.SignIndexList.Contains(i))
+                            missed.Add(i);
+                    int fillCost = missed.Count * State.GlobalVar[44];
+                    if (account.RMB < fillCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Sign, GameValueType.RMB, fillCost, new List<Item>()));
+                    replies.AddRange(missed.ConvertAll(i => Signed(account, i)));
+                    break;
+                case (int)GameRequestType.BuyMoney:
+                    // Each buy of the times asked costs the state's RMB and gives its money, with no critical.
+                    int buys = int.Parse(Var(request, 1));
+                    if (account.RMB < buys * State.BuyMoneyCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    var boughtMoney = new List<BuyMoneyReward>();
+                    for (int i = 0; i < buys; i++)
+                        boughtMoney.Add(new BuyMoneyReward { RMBCost = State.BuyMoneyCost, Money = State.BuyMoneyGain, Ratio = 1 });
+                    account.DailyBuyMoneyTimes += buys;
+                    replies.Add(DepositPay(account, DepositType.BuyMoney, GameValueType.RMB, buys * State.BuyMoneyCost, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.BuyMoney, GameValueType.Money, buys * State.BuyMoneyGain, new List<Item>()));
+                    Message moneyBought = Reply(GameLogType.GamerBuyMoney);
+                    moneyBought.AddInt(account.DailyBuyMoneyTimes);
+                    moneyBought.AddObj(boughtMoney);
+                    replies.Add(moneyBought);
+                    break;
+                case (int)GameRequestType.BuyEnergy:
+                    if (account.RMB < State.BuyEnergyCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    account.DailyBuyEnergyTimes++;
+                    replies.Add(DepositPay(account, DepositType.BuyEnergy, GameValueType.RMB, State.BuyEnergyCost, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.BuyEnergy, GameValueType.Energy, State.BuyEnergyGain, new List<Item>()));
+                    Message energyBought = Reply(GameLogType.GamerBuyEnergy);
+                    energyBought.AddInt(account.DailyBuyEnergyTimes);
+                    replies.Add(energyBought);
+                    break;
+                case (int)GameRequestType.GetOnlineReward:
+                    // The online reward not yet got gives one of its rewards, drawn by their chances.
+                    OnlineRewardSource online = State.OnlineRewards.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    if (online == null || account.OnlineRewardData.HistoryList.Contains(online.Order))
+                    {
+                        replies.Add(Fail(GameExceptionType.OnlineTimeNotEnough));
+                        break;
+                    }
+                    int roll = Random.Shared.Next(online.RewardList.Sum(each => each.Chance));
+                    int won = online.RewardList.FindIndex(each => (roll -= each.Chance) < 0);
+                    ChanceValueRewardConfig prize = online.RewardList[won];
+                    var prizeItems = prize.ItemID > 0 ? new List<Item> { new Item(prize.ItemID, prize.Number) } : new List<Item>();
+                    replies.Add(prize.ItemID > 0 ? DepositGain(account, DepositType.GetOnlineReward, GameValueType.Unknown, 0, prizeItems)
+                        : DepositGain(account, DepositType.GetOnlineReward, prize.ValueType, prize.Number, prizeItems));
+                    account.OnlineRewardData.HistoryList.Add(online.Order);
+                    Message onlineGot = Reply(GameLogType.GamerOnlineRewardGet);
+                    onlineGot.AddObj(account.OnlineRewardData);
+                    onlineGot.AddObj(prizeItems);
+                    onlineGot.AddObj(prize.ItemID > 0 ? new List<GameValue>() : new List<GameValue> { new GameValue(prize.ValueType, prize.Number) });
+                    onlineGot.AddInt(account.RewardOnlineTime);
+                    onlineGot.AddInt(won);
+                    replies.Add(onlineGot);
+                    break;
+                case (int)GameRequestType.GetReward:
+                    // A reward waiting for the gamer (by its unique ID where one is sent) gives its values and items and goes
+                    // to the gamer's history.
+                    Reward reward = account.RewardList.Find(each => each.RewardID.ToString() == Var(request, 1) && (Var(request, 2) == "" || each.UniqueID.ToString() == Var(request, 2)));
+                    if (reward == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.RewardNotFound));
+                        break;
+                    }
+                    account.RewardList.Remove(reward);
+                    RewardHistory history = account.RewardHistoryList.Find(each => each.RewardID == reward.RewardID);
+                    if (history == null)
+                        account.RewardHistoryList.Add(history = new RewardHistory { RewardID = reward.RewardID });
+                    history.DailyNumber++;
+                    history.TotalNumber++;
+                    foreach (GameValue value in reward.RewardValueList)
+                        replies.Add(DepositGain(account, reward.DepositType, value.Type, (int)value.Value, new List<Item>()));
+                    if (reward.RewardItemList.Count > 0)
+                        replies.Add(DepositGain(account, reward.DepositType, GameValueType.Unknown, 0, reward.RewardItemList));
+                    Message historyAdd = Reply(GameLogType.RewardHistoryAdd);
+                    historyAdd.AddInt(reward.RewardID);
+                    replies.Add(historyAdd);
+                    Message removed = Reply(Var(request, 2) == "" ? GameLogType.RewardRemove : GameLogType.RewardRemove_UniqueID);
+                    if (Var(request, 2) == "")
+                        removed.AddObj(new List<int> { reward.RewardID });
+                    else
+                        removed.AddObj(new List<string> { Var(request, 2) });
+                    replies.Add(removed);
+                    break;
+                case (int)GameRequestType.BuyLevelInvestment:
+                    // The level investment, bought once for its RMB price.
+                    if (account.VIPData.HasBoughtInvestLevel || account.RMB < State.LevelInvestmentCost)
+                    {
+                        replies.Add(Fail(account.VIPData.HasBoughtInvestLevel ? GameExceptionType.LevelInvestmentHasBought : GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, State.LevelInvestmentCost, new List<Item>()));
+                    account.VIPData.HasBoughtInvestLevel = true;
+                    Message invested = Reply(GameLogType.LevelInvestmentBought);
+                    invested.AddBool(true);
+                    replies.Add(invested);
                     break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
@@ -93,6 +198,30 @@ namespace GameServer
                     buy.AddInt(sale.Index);
                     buy.AddObj(sale);
                     replies.Add(buy);
+                    break;
+                case (int)GameRequestType.ShopRefresh:
+                    // A shop's refresh, at the price of the day's next refresh where the shop has one, puts its goods
+                    // back in stock.
+                    Shop refreshed = account.ShopList.Find(s => s.ShopID.ToString() == Var(request, 1));
+                    if (refreshed == null)
+                        break;
+                    ShopSource refresh = State.ShopRefreshes.GetValueOrDefault(refreshed.ShopID);
+                    int refreshCost = refresh == null || refresh.RefreshCostValueList.Count == 0 ? 0
+                        : refresh.RefreshCostValueList[Math.Min(refreshed.DailyRefreshTimes, refresh.RefreshCostValueList.Count - 1)];
+                    if (refreshCost > 0 && GameValueOf(account, refresh.RefreshCostType) < refreshCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerGameValueNotEnough));
+                        break;
+                    }
+                    if (refreshCost > 0)
+                    {
+                        replies.Add(DepositPay(account, DepositType.Unknown, refresh.RefreshCostType, refreshCost, new List<Item>()));
+                        refreshed.DailyRefreshTimes++;
+                    }
+                    refreshed.SaleList.ForEach(each => each.Stack = each.MaxStack);
+                    Message shopRefresh = Reply(GameLogType.ShopRefresh);
+                    shopRefresh.AddObj(refreshed);
+                    replies.Add(shopRefresh);
                     break;
                 case (int)GameRequestType.ReputationQuery:
                     Message reputation = Reply(GameLogType.ReputationQuery);
@@ -152,8 +281,10 @@ namespace GameServer
                         break;
                     }
                     var drawn = new List<Item>();
-                    for (int i = 0; i < times; i++)
+                    int next = account.LotteryDrawn.GetValueOrDefault(lottery.LotteryID);
+                    for (int i = next; i < next + times; i++)
                         drawn.Add(new Item(prizes[i % prizes.Count].ItemID, prizes[i % prizes.Count].Number));
+                    account.LotteryDrawn[lottery.LotteryID] = next + times;
                     replies.Add(DepositPay(account, DepositType.LotteryDraw, lottery.CostType, price, ticket == null ? new List<Item>() : new List<Item> { new Item(ticket.ItemID, times) }));
                     replies.Add(DepositGain(account, DepositType.LotteryDraw, GameValueType.Unknown, 0, drawn));
                     Message draw = Reply(GameLogType.LotteryDraw);
@@ -164,10 +295,27 @@ namespace GameServer
                     draw.AddInt(times);
                     replies.Add(draw);
                     break;
+                case (int)GameRequestType.ExchangeBigReward:
+                    // A big prize of the lottery chosen for its score (kept under the lottery's own ID, its root here).
+                    LotteryDisplay exchanged = account.LotteryData.DisplayList.Find(d => d.LotteryID.ToString() == Var(request, 1));
+                    MaterialItem bigReward = exchanged?.BigRewardList.Find(each => each.ItemID.ToString() == Var(request, 2));
+                    BigLotteryScore score = exchanged == null ? null : account.LotteryData.BigLotteryScoreList.Find(each => each.LotteryID == exchanged.LotteryID);
+                    if (bigReward == null || score == null || score.Score < exchanged.BigRewardScore)
+                    {
+                        replies.Add(Fail(GameExceptionType.LotteryBigRewardScoreNotEnough));
+                        break;
+                    }
+                    score.Score -= exchanged.BigRewardScore;
+                    replies.Add(DepositGain(account, DepositType.LotteryExchangeBigReward, GameValueType.Unknown, 0, new List<Item> { new Item(bigReward.ItemID, bigReward.Number) }));
+                    Message exchange = Reply(GameLogType.LotteryExchange);
+                    exchange.AddObj(account.LotteryData);
+                    exchange.AddInt(exchanged.LotteryID);
+                    replies.Add(exchange);
+                    break;
                 case (int)GameRequestType.QuerySpecialShop:
                     Message specialShops = Reply(GameLogType.SpecialShopQuery);
                     specialShops.AddObj(account.SpecialShops);
-                    specialShops.AddObj(new List<SpecialShopHistory>());
+                    specialShops.AddObj(account.SpecialShopHistory);
                     replies.Add(specialShops);
                     break;
                 case (int)GameRequestType.BuySpecialShopItem:
@@ -182,6 +330,34 @@ namespace GameServer
                     packCreated.AddString(pack.ChargeIndex.ToString());
                     replies.Add(packCreated);
                     break;
+                case (int)GameRequestType.BuyDailyAcitivityBuff:
+                    // The day's buff of the next level (the activity's buffs the state holds) for its price.
+                    DailyActivityBuff buff = State.DailyActivityBuffs.GetValueOrDefault(account.DailyActivity.DailyActivityID)?.Find(each => each.Level == account.DailyActivity.BuffLevel + 1);
+                    if (buff == null || GameValueOf(account, buff.CostType) < buff.CostValue)
+                    {
+                        replies.Add(Fail(buff == null ? GameExceptionType.DailyActivityNoBuff : GameExceptionType.GamerGameValueNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, buff.CostType, buff.CostValue, new List<Item>()));
+                    account.DailyActivity.BuffType = buff.Type;
+                    account.DailyActivity.BuffLevel = buff.Level;
+                    Message buffRenew = Reply(GameLogType.DailyActivityDailyBuffRenew);
+                    buffRenew.AddInt(buff.Type);
+                    buffRenew.AddInt(buff.Level);
+                    replies.Add(buffRenew);
+                    break;
+                case (int)GameRequestType.QuerySpecialActivityCollection:
+                    // A theme collection the gamer has, with its activities and their progress.
+                    SpecialActivityCollection collection = account.SpecialActivityCollections.Find(each => each.CollectionID.ToString() == Var(request, 1));
+                    if (collection == null)
+                        break;
+                    Message collectionQuery = Reply(GameLogType.SpecialActivityCollectionQuery);
+                    collectionQuery.AddObj(collection);
+                    collectionQuery.AddObj(collection.SpecialActivityList);
+                    collectionQuery.AddObj(collection.ProgressList);
+                    collectionQuery.AddInt(collection.CollectionID);
+                    replies.Add(collectionQuery);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
@@ -195,6 +371,21 @@ namespace GameServer
         {
             System.Reflection.FieldInfo field = typeof(Account).GetField(type.ToString());
             return field != null && field.FieldType == typeof(int) ? (int)field.GetValue(account) : 0;
+        }
+
+        // Signs the day's window of this index, answered as GamerDispatcher.Sign reads it.
+        static Message Signed(Account account, int index)
+        {
+            account.SignData.SignIndexList.Add(index);
+            account.SignData.DailySignRewardTimes++;
+            account.SignData.MonthlySignTimes++;
+            account.SignData.LastSignTime = DateTime.Now;
+            Message signed = Reply(GameLogType.GamerSign);
+            signed.AddInt(account.SignData.DailySignRewardTimes);
+            signed.AddInt(account.SignData.MonthlySignTimes);
+            signed.AddInt(index);
+            signed.AddDateTime(account.SignData.LastSignTime);
+            return signed;
         }
 
         // The sign-in window of the day (the settings' "start_end;..." in minutes) that holds this time; -1 if none.
