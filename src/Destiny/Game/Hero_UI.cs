@@ -22,6 +22,8 @@ namespace Destiny.Game
         {
             HeroID = source.HeroID;
             StarLevel = source.InitialStarLevel;
+            // Not owned: the detail shows the source's hero itself.
+            Hero = this;
             UIType = type;
         }
 
@@ -53,7 +55,7 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// The gamer's own hero; null when the gamer does not own the hero.
+        /// The gamer's own hero; for a hero not owned, the source's hero (this) or null.
         /// </summary>
         public Hero Hero { get; set; }
 
