@@ -43,8 +43,8 @@ public class P6aTests
         GameSession.LogOut();
     }
 
-    // J27: the hero's detail feeds it exp food: a press eats one and the hero rises a level there, the release sends
-    // what was eaten, and the server keeps the hero's new level and takes the food.
+    // J27: the hero's detail feeds it exp food: a press eats the one potion and the hero rises a level there, the release
+    // sends what was eaten, and the server keeps the hero's new level and takes the food.
     [Fact]
     public void FeedingAHeroExpFoodRaisesItsLevel()
     {
@@ -52,7 +52,7 @@ public class P6aTests
         Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
         knight.Level = 10;
         knight.Exp = 225;
-        account.Items.Add(new Item(601, 2));
+        account.Items.Add(new Item(601, 1));
         GameSession.EnterTown(account.UserName, "secret");
         HeroDetailContent detail = OpenHeroDetail(1);
         Assert.Equal("10", detail.DetailInfo.TxtLevel.text);
@@ -63,11 +63,12 @@ public class P6aTests
         UICamera.Notify(potion.gameObject, "OnPress", true);
         Assert.Equal("11", detail.DetailInfo.TxtLevel.text);
         UICamera.Notify(potion.gameObject, "OnPress", false);
-        // The gain and the paid food come back in one answer.
-        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 601) == 1));
+        // The paid food, then the gain, come back in one answer: the list, rebuilt on the gain, offers no potion.
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 601) == 0));
+        Assert.Empty(detail.HeroUseFoodContent.GetComponentsInChildren<HeroEatFoodItem>());
         Assert.Equal(new[] { 11, 275 }, new[] { HeroHelper.GetHero(LocalCache.Gamer, 1).Level, HeroHelper.GetHero(LocalCache.Gamer, 1).Exp });
         Assert.Equal(new[] { 11, 275 }, new[] { knight.Level, knight.Exp });
-        Assert.Equal(1, account.Items.Single(each => each.ItemID == 601).Number);
+        Assert.DoesNotContain(account.Items, each => each.ItemID == 601);
         GameSession.LogOut();
     }
 
@@ -203,26 +204,93 @@ public class P6aTests
     }
 
     // J30: the MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
-    // goes on the hero's slot of its kind and leaves the bag.
+    // goes on the hero's slot of its kind and leaves the bag; a second one put on that slot sends the first back, and
+    // taken off it returns to the bag.
     [Fact]
     public void EquippingACrystalPutsItOnTheHero()
     {
         GameServer.Account account = PlayerLikeTester("p6a-mojing");
+        var second = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1 };
+        account.HeroData.MoJingList.Add(second);
         GameSession.EnterTown(account.UserName, "secret");
-        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().btnMoJing.gameObject));
-        MoJingManageContent manage = null;
-        MoJingListItem ruby = null;
-        Assert.True(Player.RunUntil(() => (ruby = (manage = UnityEngine.Object.FindObjectOfType<MoJingManageContent>())?
-            .positionBoard.gridOuter.GetItemList<MoJingListItem>().FirstOrDefault(item => item.myMojing?.MoJingID == 5001)) != null && manage.positionBoard.onClickAction != null));
-        Assert.Equal("Knight", manage.txtHeroName.text);
-
-        Player.Press(ruby);
-        MoJingDetailContent detail = UnityEngine.Object.FindObjectOfType<MoJingDetailContent>();
+        MoJingManageContent manage = OpenMoJingManager();
+        MoJingDetailContent detail = OpenMoJingDetail(manage, account.HeroData.MoJingList[0].UniqueID);
         Assert.Equal("Ruby", detail.txtTitle.text);
         Assert.True(Player.PressWired(detail.suitBoard.btnEquip.gameObject));
         Assert.True(Player.RunUntil(() => manage.listHeroMojingItem.First(item => item.Type == MoJingType.One).mMojing?.MoJingID == 5001));
-        Assert.Empty(account.HeroData.MoJingList);
+        Assert.Equal(new[] { second }, account.HeroData.MoJingList);
         Assert.Contains(account.WornMoJing["1/" + (int)MoJingConfigType.Normal], moJing => moJing.MoJingID == 5001);
+
+        detail = OpenMoJingDetail(manage, second.UniqueID);
+        Assert.True(Player.PressWired(detail.suitBoard.btnExchange.gameObject));
+        Assert.True(Player.RunUntil(() => manage.listHeroMojingItem.First(item => item.Type == MoJingType.One).mMojing?.UniqueID == second.UniqueID));
+        Assert.Equal(new[] { second }, account.WornMoJing["1/" + (int)MoJingConfigType.Normal]);
+        Assert.DoesNotContain(LocalCache.Gamer.HeroData.MoJingList, moJing => moJing.UniqueID == second.UniqueID);
+        Assert.Single(LocalCache.Gamer.HeroData.MoJingList);
+
+        // Taken off from the worn crystal's detail, it goes back to the bag.
+        MojingItem slot = manage.listHeroMojingItem.First(item => item.Type == MoJingType.One);
+        Assert.True(Player.PressWired(slot.mojingIcon.gameObject));
+        Assert.True(Player.PressWired(slot.btnDetail.gameObject));
+        Assert.True(Player.PressWired(detail.suitBoard.btnUnEquip.gameObject));
+        Assert.True(Player.RunUntil(() => slot.mMojing == null));
+        Assert.Equal(2, LocalCache.Gamer.HeroData.MoJingList.Count);
+        Assert.Contains(second, account.HeroData.MoJingList);
         GameSession.LogOut();
+    }
+
+    // J30: the crystal's detail upgrades it for the money its button shows.
+    [Fact]
+    public void UpgradingACrystalCostsTheMoneyShown()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-mojing-up");
+        int money = account.Money = 500;
+        GameSession.EnterTown(account.UserName, "secret");
+        MoJingDetailContent detail = OpenMoJingDetail(OpenMoJingManager(), account.HeroData.MoJingList[0].UniqueID);
+        Assert.Equal("100", detail.suitBoard.btnStrength.txtCost.text);
+
+        Assert.True(Player.PressWired(detail.suitBoard.btnStrength.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList[0].Level == 2));
+        Assert.Equal(money - 100, LocalCache.Gamer.Money);
+        Assert.Equal(money - 100, account.Money);
+        GameSession.LogOut();
+    }
+
+    // J30: the crystal's detail sells it, after the confirm, for the price it shows.
+    [Fact]
+    public void SellingACrystalGivesThePriceShown()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-mojing-sell");
+        int money = account.Money;
+        GameSession.EnterTown(account.UserName, "secret");
+        MoJingDetailContent detail = OpenMoJingDetail(OpenMoJingManager(), account.HeroData.MoJingList[0].UniqueID);
+        Assert.Equal("50", detail.suitBoard.txtSellGain.text);
+
+        Assert.True(Player.PressWired(detail.suitBoard.btnSell.gameObject));
+        Assert.True(Player.PressWired(detail.suitBoard.DestroyConfirmPanel.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList.Count == 0));
+        Assert.Equal(money + 50, LocalCache.Gamer.Money);
+        Assert.Empty(account.HeroData.MoJingList);
+        GameSession.LogOut();
+    }
+
+    // The HUD's MoJing button: the manager, on the first hero, listing the bag's crystals.
+    static MoJingManageContent OpenMoJingManager()
+    {
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().btnMoJing.gameObject));
+        MoJingManageContent manage = null;
+        Assert.True(Player.RunUntil(() => (manage = UnityEngine.Object.FindObjectOfType<MoJingManageContent>()) != null && manage.positionBoard.onClickAction != null
+            && manage.positionBoard.gridOuter.GetItemList<MoJingListItem>().Any(item => item.myMojing != null)));
+        Assert.Equal("Knight", manage.txtHeroName.text);
+        return manage;
+    }
+
+    // The bag's crystal pressed in the manager's list: its detail.
+    static MoJingDetailContent OpenMoJingDetail(MoJingManageContent manage, System.Guid uniqueID)
+    {
+        MoJingListItem item = null;
+        Assert.True(Player.RunUntil(() => (item = manage.positionBoard.gridOuter.GetItemList<MoJingListItem>().FirstOrDefault(each => each.myMojing?.UniqueID == uniqueID)) != null));
+        Player.Press(item);
+        return UnityEngine.Object.FindObjectOfType<MoJingDetailContent>();
     }
 }

@@ -18,6 +18,12 @@ namespace GameServer
         public Dictionary<int, int> HeroLevelExp = new Dictionary<int, int>();
         // Item ID -> the position a hero wears the equipment in (as the item table says).
         public Dictionary<int, EquipPosition> EquipPositions = new Dictionary<int, EquipPosition>();
+        // MoJing ID -> the slot the crystal goes on (as the crystal table's type says).
+        public Dictionary<int, MoJingType> MoJingTypes = new Dictionary<int, MoJingType>();
+        // The money a crystal's upgrade costs (as the formula table's MoJingUpgradeCost says).
+        public int MoJingUpgradeMoney;
+        // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
+        public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
     }
 
     public partial class Account

@@ -2,6 +2,7 @@
 // name says and answers with the pushes the client's dispatchers read.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -41,7 +42,8 @@ namespace GameServer
                         break;
                     }
                     if (!Pay(account, unlockItems, replies)) break;
-                    var pet = new Pet { PetID = petID, Level = 1 };
+                    // The god comes with its first stone configuration, the one in use.
+                    var pet = new Pet { PetID = petID, Level = 1, ConfigList = { new PetStoneConfig { Index = 0, Name = string.Empty } } };
                     account.PetData.PetList.Add(pet);
                     Message added = Reply(GameLogType.PetAdd);
                     added.Obj.Add(SerializationHelper.Serialize(pet));
@@ -76,7 +78,8 @@ namespace GameServer
                     replies.Add(renewed);
                     break;
                 case (int)GameRequestType.UseItem:
-                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's part pays the food.
+                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's part pays the food
+                    // (before this gain).
                     int foodID = int.Parse(Var(request, 1)), foodNumber = int.Parse(Var(request, 2)), foodExp;
                     Hero eater = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 3));
                     if (eater != null && State.HeroExpFood.TryGetValue(foodID, out foodExp) && account.Items.Exists(i => i.ItemID == foodID && i.Number >= foodNumber))
@@ -147,28 +150,93 @@ namespace GameServer
                     replies.Add(equipped);
                     break;
                 case (int)GameRequestType.HeroEquipMoJing:
-                    // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
-                    int wearerID = int.Parse(Var(request, 1));
+                    // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP); the one on its slot
+                    // goes back to the bag.
                     MoJing moJing = account.HeroData.MoJingList.Find(m => m.UniqueID.ToString() == Var(request, 2));
                     if (moJing == null)
                     {
                         replies.Add(Fail(GameExceptionType.MoJingNotFound));
                         break;
                     }
-                    string setup = wearerID + "/" + Var(request, 3);
-                    if (!account.WornMoJing.ContainsKey(setup)) account.WornMoJing[setup] = new List<MoJing>();
+                    List<MoJing> setup = WornMoJing(account, request);
+                    MoJingType slot = State.MoJingTypes.GetValueOrDefault(moJing.MoJingID);
+                    account.HeroData.MoJingList.AddRange(setup.FindAll(m => State.MoJingTypes.GetValueOrDefault(m.MoJingID) == slot));
+                    setup.RemoveAll(m => State.MoJingTypes.GetValueOrDefault(m.MoJingID) == slot);
                     account.HeroData.MoJingList.Remove(moJing);
-                    account.WornMoJing[setup].Add(moJing);
-                    Message worn = Reply(GameLogType.MoJingHeroChange);
-                    worn.AddInt(wearerID);
-                    worn.AddInt(int.Parse(Var(request, 3)));
-                    worn.Obj.Add(SerializationHelper.Serialize(account.WornMoJing[setup]));
-                    replies.Add(worn);
-                    Message bag = Reply(GameLogType.MoJingBagChange);
-                    bag.Obj.Add(SerializationHelper.Serialize(account.HeroData.MoJingList));
-                    replies.Add(bag);
+                    setup.Add(moJing);
+                    MoJingChanged(account, request, replies);
+                    break;
+                case (int)GameRequestType.HeroUnEquipMoJing:
+                    // The crystal goes from the hero's setup back to the bag.
+                    MoJing takenOff = WornMoJing(account, request).Find(m => m.UniqueID.ToString() == Var(request, 2));
+                    if (takenOff == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    WornMoJing(account, request).Remove(takenOff);
+                    account.HeroData.MoJingList.Add(takenOff);
+                    MoJingChanged(account, request, replies);
+                    break;
+                case (int)GameRequestType.HeroUpgradeMoJing:
+                    // The crystal (on the hero, or in the bag for hero 0) rises a level for the money its next upgrade costs.
+                    List<MoJing> holder = Var(request, 1) == "0" ? account.HeroData.MoJingList : WornMoJing(account, request);
+                    MoJing upgraded = holder.Find(m => m.UniqueID.ToString() == Var(request, 2));
+                    if (upgraded == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    int upgradeCost = State.MoJingUpgradeMoney;
+                    if (account.Money < upgradeCost)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, upgradeCost, new List<Item>()));
+                    upgraded.Level++;
+                    upgraded.UpgradeTimes++;
+                    Message upgradeRenew = Reply(GameLogType.MoJingRenew);
+                    upgradeRenew.AddInt(int.Parse(Var(request, 1)));
+                    upgradeRenew.AddInt(int.Parse(Var(request, 3)));
+                    upgradeRenew.Obj.Add(SerializationHelper.Serialize(upgraded));
+                    replies.Add(upgradeRenew);
+                    break;
+                case (int)GameRequestType.HeroSellMoJing:
+                    // The bag's crystals (their unique IDs the values) are sold for the money their rarity fetches.
+                    var sold = account.HeroData.MoJingList.FindAll(m => request.VarTable.Skip(1).Contains(m.UniqueID.ToString()));
+                    account.HeroData.MoJingList.RemoveAll(sold.Contains);
+                    int price = sold.Sum(m => State.MoJingSellPrice.GetValueOrDefault(m.MoJingID));
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Money, price, new List<Item>()));
+                    replies.Add(MoJingBag(account));
                     break;
             }
+        }
+
+        // The crystals the hero (the first value) wears in the setup (the third value).
+        static List<MoJing> WornMoJing(Account account, RequestData request)
+        {
+            string setup = Var(request, 1) + "/" + Var(request, 3);
+            if (!account.WornMoJing.ContainsKey(setup)) account.WornMoJing[setup] = new List<MoJing>();
+            return account.WornMoJing[setup];
+        }
+
+        // Tells the client what the hero's setup now wears and what the bag holds.
+        static void MoJingChanged(Account account, RequestData request, List<Message> replies)
+        {
+            Message worn = Reply(GameLogType.MoJingHeroChange);
+            worn.AddInt(int.Parse(Var(request, 1)));
+            worn.AddInt(int.Parse(Var(request, 3)));
+            worn.Obj.Add(SerializationHelper.Serialize(WornMoJing(account, request)));
+            replies.Add(worn);
+            replies.Add(MoJingBag(account));
+        }
+
+        static Message MoJingBag(Account account)
+        {
+            Message bag = Reply(GameLogType.MoJingBagChange);
+            bag.Obj.Add(SerializationHelper.Serialize(account.HeroData.MoJingList));
+            return bag;
         }
 
         // The experience that fills the highest level a hero may reach: the gamer's level, and at least 5 (Hero.GetMaxLevel).

@@ -24,7 +24,8 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.ItemNotEnough));
                         break;
                     }
-                    replies.Add(DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(itemID, number) }));
+                    // Paid before what the use gives (P6a's hero experience), as the client reads them.
+                    replies.Insert(0, DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(itemID, number) }));
                     Message used = Reply(GameLogType.ItemUse);
                     used.AddInt(itemID);
                     used.AddInt(number);
