@@ -176,7 +176,7 @@ public class P6aTests
     }
 
     // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at
-    // level 1, and feeding it god food raises it a level.
+    // level 1, feeding it god food raises it a level, and choosing its second stone configuration puts that in use.
     [Fact]
     public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
     {
@@ -200,6 +200,14 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "2"));
         Assert.Equal(2, account.PetData.PetList.Single(pet => pet.PetID == 1).Level);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 778);
+
+        // The god came with two stone configurations: the second, chosen, is the one in use.
+        GodSkillSetItem second = detail.setBoard.listSetItem[1];
+        Assert.False(second.spLocked.gameObject.activeSelf);
+        Assert.Equal("50", detail.setBoard.listSetItem[2].txtCost.text);
+        Assert.True(Player.PressWired(second.btnChoose.gameObject));
+        Assert.True(Player.RunUntil(() => second.spChecked.transform.localScale == Vector3.one));
+        Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 1).CurrentConfig);
         GameSession.LogOut();
     }
 

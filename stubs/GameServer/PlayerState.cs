@@ -15,7 +15,7 @@ namespace GameServer
         // CD key -> what it deposits.
         public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
         // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (23: recharge is open, 31: the CD-key
-        // exchange is open; 36: sharing is open; 38: a day's hires; 42: the void tower's top floor; 78: the guild war is on; 88: team mijings are open; 89: the guild's
+        // exchange is open; 32, 33: the diamonds a god's third and fourth stone configurations cost; 36: sharing is open; 38: a day's hires; 42: the void tower's top floor; 78: the guild war is on; 88: team mijings are open; 89: the guild's
         // activities are open).
         public List<int> GlobalVar = new List<int>();
         // Its texts, in the positions GlobalVarInfo reads (0: the sign-in windows of the day, "start_end" in minutes).

@@ -42,8 +42,9 @@ namespace GameServer
                         break;
                     }
                     if (!Pay(account, unlockItems, replies)) break;
-                    // The god comes with its first stone configuration, the one in use.
-                    var pet = new Pet { PetID = petID, Level = 1, ConfigList = { new PetStoneConfig { Index = 0, Name = string.Empty } } };
+                    // The god comes with its two free stone configurations (the third and fourth are bought), the first in use.
+                    var pet = new Pet { PetID = petID, Level = 1 };
+                    for (int index = 0; index < 2; index++) pet.ConfigList.Add(new PetStoneConfig { Index = index, Name = string.Empty });
                     account.PetData.PetList.Add(pet);
                     Message added = Reply(GameLogType.PetAdd);
                     added.Obj.Add(SerializationHelper.Serialize(pet));
@@ -66,6 +67,93 @@ namespace GameServer
                     Message feed = Reply(GameLogType.PetFeed);
                     feed.AddInt(fed.PetID);
                     replies.Add(feed);
+                    break;
+                case (int)GameRequestType.PetEquipStone:
+                    // The stone goes on the slot of the god's configuration in use (from the slot it was on, if any).
+                    Pet stoned = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+                    if (stoned == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    PetStoneConfig inUse = stoned.ConfigList.Find(c => c.Index == stoned.CurrentConfig);
+                    inUse.StoneList.RemoveAll(stone => stone.Position.ToString() == Var(request, 2) || stone.Position.ToString() == Var(request, 3));
+                    inUse.StoneList.Add(new PetStone { Position = int.Parse(Var(request, 2)), StoneID = int.Parse(Var(request, 4)) });
+                    replies.Add(PetStoneRenew(stoned, inUse));
+                    break;
+                case (int)GameRequestType.PetApplyStoneConfig:
+                    // The configuration (its index the second value) is now the god's in use; or, with the stones sent,
+                    // the configuration in use holds them in their new order.
+                    Pet applied = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+                    if (applied == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    if (request.ObjectTable.Count > 1)
+                    {
+                        PetStoneConfig reordered = applied.ConfigList.Find(c => c.Index == applied.CurrentConfig);
+                        reordered.StoneList = request.ObjectTable[1].Deserialize<List<PetStone>>();
+                        replies.Add(PetStoneRenew(applied, reordered));
+                        break;
+                    }
+                    applied.CurrentConfig = int.Parse(Var(request, 2));
+                    Message apply = Reply(GameLogType.PetApplyStoneConfig);
+                    apply.AddInt(applied.PetID);
+                    apply.AddInt(applied.CurrentConfig);
+                    replies.Add(apply);
+                    break;
+                case (int)GameRequestType.PetBuyStoneConfig:
+                    // The god's third or fourth configuration, for the diamonds the settings say (PetUIHelper.GetBuyStoneConfigCost).
+                    Pet buyer = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+                    if (buyer == null || buyer.ConfigList.Count < 2 || buyer.ConfigList.Count > 3)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    int configPrice = State.GlobalVar[30 + buyer.ConfigList.Count];
+                    if (account.RMB < configPrice)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, configPrice, new List<Item>()));
+                    var bought = new PetStoneConfig { Index = buyer.ConfigList.Count, Name = string.Empty };
+                    buyer.ConfigList.Add(bought);
+                    Message boughtConfig = Reply(GameLogType.PetBuyStoneConfig);
+                    boughtConfig.AddInt(buyer.PetID);
+                    boughtConfig.Obj.Add(SerializationHelper.Serialize(bought));
+                    replies.Add(boughtConfig);
+                    break;
+                case (int)GameRequestType.PetSetStoneConfigName:
+                    // The configuration (its index the second value) takes the name given.
+                    Pet named = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+                    PetStoneConfig renamed = named?.ConfigList.Find(c => c.Index.ToString() == Var(request, 2));
+                    if (renamed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    renamed.Name = Var(request, 3);
+                    Message nameChange = Reply(GameLogType.PetConfigChange);
+                    nameChange.AddInt(named.PetID);
+                    nameChange.AddInt(renamed.Index);
+                    nameChange.AddString(renamed.Name);
+                    replies.Add(nameChange);
+                    break;
+                case (int)GameRequestType.ChangeCurrentRuneSuit:
+                    // The rune suit (the second value) is now the god's in use.
+                    Pet runed = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+                    if (runed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        break;
+                    }
+                    runed.RuneSuitID = int.Parse(Var(request, 2));
+                    Message suitChange = Reply(GameLogType.PetCurrentSuitChange);
+                    suitChange.AddInt(runed.PetID);
+                    suitChange.AddInt(runed.RuneSuitID);
+                    replies.Add(suitChange);
                     break;
                 case (int)GameRequestType.RenewGroup:
                     // The group now holds the heroes of its slots (hero IDs joined by commas, 0 for an empty slot).
@@ -211,6 +299,16 @@ namespace GameServer
                     replies.Add(MoJingBag(account));
                     break;
             }
+        }
+
+        // The stones the god's configuration now holds (PetDispatcher.PetStoneRenew: god, configuration, stones).
+        static Message PetStoneRenew(Pet pet, PetStoneConfig config)
+        {
+            Message renewed = Reply(GameLogType.PetStoneRenew);
+            renewed.AddInt(pet.PetID);
+            renewed.AddInt(config.Index);
+            renewed.Obj.Add(SerializationHelper.Serialize(config.StoneList));
+            return renewed;
         }
 
         // The crystals the hero (the first value) wears in the setup (the third value).
