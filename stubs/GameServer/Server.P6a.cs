@@ -70,12 +70,8 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.PetEquipStone:
                     // The stone goes on the slot of the god's configuration in use (from the slot it was on, if any).
-                    Pet stoned = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
-                    if (stoned == null)
-                    {
-                        replies.Add(Fail(GameExceptionType.PetNotFound));
-                        break;
-                    }
+                    Pet stoned = RequestedPet(account, request, replies);
+                    if (stoned == null) break;
                     PetStoneConfig inUse = stoned.ConfigList.Find(c => c.Index == stoned.CurrentConfig);
                     inUse.StoneList.RemoveAll(stone => stone.Position.ToString() == Var(request, 2) || stone.Position.ToString() == Var(request, 3));
                     inUse.StoneList.Add(new PetStone { Position = int.Parse(Var(request, 2)), StoneID = int.Parse(Var(request, 4)) });
@@ -84,12 +80,8 @@ namespace GameServer
                 case (int)GameRequestType.PetApplyStoneConfig:
                     // The configuration (its index the second value) is now the god's in use; or, with the stones sent,
                     // the configuration in use holds them in their new order.
-                    Pet applied = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
-                    if (applied == null)
-                    {
-                        replies.Add(Fail(GameExceptionType.PetNotFound));
-                        break;
-                    }
+                    Pet applied = RequestedPet(account, request, replies);
+                    if (applied == null) break;
                     if (request.ObjectTable.Count > 1)
                     {
                         PetStoneConfig reordered = applied.ConfigList.Find(c => c.Index == applied.CurrentConfig);
@@ -98,17 +90,15 @@ namespace GameServer
                         break;
                     }
                     applied.CurrentConfig = int.Parse(Var(request, 2));
-                    Message apply = Reply(GameLogType.PetApplyStoneConfig);
-                    apply.AddInt(applied.PetID);
-                    apply.AddInt(applied.CurrentConfig);
-                    replies.Add(apply);
+                    replies.Add(PetChange(GameLogType.PetApplyStoneConfig, applied, applied.CurrentConfig));
                     break;
                 case (int)GameRequestType.PetBuyStoneConfig:
                     // The god's third or fourth configuration, for the diamonds the settings say (PetUIHelper.GetBuyStoneConfigCost).
-                    Pet buyer = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
-                    if (buyer == null || buyer.ConfigList.Count < 2 || buyer.ConfigList.Count > 3)
+                    Pet buyer = RequestedPet(account, request, replies);
+                    if (buyer == null) break;
+                    if (buyer.ConfigList.Count < 2 || buyer.ConfigList.Count > 3)
                     {
-                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
                         break;
                     }
                     int configPrice = State.GlobalVar[30 + buyer.ConfigList.Count];
@@ -127,11 +117,12 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.PetSetStoneConfigName:
                     // The configuration (its index the second value) takes the name given.
-                    Pet named = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
-                    PetStoneConfig renamed = named?.ConfigList.Find(c => c.Index.ToString() == Var(request, 2));
+                    Pet named = RequestedPet(account, request, replies);
+                    if (named == null) break;
+                    PetStoneConfig renamed = named.ConfigList.Find(c => c.Index.ToString() == Var(request, 2));
                     if (renamed == null)
                     {
-                        replies.Add(Fail(GameExceptionType.PetNotFound));
+                        replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
                         break;
                     }
                     renamed.Name = Var(request, 3);
@@ -143,17 +134,10 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.ChangeCurrentRuneSuit:
                     // The rune suit (the second value) is now the god's in use.
-                    Pet runed = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
-                    if (runed == null)
-                    {
-                        replies.Add(Fail(GameExceptionType.PetNotFound));
-                        break;
-                    }
+                    Pet runed = RequestedPet(account, request, replies);
+                    if (runed == null) break;
                     runed.RuneSuitID = int.Parse(Var(request, 2));
-                    Message suitChange = Reply(GameLogType.PetCurrentSuitChange);
-                    suitChange.AddInt(runed.PetID);
-                    suitChange.AddInt(runed.RuneSuitID);
-                    replies.Add(suitChange);
+                    replies.Add(PetChange(GameLogType.PetCurrentSuitChange, runed, runed.RuneSuitID));
                     break;
                 case (int)GameRequestType.RenewGroup:
                     // The group now holds the heroes of its slots (hero IDs joined by commas, 0 for an empty slot).
@@ -218,6 +202,20 @@ namespace GameServer
                     notice.AddInt(noticed.HeroID);
                     notice.AddBool(noticed.IgnoreNotice);
                     replies.Add(notice);
+                    break;
+                case (int)GameRequestType.ChangeFashion:
+                    // The hero wears the fashion (the second value).
+                    Hero dressed = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1));
+                    if (dressed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroNotFound));
+                        break;
+                    }
+                    dressed.FashionID = int.Parse(Var(request, 2));
+                    Message fashion = Reply(GameLogType.HeroFashionRenew);
+                    fashion.AddInt(dressed.HeroID);
+                    fashion.AddInt(dressed.FashionID);
+                    replies.Add(fashion);
                     break;
                 case (int)GameRequestType.HeroEquipItem:
                     // The piece leaves the bag for the hero's position; the piece it takes the place of goes to the bag.
@@ -299,6 +297,23 @@ namespace GameServer
                     replies.Add(MoJingBag(account));
                     break;
             }
+        }
+
+        // The god whose ID is the first value; null, with the failure, when the gamer has none.
+        static Pet RequestedPet(Account account, RequestData request, List<Message> replies)
+        {
+            Pet pet = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+            if (pet == null) replies.Add(Fail(GameExceptionType.PetNotFound));
+            return pet;
+        }
+
+        // A god's change: the god and its new value (the configuration or the rune suit in use).
+        static Message PetChange(GameLogType type, Pet pet, int value)
+        {
+            Message changed = Reply(type);
+            changed.AddInt(pet.PetID);
+            changed.AddInt(value);
+            return changed;
         }
 
         // The stones the god's configuration now holds (PetDispatcher.PetStoneRenew: god, configuration, stones).
