@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using System.Linq;
 using Destiny.Game;
 using UnityEngine;
 
 /// <summary>
-/// The ability tab of a hero: its abilities in a grid; a click opens the ability's detail.
+/// The ability tab of a hero: its rank abilities in a grid; a click opens the ability's detail.
 /// </summary>
 public class AbilityTabContent : MonoBehaviour
 {
@@ -34,14 +33,14 @@ public class AbilityTabContent : MonoBehaviour
     public void RenewAblityContent(Hero hero, Ability ability, bool isInit)
     {
         if (hero == null) return;
-        _abilityList = hero.AbilityList.Select(a => new Ability_UI(a, null, hero)).ToList();
+        _abilityList = hero.ToAbilityUIList();
         UnityHelper.ReShow(_itemList, _abilityList, _getItem);
         GridOuter.Reposition();
         if (_detailContent == null) return;
         if (isInit)
             NGUITools.SetActive(_detailContent.gameObject, false);
         else if (ability != null && HasChildContent)
-            _detailContent.RenewData(_abilityList.Find(a => a.Ability.AbilityID == ability.AbilityID));
+            _detailContent.RenewData(_abilityList.Find(a => a.AbilityID == ability.AbilityID));
     }
 
     HeroAbilityItem _getItem(int index)

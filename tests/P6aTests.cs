@@ -113,6 +113,33 @@ public class P6aTests
         return detail;
     }
 
+    // J27 skills: the hero detail's skills tab opens an ability's detail, whose advance tab advances it to the next
+    // rarity's ability for the money and the book it shows.
+    [Fact]
+    public void AdvancingAHerosAbilityTakesTheMoneyAndBookShown()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-skill");
+        account.Heroes.Single(hero => hero.HeroID == 1).AbilityList = new System.Collections.Generic.List<Ability>
+            { new Ability { AbilityID = 7200, Level = 1, Order = 1, LearnType = AbilityLearnType.Book } };
+        account.Items.Add(new Item(7202, 1));
+        int money = account.Money = 500;
+        GameSession.EnterTown(account.UserName, "secret");
+        HeroDetailContent detail = OpenHeroDetail(1);
+        Player.Press(detail.listTabs[1]);
+        HeroAbilityItem bash = null;
+        Assert.True(Player.RunUntil(() => (bash = detail.GetComponentsInChildren<HeroAbilityItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(bash.gameObject));
+        HeroSkillDetailContent skill = UnityEngine.Object.FindObjectOfType<HeroSkillDetailContent>();
+        Assert.Equal("200", skill.tabAdvanced.btnConfirm.txtCost.text);
+        Assert.Equal(7202, skill.tabAdvanced.listCostItem[0].matItem.ItemID);
+
+        Assert.True(Player.PressWired(skill.tabAdvanced.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).AbilityList.Single().AbilityID == 7201));
+        Assert.Equal(money - 200, account.Money);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 7202);
+        GameSession.LogOut();
+    }
+
     // J27: the hero detail's notice switch turns the hero's notices off; the server keeps it and the client says so.
     [Fact]
     public void TurningAHerosNoticesOffIsKept()

@@ -16,6 +16,8 @@ namespace GameServer
         public Dictionary<int, int> HeroExpFood = new Dictionary<int, int>();
         // Level -> the hero's total experience that completes it (as the hero experience table says).
         public Dictionary<int, int> HeroLevelExp = new Dictionary<int, int>();
+        // Ability ID -> what advancing it gives and takes (as the ability table's next rarity and the formula table say).
+        public Dictionary<int, AbilityAdvance> AbilityAdvances = new Dictionary<int, AbilityAdvance>();
         // Item ID -> the position a hero wears the equipment in (as the item table says).
         public Dictionary<int, EquipPosition> EquipPositions = new Dictionary<int, EquipPosition>();
         // MoJing ID -> the slot the crystal goes on (as the crystal table's type says).
@@ -24,6 +26,15 @@ namespace GameServer
         public int MoJingUpgradeMoney;
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
+    }
+
+    public class AbilityAdvance
+    {
+        // The ability of the same root and the next rarity.
+        public int AbilityID;
+        // The money it costs (UpgradeAdvanceAbilityCost) and the books of the next ability it takes.
+        public int Money;
+        public Item Books = new Item();
     }
 
     public partial class Account

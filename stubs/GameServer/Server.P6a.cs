@@ -217,6 +217,32 @@ namespace GameServer
                     fashion.AddInt(dressed.FashionID);
                     replies.Add(fashion);
                     break;
+                case (int)GameRequestType.UpgradeAdvanceAbility:
+                    // The hero's ability (the second value) advances to the next rarity's, in its place, for the money
+                    // and the books that takes.
+                    Hero learner = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1));
+                    Ability advanced = learner?.AbilityList.Find(a => a.AbilityID.ToString() == Var(request, 2));
+                    AbilityAdvance advance;
+                    if (advanced == null || !State.AbilityAdvances.TryGetValue(advanced.AbilityID, out advance))
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroAbilityCannotUpgrade));
+                        break;
+                    }
+                    if (account.Money < advance.Money)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
+                        break;
+                    }
+                    if (!Pay(account, advance.Books, replies)) break;
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, advance.Money, new List<Item>()));
+                    int oldAbilityID = advanced.AbilityID;
+                    advanced.AbilityID = advance.AbilityID;
+                    Message abilityUpgrade = Reply(GameLogType.HeroUpgradeAbility);
+                    abilityUpgrade.AddInt(learner.HeroID);
+                    abilityUpgrade.AddInt(oldAbilityID);
+                    abilityUpgrade.Obj.Add(SerializationHelper.Serialize(advanced));
+                    replies.Add(abilityUpgrade);
+                    break;
                 case (int)GameRequestType.HeroEquipItem:
                     // The piece leaves the bag for the hero's position; the piece it takes the place of goes to the bag.
                     Hero wearer = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));

@@ -331,7 +331,7 @@ namespace UnityEngine
             onClick.Add(Activator.CreateInstance(FindType("EventDelegate"), component, names[1].Trim()));
         }
 
-        // "Field@Parent": the field's placeholder child sits under a child of that name, which the prefab's code reaches
+        // "Field@Parent": the field's placeholder child (each of a list's) sits under a child of that name, which the prefab's code reaches
         // as its parent ("Part.Field@Parent": a field of the part that the prefab's field holds, nested in that part).
         static void Nest(GameObject prefab, Component component, string entry)
         {
@@ -342,7 +342,9 @@ namespace UnityEngine
             GameObject parent = new GameObject(names[1].Trim(), prefab.isAsset);
             parent.isPlaceholder = true;
             parent.transform.SetParentRaw(component.transform);
-            (held is Component part ? part.gameObject : (GameObject)held).transform.SetParentRaw(parent.transform);
+            // A list's elements (a group of tabs) all go under that child.
+            foreach (object each in held is IList list ? list : new[] { held })
+                (each is Component part ? part.gameObject : (GameObject)each).transform.SetParentRaw(parent.transform);
         }
 
         // "Field.Member:Value": the member of the component the prefab's Field holds has the value the prefab gives it;
