@@ -309,6 +309,31 @@ public class P6aTests
         GameSession.LogOut();
     }
 
+    // J30 forging: the manager's forge takes the four rubies picked and gives one new ruby for the money it shows.
+    [Fact]
+    public void ForgingFourCrystalsGivesANewOne()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-mojing-forge");
+        for (int i = 0; i < 3; i++) account.HeroData.MoJingList.Add(new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1 });
+        var rubies = account.HeroData.MoJingList.ToList();
+        int money = account.Money = 500;
+        GameSession.EnterTown(account.UserName, "secret");
+        MoJingManageContent manage = OpenMoJingManager();
+        Assert.True(Player.PressWired(manage.btnForge.gameObject));
+        MoJingForgeContent forge = UnityEngine.Object.FindObjectOfType<MoJingForgeContent>();
+        MoJingForgeListItem[] items = null;
+        Assert.True(Player.RunUntil(() => (items = forge.GetComponentsInChildren<MoJingForgeListItem>().Where(item => item.myMojing != null).ToArray()).Length == 4));
+        foreach (MoJingForgeListItem item in items) Assert.True(Player.PressWired(item.gameObject));
+        Assert.Equal("300", forge.btnForge.txtCost.text);
+
+        Assert.True(Player.PressWired(forge.btnForge.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList.Count == 1));
+        Assert.DoesNotContain(LocalCache.Gamer.HeroData.MoJingList, moJing => rubies.Exists(ruby => ruby.UniqueID == moJing.UniqueID));
+        Assert.Equal(5001, account.HeroData.MoJingList.Single().MoJingID);
+        Assert.Equal(money - 300, account.Money);
+        GameSession.LogOut();
+    }
+
     // The HUD's MoJing button: the manager, on the first hero, listing the bag's crystals.
     static MoJingManageContent OpenMoJingManager()
     {

@@ -24,6 +24,8 @@ namespace GameServer
         public Dictionary<int, MoJingType> MoJingTypes = new Dictionary<int, MoJingType>();
         // The money a crystal's upgrade costs (as the formula table's MoJingUpgradeCost says).
         public int MoJingUpgradeMoney;
+        // The money forging crystals costs (as the formula table's MoJingForgeCost of their rarity says).
+        public int MoJingForgeMoney;
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
     }

@@ -314,6 +314,30 @@ namespace GameServer
                     upgradeRenew.Obj.Add(SerializationHelper.Serialize(upgraded));
                     replies.Add(upgradeRenew);
                     break;
+                case (int)GameRequestType.ForgeMoJing:
+                    // The bag's crystals (their unique IDs joined by ';') forge one new crystal of the first one's kind, for the
+                    // money forging them costs.
+                    string[] forgedIDs = Var(request, 1).Split(';', StringSplitOptions.RemoveEmptyEntries);
+                    var melted = account.HeroData.MoJingList.FindAll(m => forgedIDs.Contains(m.UniqueID.ToString()));
+                    if (melted.Count == 0 || melted.Count != forgedIDs.Length)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    if (account.Money < State.MoJingForgeMoney)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
+                        break;
+                    }
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, State.MoJingForgeMoney, new List<Item>()));
+                    account.HeroData.MoJingList.RemoveAll(melted.Contains);
+                    replies.Add(MoJingBag(account));
+                    var newMoJing = new MoJing { UniqueID = Guid.NewGuid(), MoJingID = melted[0].MoJingID, Level = 1 };
+                    account.HeroData.MoJingList.Add(newMoJing);
+                    Message forgedReply = Reply(GameLogType.MoJingForge);
+                    forgedReply.Obj.Add(SerializationHelper.Serialize(newMoJing));
+                    replies.Add(forgedReply);
+                    break;
                 case (int)GameRequestType.HeroSellMoJing:
                     // The bag's crystals (their unique IDs the values) are sold for the money their rarity fetches.
                     var sold = account.HeroData.MoJingList.FindAll(m => request.VarTable.Skip(1).Contains(m.UniqueID.ToString()));
