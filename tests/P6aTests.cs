@@ -22,7 +22,8 @@ public class P6aTests
         return account;
     }
 
-    // J27: the hero list offers the hero whose fragments are all there; forging it uses them up and lists it as owned.
+    // J27: the hero list offers the hero whose fragments are all there; forging it uses them up and lists it as owned;
+    // the window's return button closes it.
     [Fact]
     public void ForgingAHeroFromItsFragmentsListsItAsOwned()
     {
@@ -40,6 +41,11 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => list.GridOuter.GetItemList<HeroItem>().Any(item => item.HeroID == 2 && item.HeroData.UIType == HeroUIType.Normal)));
         Assert.Contains(account.Heroes, hero => hero.HeroID == 2 && hero.Level == 1);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 2002);
+
+        // The window opened (its opening animation ran Initialize): its return button closes it.
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<HeroWindowController>().IsOpened));
+        Assert.True(Player.PressWired(WindowManager.ReturnButton));
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<HeroWindowController>() == null));
         GameSession.LogOut();
     }
 
