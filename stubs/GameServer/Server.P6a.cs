@@ -89,6 +89,11 @@ namespace GameServer
                         replies.Add(PetStoneRenew(applied, reordered));
                         break;
                     }
+                    if (!applied.ConfigList.Exists(c => c.Index.ToString() == Var(request, 2)))
+                    {
+                        replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
+                        break;
+                    }
                     applied.CurrentConfig = int.Parse(Var(request, 2));
                     replies.Add(PetChange(GameLogType.PetApplyStoneConfig, applied, applied.CurrentConfig));
                     break;
@@ -101,13 +106,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
                         break;
                     }
-                    int configPrice = State.GlobalVar[30 + buyer.ConfigList.Count];
-                    if (account.RMB < configPrice)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
-                        break;
-                    }
-                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, configPrice, new List<Item>()));
+                    if (!PayValue(account, GameValueType.RMB, State.GlobalVar[30 + buyer.ConfigList.Count], replies)) break;
                     var bought = new PetStoneConfig { Index = buyer.ConfigList.Count, Name = string.Empty };
                     buyer.ConfigList.Add(bought);
                     Message boughtConfig = Reply(GameLogType.PetBuyStoneConfig);
@@ -228,13 +227,14 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.HeroAbilityCannotUpgrade));
                         break;
                     }
+                    // The money is checked before the books are taken.
                     if (account.Money < advance.Money)
                     {
                         replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
                         break;
                     }
                     if (!Pay(account, advance.Books, replies)) break;
-                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, advance.Money, new List<Item>()));
+                    PayValue(account, GameValueType.Money, advance.Money, replies);
                     int oldAbilityID = advanced.AbilityID;
                     advanced.AbilityID = advance.AbilityID;
                     Message abilityUpgrade = Reply(GameLogType.HeroUpgradeAbility);
@@ -299,13 +299,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.MoJingNotFound));
                         break;
                     }
-                    int upgradeCost = State.MoJingUpgradeMoney;
-                    if (account.Money < upgradeCost)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
-                        break;
-                    }
-                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, upgradeCost, new List<Item>()));
+                    if (!PayValue(account, GameValueType.Money, State.MoJingUpgradeMoney, replies)) break;
                     upgraded.Level++;
                     upgraded.UpgradeTimes++;
                     Message upgradeRenew = Reply(GameLogType.MoJingRenew);
@@ -324,12 +318,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.MoJingNotFound));
                         break;
                     }
-                    if (account.Money < State.MoJingForgeMoney)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
-                        break;
-                    }
-                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, State.MoJingForgeMoney, new List<Item>()));
+                    if (!PayValue(account, GameValueType.Money, State.MoJingForgeMoney, replies)) break;
                     account.HeroData.MoJingList.RemoveAll(melted.Contains);
                     replies.Add(MoJingBag(account));
                     var newMoJing = new MoJing { UniqueID = Guid.NewGuid(), MoJingID = melted[0].MoJingID, Level = 1 };
@@ -419,6 +408,19 @@ namespace GameServer
             Message gained = Reply(GameLogType.HeroGainExp);
             foreach (int value in new[] { hero.HeroID, hero.Exp, hero.Level, oldLevel, hero.Level - oldLevel }) gained.AddInt(value);
             return gained;
+        }
+
+        // Takes the money or the diamonds and tells the client (CoreDispatcher.DepositPay); false, with the failure,
+        // when the gamer holds too few.
+        static bool PayValue(Account account, GameValueType type, int number, List<Message> replies)
+        {
+            if ((type == GameValueType.RMB ? account.RMB : account.Money) < number)
+            {
+                replies.Add(Fail(type == GameValueType.RMB ? GameExceptionType.GamerRMBNotEnough : GameExceptionType.GamerMoneyNotEnough));
+                return false;
+            }
+            replies.Add(DepositPay(account, DepositType.Unknown, type, number, new List<Item>()));
+            return true;
         }
 
         // Takes the items from the bag and tells the client (CoreDispatcher.DepositPay); false, with the failure,
