@@ -2,6 +2,7 @@
 // name says and answers with the pushes the client's dispatchers read.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -41,7 +42,9 @@ namespace GameServer
                         break;
                     }
                     if (!Pay(account, unlockItems, replies)) break;
+                    // The god comes with its two free stone configurations (the third and fourth are bought), the first in use.
                     var pet = new Pet { PetID = petID, Level = 1 };
+                    for (int index = 0; index < 2; index++) pet.ConfigList.Add(new PetStoneConfig { Index = index, Name = string.Empty });
                     account.PetData.PetList.Add(pet);
                     Message added = Reply(GameLogType.PetAdd);
                     added.Obj.Add(SerializationHelper.Serialize(pet));
@@ -65,6 +68,76 @@ namespace GameServer
                     feed.AddInt(fed.PetID);
                     replies.Add(feed);
                     break;
+                case (int)GameRequestType.PetEquipStone:
+                    // The stone goes on the slot of the god's configuration in use (from the slot it was on, if any).
+                    Pet stoned = RequestedPet(account, request, replies);
+                    if (stoned == null) break;
+                    PetStoneConfig inUse = stoned.ConfigList.Find(c => c.Index == stoned.CurrentConfig);
+                    inUse.StoneList.RemoveAll(stone => stone.Position.ToString() == Var(request, 2) || stone.Position.ToString() == Var(request, 3));
+                    inUse.StoneList.Add(new PetStone { Position = int.Parse(Var(request, 2)), StoneID = int.Parse(Var(request, 4)) });
+                    replies.Add(PetStoneRenew(stoned, inUse));
+                    break;
+                case (int)GameRequestType.PetApplyStoneConfig:
+                    // The configuration (its index the second value) is now the god's in use; or, with the stones sent,
+                    // the configuration in use holds them in their new order.
+                    Pet applied = RequestedPet(account, request, replies);
+                    if (applied == null) break;
+                    if (request.ObjectTable.Count > 1)
+                    {
+                        PetStoneConfig reordered = applied.ConfigList.Find(c => c.Index == applied.CurrentConfig);
+                        reordered.StoneList = request.ObjectTable[1].Deserialize<List<PetStone>>();
+                        replies.Add(PetStoneRenew(applied, reordered));
+                        break;
+                    }
+                    if (!applied.ConfigList.Exists(c => c.Index.ToString() == Var(request, 2)))
+                    {
+                        replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
+                        break;
+                    }
+                    applied.CurrentConfig = int.Parse(Var(request, 2));
+                    replies.Add(PetChange(GameLogType.PetApplyStoneConfig, applied, applied.CurrentConfig));
+                    break;
+                case (int)GameRequestType.PetBuyStoneConfig:
+                    // The god's third or fourth configuration, for the diamonds the settings say (PetUIHelper.GetBuyStoneConfigCost).
+                    Pet buyer = RequestedPet(account, request, replies);
+                    if (buyer == null) break;
+                    if (buyer.ConfigList.Count < 2 || buyer.ConfigList.Count > 3)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.GlobalVar[30 + buyer.ConfigList.Count], replies)) break;
+                    var bought = new PetStoneConfig { Index = buyer.ConfigList.Count, Name = string.Empty };
+                    buyer.ConfigList.Add(bought);
+                    Message boughtConfig = Reply(GameLogType.PetBuyStoneConfig);
+                    boughtConfig.AddInt(buyer.PetID);
+                    boughtConfig.Obj.Add(SerializationHelper.Serialize(bought));
+                    replies.Add(boughtConfig);
+                    break;
+                case (int)GameRequestType.PetSetStoneConfigName:
+                    // The configuration (its index the second value) takes the name given.
+                    Pet named = RequestedPet(account, request, replies);
+                    if (named == null) break;
+                    PetStoneConfig renamed = named.ConfigList.Find(c => c.Index.ToString() == Var(request, 2));
+                    if (renamed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.PetStoneConfigMaxNumber));
+                        break;
+                    }
+                    renamed.Name = Var(request, 3);
+                    Message nameChange = Reply(GameLogType.PetConfigChange);
+                    nameChange.AddInt(named.PetID);
+                    nameChange.AddInt(renamed.Index);
+                    nameChange.AddString(renamed.Name);
+                    replies.Add(nameChange);
+                    break;
+                case (int)GameRequestType.ChangeCurrentRuneSuit:
+                    // The rune suit (the second value) is now the god's in use.
+                    Pet runed = RequestedPet(account, request, replies);
+                    if (runed == null) break;
+                    runed.RuneSuitID = int.Parse(Var(request, 2));
+                    replies.Add(PetChange(GameLogType.PetCurrentSuitChange, runed, runed.RuneSuitID));
+                    break;
                 case (int)GameRequestType.RenewGroup:
                     // The group now holds the heroes of its slots (hero IDs joined by commas, 0 for an empty slot).
                     int groupID = int.Parse(Var(request, 1));
@@ -76,7 +149,8 @@ namespace GameServer
                     replies.Add(renewed);
                     break;
                 case (int)GameRequestType.UseItem:
-                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's part pays the food.
+                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's part pays the food
+                    // (before this gain).
                     int foodID = int.Parse(Var(request, 1)), foodNumber = int.Parse(Var(request, 2)), foodExp;
                     Hero eater = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 3));
                     if (eater != null && State.HeroExpFood.TryGetValue(foodID, out foodExp) && account.Items.Exists(i => i.ItemID == foodID && i.Number >= foodNumber))
@@ -128,6 +202,47 @@ namespace GameServer
                     notice.AddBool(noticed.IgnoreNotice);
                     replies.Add(notice);
                     break;
+                case (int)GameRequestType.ChangeFashion:
+                    // The hero wears the fashion (the second value).
+                    Hero dressed = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1));
+                    if (dressed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroNotFound));
+                        break;
+                    }
+                    dressed.FashionID = int.Parse(Var(request, 2));
+                    Message fashion = Reply(GameLogType.HeroFashionRenew);
+                    fashion.AddInt(dressed.HeroID);
+                    fashion.AddInt(dressed.FashionID);
+                    replies.Add(fashion);
+                    break;
+                case (int)GameRequestType.UpgradeAdvanceAbility:
+                    // The hero's ability (the second value) advances to the next rarity's, in its place, for the money
+                    // and the books that takes.
+                    Hero learner = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1));
+                    Ability advanced = learner?.AbilityList.Find(a => a.AbilityID.ToString() == Var(request, 2));
+                    AbilityAdvance advance;
+                    if (advanced == null || !State.AbilityAdvances.TryGetValue(advanced.AbilityID, out advance))
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroAbilityCannotUpgrade));
+                        break;
+                    }
+                    // The money is checked before the books are taken.
+                    if (account.Money < advance.Money)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
+                        break;
+                    }
+                    if (!Pay(account, advance.Books, replies)) break;
+                    PayValue(account, GameValueType.Money, advance.Money, replies);
+                    int oldAbilityID = advanced.AbilityID;
+                    advanced.AbilityID = advance.AbilityID;
+                    Message abilityUpgrade = Reply(GameLogType.HeroUpgradeAbility);
+                    abilityUpgrade.AddInt(learner.HeroID);
+                    abilityUpgrade.AddInt(oldAbilityID);
+                    abilityUpgrade.Obj.Add(SerializationHelper.Serialize(advanced));
+                    replies.Add(abilityUpgrade);
+                    break;
                 case (int)GameRequestType.HeroEquipItem:
                     // The piece leaves the bag for the hero's position; the piece it takes the place of goes to the bag.
                     Hero wearer = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)));
@@ -147,28 +262,133 @@ namespace GameServer
                     replies.Add(equipped);
                     break;
                 case (int)GameRequestType.HeroEquipMoJing:
-                    // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP).
-                    int wearerID = int.Parse(Var(request, 1));
+                    // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP); the one on its slot
+                    // goes back to the bag.
                     MoJing moJing = account.HeroData.MoJingList.Find(m => m.UniqueID.ToString() == Var(request, 2));
                     if (moJing == null)
                     {
                         replies.Add(Fail(GameExceptionType.MoJingNotFound));
                         break;
                     }
-                    string setup = wearerID + "/" + Var(request, 3);
-                    if (!account.WornMoJing.ContainsKey(setup)) account.WornMoJing[setup] = new List<MoJing>();
+                    List<MoJing> setup = WornMoJing(account, request);
+                    MoJingType slot = State.MoJingTypes.GetValueOrDefault(moJing.MoJingID);
+                    account.HeroData.MoJingList.AddRange(setup.FindAll(m => State.MoJingTypes.GetValueOrDefault(m.MoJingID) == slot));
+                    setup.RemoveAll(m => State.MoJingTypes.GetValueOrDefault(m.MoJingID) == slot);
                     account.HeroData.MoJingList.Remove(moJing);
-                    account.WornMoJing[setup].Add(moJing);
-                    Message worn = Reply(GameLogType.MoJingHeroChange);
-                    worn.AddInt(wearerID);
-                    worn.AddInt(int.Parse(Var(request, 3)));
-                    worn.Obj.Add(SerializationHelper.Serialize(account.WornMoJing[setup]));
-                    replies.Add(worn);
-                    Message bag = Reply(GameLogType.MoJingBagChange);
-                    bag.Obj.Add(SerializationHelper.Serialize(account.HeroData.MoJingList));
-                    replies.Add(bag);
+                    setup.Add(moJing);
+                    MoJingChanged(account, request, replies);
+                    break;
+                case (int)GameRequestType.HeroUnEquipMoJing:
+                    // The crystal goes from the hero's setup back to the bag.
+                    MoJing takenOff = WornMoJing(account, request).Find(m => m.UniqueID.ToString() == Var(request, 2));
+                    if (takenOff == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    WornMoJing(account, request).Remove(takenOff);
+                    account.HeroData.MoJingList.Add(takenOff);
+                    MoJingChanged(account, request, replies);
+                    break;
+                case (int)GameRequestType.HeroUpgradeMoJing:
+                    // The crystal (on the hero, or in the bag for hero 0) rises a level for the money its next upgrade costs.
+                    List<MoJing> holder = Var(request, 1) == "0" ? account.HeroData.MoJingList : WornMoJing(account, request);
+                    MoJing upgraded = holder.Find(m => m.UniqueID.ToString() == Var(request, 2));
+                    if (upgraded == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.Money, State.MoJingUpgradeMoney, replies)) break;
+                    upgraded.Level++;
+                    upgraded.UpgradeTimes++;
+                    Message upgradeRenew = Reply(GameLogType.MoJingRenew);
+                    upgradeRenew.AddInt(int.Parse(Var(request, 1)));
+                    upgradeRenew.AddInt(int.Parse(Var(request, 3)));
+                    upgradeRenew.Obj.Add(SerializationHelper.Serialize(upgraded));
+                    replies.Add(upgradeRenew);
+                    break;
+                case (int)GameRequestType.ForgeMoJing:
+                    // The bag's crystals (their unique IDs joined by ';') forge one new crystal of the first one's kind, for the
+                    // money forging them costs.
+                    string[] forgedIDs = Var(request, 1).Split(';', StringSplitOptions.RemoveEmptyEntries);
+                    var melted = account.HeroData.MoJingList.FindAll(m => forgedIDs.Contains(m.UniqueID.ToString()));
+                    if (melted.Count == 0 || melted.Count != forgedIDs.Length)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.Money, State.MoJingForgeMoney, replies)) break;
+                    account.HeroData.MoJingList.RemoveAll(melted.Contains);
+                    replies.Add(MoJingBag(account));
+                    var newMoJing = new MoJing { UniqueID = Guid.NewGuid(), MoJingID = melted[0].MoJingID, Level = 1 };
+                    account.HeroData.MoJingList.Add(newMoJing);
+                    Message forgedReply = Reply(GameLogType.MoJingForge);
+                    forgedReply.Obj.Add(SerializationHelper.Serialize(newMoJing));
+                    replies.Add(forgedReply);
+                    break;
+                case (int)GameRequestType.HeroSellMoJing:
+                    // The bag's crystals (their unique IDs the values) are sold for the money their rarity fetches.
+                    var sold = account.HeroData.MoJingList.FindAll(m => request.VarTable.Skip(1).Contains(m.UniqueID.ToString()));
+                    account.HeroData.MoJingList.RemoveAll(sold.Contains);
+                    int price = sold.Sum(m => State.MoJingSellPrice.GetValueOrDefault(m.MoJingID));
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Money, price, new List<Item>()));
+                    replies.Add(MoJingBag(account));
                     break;
             }
+        }
+
+        // The god whose ID is the first value; null, with the failure, when the gamer has none.
+        static Pet RequestedPet(Account account, RequestData request, List<Message> replies)
+        {
+            Pet pet = account.PetData.PetList.Find(p => p.PetID.ToString() == Var(request, 1));
+            if (pet == null) replies.Add(Fail(GameExceptionType.PetNotFound));
+            return pet;
+        }
+
+        // A god's change: the god and its new value (the configuration or the rune suit in use).
+        static Message PetChange(GameLogType type, Pet pet, int value)
+        {
+            Message changed = Reply(type);
+            changed.AddInt(pet.PetID);
+            changed.AddInt(value);
+            return changed;
+        }
+
+        // The stones the god's configuration now holds (PetDispatcher.PetStoneRenew: god, configuration, stones).
+        static Message PetStoneRenew(Pet pet, PetStoneConfig config)
+        {
+            Message renewed = Reply(GameLogType.PetStoneRenew);
+            renewed.AddInt(pet.PetID);
+            renewed.AddInt(config.Index);
+            renewed.Obj.Add(SerializationHelper.Serialize(config.StoneList));
+            return renewed;
+        }
+
+        // The crystals the hero (the first value) wears in the setup (the third value).
+        static List<MoJing> WornMoJing(Account account, RequestData request)
+        {
+            string setup = Var(request, 1) + "/" + Var(request, 3);
+            if (!account.WornMoJing.ContainsKey(setup)) account.WornMoJing[setup] = new List<MoJing>();
+            return account.WornMoJing[setup];
+        }
+
+        // Tells the client what the hero's setup now wears and what the bag holds.
+        static void MoJingChanged(Account account, RequestData request, List<Message> replies)
+        {
+            Message worn = Reply(GameLogType.MoJingHeroChange);
+            worn.AddInt(int.Parse(Var(request, 1)));
+            worn.AddInt(int.Parse(Var(request, 3)));
+            worn.Obj.Add(SerializationHelper.Serialize(WornMoJing(account, request)));
+            replies.Add(worn);
+            replies.Add(MoJingBag(account));
+        }
+
+        static Message MoJingBag(Account account)
+        {
+            Message bag = Reply(GameLogType.MoJingBagChange);
+            bag.Obj.Add(SerializationHelper.Serialize(account.HeroData.MoJingList));
+            return bag;
         }
 
         // The experience that fills the highest level a hero may reach: the gamer's level, and at least 5 (Hero.GetMaxLevel).
@@ -188,6 +408,19 @@ namespace GameServer
             Message gained = Reply(GameLogType.HeroGainExp);
             foreach (int value in new[] { hero.HeroID, hero.Exp, hero.Level, oldLevel, hero.Level - oldLevel }) gained.AddInt(value);
             return gained;
+        }
+
+        // Takes the money or the diamonds and tells the client (CoreDispatcher.DepositPay); false, with the failure,
+        // when the gamer holds too few.
+        static bool PayValue(Account account, GameValueType type, int number, List<Message> replies)
+        {
+            if ((type == GameValueType.RMB ? account.RMB : account.Money) < number)
+            {
+                replies.Add(Fail(type == GameValueType.RMB ? GameExceptionType.GamerRMBNotEnough : GameExceptionType.GamerMoneyNotEnough));
+                return false;
+            }
+            replies.Add(DepositPay(account, DepositType.Unknown, type, number, new List<Item>()));
+            return true;
         }
 
         // Takes the items from the bag and tells the client (CoreDispatcher.DepositPay); false, with the failure,
