@@ -49,7 +49,8 @@ public class ItemIcon : MonoBehaviour, IDataFill
         else if (obj is ItemReward)
             obj = ((ItemReward)obj).ToItem();
         else if (obj is ItemDrop_UI)
-            obj = ((ItemDrop_UI)obj).Item;
+            // A drop table's row holds no item of the gamer's: its item, uncounted.
+            obj = ((ItemDrop_UI)obj).Item ?? new Item(((ItemDrop_UI)obj).ItemID, 0);
         if (obj is GameValue)
             SetGameValue((GameValue)obj);
         else

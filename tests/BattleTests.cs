@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // J14: a copy's battle from the town: the battle scene loads, the heroes and the goblins fight it out on the frame
-// loop, the result reaches the server and the game goes back to the town.
+// loop, the result reaches the server (the copy's win counted, its energy taken) and the game goes back to the town.
 [Collection("Engine")]
 public class BattleTests
 {
@@ -15,6 +15,8 @@ public class BattleTests
         FightWindow hub = P9aTests.OpenFightHub();
         GameServer.Account account = GameSession.Server.State.Find("tester");
         int results = account.BattleResults.Count;
+        int energy = account.Energy;
+        int wins = account.CopyHistoryList.Find(history => history.CopyID == 101)?.DailyWinTimes ?? 0;
         Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
         Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
@@ -44,6 +46,8 @@ public class BattleTests
         Assert.Equal(FacadeCategoryEnum.Enemy, knight.targetController[0].Category);
         Assert.True(Player.RunUntil(() => account.BattleResults.Count > results, 60));
         Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Energy == energy - 6));
+        Assert.Equal(wins + 1, CopyHelper.GetCopyHistory(101).DailyWinTimes);
         BattleExitUI exit = null;
         Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
         Assert.NotNull(exit.GetComponentInParent<BattleRewardBoardUI>());
@@ -66,6 +70,19 @@ public class BattleTests
         Assert.Equal(BattleResultStatus.Lose, account.BattleResults.Last().Status);
         Player.Press(lose.transform.Find("BtnExit"));
         Assert.True(Player.RunUntil(Player.InTown));
+    }
+
+    // The battle's enemies cut down: the win reaches the server, and the win board's exit is pressed.
+    internal static void WinAndLeave(GameServer.Account account)
+    {
+        int results = account.BattleResults.Count;
+        foreach (MobController enemy in UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Enemy).Cast<MobController>().ToList())
+            enemy.AddjustHp(new BattleDamage { Damage = -enemy.MobModel.GetAttribute(AttributeType.HitPoint) }, null);
+        Assert.True(Player.RunUntil(() => account.BattleResults.Count > results));
+        Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(exit.gameObject, "OnPress", false);
     }
 
     // The formation window, once it lists the gamer's two heroes, with both of them placed.

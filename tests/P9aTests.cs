@@ -49,7 +49,8 @@ public class P9aTests
         Assert.Equal("open", Item(window, FightActivityType.Copy).spItemBG.spriteName);
     }
 
-    // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept, and its times left go down.
+    // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept for its energy: its times
+    // left go down and it drops the copy's items.
     [Fact]
     public void ACopyOpensFromTheHubAndIsSwept()
     {
@@ -70,17 +71,23 @@ public class P9aTests
         Assert.True(detail.StartList.All(star => star.gameObject.activeSelf));
         Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
         Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "4/5"));
-        Assert.Equal("第1战", detail.SweepContent.ListRewardItem.Single().TimesLabel.text);
+        CopySweepRewardItem swept = detail.SweepContent.ListRewardItem.Single();
+        Assert.Equal("第1战", swept.TimesLabel.text);
+        Assert.Equal(504, swept.list_item.Single().Item.ItemID);
         Assert.Equal("4/5", copies[0].TxtTimes.text);
         Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
+        Assert.Equal(80 - 6, LocalCache.Gamer.Energy);
+        Assert.Equal(1, account.Items.Single(item => item.ItemID == 504).Number);
     }
 
-    // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept.
+    // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and
+    // entered from its team setup: its battle is fought, and the win leads back to the zone map.
     [Fact]
     public void AMaterialsDungeonOpensItsDetailAndIsSwept()
     {
         GameServer.Account account = Account("delver");
         account.Items.Add(new Item(504, 1));
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.SecretLandData.SecretLandHistoryList.Add(new SecretLandHistory { SecretLandID = 1, StarLevel = 3 });
         GameSession.EnterTown("delver");
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
@@ -100,7 +107,14 @@ public class P9aTests
         Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
         Assert.True(Player.RunUntil(() => detail.SweepContent.gameObject.activeSelf && detail.SweepContent.ListRewardItem.Count == 1));
         Assert.Equal(1, account.SecretLandData.SecretLandHistoryList.Single().DailyTimes);
-        WindowManager.CloseAllWindow();
+
+        Assert.True(Player.PressWired(detail.EnterBtn));
+        Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        Assert.Equal(BattleType.SecretLand, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(1, BattleCache.GetInstance().CurrentBattleID);
+        BattleTests.WinAndLeave(account);
+        Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
     }
 
     // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
@@ -129,15 +143,16 @@ public class P9aTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the opponents, and an
-    // opponent's detail leads to the challenge's formation.
+    // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the next opponents, and an
+    // opponent's detail leads to the challenge's formation, whose start fights the opponent's heroes for the energy shown.
     [Fact]
     public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
     {
         GameServer.Account account = Account("challenger");
         account.ArenaShadowData = new ArenaGamerData { Rank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
-        account.ArenaOpponentList.Add(new ArenaGamerDisplay { Name = "Rival", Avatar = "3", Rank = 41, Fighting = 1500 });
-        account.ArenaOpponentList.Add(new ArenaGamerDisplay { Name = "Champion", Avatar = "5", Rank = 40, Fighting = 2100 });
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        account.ArenaNextOpponentList.Add(new ArenaGamerDisplay { GamerID = System.Guid.NewGuid(), Name = "Rival", Avatar = "3", Rank = 41, Fighting = 1500, BattleHeroList = { new BattleHeroInfo { HeroID = 1, Level = 13 }, new BattleHeroInfo { HeroID = 2, Level = 13 } } });
+        account.ArenaNextOpponentList.Add(new ArenaGamerDisplay { GamerID = System.Guid.NewGuid(), Name = "Champion", Avatar = "5", Rank = 40, Fighting = 2100 });
         FightWindow hub = OpenFightHub("challenger");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.Arena).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Arena)));
@@ -165,6 +180,13 @@ public class P9aTests
         if (!WindowManager.IsWindowOpened(WindowType.Formation))
             Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)));
+        Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        Assert.Equal(BattleType.Arena, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(80 - GlobalVar.ArenaConsumeEnergyNumber, LocalCache.Gamer.Energy);
+        Assert.Equal(new[] { 1, 2 }, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Enemy).Cast<MobController>().Select(enemy => enemy.MobModel.mobID).OrderBy(id => id));
+        BattleTests.WinAndLeave(account);
+        Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.Arena)));
     }
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them.
@@ -191,12 +213,14 @@ public class P9aTests
     }
 
     // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
-    // and whose window the stars the server holds.
+    // and whose window the stars the server holds; the floor's guard is challenged, and the battle won, the player goes
+    // up to the next floor.
     [Fact]
     public void TheVoidTowerLoadsWithTheStarsWon()
     {
         GameServer.Account account = Account("climber");
-        account.VoidTestData = new GamerVoidTestData { Floor = 4, CompleteFloor = 3, TotalStar = 7, CurrentTest = new VoidTest { Type = VoidTestFloorType.Battle } };
+        account.VoidTestData = new GamerVoidTestData { Floor = 4, CompleteFloor = 3, TotalStar = 7, CurrentTest = new VoidTest { Type = VoidTestFloorType.Battle, Opponent = GameSession.Server.State.VoidTestFloors[4].Opponent } };
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.VoidTestMaxFloor = 20;
         FightWindow hub = OpenFightHub("climber");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.VoidTest).gameObject));
@@ -206,6 +230,16 @@ public class P9aTests
         // The floors in view start one below the player's.
         VoidTower tower = Object.FindObjectOfType<VoidControl>().Tower;
         Assert.Equal(new[] { "3", "4", "5", "6" }, tower.ListFloor.Select(floor => floor.txtFloor.text));
+        Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
+        Assert.True(Player.PressWired(tower.ListFloor[1].enemyObj));
+        Assert.True(Player.PressWired(tower.EnemyContent.btnFight.gameObject));
+        Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        Assert.Equal(BattleType.VoidTest, BattleCache.GetInstance().BattleInfo.Type);
+        BattleTests.WinAndLeave(account);
+        Assert.True(Player.RunUntil(() => Player.InScene("VoidScene") && LocalCache.Gamer.VoidTestData.Floor == 5));
+        Assert.Equal(VoidTestFloorType.Chest, account.VoidTestData.CurrentTest.Type);
+        window = Object.FindObjectOfType<VoidWindow>();
         // Once the loading screen has gone, the window's return (its return button's handler) leads back to the town.
         Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
         window.OnReturn(null);
@@ -290,14 +324,15 @@ public class P9aTests
     }
 
     // J66: the board's Go flies to the chosen target's town (TownManager.EnterToUnitByUnitTagInTown): the walking town
-    // loads with the target at its place, and the trip is one of the day's airship trips.
+    // loads with the target at its place, and the trip is one of the day's airship trips; the target's detail shows its
+    // spoils, and its challenge fights the target's battle, won back to the zone map.
     [Fact]
     public void TheWantedBoardsGoFliesToTheTargetsTown()
     {
         GameServer.Account account = Account("tracker");
         account.ZoneID = 1;
         account.AirshipTranportTimes = 2;
-        if (account.Heroes.Count == 0) account.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+        if (account.Heroes.Count == 0) account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.WantedData.GroupList.Clear();
         account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon, NpcList = { new WantedNpc { WantedID = 1, TownID = 1, TownPositionTag = "wanted1" } } });
         GameSession.EnterTown("tracker");
@@ -306,6 +341,7 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
 
         Assert.True(Player.PressWired(board.btnGoto.gameObject));
+        float entered = Time.realtimeSinceStartup;
         TownTests.EnteredTown(account);
         Assert.Equal(1, account.AirshipTranportTimes);
         MobController target = null;
@@ -317,10 +353,18 @@ public class P9aTests
         // The target, pressed, shows its detail (ExploreManager.GetWanted).
         TownTests.PressNPC(target);
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedDetail)));
-        Assert.Equal("Goblin", Object.FindObjectOfType<WantedDetailContent>().txtName.text);
+        var detail = Object.FindObjectOfType<WantedDetailContent>();
+        Assert.Equal("Goblin", detail.txtName.text);
         Assert.Equal(1, LocalCache.Gamer.AirshipTranportTimes);
-        WindowManager.CloseAllWindow();
-        Player.Press(WindowManager.BottomButtonContent.BtnHome);
-        Assert.True(Player.RunUntil(Player.InTown));
+        Assert.Equal(504, detail.listReward[0].itemIcon.Item.ItemID);
+        Assert.True(Player.PressWired(detail.btnChallenge.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        // A battle starts at most three seconds after the town's entry (BattleMessageControl.SendBattleStart).
+        Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > entered + 3));
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && BattleCache.GetInstance().BattleInfo.Type == BattleType.Wanted
+            && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        BattleTests.WinAndLeave(account);
+        Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
     }
 }

@@ -65,14 +65,11 @@ public class PvpTests
             Assert.True(Player.RunUntil(() => executor.GetTurn(true) > 20));
             Assert.True(executor.GetTurn(true) <= executor.SyncTurn);
 
-            int results = account.BattleResults.Count;
-            foreach (MobController enemy in enemies.Cast<MobController>().ToList())
-                enemy.AddjustHp(new BattleDamage { Damage = -enemy.MobModel.GetAttribute(AttributeType.HitPoint) }, null);
-            Assert.True(Player.RunUntil(() => account.BattleResults.Count > results));
-            Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
-            BattleExitUI exit = null;
-            Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
-            UICamera.Notify(exit.gameObject, "OnPress", false);
+            int score = account.RankingMatchData.Score;
+            BattleTests.WinAndLeave(account);
+            // The win counts at the server, with its score.
+            Assert.Equal(1, account.RankingMatchData.TotalWin);
+            Assert.Equal(score + GameSession.Server.State.RankingMatchWinScore, account.RankingMatchData.Score);
             Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.RankingGame)));
         }
         finally
@@ -134,6 +131,9 @@ public class PvpTests
             Assert.True(Player.PressWired(chest.BtnLingqu));
             Assert.True(Player.RunUntil(() => chest.BtnLingquDark.activeSelf));
             Assert.Equal(new[] { 1 }, account.RankingMatchData.RewardedWinTimes);
+            // The chest's 100 money (its reward row's) is given.
+            Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 100));
+            Assert.Equal(100, account.Money);
         }
         finally
         {

@@ -1,4 +1,5 @@
-// Part P9a's player state: copies, arena, void tower, treasure maps, ranking match and wanted.
+// Part P9a's player state: copies, arena, void tower, treasure maps, ranking match and wanted; what the server knows of
+// their tables.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -11,6 +12,8 @@ namespace GameServer
         public GamerArenaData ArenaData = new GamerArenaData();
         public ArenaGamerData ArenaShadowData = new ArenaGamerData { BattleGamer = new BattleGamer() };
         public List<ArenaGamerDisplay> ArenaOpponentList = new List<ArenaGamerDisplay>();
+        // The opponents the arena's next refresh offers.
+        public List<ArenaGamerDisplay> ArenaNextOpponentList = new List<ArenaGamerDisplay>();
         public ArenaGroupTheme ArenaGroupTheme = new ArenaGroupTheme();
         public string ArenaGroupName = "2";
         public GamerVoidTestData VoidTestData = new GamerVoidTestData();
@@ -24,5 +27,24 @@ namespace GameServer
         public string CrossServerToken;
         public GamerWantedData WantedData = new GamerWantedData();
         public List<WantedRefreshData> WantedRefreshList = new List<WantedRefreshData>();
+    }
+
+    public partial class PlayerState
+    {
+        // Copy ID -> its row of the copy table: the energy a win costs, the items it drops, its resets' costs, its chest's
+        // drop group.
+        public Dictionary<int, CopySource> Copies = new Dictionary<int, CopySource>();
+        // Dungeon ID -> the battle it is fought on (the first of the dungeon table's battle list).
+        public Dictionary<int, int> SecretLandBattles = new Dictionary<int, int>();
+        // Wanted ID -> the battle its target is fought on (as the wanted table says).
+        public Dictionary<int, int> WantedBattles = new Dictionary<int, int>();
+        // Floor -> the void tower's test on it (a battle's guard, a chest, buffs for sale).
+        public Dictionary<int, VoidTest> VoidTestFloors = new Dictionary<int, VoidTest>();
+        // Rank type -> the arena's ladder of that type.
+        public Dictionary<int, List<ArenaGamerDisplay>> ArenaRanks = new Dictionary<int, List<ArenaGamerDisplay>>();
+        // The score a won ranking match gives.
+        public int RankingMatchWinScore;
+        // Group * 10 + wins -> the money the ranking match's day's chest of those wins gives (as the reward table's row says).
+        public Dictionary<int, int> RankingMatchChestMoney = new Dictionary<int, int>();
     }
 }

@@ -22,18 +22,13 @@ namespace GameServer
                     bool worldQuest = request.Type == (int)GameRequestType.EnterWorldQuestCopy;
                     var battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = worldQuest ? BattleType.WorldQuestCopy : BattleType.Copy, GroupList = { group } };
                     battle.Var.CopyID = worldQuest ? session.Account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(Var(request, 1))).CopyID : int.Parse(Var(request, 1));
-                    session.Account.Battle = battle;
-                    Message start = Reply(GameLogType.BattleStart);
-                    start.AddDateTime(DateTime.Now);
-                    replies.Add(start);
-                    Message enter = Reply(worldQuest ? GameLogType.WorldQuestCopyEnter : GameLogType.CopyEnter);
-                    enter.Obj.Add(SerializationHelper.Serialize(battle));
-                    replies.Add(enter);
+                    EnterBattle(session.Account, battle, worldQuest ? GameLogType.WorldQuestCopyEnter : GameLogType.CopyEnter, replies);
                     break;
                 case (int)GameRequestType.FinishBattle:
                     // Vars: gamer ID; objects: the passport, the battle's result.
                     BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
-                    if (session.Account.Battle == null || result.BattleID != session.Account.Battle.UniqueID)
+                    BattleInfo finished = session.Account.Battle;
+                    if (finished == null || result.BattleID != finished.UniqueID)
                     {
                         replies.Add(Fail(GameExceptionType.BattleNotFound));
                         break;
@@ -45,8 +40,25 @@ namespace GameServer
                     finish.AddInt((int)session.Account.Battle.Type);
                     replies.Add(finish);
                     session.Account.Battle = null;
+                    // What the won battle's mode gives (its part's).
+                    if (result.Status == BattleResultStatus.Win)
+                        BattleWon(session.Account, finished, result, replies);
                     break;
             }
+        }
+
+        // The gamer enters the battle: its start, then the mode's enter reply carrying it (returned for what more the mode's
+        // dispatcher reads).
+        static Message EnterBattle(Account account, BattleInfo battle, GameLogType enterType, List<Message> replies)
+        {
+            account.Battle = battle;
+            Message start = Reply(GameLogType.BattleStart);
+            start.AddDateTime(DateTime.Now);
+            replies.Add(start);
+            Message enter = Reply(enterType);
+            enter.Obj.Add(SerializationHelper.Serialize(battle));
+            replies.Add(enter);
+            return enter;
         }
 
         // A gamer's side of a battle: the gamer and the heroes of the IDs given (comma-separated).

@@ -38,13 +38,66 @@ namespace GameServer
                         break;
                     }
                     history.DailyWinTimes += times;
+                    List<Item> copyDrops = WinCopy(account, copyID, times, replies);
                     var drops = new List<CopyAutoDrop>();
                     for (int i = 1; i <= times; i++)
-                        drops.Add(new CopyAutoDrop { Times = i });
+                        drops.Add(new CopyAutoDrop { Times = i, ItemList = copyDrops });
                     message = Reply(GameLogType.CopyAuto);
                     message.Obj.Add(SerializationHelper.Serialize(drops));
                     message.Obj.Add(SerializationHelper.Serialize(history));
                     replies.Add(message);
+                    break;
+                case (int)GameRequestType.CopyReset:
+                    // The copy's times of the day come back, for the price the copy table's reset costs give after the
+                    // resets already bought (CopyUIHelper.GetCopyResetCost, as the detail's confirm shows it).
+                    CopyHistory reset = account.CopyHistoryList.Find(h => h.CopyID == int.Parse(Var(request, 1)));
+                    if (reset == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.CopyHistoryNotFound));
+                        break;
+                    }
+                    int resetCost = CopyUIHelper.GetCopyResetCost(State.Copies.GetValueOrDefault(reset.CopyID), reset.DailyBuyTimes);
+                    reset.DailyWinTimes = 0;
+                    reset.DailyBuyTimes++;
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, resetCost, new List<Item>()));
+                    replies.Add(CopyHistoryRenew(reset, false));
+                    break;
+                case (int)GameRequestType.CopyGetChestReward:
+                    // The chest of the copy's deepest level won opens once, with its drop group's items (GamerDispatcher.
+                    // GamerGainReward keeps them for the chest's opening; CopyDispatcher.GetChestReward: the copy, the chest).
+                    int chestCopyID = int.Parse(Var(request, 1));
+                    CopyHistory opened = account.CopyHistoryList.Find(h => h.CopyID == chestCopyID);
+                    if (opened == null || opened.ChestList.Contains(opened.MaxFinishedLevel))
+                    {
+                        replies.Add(Fail(GameExceptionType.CopyChestHasRewarded));
+                        break;
+                    }
+                    opened.ChestList.Add(opened.MaxFinishedLevel);
+                    List<Item> chestItems = State.ItemDropGroups.GetValueOrDefault(State.Copies.GetValueOrDefault(chestCopyID, new CopySource()).ItemDropGroupID, new List<Item>());
+                    replies.Add(DepositGain(account, DepositType.CopyChest, GameValueType.Unknown, 0, chestItems));
+                    message = Reply(GameLogType.GamerGainReward);
+                    message.AddInt(DepositType.CopyChest);
+                    message.Obj.Add(SerializationHelper.Serialize(chestItems));
+                    message.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
+                    replies.Add(message);
+                    message = Reply(GameLogType.CopyChestReward);
+                    message.AddInt(chestCopyID);
+                    message.AddInt(opened.MaxFinishedLevel);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.SecretLandEnter:
+                    // Vars: gamer ID, dungeon ID, the chosen heroes' IDs, pet, positions, least difficulty, groups. The dungeon
+                    // is fought on its battle.
+                    int secretLandEntered = int.Parse(Var(request, 1));
+                    if (!State.SecretLandBattles.TryGetValue(secretLandEntered, out int secretLandBattleID))
+                    {
+                        replies.Add(Fail(GameExceptionType.SecretLandNotFound));
+                        break;
+                    }
+                    var secretLandBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.SecretLand, BattleID = secretLandBattleID,
+                        GroupList = { BattleGroup(account, 1, Var(request, 2)) } };
+                    secretLandBattle.Var.SecretLandID = secretLandEntered;
+                    EnterBattle(account, secretLandBattle, GameLogType.SecretLandEnter, replies);
                     break;
                 case (int)GameRequestType.SecretLandAuto:
                     // As a copy's sweep: a dungeon already won is won the times asked, one drop a time; no rounds, time,
@@ -66,9 +119,12 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(won));
                     replies.Add(message);
                     break;
-                case (int)GameRequestType.ArenaQuery:
                 case (int)GameRequestType.ArenaRefreshList:
-                    // A refresh answers with the arena as a query does, its opponents those the state holds.
+                    // A refresh offers the opponents the state holds next (those shown are held for the refresh after), and
+                    // answers as a query does.
+                    (account.ArenaOpponentList, account.ArenaNextOpponentList) = (account.ArenaNextOpponentList, account.ArenaOpponentList);
+                    goto case (int)GameRequestType.ArenaQuery;
+                case (int)GameRequestType.ArenaQuery:
                     message = Reply(GameLogType.ArenaQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.ArenaData));
                     message.Obj.Add(SerializationHelper.Serialize(account.ArenaShadowData));
@@ -77,12 +133,130 @@ namespace GameServer
                     message.AddString(account.ArenaGroupName);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.ArenaRankQuery:
+                    // ArenaDispatcher.ArenaQueryRank: the rank type asked, its ladder (the server's), the gamer's own place.
+                    int rankType = int.Parse(Var(request, 1));
+                    message = Reply(GameLogType.ArenaQueryRank);
+                    message.AddInt(rankType);
+                    message.Obj.Add(SerializationHelper.Serialize(State.ArenaRanks.GetValueOrDefault(rankType, new List<ArenaGamerDisplay>())));
+                    message.Obj.Add(SerializationHelper.Serialize(ArenaDisplay(account)));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.ArenaChallenge:
+                    // Vars: gamer ID, the opponent's index, the chosen heroes' IDs, the opponent's gamer ID, pet, positions, ...
+                    // The heroes fight the opponent's (as the arena lists them) on the arena's battle; the challenge counts
+                    // in the day's and takes the energy its button shows (ArenaDispatcher.ArenaChallenge: the battle, the arena).
+                    ArenaGamerDisplay opponent = account.ArenaOpponentList.Find(o => o.GamerID.ToString() == Var(request, 3));
+                    if (opponent == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ArenaGamerNotExist));
+                        break;
+                    }
+                    var arenaBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Arena, BattleID = DuelBattleID,
+                        GroupList = { BattleGroup(account, 1, Var(request, 2)), OpponentGroup(opponent.GamerID, opponent.Name, opponent.Level, opponent.BattleHeroList) } };
+                    arenaBattle.Var.ArenaIndex = int.Parse(Var(request, 1));
+                    arenaBattle.Var.TargetID = opponent.GamerID;
+                    arenaBattle.Var.MyArenaGamerDisplay = ArenaDisplay(account);
+                    arenaBattle.Var.TargetArenaGamerDisplay = opponent;
+                    account.ArenaData.DailyChallengeTimes++;
+                    replies.Add(EnergyChange(account, account.Energy - GlobalVar.ArenaConsumeEnergyNumber, GlobalVar.ArenaConsumeEnergyNumber));
+                    EnterBattle(account, arenaBattle, GameLogType.ArenaChallenge, replies).Obj.Add(SerializationHelper.Serialize(account.ArenaData));
+                    break;
                 case (int)GameRequestType.VoidTestQuery:
                     message = Reply(GameLogType.VoidTestQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.VoidTestData));
                     message.AddInt(0);
                     message.AddInt(0);
                     message.AddInt(account.VoidTestMaxFloor);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.VoidTestGoToNextFloor:
+                    // Past a floor (its battle won, its chest or buffs left) the gamer goes up to the next.
+                    if (account.VoidTestData.Floor >= account.VoidTestMaxFloor)
+                    {
+                        replies.Add(Fail(GameExceptionType.VoidTestAlreadyTop));
+                        break;
+                    }
+                    replies.Add(VoidTestGoTo(account, account.VoidTestData.Floor + 1));
+                    break;
+                case (int)GameRequestType.VoidTestJump:
+                    // The gamer jumps to the floor its free jump reaches, those below completed (VoidTestDispatcher.VoidTestJump:
+                    // the stars, the floor, whether free, the items); the tower goes there.
+                    GamerVoidTestData jumper = account.VoidTestData;
+                    if (jumper.FreeJumpLevel <= jumper.Floor)
+                    {
+                        replies.Add(Fail(GameExceptionType.VoidTestCannotJump));
+                        break;
+                    }
+                    message = Reply(GameLogType.VoidTestJump);
+                    message.AddInt(0);
+                    message.AddInt(jumper.FreeJumpLevel);
+                    message.AddInt(1);
+                    message.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
+                    replies.Add(message);
+                    jumper.CompleteFloor = jumper.FreeJumpLevel - 1;
+                    replies.Add(VoidTestGoTo(account, jumper.FreeJumpLevel));
+                    break;
+                case (int)GameRequestType.VoidTestChallenge:
+                    // Vars: gamer ID, the opponent's index, the chosen heroes' IDs, pet, positions, groups. The heroes fight the
+                    // floor's opponent's (VoidTestDispatcher.VoidTestChallenge).
+                    VoidTestOpponent guard = account.VoidTestData.CurrentTest == null ? null : account.VoidTestData.CurrentTest.Opponent;
+                    if (guard == null || account.VoidTestData.CurrentTest.HasPassed)
+                    {
+                        replies.Add(Fail(GameExceptionType.VoidTestNotChallenge));
+                        break;
+                    }
+                    var voidBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.VoidTest, BattleID = DuelBattleID,
+                        GroupList = { BattleGroup(account, 1, Var(request, 2)), OpponentGroup(Guid.Empty, guard.BattleGamer.Name, guard.BattleGamer.Level, guard.BattleGamer.HeroInfoList) } };
+                    voidBattle.Var.VoidTestIndex = guard.Index;
+                    voidBattle.Var.VoidTestFloor = account.VoidTestData.Floor;
+                    EnterBattle(account, voidBattle, GameLogType.VoidTestChallenge, replies);
+                    break;
+                case (int)GameRequestType.VoidTestBuyBuff:
+                    // Vars: gamer ID, the sale's index. The floor's buff is bought for its price in the tower's coins, its
+                    // attribute joining the gamer's buff (VoidTestDispatcher.VoidTestBuffBuy: the index, the buff).
+                    VoidTestBuffSale sale = account.VoidTestData.CurrentTest == null ? null : account.VoidTestData.CurrentTest.BuffSaleList.Find(b => b.Index == int.Parse(Var(request, 1)));
+                    if (sale == null || sale.HasBought)
+                    {
+                        replies.Add(Fail(GameExceptionType.VoidTestBuffInvalid));
+                        break;
+                    }
+                    if (account.VoidTestCoin < sale.Price)
+                    {
+                        replies.Add(Fail(GameExceptionType.VoidTestCoinNotEnough));
+                        break;
+                    }
+                    sale.HasBought = true;
+                    account.VoidTestData.Buff.AttributeTable.Add(new AttributeValue(sale.AttributeType, sale.AttributeValue, sale.PercentageValue));
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.VoidTestCoin, sale.Price, new List<Item>()));
+                    message = Reply(GameLogType.VoidTestBuffBuy);
+                    message.AddInt(sale.Index);
+                    message.Obj.Add(SerializationHelper.Serialize(account.VoidTestData.Buff));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.VoidTestOpenChest:
+                    // Vars: gamer ID, whether its first opening was had, the times. The first opening gives the chest's first
+                    // coins and drop group's items, each later one (its price the client's formula gives) its normal ones
+                    // (VoidTestDispatcher.VoidTestChestOpen: the chest, the items).
+                    VoidTestChest chest = account.VoidTestData.CurrentTest == null ? null : account.VoidTestData.CurrentTest.Chest;
+                    if (chest == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.VoidTestNotChest));
+                        break;
+                    }
+                    bool first = !chest.HasRewarded;
+                    int openings = first || Var(request, 2) == string.Empty ? 1 : int.Parse(Var(request, 2));
+                    var chestDrops = new List<Item>();
+                    for (int i = 0; i < openings; i++)
+                        chestDrops.AddRange(State.ItemDropGroups.GetValueOrDefault(first ? chest.FirstDrop : chest.NormalDrop, new List<Item>()));
+                    chest.HasRewarded = true;
+                    if (!first)
+                        chest.OpenedTimes += openings;
+                    replies.Add(DepositGain(account, DepositType.VoidTestOpenChest, GameValueType.VoidTestCoin, (first ? chest.FirstValue : chest.NormalValue) * openings, chestDrops));
+                    message = Reply(GameLogType.VoidTestChestOpen);
+                    message.Obj.Add(SerializationHelper.Serialize(chest));
+                    message.Obj.Add(SerializationHelper.Serialize(chestDrops));
+                    message.AddInt(0);
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.QueryRankingMatch:
@@ -110,6 +284,9 @@ namespace GameServer
                         break;
                     }
                     account.RankingMatchData.RewardedWinTimes.Add(winNumber);
+                    // The chest's money, as the reward table's row of the group and the wins gives it.
+                    replies.Add(DepositGain(account, DepositType.RankingMatchReward, GameValueType.Money,
+                        State.RankingMatchChestMoney.GetValueOrDefault(account.RankingMatchData.Group * 10 + winNumber), new List<Item>()));
                     message = Reply(GameLogType.RankingMatchDailyReward);
                     AddChestsOpened(message, account.RankingMatchData);
                     replies.Add(message);
@@ -139,14 +316,7 @@ namespace GameServer
                     battle.Var.MyRankingMatchGamerDisplay = RankingDisplay(account);
                     battle.Var.TargetRankingMatchGamerDisplay = RankingDisplay(rival);
                     account.RankingMatchSearchHeroes = rival.RankingMatchSearchHeroes = null;
-                    account.Battle = battle;
-                    message = Reply(GameLogType.BattleStart);
-                    message.AddDateTime(DateTime.Now);
-                    replies.Add(message);
-                    message = Reply(GameLogType.PVPBattleEnter);
-                    message.Obj.Add(SerializationHelper.Serialize(battle));
-                    message.AddBool(false);
-                    replies.Add(message);
+                    EnterBattle(account, battle, GameLogType.PVPBattleEnter, replies).AddBool(false);
                     break;
                 case (int)GameRequestType.CrossServer_RankingCancelSearch:
                     account.RankingMatchSearchHeroes = null;
@@ -172,6 +342,20 @@ namespace GameServer
                     message.AddInt(wantedID);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.WantedChallenge:
+                    // Vars: gamer ID, the rarity, the wanted, the chosen heroes' IDs, pet, positions, groups. The target is
+                    // fought on its battle (WantedDispatcher.WantedEnter).
+                    WantedNpcGroup hunted = account.WantedData.GroupList.Find(g => (int)g.Rarity == int.Parse(Var(request, 1)));
+                    WantedNpc target = hunted == null ? null : hunted.NpcList.Find(n => n.WantedID == int.Parse(Var(request, 2)));
+                    if (target == null || !State.WantedBattles.TryGetValue(target.WantedID, out int wantedBattleID))
+                    {
+                        replies.Add(Fail(GameExceptionType.WantedNpcNotFound));
+                        break;
+                    }
+                    var hunt = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Wanted, BattleID = wantedBattleID, GroupList = { BattleGroup(account, 1, Var(request, 3)) } };
+                    hunt.Var.WantedID = target.WantedID;
+                    EnterBattle(account, hunt, GameLogType.WantedEnter, replies);
+                    break;
                 case (int)GameRequestType.TransportToTown:
                     // The airship's trip to the target's town takes one of the day's trips (AirshipDispatcher.AirshipTimesChange).
                     account.AirshipTranportTimes--;
@@ -195,6 +379,101 @@ namespace GameServer
                     replies.Add(message);
                     break;
             }
+        }
+
+        // What a won battle gives in the part's modes: a copy counts the win and its stars, takes its energy and gives its
+        // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward).
+        void BattleWon(Account account, BattleInfo battle, BattleResult result, List<Message> replies)
+        {
+            switch (battle.Type)
+            {
+                case BattleType.Copy:
+                    CopyHistory history = account.CopyHistoryList.Find(h => h.CopyID == battle.Var.CopyID);
+                    if (history == null)
+                        account.CopyHistoryList.Add(history = new CopyHistory { CopyID = battle.Var.CopyID });
+                    history.DailyWinTimes++;
+                    history.StarLevel = Math.Max(history.StarLevel, result.Star);
+                    WinCopy(account, battle.Var.CopyID, 1, replies);
+                    replies.Add(CopyHistoryRenew(history, true));
+                    break;
+                case BattleType.VoidTest:
+                    // The floor is passed, its stars counted, and the gamer goes up to the next below the top (the tower,
+                    // loaded again, shows it: VoidControl asks for the gamer's tower).
+                    GamerVoidTestData tower = account.VoidTestData;
+                    tower.CurrentTest.HasPassed = true;
+                    tower.CompleteFloor = tower.Floor;
+                    tower.TotalStar += result.Star;
+                    if (tower.Floor < account.VoidTestMaxFloor)
+                        replies.Add(VoidTestGoTo(account, tower.Floor + 1));
+                    break;
+                case BattleType.RankingMatch:
+                    RankingMatchGamerDisplay ranking = account.RankingMatchData;
+                    ranking.TotalWin++;
+                    ranking.DailyWin++;
+                    ranking.WinStreak++;
+                    ranking.Score += State.RankingMatchWinScore;
+                    Message reward = Reply(GameLogType.RankingMatchReward);
+                    foreach (int value in new[] { ranking.Group, ranking.Score, State.RankingMatchWinScore, 0, 0, ranking.WeeklyRankingPoint, ranking.DailyLose })
+                        reward.AddInt(value);
+                    replies.Add(reward);
+                    break;
+            }
+        }
+
+        // A copy won the times given takes their energy and gives each time its drops (as the copy table says): the
+        // drops of one time.
+        List<Item> WinCopy(Account account, int copyID, int times, List<Message> replies)
+        {
+            CopySource copy = State.Copies.GetValueOrDefault(copyID, new CopySource());
+            replies.Add(EnergyChange(account, account.Energy - copy.EnergyCost * times, copy.EnergyCost * times));
+            List<Item> drops = copy.DropItemList.ConvertAll(itemID => new Item(itemID, 1));
+            var gained = new List<Item>();
+            for (int i = 0; i < times; i++)
+                gained.AddRange(drops);
+            replies.Add(DepositGain(account, DepositType.CopyFinish, GameValueType.Unknown, 0, gained));
+            return drops;
+        }
+
+        // CopyDispatcher.CopyHistoryRenew: whether it was won (a challenge), the copy's history.
+        static Message CopyHistoryRenew(CopyHistory history, bool won)
+        {
+            Message message = Reply(GameLogType.CopyRenewHistory);
+            message.AddBool(won);
+            message.Obj.Add(SerializationHelper.Serialize(history));
+            return message;
+        }
+
+        // The battle of one gamer's heroes against another's (its row of the battle table): the arena's and the void tower's.
+        const int DuelBattleID = 7500;
+
+        // The other side of a duel: the heroes of the gamer (or the tower's guard) named.
+        static BattleGroupInfo OpponentGroup(Guid gamerID, string name, int level, List<BattleHeroInfo> heroes)
+        {
+            var group = new BattleGroupInfo { GamerID = gamerID.ToString(), Group = 2, ControllerName = name, Level = level };
+            group.HeroInfoList.AddRange(heroes);
+            return group;
+        }
+
+        // The gamer at the floor given, its test the one the tower's floor holds (VoidTestDispatcher.VoidTestGoToNext: the
+        // floor, the best, the rank, the floors completed, the test).
+        Message VoidTestGoTo(Account account, int floor)
+        {
+            GamerVoidTestData tower = account.VoidTestData;
+            tower.Floor = floor;
+            tower.BestFloor = Math.Max(tower.BestFloor, floor);
+            tower.CurrentTest = SerializationHelper.Deserialize<VoidTest>(SerializationHelper.Serialize(State.VoidTestFloors.GetValueOrDefault(floor, new VoidTest())));
+            Message message = Reply(GameLogType.VoidTestGoToNext);
+            foreach (int value in new[] { tower.Floor, tower.BestFloor, tower.CurRank, tower.CompleteFloor })
+                message.AddInt(value);
+            message.Obj.Add(SerializationHelper.Serialize(tower.CurrentTest));
+            return message;
+        }
+
+        // The gamer's place in the arena, as the arena's rank and battle name it.
+        static ArenaGamerDisplay ArenaDisplay(Account account)
+        {
+            return new ArenaGamerDisplay { GamerID = Guid.Parse(account.GamerID), Name = account.GamerName, Level = account.Level,
+                Rank = account.ArenaShadowData.Rank, Fighting = account.ArenaShadowData.BattleGamer.Fighting };
         }
 
         // Whether the day's chests of 1, 3 and 5 wins are opened, the bools the ranking match's dispatcher reads.
