@@ -20,4 +20,11 @@ public class ExploreListItem : MonoBehaviour, IDataFill
         if (TxtName != null) TxtName.text = source == null ? string.Empty : source.Name;
         if (TxtStatus != null) TxtStatus.text = display.Status.ToString();
     }
+
+    // The row of an expedition, pressed, opens its report in the treasure window.
+    void OnClick()
+    {
+        if (mapUniqueID != Guid.Empty)
+            GetComponentInParent<TreasureWindowController>().OpenReportContent(mapUniqueID.ToString());
+    }
 }

@@ -189,13 +189,17 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.Arena)));
     }
 
-    // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them.
+    // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
+    // finished one's row opens its report, whose confirm collects its finds.
     [Fact]
     public void TheTreasureWindowListsTheExpeditions()
     {
         GameServer.Account account = Account("digger");
         account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
-        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done });
+        var done = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done,
+            EventList = { new TreasuremapEventHistory { GameValueList = { new GameValue(GameValueType.Money, 300) }, ItemList = { new Item(504, 2) } } } };
+        account.Treasuremaps.Add(done);
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = done.UniqueID, MapID = 2, Status = TreasuremapGamerStatus.Done });
         account.TreasuremapBuyQueueNumber = 3;
         FightWindow hub = OpenFightHub("digger");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.Treasure).gameObject));
@@ -210,6 +214,15 @@ public class P9aTests
         Assert.All(expeditions.Skip(2), idle => Assert.Equal("Idle", idle.TxtStatus.text));
         // A finished expedition marks the explore tab.
         Assert.True(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
+
+        Player.Press(expeditions[0]);
+        // The report shows the expedition once the server has sent it.
+        Assert.True(Player.RunUntil(() => window.ReportContent.gameObject.activeSelf && LocalCache.Gamer.TreasuremapData.MapList.Any(map => map.UniqueID == done.UniqueID)));
+        Assert.True(Player.PressWired(window.ReportContent.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 300));
+        Assert.Equal(2, account.Items.Single(item => item.ItemID == 504).Number);
+        Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Desert tomb") == 0));
+        Assert.False(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
     }
 
     // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's

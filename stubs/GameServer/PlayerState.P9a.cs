@@ -20,6 +20,8 @@ namespace GameServer
         public int VoidTestMaxFloor;
         public List<TreasuremapDisplay> TreasuremapList = new List<TreasuremapDisplay>();
         public int TreasuremapBuyQueueNumber;
+        // The expeditions of the list in full: their events and what they found.
+        public List<Treasuremap> Treasuremaps = new List<Treasuremap>();
         public RankingMatchGamerDisplay RankingMatchData = new RankingMatchGamerDisplay();
         // The heroes of the formation a ranking match search waits with, none while not searching.
         public string RankingMatchSearchHeroes;
@@ -40,6 +42,8 @@ namespace GameServer
         public Dictionary<int, int> WantedBattles = new Dictionary<int, int>();
         // Floor -> the void tower's test on it (a battle's guard, a chest, buffs for sale).
         public Dictionary<int, VoidTest> VoidTestFloors = new Dictionary<int, VoidTest>();
+        // Map ID -> the money an hour of its expedition costs (as the treasure map table says).
+        public Dictionary<int, int> TreasuremapMoney = new Dictionary<int, int>();
         // Rank type -> the arena's ladder of that type.
         public Dictionary<int, List<ArenaGamerDisplay>> ArenaRanks = new Dictionary<int, List<ArenaGamerDisplay>>();
         // The score a won ranking match gives.

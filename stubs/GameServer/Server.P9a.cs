@@ -1,6 +1,7 @@
 // Part P9a's requests: the fight hub's queries, copies, dungeons, arena, void tower, treasure maps, ranking match and wanted.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -372,11 +373,50 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.TreasuremapListQuery:
-                    message = Reply(GameLogType.TreasuremapListQuery);
-                    message.Obj.Add(SerializationHelper.Serialize(account.TreasuremapList));
-                    message.AddInt(account.TreasuremapBuyQueueNumber);
-                    message.AddInt(0);
+                    replies.Add(TreasuremapListQuery(account));
+                    break;
+                case (int)GameRequestType.TreasuremapQuery:
+                    // TreasureDispatcher.TreasuremapQuery: the expedition in full (its events and what they found).
+                    Treasuremap queried = account.Treasuremaps.Find(m => m.UniqueID.ToString() == Var(request, 1));
+                    if (queried == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.TreasuremapNotFound));
+                        break;
+                    }
+                    message = Reply(GameLogType.TreasuremapQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(queried));
                     replies.Add(message);
+                    break;
+                case (int)GameRequestType.TreasuremapStart:
+                    // Vars: gamer ID, the map, the hours, the heroes (';'-separated). The expedition sets out on its path for
+                    // the money its detail shows (the map's money an hour, as the treasure map table says, times the hours);
+                    // the client asks for the list next.
+                    int mapID = int.Parse(Var(request, 1));
+                    int hours = int.Parse(Var(request, 2));
+                    var expedition = new Treasuremap { UniqueID = Guid.NewGuid(), MapID = mapID, Status = TreasuremapGamerStatus.Path, StartDate = DateTime.Now, ExpiredDate = DateTime.Now.AddHours(hours) };
+                    account.Treasuremaps.Add(expedition);
+                    account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = expedition.UniqueID, MapID = mapID, Status = expedition.Status, ExpiredDate = expedition.ExpiredDate,
+                        HeroList = Var(request, 3).Split(';', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList() });
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, State.TreasuremapMoney.GetValueOrDefault(mapID) * hours, new List<Item>()));
+                    message = Reply(GameLogType.TreasuremapQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(expedition));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.TreasuremapGetReward:
+                    // Vars: gamer ID, the expedition. A finished expedition's finds (its events' values and items) are given,
+                    // and it leaves the list.
+                    Treasuremap done = account.Treasuremaps.Find(m => m.UniqueID.ToString() == Var(request, 1));
+                    if (done == null || done.Status != TreasuremapGamerStatus.Done)
+                    {
+                        replies.Add(Fail(GameExceptionType.TreasuremapNotFound));
+                        break;
+                    }
+                    account.Treasuremaps.Remove(done);
+                    account.TreasuremapList.RemoveAll(d => d.UniqueID == done.UniqueID);
+                    foreach (GameValue value in done.EventList.SelectMany(e => e.GameValueList))
+                        replies.Add(DepositGain(account, DepositType.Unknown, value.Type, value.Value, new List<Item>()));
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, done.EventList.SelectMany(e => e.ItemList).ToList()));
+                    replies.Add(TreasuremapListQuery(account));
                     break;
             }
         }
@@ -474,6 +514,16 @@ namespace GameServer
         {
             return new ArenaGamerDisplay { GamerID = Guid.Parse(account.GamerID), Name = account.GamerName, Level = account.Level,
                 Rank = account.ArenaShadowData.Rank, Fighting = account.ArenaShadowData.BattleGamer.Fighting };
+        }
+
+        // TreasureDispatcher.TreasuremapListQuery: the expeditions, the queues bought, the day's quick finishes.
+        static Message TreasuremapListQuery(Account account)
+        {
+            Message message = Reply(GameLogType.TreasuremapListQuery);
+            message.Obj.Add(SerializationHelper.Serialize(account.TreasuremapList));
+            message.AddInt(account.TreasuremapBuyQueueNumber);
+            message.AddInt(0);
+            return message;
         }
 
         // Whether the day's chests of 1, 3 and 5 wins are opened, the bools the ranking match's dispatcher reads.
