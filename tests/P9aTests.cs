@@ -50,12 +50,13 @@ public class P9aTests
     }
 
     // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept for its energy: its times
-    // left go down and it drops the copy's items.
+    // left go down and it drops the copy's items; its times used up, a reset bought gives them back.
     [Fact]
     public void ACopyOpensFromTheHubAndIsSwept()
     {
         GameServer.Account account = Account("sweeper");
-        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3 });
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3, DailyWinTimes = 4 });
+        account.RMB = 50;
         FightWindow hub = OpenFightHub("sweeper");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
@@ -63,21 +64,30 @@ public class P9aTests
         Assert.Equal("The first chapter", chapter.ChapterNameLabel.text);
         CopyEnemyItem[] copies = chapter.MapItemOuter.GetComponentsInChildren<CopyEnemyItem>();
         Assert.Equal(new[] { "Forest gate", "Old mill" }, copies.Select(c => c.TxtName.text));
-        Assert.Equal("5/5", copies[0].TxtTimes.text);
+        Assert.Equal("1/5", copies[0].TxtTimes.text);
 
         Assert.True(Player.PressWired(copies[0].gameObject));
         var detail = Object.FindObjectOfType<CopyDetailContent>();
         Assert.Equal("Forest gate", detail.CopyNameLabel.text);
         Assert.True(detail.StartList.All(star => star.gameObject.activeSelf));
         Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
-        Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "4/5"));
+        Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "0/5"));
         CopySweepRewardItem swept = detail.SweepContent.ListRewardItem.Single();
         Assert.Equal("第1战", swept.TimesLabel.text);
         Assert.Equal(504, swept.list_item.Single().Item.ItemID);
-        Assert.Equal("4/5", copies[0].TxtTimes.text);
-        Assert.Equal(1, account.CopyHistoryList.Single().DailyWinTimes);
+        Assert.Equal("0/5", copies[0].TxtTimes.text);
+        Assert.Equal(5, account.CopyHistoryList.Single().DailyWinTimes);
         Assert.Equal(80 - 6, LocalCache.Gamer.Energy);
         Assert.Equal(1, account.Items.Single(item => item.ItemID == 504).Number);
+
+        // The reset's price (the copy's first reset cost) is confirmed and paid; the times come back.
+        Assert.True(Player.PressWired(detail.ResetBtn));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "5/5"));
+        Assert.Equal(30, account.RMB);
+        Assert.Equal(30, LocalCache.Gamer.RMB);
     }
 
     // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and
