@@ -237,7 +237,7 @@ public class P9aTests
 
     // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
     // and whose window the stars the server holds; the floor's guard is challenged, and the battle won, the player goes
-    // up to the next floor.
+    // up to the next floor, whose chest opens free with its coins.
     [Fact]
     public void TheVoidTowerLoadsWithTheStarsWon()
     {
@@ -263,8 +263,21 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => Player.InScene("VoidScene") && LocalCache.Gamer.VoidTestData.Floor == 5));
         Assert.Equal(VoidTestFloorType.Chest, account.VoidTestData.CurrentTest.Type);
         window = Object.FindObjectOfType<VoidWindow>();
-        // Once the loading screen has gone, the window's return (its return button's handler) leads back to the town.
         Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
+        tower = Object.FindObjectOfType<VoidControl>().Tower;
+        Assert.True(Player.PressWired(tower.ListFloor.Single(floor => floor.Floor == 5).amTreasure.gameObject));
+        Assert.True(Player.PressWired(tower.TreasureContent.btnOpen.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.VoidTestCoin == 10 && LocalCache.Gamer.VoidTestData.CurrentTest.Chest.HasRewarded));
+        // The player goes on to the buff floor (once the tower has moved there) and buys its buff for the coins.
+        Assert.True(Player.PressWired(tower.TreasureContent.btnGiveup.gameObject));
+        VoidTowerFloor buffFloor = null;
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.VoidTestData.Floor == 6 && (buffFloor = tower.ListFloor.SingleOrDefault(floor => floor.Floor == 6)) != null));
+        // The floor answers a press once the tower has stopped moving: the buffs of the floor are shown.
+        Assert.True(Player.RunUntil(() => { Player.Press(buffFloor.amBuff); return tower.BuffContent.txtTitle.text.Contains("6"); }));
+        Assert.True(Player.PressWired(tower.BuffContent.listBuffItem[0].btnBuy.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.VoidTestData.Buff.AttributeTable.Count == 1));
+        Assert.Equal(0, account.VoidTestCoin);
+        // Once the loading screen has gone, the window's return (its return button's handler) leads back to the town.
         window.OnReturn(null);
         Assert.True(Player.RunUntil(Player.InTown));
     }
