@@ -233,6 +233,7 @@ public class P9aTests
         Assert.Equal(2, account.Items.Single(item => item.ItemID == 504).Number);
         Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Desert tomb") == 0));
         Assert.False(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
+        WindowManager.CloseAllWindow();
     }
 
     // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
@@ -254,7 +255,8 @@ public class P9aTests
         VoidTower tower = Object.FindObjectOfType<VoidControl>().Tower;
         Assert.Equal(new[] { "3", "4", "5", "6" }, tower.ListFloor.Select(floor => floor.txtFloor.text));
         Assert.True(Player.RunUntil(() => !LoadManager.HasLoadingProgress));
-        Assert.True(Player.PressWired(tower.ListFloor[1].enemyObj));
+        // The floor answers a press once the tower stands still: its guard is shown.
+        Assert.True(Player.RunUntil(() => { Player.Press(tower.ListFloor[1].enemyObj.transform); return tower.EnemyContent.txtGamerName.text == "Shade"; }));
         Assert.True(Player.PressWired(tower.EnemyContent.btnFight.gameObject));
         Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
