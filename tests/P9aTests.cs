@@ -153,7 +153,7 @@ public class P9aTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J62: the hub's arena item opens the arena with the player's rank; a refresh brings the next opponents, and an
+    // J62: the hub's arena item opens the arena with the player's rank and its ladder; a refresh brings the next opponents, and an
     // opponent's detail leads to the challenge's formation, whose start fights the opponent's heroes for the energy shown.
     [Fact]
     public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
@@ -172,6 +172,8 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => window.OnReturn != null));
         Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "42"));
         Assert.Equal("1234", arena.MyFightingLabel.text);
+        // The window asked for the arena's ladder too.
+        Assert.True(Player.RunUntil(() => LocalCache.ArenaRankTable.ContainsKey(0) && LocalCache.ArenaRankTable[0].Count == 2));
         // A refresh asks the server for the opponents; they come into view one after another.
         Assert.True(Player.PressWired(arena.RefreshEnemyBtn.gameObject));
         ArenaOpponentItem[] opponents = null;
