@@ -153,8 +153,9 @@ public class P9aTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J62: the hub's arena item opens the arena with the player's rank and its ladder; a refresh brings the next opponents, and an
-    // opponent's detail leads to the challenge's formation, whose start fights the opponent's heroes for the energy shown.
+    // J62: the hub's arena item opens the arena with the player's rank and its ladder; a refresh brings the next
+    // opponents, and an opponent's detail leads to the challenge's formation, whose start fights the opponent's heroes for
+    // the energy shown.
     [Fact]
     public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
     {
