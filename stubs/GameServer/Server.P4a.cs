@@ -1,4 +1,5 @@
-// The battle's requests (part P4a): a copy's battle starts with the gamer's chosen heroes, and its result is taken.
+// The battle's requests (part P4a): a copy's battle starts with the gamer's chosen heroes, and its result is taken (what a
+// won battle gives, its mode's part gives).
 using System;
 using System.Collections.Generic;
 using Destiny.Framework;
