@@ -199,6 +199,40 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // J57 activity reward: with the login total on, the activity hall opens on its tab; the three days' reward, done,
+    // got gives its RMB and shows it got. The loop gift's tab draws its gift: one draw more for the gamer.
+    [Fact]
+    public void GetsTheLoginTotalReward()
+    {
+        GameServer.Account account = GameSession.NewGamer("loginsummer");
+        if (account.SpecialActivityList.Count == 0)
+        {
+            System.Guid unique = System.Guid.NewGuid();
+            System.DateTime start = System.DateTime.Today.AddDays(-1);
+            account.SpecialActivityList.Add(new SpecialActivity { UniqueID = unique, SpecialActivityID = 7650, Priority = 1, StartTime = start, EndTime = start.AddDays(7), RemoveTime = start.AddDays(7) });
+            account.SpecialActivityList.Add(new SpecialActivity { UniqueID = System.Guid.NewGuid(), SpecialActivityID = 11, Status = ActivityStatus.Ongoing, StartTime = start, EndTime = start.AddDays(7), RemoveTime = start.AddDays(7) });
+            account.SpecialActivityData.ProgressList.Add(new SpecialActivityProgress { SourceID = 7650, UniqueID = unique, Group = 1, ObjectiveList = { new ProgressObjective { Status = 3, MaxStatus = 3 } } });
+            account.RewardList.Add(new Reward { RewardID = 7651, RewardValueList = { new GameValue(GameValueType.RMB, 50) } });
+        }
+        GameSession.EnterTown("loginsummer");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Assert.True(hall.dicCacheTab[(int)ActivityTabType.LoginSum].Checked);
+        ActivityRewardItem days = hall.tabSumSign.GetComponentsInChildren<ActivityRewardItem>().Single();
+        Assert.Equal("3", days.TxtDays.text);
+        Assert.True(Player.PressWired(days.BtnGetRewad));
+        Assert.True(Player.RunUntil(() => days.transGetted.localScale == Vector3.one));
+        Assert.Equal(50, LocalCache.Gamer.RMB);
+
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.TopUp].tabButton);
+        LoopRewardTab loop = hall.TabLoopReward;
+        Assert.Equal("A gift at each draw", loop.Description.text);
+        Assert.True(Player.PressWired(loop.GiftList[0].RewardBtn.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialActivityData.LoopRewardHistoryList.SingleOrDefault()?.Times == 1));
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
     // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
     [Fact]

@@ -24,6 +24,9 @@ namespace GameServer
         public List<SpecialShop> SpecialShops = new List<SpecialShop>();
         // The times each special pack has been bought (paid orders), as the special shop shows them.
         public List<SpecialShopHistory> SpecialShopHistory = new List<SpecialShopHistory>();
+        // The special activities (SpecialActivitySource) on for the gamer, and its progress in them and loop rewards' draws.
+        public List<SpecialActivity> SpecialActivityList = new List<SpecialActivity>();
+        public GamerSpecialActivityData SpecialActivityData = new GamerSpecialActivityData();
         // The theme collections (SpecialActivityCollectionSource) on for the gamer, with their activities and progress.
         public List<SpecialActivityCollection> SpecialActivityCollections = new List<SpecialActivityCollection>();
     }
@@ -44,6 +47,8 @@ namespace GameServer
         public Dictionary<int, OnlineRewardSource> OnlineRewards = new Dictionary<int, OnlineRewardSource>();
         // The daily activities' buffs (DailyActivitySource's BuffList): activity ID -> each level's buff and price.
         public Dictionary<int, List<DailyActivityBuff>> DailyActivityBuffs = new Dictionary<int, List<DailyActivityBuff>>();
+        // The special activities' groups (SpecialActivitySource's GroupList): activity ID -> each group's reward.
+        public Dictionary<int, List<SpecialActivityGroup>> SpecialActivityGroups = new Dictionary<int, List<SpecialActivityGroup>>();
         // The shops' refresh prices (ShopSource's RefreshCostType and RefreshCostValueList): shop ID -> its refresh.
         public Dictionary<int, ShopSource> ShopRefreshes = new Dictionary<int, ShopSource>();
     }

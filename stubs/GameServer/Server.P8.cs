@@ -122,25 +122,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.RewardNotFound));
                         break;
                     }
-                    account.RewardList.Remove(reward);
-                    RewardHistory history = account.RewardHistoryList.Find(each => each.RewardID == reward.RewardID);
-                    if (history == null)
-                        account.RewardHistoryList.Add(history = new RewardHistory { RewardID = reward.RewardID });
-                    history.DailyNumber++;
-                    history.TotalNumber++;
-                    foreach (GameValue value in reward.RewardValueList)
-                        replies.Add(DepositGain(account, reward.DepositType, value.Type, (int)value.Value, new List<Item>()));
-                    if (reward.RewardItemList.Count > 0)
-                        replies.Add(DepositGain(account, reward.DepositType, GameValueType.Unknown, 0, reward.RewardItemList));
-                    Message historyAdd = Reply(GameLogType.RewardHistoryAdd);
-                    historyAdd.AddInt(reward.RewardID);
-                    replies.Add(historyAdd);
-                    Message removed = Reply(Var(request, 2) == "" ? GameLogType.RewardRemove : GameLogType.RewardRemove_UniqueID);
-                    if (Var(request, 2) == "")
-                        removed.AddObj(new List<int> { reward.RewardID });
-                    else
-                        removed.AddObj(new List<string> { Var(request, 2) });
-                    replies.Add(removed);
+                    GiveReward(account, reward, Var(request, 2), replies);
                     break;
                 case (int)GameRequestType.BuyLevelInvestment:
                     // The level investment, bought once for its RMB price.
@@ -358,12 +340,98 @@ namespace GameServer
                     collectionQuery.AddInt(collection.CollectionID);
                     replies.Add(collectionQuery);
                     break;
+                case (int)GameRequestType.QuerySpecialActivityList:
+                    // The special activities on for the gamer, then its progress in them and its loop rewards' draws.
+                    Message activities = Reply(GameLogType.SpecialActivityListQuery);
+                    activities.AddObj(account.SpecialActivityList);
+                    replies.Add(activities);
+                    Message activityData = Reply(GameLogType.SpecialActivityDataQuery);
+                    activityData.AddObj(account.SpecialActivityData.ProgressList);
+                    activityData.AddObj(account.SpecialActivityData.LoopRewardHistoryList);
+                    activityData.AddDateTime(account.SpecialActivityData.DailyChargeRMBStartDate);
+                    replies.Add(activityData);
+                    break;
+                case (int)GameRequestType.GetSpecialActivityReward:
+                    // A group of a special activity (the gamer's own or a theme collection's) gives the reward of its row
+                    // (the state's groups) waiting for the gamer.
+                    SpecialActivity special = account.SpecialActivityList.Concat(account.SpecialActivityCollections.SelectMany(each => each.SpecialActivityList))
+                        .FirstOrDefault(each => each.UniqueID.ToString() == Var(request, 1));
+                    SpecialActivityGroup group = special == null ? null : State.SpecialActivityGroups.GetValueOrDefault(special.SpecialActivityID)?.Find(each => each.Group.ToString() == Var(request, 2));
+                    Reward groupReward = group == null ? null : account.RewardList.Find(each => each.RewardID == group.RewardID);
+                    if (groupReward == null)
+                    {
+                        replies.Add(Fail(special == null ? GameExceptionType.SpecialActivityClosed : GameExceptionType.RewardNotFound));
+                        break;
+                    }
+                    GiveReward(account, groupReward, "", replies);
+                    break;
+                case (int)GameRequestType.LoopRewardQuery:
+                    Message loops = Reply(GameLogType.LoopRewardQuery);
+                    loops.AddObj(account.SpecialActivityData.LoopRewardHistoryList);
+                    replies.Add(loops);
+                    break;
+                case (int)GameRequestType.LoopRewardGet:
+                    // A loop gift of an activity on counts one more draw. The client names neither the gift's reward nor
+                    // its cooldown, so none is given and the next draw is open at once.
+                    SpecialActivity looped = account.SpecialActivityList.Find(each => each.UniqueID.ToString() == Var(request, 1));
+                    if (looped == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.SpecialActivityClosed));
+                        break;
+                    }
+                    LoopRewardHistory loop = account.SpecialActivityData.LoopRewardHistoryList.Find(each => each.ActivityID == looped.SpecialActivityID);
+                    if (loop == null)
+                        account.SpecialActivityData.LoopRewardHistoryList.Add(loop = new LoopRewardHistory { ActivityID = looped.SpecialActivityID });
+                    if (loop.NextDrawTime > DateTime.Now)
+                    {
+                        replies.Add(Fail(GameExceptionType.LoopRewardInCD));
+                        break;
+                    }
+                    loop.Times++;
+                    loop.NextDrawTime = DateTime.Now;
+                    Message loopGot = Reply(GameLogType.LoopRewardGet);
+                    loopGot.AddObj(loop);
+                    replies.Add(loopGot);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
                     replies.Add(daily);
                     break;
             }
+        }
+
+        // A reward waiting for the gamer (by its unique ID where one is given) gives its values and items and goes to the
+        // gamer's history, answered as RewardDispatcher reads it.
+        static void GiveReward(Account account, Reward reward, string uniqueID, List<Message> replies)
+        {
+            account.RewardList.Remove(reward);
+            RewardHistory history = account.RewardHistoryList.Find(each => each.RewardID == reward.RewardID);
+            if (history == null)
+                account.RewardHistoryList.Add(history = new RewardHistory { RewardID = reward.RewardID });
+            history.DailyNumber++;
+            history.TotalNumber++;
+            replies.AddRange(Gains(account, reward));
+            Message historyAdd = Reply(GameLogType.RewardHistoryAdd);
+            historyAdd.AddInt(reward.RewardID);
+            replies.Add(historyAdd);
+            Message removed = Reply(uniqueID == "" ? GameLogType.RewardRemove : GameLogType.RewardRemove_UniqueID);
+            if (uniqueID == "")
+                removed.AddObj(new List<int> { reward.RewardID });
+            else
+                removed.AddObj(new List<string> { uniqueID });
+            replies.Add(removed);
+        }
+
+        // The gains of a reward's values and items.
+        static List<Message> Gains(Account account, Reward reward)
+        {
+            var gains = new List<Message>();
+            foreach (GameValue value in reward.RewardValueList)
+                gains.Add(DepositGain(account, reward.DepositType, value.Type, (int)value.Value, new List<Item>()));
+            if (reward.RewardItemList.Count > 0)
+                gains.Add(DepositGain(account, reward.DepositType, GameValueType.Unknown, 0, reward.RewardItemList));
+            return gains;
         }
 
         // The gamer's amount of a game value (the account's field of its name); 0 where the account keeps none.
