@@ -281,6 +281,8 @@ public class P8Tests
     {
         EnterTown();
         Account.DailyActivity.DailyActivityID = 1;
+        Account.DailyActivity.ProgressList.Add(new DailyActivityProgress { SourceID = 1, Group = 1 });
+        Account.DailyActivity.RewardList.Add(new DailyActivityReward { RewardID = 7652 });
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.BtnDailyQuest.gameObject));
         var window = Object.FindObjectOfType<DailyActivityWindow>();
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.DailyActivityData.DailyActivityID == 1));
@@ -291,6 +293,14 @@ public class P8Tests
         Assert.True(Player.PressWired(buff.btnActive.gameObject));
         Assert.True(Player.RunUntil(() => window.txtExtraBuff.text == "Msg_YJHZYRefine cost -10%"));
         Assert.Equal(0, Account.RMB);
+
+        // Its goal done, the goal's reward got gives its experience and shows it got.
+        DailyActivityItem goal = window.GetComponentsInChildren<DailyActivityItem>().Single();
+        int exp = LocalCache.Gamer.Exp;
+        Assert.True(goal.btnReward.gameObject.activeSelf);
+        Assert.True(Player.PressWired(goal.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => goal.spGetted.gameObject.activeSelf));
+        Assert.Equal(exp + 10, LocalCache.Gamer.Exp);
         WindowManager.CloseWindow(WindowType.QuestDaily);
     }
 

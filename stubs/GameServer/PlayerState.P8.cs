@@ -49,6 +49,8 @@ namespace GameServer
         public Dictionary<int, List<DailyActivityBuff>> DailyActivityBuffs = new Dictionary<int, List<DailyActivityBuff>>();
         // The special activities' groups (SpecialActivitySource's GroupList): activity ID -> each group's reward.
         public Dictionary<int, List<SpecialActivityGroup>> SpecialActivityGroups = new Dictionary<int, List<SpecialActivityGroup>>();
+        // The daily activities' rewards (RewardSource rows of DailyActivitySource's groups): reward ID -> its values and items.
+        public Dictionary<int, Reward> DailyActivityRewards = new Dictionary<int, Reward>();
         // The shops' refresh prices (ShopSource's RefreshCostType and RefreshCostValueList): shop ID -> its refresh.
         public Dictionary<int, ShopSource> ShopRefreshes = new Dictionary<int, ShopSource>();
     }

@@ -393,6 +393,22 @@ namespace GameServer
                     loopGot.AddObj(loop);
                     replies.Add(loopGot);
                     break;
+                case (int)GameRequestType.GetDailyActivityReward:
+                    // A reward of the day's activity waiting for the gamer gives its values and items (the state's rows)
+                    // and leaves the activity's rewards.
+                    DailyActivityReward dailyWaiting = account.DailyActivity.RewardList.Find(each => each.RewardID.ToString() == Var(request, 1));
+                    Reward dailyReward = dailyWaiting == null ? null : State.DailyActivityRewards.GetValueOrDefault(dailyWaiting.RewardID);
+                    if (dailyReward == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.DailyActivityNoReward));
+                        break;
+                    }
+                    account.DailyActivity.RewardList.Remove(dailyWaiting);
+                    replies.AddRange(Gains(account, dailyReward));
+                    Message rewardRenew = Reply(GameLogType.DailyActivityRewardRenew);
+                    rewardRenew.AddObj(account.DailyActivity.RewardList);
+                    replies.Add(rewardRenew);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
