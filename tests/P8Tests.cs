@@ -233,6 +233,19 @@ public class P8Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // J57 image notices: at login a gamer of the notices' level finds the day's image notice open in the town.
+    [Fact]
+    public void TheImageNoticeOpensAtLogin()
+    {
+        GameServer.Account account = GameSession.NewGamer("noticereader");
+        account.Level = 2;
+        GameSession.EnterTown("noticereader");
+        NoticeActivityWindow notice = null;
+        Assert.True(Player.RunUntil(() => (notice = Object.FindObjectOfType<NoticeActivityWindow>()) != null && notice.gameObject.activeInHierarchy));
+        Assert.Equal("Harvest festival", notice.txtNameTitle.text);
+        WindowManager.CloseWindow(WindowType.NoticeActivity);
+    }
+
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
     // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
     [Fact]
