@@ -5,7 +5,7 @@ using Xunit;
 
 // The walking town: the zone map's town mark loads the town as a battle map, where the player's hero walks to the NPC
 // the player presses and the NPC offers what he has (a word with him ends a quest's objective). Home leaves the town for the tower, whose town button goes back
-// to the town the player left.
+// to the town the player left; a logout there ends the town, and the next login comes to the tower.
 [Collection("Engine")]
 public class TownTests
 {
@@ -42,8 +42,15 @@ public class TownTests
         Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > entered + 3));
         Player.Press(WindowManager.BottomButtonContent.BtnPub);
         EnteredTown(account);
-        Player.Press(WindowManager.BottomButtonContent.BtnHome);
-        Assert.True(Player.RunUntil(Player.InTown));
+
+        // The setting window's logout there, and the next login reaches the tower with its HUD; the town's battle ran
+        // on to its scene's end without being judged lost.
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSetting.gameObject));
+        var window = Object.FindObjectOfType<SettingWindow>();
+        Assert.True(Player.PressWired(window.transform.Find("InformationContent").GetComponent<InformationContent>().BtnLogOut.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+        GameSession.EnterTown("walker");
+        Assert.Equal(0, BattleRuleManager.Instance.isWin);
     }
 
     // J24: the quest board lists the town's drama quests; the one the player picks is guided to, and the harbour master

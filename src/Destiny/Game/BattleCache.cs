@@ -12,6 +12,11 @@ namespace Destiny.Game
         private static BattleCache _instance;
 
         /// <summary>
+        /// The gamer logged out while this battle ran (ClearInLogout): its state stays until its scene goes.
+        /// </summary>
+        private bool loggedOutInBattle;
+
+        /// <summary>
         /// The battle runs on a cross server, over GameClient's second link.
         /// </summary>
         public bool IsCrossServer;
@@ -145,17 +150,23 @@ namespace Destiny.Game
         /// </summary>
         public void Clear()
         {
+            if (loggedOutInBattle)
+                return;
             IsCrossServer = false;
             IsCrossLag = false;
             BattleMode = 0;
         }
 
         /// <summary>
-        /// Drops everything, for the next gamer.
+        /// Drops everything, for the next gamer. A battle whose scene is still up (a logout from a walking town) keeps
+        /// its state until the logout's load ends that scene: the login scene clears again (FirstLoad.Awake).
         /// </summary>
         public void ClearInLogout()
         {
-            _instance = new BattleCache();
+            if (GameControl.Instance == null)
+                _instance = new BattleCache();
+            else
+                loggedOutInBattle = true;
         }
     }
 }
