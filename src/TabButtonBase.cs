@@ -39,9 +39,10 @@ public class TabButtonBase : MonoBehaviour
         {
             if (value && transform.parent != null)
             {
-                foreach (TabButtonBase tab in transform.parent.GetComponentsInChildren<TabButtonBase>(true))
+                Transform group = Group(transform);
+                foreach (TabButtonBase tab in group.GetComponentsInChildren<TabButtonBase>(true))
                 {
-                    if (tab != this && tab.transform.parent == transform.parent && tab.mChecked)
+                    if (tab != this && tab.mChecked && Group(tab.transform) == group)
                         tab.Checked = false;
                 }
             }
@@ -57,6 +58,21 @@ public class TabButtonBase : MonoBehaviour
             if (changed && TabChangeAction != null)
                 TabChangeAction(this);
         }
+    }
+
+    /// <summary>
+    /// The tab's group: its parent, or, where the parent holds no other tab (a tab inside a button of its own, as the
+    /// activity hall's), the nearest ancestor that does.
+    /// </summary>
+    static Transform Group(Transform tab)
+    {
+        List<TabButtonBase> own = new List<TabButtonBase>();
+        for (Transform up = tab; up != null; up = up.parent)
+            own.AddRange(up.GetComponents<TabButtonBase>());
+        Transform group = tab.parent;
+        while (group.parent != null && Array.TrueForAll(group.GetComponentsInChildren<TabButtonBase>(true), own.Contains))
+            group = group.parent;
+        return group;
     }
 
     public void SetText(string text)

@@ -230,6 +230,10 @@ public class P8Tests
         Assert.Equal("A gift at each draw", loop.Description.text);
         Assert.True(Player.PressWired(loop.GiftList[0].RewardBtn.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialActivityData.LoopRewardHistoryList.SingleOrDefault()?.Times == 1));
+        // The tab left is checked again when pressed (the hall's tabs sit each in a button of its own).
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.LoginSum].tabButton);
+        Assert.False(hall.dicCacheTab[(int)ActivityTabType.TopUp].Checked);
+        Assert.True(hall.dicCacheTab[(int)ActivityTabType.LoginSum].Checked);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
