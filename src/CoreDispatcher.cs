@@ -837,6 +837,8 @@ public static class CoreDispatcher
 		GlobalVar.GuildPointProsperityLoseWhenOverFull = CollectionHelper.Get(msg.Dbl, 1);
 		
 		GlobalVar.SignTime = CollectionHelper.Get(msg.Str, 0);
+		// The sign windows parsed from the settings of this login, not of the one before.
+		ActivityUIHelper.RenewSignTime();
 		GlobalVar.RankingMatchTime = CollectionHelper.Get(msg.Str, 1);
 		// Str[2] is not read here; the three values stored after it are also refreshed by Tick,
 		// from Str[0..2].
