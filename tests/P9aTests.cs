@@ -245,11 +245,11 @@ public class P9aTests
     [Fact]
     public void TheVoidTowerLoadsWithTheStarsWon()
     {
-        GameServer.Account account = Account("climber");
+        GameServer.Account account = Account("voidclimber");
         account.VoidTestData = new GamerVoidTestData { Floor = 4, CompleteFloor = 3, TotalStar = 7, CurrentTest = new VoidTest { Type = VoidTestFloorType.Battle, Opponent = GameSession.Server.State.VoidTestFloors[4].Opponent } };
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.VoidTestMaxFloor = 20;
-        FightWindow hub = OpenFightHub("climber");
+        FightWindow hub = OpenFightHub("voidclimber");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.VoidTest).gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("VoidScene") && WindowManager.IsWindowOpened(WindowType.VoidWindow)));
         var window = Object.FindObjectOfType<VoidWindow>();
