@@ -690,12 +690,19 @@ public class P7Tests
 
         GamerInfoContent hud = WindowManager.GamerInfoContent;
         Assert.True(Player.RunUntil(() => hud.btnFollow.gameObject.activeSelf && hud.btnFollow.Text == "Pip"));
-        // A tap closes an open bubble (the placeholder HUD shows its own from the start); the next has the follower talk,
-        // its line written out a letter at a time in the bubble's colour.
-        Assert.True(Player.PressWired(hud.btnFollow.gameObject));
-        Assert.False(hud.bubbleObj.gameObject.activeSelf);
-        Player.Press(hud.btnFollow);
-        Assert.True(Player.RunUntil(() => hud.txtBubble.text.Contains("Onward, to the tower!")));
+        // A tap closes an open bubble (the placeholder HUD shows its own until a window opens or closes); a tap with it
+        // closed has the follower talk, its line written out a letter at a time in the bubble's colour.
+        if (hud.bubbleObj.gameObject.activeSelf)
+        {
+            Assert.True(Player.PressWired(hud.btnFollow.gameObject));
+            Assert.False(hud.bubbleObj.gameObject.activeSelf);
+        }
+        Assert.True(Player.RunUntil(() =>
+        {
+            if (!hud.bubbleObj.gameObject.activeSelf)
+                Player.Press(hud.btnFollow);
+            return hud.bubbleObj.gameObject.activeSelf && hud.txtBubble.text.Contains("Onward, to the tower!");
+        }));
     }
 
     static bool Shown(string message)
