@@ -111,6 +111,11 @@ public static class GameSession
         Player.RunUntil(() => LocalCache.HasQueryData);
         // A new player's guide (its welcome, then its step reported) runs to its end as the player lets it.
         Player.RunUntil(() => LocalCache.Gamer.HasCreated || Server.State.Find(userName).GuideStep > 0 && NoviceManager.Controller.CurrentNode == null, 10f);
+        // The login's image notice (a guide sequence once the town has loaded), closed as the player closes it.
+        Player.RunUntil(() => NoviceManager.Controller.CurrentNode == null, 5f);
+        NoticeActivityWindow notice = Object.FindObjectOfType<NoticeActivityWindow>();
+        if (notice != null && notice.gameObject.activeInHierarchy)
+            Assert.True(Player.PressWired(notice.btnClose.gameObject));
     }
 
     // Back to the login screen with the game client closed, as the setting window's logout does; then until the

@@ -243,11 +243,12 @@ public class P8Tests
     {
         GameServer.Account account = GameSession.NewGamer("noticereader");
         account.Level = 2;
-        GameSession.EnterTown("noticereader");
+        Assert.True(GameSession.LogIn("noticereader", "secret"));
         NoticeActivityWindow notice = null;
         Assert.True(Player.RunUntil(() => (notice = Object.FindObjectOfType<NoticeActivityWindow>()) != null && notice.gameObject.activeInHierarchy));
         Assert.Equal("Harvest festival", notice.txtNameTitle.text);
-        WindowManager.CloseWindow(WindowType.NoticeActivity);
+        Assert.True(Player.PressWired(notice.btnClose.gameObject));
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.NoticeActivity)));
     }
 
     // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
