@@ -404,7 +404,7 @@ namespace GameServer
                         break;
                     }
                     account.DailyActivity.RewardList.Remove(dailyWaiting);
-                    replies.AddRange(Gains(account, dailyReward));
+                    GainReward(account, dailyReward.DepositType, dailyReward.RewardValueList, dailyReward.RewardItemList, replies);
                     Message rewardRenew = Reply(GameLogType.DailyActivityRewardRenew);
                     rewardRenew.AddObj(account.DailyActivity.RewardList);
                     replies.Add(rewardRenew);
@@ -419,7 +419,7 @@ namespace GameServer
 
         // A reward waiting for the gamer (by its unique ID where one is given) gives its values and items and goes to the
         // gamer's history, answered as RewardDispatcher reads it.
-        static void GiveReward(Account account, Reward reward, string uniqueID, List<Message> replies)
+        void GiveReward(Account account, Reward reward, string uniqueID, List<Message> replies)
         {
             account.RewardList.Remove(reward);
             RewardHistory history = account.RewardHistoryList.Find(each => each.RewardID == reward.RewardID);
@@ -427,7 +427,7 @@ namespace GameServer
                 account.RewardHistoryList.Add(history = new RewardHistory { RewardID = reward.RewardID });
             history.DailyNumber++;
             history.TotalNumber++;
-            replies.AddRange(Gains(account, reward));
+            GainReward(account, reward.DepositType, reward.RewardValueList, reward.RewardItemList, replies);
             Message historyAdd = Reply(GameLogType.RewardHistoryAdd);
             historyAdd.AddInt(reward.RewardID);
             replies.Add(historyAdd);
@@ -437,17 +437,6 @@ namespace GameServer
             else
                 removed.AddObj(new List<string> { uniqueID });
             replies.Add(removed);
-        }
-
-        // The gains of a reward's values and items.
-        static List<Message> Gains(Account account, Reward reward)
-        {
-            var gains = new List<Message>();
-            foreach (GameValue value in reward.RewardValueList)
-                gains.Add(DepositGain(account, reward.DepositType, value.Type, (int)value.Value, new List<Item>()));
-            if (reward.RewardItemList.Count > 0)
-                gains.Add(DepositGain(account, reward.DepositType, GameValueType.Unknown, 0, reward.RewardItemList));
-            return gains;
         }
 
         // The gamer's amount of a game value (the account's field of its name); 0 where the account keeps none.
