@@ -157,6 +157,8 @@ public class P8Tests
         Assert.True(card.txtUnBought.gameObject.activeSelf);
         // Its tip for a gamer without a card quotes a day's RMB and tech coins (the daily VIP reward's row).
         Assert.True(Player.RunUntil(() => card.txtNoVIPTip.text == "Msg_GMHBXXFL"));
+        // One of its lights shines at a time.
+        Assert.True(Player.RunUntil(() => card.lights.Count(light => light.gameObject.activeSelf) == 1));
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
@@ -225,6 +227,9 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => days.transGetted.localScale == Vector3.one));
         Assert.Equal(50, LocalCache.Gamer.RMB);
 
+        // The hall renews every tab's red point (each activity type it reads has its row): the investment, not bought,
+        // has none.
+        Assert.False(hall.dicCacheTab[(int)ActivityTabType.Invest].tabButton.spRedpoint.gameObject.activeSelf);
         Player.Press(hall.dicCacheTab[(int)ActivityTabType.TopUp].tabButton);
         LoopRewardTab loop = hall.TabLoopReward;
         Assert.Equal("A gift at each draw", loop.Description.text);

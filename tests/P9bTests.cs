@@ -259,7 +259,7 @@ public class P9bTests
 
     // J68 together: the secret-land list's team tab shows the mijing another gamer runs for its team; the player joins
     // it from its detail and formation, and the crawl shows the other gamer, who moves (the server stand-in playing its
-    // client's MiJingMove): the player sees it walk there.
+    // client's MiJingMove): the player sees it, named over its head, walk there.
     [Fact]
     public void APlayerJoinsATeamsMijingAndSeesTheOtherMove()
     {
@@ -291,6 +291,7 @@ public class P9bTests
 
         GameObject other = MijingCache.Instance.DictGamerIDToListUnits[leader.GamerID][0].gameObject;
         Assert.Equal(new Vector2(4, 4), new Vector2(other.transform.position.x, other.transform.position.z));
+        Assert.Contains(MijingUIContainer.Instance.HPSliderPanel.GetComponentsInChildren<UILabel>(), l => l.text == "teamleader");
         GameSession.Server.MiJingMove(leader, 8, 6);
         Assert.True(Player.RunUntil(() => Vector3.Distance(other.transform.position, new Vector3(8, 0, 6)) < 1));
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());

@@ -27,7 +27,7 @@ namespace UnityEngine
             {
                 for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (Cloner.IsSerialized(field) && field.GetValue(component) == null)
+                        if (Cloner.IsSerialized(field) && field.GetValue(component) == null && !(placeholder && FilledByCode(field)))
                         {
                             object value = DefaultValue(field.FieldType, field.Name, component.gameObject, placeholder);
                             if (value != null)
@@ -81,11 +81,8 @@ namespace UnityEngine
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        // A new placeholder prefab for a path with no file, carrying the component that Prefabs.txt names for it.
-        internal static GameObject NewPrefab(string path)
+        static Dictionary<string, string> PrefabList()
         {
-            GameObject prefab = new GameObject(System.IO.Path.GetFileName(path), true);
-            prefab.isPlaceholder = true;
             if (prefabComponents == null)
             {
                 prefabComponents = new Dictionary<string, string>();
@@ -100,7 +97,22 @@ namespace UnityEngine
                             prefabFields[parts[0].Trim()] = parts[2].Split(',');
                     }
             }
-            if (prefabComponents.TryGetValue(path, out string typeName))
+            return prefabComponents;
+        }
+
+        // A script's field that its own code fills (a Prefabs.txt line "+Type<TAB>Field;Field"): the script is added by
+        // the code, so no prefab fills the field, and the engine leaves it empty.
+        static bool FilledByCode(FieldInfo field)
+        {
+            return PrefabList().TryGetValue("+" + field.DeclaringType.FullName, out string fields) && Array.IndexOf(fields.Split(';'), field.Name) >= 0;
+        }
+
+        // A new placeholder prefab for a path with no file, carrying the component that Prefabs.txt names for it.
+        internal static GameObject NewPrefab(string path)
+        {
+            GameObject prefab = new GameObject(System.IO.Path.GetFileName(path), true);
+            prefab.isPlaceholder = true;
+            if (PrefabList().TryGetValue(path, out string typeName))
             {
                 Type type = FindType(typeName);
                 if (type != null)
@@ -293,12 +305,12 @@ namespace UnityEngine
                     ((IList)field.GetValue(part)).Add(element);
         }
 
-        // The child at "/Path" (made along the way), or the component Type on it for "/Path:Type".
+        // The child at "/Path" (made along the way; "/" is the prefab itself), or the component Type on it for "/Path:Type".
         static Component Child(GameObject prefab, string path)
         {
             string[] typed = path.Split(':');
             AddChild(prefab, typed[0]);
-            Transform child = prefab.transform.Find(typed[0].Trim('/'));
+            Transform child = typed[0] == "/" ? prefab.transform : prefab.transform.Find(typed[0].Trim('/'));
             return typed.Length > 1 ? child.gameObject.GetComponent(FindType(typed[1])) : child;
         }
 
