@@ -73,7 +73,7 @@ namespace UnityEngine
         // Prefab path -> the component type that prefab carries, read from Prefabs.txt in the Resources folder
         // (lines "path<TAB>TypeName"). A prop's line (its type a collider: a wall, a chest) names every script the prop
         // carries: the prop, its copies and the children its line makes ("+Type") make up no other script, only the
-        // engine's parts.
+        // engine's parts. "+Script" -> the fields its own code fills (lines "+Script<TAB>Field;Field").
         static Dictionary<string, string> prefabComponents;
         // Prefab path -> a third column "Field,List.Member=A;B,Field.Member=A,Button>Method,Field@Parent,+Type.Member=A;B,
         // /Path:Type.Member=A": reference fields the prefab leaves empty, lists it fills, a child's member it sets, clicks it
@@ -81,6 +81,7 @@ namespace UnityEngine
         static readonly Dictionary<string, string[]> prefabFields = new Dictionary<string, string[]>();
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
+        // Prefabs.txt's lines, read the first time a placeholder needs them.
         static Dictionary<string, string> PrefabList()
         {
             if (prefabComponents == null)
