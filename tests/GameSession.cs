@@ -126,6 +126,10 @@ public static class GameSession
     {
         if (Server != null && !(GameClient.Instance().IsClosed && !Player.InScene("Tower")))
         {
+            // The session quiet first: the town's first queries out (see EnterTown) and each request answered. A request
+            // sent after the logout (a late reply's handler sends one) starts a reconnect, which the next login's connect
+            // can end as a shutdown that closes the new connection (GameClient.Disconnect).
+            Player.RunUntil(() => (LocalCache.HasQueryData || !Player.InScene("Tower")) && GameClient.Instance().UnResponsedRequestTable.Count == 0, 5f);
             ClientModule.QuitGamer();
             Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
         }
