@@ -106,8 +106,7 @@ public static class GameSession
         LogOut();
         Assert.True(LogIn(userName, password));
         Assert.True(Player.RunUntil(Player.InTown));
-        // The town's first queries go out a frame each (DataListener.DelayToQuery): a logout before they are all out
-        // would send the rest on the closed connection and start a reconnect.
+        // The town's first queries go out a frame each (DataListener.DelayToQuery): the test goes on once they are out.
         Player.RunUntil(() => LocalCache.HasQueryData);
         // A new player's guide (its welcome, then its step reported) runs to its end as the player lets it.
         Player.RunUntil(() => LocalCache.Gamer.HasCreated || Server.State.Find(userName).GuideStep > 0 && NoviceManager.Controller.CurrentNode == null, 10f);
@@ -126,9 +125,9 @@ public static class GameSession
     {
         if (Server != null && !(GameClient.Instance().IsClosed && !Player.InScene("Tower")))
         {
-            // The session quiet first: the town's first queries out (see EnterTown) and each request answered. A request
-            // sent after the logout (a late reply's handler sends one) starts a reconnect, which the next login's connect
-            // can end as a shutdown that closes the new connection (GameClient.Disconnect).
+            // The session quiet first: the town's first queries out and each request answered. A request sent after the
+            // logout (a late reply's handler sends one) starts a reconnect, which the next login's connect can end as a
+            // shutdown that closes the new connection (GameClient.Disconnect).
             Player.RunUntil(() => (LocalCache.HasQueryData || !Player.InScene("Tower")) && GameClient.Instance().UnResponsedRequestTable.Count == 0, 5f);
             ClientModule.QuitGamer();
             Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));

@@ -410,16 +410,16 @@ namespace GameServer
             return gained;
         }
 
-        // Takes the money or the diamonds and tells the client (CoreDispatcher.DepositPay); false, with the failure,
-        // when the gamer holds too few.
-        static bool PayValue(Account account, GameValueType type, int number, List<Message> replies)
+        // Takes the money or the diamonds (for the deposit given) and tells the client (CoreDispatcher.DepositPay); false,
+        // with the failure, when the gamer holds too few.
+        static bool PayValue(Account account, GameValueType type, int number, List<Message> replies, DepositType deposit = DepositType.Unknown)
         {
             if ((type == GameValueType.RMB ? account.RMB : account.Money) < number)
             {
                 replies.Add(Fail(type == GameValueType.RMB ? GameExceptionType.GamerRMBNotEnough : GameExceptionType.GamerMoneyNotEnough));
                 return false;
             }
-            replies.Add(DepositPay(account, DepositType.Unknown, type, number, new List<Item>()));
+            replies.Add(DepositPay(account, deposit, type, number, new List<Item>()));
             return true;
         }
 

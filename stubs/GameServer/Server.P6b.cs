@@ -267,13 +267,8 @@ namespace GameServer
                     // The practice battle plays its row's battle; its result is taken by the battle's part.
                     var drillGroup = BattleGroup(account, 1, Var(request, 2));
                     int drillBattleID = State.SciamachyBattles.GetValueOrDefault(int.Parse(Var(request, 1)));
-                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = drillBattleID, GroupList = { drillGroup } };
-                    Message drillStart = Reply(GameLogType.BattleStart);
-                    drillStart.AddDateTime(DateTime.Now);
-                    replies.Add(drillStart);
-                    Message drill = Reply(GameLogType.SciamachyEnter);
-                    drill.Obj.Add(SerializationHelper.Serialize(account.Battle));
-                    replies.Add(drill);
+                    EnterBattle(account, new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = drillBattleID, GroupList = { drillGroup } },
+                        GameLogType.SciamachyEnter, replies);
                     break;
                 case (int)GameRequestType.MoneyHouseQuery:
                     Message houses = Reply(GameLogType.MoneyHouseListQuery);

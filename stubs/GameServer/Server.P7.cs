@@ -213,12 +213,7 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.GuildCreate:
                     // The founder's new guild, at level 1 with the founder as its one member, for the founding price.
-                    if (session.Account.RMB < State.GuildCreateRMB)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
-                        break;
-                    }
-                    replies.Add(DepositPay(session.Account, DepositType.Unknown, GameValueType.RMB, State.GuildCreateRMB, new List<Item>()));
+                    if (!PayValue(session.Account, GameValueType.RMB, State.GuildCreateRMB, replies)) break;
                     var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = Var(request, 1), Icon = Var(request, 2), Level = 1, MemberNumber = 1, MaxMemberNumber = 30 };
                     lock (State.Guilds) { guild.GuildNo = State.Guilds.Count + 1; State.Guilds.Add(guild); }
                     session.Account.GuildData = new GamerGuildData { GuildID = guild.GuildID };

@@ -50,27 +50,17 @@ namespace GameServer
                         if (!account.SignData.SignIndexList.Contains(i))
                             missed.Add(i);
                     int fillCost = missed.Count * State.GlobalVar[44];
-                    if (account.RMB < fillCost)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
-                        break;
-                    }
-                    replies.Add(DepositPay(account, DepositType.Sign, GameValueType.RMB, fillCost, new List<Item>()));
+                    if (!PayValue(account, GameValueType.RMB, fillCost, replies, DepositType.Sign)) break;
                     replies.AddRange(missed.ConvertAll(i => Signed(account, i)));
                     break;
                 case (int)GameRequestType.BuyMoney:
                     // Each buy of the times asked costs the state's RMB and gives its money, with no critical.
                     int buys = int.Parse(Var(request, 1));
-                    if (account.RMB < buys * State.BuyMoneyCost)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
-                        break;
-                    }
+                    if (!PayValue(account, GameValueType.RMB, buys * State.BuyMoneyCost, replies, DepositType.BuyMoney)) break;
                     var boughtMoney = new List<BuyMoneyReward>();
                     for (int i = 0; i < buys; i++)
                         boughtMoney.Add(new BuyMoneyReward { RMBCost = State.BuyMoneyCost, Money = State.BuyMoneyGain, Ratio = 1 });
                     account.DailyBuyMoneyTimes += buys;
-                    replies.Add(DepositPay(account, DepositType.BuyMoney, GameValueType.RMB, buys * State.BuyMoneyCost, new List<Item>()));
                     replies.Add(DepositGain(account, DepositType.BuyMoney, GameValueType.Money, buys * State.BuyMoneyGain, new List<Item>()));
                     Message moneyBought = Reply(GameLogType.GamerBuyMoney);
                     moneyBought.AddInt(account.DailyBuyMoneyTimes);
@@ -78,13 +68,8 @@ namespace GameServer
                     replies.Add(moneyBought);
                     break;
                 case (int)GameRequestType.BuyEnergy:
-                    if (account.RMB < State.BuyEnergyCost)
-                    {
-                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
-                        break;
-                    }
+                    if (!PayValue(account, GameValueType.RMB, State.BuyEnergyCost, replies, DepositType.BuyEnergy)) break;
                     account.DailyBuyEnergyTimes++;
-                    replies.Add(DepositPay(account, DepositType.BuyEnergy, GameValueType.RMB, State.BuyEnergyCost, new List<Item>()));
                     replies.Add(DepositGain(account, DepositType.BuyEnergy, GameValueType.Energy, State.BuyEnergyGain, new List<Item>()));
                     Message energyBought = Reply(GameLogType.GamerBuyEnergy);
                     energyBought.AddInt(account.DailyBuyEnergyTimes);
@@ -126,12 +111,12 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.BuyLevelInvestment:
                     // The level investment, bought once for its RMB price.
-                    if (account.VIPData.HasBoughtInvestLevel || account.RMB < State.LevelInvestmentCost)
+                    if (account.VIPData.HasBoughtInvestLevel)
                     {
-                        replies.Add(Fail(account.VIPData.HasBoughtInvestLevel ? GameExceptionType.LevelInvestmentHasBought : GameExceptionType.GamerRMBNotEnough));
+                        replies.Add(Fail(GameExceptionType.LevelInvestmentHasBought));
                         break;
                     }
-                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, State.LevelInvestmentCost, new List<Item>()));
+                    if (!PayValue(account, GameValueType.RMB, State.LevelInvestmentCost, replies)) break;
                     account.VIPData.HasBoughtInvestLevel = true;
                     Message invested = Reply(GameLogType.LevelInvestmentBought);
                     invested.AddBool(true);

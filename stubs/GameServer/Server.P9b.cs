@@ -201,15 +201,10 @@ namespace GameServer
                     }
                     fought.Status = MiJingMonsterStatus.Fighting;
                     BattleGroupInfo challengers = BattleGroup(account, 1, string.Join(",", fought.HeroList.ConvertAll(h => h.HeroID)));
-                    account.Battle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.MiJingBattle, BattleID = fought.BattleID, GroupList = { challengers } };
-                    account.Battle.Var.MiJingMonsterTag = fought.Tag;
-                    account.Battle.Var.MiJingRoomID = fighter.RoomID;
-                    message = Reply(GameLogType.BattleStart);
-                    message.AddDateTime(DateTime.Now);
-                    replies.Add(message);
-                    message = Reply(GameLogType.MiJingBattleEnter);
-                    message.Obj.Add(SerializationHelper.Serialize(account.Battle));
-                    replies.Add(message);
+                    var crawlBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.MiJingBattle, BattleID = fought.BattleID, GroupList = { challengers } };
+                    crawlBattle.Var.MiJingMonsterTag = fought.Tag;
+                    crawlBattle.Var.MiJingRoomID = fighter.RoomID;
+                    EnterBattle(account, crawlBattle, GameLogType.MiJingBattleEnter, replies);
                     break;
                 case (int)GameRequestType.MiJingCalculate:
                     // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores as MijingResultContent.SetScoreData shows
