@@ -217,21 +217,21 @@ public class P6aTests
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
         GodDetailContent detail = null;
-        Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.GodNameLabel.text == "Thunder God"));
+        Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.GodNameLabel.text == "Frost God"));
         Assert.True(detail.boardLocked.btnUnlock.gameObject.activeSelf);
 
         Assert.True(Player.PressWired(detail.boardLocked.btnUnlock.gameObject));
         Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "1"));
         Assert.False(detail.boardLocked.gameObject.activeSelf);
-        Assert.Contains(account.PetData.PetList, pet => pet.PetID == 1);
-        Assert.DoesNotContain(account.Items, item => item.ItemID == 3001);
+        Assert.Contains(account.PetData.PetList, pet => pet.PetID == 2);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 3002);
 
         Assert.True(Player.PressWired(detail.levelUpAnm.gameObject));
         GodLevelDetailContent levelUp = UnityEngine.Object.FindObjectOfType<GodLevelDetailContent>();
         Assert.Equal("5", levelUp.txtGodFood.text);
         Assert.True(Player.PressWired(levelUp.btnLevelUP.gameObject));
         Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "2"));
-        Assert.Equal(2, account.PetData.PetList.Single(pet => pet.PetID == 1).Level);
+        Assert.Equal(2, account.PetData.PetList.Single(pet => pet.PetID == 2).Level);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 778);
 
         // The god came with two stone configurations: the second, chosen, is the one in use.
@@ -240,7 +240,7 @@ public class P6aTests
         Assert.Equal("50", detail.setBoard.listSetItem[2].txtCost.text);
         Assert.True(Player.PressWired(second.btnChoose.gameObject));
         Assert.True(Player.RunUntil(() => second.spChecked.transform.localScale == Vector3.one));
-        Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 1).CurrentConfig);
+        Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).CurrentConfig);
         GameSession.LogOut();
     }
 
