@@ -3,8 +3,9 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J14: a copy's battle from the town: the battle scene loads, the heroes and the goblins fight it out on the frame
-// loop, the result reaches the server (the copy's win counted, its energy taken) and the game goes back to the town.
+// J14: a copy's battle from the town: the formation shows the gamer's god, the battle scene loads, the heroes and the
+// goblins fight it out on the frame loop, the result reaches the server (the copy's win counted, its energy taken) and
+// the game goes back to the town.
 [Collection("Engine")]
 public class BattleTests
 {
@@ -24,6 +25,8 @@ public class BattleTests
         FormationWindow formation = null;
         Assert.True(Player.RunUntil(() => (formation = Object.FindObjectOfType<FormationWindow>()) != null && formation.GetComponentsInChildren<FormationHeroItem>().Length == 2
             && formation.heroListCtx.HeroItemClickEvent != null));
+        // The team has no god: the gamer's first god is shown, with its stone configuration in use.
+        Assert.True(Player.RunUntil(() => formation.formationCtx.txtPetConfigName.text.StartsWith("Thunder God")));
         // No hero placed: the start is refused and says why.
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         FixedMessage message = Object.FindObjectOfType<FixedMessage>();

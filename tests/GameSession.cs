@@ -42,13 +42,17 @@ public static class GameSession
         EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     }
 
-    // A gamer of its own in the server's state (registered with the password "secret" where new), created and named.
+    // A gamer of its own in the server's state (registered with the password "secret" where new), created (with the
+    // first god, as the server's Create gives it) and named.
     public static GameServer.Account NewGamer(string userName)
     {
         Start();
         GameServer.Account account = Server.State.Find(userName) ?? Server.State.Register(userName, "secret");
         if (account.GamerID == string.Empty)
+        {
             account.GamerID = System.Guid.NewGuid().ToString();
+            account.PetData.PetList.Add(GameServer.Server.NewPet(1));
+        }
         account.GamerName = userName;
         account.HasCreated = true;
         return account;

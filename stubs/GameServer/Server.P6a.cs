@@ -42,9 +42,7 @@ namespace GameServer
                         break;
                     }
                     if (!Pay(account, unlockItems, replies)) break;
-                    // The god comes with its two free stone configurations (the third and fourth are bought), the first in use.
-                    var pet = new Pet { PetID = petID, Level = 1 };
-                    for (int index = 0; index < 2; index++) pet.ConfigList.Add(new PetStoneConfig { Index = index, Name = string.Empty });
+                    Pet pet = NewPet(petID);
                     account.PetData.PetList.Add(pet);
                     Message added = Reply(GameLogType.PetAdd);
                     added.Obj.Add(SerializationHelper.Serialize(pet));
@@ -353,6 +351,15 @@ namespace GameServer
             changed.AddInt(pet.PetID);
             changed.AddInt(value);
             return changed;
+        }
+
+        // A god as it joins the gamer: at level 1, with its two free stone configurations (the third and fourth are bought),
+        // the first in use.
+        public static Pet NewPet(int petID)
+        {
+            var pet = new Pet { PetID = petID, Level = 1 };
+            for (int index = 0; index < 2; index++) pet.ConfigList.Add(new PetStoneConfig { Index = index, Name = string.Empty });
+            return pet;
         }
 
         // The stones the god's configuration now holds (PetDispatcher.PetStoneRenew: god, configuration, stones).

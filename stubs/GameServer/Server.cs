@@ -263,6 +263,8 @@ namespace GameServer
                     if (session.Account == null) goto default;
                     session.Account.GamerID = Guid.NewGuid().ToString();
                     session.Account.GamerName = session.Account.UserName;
+                    // Each gamer holds the first god, which the formations show where a team has none.
+                    session.Account.PetData.PetList.Add(NewPet(1));
                     Message created = Reply(GameLogType.GamerCreated);
                     created.AddString(session.Account.GamerName);
                     created.AddString(session.Account.GamerID);
