@@ -219,6 +219,8 @@ public class P6aTests
         GodDetailContent detail = null;
         Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.GodNameLabel.text == "Frost God"));
         Assert.True(detail.boardLocked.btnUnlock.gameObject.activeSelf);
+        // The locked god's page shows its comment count on its comment button.
+        Assert.True(Player.RunUntil(() => detail.LockedTabContent.btnComment.txtNum.text == "0"));
 
         Assert.True(Player.PressWired(detail.boardLocked.btnUnlock.gameObject));
         Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "1"));

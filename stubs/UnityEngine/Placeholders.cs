@@ -388,12 +388,18 @@ namespace UnityEngine
         }
 
         // The component the fields hold, each in the one before ("Field.Field2.*": its own reference fields filled too);
-        // a placeholder child where a field was too deep to be filled.
+        // a placeholder child where a field was too deep to be filled; a name no field has, the component of that type on
+        // the object ("Field.Type.Member:.Field": a script on the label the field holds).
         static Component Holder(Component component, string[] fieldNames)
         {
             foreach (string fieldName in fieldNames)
             {
                 FieldInfo field = component.GetType().GetField(fieldName, InstanceFields);
+                if (field == null)
+                {
+                    component = component.gameObject.GetComponent(FindType(fieldName));
+                    continue;
+                }
                 if (field.GetValue(component) == null)
                     field.SetValue(component, PlaceholderChild(field.FieldType, fieldName, component.gameObject));
                 component = (Component)field.GetValue(component);
