@@ -127,6 +127,10 @@ public static class Program
                 pickCard.CardList.Add(pickCard.transform.Find("Card" + i).GetComponent<MijingCardItem>());
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;
+            // The result's own rank row: the sprite of its head icon, below the placeholders' depth.
+            GamerAvatarIcon head = controller.UIContent.ResultContent.SelfRank.HeadIcon;
+            head.AvatarIcon = new GameObject("AvatarIcon").AddComponent<UISprite>();
+            head.AvatarIcon.transform.parent = head.transform;
         }, typeof(Destiny.Mijing.MijingController));
         // The player's taps in the crawl: on the ground to walk, on an item (door, chest, monster) to go to it.
         EngineHost.AddSceneRoot("MijingScene", "MijingOperation", typeof(Destiny.Mijing.MijingOperationController));

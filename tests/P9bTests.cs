@@ -169,6 +169,8 @@ public class P9bTests
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
         Assert.True(Player.RunUntil(() => screen.ResultContent.SelfRank.TxtName.text == "explorer"));
+        Assert.True(Player.RunUntil(() => !string.IsNullOrEmpty(screen.ResultContent.SelfRank.HeadIcon.AvatarIcon.spriteName)
+            && screen.ResultContent.SelfRank.TxtLevel.text.StartsWith(account.Level.ToString())));
 
         // The crawl's score, as the server keeps it; a town is entered at most once in three seconds of the formation's
         // start (BattleMessageControl.SendEnterTown).
