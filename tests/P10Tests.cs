@@ -59,7 +59,7 @@ public class P10Tests
     }
 
     // J70: the developer login screen starts at this machine's address, logs in as the account typed in with
-    // GM_LOGIN_INFO and opens the town; an account the server does not know is refused.
+    // GM_LOGIN_INFO and opens the town, whose systems' data is asked for; an account the server does not know is refused.
     [Fact]
     public void TheDeveloperLoginScreenLogsInTheAccountItNamesAndOpensTheTown()
     {
@@ -75,6 +75,8 @@ public class P10Tests
         Assert.True(Player.PressWired(screen.b));
         Assert.True(Player.RunUntil(Player.InTown));
         Assert.Equal("tester", LocalCache.Gamer.UserName);
+        // The server's time follows the gamer, so each system's data is asked for as at a normal login.
+        Assert.True(Player.RunUntil(() => LocalCache.HasQueryData));
     }
 
     static wzContent DeveloperLoginScreen()

@@ -25,6 +25,9 @@ namespace GameServer
                     session.Account = account;
                     replies.Add(Settings());
                     replies.Add(GamerInfo(account));
+                    // The screen's empty request came before the gamer: the server's time follows the gamer, as it
+                    // follows a normal login's empty request.
+                    replies.Add(ServerTime());
                     break;
             }
         }

@@ -17,11 +17,17 @@ namespace GameServer
                 // first of which in a run the client takes for a new day and asks each system's data for (DataListener).
                 case 0 when session.Account != null:
                 case (int)GameRequestType.QueryServerTime:
-                    Message time = Reply(GameLogType.RefreshServerTime);
-                    time.AddDateTime(DateTime.Now);
-                    replies.Add(time);
+                    replies.Add(ServerTime());
                     break;
             }
+        }
+
+        // The server's time (GamerDispatcher.OnQueryServerTime).
+        static Message ServerTime()
+        {
+            Message time = Reply(GameLogType.RefreshServerTime);
+            time.AddDateTime(DateTime.Now);
+            return time;
         }
 
         // Sends the messages to every connection the account's gamer is logged in on.
