@@ -214,6 +214,8 @@ public class P6aTests
     public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
     {
         GameServer.Account account = PlayerLikeTester("p6a-god");
+        account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = 1300, Number = 1 });
+        account.Money = 25000;
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
         GodDetailContent detail = null;
@@ -225,6 +227,8 @@ public class P6aTests
         Assert.False(detail.boardLocked.gameObject.activeSelf);
         Assert.Contains(account.PetData.PetList, pet => pet.PetID == 2);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3002);
+        // The unlocked god's stone page (tab 0) shows again.
+        Assert.True(Player.RunUntil(() => detail.SkillTabContent.gameObject.activeInHierarchy));
 
         Assert.True(Player.PressWired(detail.levelUpAnm.gameObject));
         GodLevelDetailContent levelUp = UnityEngine.Object.FindObjectOfType<GodLevelDetailContent>();
@@ -241,6 +245,27 @@ public class P6aTests
         Assert.True(Player.PressWired(second.btnChoose.gameObject));
         Assert.True(Player.RunUntil(() => second.spChecked.transform.localScale == Vector3.one));
         Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).CurrentConfig);
+
+        // The stone page's empty slot offers the stone held: pressed, it goes on that slot of the configuration in use.
+        Assert.True(Player.PressWired(detail.SkillTabContent.ListSkillItem1.Single().GodSkillItem.gameObject));
+        GodSkillDetailContent stones = UnityEngine.Object.FindObjectOfType<GodSkillDetailContent>();
+        Assert.True(Player.PressWired(stones.listOpenItem.Single(item => item.stoneID == 1300).gameObject));
+        Assert.True(Player.RunUntil(() => detail.SkillTabContent.ListSkillItem1.Single().StoneID == 1300));
+        Assert.Contains(account.PetData.PetList.Single(pet => pet.PetID == 2).ConfigList[1].StoneList, stone => stone.Position == 1 && stone.StoneID == 1300);
+
+        // The rune page (tab 1) lists the suit's rune; made from its panel, it takes the stones and money shown.
+        Player.Press(detail.listTabs[1]);
+        GodRuneItem runeItem = null;
+        Assert.True(Player.RunUntil(() => (runeItem = UnityEngine.Object.FindObjectOfType<GodRuneItem>()) != null));
+        Assert.Equal("Frost Rune", runeItem.txtName.text);
+        Assert.True(Player.PressWired(runeItem.gameObject));
+        GodRuneDetailContent runePanel = UnityEngine.Object.FindObjectOfType<GodRuneDetailContent>();
+        Assert.Equal("[00FF00]10[-]/10", runePanel.txtCost.text);
+        Assert.True(Player.PressWired(runePanel.BtnUpgrade.gameObject));
+        Assert.True(Player.RunUntil(() => runeItem.txtLevel.text.StartsWith("1")));
+        Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).RuneSuitList.Single().RuneList.Single().Level);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 3101);
+        Assert.Equal(5000, account.Money);
         GameSession.LogOut();
     }
 

@@ -28,6 +28,8 @@ namespace GameServer
         public int MoJingForgeMoney;
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
+        // Rune ID -> the rune stone its making and upgrades take (as the rune table's item says).
+        public Dictionary<int, int> RuneStones = new Dictionary<int, int>();
     }
 
     public class AbilityAdvance

@@ -138,6 +138,36 @@ namespace GameServer
                     runed.RuneSuitID = int.Parse(Var(request, 2));
                     replies.Add(PetChange(GameLogType.PetCurrentSuitChange, runed, runed.RuneSuitID));
                     break;
+                case (int)GameRequestType.UpgradeRune:
+                    // The rune (the third value) of the suit (the second) rises a level, or is made at level 1, for the rune
+                    // stones and the money its panel shows (PetUIHelper.GetRuneUpdateRequirement of the level it has).
+                    Pet runeOwner = RequestedPet(account, request, replies);
+                    if (runeOwner == null) break;
+                    int runeID = int.Parse(Var(request, 3)), runeStoneID;
+                    if (!State.RuneStones.TryGetValue(runeID, out runeStoneID))
+                    {
+                        replies.Add(Fail(GameExceptionType.PetSuitNotHasThisRune));
+                        break;
+                    }
+                    PetRuneSuit runeSuit = runeOwner.RuneSuitList.Find(suit => suit.RuneSuitID.ToString() == Var(request, 2));
+                    if (runeSuit == null) runeOwner.RuneSuitList.Add(runeSuit = new PetRuneSuit { RuneSuitID = int.Parse(Var(request, 2)) });
+                    PetRune rune = runeSuit.RuneList.Find(r => r.RuneID == runeID);
+                    int nextLevel = (rune == null ? 0 : rune.Level) + 1, runeMoney = 500 * nextLevel * (nextLevel - 1) + 20000;
+                    // The money is checked before the stones are taken.
+                    if (account.Money < runeMoney)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerMoneyNotEnough));
+                        break;
+                    }
+                    if (!Pay(account, new Item(runeStoneID, 5 * nextLevel * (nextLevel - 1) + 10), replies)) break;
+                    PayValue(account, GameValueType.Money, runeMoney, replies);
+                    if (rune == null) runeSuit.RuneList.Add(rune = new PetRune { RuneID = runeID });
+                    rune.Level = nextLevel;
+                    Message runeRenew = Reply(GameLogType.PetRuneRenew);
+                    runeRenew.AddInt(runeOwner.PetID);
+                    runeRenew.Obj.Add(SerializationHelper.Serialize(runeSuit));
+                    replies.Add(runeRenew);
+                    break;
                 case (int)GameRequestType.RenewGroup:
                     // The group now holds the heroes of its slots (hero IDs joined by commas, 0 for an empty slot).
                     int groupID = int.Parse(Var(request, 1));
@@ -371,6 +401,17 @@ namespace GameServer
             string setup = Var(request, 1) + "/" + Var(request, 3);
             if (!account.WornMoJing.ContainsKey(setup)) account.WornMoJing[setup] = new List<MoJing>();
             return account.WornMoJing[setup];
+        }
+
+        // The heroes, each carrying the crystals its two setups wear (as the login's GamerInfo sends them).
+        static List<Hero> HeroesWearing(Account account)
+        {
+            foreach (Hero hero in account.Heroes)
+            {
+                hero.MoJingList_PvE = account.WornMoJing.GetValueOrDefault(hero.HeroID + "/" + (int)MoJingConfigType.Normal, new List<MoJing>());
+                hero.MoJingList_PvP = account.WornMoJing.GetValueOrDefault(hero.HeroID + "/" + (int)MoJingConfigType.PvP, new List<MoJing>());
+            }
+            return account.Heroes;
         }
 
         // Tells the client what the hero's setup now wears and what the bag holds.

@@ -23,8 +23,17 @@ namespace Destiny.Game
         [ProtoMember(4)]
         public int Fighting;
 
-        [ProtoMember(5)]
-        public List<PetStone> StoneList = new List<PetStone>();
+        /// <summary>
+        /// The stones of the configuration in use, which the stone pages show (PetStoneRenew renews the configuration's).
+        /// </summary>
+        public List<PetStone> StoneList
+        {
+            get
+            {
+                PetStoneConfig config = ConfigList.Find(c => c.Index == CurrentConfig);
+                return config == null ? new List<PetStone>() : config.StoneList;
+            }
+        }
 
         public PetSource Data { get { return SourceCache<PetSource>.GetSource(this.PetID); } }
 
