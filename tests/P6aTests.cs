@@ -294,10 +294,18 @@ public class P6aTests
         Assert.DoesNotContain(LocalCache.Gamer.HeroData.MoJingList, moJing => moJing.UniqueID == second.UniqueID);
         Assert.Single(LocalCache.Gamer.HeroData.MoJingList);
 
-        // Taken off from the worn crystal's detail, it goes back to the bag.
+        // A new login's hero wears it still, and the manager shows it on the slot.
+        GameSession.LogOut();
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.Equal(new[] { second.UniqueID }, HeroHelper.GetHero(LocalCache.Gamer, 1).MoJingList_PvE.Select(moJing => moJing.UniqueID));
+        manage = OpenMoJingManager();
         MojingItem slot = manage.listHeroMojingItem.First(item => item.Type == MoJingType.One);
+        Assert.Equal(second.UniqueID, slot.mMojing?.UniqueID);
+
+        // Taken off from the worn crystal's detail, it goes back to the bag.
         Assert.True(Player.PressWired(slot.mojingIcon.gameObject));
         Assert.True(Player.PressWired(slot.btnDetail.gameObject));
+        detail = UnityEngine.Object.FindObjectOfType<MoJingDetailContent>();
         Assert.True(Player.PressWired(detail.suitBoard.btnUnEquip.gameObject));
         Assert.True(Player.RunUntil(() => slot.mMojing == null));
         Assert.Equal(2, LocalCache.Gamer.HeroData.MoJingList.Count);

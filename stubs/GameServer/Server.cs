@@ -390,7 +390,7 @@ namespace GameServer
                 message.AddDateTime(d);
             }
             var objects = new object[] {
-                account.Passport, account.Items, account.Heroes, account.PetData, account.QuestData, account.CampaignHistoryList,
+                account.Passport, account.Items, HeroesWearing(account), account.PetData, account.QuestData, account.CampaignHistoryList,
                 account.FormationList, account.AcademyData, account.WikiList, account.ServerShopList, account.Mails,
                 account.NoticeList, account.OperateConfirmList, account.RewardList, account.RewardHistoryList, account.SignData,
                 account.MissionHistoryList, account.SecretLandData, account.RewardedMapChestList, account.HeroData,

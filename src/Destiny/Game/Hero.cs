@@ -61,7 +61,10 @@ namespace Destiny.Game
         public bool IsShadow;
         [ProtoMember(18)]
         public bool IgnoreNotice;
+        // The crystals the hero wears in its two setups (the login's heroes carry them).
+        [ProtoMember(19)]
         public List<MoJing> MoJingList_PvE = new List<MoJing>();
+        [ProtoMember(20)]
         public List<MoJing> MoJingList_PvP = new List<MoJing>();
         public List<MoJing> MoJingList_Old = new List<MoJing>();
         public List<AttributeValue> AttributeTable = new List<AttributeValue>();
