@@ -56,6 +56,18 @@ public static class Player
         ReleasePointer();
     }
 
+    // A list dragged by the given amount on one of its items, let go there: the pointer's touches reach no UI object,
+    // so the item hears the press, the move and the release as it would from a finger on it.
+    public static void DragList(Component item, Vector2 delta)
+    {
+        UICamera.Notify(item.gameObject, "OnPress", true);
+        EngineHost.RunFrame();
+        UICamera.Notify(item.gameObject, "OnDrag", delta);
+        EngineHost.RunFrame();
+        UICamera.Notify(item.gameObject, "OnPress", false);
+        EngineHost.RunFrame();
+    }
+
     static readonly FieldInfo buttonsEnabled = typeof(FirstLoad).GetField("_btnEnable", BindingFlags.NonPublic | BindingFlags.Instance);
 
     // The login screen once its fade-in is over and its buttons are enabled (the data fix and global config

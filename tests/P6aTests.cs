@@ -119,6 +119,32 @@ public class P6aTests
         return detail;
     }
 
+    // J27 fashion: the hero detail's fashion button opens the hero's fashions, its own look in the middle; the list dragged
+    // to the fashion held and its wear button pressed, the hero wears it.
+    [Fact]
+    public void WearingAFashionDraggedToChangesTheHerosLook()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-fashion");
+        account.HeroData.FashionList.Add(new Fashion { HeroID = 1, FashionID = 1 });
+        GameSession.EnterTown(account.UserName, "secret");
+        HeroDetailContent detail = OpenHeroDetail(1);
+        Assert.True(Player.PressWired(detail.btnFashion.gameObject));
+        HeroFashionContent fashions = UnityEngine.Object.FindObjectOfType<HeroFashionContent>();
+        HeroFashionItem own = null;
+        Assert.True(Player.RunUntil(() => (own = fashions.listCacheItems.FirstOrDefault(item => item.FashionID == 0)) != null && fashions.itemCenter.centeredObject == own.gameObject));
+        // The list has settled (centred again on the worn look a tenth of a second after it opened).
+        float settled = Time.realtimeSinceStartup + 0.5f;
+        Player.RunUntil(() => Time.realtimeSinceStartup > settled);
+
+        Player.DragList(own, new Vector2(-fashions.gridOuter.cellWidth, 0));
+        HeroFashionItem knight = fashions.listCacheItems.Single(item => item.FashionID == 1);
+        Assert.Equal(knight.gameObject, fashions.itemCenter.centeredObject);
+        Assert.True(Player.PressWired(knight.btnWear.gameObject));
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).FashionID == 1));
+        Assert.Equal(1, account.Heroes.Single(hero => hero.HeroID == 1).FashionID);
+        GameSession.LogOut();
+    }
+
     // J27 skills: the hero detail's skills tab opens an ability's detail, whose advance tab advances it to the next
     // rarity's ability for the money and the book it shows.
     [Fact]

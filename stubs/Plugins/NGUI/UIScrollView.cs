@@ -248,10 +248,11 @@ public class UICenterOnChild : MonoBehaviour
 
     void Start() { Recenter(); }
 
-    /// <summary>Finds the scroll view above again, as after the content has moved to another one.</summary>
+    /// <summary>Finds the scroll view above again, as after the content has moved to another one; its drags' ends recentre.</summary>
     public void ResetScrollerView()
     {
         mScrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
+        if (mScrollView != null) mScrollView.centerOnChild = this;
     }
 
     /// <summary>Centres the active child nearest the view's centre.</summary>
