@@ -149,8 +149,8 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.PetSuitNotHasThisRune));
                         break;
                     }
-                    PetRuneSuit runeSuit = runeOwner.RuneSuitList.Find(suit => suit.RuneSuitID.ToString() == Var(request, 2));
-                    if (runeSuit == null) runeOwner.RuneSuitList.Add(runeSuit = new PetRuneSuit { RuneSuitID = int.Parse(Var(request, 2)) });
+                    PetRuneSuit runeSuit = runeOwner.RuneSuitList.Find(suit => suit.RuneSuitID.ToString() == Var(request, 2))
+                        ?? new PetRuneSuit { RuneSuitID = int.Parse(Var(request, 2)) };
                     PetRune rune = runeSuit.RuneList.Find(r => r.RuneID == runeID);
                     int nextLevel = (rune == null ? 0 : rune.Level) + 1, runeMoney = 500 * nextLevel * (nextLevel - 1) + 20000;
                     // The money is checked before the stones are taken.
@@ -161,6 +161,7 @@ namespace GameServer
                     }
                     if (!Pay(account, new Item(runeStoneID, 5 * nextLevel * (nextLevel - 1) + 10), replies)) break;
                     PayValue(account, GameValueType.Money, runeMoney, replies);
+                    if (!runeOwner.RuneSuitList.Contains(runeSuit)) runeOwner.RuneSuitList.Add(runeSuit);
                     if (rune == null) runeSuit.RuneList.Add(rune = new PetRune { RuneID = runeID });
                     rune.Level = nextLevel;
                     Message runeRenew = Reply(GameLogType.PetRuneRenew);
