@@ -119,6 +119,32 @@ public class P6aTests
         return detail;
     }
 
+    // J27 fashion: the hero detail's fashion button opens the hero's fashions, its own look in the middle; the list dragged
+    // to the fashion held and its wear button pressed, the hero wears it.
+    [Fact]
+    public void WearingAFashionDraggedToChangesTheHerosLook()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-fashion");
+        account.HeroData.FashionList.Add(new Fashion { HeroID = 1, FashionID = 1 });
+        GameSession.EnterTown(account.UserName, "secret");
+        HeroDetailContent detail = OpenHeroDetail(1);
+        Assert.True(Player.PressWired(detail.btnFashion.gameObject));
+        HeroFashionContent fashions = UnityEngine.Object.FindObjectOfType<HeroFashionContent>();
+        HeroFashionItem own = null;
+        Assert.True(Player.RunUntil(() => (own = fashions.listCacheItems.FirstOrDefault(item => item.FashionID == 0)) != null && fashions.itemCenter.centeredObject == own.gameObject));
+        // The list has settled (centred again on the worn look a tenth of a second after it opened).
+        float settled = Time.realtimeSinceStartup + 0.5f;
+        Player.RunUntil(() => Time.realtimeSinceStartup > settled);
+
+        Player.DragList(own, new Vector2(-fashions.gridOuter.cellWidth, 0));
+        HeroFashionItem knight = fashions.listCacheItems.Single(item => item.FashionID == 1);
+        Assert.Equal(knight.gameObject, fashions.itemCenter.centeredObject);
+        Assert.True(Player.PressWired(knight.btnWear.gameObject));
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).FashionID == 1));
+        Assert.Equal(1, account.Heroes.Single(hero => hero.HeroID == 1).FashionID);
+        GameSession.LogOut();
+    }
+
     // J27 skills: the hero detail's skills tab opens an ability's detail, whose advance tab advances it to the next
     // rarity's ability for the money and the book it shows.
     [Fact]
@@ -214,6 +240,8 @@ public class P6aTests
     public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
     {
         GameServer.Account account = PlayerLikeTester("p6a-god");
+        account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = 1300, Number = 1 });
+        account.Money = 25000;
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
         GodDetailContent detail = null;
@@ -227,6 +255,8 @@ public class P6aTests
         Assert.False(detail.boardLocked.gameObject.activeSelf);
         Assert.Contains(account.PetData.PetList, pet => pet.PetID == 2);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3002);
+        // The unlocked god's stone page (tab 0) shows again.
+        Assert.True(Player.RunUntil(() => detail.SkillTabContent.gameObject.activeInHierarchy));
 
         Assert.True(Player.PressWired(detail.levelUpAnm.gameObject));
         GodLevelDetailContent levelUp = UnityEngine.Object.FindObjectOfType<GodLevelDetailContent>();
@@ -243,6 +273,27 @@ public class P6aTests
         Assert.True(Player.PressWired(second.btnChoose.gameObject));
         Assert.True(Player.RunUntil(() => second.spChecked.transform.localScale == Vector3.one));
         Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).CurrentConfig);
+
+        // The stone page's empty slot offers the stone held: pressed, it goes on that slot of the configuration in use.
+        Assert.True(Player.PressWired(detail.SkillTabContent.ListSkillItem1.Single().GodSkillItem.gameObject));
+        GodSkillDetailContent stones = UnityEngine.Object.FindObjectOfType<GodSkillDetailContent>();
+        Assert.True(Player.PressWired(stones.listOpenItem.Single(item => item.stoneID == 1300).gameObject));
+        Assert.True(Player.RunUntil(() => detail.SkillTabContent.ListSkillItem1.Single().StoneID == 1300));
+        Assert.Contains(account.PetData.PetList.Single(pet => pet.PetID == 2).ConfigList[1].StoneList, stone => stone.Position == 1 && stone.StoneID == 1300);
+
+        // The rune page (tab 1) lists the suit's rune; made from its panel, it takes the stones and money shown.
+        Player.Press(detail.listTabs[1]);
+        GodRuneItem runeItem = null;
+        Assert.True(Player.RunUntil(() => (runeItem = UnityEngine.Object.FindObjectOfType<GodRuneItem>()) != null));
+        Assert.Equal("Frost Rune", runeItem.txtName.text);
+        Assert.True(Player.PressWired(runeItem.gameObject));
+        GodRuneDetailContent runePanel = UnityEngine.Object.FindObjectOfType<GodRuneDetailContent>();
+        Assert.Equal("[00FF00]10[-]/10", runePanel.txtCost.text);
+        Assert.True(Player.PressWired(runePanel.BtnUpgrade.gameObject));
+        Assert.True(Player.RunUntil(() => runeItem.txtLevel.text.StartsWith("1")));
+        Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).RuneSuitList.Single().RuneList.Single().Level);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 3101);
+        Assert.Equal(5000, account.Money);
         GameSession.LogOut();
     }
 
@@ -271,10 +322,18 @@ public class P6aTests
         Assert.DoesNotContain(LocalCache.Gamer.HeroData.MoJingList, moJing => moJing.UniqueID == second.UniqueID);
         Assert.Single(LocalCache.Gamer.HeroData.MoJingList);
 
-        // Taken off from the worn crystal's detail, it goes back to the bag.
+        // A new login's hero wears it still, and the manager shows it on the slot.
+        GameSession.LogOut();
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.Equal(new[] { second.UniqueID }, HeroHelper.GetHero(LocalCache.Gamer, 1).MoJingList_PvE.Select(moJing => moJing.UniqueID));
+        manage = OpenMoJingManager();
         MojingItem slot = manage.listHeroMojingItem.First(item => item.Type == MoJingType.One);
+        Assert.Equal(second.UniqueID, slot.mMojing?.UniqueID);
+
+        // Taken off from the worn crystal's detail, it goes back to the bag.
         Assert.True(Player.PressWired(slot.mojingIcon.gameObject));
         Assert.True(Player.PressWired(slot.btnDetail.gameObject));
+        detail = UnityEngine.Object.FindObjectOfType<MoJingDetailContent>();
         Assert.True(Player.PressWired(detail.suitBoard.btnUnEquip.gameObject));
         Assert.True(Player.RunUntil(() => slot.mMojing == null));
         Assert.Equal(2, LocalCache.Gamer.HeroData.MoJingList.Count);
