@@ -203,11 +203,14 @@ public class P9aTests
     }
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
-    // finished one's row opens its report, whose confirm collects its finds.
+    // finished one's row opens its report, whose confirm collects its finds; the window's map list leads to a map's
+    // start, with a hero chosen, for the money shown.
     [Fact]
     public void TheTreasureWindowListsTheExpeditions()
     {
         GameServer.Account account = Account("digger");
+        account.Money = 1000;
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
         var done = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done,
             EventList = { new TreasuremapEventHistory { GameValueList = { new GameValue(GameValueType.Money, 300) }, ItemList = { new Item(504, 2) } } } };
@@ -232,10 +235,28 @@ public class P9aTests
         // The report shows the expedition once the server has sent it.
         Assert.True(Player.RunUntil(() => window.ReportContent.gameObject.activeSelf && LocalCache.Gamer.TreasuremapData.MapList.Any(map => map.UniqueID == done.UniqueID)));
         Assert.True(Player.PressWired(window.ReportContent.BtnConfirm));
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 300));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 1300));
         Assert.Equal(2, account.Items.Single(item => item.ItemID == 504).Number);
         Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Desert tomb") == 0));
         Assert.False(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
+
+        Player.Press(window.transform.Find("BtnMapList"));
+        TreasureMapListItem ship = null;
+        Assert.True(Player.RunUntil(() => (ship = window.MapListContent.GetComponentsInChildren<TreasureMapListItem>().FirstOrDefault(map => map.TxtName.text == "Sunken ship")) != null));
+        Assert.True(Player.PressWired(ship.gameObject));
+        ExploreDetailContent start = window.ExploreDetail;
+        Assert.True(Player.RunUntil(() => start.gameObject.activeInHierarchy && start.TxtMapName.text == "Sunken ship"));
+        // The default time is the third of the settings' (12 hours), at the map's money an hour.
+        Assert.Equal("1,200", start.txtCost.text);
+        Assert.True(Player.PressWired(start.ListHeroOuters[0].gameObject));
+        HeroChooseContentItem hero = null;
+        Assert.True(Player.RunUntil(() => (hero = window.HeroChooseCtx.GetComponentsInChildren<HeroChooseContentItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(window.HeroChooseCtx.BtnConfirm.gameObject));
+        Assert.True(Player.PressWired(start.BtnExplore));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 100));
+        Assert.Equal(1, account.Treasuremaps.Single(map => map.Status == TreasuremapGamerStatus.Path).MapID);
+        Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Sunken ship") == 2));
         WindowManager.CloseAllWindow();
     }
 
