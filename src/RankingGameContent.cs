@@ -17,6 +17,7 @@ public class RankingGameContent : MonoBehaviour
     public List<RankingGameReward> ListRewards = new List<RankingGameReward>();
     public RankingGameShopContent ShopContent;
     public GameObject BtnSearch;
+    public GameObject BtnFormation;
 
     private RankingGameWindowController controller;
     private int group;
@@ -25,12 +26,19 @@ public class RankingGameContent : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(BtnSearch).onClick = OnSearchClick;
+        UIEventListener.Get(BtnFormation).onClick = OnFormationClick;
     }
 
     // The search button starts matchmaking with the scuffle formation.
     void OnSearchClick(GameObject go)
     {
         controller.SendSearch();
+    }
+
+    // The team button opens the scuffle formation, whose save keeps the team the search sends.
+    void OnFormationClick(GameObject go)
+    {
+        WindowManager.OpenWindow(WindowType.Formation, false, FormationType.RankingMatchScuffle);
     }
 
     public void InitData(RankingGameWindowController ctr)

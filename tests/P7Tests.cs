@@ -705,7 +705,7 @@ public class P7Tests
         }));
     }
 
-    static bool Shown(string message)
+    internal static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));
     }

@@ -309,13 +309,16 @@ public class P9aTests
     }
 
     // J63: with cross-server play on and the match open, the top bar's ranking button opens the ranking match with the
-    // player's record; a search sends the scuffle formation and shows the wait, which the player cancels.
+    // player's record; a search with no team is refused; the team button's formation saves the scuffle team, and a
+    // search sends it and shows the wait, which the player cancels.
     [Fact]
     public void TheRankingMatchShowsTheRecordAndSearches()
     {
         GameServer.Account account = Account("ranker");
         account.RankingMatchData = new RankingMatchGamerDisplay { Group = 2, Score = 640, TotalWin = 7, TotalLose = 3, DailyWin = 1 };
-        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        // The scuffle team as the client's daily renew leaves it: no heroes.
+        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle });
         // The settings of every login: cross-server play (40) and the match's open times (text 1, all day).
         System.Collections.Generic.List<int> settings = GameSession.Server.State.GlobalVar;
         System.Collections.Generic.List<string> texts = GameSession.Server.State.GlobalVarText;
@@ -334,9 +337,25 @@ public class P9aTests
             Assert.Equal(new[] { "640", "7", "3", "1" }, new[] { record.LblScore, record.LblWin, record.LblLose, record.LblDailyWin }.Select(l => l.text));
 
             Assert.True(Player.PressWired(record.BtnSearch));
+            Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("GameExceptionType_RankingMatchFormationNotSet"))));
+            Assert.Null(account.RankingMatchSearchHeroes);
+
+            Assert.True(Player.PressWired(record.BtnFormation));
+            FormationWindow formation = BattleTests.PlaceBothHeroes();
+            Assert.True(Player.PressWired(formation.BtnSave.gameObject));
+            Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Formation)
+                && FormationHelper.GetFormation(LocalCache.Gamer, FormationType.RankingMatchScuffle).HeroList.Count(id => id != 0) == 2));
+            Assert.Equal(2, account.FormationList.Single(f => f.Type == FormationType.RankingMatchScuffle).HeroList.Count(id => id != 0));
+            // The formation, opened from the top bar's window, closed it: the player opens it again and searches.
+            // (A window opens again only half a second after its last opening: WindowManager.IsWindowOpenTooOpfen.)
+            float saved = Time.realtimeSinceStartup;
+            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > saved + 0.5f));
+            Assert.True(Player.PressWired(button.gameObject));
+            Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankingGameWindowController>()) != null));
+            Assert.True(Player.PressWired(window.RankingGameContent.BtnSearch));
             RankingGameSearch search = window.RankingGameSearch;
             Assert.True(Player.RunUntil(() => search.gameObject.activeSelf && search.LblLeftTime.text.Length > 0));
-            Assert.Equal("1,2,0,0,0", account.RankingMatchSearchHeroes);
+            Assert.Equal(new[] { 1, 2 }, account.RankingMatchSearchHeroes.Split(',').Select(int.Parse).Where(id => id != 0).OrderBy(id => id));
             Assert.True(Player.PressWired(search.BtnCancel));
             Assert.False(search.gameObject.activeSelf);
             // The cancel goes to the cross server the search was sent to.

@@ -261,7 +261,8 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.QueryRankingMatch:
-                    // RankingMatchDispatcher.RankingMatchQuery: the record in thirteen ints (no weak data, no heroes).
+                    // RankingMatchDispatcher.RankingMatchQuery: the record in thirteen ints (no weak data), and the heroes the
+                    // scuffle's team is chosen from (the formation lists only those): the gamer's, with their fighting.
                     RankingMatchGamerDisplay ranking = account.RankingMatchData;
                     message = Reply(GameLogType.RankingMatchQuery);
                     foreach (int value in new[] { ranking.Group, ranking.Score, ranking.TotalWin, ranking.TotalLose, ranking.DailyWin,
@@ -269,6 +270,7 @@ namespace GameServer
                         ranking.DailyLose, ranking.WinStreak })
                         message.AddInt(value);
                     AddChestsOpened(message, ranking);
+                    message.Obj.Add(SerializationHelper.Serialize(account.Heroes.ConvertAll(hero => new KeyValueInt(hero.HeroID, hero.Fighting))));
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.GetChestReward:
@@ -292,9 +294,30 @@ namespace GameServer
                     AddChestsOpened(message, account.RankingMatchData);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.SaveFormation:
+                    // Vars: gamer ID, the heroes' IDs, pet, attack and defence index, groups. The ranking match's team (the
+                    // scuffle formation its search sends) is kept as saved (GamerDispatcher.FormationRenew: the formation).
+                    Formation saved = account.FormationList.Find(f => f.Type == FormationType.RankingMatchScuffle);
+                    if (saved == null)
+                        account.FormationList.Add(saved = new Formation { Type = FormationType.RankingMatchScuffle });
+                    saved.HeroList = Var(request, 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                    saved.PetID = int.Parse(Var(request, 2));
+                    saved.AttackIndex = int.Parse(Var(request, 3));
+                    saved.DefenceIndex = int.Parse(Var(request, 4));
+                    saved.WantGroupID = int.Parse(Var(request, 6));
+                    message = Reply(GameLogType.GamerFormationRenew);
+                    message.Obj.Add(SerializationHelper.Serialize(saved));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.Search:
                     // The gamer searches with the formation sent, on the cross server: this server, at the address the
-                    // server list gives, with a token naming the gamer there (type 13, a ranking match).
+                    // server list gives, with a token naming the gamer there (type 13, a ranking match). A team with none
+                    // of the gamer's heroes is refused.
+                    if (BattleGroup(account, 1, Var(request, 1)).HeroInfoList.Count == 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.RankingMatchFormationNotSet));
+                        break;
+                    }
                     account.RankingMatchSearchHeroes = Var(request, 1);
                     account.CrossServerToken = Guid.NewGuid().ToString();
                     message = Reply(GameLogType.CrossServer_Connect);

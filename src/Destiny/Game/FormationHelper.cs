@@ -17,12 +17,13 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// The hero IDs of the formation's five places (0: empty), all empty when none is saved.
+        /// The hero IDs of the formation's five places (0: empty), all empty when none is saved or its list is emptied (as
+        /// the day's renew empties the scuffle team).
         /// </summary>
         public static List<int> GetFormationHeroList(LocalGamer gamer, FormationType type)
         {
             Formation formation = GetFormation(gamer, type);
-            return formation == null ? new List<int> { 0, 0, 0, 0, 0 } : formation.HeroList;
+            return formation == null || formation.HeroList.Count == 0 ? new List<int> { 0, 0, 0, 0, 0 } : formation.HeroList;
         }
 
         /// <summary>
