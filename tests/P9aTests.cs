@@ -50,12 +50,15 @@ public class P9aTests
     }
 
     // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept for its energy: its times
-    // left go down and it drops the copy's items; its times used up, a reset bought gives them back.
+    // left go down and it drops the copy's items; its times used up, a reset bought gives them back. The chapter passed
+    // with three stars and its first copy's keeper won, a relic's source leads to the chapter's chest, opened once.
     [Fact]
     public void ACopyOpensFromTheHubAndIsSwept()
     {
         GameServer.Account account = Account("sweeper");
-        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3, DailyWinTimes = 4 });
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3, DailyWinTimes = 4, MaxFinishedLevel = 2 });
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 102, StarLevel = 3 });
+        account.Items.Add(new Item(505, 1));
         account.RMB = 50;
         FightWindow hub = OpenFightHub("sweeper");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.Copy).gameObject));
@@ -76,7 +79,7 @@ public class P9aTests
         Assert.Equal("第1战", swept.TimesLabel.text);
         Assert.Equal(504, swept.list_item.Single().Item.ItemID);
         Assert.Equal("0/5", copies[0].TxtTimes.text);
-        Assert.Equal(5, account.CopyHistoryList.Single().DailyWinTimes);
+        Assert.Equal(5, account.CopyHistoryList.First().DailyWinTimes);
         Assert.Equal(80 - 6, LocalCache.Gamer.Energy);
         Assert.Equal(1, account.Items.Single(item => item.ItemID == 504).Number);
 
@@ -88,6 +91,22 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "5/5"));
         Assert.Equal(30, account.RMB);
         Assert.Equal(30, LocalCache.Gamer.RMB);
+
+        WindowManager.CloseAllWindow();
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem relic = null;
+        Assert.True(Player.RunUntil(() => (relic = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 505)) != null));
+        Player.Press(relic);
+        MaterialFromItem source = null;
+        Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.CopyTreasure)) != null));
+        Assert.True(Player.PressWired(source.BtnGo.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.CopyTreasure)));
+        var treasure = Object.FindObjectOfType<CopyTreasureContent>();
+        Assert.True(Player.RunUntil(() => treasure.TxtName.text == "Gate keeper" && treasure.TreasureObj.activeSelf));
+        Assert.True(Player.PressWired(treasure.TreasureObj));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Single(item => item.ItemID == 505).Number == 3));
+        Assert.Equal(new[] { 2 }, account.CopyHistoryList.First().ChestList);
+        WindowManager.CloseAllWindow();
     }
 
     // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and

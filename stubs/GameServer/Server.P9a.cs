@@ -66,15 +66,17 @@ namespace GameServer
                 case (int)GameRequestType.CopyGetChestReward:
                     // The chest of the copy's deepest level won opens once, with its drop group's items (GamerDispatcher.
                     // GamerGainReward keeps them for the chest's opening; CopyDispatcher.GetChestReward: the copy, the chest).
+                    // The level's own copy is sent; its history is its root's.
                     int chestCopyID = int.Parse(Var(request, 1));
-                    CopyHistory opened = account.CopyHistoryList.Find(h => h.CopyID == chestCopyID);
+                    CopySource chestCopy = State.Copies.GetValueOrDefault(chestCopyID, new CopySource());
+                    CopyHistory opened = account.CopyHistoryList.Find(h => h.CopyID == chestCopy.RootID);
                     if (opened == null || opened.ChestList.Contains(opened.MaxFinishedLevel))
                     {
                         replies.Add(Fail(GameExceptionType.CopyChestHasRewarded));
                         break;
                     }
                     opened.ChestList.Add(opened.MaxFinishedLevel);
-                    List<Item> chestItems = State.ItemDropGroups.GetValueOrDefault(State.Copies.GetValueOrDefault(chestCopyID, new CopySource()).ItemDropGroupID, new List<Item>());
+                    List<Item> chestItems = State.ItemDropGroups.GetValueOrDefault(chestCopy.ItemDropGroupID, new List<Item>());
                     replies.Add(DepositGain(account, DepositType.CopyChest, GameValueType.Unknown, 0, chestItems));
                     message = Reply(GameLogType.GamerGainReward);
                     message.AddInt(DepositType.CopyChest);
@@ -451,11 +453,15 @@ namespace GameServer
             switch (battle.Type)
             {
                 case BattleType.Copy:
-                    CopyHistory history = account.CopyHistoryList.Find(h => h.CopyID == battle.Var.CopyID);
+                    // A treasure level's win counts in its root's history, as its deepest level won.
+                    CopySource copy = State.Copies.GetValueOrDefault(battle.Var.CopyID, new CopySource());
+                    int rootID = copy.RootID == 0 ? battle.Var.CopyID : copy.RootID;
+                    CopyHistory history = account.CopyHistoryList.Find(h => h.CopyID == rootID);
                     if (history == null)
-                        account.CopyHistoryList.Add(history = new CopyHistory { CopyID = battle.Var.CopyID });
+                        account.CopyHistoryList.Add(history = new CopyHistory { CopyID = rootID });
                     history.DailyWinTimes++;
                     history.StarLevel = Math.Max(history.StarLevel, result.Star);
+                    history.MaxFinishedLevel = Math.Max(history.MaxFinishedLevel, copy.CopyLevel);
                     WinCopy(account, battle.Var.CopyID, 1, replies);
                     replies.Add(CopyHistoryRenew(history, true));
                     break;
