@@ -365,10 +365,11 @@ public class P9aTests
             Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Formation)
                 && FormationHelper.GetFormation(LocalCache.Gamer, FormationType.RankingMatchScuffle).HeroList.Count(id => id != 0) == 2));
             Assert.Equal(2, account.FormationList.Single(f => f.Type == FormationType.RankingMatchScuffle).HeroList.Count(id => id != 0));
-            // The formation, opened from the top bar's window, closed it: the player opens it again and searches.
-            // (A window opens again only half a second after its last opening: WindowManager.IsWindowOpenTooOpfen.)
+            // The formation, opened from the top bar's window, closed it: the player opens it again and searches. (The save
+            // went as a battle start, which holds the next for three seconds, BattleMessageControl.SendBattleStart; a
+            // window opens again only half a second after its last opening, WindowManager.IsWindowOpenTooOpfen.)
             float saved = Time.realtimeSinceStartup;
-            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > saved + 0.5f));
+            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > saved + 3));
             Assert.True(Player.PressWired(button.gameObject));
             Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankingGameWindowController>()) != null));
             Assert.True(Player.PressWired(window.RankingGameContent.BtnSearch));
