@@ -50,12 +50,15 @@ public class P9aTests
     }
 
     // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept for its energy: its times
-    // left go down and it drops the copy's items; its times used up, a reset bought gives them back.
+    // left go down and it drops the copy's items; its times used up, a reset bought gives them back. The chapter passed
+    // with three stars and its first copy's keeper won, a relic's source leads to the chapter's chest, opened once.
     [Fact]
     public void ACopyOpensFromTheHubAndIsSwept()
     {
         GameServer.Account account = Account("sweeper");
-        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3, DailyWinTimes = 4 });
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 101, StarLevel = 3, DailyWinTimes = 4, MaxFinishedLevel = 2 });
+        account.CopyHistoryList.Add(new CopyHistory { CopyID = 102, StarLevel = 3 });
+        account.Items.Add(new Item(505, 1));
         account.RMB = 50;
         FightWindow hub = OpenFightHub("sweeper");
         Assert.True(Player.PressWired(Item(hub, FightActivityType.Copy).gameObject));
@@ -76,7 +79,7 @@ public class P9aTests
         Assert.Equal("第1战", swept.TimesLabel.text);
         Assert.Equal(504, swept.list_item.Single().Item.ItemID);
         Assert.Equal("0/5", copies[0].TxtTimes.text);
-        Assert.Equal(5, account.CopyHistoryList.Single().DailyWinTimes);
+        Assert.Equal(5, account.CopyHistoryList.First().DailyWinTimes);
         Assert.Equal(80 - 6, LocalCache.Gamer.Energy);
         Assert.Equal(1, account.Items.Single(item => item.ItemID == 504).Number);
 
@@ -88,6 +91,22 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "5/5"));
         Assert.Equal(30, account.RMB);
         Assert.Equal(30, LocalCache.Gamer.RMB);
+
+        WindowManager.CloseAllWindow();
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem relic = null;
+        Assert.True(Player.RunUntil(() => (relic = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 505)) != null));
+        Player.Press(relic);
+        MaterialFromItem source = null;
+        Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.CopyTreasure)) != null));
+        Assert.True(Player.PressWired(source.BtnGo.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.CopyTreasure)));
+        var treasure = Object.FindObjectOfType<CopyTreasureContent>();
+        Assert.True(Player.RunUntil(() => treasure.TxtName.text == "Gate keeper" && treasure.TreasureObj.activeSelf));
+        Assert.True(Player.PressWired(treasure.TreasureObj));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Single(item => item.ItemID == 505).Number == 3));
+        Assert.Equal(new[] { 2 }, account.CopyHistoryList.First().ChestList);
+        WindowManager.CloseAllWindow();
     }
 
     // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and
@@ -203,11 +222,14 @@ public class P9aTests
     }
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
-    // finished one's row opens its report, whose confirm collects its finds.
+    // finished one's row opens its report, whose confirm collects its finds; the window's map list leads to a map's
+    // start, with a hero chosen, for the money shown.
     [Fact]
     public void TheTreasureWindowListsTheExpeditions()
     {
         GameServer.Account account = Account("digger");
+        account.Money = 1000;
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
         var done = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done,
             EventList = { new TreasuremapEventHistory { GameValueList = { new GameValue(GameValueType.Money, 300) }, ItemList = { new Item(504, 2) } } } };
@@ -232,10 +254,28 @@ public class P9aTests
         // The report shows the expedition once the server has sent it.
         Assert.True(Player.RunUntil(() => window.ReportContent.gameObject.activeSelf && LocalCache.Gamer.TreasuremapData.MapList.Any(map => map.UniqueID == done.UniqueID)));
         Assert.True(Player.PressWired(window.ReportContent.BtnConfirm));
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 300));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 1300));
         Assert.Equal(2, account.Items.Single(item => item.ItemID == 504).Number);
         Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Desert tomb") == 0));
         Assert.False(window.ListTabs[0].spRedpoint.gameObject.activeSelf);
+
+        Player.Press(window.transform.Find("BtnMapList"));
+        TreasureMapListItem ship = null;
+        Assert.True(Player.RunUntil(() => (ship = window.MapListContent.GetComponentsInChildren<TreasureMapListItem>().FirstOrDefault(map => map.TxtName.text == "Sunken ship")) != null));
+        Assert.True(Player.PressWired(ship.gameObject));
+        ExploreDetailContent start = window.ExploreDetail;
+        Assert.True(Player.RunUntil(() => start.gameObject.activeInHierarchy && start.TxtMapName.text == "Sunken ship"));
+        // The default time is the third of the settings' (12 hours), at the map's money an hour.
+        Assert.Equal("1,200", start.txtCost.text);
+        Assert.True(Player.PressWired(start.ListHeroOuters[0].gameObject));
+        HeroChooseContentItem hero = null;
+        Assert.True(Player.RunUntil(() => (hero = window.HeroChooseCtx.GetComponentsInChildren<HeroChooseContentItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(hero.gameObject));
+        Assert.True(Player.PressWired(window.HeroChooseCtx.BtnConfirm.gameObject));
+        Assert.True(Player.PressWired(start.BtnExplore));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 100));
+        Assert.Equal(1, account.Treasuremaps.Single(map => map.Status == TreasuremapGamerStatus.Path).MapID);
+        Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Sunken ship") == 2));
         WindowManager.CloseAllWindow();
     }
 
@@ -288,13 +328,16 @@ public class P9aTests
     }
 
     // J63: with cross-server play on and the match open, the top bar's ranking button opens the ranking match with the
-    // player's record; a search sends the scuffle formation and shows the wait, which the player cancels.
+    // player's record; a search with no team is refused; the team button's formation saves the scuffle team, and a
+    // search sends it and shows the wait, which the player cancels.
     [Fact]
     public void TheRankingMatchShowsTheRecordAndSearches()
     {
         GameServer.Account account = Account("ranker");
         account.RankingMatchData = new RankingMatchGamerDisplay { Group = 2, Score = 640, TotalWin = 7, TotalLose = 3, DailyWin = 1 };
-        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        // The scuffle team as the client's daily renew leaves it: no heroes.
+        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle });
         // The settings of every login: cross-server play (40) and the match's open times (text 1, all day).
         System.Collections.Generic.List<int> settings = GameSession.Server.State.GlobalVar;
         System.Collections.Generic.List<string> texts = GameSession.Server.State.GlobalVarText;
@@ -313,9 +356,26 @@ public class P9aTests
             Assert.Equal(new[] { "640", "7", "3", "1" }, new[] { record.LblScore, record.LblWin, record.LblLose, record.LblDailyWin }.Select(l => l.text));
 
             Assert.True(Player.PressWired(record.BtnSearch));
+            Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("GameExceptionType_RankingMatchFormationNotSet"))));
+            Assert.Null(account.RankingMatchSearchHeroes);
+
+            Assert.True(Player.PressWired(record.BtnFormation));
+            FormationWindow formation = BattleTests.PlaceBothHeroes();
+            Assert.True(Player.PressWired(formation.BtnSave.gameObject));
+            Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Formation)
+                && FormationHelper.GetFormation(LocalCache.Gamer, FormationType.RankingMatchScuffle).HeroList.Count(id => id != 0) == 2));
+            Assert.Equal(2, account.FormationList.Single(f => f.Type == FormationType.RankingMatchScuffle).HeroList.Count(id => id != 0));
+            // The formation, opened from the top bar's window, closed it: the player opens it again and searches. (The save
+            // went as a battle start, which holds the next for three seconds, BattleMessageControl.SendBattleStart; a
+            // window opens again only half a second after its last opening, WindowManager.IsWindowOpenTooOpfen.)
+            float saved = Time.realtimeSinceStartup;
+            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > saved + 3));
+            Assert.True(Player.PressWired(button.gameObject));
+            Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<RankingGameWindowController>()) != null));
+            Assert.True(Player.PressWired(window.RankingGameContent.BtnSearch));
             RankingGameSearch search = window.RankingGameSearch;
             Assert.True(Player.RunUntil(() => search.gameObject.activeSelf && search.LblLeftTime.text.Length > 0));
-            Assert.Equal("1,2,0,0,0", account.RankingMatchSearchHeroes);
+            Assert.Equal(new[] { 1, 2 }, account.RankingMatchSearchHeroes.Split(',').Select(int.Parse).Where(id => id != 0).OrderBy(id => id));
             Assert.True(Player.PressWired(search.BtnCancel));
             Assert.False(search.gameObject.activeSelf);
             // The cancel goes to the cross server the search was sent to.

@@ -66,15 +66,17 @@ namespace GameServer
                 case (int)GameRequestType.CopyGetChestReward:
                     // The chest of the copy's deepest level won opens once, with its drop group's items (GamerDispatcher.
                     // GamerGainReward keeps them for the chest's opening; CopyDispatcher.GetChestReward: the copy, the chest).
+                    // The level's own copy is sent; its history is its root's.
                     int chestCopyID = int.Parse(Var(request, 1));
-                    CopyHistory opened = account.CopyHistoryList.Find(h => h.CopyID == chestCopyID);
+                    CopySource chestCopy = State.Copies.GetValueOrDefault(chestCopyID, new CopySource());
+                    CopyHistory opened = account.CopyHistoryList.Find(h => h.CopyID == chestCopy.RootID);
                     if (opened == null || opened.ChestList.Contains(opened.MaxFinishedLevel))
                     {
                         replies.Add(Fail(GameExceptionType.CopyChestHasRewarded));
                         break;
                     }
                     opened.ChestList.Add(opened.MaxFinishedLevel);
-                    List<Item> chestItems = State.ItemDropGroups.GetValueOrDefault(State.Copies.GetValueOrDefault(chestCopyID, new CopySource()).ItemDropGroupID, new List<Item>());
+                    List<Item> chestItems = State.ItemDropGroups.GetValueOrDefault(chestCopy.ItemDropGroupID, new List<Item>());
                     replies.Add(DepositGain(account, DepositType.CopyChest, GameValueType.Unknown, 0, chestItems));
                     message = Reply(GameLogType.GamerGainReward);
                     message.AddInt(DepositType.CopyChest);
@@ -261,7 +263,8 @@ namespace GameServer
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.QueryRankingMatch:
-                    // RankingMatchDispatcher.RankingMatchQuery: the record in thirteen ints (no weak data, no heroes).
+                    // RankingMatchDispatcher.RankingMatchQuery: the record in thirteen ints (no weak data), and the heroes the
+                    // scuffle's team is chosen from (the formation lists only those): the gamer's, with their fighting.
                     RankingMatchGamerDisplay ranking = account.RankingMatchData;
                     message = Reply(GameLogType.RankingMatchQuery);
                     foreach (int value in new[] { ranking.Group, ranking.Score, ranking.TotalWin, ranking.TotalLose, ranking.DailyWin,
@@ -269,6 +272,7 @@ namespace GameServer
                         ranking.DailyLose, ranking.WinStreak })
                         message.AddInt(value);
                     AddChestsOpened(message, ranking);
+                    message.Obj.Add(SerializationHelper.Serialize(account.Heroes.ConvertAll(hero => new KeyValueInt(hero.HeroID, hero.Fighting))));
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.GetChestReward:
@@ -292,9 +296,30 @@ namespace GameServer
                     AddChestsOpened(message, account.RankingMatchData);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.SaveFormation:
+                    // Vars: gamer ID, the heroes' IDs, pet, attack and defence index, groups. The ranking match's team (the
+                    // scuffle formation its search sends) is kept as saved (GamerDispatcher.FormationRenew: the formation).
+                    Formation saved = account.FormationList.Find(f => f.Type == FormationType.RankingMatchScuffle);
+                    if (saved == null)
+                        account.FormationList.Add(saved = new Formation { Type = FormationType.RankingMatchScuffle });
+                    saved.HeroList = Var(request, 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                    saved.PetID = int.Parse(Var(request, 2));
+                    saved.AttackIndex = int.Parse(Var(request, 3));
+                    saved.DefenceIndex = int.Parse(Var(request, 4));
+                    saved.WantGroupID = int.Parse(Var(request, 6));
+                    message = Reply(GameLogType.GamerFormationRenew);
+                    message.Obj.Add(SerializationHelper.Serialize(saved));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.Search:
                     // The gamer searches with the formation sent, on the cross server: this server, at the address the
-                    // server list gives, with a token naming the gamer there (type 13, a ranking match).
+                    // server list gives, with a token naming the gamer there (type 13, a ranking match). A team with none
+                    // of the gamer's heroes is refused.
+                    if (BattleGroup(account, 1, Var(request, 1)).HeroInfoList.Count == 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.RankingMatchFormationNotSet));
+                        break;
+                    }
                     account.RankingMatchSearchHeroes = Var(request, 1);
                     account.CrossServerToken = Guid.NewGuid().ToString();
                     message = Reply(GameLogType.CrossServer_Connect);
@@ -428,11 +453,15 @@ namespace GameServer
             switch (battle.Type)
             {
                 case BattleType.Copy:
-                    CopyHistory history = account.CopyHistoryList.Find(h => h.CopyID == battle.Var.CopyID);
+                    // A treasure level's win counts in its root's history, as its deepest level won.
+                    CopySource copy = State.Copies.GetValueOrDefault(battle.Var.CopyID, new CopySource());
+                    int rootID = copy.RootID == 0 ? battle.Var.CopyID : copy.RootID;
+                    CopyHistory history = account.CopyHistoryList.Find(h => h.CopyID == rootID);
                     if (history == null)
-                        account.CopyHistoryList.Add(history = new CopyHistory { CopyID = battle.Var.CopyID });
+                        account.CopyHistoryList.Add(history = new CopyHistory { CopyID = rootID });
                     history.DailyWinTimes++;
                     history.StarLevel = Math.Max(history.StarLevel, result.Star);
+                    history.MaxFinishedLevel = Math.Max(history.MaxFinishedLevel, copy.CopyLevel);
                     WinCopy(account, battle.Var.CopyID, 1, replies);
                     replies.Add(CopyHistoryRenew(history, true));
                     break;
