@@ -9,13 +9,16 @@ using Xunit;
 [Collection("Engine")]
 public class P7Tests
 {
-    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back;
-    // the chat closed, the HUD is back.
+    // J40: the HUD chat bar opens the chat on the world channel, its hall with the gamer's own earlier line (a gamer in no
+    // guild); a line the player says reaches the server and comes back; the chat closed, the HUD is back.
     [Fact]
     public void TheChatBarOpensTheWorldChatAndASaidLineComesBack()
     {
         GameSession.Start();
-        NewGamer("chatter");
+        var account = NewGamer("chatter");
+        lock (GameSession.Server.State.WorldChat)
+            GameSession.Server.State.WorldChat.Add(new ChatMessage { GamerID = Guid.Parse(account.GamerID), GamerName = "chatter", Content = "Back again",
+                CreateTime = DateTime.Now, Mode = ChatMode.Text });
         GameSession.EnterTown("chatter");
 
         Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnChat));
@@ -27,7 +30,11 @@ public class P7Tests
         chat.ChatContent.txtMsg.value = "Hello, world";
         Player.Press(chat.ChatContent.BtnMsg);
         Assert.True(Player.RunUntil(() => chat.ChatContent.TabGlobal.listMsgItem.Exists(each => each.txtMsgLabel.text == "Hello, world")));
-        Assert.Equal("Hello, world", Assert.Single(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter").Content);
+        Assert.Contains(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter" && said.Content == "Hello, world");
+        // The chat's hall shows both of the gamer's own lines.
+        ChatHall hall = chat.GetComponent<Chat>().hall;
+        Assert.True(Player.RunUntil(() => new[] { "Back again", "Hello, world" }.All(line => hall.dailogTable.GetComponentsInChildren<ChatDailog>()
+            .Any(each => each.GetChatMsg().GamerName == "chatter" && each.GetChatMsg().Content == line))));
         // Its return button closes it, and the HUD's head and chat bar (with its chat and mail buttons) come back.
         Player.Press(WindowManager.ReturnButton.transform);
         Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Association)));

@@ -20,6 +20,8 @@ namespace GameServer
                     replies.Add(Ladder(session.Account, (LadderType)int.Parse(Var(request, 1))));
                     break;
                 case (int)GameRequestType.ChatQueryMessage:
+                    // The gamer's own guild display first, which its own lines in the history show.
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message history = Reply(GameLogType.ChatMessageQuery);
                     history.AddString(Var(request, 1));
                     lock (State.WorldChat)
@@ -33,6 +35,7 @@ namespace GameServer
                         Mode = Var(request, 3) == bool.TrueString ? ChatMode.Emoji : ChatMode.Text };
                     if (Var(request, 1) == GlobalVar.ChannelWorld)
                         lock (State.WorldChat) State.WorldChat.Add(said);
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message chat = Reply(GameLogType.ChatMessage);
                     chat.AddString(Var(request, 1));
                     chat.Obj.Add(SerializationHelper.Serialize(said));
