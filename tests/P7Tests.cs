@@ -193,8 +193,8 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
-    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab's agree-all takes a player's
-    // request in; a friend is removed.
+    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab lists the player who asked,
+    // whose row's accept takes it in; a friend is removed.
     [Fact]
     public void AFriendRequestIsAcceptedAPointTakenAndAFriendRemoved()
     {
@@ -222,8 +222,10 @@ public class P7Tests
         Assert.Equal(0, account.RewardFriendPoint);
 
         Assert.True(Player.PressWired(window.TabOuter.GetChild(2).gameObject));
-        Assert.True(Player.RunUntil(() => window.ApplyListContent.btnAgreeAll.gameObject.activeInHierarchy));
-        Assert.True(Player.PressWired(window.ApplyListContent.btnAgreeAll.gameObject));
+        FriendItem asked = null;
+        Assert.True(Player.RunUntil(() => (asked = window.ApplyListContent.LoopGrid.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.Equal(bram.GamerID.ToString(), asked.GamerID);
+        Assert.True(Player.PressWired(asked.btnAccept.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == bram.GamerID)));
         Assert.Equal(new[] { aria.GamerID, bram.GamerID }, account.Friends);
         Assert.Empty(account.FriendApplicants);
