@@ -165,6 +165,7 @@ public class P7Tests
     }
 
     // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
+    // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward.
     [Fact]
     public void AMailsAttachmentIsCollected()
     {
@@ -173,9 +174,15 @@ public class P7Tests
         GameSession.Server.State.MailTemplates.Add(template);
         var mail = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasReward = true,
             Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 300) } } };
+        var other = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasReward = true,
+            Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 200) } } };
+        var read = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasRead = true };
         var account = NewGamer("mailcollector");
-        account.MailRecords.Add(mail);
-        account.Mails.Add(mail.UniqueID);
+        foreach (MailRecord each in new[] { mail, other, read })
+        {
+            account.MailRecords.Add(each);
+            account.Mails.Add(each.UniqueID);
+        }
         GameSession.EnterTown("mailcollector");
         int money = account.Money;
 
@@ -183,13 +190,19 @@ public class P7Tests
         MailWindow window = null;
         HallMailItem item = null;
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<MailWindow>()) != null
-            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record != null)) != null));
+            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record?.UniqueID == mail.UniqueID)) != null));
         Player.Press(item);
         Assert.True(Player.RunUntil(() => window.RewardContent.gameObject.activeSelf && window.RewardContent.BtnGetReward.activeSelf));
         Assert.True(Player.PressWired(window.RewardContent.BtnGetReward));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 300 && MailHelper.GetMail(mail.UniqueID.ToString()).HasRewarded));
         Assert.Equal(money + 300, account.Money);
         Assert.True(mail.HasRewarded);
+        Player.Press(window.transform.Find("BtnReceiveAll"));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 500 && MailHelper.GetMail(other.UniqueID.ToString()).HasRewarded));
+        Assert.True(other.HasRewarded);
+        Player.Press(window.transform.Find("BtnDeleteAll"));
+        Assert.True(Player.RunUntil(() => MailHelper.GetMail(read.UniqueID.ToString()) == null));
+        Assert.Equal(new[] { mail, other }, account.MailRecords);
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
