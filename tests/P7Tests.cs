@@ -407,6 +407,22 @@ public class P7Tests
         Assert.True(Player.PressWired(window.btnGuildShop.gameObject));
         Assert.True(Player.RunUntil(() => window.ShopContent.listItems.Exists(each => each.gameObject.activeSelf && each.saleData != null && each.saleData.ItemID == 2002)));
         WindowManager.CloseAllWindow();
+
+        // On a later day, with less gold than the donation, the donation is refused: nothing is taken, the day's donation is left.
+        account.Money = 15300;
+        account.GuildData.DonateDate = DateTime.Today;
+        GameSession.LogOut();
+        GameSession.EnterTown("donor");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.objGuild.activeSelf));
+        Assert.True(Player.PressWired(window.btnTribute.gameObject));
+        Assert.True(Player.RunUntil(() => (gold = Object.FindObjectOfType<GuildDonateContent>()?.ListDonateItem.Find(each => each.DonateType == 0)) != null));
+        Assert.True(Player.PressWired(gold.btnDonate.gameObject));
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("GameExceptionType_GamerMoneyNotEnough"))));
+        Assert.Equal(15300, account.Money);
+        Assert.Equal(20, account.GuildCoin);
+        Assert.Equal(DateTime.Today, account.GuildData.DonateDate);
+        WindowManager.CloseAllWindow();
     }
 
     // J43: a gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.

@@ -315,7 +315,7 @@ namespace GameServer
                         replies.Add(Fail(donationCost == null ? GameExceptionType.InvalidParameter : GameExceptionType.GuildAlreadyDonateToday));
                         break;
                     }
-                    replies.Add(DepositPay(session.Account, DepositType.Unknown, donationCost.Type, donationCost.Value, new List<Item>()));
+                    if (!PayValue(session.Account, donationCost.Type, donationCost.Value, replies)) break;
                     replies.Add(DepositGain(session.Account, DepositType.Unknown, GameValueType.GuildCoin, State.GuildDonateGains[donation], new List<Item>()));
                     session.Account.GuildData.DonateDate = DateTime.Today.AddDays(1);
                     session.Account.GuildDailyDonation += State.GuildDonateGains[donation];
