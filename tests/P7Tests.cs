@@ -91,10 +91,18 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder.
+    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
+    // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
     {
+        GameServer.Account account = NewGamer("ranker");
+        account.VoidTestData.Floor = 41;
+        account.VoidTestData.CompleteFloor = 40;
+        account.VoidTestData.TotalStar = 99;
+        account.RankingMatchData.Score = 5000;
+        for (int stone = 1; stone <= 5; stone++)
+            account.PetData.StoneList.Add(new Stone { StoneID = stone, Number = 1 });
         GameSession.EnterTown("ranker");
         // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
         RankCache.Instance.NeedQuery = true;
@@ -109,6 +117,16 @@ public class P7Tests
         TabButtonBase guildTab = window.listTab.Find(tab => tab.Value == 3);
         Player.Press(guildTab);
         Assert.True(guildTab.Checked && window.RankContent.listTab[0].Checked);
+        Player.Press(window.listTab.Find(tab => tab.Value == 4));
+        RankVoidItem climber = null;
+        Assert.True(Player.RunUntil(() => (climber = window.RankContent.transOuter.GetComponentsInChildren<RankVoidItem>().FirstOrDefault()) != null && climber.TxtName.text == "ranker"));
+        Assert.Equal("41", climber.TxtMaxFloor.text);
+        Assert.Equal("99", climber.txtStar.text);
+        // The other gamers are ranked below.
+        Player.Press(window.listTab.Find(tab => tab.Value == 5));
+        Assert.True(Player.RunUntil(() => window.RankContent.transOuter.GetComponentsInChildren<RankStoneItem>() is var stones && stones.Length > 1 && stones[0].TxtName.text == "ranker"));
+        Player.Press(window.listTab.Find(tab => tab.Value == 6));
+        Assert.True(Player.RunUntil(() => window.RankContent.transOuter.GetComponentsInChildren<RankRankingMatchItem>() is var scores && scores.Length > 1 && scores[0].TxtName.text == "ranker"));
         WindowManager.CloseWindow(WindowType.Rank);
     }
 

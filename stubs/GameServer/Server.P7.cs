@@ -673,6 +673,42 @@ namespace GameServer
             }
         }
 
+        // The void, ranking match and stone ladders of the server's gamers, from their own data as the client renews its own
+        // row (RankClientCache): the void's floor and stars, the ranking match's score, the stones set in the gamer's gods.
+        Message GamersLadder(LadderType type)
+        {
+            List<Account> gamers;
+            lock (State.Accounts) gamers = State.Accounts.FindAll(a => a.GamerID != string.Empty);
+            Func<Account, GamerLadderDisplay> display = a => new GamerLadderDisplay { GamerName = a.GamerName, HeadIndex = a.Avatar, Level = a.Level, Fighting = a.Fighting };
+            Message message;
+            if (type == LadderType.VoidTest)
+            {
+                message = Reply(GameLogType.LadderQuery_VoidTest);
+                message.AddInt(type);
+                message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(a => a.VoidTestData.GetRankScore()).Select((a, i) => new VoidTestLadder {
+                    Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = a.VoidTestData.GetRankScore(), Floor = a.VoidTestData.Floor,
+                    TotalStar = a.VoidTestData.TotalStar, Display = display(a) }).ToList()));
+                return message;
+            }
+            if (type == LadderType.RankingMatch)
+            {
+                // The ladder asked for by its type, the type first as the ladders' window reads it, no cost.
+                message = Reply(GameLogType.LadderQuery_RankingLadder);
+                message.AddInt(type);
+                message.AddInt(0);
+                message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(a => a.RankingMatchData.Score).Select((a, i) => new RankingMatchLadder {
+                    Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = a.RankingMatchData.Score, Score = a.RankingMatchData.Score, Display = display(a) }).ToList()));
+                return message;
+            }
+            // The stones: those the gamer holds and those set in its gods' stone places (PetUIHelper.GetDifferentStoneNumber).
+            Func<Account, int> stones = a => a.PetData.StoneList.Count + a.PetData.PetList.Sum(p => p.Data == null ? 0 : p.Data.StoneDataList.Count(d => d.UnlockStoneID > 0));
+            message = Reply(GameLogType.LadderQuery_StoneNumber);
+            message.AddInt(type);
+            message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(stones).Select((a, i) => new StoneNumberLadder {
+                Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = stones(a), Number = stones(a), Display = display(a) }).ToList()));
+            return message;
+        }
+
         static GuildGamerDisplay GuildGamer(Account account)
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
@@ -724,6 +760,8 @@ namespace GameServer
                         Display = new GuildLadderDisplay { GuildName = g.GuildName, Icon = g.Icon, Level = g.Level, MemberNumber = g.MemberNumber, MaxMemberNumber = g.MaxMemberNumber } }).ToList()));
                 return message;
             }
+            if (type == LadderType.VoidTest || type == LadderType.RankingMatch || type == LadderType.StoneNumber)
+                return GamersLadder(type);
             if (type != LadderType.Fighting)
                 return Reply(GameLogType.Success);
             message = Reply(GameLogType.LadderQuery_Strength);
