@@ -330,15 +330,17 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
-    // J51: the licence's head picker lists the gamer's heads and auras; the picked ones become its avatar and aura.
+    // J51: the licence's head picker lists the gamer's heads and auras; the archer's head, locked, is unlocked by the two fights
+    // with the goblin thief its row asks; the picked ones become its avatar and aura.
     [Fact]
     public void TheLicencesHeadPickerChangesTheAvatarAndAura()
     {
         GameSession.Start();
         var account = NewGamer("headpicker");
         account.Avatar = 10;
-        account.AvatarList.AddRange(new[] { 10, 11 });
+        account.AvatarList.Add(10);
         account.AvatarAuraList.Add(1);
+        account.WantedData.HistoryList.Add(new WantedHistory { WantedID = 1, Times = 2 });
         GameSession.EnterTown("headpicker");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
@@ -348,6 +350,13 @@ public class P7Tests
         Assert.True(Player.PressWired(licence.VentureLicenceTabOverviewContent.BtnChange));
         VentureChooseHead picker = licence.VentrueChooseHead;
         LicenceHeadItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = picker.UngetListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null));
+        Assert.True(Player.PressWired(archer.gameObject));
+        LicenceAvtarFromContent unlock = null;
+        Assert.True(Player.RunUntil(() => (unlock = Object.FindObjectOfType<LicenceAvtarFromContent>()) != null && unlock.unlockBoard.activeSelf));
+        Assert.True(Player.PressWired(unlock.btnUnlock.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.AvatarList.Contains(11)));
+        Assert.Equal(new[] { 10, 11 }, account.AvatarList);
         LicenceHeadFrameItem ring = null;
         Assert.True(Player.RunUntil(() => (archer = picker.HeadListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null
             && (ring = picker.HeadFrameListGrid.GetComponentsInChildren<LicenceHeadFrameItem>().FirstOrDefault(each => each.Frame == 1)) != null));

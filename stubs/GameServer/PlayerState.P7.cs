@@ -28,8 +28,6 @@ namespace GameServer
         public List<int> GuildDonateGains = new List<int> { 20, 60, 200 };
         // What binding another gamer's invite code gives (the ShareCodeBind row of RewardSource).
         public Reward ShareCodeBindReward = new Reward { RewardID = 7400, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
-        // Avatar item (ItemSource) -> the head it unlocks.
-        public Dictionary<int, int> AvatarItems = new Dictionary<int, int>();
     }
 
     public partial class Account

@@ -605,15 +605,23 @@ namespace GameServer
                     replies.Add(changed);
                     break;
                 case (int)GameRequestType.UnlockAvatar:
-                    // The head an avatar item stands for joins the gamer's heads.
-                    if (!State.AvatarItems.TryGetValue(int.Parse(Var(request, 1)), out int unlocked) || session.Account.AvatarList.Contains(unlocked))
+                    // The head an avatar item stands for (its item row) joins the gamer's heads, once the gamer has fought the item's
+                    // wanted target the times the row asks (RelatedValue, once where empty), as the licence's unlock board shows.
+                    ItemSource head = State.ItemRows.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    if (head == null || head.AvatarID == 0 || session.Account.AvatarList.Contains(head.AvatarID))
                     {
-                        replies.Add(Fail(unlocked == 0 ? GameExceptionType.GamerAvatarNotFound : GameExceptionType.GamerAvatarAlreadyHad));
+                        replies.Add(Fail(head == null || head.AvatarID == 0 ? GameExceptionType.GamerAvatarNotFound : GameExceptionType.GamerAvatarAlreadyHad));
                         break;
                     }
-                    session.Account.AvatarList.Add(unlocked);
+                    WantedHistory fought = session.Account.WantedData.HistoryList.Find(h => h.WantedID == head.WantedID);
+                    if ((fought == null ? 0 : fought.Times) < (string.IsNullOrEmpty(head.RelatedValue) ? 1 : int.Parse(head.RelatedValue)))
+                    {
+                        replies.Add(Fail(GameExceptionType.WantedFinishTimesNotEnough));
+                        break;
+                    }
+                    session.Account.AvatarList.Add(head.AvatarID);
                     Message added = Reply(GameLogType.GamerAddAvatar);
-                    added.AddInt(unlocked);
+                    added.AddInt(head.AvatarID);
                     replies.Add(added);
                     break;
                 case (int)GameRequestType.QueryMyShareData:
