@@ -9,13 +9,16 @@ using Xunit;
 [Collection("Engine")]
 public class P7Tests
 {
-    // J40: the HUD chat bar opens the chat on the world channel; a line the player says reaches the server and comes back;
-    // the chat closed, the HUD is back.
+    // J40: the HUD chat bar opens the chat on the world channel, its hall with the gamer's own earlier line (a gamer in no
+    // guild); a line the player says reaches the server and comes back; the chat closed, the HUD is back.
     [Fact]
     public void TheChatBarOpensTheWorldChatAndASaidLineComesBack()
     {
         GameSession.Start();
-        NewGamer("chatter");
+        var account = NewGamer("chatter");
+        lock (GameSession.Server.State.WorldChat)
+            GameSession.Server.State.WorldChat.Add(new ChatMessage { GamerID = Guid.Parse(account.GamerID), GamerName = "chatter", Content = "Back again",
+                CreateTime = DateTime.Now, Mode = ChatMode.Text });
         GameSession.EnterTown("chatter");
 
         Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnChat));
@@ -27,7 +30,11 @@ public class P7Tests
         chat.ChatContent.txtMsg.value = "Hello, world";
         Player.Press(chat.ChatContent.BtnMsg);
         Assert.True(Player.RunUntil(() => chat.ChatContent.TabGlobal.listMsgItem.Exists(each => each.txtMsgLabel.text == "Hello, world")));
-        Assert.Equal("Hello, world", Assert.Single(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter").Content);
+        Assert.Contains(GameSession.Server.State.WorldChat, said => said.GamerName == "chatter" && said.Content == "Hello, world");
+        // The chat's hall shows both of the gamer's own lines.
+        ChatHall hall = chat.GetComponent<Chat>().hall;
+        Assert.True(Player.RunUntil(() => new[] { "Back again", "Hello, world" }.All(line => hall.dailogTable.GetComponentsInChildren<ChatDailog>()
+            .Any(each => each.GetChatMsg().GamerName == "chatter" && each.GetChatMsg().Content == line))));
         // Its return button closes it, and the HUD's head and chat bar (with its chat and mail buttons) come back.
         Player.Press(WindowManager.ReturnButton.transform);
         Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Association)));
@@ -84,10 +91,18 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder.
+    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
+    // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
     {
+        GameServer.Account account = NewGamer("ranker");
+        account.VoidTestData.Floor = 41;
+        account.VoidTestData.CompleteFloor = 40;
+        account.VoidTestData.TotalStar = 99;
+        account.RankingMatchData.Score = 5000;
+        for (int stone = 1; stone <= 5; stone++)
+            account.PetData.StoneList.Add(new Stone { StoneID = stone, Number = 1 });
         GameSession.EnterTown("ranker");
         // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
         RankCache.Instance.NeedQuery = true;
@@ -102,6 +117,16 @@ public class P7Tests
         TabButtonBase guildTab = window.listTab.Find(tab => tab.Value == 3);
         Player.Press(guildTab);
         Assert.True(guildTab.Checked && window.RankContent.listTab[0].Checked);
+        Player.Press(window.listTab.Find(tab => tab.Value == 4));
+        RankVoidItem climber = null;
+        Assert.True(Player.RunUntil(() => (climber = window.RankContent.transOuter.GetComponentsInChildren<RankVoidItem>().FirstOrDefault()) != null && climber.TxtName.text == "ranker"));
+        Assert.Equal("41", climber.TxtMaxFloor.text);
+        Assert.Equal("99", climber.txtStar.text);
+        // The other gamers are ranked below.
+        Player.Press(window.listTab.Find(tab => tab.Value == 5));
+        Assert.True(Player.RunUntil(() => window.RankContent.transOuter.GetComponentsInChildren<RankStoneItem>() is var stones && stones.Length > 1 && stones[0].TxtName.text == "ranker"));
+        Player.Press(window.listTab.Find(tab => tab.Value == 6));
+        Assert.True(Player.RunUntil(() => window.RankContent.transOuter.GetComponentsInChildren<RankRankingMatchItem>() is var scores && scores.Length > 1 && scores[0].TxtName.text == "ranker"));
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
@@ -158,6 +183,7 @@ public class P7Tests
     }
 
     // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
+    // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward.
     [Fact]
     public void AMailsAttachmentIsCollected()
     {
@@ -166,9 +192,15 @@ public class P7Tests
         GameSession.Server.State.MailTemplates.Add(template);
         var mail = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasReward = true,
             Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 300) } } };
+        var other = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasReward = true,
+            Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 200) } } };
+        var read = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasRead = true };
         var account = NewGamer("mailcollector");
-        account.MailRecords.Add(mail);
-        account.Mails.Add(mail.UniqueID);
+        foreach (MailRecord each in new[] { mail, other, read })
+        {
+            account.MailRecords.Add(each);
+            account.Mails.Add(each.UniqueID);
+        }
         GameSession.EnterTown("mailcollector");
         int money = account.Money;
 
@@ -176,18 +208,24 @@ public class P7Tests
         MailWindow window = null;
         HallMailItem item = null;
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<MailWindow>()) != null
-            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record != null)) != null));
+            && (item = window.mailListContent.GridLoopOuter.GetItemList<HallMailItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.record?.UniqueID == mail.UniqueID)) != null));
         Player.Press(item);
         Assert.True(Player.RunUntil(() => window.RewardContent.gameObject.activeSelf && window.RewardContent.BtnGetReward.activeSelf));
         Assert.True(Player.PressWired(window.RewardContent.BtnGetReward));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 300 && MailHelper.GetMail(mail.UniqueID.ToString()).HasRewarded));
         Assert.Equal(money + 300, account.Money);
         Assert.True(mail.HasRewarded);
+        Player.Press(window.transform.Find("BtnReceiveAll"));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 500 && MailHelper.GetMail(other.UniqueID.ToString()).HasRewarded));
+        Assert.True(other.HasRewarded);
+        Player.Press(window.transform.Find("BtnDeleteAll"));
+        Assert.True(Player.RunUntil(() => MailHelper.GetMail(read.UniqueID.ToString()) == null));
+        Assert.Equal(new[] { mail, other }, account.MailRecords);
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
-    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab's agree-all takes a player's
-    // request in; a friend is removed.
+    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab lists the player who asked,
+    // whose row's accept takes it in; a friend is removed.
     [Fact]
     public void AFriendRequestIsAcceptedAPointTakenAndAFriendRemoved()
     {
@@ -215,8 +253,10 @@ public class P7Tests
         Assert.Equal(0, account.RewardFriendPoint);
 
         Assert.True(Player.PressWired(window.TabOuter.GetChild(2).gameObject));
-        Assert.True(Player.RunUntil(() => window.ApplyListContent.btnAgreeAll.gameObject.activeInHierarchy));
-        Assert.True(Player.PressWired(window.ApplyListContent.btnAgreeAll.gameObject));
+        FriendItem asked = null;
+        Assert.True(Player.RunUntil(() => (asked = window.ApplyListContent.LoopGrid.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.Equal(bram.GamerID.ToString(), asked.GamerID);
+        Assert.True(Player.PressWired(asked.btnAccept.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == bram.GamerID)));
         Assert.Equal(new[] { aria.GamerID, bram.GamerID }, account.Friends);
         Assert.Empty(account.FriendApplicants);
@@ -290,15 +330,17 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
-    // J51: the licence's head picker lists the gamer's heads and auras; the picked ones become its avatar and aura.
+    // J51: the licence's head picker lists the gamer's heads and auras; the archer's head, locked, is unlocked by the two fights
+    // with the goblin thief its row asks; the picked ones become its avatar and aura.
     [Fact]
     public void TheLicencesHeadPickerChangesTheAvatarAndAura()
     {
         GameSession.Start();
         var account = NewGamer("headpicker");
         account.Avatar = 10;
-        account.AvatarList.AddRange(new[] { 10, 11 });
+        account.AvatarList.Add(10);
         account.AvatarAuraList.Add(1);
+        account.WantedData.HistoryList.Add(new WantedHistory { WantedID = 1, Times = 2 });
         GameSession.EnterTown("headpicker");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
@@ -308,6 +350,13 @@ public class P7Tests
         Assert.True(Player.PressWired(licence.VentureLicenceTabOverviewContent.BtnChange));
         VentureChooseHead picker = licence.VentrueChooseHead;
         LicenceHeadItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = picker.UngetListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null));
+        Assert.True(Player.PressWired(archer.gameObject));
+        LicenceAvtarFromContent unlock = null;
+        Assert.True(Player.RunUntil(() => (unlock = Object.FindObjectOfType<LicenceAvtarFromContent>()) != null && unlock.unlockBoard.activeSelf));
+        Assert.True(Player.PressWired(unlock.btnUnlock.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.AvatarList.Contains(11)));
+        Assert.Equal(new[] { 10, 11 }, account.AvatarList);
         LicenceHeadFrameItem ring = null;
         Assert.True(Player.RunUntil(() => (archer = picker.HeadListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null
             && (ring = picker.HeadFrameListGrid.GetComponentsInChildren<LicenceHeadFrameItem>().FirstOrDefault(each => each.Frame == 1)) != null));
@@ -384,6 +433,22 @@ public class P7Tests
 
         Assert.True(Player.PressWired(window.btnGuildShop.gameObject));
         Assert.True(Player.RunUntil(() => window.ShopContent.listItems.Exists(each => each.gameObject.activeSelf && each.saleData != null && each.saleData.ItemID == 2002)));
+        WindowManager.CloseAllWindow();
+
+        // On a later day, with less gold than the donation, the donation is refused: nothing is taken, the day's donation is left.
+        account.Money = 15300;
+        account.GuildData.DonateDate = DateTime.Today;
+        GameSession.LogOut();
+        GameSession.EnterTown("donor");
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.objGuild.activeSelf));
+        Assert.True(Player.PressWired(window.btnTribute.gameObject));
+        Assert.True(Player.RunUntil(() => (gold = Object.FindObjectOfType<GuildDonateContent>()?.ListDonateItem.Find(each => each.DonateType == 0)) != null));
+        Assert.True(Player.PressWired(gold.btnDonate.gameObject));
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("GameExceptionType_GamerMoneyNotEnough"))));
+        Assert.Equal(15300, account.Money);
+        Assert.Equal(20, account.GuildCoin);
+        Assert.Equal(DateTime.Today, account.GuildData.DonateDate);
         WindowManager.CloseAllWindow();
     }
 

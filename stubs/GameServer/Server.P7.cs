@@ -20,6 +20,8 @@ namespace GameServer
                     replies.Add(Ladder(session.Account, (LadderType)int.Parse(Var(request, 1))));
                     break;
                 case (int)GameRequestType.ChatQueryMessage:
+                    // The gamer's own guild display first, which its own lines in the history show.
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message history = Reply(GameLogType.ChatMessageQuery);
                     history.AddString(Var(request, 1));
                     lock (State.WorldChat)
@@ -33,6 +35,7 @@ namespace GameServer
                         Mode = Var(request, 3) == bool.TrueString ? ChatMode.Emoji : ChatMode.Text };
                     if (Var(request, 1) == GlobalVar.ChannelWorld)
                         lock (State.WorldChat) State.WorldChat.Add(said);
+                    replies.Add(SpeakerDisplay(session.Account));
                     Message chat = Reply(GameLogType.ChatMessage);
                     chat.AddString(Var(request, 1));
                     chat.Obj.Add(SerializationHelper.Serialize(said));
@@ -312,7 +315,7 @@ namespace GameServer
                         replies.Add(Fail(donationCost == null ? GameExceptionType.InvalidParameter : GameExceptionType.GuildAlreadyDonateToday));
                         break;
                     }
-                    replies.Add(DepositPay(session.Account, DepositType.Unknown, donationCost.Type, donationCost.Value, new List<Item>()));
+                    if (!PayValue(session.Account, donationCost.Type, donationCost.Value, replies)) break;
                     replies.Add(DepositGain(session.Account, DepositType.Unknown, GameValueType.GuildCoin, State.GuildDonateGains[donation], new List<Item>()));
                     session.Account.GuildData.DonateDate = DateTime.Today.AddDays(1);
                     session.Account.GuildDailyDonation += State.GuildDonateGains[donation];
@@ -602,15 +605,23 @@ namespace GameServer
                     replies.Add(changed);
                     break;
                 case (int)GameRequestType.UnlockAvatar:
-                    // The head an avatar item stands for joins the gamer's heads.
-                    if (!State.AvatarItems.TryGetValue(int.Parse(Var(request, 1)), out int unlocked) || session.Account.AvatarList.Contains(unlocked))
+                    // The head an avatar item stands for (its item row) joins the gamer's heads, once the gamer has fought the item's
+                    // wanted target the times the row asks (RelatedValue, once where empty), as the licence's unlock board shows.
+                    ItemSource head = State.ItemRows.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    if (head == null || head.AvatarID == 0 || session.Account.AvatarList.Contains(head.AvatarID))
                     {
-                        replies.Add(Fail(unlocked == 0 ? GameExceptionType.GamerAvatarNotFound : GameExceptionType.GamerAvatarAlreadyHad));
+                        replies.Add(Fail(head == null || head.AvatarID == 0 ? GameExceptionType.GamerAvatarNotFound : GameExceptionType.GamerAvatarAlreadyHad));
                         break;
                     }
-                    session.Account.AvatarList.Add(unlocked);
+                    WantedHistory fought = session.Account.WantedData.HistoryList.Find(h => h.WantedID == head.WantedID);
+                    if ((fought == null ? 0 : fought.Times) < (string.IsNullOrEmpty(head.RelatedValue) ? 1 : int.Parse(head.RelatedValue)))
+                    {
+                        replies.Add(Fail(GameExceptionType.WantedFinishTimesNotEnough));
+                        break;
+                    }
+                    session.Account.AvatarList.Add(head.AvatarID);
                     Message added = Reply(GameLogType.GamerAddAvatar);
-                    added.AddInt(unlocked);
+                    added.AddInt(head.AvatarID);
                     replies.Add(added);
                     break;
                 case (int)GameRequestType.QueryMyShareData:
@@ -670,6 +681,42 @@ namespace GameServer
             }
         }
 
+        // The void, ranking match and stone ladders of the server's gamers, from their own data as the client renews its own
+        // row (RankClientCache): the void's floor and stars, the ranking match's score, the stones set in the gamer's gods.
+        Message GamersLadder(LadderType type)
+        {
+            List<Account> gamers;
+            lock (State.Accounts) gamers = State.Accounts.FindAll(a => a.GamerID != string.Empty);
+            Func<Account, GamerLadderDisplay> display = a => new GamerLadderDisplay { GamerName = a.GamerName, HeadIndex = a.Avatar, Level = a.Level, Fighting = a.Fighting };
+            Message message;
+            if (type == LadderType.VoidTest)
+            {
+                message = Reply(GameLogType.LadderQuery_VoidTest);
+                message.AddInt(type);
+                message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(a => a.VoidTestData.GetRankScore()).Select((a, i) => new VoidTestLadder {
+                    Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = a.VoidTestData.GetRankScore(), Floor = a.VoidTestData.Floor,
+                    TotalStar = a.VoidTestData.TotalStar, Display = display(a) }).ToList()));
+                return message;
+            }
+            if (type == LadderType.RankingMatch)
+            {
+                // The ladder asked for by its type, the type first as the ladders' window reads it, no cost.
+                message = Reply(GameLogType.LadderQuery_RankingLadder);
+                message.AddInt(type);
+                message.AddInt(0);
+                message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(a => a.RankingMatchData.Score).Select((a, i) => new RankingMatchLadder {
+                    Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = a.RankingMatchData.Score, Score = a.RankingMatchData.Score, Display = display(a) }).ToList()));
+                return message;
+            }
+            // The stones: those the gamer holds and those set in its gods' stone places (PetUIHelper.GetDifferentStoneNumber).
+            Func<Account, int> stones = a => a.PetData.StoneList.Count + a.PetData.PetList.Sum(p => p.Data == null ? 0 : p.Data.StoneDataList.Count(d => d.UnlockStoneID > 0));
+            message = Reply(GameLogType.LadderQuery_StoneNumber);
+            message.AddInt(type);
+            message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(stones).Select((a, i) => new StoneNumberLadder {
+                Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = stones(a), Number = stones(a), Display = display(a) }).ToList()));
+            return message;
+        }
+
         static GuildGamerDisplay GuildGamer(Account account)
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
@@ -721,6 +768,8 @@ namespace GameServer
                         Display = new GuildLadderDisplay { GuildName = g.GuildName, Icon = g.Icon, Level = g.Level, MemberNumber = g.MemberNumber, MaxMemberNumber = g.MaxMemberNumber } }).ToList()));
                 return message;
             }
+            if (type == LadderType.VoidTest || type == LadderType.RankingMatch || type == LadderType.StoneNumber)
+                return GamersLadder(type);
             if (type != LadderType.Fighting)
                 return Reply(GameLogType.Success);
             message = Reply(GameLogType.LadderQuery_Strength);
