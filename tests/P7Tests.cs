@@ -102,8 +102,10 @@ public class P7Tests
         account.VoidTestData.TotalStar = 99;
         account.RankingMatchData.Score = 5000;
         for (int stone = 1; stone <= 5; stone++)
-            account.PetData.StoneList.Add(new Stone { StoneID = stone, Number = 1 });
-        GameSession.EnterTown("ranker");
+            account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = stone, Number = 1 });
+        // The ranking match's tab opens only with cross-server play on (setting 40), which the login brings.
+        GameSession.Server.State.GlobalVar[40] = 1;
+        try { GameSession.EnterTown("ranker"); } finally { GameSession.Server.State.GlobalVar[40] = 0; }
         // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
         RankCache.Instance.NeedQuery = true;
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
