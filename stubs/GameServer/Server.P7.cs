@@ -682,7 +682,7 @@ namespace GameServer
         }
 
         // The void, ranking match and stone ladders of the server's gamers, from their own data as the client renews its own
-        // row (RankClientCache): the void's floor and stars, the ranking match's score, the stones set in the gamer's gods.
+        // row (RankClientCache): the void's floor and stars, the ranking match's score, the stones held.
         Message GamersLadder(LadderType type)
         {
             List<Account> gamers;
@@ -708,8 +708,8 @@ namespace GameServer
                     Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = a.RankingMatchData.Score, Score = a.RankingMatchData.Score, Display = display(a) }).ToList()));
                 return message;
             }
-            // The stones: those the gamer holds and those set in its gods' stone places (PetUIHelper.GetDifferentStoneNumber).
-            Func<Account, int> stones = a => a.PetData.StoneList.Count + a.PetData.PetList.Sum(p => p.Data == null ? 0 : p.Data.StoneDataList.Count(d => d.UnlockStoneID > 0));
+            // The stones the gamer holds (PetUIHelper.GetDifferentStoneNumber; no god's stone place gives one).
+            Func<Account, int> stones = a => a.PetData.StoneList.Count;
             message = Reply(GameLogType.LadderQuery_StoneNumber);
             message.AddInt(type);
             message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(stones).Select((a, i) => new StoneNumberLadder {
