@@ -106,6 +106,15 @@ public class P9aTests
         Assert.True(Player.PressWired(treasure.TreasureObj));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Single(item => item.ItemID == 505).Number == 3));
         Assert.Equal(new[] { 2 }, account.CopyHistoryList.First().ChestList);
+        // The box's opening ends: the chest's items are shown as gained, and the keeper stands done.
+        GainRewardList gained = null;
+        Assert.True(Player.RunUntil(() => (gained = Object.FindObjectOfType<GainRewardList>()) != null && gained.gameObject.activeInHierarchy));
+        Assert.Contains(gained.GetComponentsInChildren<ItemIcon>(), icon => icon.Item != null && icon.Item.ItemID == 505 && icon.Item.Number == 2);
+        Assert.Empty(LocalCache.ListCopyTreasureItems);
+        Assert.True(treasure.txtDone.gameObject.activeSelf);
+        Assert.False(treasure.TreasureObj.activeSelf);
+        Assert.True(Player.PressWired(gained.Determine.gameObject));
+        Assert.True(Player.RunUntil(() => gained == null || !gained.gameObject.activeInHierarchy));
         WindowManager.CloseAllWindow();
     }
 
