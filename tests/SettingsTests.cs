@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // J5: the setting window from the HUD button, its volume kept through the saved settings, the
-// language switch, the CD-key exchange (reward, and the server's refusal) and the logout to FirstLoad.
+// language switch, its tabs (the information page, and the CD-key exchange on tab 2 while the server's setting has it
+// open), the CD-key exchange (reward, and the server's refusal) and the logout to FirstLoad.
 [Collection("Engine")]
 public class SettingsTests
 {
@@ -16,6 +17,16 @@ public class SettingsTests
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSetting.gameObject));
         var window = Object.FindObjectOfType<SettingWindow>();
         Assert.True(WindowManager.IsWindowOpened(WindowType.Setting));
+        // The window opens on the information page alone; tab 2 turns to the exchange page alone.
+        GameObject informationPage = window.transform.Find("InformationContent").gameObject;
+        GameObject exchangePage = window.transform.Find("ExchangeContent").gameObject;
+        Assert.True(Player.RunUntil(() => informationPage.activeInHierarchy));
+        Assert.False(exchangePage.activeSelf);
+        TabButtonBase exchangeTab = window.listTabs.Find(t => t.Value == 2);
+        Assert.True(exchangeTab.gameObject.activeInHierarchy);
+        Player.Press(exchangeTab);
+        Assert.True(exchangePage.activeInHierarchy);
+        Assert.False(informationPage.activeSelf);
 
         var slider = new GameObject("Music").AddComponent<UISlider>();
         var volume = slider.gameObject.AddComponent<BattleUISetVolume>();
@@ -30,16 +41,29 @@ public class SettingsTests
         LanguageManager.SetLanguage(LanguageType.zhTW);
         Assert.Equal(LanguageType.zhTW, LanguageManager.GetCurrentLanguage());
 
-        var exchange = window.transform.Find("ExchangeContent").gameObject.GetComponent<ExchangeContent>();
+        var exchange = exchangePage.GetComponent<ExchangeContent>();
         int money = LocalCache.Gamer.Money;
         Exchange(exchange, "WELCOME", () => LocalCache.Gamer.Money == money + 1000);
         Exchange(exchange, "WELCOME", () => Shown("GamerCDKeyAlreadyUsed"));
         Exchange(exchange, "NOKEY", () => Shown("GamerCDKeyIsInvalid"));
         Assert.Equal(money + 1000, LocalCache.Gamer.Money);
 
-        var information = window.transform.Find("InformationContent").gameObject.GetComponent<InformationContent>();
+        Player.Press(window.listTabs.Find(t => t.Value == 1));
+        Assert.True(informationPage.activeInHierarchy);
+        Assert.False(exchangePage.activeSelf);
+        var information = informationPage.GetComponent<InformationContent>();
         Assert.True(Player.PressWired(information.BtnLogOut.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("FirstLoad")));
+
+        // With the exchange closed by the server's setting (31: the CD key is open), the window shows no tab 2.
+        GameSession.Server.State.GlobalVar[31] = 0;
+        try { GameSession.EnterTown("settler"); } finally { GameSession.Server.State.GlobalVar[31] = 1; }
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSetting.gameObject));
+        window = Object.FindObjectOfType<SettingWindow>();
+        informationPage = window.transform.Find("InformationContent").gameObject;
+        Assert.True(Player.RunUntil(() => informationPage.activeInHierarchy));
+        Assert.False(window.listTabs.Find(t => t.Value == 2).gameObject.activeSelf);
+        Assert.False(window.transform.Find("ExchangeContent").gameObject.activeSelf);
     }
 
     static void Exchange(ExchangeContent exchange, string key, System.Func<bool> answered)
