@@ -425,8 +425,9 @@ public class P9aTests
     }
 
     // J66: the board's Go flies to the chosen target's town (TownManager.EnterToUnitByUnitTagInTown): the walking town
-    // loads with the target at its place, and the trip is one of the day's airship trips; the target's detail shows its
-    // spoils, and its challenge fights the target's battle, won back to the zone map.
+    // loads with the target at its place and the gamer's follower beside the hero, and the trip is one of the day's
+    // airship trips; the target's detail shows its spoils, and its challenge fights the target's battle, won back to the
+    // zone map.
     [Fact]
     public void TheWantedBoardsGoFliesToTheTargetsTown()
     {
@@ -436,6 +437,8 @@ public class P9aTests
         if (account.Heroes.Count == 0) account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.WantedData.GroupList.Clear();
         account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon, NpcList = { new WantedNpc { WantedID = 1, TownID = 1, TownPositionTag = "wanted1" } } });
+        account.FollowerData.FollowerList.Clear();
+        account.FollowerData.FollowerList.Add(1);
         GameSession.EnterTown("tracker");
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
         WantedListContent board = null;
@@ -451,6 +454,9 @@ public class P9aTests
         // The hero lands three steps before the target, the way it faces (TownManager.SetHeroPosByTargetTransform).
         Transform hero = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Single().transform;
         Assert.Equal(target.transform.position.z - 3, hero.position.z, 1);
+        // Pip, the follower, walks to the hero (NPCFollowerControl.InitFollower at the town's load).
+        NPCFollowerController follower = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Neutral).OfType<NPCFollowerController>().Single();
+        Assert.True(Player.RunUntil(() => Vector3.Distance(follower.transform.position, hero.position) <= 3.5f));
         // The target, pressed, shows its detail (ExploreManager.GetWanted).
         TownTests.PressNPC(target);
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedDetail)));
