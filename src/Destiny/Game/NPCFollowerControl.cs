@@ -34,6 +34,9 @@ namespace Destiny.Game
         {
             if (battleStart)
             {
+                // One made while this battle loaded (a follower query answered then) goes too.
+                foreach (NPCFollowerController follower in dictFollower.Values)
+                    if (follower != null) follower.Remove();
                 dictFollower.Clear();
                 dictWaitFollower.Clear();
             }
