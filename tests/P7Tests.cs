@@ -333,7 +333,8 @@ public class P7Tests
     }
 
     // J51: the licence's head picker lists the gamer's heads and auras; the archer's head, locked, is unlocked by the two fights
-    // with the goblin thief its row asks; the picked ones become its avatar and aura.
+    // with the goblin thief (wanted target 1) its row asks, won from the wanted board, its unlock board counting each; the
+    // picked ones become its avatar and aura.
     [Fact]
     public void TheLicencesHeadPickerChangesTheAvatarAndAura()
     {
@@ -342,20 +343,55 @@ public class P7Tests
         account.Avatar = 10;
         account.AvatarList.Add(10);
         account.AvatarAuraList.Add(1);
-        account.WantedData.HistoryList.Add(new WantedHistory { WantedID = 1, Times = 2 });
+        account.Level = 12;
+        account.ZoneID = 1;
+        account.AirshipTranportTimes = 2;
+        if (account.Heroes.Count == 0) account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        account.WantedData.GroupList.Add(new WantedNpcGroup { Rarity = Rarity.Uncommon, NpcList = { new WantedNpc { WantedID = 1, TownID = 1, TownPositionTag = "wanted1" } } });
         GameSession.EnterTown("headpicker");
 
-        Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
-        VentureLicenceController licence = null;
-        Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null
-            && UIEventListener.Get(licence.VentureLicenceTabOverviewContent.BtnChange).onClick != null && LocalCache.Gamer.AvatarAuraList.Contains(1)));
-        Assert.True(Player.PressWired(licence.VentureLicenceTabOverviewContent.BtnChange));
-        VentureChooseHead picker = licence.VentrueChooseHead;
+        VentureChooseHead picker = null;
         LicenceHeadItem archer = null;
-        Assert.True(Player.RunUntil(() => (archer = picker.UngetListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null));
-        Assert.True(Player.PressWired(archer.gameObject));
         LicenceAvtarFromContent unlock = null;
-        Assert.True(Player.RunUntil(() => (unlock = Object.FindObjectOfType<LicenceAvtarFromContent>()) != null && unlock.unlockBoard.activeSelf));
+        for (int fights = 1; fights <= 2; fights++)
+        {
+            // The wanted board's Go to the goblin thief's town, where it is fought and won, back to the zone map.
+            Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
+            WantedListContent board = null;
+            Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
+            Assert.True(Player.PressWired(board.btnGoto.gameObject));
+            float entered = Time.realtimeSinceStartup;
+            TownTests.EnteredTown(account);
+            MobController target = null;
+            Assert.True(Player.RunUntil(() => (target = UnitContainer.Instance.GetControllerByMobIDTag(3, "wanted1")?.FirstOrDefault()) != null));
+            TownTests.PressNPC(target);
+            WantedDetailContent detail = null;
+            Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<WantedDetailContent>()) != null && detail.gameObject.activeInHierarchy));
+            Assert.True(Player.PressWired(detail.btnChallenge.gameObject));
+            FormationWindow formation = BattleTests.PlaceBothHeroes();
+            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > entered + 3));
+            Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+            Assert.True(Player.RunUntil(() => Player.InScene("Battle") && BattleCache.GetInstance().BattleInfo.Type == BattleType.Wanted
+                && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+            BattleTests.WinAndLeave(account);
+            Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
+            Assert.Equal(fights, account.WantedData.HistoryList.Single(h => h.WantedID == 1).Times);
+
+            // The archer's unlock board counts the fights; the unlock shows once there are two.
+            Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
+            VentureLicenceController licence = null;
+            Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null
+                && UIEventListener.Get(licence.VentureLicenceTabOverviewContent.BtnChange).onClick != null && LocalCache.Gamer.AvatarAuraList.Contains(1)));
+            Assert.True(Player.PressWired(licence.VentureLicenceTabOverviewContent.BtnChange));
+            picker = licence.VentrueChooseHead;
+            Assert.True(Player.RunUntil(() => (archer = picker.UngetListGrid.GetComponentsInChildren<LicenceHeadItem>().FirstOrDefault(each => each.HeadID == 11)) != null));
+            Assert.True(Player.PressWired(archer.gameObject));
+            Assert.True(Player.RunUntil(() => (unlock = Object.FindObjectOfType<LicenceAvtarFromContent>()) != null && unlock.gameObject.activeInHierarchy));
+            Assert.Equal(fights + "/2", unlock.barProgress.Label.text);
+            Assert.Equal(fights == 2, unlock.unlockBoard.activeSelf);
+            if (fights == 1)
+                WindowManager.CloseWindow(WindowType.VentureLicence);
+        }
         Assert.True(Player.PressWired(unlock.btnUnlock.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.AvatarList.Contains(11)));
         Assert.Equal(new[] { 10, 11 }, account.AvatarList);

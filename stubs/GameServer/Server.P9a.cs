@@ -447,7 +447,8 @@ namespace GameServer
         }
 
         // What a won battle gives in the part's modes: a copy counts the win and its stars, takes its energy and gives its
-        // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward).
+        // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward); a wanted fight
+        // counts in the target's history.
         void BattleWon(Account account, BattleInfo battle, BattleResult result, List<Message> replies)
         {
             switch (battle.Type)
@@ -485,6 +486,22 @@ namespace GameServer
                     foreach (int value in new[] { ranking.Group, ranking.Score, State.RankingMatchWinScore, 0, 0, ranking.WeeklyRankingPoint, ranking.DailyLose })
                         reward.AddInt(value);
                     replies.Add(reward);
+                    break;
+                case BattleType.Wanted:
+                    // The fight counts in the gamer's history of its target (WantedDispatcher.WantedHistoryRenew); the client renews
+                    // only a target its history holds, so a new one comes first with the gamer's wanted data (WantedQuery).
+                    WantedHistory fought = account.WantedData.HistoryList.Find(h => h.WantedID == battle.Var.WantedID);
+                    if (fought == null)
+                    {
+                        account.WantedData.HistoryList.Add(fought = new WantedHistory { WantedID = battle.Var.WantedID });
+                        Message wanted = Reply(GameLogType.WantedQuery);
+                        wanted.Obj.Add(SerializationHelper.Serialize(account.WantedData));
+                        replies.Add(wanted);
+                    }
+                    fought.Times++;
+                    Message renew = Reply(GameLogType.WantedHistoryRenew);
+                    renew.Obj.Add(SerializationHelper.Serialize(fought));
+                    replies.Add(renew);
                     break;
             }
         }
