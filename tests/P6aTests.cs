@@ -120,12 +120,16 @@ public class P6aTests
     }
 
     // J27 fashion: the hero detail's fashion button opens the hero's fashions, its own look in the middle; the list dragged
-    // to the fashion held and its wear button pressed, the hero wears it.
+    // to the fashion held shows the fashion's model, and its wear button pressed, the hero wears it: its detail, opened
+    // again, shows its level and weapon on the fashion's model.
     [Fact]
     public void WearingAFashionDraggedToChangesTheHerosLook()
     {
         GameServer.Account account = PlayerLikeTester("p6a-fashion");
         account.HeroData.FashionList.Add(new Fashion { HeroID = 1, FashionID = 1 });
+        Hero held = account.Heroes.Single(hero => hero.HeroID == 1);
+        // A list of its own (the clone shares the tester's).
+        held.EquipList = new System.Collections.Generic.List<Equip> { new Equip(911, EquipPosition.Weapon) };
         GameSession.EnterTown(account.UserName, "secret");
         HeroDetailContent detail = OpenHeroDetail(1);
         Assert.True(Player.PressWired(detail.btnFashion.gameObject));
@@ -139,11 +143,29 @@ public class P6aTests
         Player.DragList(own, new Vector2(-fashions.gridOuter.cellWidth, 0));
         HeroFashionItem knight = fashions.listCacheItems.Single(item => item.FashionID == 1);
         Assert.Equal(knight.gameObject, fashions.itemCenter.centeredObject);
+        Assert.StartsWith(KnightFashionModel, fashions.HeroModelParent.GetChild(0).name);
         Assert.True(Player.PressWired(knight.btnWear.gameObject));
         Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).FashionID == 1));
-        Assert.Equal(1, account.Heroes.Single(hero => hero.HeroID == 1).FashionID);
+        Assert.Equal(1, held.FashionID);
+        Assert.StartsWith(KnightFashionModel, detail.BaseInfo.HeroModelParent.GetChild(0).name);
+
+        // Once the window has opened (its list shown again if it opened late), back to the list and out to the town;
+        // the hero's detail opened again.
+        HeroWindowController window = UnityEngine.Object.FindObjectOfType<HeroWindowController>();
+        Assert.True(Player.RunUntil(() => window.IsOpened));
+        for (int press = 0; press < 2 && window.ShowType != 1; press++)
+            Assert.True(Player.PressWired(WindowManager.ReturnButton));
+        Assert.True(Player.PressWired(WindowManager.ReturnButton));
+        Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<HeroWindowController>() == null));
+        detail = OpenHeroDetail(1);
+        Assert.Equal(held.Level.ToString(), detail.DetailInfo.TxtLevel.text);
+        Assert.Equal(911, detail.DetailInfo.EquipList.Single(slot => slot.Position == EquipPosition.Weapon).equipData.ItemID);
+        Assert.StartsWith(KnightFashionModel, detail.BaseInfo.HeroModelParent.GetChild(0).name);
         GameSession.LogOut();
     }
+
+    // The name of fashion 1's model as the preview builds it from its model row's path (its copies named after it).
+    const string KnightFashionModel = "Knight_Model";
 
     // J27 skills: the hero detail's skills tab opens an ability's detail, whose advance tab advances it to the next
     // rarity's ability for the money and the book it shows.
