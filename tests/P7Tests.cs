@@ -367,14 +367,7 @@ public class P7Tests
             TownTests.PressNPC(target);
             WantedDetailContent detail = null;
             Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<WantedDetailContent>()) != null && detail.gameObject.activeInHierarchy));
-            Assert.True(Player.PressWired(detail.btnChallenge.gameObject));
-            FormationWindow formation = BattleTests.PlaceBothHeroes();
-            Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > entered + 3));
-            Assert.True(Player.PressWired(formation.BtnStart.gameObject));
-            Assert.True(Player.RunUntil(() => Player.InScene("Battle") && BattleCache.GetInstance().BattleInfo.Type == BattleType.Wanted
-                && GameControl.Instance != null && GameControl.Instance.LoadFinished));
-            BattleTests.WinAndLeave(account);
-            Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
+            P9aTests.ChallengeAndWin(account, detail, entered);
             Assert.Equal(fights, account.WantedData.HistoryList.Single(h => h.WantedID == 1).Times);
 
             // The archer's unlock board counts the fights; the unlock shows once there are two.

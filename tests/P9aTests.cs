@@ -473,6 +473,12 @@ public class P9aTests
         Assert.Equal("Goblin", detail.txtName.text);
         Assert.Equal(1, LocalCache.Gamer.AirshipTranportTimes);
         Assert.Equal(504, detail.listReward[0].itemIcon.Item.ItemID);
+        ChallengeAndWin(account, detail, entered);
+    }
+
+    // The target's challenge fights its battle with both heroes, won back to the zone map.
+    internal static void ChallengeAndWin(GameServer.Account account, WantedDetailContent detail, float entered)
+    {
         Assert.True(Player.PressWired(detail.btnChallenge.gameObject));
         FormationWindow formation = BattleTests.PlaceBothHeroes();
         // A battle starts at most three seconds after the town's entry (BattleMessageControl.SendBattleStart).
