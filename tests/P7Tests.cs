@@ -356,14 +356,7 @@ public class P7Tests
         for (int fights = 1; fights <= 2; fights++)
         {
             // The wanted board's Go to the goblin thief's town, where it is fought and won, back to the zone map.
-            Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
-            WantedListContent board = null;
-            Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
-            Assert.True(Player.PressWired(board.btnGoto.gameObject));
-            float entered = Time.realtimeSinceStartup;
-            TownTests.EnteredTown(account);
-            MobController target = null;
-            Assert.True(Player.RunUntil(() => (target = UnitContainer.Instance.GetControllerByMobIDTag(3, "wanted1")?.FirstOrDefault()) != null));
+            MobController target = P9aTests.GoToTheTarget(account, out float entered);
             TownTests.PressNPC(target);
             WantedDetailContent detail = null;
             Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<WantedDetailContent>()) != null && detail.gameObject.activeInHierarchy));

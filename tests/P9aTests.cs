@@ -449,16 +449,8 @@ public class P9aTests
         account.FollowerData.FollowerList.Clear();
         account.FollowerData.FollowerList.Add(1);
         GameSession.EnterTown("tracker");
-        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
-        WantedListContent board = null;
-        Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
-
-        Assert.True(Player.PressWired(board.btnGoto.gameObject));
-        float entered = Time.realtimeSinceStartup;
-        TownTests.EnteredTown(account);
+        MobController target = GoToTheTarget(account, out float entered);
         Assert.Equal(1, account.AirshipTranportTimes);
-        MobController target = null;
-        Assert.True(Player.RunUntil(() => (target = UnitContainer.Instance.GetControllerByMobIDTag(3, "wanted1")?.FirstOrDefault()) != null));
         Assert.Equal(FacadeCategoryEnum.Enemy, target.Category);
         // The hero lands three steps before the target, the way it faces (TownManager.SetHeroPosByTargetTransform).
         Transform hero = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Single().transform;
@@ -474,6 +466,20 @@ public class P9aTests
         Assert.Equal(1, LocalCache.Gamer.AirshipTranportTimes);
         Assert.Equal(504, detail.listReward[0].itemIcon.Item.ItemID);
         ChallengeAndWin(account, detail, entered);
+    }
+
+    // The top bar's wanted button opens the board, whose Go flies to the goblin thief's town: the thief, and when the town was entered.
+    internal static MobController GoToTheTarget(GameServer.Account account, out float entered)
+    {
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.btnWanted.gameObject));
+        WantedListContent board = null;
+        Assert.True(Player.RunUntil(() => (board = Object.FindObjectOfType<WantedListContent>()) != null && board.btnGoto.GetEnable));
+        Assert.True(Player.PressWired(board.btnGoto.gameObject));
+        entered = Time.realtimeSinceStartup;
+        TownTests.EnteredTown(account);
+        MobController target = null;
+        Assert.True(Player.RunUntil(() => (target = UnitContainer.Instance.GetControllerByMobIDTag(3, "wanted1")?.FirstOrDefault()) != null));
+        return target;
     }
 
     // The target's challenge fights its battle with both heroes, won back to the zone map.
