@@ -49,11 +49,7 @@ public class P6bTests
         account.Items.Add(new Item(502, 1));
         GameSession.EnterTown("forager");
 
-        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
-        PackageItem wood = null;
-        Assert.True(Player.RunUntil(() => (wood = Object.FindObjectOfType<PackageWindowController>()?.GetComponentsInChildren<PackageItem>()
-            .FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 502)) != null));
-        Player.Press(wood);
+        PressInTheBag(502);
         MaterialFromItem camp = null;
         Assert.True(Player.RunUntil(() => (camp = Object.FindObjectOfType<MaterialFromItem>()) != null && camp.PlaceBattle.text == "Goblin Camp"));
         Assert.True(Player.PressWired(camp.BtnGo.gameObject));
@@ -763,5 +759,14 @@ public class P6bTests
             TowerRoomType.MoneyHouse, TowerRoomType.Academy })
             account.UnlockRoomList.Add((int)room);
         return account;
+    }
+
+    // The HUD's bag button opens the bag, whose item of this ID is pressed.
+    internal static void PressInTheBag(int itemID)
+    {
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
+        PackageItem item = null;
+        Assert.True(Player.RunUntil(() => (item = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == itemID)) != null));
+        Player.Press(item);
     }
 }

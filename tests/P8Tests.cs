@@ -502,10 +502,7 @@ public class P8Tests
     public void BuysInTheReputationShopFromTheBag()
     {
         EnterTown();
-        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
-        PackageItem badge = null;
-        Assert.True(Player.RunUntil(() => (badge = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 503)) != null));
-        Player.Press(badge);
+        P6bTests.PressInTheBag(503);
         MaterialFromItem source = null;
         Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.PrestigeShop)) != null));
         Assert.True(Player.PressWired(source.BtnGo.gameObject));

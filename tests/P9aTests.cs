@@ -93,10 +93,7 @@ public class P9aTests
         Assert.Equal(30, LocalCache.Gamer.RMB);
 
         WindowManager.CloseAllWindow();
-        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
-        PackageItem relic = null;
-        Assert.True(Player.RunUntil(() => (relic = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 505)) != null));
-        Player.Press(relic);
+        P6bTests.PressInTheBag(505);
         MaterialFromItem source = null;
         Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.CopyTreasure)) != null));
         Assert.True(Player.PressWired(source.BtnGo.gameObject));
@@ -128,10 +125,7 @@ public class P9aTests
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.SecretLandData.SecretLandHistoryList.Add(new SecretLandHistory { SecretLandID = 1, StarLevel = 3 });
         GameSession.EnterTown("delver");
-        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnPackage.gameObject));
-        PackageItem shard = null;
-        Assert.True(Player.RunUntil(() => (shard = Object.FindObjectsOfType<PackageItem>().FirstOrDefault(each => each.ItemData != null && each.ItemData.ItemID == 504)) != null));
-        Player.Press(shard);
+        P6bTests.PressInTheBag(504);
         MaterialFromListContent from = null;
         Assert.True(Player.RunUntil(() => (from = Object.FindObjectOfType<MaterialFromListContent>()) != null && from.SourceName.text == "Crystal shard"));
         MaterialFromItem dungeon = from.GetComponentsInChildren<MaterialFromItem>().Single();
