@@ -144,11 +144,15 @@ public class P8Tests
     }
 
     // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
-    // and a gamer without a card sees it unbought.
+    // and a gamer without a card sees it unbought. The silver card bought for a month (its RMB price a month) shows
+    // it had; the saving pot it fills, got, gives its RMB and is empty.
     [Fact]
     public void ActivityHallShowsTheMonthCard()
     {
-        EnterTown();
+        GameServer.Account account = GameSession.NewGamer("cardholder");
+        account.RMB = 30;
+        account.VIPData.SavingPot = new SavingPot { ValueList = { new GameValue(GameValueType.RMB, 10) } };
+        GameSession.EnterTown("cardholder");
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
         var hall = Object.FindObjectOfType<ActivityHallContent>();
@@ -159,6 +163,15 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => card.txtNoVIPTip.text == "Msg_GMHBXXFL"));
         // One of its lights shines at a time.
         Assert.True(Player.RunUntil(() => card.lights.Count(light => light.gameObject.activeSelf) == 1));
+        Assert.True(Player.PressWired(card.sliverCard.btnBuy.gameObject));
+        var months = Object.FindObjectOfType<VIPCardMonthBoard>();
+        Assert.True(Player.PressWired(months.btnBuy));
+        Assert.True(Player.RunUntil(() => card.transHave.localScale == Vector3.one));
+        Assert.Equal(0, LocalCache.Gamer.RMB);
+        Assert.True(card.ball.activeSelf);
+        Assert.True(Player.PressWired(card.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 10));
+        Assert.False(card.ball.activeSelf);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
@@ -182,7 +195,8 @@ public class P8Tests
         Assert.False(left.btnOnlineReward.gameObject.activeSelf);
     }
 
-    // J57 investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so.
+    // J57 investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so,
+    // and its first level's reward, got, gives its RMB and shows it got.
     [Fact]
     public void BuysTheLevelInvestment()
     {
@@ -198,6 +212,10 @@ public class P8Tests
         Assert.True(Player.PressWired(hall.TabInvestment.btnInvest.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 0));
         Assert.True(hall.TabInvestment.btnBouht.gameObject.activeSelf);
+        InvestmentItem tier = hall.TabInvestment.GetComponentsInChildren<InvestmentItem>().Single();
+        Assert.True(Player.PressWired(tier.btnReceive.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 100));
+        Assert.Equal(Vector3.one, tier.transGetted.localScale);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
@@ -240,6 +258,58 @@ public class P8Tests
         Assert.False(hall.dicCacheTab[(int)ActivityTabType.TopUp].Checked);
         Assert.True(hall.dicCacheTab[(int)ActivityTabType.LoginSum].Checked);
         WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
+    // J57 wheel of RMB: with its activity on, the activity hall's wheel tab asks for its steps; a draw takes the step's
+    // RMB and, the wheel stopped, gives the RMB drawn, listed in the draws.
+    [Fact]
+    public void DrawsTheWheelOfRMB()
+    {
+        GameServer.Account account = GameSession.NewGamer("wheeler");
+        if (account.RMB == 0)
+        {
+            System.Guid unique = System.Guid.NewGuid();
+            System.DateTime start = System.DateTime.Today.AddDays(-1);
+            account.RMB = 10;
+            account.SpecialActivityList.Add(new SpecialActivity { UniqueID = unique, SpecialActivityID = 7664, StartTime = start, EndTime = start.AddDays(7), RemoveTime = start.AddDays(7) });
+            account.RMBBuyRMBActivity = new RMBBuyRMBActivity { UniqueID = unique, StepList = { new RMBBuyRMBStep { Step = 1, RequireValue = 10, RewardMin = 25, RewardMax = 25, RewardDisplay = 25 } } };
+        }
+        GameSession.EnterTown("wheeler");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        var hall = Object.FindObjectOfType<ActivityHallContent>();
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.CatchMoney].tabButton);
+        CatchMoneyTab wheel = hall.CatchMoneyTab;
+        Assert.True(Player.RunUntil(() => wheel.goTips.activeSelf));
+        Assert.True(Player.PressWired(wheel.btnCatch.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 25));
+        Assert.Equal("wheeler", LocalCache.Gamer.ListRMBBuyRMBRecord.Single().GamerName);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
+    // J53, a faction's level reward: the licence (the top bar's avatar) lists the factions on its third tab; the
+    // faction's detail shows its level rewards, and one the standing has reached, got, gives its items and shows it got.
+    [Fact]
+    public void GetsTheFactionsLevelReward()
+    {
+        GameServer.Account account = GameSession.NewGamer("standing");
+        if (account.ReputationData.ReputationList.Count == 0)
+            account.ReputationData.ReputationList.Add(new Reputation { ReputationID = 1, Level = 2 });
+        GameSession.EnterTown("standing");
+        Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
+        VentureLicenceController licence = null;
+        Assert.True(Player.RunUntil(() => (licence = Object.FindObjectOfType<VentureLicenceController>()) != null && LocalCache.Gamer.ReputationData.HasData));
+        Player.Press(licence.listTab[2]);
+        PrestigeItem faction = null;
+        Assert.True(Player.RunUntil(() => (faction = Object.FindObjectOfType<PrestigeItem>()) != null));
+        Assert.True(Player.PressWired(faction.BtnInfo));
+        PrestigeRewardItem reward = null;
+        Assert.True(Player.RunUntil(() => (reward = Object.FindObjectOfType<PrestigeRewardItem>()) != null));
+        Assert.True(Player.PressWired(reward.BtnGetReward.gameObject));
+        Assert.True(Player.RunUntil(() => reward.ActiveObj.activeSelf));
+        Assert.False(reward.BtnGetReward.gameObject.activeSelf);
+        Assert.Contains(account.Items, item => item.ItemID == 502);
+        WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
     // J57 image notices: at login a gamer of the notices' level finds the day's image notice open in the town.

@@ -224,6 +224,26 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.Arena)));
     }
 
+    // J62, the arena's defence: its formation, the heroes placed and saved, has them defend the gamer.
+    [Fact]
+    public void TheArenaDefenceIsSet()
+    {
+        GameServer.Account account = Account("defender");
+        if (account.Heroes.Count == 0)
+            account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        FightWindow hub = OpenFightHub("defender");
+        Assert.True(Player.PressWired(Item(hub, FightActivityType.Arena).gameObject));
+        ArenaWindowController window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<ArenaWindowController>()) != null && window.OnReturn != null));
+        Assert.True(Player.PressWired(window.ArenaChallengeContent.AdjustDefenceFormationBtn.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Formation)));
+        Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnSave.gameObject));
+        Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.Formation)));
+        Assert.Equal(new[] { 1, 2 }, LocalCache.Gamer.ArenaShadowData.BattleGamer.HeroInfoList.Select(hero => hero.HeroID).OrderBy(id => id));
+        Assert.Equal(new[] { 1, 2 }, account.ArenaShadowData.BattleGamer.HeroInfoList.Select(hero => hero.HeroID).OrderBy(id => id));
+        WindowManager.CloseWindow(WindowType.Arena);
+    }
+
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
     // finished one's row opens its report, whose confirm collects its finds; the window's map list leads to a map's
     // start, with a hero chosen, for the money shown.

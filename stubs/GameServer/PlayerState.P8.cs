@@ -29,6 +29,10 @@ namespace GameServer
         public GamerSpecialActivityData SpecialActivityData = new GamerSpecialActivityData();
         // The theme collections (SpecialActivityCollectionSource) on for the gamer, with their activities and progress.
         public List<SpecialActivityCollection> SpecialActivityCollections = new List<SpecialActivityCollection>();
+        // The wheel of the activity that sells RMB for RMB (its steps, each with its price and its least and most
+        // draw), and the draws the wheel shows.
+        public RMBBuyRMBActivity RMBBuyRMBActivity = new RMBBuyRMBActivity();
+        public List<RMBBuyRMBRecord> RMBBuyRMBRecords = new List<RMBBuyRMBRecord>();
     }
 
     public partial class PlayerState
@@ -53,5 +57,13 @@ namespace GameServer
         public Dictionary<int, Reward> DailyActivityRewards = new Dictionary<int, Reward>();
         // The shops' refresh prices (ShopSource's RefreshCostType and RefreshCostValueList): shop ID -> its refresh.
         public Dictionary<int, ShopSource> ShopRefreshes = new Dictionary<int, ShopSource>();
+        // The level investment's tiers (LevelInvestmentSource 1's RewardList: order, the level it opens at, reward ID).
+        public List<ValueRewardConfig> LevelInvestmentRewards = new List<ValueRewardConfig>();
+        // The rewards (RewardSource rows) the investment's tiers give: reward ID -> its values and items.
+        public Dictionary<int, Reward> Rewards = new Dictionary<int, Reward>();
+        // A month card's RMB price a month (CalculationSource's MonthCardCost): card level -> price.
+        public Dictionary<int, int> MonthCardCosts = new Dictionary<int, int>();
+        // The factions' level rewards (ReputationSource's ReputationRewardList): reputation ID -> each level's items.
+        public Dictionary<int, List<ReputationReward>> ReputationRewards = new Dictionary<int, List<ReputationReward>>();
     }
 }

@@ -25,6 +25,13 @@ namespace GameServer
                     battle.Var.CopyID = worldQuest ? session.Account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(Var(request, 1))).CopyID : int.Parse(Var(request, 1));
                     EnterBattle(session.Account, battle, worldQuest ? GameLogType.WorldQuestCopyEnter : GameLogType.CopyEnter, replies);
                     break;
+                case (int)GameRequestType.ArenaDefenceSet:
+                    // Vars: gamer ID, the chosen heroes' IDs, pet, attack and defence index, groups: the heroes defend the
+                    // gamer in the arena.
+                    BattleGamer defence = session.Account.ArenaShadowData.BattleGamer;
+                    defence.HeroInfoList = BattleGroup(session.Account, 1, Var(request, 1)).HeroInfoList;
+                    ReplyWith(replies, GameLogType.ArenaDefenceChange, defence);
+                    break;
                 case (int)GameRequestType.FinishBattle:
                     // Vars: gamer ID; objects: the passport, the battle's result.
                     BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();

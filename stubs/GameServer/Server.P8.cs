@@ -394,6 +394,94 @@ namespace GameServer
                     rewardRenew.AddObj(account.DailyActivity.RewardList);
                     replies.Add(rewardRenew);
                     break;
+                case (int)GameRequestType.ReputationGainReward:
+                    // A faction's level reward (the state's rows), once the gamer's standing has reached the level, gives
+                    // its items once.
+                    int reputationID = int.Parse(Var(request, 1)), rewardLevel = int.Parse(Var(request, 2));
+                    ReputationReward levelReward = State.ReputationRewards.GetValueOrDefault(reputationID)?.Find(each => each.Level == rewardLevel);
+                    Reputation reached = account.ReputationData.ReputationList.Find(each => each.ReputationID == reputationID);
+                    ReputationRewardHistory gained = account.ReputationData.HistoryList.Find(each => each.ReputationID == reputationID);
+                    if (levelReward == null || reached == null || reached.Level < rewardLevel || gained != null && gained.LevelList.Contains(rewardLevel))
+                    {
+                        replies.Add(Fail(levelReward == null ? GameExceptionType.ReputationNoReward
+                            : reached == null || reached.Level < rewardLevel ? GameExceptionType.GamerRequireReputationLevel : GameExceptionType.ReputationLevelRewardHasGain));
+                        break;
+                    }
+                    if (gained == null)
+                        account.ReputationData.HistoryList.Add(gained = new ReputationRewardHistory { ReputationID = reputationID });
+                    gained.LevelList.Add(rewardLevel);
+                    replies.Add(DepositGain(account, DepositType.ReputationReward, GameValueType.Unknown, 0, levelReward.RewardList.ConvertAll(each => each.ToItem())));
+                    // The client adds the history it is sent to its own: this level's alone.
+                    ReplyWith(replies, GameLogType.ReputationGainReward, new ReputationRewardHistory { ReputationID = reputationID, LevelList = { rewardLevel } });
+                    break;
+                case (int)GameRequestType.GetInvestmentReward:
+                    // A tier of the level investment bought, at the gamer's level of it, gives its reward once.
+                    ValueRewardConfig tier = State.LevelInvestmentRewards.Find(each => each.Order.ToString() == Var(request, 1));
+                    Reward tierReward = tier == null ? null : State.Rewards.GetValueOrDefault(tier.RewardID);
+                    if (tierReward == null || !account.VIPData.HasBoughtInvestLevel || account.Level < tier.Value || account.VIPData.InvestmentHistoryList.Contains(tier.Order))
+                    {
+                        replies.Add(Fail(tierReward == null ? GameExceptionType.RewardNotFound : !account.VIPData.HasBoughtInvestLevel ? GameExceptionType.LevelInvestmentNotBought
+                            : account.Level < tier.Value ? GameExceptionType.GamerLevelNotEnough : GameExceptionType.LevelInvestmentHasRewarded));
+                        break;
+                    }
+                    account.VIPData.InvestmentHistoryList.Add(tier.Order);
+                    GainReward(account, DepositType.GetLevelInvestmentReward, tierReward.RewardValueList, tierReward.RewardItemList, replies);
+                    ReplyWith(replies, GameLogType.LevelInvestmentGetReward, account.VIPData.InvestmentHistoryList);
+                    break;
+                case (int)GameRequestType.BuyMonthCard:
+                    // A month card of the level for the months chosen, at its RMB price a month, runs on from its end (from
+                    // now where it has none or it has ended).
+                    int cardLevel = int.Parse(Var(request, 1)), months = int.Parse(Var(request, 2));
+                    if (!State.MonthCardCosts.TryGetValue(cardLevel, out int monthCost))
+                    {
+                        replies.Add(Fail(GameExceptionType.VIPMonthCardNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, monthCost * months, replies, DepositType.BuyMonthVIP)) break;
+                    MonthCardData card = account.VIPData.CardList.Find(each => each.CardLevel == cardLevel);
+                    if (card == null)
+                        account.VIPData.CardList.Add(card = new MonthCardData { CardLevel = cardLevel });
+                    if (card.EndTime < DateTime.Now)
+                        card.StartTime = card.EndTime = DateTime.Now;
+                    card.EndTime = card.EndTime.AddMonths(months);
+                    account.VIPData.MonthCardExpireTime = account.VIPData.CardList.Max(each => each.EndTime);
+                    ReplyWith(replies, GameLogType.GamerVIPMonthCardRenew, account.VIPData.CardList).AddDateTime(account.VIPData.MonthCardExpireTime);
+                    break;
+                case (int)GameRequestType.GetVIPSavingPotReward:
+                    // The saving pot a month card has filled gives its values and items, and is empty.
+                    SavingPot pot = account.VIPData.SavingPot;
+                    if (account.VIPData.MonthCardExpireTime < DateTime.Now || pot.IsEmpty)
+                    {
+                        replies.Add(Fail(pot.IsEmpty ? GameExceptionType.VIPMonthCardSavingPotEmpty : GameExceptionType.VIPMonthCardNotFound));
+                        break;
+                    }
+                    GainReward(account, DepositType.VIPSavingPotReward, pot.ValueList, pot.ItemList, replies);
+                    account.VIPData.SavingPot = new SavingPot();
+                    ReplyWith(replies, GameLogType.GamerVIPSavingPotRenew, account.VIPData.SavingPot);
+                    break;
+                case (int)GameRequestType.QueryRMBBuyRMB:
+                    ReplyWith(replies, GameLogType.RMBBuyRMBQuery, account.RMBBuyRMBActivity, account.RMBBuyRMBRecords);
+                    break;
+                case (int)GameRequestType.RMBBuyRMB:
+                    // The wheel's next step takes its RMB price and gives a draw between its least and most (the client
+                    // credits it when the wheel stops).
+                    RMBBuyRMBActivity rmbWheel = account.RMBBuyRMBActivity;
+                    RMBBuyRMBHistory drawnSteps = account.SpecialActivityData.RMBBuyRMBHistoryList.Find(each => each.UniqueID == rmbWheel.UniqueID);
+                    RMBBuyRMBStep step = rmbWheel.UniqueID.ToString() == Var(request, 1) ? rmbWheel.StepList.Find(each => each.Step.ToString() == Var(request, 2)) : null;
+                    if (step == null || drawnSteps != null && drawnSteps.StepList.Exists(each => each.ID == step.Step))
+                    {
+                        replies.Add(Fail(step == null ? GameExceptionType.SpecialActivityClosed : GameExceptionType.RMBBuyRMBStepAlreadyBought));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, step.RequireValue, replies, DepositType.RMBBuyRMB)) break;
+                    int drawnRMB = Random.Shared.Next(step.RewardMin, step.RewardMax + 1);
+                    replies.Add(DepositGain(account, DepositType.RMBBuyRMB, GameValueType.RMB, drawnRMB, new List<Item>()));
+                    if (drawnSteps == null)
+                        account.SpecialActivityData.RMBBuyRMBHistoryList.Add(drawnSteps = new RMBBuyRMBHistory { UniqueID = rmbWheel.UniqueID });
+                    drawnSteps.StepList.Add(new DateRecord { ID = step.Step, Time = DateTime.Now });
+                    account.RMBBuyRMBRecords.Insert(0, new RMBBuyRMBRecord { GamerName = account.GamerName, Reward = drawnRMB });
+                    ReplyWith(replies, GameLogType.RMBBuyRMBResult, drawnSteps, account.RMBBuyRMBRecords).AddInt(drawnRMB);
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
@@ -422,6 +510,16 @@ namespace GameServer
             else
                 removed.AddObj(new List<string> { uniqueID });
             replies.Add(removed);
+        }
+
+        // A reply carrying objects (the renewed data its dispatcher reads), returned for what more it carries.
+        static Message ReplyWith(List<Message> replies, GameLogType type, params object[] values)
+        {
+            Message message = Reply(type);
+            foreach (object value in values)
+                message.AddObj(value);
+            replies.Add(message);
+            return message;
         }
 
         // The gamer's amount of a game value (the account's field of its name); 0 where the account keeps none.
