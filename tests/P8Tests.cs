@@ -392,7 +392,8 @@ public class P8Tests
     }
 
     // J58 theme: with a theme collection on, the left column's theme button opens its window, which queries the
-    // collection and shows its dates and a tab for each of its activities.
+    // collection and shows its dates and a tab for each of its activities; its shop's tab sells goods for the
+    // collection's item, and its packs' tab packs for real money, which end unpaid.
     [Fact]
     public void TheThemeWindowShowsItsCollection()
     {
@@ -401,6 +402,7 @@ public class P8Tests
         if (account.SpecialActivityCollections.Count == 0)
         {
             account.CurrentSpecialActivityCollectionIDList.Add(7600);
+            account.Items.Add(new Item(504, 2));
             account.SpecialActivityCollections.Add(new SpecialActivityCollection { CollectionID = 7600, StartTime = start, EndTime = start.AddDays(7),
                 SpecialActivityList = { new SpecialActivity { SpecialActivityID = 7600, StartTime = start, EndTime = start.AddDays(7) } } });
         }
@@ -410,6 +412,22 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<ThemeActivityWindow>()) != null && window.txtActivityDate.text != ""));
         Assert.Equal("Msg_HDSJ：" + start.Month + "Msg_YUE" + start.Day + "Msg_RI-" + start.AddDays(7).Month + "Msg_YUE" + start.AddDays(7).Day + "Msg_RI", window.txtActivityDate.text);
         Assert.Single(window.listTabs.FindAll(tab => tab.gameObject.activeSelf));
+        // Its shop's good, bought through the confirm panel, is exchanged for the collection's item.
+        Player.Press(window.tabBtnShop);
+        ThemeActivityShopItem good = null;
+        Assert.True(Player.RunUntil(() => (good = window.shopBoard.GetComponentsInChildren<ThemeActivityShopItem>().SingleOrDefault()) != null));
+        Assert.True(Player.PressWired(good.btnCost.gameObject));
+        Assert.True(Player.PressWired(window.shopBoard.GetComponentsInChildren<ConfirmBuyPanel>().Single().btnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ItemList.Exists(item => item.ItemID == 501)));
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 504);
+        // Its pack, bought from the pack's detail, costs real money: its order is left unpaid.
+        Player.Press(window.tabBtnGift);
+        ThemeSpecialShopItem pack = null;
+        Assert.True(Player.RunUntil(() => (pack = window.giftPeckBoard.GetComponentsInChildren<ThemeSpecialShopItem>().SingleOrDefault()) != null));
+        Assert.True(Player.PressWired(pack.spIcon.gameObject));
+        Assert.True(Player.PressWired(window.giftPeckBoard.GetComponentsInChildren<SpecialShopBuyContent>().Single().btnBuy.gameObject));
+        Assert.True(Player.RunUntil(() => account.UnpaidOrders.Count == 1));
+        Assert.Equal(2, account.UnpaidOrders.Values.Single());
         WindowManager.CloseWindow(WindowType.ThemeActivity);
     }
 

@@ -65,5 +65,11 @@ namespace GameServer
         public Dictionary<int, int> MonthCardCosts = new Dictionary<int, int>();
         // The factions' level rewards (ReputationSource's ReputationRewardList): reputation ID -> each level's items.
         public Dictionary<int, List<ReputationReward>> ReputationRewards = new Dictionary<int, List<ReputationReward>>();
+        // The theme collections' shops (SpecialActivityCollectionSource's ExchangeItemID, its ShopSource's SaleList):
+        // collection ID -> the item its goods cost, and its goods.
+        public Dictionary<int, int> CollectionExchangeItems = new Dictionary<int, int>();
+        public Dictionary<int, List<ShopItem>> CollectionGoods = new Dictionary<int, List<ShopItem>>();
+        // The theme collections' packs for real money (SpecialShopSource's ChargeIndex): pack ID -> its recharge pack.
+        public Dictionary<int, int> CollectionPacks = new Dictionary<int, int>();
     }
 }

@@ -124,12 +124,7 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
-                    string order = Guid.NewGuid().ToString("N");
-                    account.UnpaidOrders[order] = int.Parse(Var(request, 1));
-                    Message created = Reply(GameLogType.PaymentCreated);
-                    created.AddString(order);
-                    created.AddString(Var(request, 1));
-                    replies.Add(created);
+                    replies.Add(OrderCreated(account, int.Parse(Var(request, 1))));
                     break;
                 case (int)GameRequestType.ShopQuery:
                     // The goods of a shop the gamer's state holds; other shops are left unanswered.
@@ -290,12 +285,7 @@ namespace GameServer
                     SpecialShop pack = account.SpecialShops.Find(each => each.SpecialShopID.ToString() == Var(request, 1));
                     if (pack == null)
                         break;
-                    string packOrder = Guid.NewGuid().ToString("N");
-                    account.UnpaidOrders[packOrder] = pack.ChargeIndex;
-                    Message packCreated = Reply(GameLogType.PaymentCreated);
-                    packCreated.AddString(packOrder);
-                    packCreated.AddString(pack.ChargeIndex.ToString());
-                    replies.Add(packCreated);
+                    replies.Add(OrderCreated(account, pack.ChargeIndex));
                     break;
                 case (int)GameRequestType.BuyDailyAcitivityBuff:
                     // The day's buff of the next level (the activity's buffs the state holds) for its price.
@@ -482,6 +472,24 @@ namespace GameServer
                     account.RMBBuyRMBRecords.Insert(0, new RMBBuyRMBRecord { GamerName = account.GamerName, Reward = drawnRMB });
                     ReplyWith(replies, GameLogType.RMBBuyRMBResult, drawnSteps, account.RMBBuyRMBRecords).AddInt(drawnRMB);
                     break;
+                case (int)GameRequestType.BuySpecialActivityCollection:
+                    // A good of a theme collection's shop (the state's goods) is exchanged for its price in the collection's item.
+                    int themeID = int.Parse(Var(request, 1));
+                    ShopItem good = State.CollectionGoods.GetValueOrDefault(themeID)?.Find(each => each.ItemID.ToString() == Var(request, 2));
+                    if (good == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotExist));
+                        break;
+                    }
+                    if (!Pay(account, new Item(State.CollectionExchangeItems[themeID], good.CostValue), replies)) break;
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(good.ItemID, good.Number) }));
+                    break;
+                case (int)GameRequestType.ActivityCollectionBuyRMBShop:
+                    // A theme collection's pack (the state's packs) costs real money: its order waits for the platform's
+                    // payment, as a special pack's does.
+                    if (State.CollectionPacks.TryGetValue(int.Parse(Var(request, 1)), out int collectionCharge))
+                        replies.Add(OrderCreated(account, collectionCharge));
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
@@ -510,6 +518,17 @@ namespace GameServer
             else
                 removed.AddObj(new List<string> { uniqueID });
             replies.Add(removed);
+        }
+
+        // A real-money order for the recharge pack, waiting for the platform's payment, answered as PaymentCreated is read.
+        static Message OrderCreated(Account account, int charge)
+        {
+            string order = Guid.NewGuid().ToString("N");
+            account.UnpaidOrders[order] = charge;
+            Message created = Reply(GameLogType.PaymentCreated);
+            created.AddString(order);
+            created.AddString(charge.ToString());
+            return created;
         }
 
         // A reply carrying objects (the renewed data its dispatcher reads), returned for what more it carries.
