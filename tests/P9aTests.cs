@@ -242,6 +242,9 @@ public class P9aTests
         Assert.Equal(new[] { 1, 2 }, LocalCache.Gamer.ArenaShadowData.BattleGamer.HeroInfoList.Select(hero => hero.HeroID).OrderBy(id => id));
         Assert.Equal(new[] { 1, 2 }, account.ArenaShadowData.BattleGamer.HeroInfoList.Select(hero => hero.HeroID).OrderBy(id => id));
         WindowManager.CloseWindow(WindowType.Arena);
+        // The save went out as a battle's start, and the next start within 3 s is dropped (BattleMessageControl): the
+        // next test's battle waits that long.
+        Player.RunUntil(() => false, 3);
     }
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
