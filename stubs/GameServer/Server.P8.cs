@@ -124,12 +124,7 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.BuyRMB:
                     // A real-money pack: the order waits for the platform's payment, which the SDK stand-in never makes.
-                    string order = Guid.NewGuid().ToString("N");
-                    account.UnpaidOrders[order] = int.Parse(Var(request, 1));
-                    Message created = Reply(GameLogType.PaymentCreated);
-                    created.AddString(order);
-                    created.AddString(Var(request, 1));
-                    replies.Add(created);
+                    replies.Add(OrderCreated(account, int.Parse(Var(request, 1))));
                     break;
                 case (int)GameRequestType.ShopQuery:
                     // The goods of a shop the gamer's state holds; other shops are left unanswered.
@@ -290,12 +285,7 @@ namespace GameServer
                     SpecialShop pack = account.SpecialShops.Find(each => each.SpecialShopID.ToString() == Var(request, 1));
                     if (pack == null)
                         break;
-                    string packOrder = Guid.NewGuid().ToString("N");
-                    account.UnpaidOrders[packOrder] = pack.ChargeIndex;
-                    Message packCreated = Reply(GameLogType.PaymentCreated);
-                    packCreated.AddString(packOrder);
-                    packCreated.AddString(pack.ChargeIndex.ToString());
-                    replies.Add(packCreated);
+                    replies.Add(OrderCreated(account, pack.ChargeIndex));
                     break;
                 case (int)GameRequestType.BuyDailyAcitivityBuff:
                     // The day's buff of the next level (the activity's buffs the state holds) for its price.
@@ -394,6 +384,112 @@ namespace GameServer
                     rewardRenew.AddObj(account.DailyActivity.RewardList);
                     replies.Add(rewardRenew);
                     break;
+                case (int)GameRequestType.ReputationGainReward:
+                    // A faction's level reward (the state's rows), once the gamer's standing has reached the level, gives
+                    // its items once.
+                    int reputationID = int.Parse(Var(request, 1)), rewardLevel = int.Parse(Var(request, 2));
+                    ReputationReward levelReward = State.ReputationRewards.GetValueOrDefault(reputationID)?.Find(each => each.Level == rewardLevel);
+                    Reputation reached = account.ReputationData.ReputationList.Find(each => each.ReputationID == reputationID);
+                    ReputationRewardHistory gained = account.ReputationData.HistoryList.Find(each => each.ReputationID == reputationID);
+                    if (levelReward == null || reached == null || reached.Level < rewardLevel || gained != null && gained.LevelList.Contains(rewardLevel))
+                    {
+                        replies.Add(Fail(levelReward == null ? GameExceptionType.ReputationNoReward
+                            : reached == null || reached.Level < rewardLevel ? GameExceptionType.GamerRequireReputationLevel : GameExceptionType.ReputationLevelRewardHasGain));
+                        break;
+                    }
+                    if (gained == null)
+                        account.ReputationData.HistoryList.Add(gained = new ReputationRewardHistory { ReputationID = reputationID });
+                    gained.LevelList.Add(rewardLevel);
+                    replies.Add(DepositGain(account, DepositType.ReputationReward, GameValueType.Unknown, 0, levelReward.RewardList.ConvertAll(each => each.ToItem())));
+                    // The client adds the history it is sent to its own: this level's alone.
+                    ReplyWith(replies, GameLogType.ReputationGainReward, new ReputationRewardHistory { ReputationID = reputationID, LevelList = { rewardLevel } });
+                    break;
+                case (int)GameRequestType.GetInvestmentReward:
+                    // A tier of the level investment bought, at the gamer's level of it, gives its reward once.
+                    ValueRewardConfig tier = State.LevelInvestmentRewards.Find(each => each.Order.ToString() == Var(request, 1));
+                    Reward tierReward = tier == null ? null : State.Rewards.GetValueOrDefault(tier.RewardID);
+                    if (tierReward == null || !account.VIPData.HasBoughtInvestLevel || account.Level < tier.Value || account.VIPData.InvestmentHistoryList.Contains(tier.Order))
+                    {
+                        replies.Add(Fail(tierReward == null ? GameExceptionType.RewardNotFound : !account.VIPData.HasBoughtInvestLevel ? GameExceptionType.LevelInvestmentNotBought
+                            : account.Level < tier.Value ? GameExceptionType.GamerLevelNotEnough : GameExceptionType.LevelInvestmentHasRewarded));
+                        break;
+                    }
+                    account.VIPData.InvestmentHistoryList.Add(tier.Order);
+                    GainReward(account, DepositType.GetLevelInvestmentReward, tierReward.RewardValueList, tierReward.RewardItemList, replies);
+                    ReplyWith(replies, GameLogType.LevelInvestmentGetReward, account.VIPData.InvestmentHistoryList);
+                    break;
+                case (int)GameRequestType.BuyMonthCard:
+                    // A month card of the level for the months chosen, at its RMB price a month, runs on from its end (from
+                    // now where it has none or it has ended).
+                    int cardLevel = int.Parse(Var(request, 1)), months = int.Parse(Var(request, 2));
+                    if (!State.MonthCardCosts.TryGetValue(cardLevel, out int monthCost))
+                    {
+                        replies.Add(Fail(GameExceptionType.VIPMonthCardNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, monthCost * months, replies, DepositType.BuyMonthVIP)) break;
+                    MonthCardData card = account.VIPData.CardList.Find(each => each.CardLevel == cardLevel);
+                    if (card == null)
+                        account.VIPData.CardList.Add(card = new MonthCardData { CardLevel = cardLevel });
+                    if (card.EndTime < DateTime.Now)
+                        card.StartTime = card.EndTime = DateTime.Now;
+                    card.EndTime = card.EndTime.AddMonths(months);
+                    account.VIPData.MonthCardExpireTime = account.VIPData.CardList.Max(each => each.EndTime);
+                    ReplyWith(replies, GameLogType.GamerVIPMonthCardRenew, account.VIPData.CardList).AddDateTime(account.VIPData.MonthCardExpireTime);
+                    break;
+                case (int)GameRequestType.GetVIPSavingPotReward:
+                    // The saving pot a month card has filled gives its values and items, and is empty.
+                    SavingPot pot = account.VIPData.SavingPot;
+                    if (account.VIPData.MonthCardExpireTime < DateTime.Now || pot.IsEmpty)
+                    {
+                        replies.Add(Fail(pot.IsEmpty ? GameExceptionType.VIPMonthCardSavingPotEmpty : GameExceptionType.VIPMonthCardNotFound));
+                        break;
+                    }
+                    GainReward(account, DepositType.VIPSavingPotReward, pot.ValueList, pot.ItemList, replies);
+                    account.VIPData.SavingPot = new SavingPot();
+                    ReplyWith(replies, GameLogType.GamerVIPSavingPotRenew, account.VIPData.SavingPot);
+                    break;
+                case (int)GameRequestType.QueryRMBBuyRMB:
+                    ReplyWith(replies, GameLogType.RMBBuyRMBQuery, account.RMBBuyRMBActivity, account.RMBBuyRMBRecords);
+                    break;
+                case (int)GameRequestType.RMBBuyRMB:
+                    // The wheel's next step takes its RMB price and gives a draw between its least and most (the client
+                    // credits it when the wheel stops).
+                    RMBBuyRMBActivity rmbWheel = account.RMBBuyRMBActivity;
+                    RMBBuyRMBHistory drawnSteps = account.SpecialActivityData.RMBBuyRMBHistoryList.Find(each => each.UniqueID == rmbWheel.UniqueID);
+                    RMBBuyRMBStep step = rmbWheel.UniqueID.ToString() == Var(request, 1) ? rmbWheel.StepList.Find(each => each.Step.ToString() == Var(request, 2)) : null;
+                    if (step == null || drawnSteps != null && drawnSteps.StepList.Exists(each => each.ID == step.Step))
+                    {
+                        replies.Add(Fail(step == null ? GameExceptionType.SpecialActivityClosed : GameExceptionType.RMBBuyRMBStepAlreadyBought));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, step.RequireValue, replies, DepositType.RMBBuyRMB)) break;
+                    int drawnRMB = Random.Shared.Next(step.RewardMin, step.RewardMax + 1);
+                    replies.Add(DepositGain(account, DepositType.RMBBuyRMB, GameValueType.RMB, drawnRMB, new List<Item>()));
+                    if (drawnSteps == null)
+                        account.SpecialActivityData.RMBBuyRMBHistoryList.Add(drawnSteps = new RMBBuyRMBHistory { UniqueID = rmbWheel.UniqueID });
+                    drawnSteps.StepList.Add(new DateRecord { ID = step.Step, Time = DateTime.Now });
+                    account.RMBBuyRMBRecords.Insert(0, new RMBBuyRMBRecord { GamerName = account.GamerName, Reward = drawnRMB });
+                    ReplyWith(replies, GameLogType.RMBBuyRMBResult, drawnSteps, account.RMBBuyRMBRecords).AddInt(drawnRMB);
+                    break;
+                case (int)GameRequestType.BuySpecialActivityCollection:
+                    // A good of a theme collection's shop (the state's goods) is exchanged for its price in the collection's item.
+                    int themeID = int.Parse(Var(request, 1));
+                    ShopItem good = State.CollectionGoods.GetValueOrDefault(themeID)?.Find(each => each.ItemID.ToString() == Var(request, 2));
+                    if (good == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotExist));
+                        break;
+                    }
+                    if (!Pay(account, new Item(State.CollectionExchangeItems[themeID], good.CostValue), replies)) break;
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(good.ItemID, good.Number) }));
+                    break;
+                case (int)GameRequestType.ActivityCollectionBuyRMBShop:
+                    // A theme collection's pack (the state's packs) costs real money: its order waits for the platform's
+                    // payment, as a special pack's does.
+                    if (State.CollectionPacks.TryGetValue(int.Parse(Var(request, 1)), out int collectionCharge))
+                        replies.Add(OrderCreated(account, collectionCharge));
+                    break;
                 case (int)GameRequestType.QueryDailyActivity:
                     Message daily = Reply(GameLogType.DailyActivityQuery);
                     daily.AddObj(account.DailyActivity);
@@ -422,6 +518,27 @@ namespace GameServer
             else
                 removed.AddObj(new List<string> { uniqueID });
             replies.Add(removed);
+        }
+
+        // A real-money order for the recharge pack, waiting for the platform's payment, answered as PaymentCreated is read.
+        static Message OrderCreated(Account account, int charge)
+        {
+            string order = Guid.NewGuid().ToString("N");
+            account.UnpaidOrders[order] = charge;
+            Message created = Reply(GameLogType.PaymentCreated);
+            created.AddString(order);
+            created.AddString(charge.ToString());
+            return created;
+        }
+
+        // A reply carrying objects (the renewed data its dispatcher reads), returned for what more it carries.
+        static Message ReplyWith(List<Message> replies, GameLogType type, params object[] values)
+        {
+            Message message = Reply(type);
+            foreach (object value in values)
+                message.AddObj(value);
+            replies.Add(message);
+            return message;
         }
 
         // The gamer's amount of a game value (the account's field of its name); 0 where the account keeps none.
