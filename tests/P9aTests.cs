@@ -31,6 +31,14 @@ public class P9aTests
         return account;
     }
 
+    // The confirm panel, once shown, confirmed.
+    static void PressConfirm()
+    {
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+    }
+
     internal static FightItem Item(FightWindow window, FightActivityType type)
     {
         return window.TabFight.ListItems.Find(item => item.Type == type);
@@ -85,9 +93,7 @@ public class P9aTests
 
         // The reset's price (the copy's first reset cost) is confirmed and paid; the times come back.
         Assert.True(Player.PressWired(detail.ResetBtn));
-        ConfirmPanel confirm = null;
-        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
-        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        PressConfirm();
         Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "5/5"));
         Assert.Equal(30, account.RMB);
         Assert.Equal(30, LocalCache.Gamer.RMB);
@@ -175,14 +181,18 @@ public class P9aTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J62: the hub's arena item opens the arena with the player's rank and its ladder; a refresh brings the next
-    // opponents, and an opponent's detail leads to the challenge's formation, whose start fights the opponent's heroes for
-    // the energy shown.
+    // J62: the hub's arena item opens the arena with the player's rank and its ladder; the cooldown is cleared for its
+    // RMB; a refresh brings the next opponents, and an opponent's detail leads to the challenge's formation, whose start
+    // fights the opponent's heroes for the energy shown. Won, the player takes the opponent's rank; the battle field lists
+    // the challenge, which is shared; the day's first chest and the best rank's waiting reward are taken.
     [Fact]
     public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
     {
         GameServer.Account account = Account("challenger");
         account.ArenaShadowData = new ArenaGamerData { Rank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
+        account.ArenaData.NextChallengeTime = System.DateTime.Now.AddMinutes(10);
+        account.RMB = 100;
+        account.RewardList.Add(new Reward { RewardID = 7511, DepositType = DepositType.ArenaBestRank, RewardValueList = { new GameValue { Type = GameValueType.RMB, Value = 50 } } });
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.ArenaNextOpponentList.Add(new ArenaGamerDisplay { GamerID = System.Guid.NewGuid(), Name = "Rival", Avatar = "3", Rank = 41, Fighting = 1500, BattleHeroList = { new BattleHeroInfo { HeroID = 1, Level = 13 }, new BattleHeroInfo { HeroID = 2, Level = 13 } } });
         account.ArenaNextOpponentList.Add(new ArenaGamerDisplay { GamerID = System.Guid.NewGuid(), Name = "Champion", Avatar = "5", Rank = 40, Fighting = 2100 });
@@ -195,6 +205,11 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => window.OnReturn != null));
         Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "42"));
         Assert.Equal("1234", arena.MyFightingLabel.text);
+        Assert.True(arena.CDObject.activeSelf);
+        Assert.True(Player.PressWired(arena.CleanCDBtn.gameObject));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => !arena.CDObject.activeSelf));
+        Assert.Equal(90, account.RMB);
         // The window asked for the arena's ladder too.
         Assert.True(Player.RunUntil(() => LocalCache.ArenaRankTable.ContainsKey(0) && LocalCache.ArenaRankTable[0].Count == 2));
         // A refresh asks the server for the opponents; they come into view one after another.
@@ -222,6 +237,30 @@ public class P9aTests
         Assert.Equal(new[] { 1, 2 }, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Enemy).Cast<MobController>().Select(enemy => enemy.MobModel.mobID).OrderBy(id => id));
         BattleTests.WinAndLeave(account);
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.Arena)));
+        window = Object.FindObjectOfType<ArenaWindowController>();
+        arena = window.ArenaChallengeContent;
+        Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "41"));
+        Assert.Equal(42, account.ArenaOpponentList.Single(o => o.Name == "Rival").Rank);
+
+        Assert.True(Player.PressWired(arena.BattleFieldBtn.gameObject));
+        ArenaBattleFieldItem fought = Object.FindObjectsOfType<ArenaBattleFieldItem>().Single(item => item.gameObject.activeInHierarchy);
+        Assert.Equal("Rival", fought.TxtName.text);
+        Assert.True(Player.PressWired(fought.btnShare.gameObject));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("Msg_Share_Success"))));
+
+        Assert.True(Player.PressWired(arena.btnDailyWinChest.gameObject));
+        ArenaDailyWinChest chest = window.ArenaDailyWinChestContent.ChestList[0];
+        Assert.True(chest.RewardBtn.gameObject.activeSelf);
+        int money = account.Money;
+        Assert.True(Player.PressWired(chest.RewardBtn.gameObject));
+        Assert.True(Player.RunUntil(() => chest.Rewarded.gameObject.activeSelf));
+        Assert.Equal(money + 200, account.Money);
+
+        Assert.True(Player.PressWired(arena.btnReward.gameObject));
+        Assert.True(Player.PressWired(arena.RewardContent.listRewardItem.Single().BtnGet));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 140));
+        Assert.Equal(140, account.RMB);
     }
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a

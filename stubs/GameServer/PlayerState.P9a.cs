@@ -40,10 +40,15 @@ namespace GameServer
         public Dictionary<int, int> SecretLandBattles = new Dictionary<int, int>();
         // Wanted ID -> the battle its target is fought on (as the wanted table says).
         public Dictionary<int, int> WantedBattles = new Dictionary<int, int>();
+        // Wanted ID -> the items of its target's drop group (as the wanted table's NormalDropGroupID gives them).
+        public Dictionary<int, List<Item>> WantedDrops = new Dictionary<int, List<Item>>();
         // Floor -> the void tower's test on it (a battle's guard, a chest, buffs for sale).
         public Dictionary<int, VoidTest> VoidTestFloors = new Dictionary<int, VoidTest>();
         // Map ID -> the money an hour of its expedition costs (as the treasure map table says).
         public Dictionary<int, int> TreasuremapMoney = new Dictionary<int, int>();
+        // Reward ID -> an arena chest of the day's challenges: its values, and in RelatedValue the challenges it asks (as the
+        // reward table's CompareValue).
+        public Dictionary<int, Reward> ArenaDailyWinRewards = new Dictionary<int, Reward>();
         // Rank type -> the arena's ladder of that type.
         public Dictionary<int, List<ArenaGamerDisplay>> ArenaRanks = new Dictionary<int, List<ArenaGamerDisplay>>();
         // The score a won ranking match gives.

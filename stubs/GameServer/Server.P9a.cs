@@ -165,6 +165,57 @@ namespace GameServer
                     replies.Add(EnergyChange(account, account.Energy - GlobalVar.ArenaConsumeEnergyNumber, GlobalVar.ArenaConsumeEnergyNumber));
                     EnterBattle(account, arenaBattle, GameLogType.ArenaChallenge, replies).Obj.Add(SerializationHelper.Serialize(account.ArenaData));
                     break;
+                case (int)GameRequestType.ArenaCleanCooldown:
+                    // The challenge's cooldown ends for the RMB its button shows (ArenaHelper.GetArenaCleanCDCost).
+                    if (account.ArenaData.NextChallengeTime <= DateTime.Now)
+                    {
+                        replies.Add(Fail(GameExceptionType.ArenaNotNeedToCleanCD));
+                        break;
+                    }
+                    if (account.RMB < ArenaHelper.GetArenaCleanCDCost())
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    account.ArenaData.NextChallengeTime = DateTime.MinValue;
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.RMB, ArenaHelper.GetArenaCleanCDCost(), new List<Item>()));
+                    replies.Add(Reply(GameLogType.ArenaCleanCooldown));
+                    break;
+                case (int)GameRequestType.ArenaGetDailyWinReward:
+                    // A chest of the day's challenges opens once the challenges it asks are made, once a day, with its values,
+                    // as a reward given (RewardDispatcher.AddRewardHistory).
+                    Reward chestReward = State.ArenaDailyWinRewards.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    if (chestReward == null || account.ArenaData.DailyWinTimes + account.ArenaData.DailyLoseTimes < chestReward.RelatedValue)
+                    {
+                        replies.Add(Fail(GameExceptionType.ArenaWinTimesNotEnough));
+                        break;
+                    }
+                    if (account.RewardHistoryList.Exists(h => h.RewardID == chestReward.RewardID && h.DailyNumber > 0))
+                    {
+                        replies.Add(Fail(GameExceptionType.RewardDailyNumberMax));
+                        break;
+                    }
+                    GiveReward(account, chestReward, "", replies);
+                    break;
+                case (int)GameRequestType.ArenaGetBestRankReward:
+                    // A best rank's reward waiting for the gamer is given (its values and items) and goes to its history.
+                    Reward rankReward = account.RewardList.Find(r => r.RewardID.ToString() == Var(request, 1));
+                    if (rankReward == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ArenaBestRankNotEnough));
+                        break;
+                    }
+                    GiveReward(account, rankReward, "", replies);
+                    break;
+                case (int)GameRequestType.ShareArenaBattleReplay:
+                    // Vars: gamer ID, the replay, 0. A challenge of the gamer's history is shared (GamerDispatcher.ReplayShareSuccess).
+                    if (!account.ArenaShadowData.HistoryList.Exists(h => h.BattleReplayID.ToString() == Var(request, 1)))
+                    {
+                        replies.Add(Fail(GameExceptionType.BattleReplayNotFound));
+                        break;
+                    }
+                    replies.Add(Reply(GameLogType.ReplayShareSuccess));
+                    break;
                 case (int)GameRequestType.VoidTestQuery:
                     message = Reply(GameLogType.VoidTestQuery);
                     message.Obj.Add(SerializationHelper.Serialize(account.VoidTestData));
@@ -447,8 +498,8 @@ namespace GameServer
         }
 
         // What a won battle gives in the part's modes: a copy counts the win and its stars, takes its energy and gives its
-        // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward); a wanted fight
-        // counts in the target's history.
+        // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward); an arena
+        // challenge climbs the ladder; a dungeon counts in its history; a wanted fight gives its target's drops and counts in the target's history.
         void BattleWon(Account account, BattleInfo battle, BattleResult result, List<Message> replies)
         {
             switch (battle.Type)
@@ -487,7 +538,58 @@ namespace GameServer
                         reward.AddInt(value);
                     replies.Add(reward);
                     break;
+                case BattleType.Arena:
+                    // The gamer takes the rank of an opponent above it, who takes the gamer's; the win counts in the day's and
+                    // the gamer's history (ArenaDispatcher.ArenaFinishChallenge: the gamer, the opponents, the history, the
+                    // rank change, the old rank, the day's wins and losses). A win ends the challenge's cooldown.
+                    ArenaGamerData shadow = account.ArenaShadowData;
+                    ArenaGamerDisplay beaten = account.ArenaOpponentList.Find(o => o.GamerID == battle.Var.TargetID) ?? battle.Var.TargetArenaGamerDisplay;
+                    int oldRank = shadow.Rank;
+                    if (beaten.Rank < oldRank)
+                        (shadow.Rank, beaten.Rank) = (beaten.Rank, oldRank);
+                    shadow.PreviousRank = oldRank;
+                    shadow.BestRank = shadow.BestRank == 0 ? shadow.Rank : Math.Min(shadow.BestRank, shadow.Rank);
+                    shadow.TotalWin++;
+                    shadow.WinStreak++;
+                    var challenge = new ArenaChallengeHistory { TargetID = beaten.GamerID, Name = beaten.Name, Avatar = beaten.Avatar, Level = beaten.Level,
+                        IsChallenge = true, HasWin = true, Rank = shadow.Rank, Date = DateTime.Now, BattleReplayID = battle.UniqueID };
+                    shadow.HistoryList.Insert(0, challenge);
+                    // Its replay is kept for the history's replay and share.
+                    account.BattleReplayList.Add(new BattleReplay { BattleReplayID = battle.UniqueID, BattleInfo = battle, WinGroup = 1, RecordTime = DateTime.Now });
+                    account.ArenaData.Win++;
+                    account.ArenaData.DailyWinTimes++;
+                    account.ArenaData.NextChallengeTime = DateTime.MinValue;
+                    Message arena = Reply(GameLogType.ArenaFinishChallenge);
+                    arena.Obj.Add(SerializationHelper.Serialize(shadow));
+                    arena.Obj.Add(SerializationHelper.Serialize(account.ArenaOpponentList));
+                    arena.Obj.Add(SerializationHelper.Serialize(challenge));
+                    foreach (int value in new[] { oldRank - shadow.Rank, oldRank, account.ArenaData.DailyWinTimes, account.ArenaData.DailyLoseTimes })
+                        arena.AddInt(value);
+                    replies.Add(arena);
+                    break;
+                case BattleType.SecretLand:
+                    // The win counts in the dungeon's history, its best stars kept (SecretLandDispatcher.SecretLandRenewHistory),
+                    // which the dungeon's sweep asks for.
+                    SecretLandHistory delved = account.SecretLandData.SecretLandHistoryList.Find(h => h.SecretLandID == battle.Var.SecretLandID);
+                    if (delved == null)
+                        account.SecretLandData.SecretLandHistoryList.Add(delved = new SecretLandHistory { SecretLandID = battle.Var.SecretLandID });
+                    delved.StarLevel = Math.Max(delved.StarLevel, result.Star);
+                    delved.TotalWinTimes++;
+                    delved.DailyTimes++;
+                    delved.LastFinishTime = DateTime.Now;
+                    Message secretLand = Reply(GameLogType.SecretLandRenewHistory);
+                    secretLand.Obj.Add(SerializationHelper.Serialize(delved));
+                    replies.Add(secretLand);
+                    break;
                 case BattleType.Wanted:
+                    // The target's drop group's items go to the bag, shown with the target's name (WantedDispatcher.WantedReward:
+                    // the wanted, the items).
+                    List<Item> spoils = State.WantedDrops.GetValueOrDefault(battle.Var.WantedID, new List<Item>());
+                    replies.Add(DepositGain(account, DepositType.WantedFinish, GameValueType.Unknown, 0, spoils));
+                    Message wantedReward = Reply(GameLogType.WantedReward);
+                    wantedReward.AddInt(battle.Var.WantedID);
+                    wantedReward.Obj.Add(SerializationHelper.Serialize(spoils));
+                    replies.Add(wantedReward);
                     // The fight counts in the gamer's history of its target (WantedDispatcher.WantedHistoryRenew); the client renews
                     // only a target its history holds, so a new one comes first with the gamer's wanted data (WantedQuery).
                     WantedHistory fought = account.WantedData.HistoryList.Find(h => h.WantedID == battle.Var.WantedID);
