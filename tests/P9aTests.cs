@@ -153,6 +153,10 @@ public class P9aTests
         Assert.Equal(1, BattleCache.GetInstance().CurrentBattleID);
         BattleTests.WinAndLeave(account);
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
+        // The win counts in the dungeon's history, as the sweep's did.
+        SecretLandHistory history = LocalCache.Gamer.SecretLandData.SecretLandHistoryList.Single();
+        Assert.Equal(1, history.TotalWinTimes);
+        Assert.Equal(2, history.DailyTimes);
     }
 
     // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
@@ -515,9 +519,11 @@ public class P9aTests
         return target;
     }
 
-    // The target's challenge fights its battle with both heroes, won back to the zone map.
+    // The target's challenge fights its battle with both heroes, won back to the zone map; its spoils go to the bag,
+    // shown with the target's name.
     internal static void ChallengeAndWin(GameServer.Account account, WantedDetailContent detail, float entered)
     {
+        int spoils = account.Items.Where(item => item.ItemID == 504).Sum(item => item.Number);
         Assert.True(Player.PressWired(detail.btnChallenge.gameObject));
         FormationWindow formation = BattleTests.PlaceBothHeroes();
         // A battle starts at most three seconds after the town's entry (BattleMessageControl.SendBattleStart).
@@ -527,5 +533,9 @@ public class P9aTests
             && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         BattleTests.WinAndLeave(account);
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
+        WantedRewardContent reward = null;
+        Assert.True(Player.RunUntil(() => (reward = Object.FindObjectOfType<WantedRewardContent>()) != null && reward.gameObject.activeInHierarchy));
+        Assert.Equal("Goblin", reward.txtName.text);
+        Assert.Equal(spoils + 1, account.Items.Where(item => item.ItemID == 504).Sum(item => item.Number));
     }
 }
