@@ -269,14 +269,18 @@ public class P9aTests
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
     // finished one's row opens its report, whose confirm collects its finds; the window's map list leads to a map's
-    // start, with a hero chosen, for the money shown.
+    // start, with a hero chosen, for the money shown; one under way opens its map, from which it is stopped or quick
+    // finished.
     [Fact]
     public void TheTreasureWindowListsTheExpeditions()
     {
         GameServer.Account account = Account("digger");
         account.Money = 1000;
+        account.RMB = 100;
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
-        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
+        var sailing = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path, ExpiredDate = System.DateTime.Now.AddHours(1) };
+        account.Treasuremaps.Add(sailing);
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = sailing.UniqueID, MapID = 1, Status = TreasuremapGamerStatus.Path });
         var done = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done,
             EventList = { new TreasuremapEventHistory { GameValueList = { new GameValue(GameValueType.Money, 300) }, ItemList = { new Item(504, 2) } } } };
         account.Treasuremaps.Add(done);
@@ -320,9 +324,34 @@ public class P9aTests
         Assert.True(Player.PressWired(window.HeroChooseCtx.BtnConfirm.gameObject));
         Assert.True(Player.PressWired(start.BtnExplore));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 100));
-        Assert.Equal(1, account.Treasuremaps.Single(map => map.Status == TreasuremapGamerStatus.Path).MapID);
+        Assert.Equal(1, account.Treasuremaps.Last().MapID);
         Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Sunken ship") == 2));
+
+        // An expedition under way shows its map, which asks for its events: its leg ends with it. Stopped, it is done.
+        TreasureMapDetailContent map = OpenTheExpedition(window, sailing.UniqueID);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TreasuremapData.MapList.Single(m => m.UniqueID == sailing.UniqueID).NodeCompleteDate == sailing.ExpiredDate));
+        Assert.True(Player.PressWired(map.BtnInterrupt));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TreasuremapData.MapDisplayList.Single(m => m.UniqueID == sailing.UniqueID).Status == TreasuremapGamerStatus.Done));
+        // The one set out is quick finished for the RMB shown.
+        map = OpenTheExpedition(window, account.Treasuremaps.Single(m => m.Status == TreasuremapGamerStatus.Path).UniqueID);
+        Assert.Equal("50", map.txtCost.text);
+        Assert.True(Player.PressWired(map.BtnComplete));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TreasuremapData.DailyQuickFinishTimes == 1));
+        Assert.Equal(50, account.RMB);
+        Assert.Equal(2, LocalCache.Gamer.TreasuremapData.MapDisplayList.Count(m => m.Status == TreasuremapGamerStatus.Done));
         WindowManager.CloseAllWindow();
+    }
+
+    // The treasure window's row of the expedition, pressed, opens its map.
+    static TreasureMapDetailContent OpenTheExpedition(TreasureWindowController window, System.Guid uniqueID)
+    {
+        ExploreListItem row = null;
+        Assert.True(Player.RunUntil(() => (row = window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().FirstOrDefault(e => e.mapUniqueID == uniqueID)) != null));
+        TreasureMapDetailContent map = null;
+        Assert.True(Player.RunUntil(() => { Player.Press(row); return (map = Object.FindObjectOfType<TreasureMapDetailContent>()) != null && map.TxtMapName.text == "Sunken ship"; }));
+        return map;
     }
 
     // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's

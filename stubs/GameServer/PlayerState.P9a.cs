@@ -20,6 +20,8 @@ namespace GameServer
         public int VoidTestMaxFloor;
         public List<TreasuremapDisplay> TreasuremapList = new List<TreasuremapDisplay>();
         public int TreasuremapBuyQueueNumber;
+        // The day's quick finishes of expeditions.
+        public int TreasuremapQuickFinishTimes;
         // The expeditions of the list in full: their events and what they found.
         public List<Treasuremap> Treasuremaps = new List<Treasuremap>();
         public RankingMatchGamerDisplay RankingMatchData = new RankingMatchGamerDisplay();

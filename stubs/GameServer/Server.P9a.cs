@@ -478,6 +478,67 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(expedition));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.TreasuremapEventQuery:
+                    // Vars: gamer ID, the expedition, the index of its last event known. Its events after that one and where it
+                    // stands, done once its time is out (TreasureDispatcher.TreasuremapEventQuery: the index they go in at, the
+                    // zone, the status, the tag, when its node completes, the expedition, the events, the nodes).
+                    Treasuremap sailing = account.Treasuremaps.Find(m => m.UniqueID.ToString() == Var(request, 1));
+                    if (sailing == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.TreasuremapNotFound));
+                        break;
+                    }
+                    // Its one leg ends with it.
+                    sailing.NodeCompleteDate = sailing.ExpiredDate;
+                    if (sailing.ExpiredDate <= DateTime.Now)
+                        TreasuremapDone(account, sailing);
+                    int known = int.Parse(Var(request, 2)) + 1;
+                    message = Reply(GameLogType.TreasuremapEventQuery);
+                    foreach (int value in new[] { known, sailing.CurrentZone, (int)sailing.Status })
+                        message.AddInt(value);
+                    message.AddString(sailing.CurrentTag ?? string.Empty);
+                    message.AddDateTime(sailing.NodeCompleteDate);
+                    message.Obj.Add(SerializationHelper.Serialize(sailing.UniqueID));
+                    message.Obj.Add(SerializationHelper.Serialize(sailing.EventList.Skip(known).ToList()));
+                    message.Obj.Add(SerializationHelper.Serialize(sailing.CurrentNodeList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.TreasuremapQuickFinish:
+                    // Vars: gamer ID, the expedition. It is done now for the RMB its button shows (FormulaHelper.
+                    // GetTreasureMapQuickFinishCost of the day's quick finishes), up to the day's most.
+                    Treasuremap hurried = account.Treasuremaps.Find(m => m.UniqueID.ToString() == Var(request, 1));
+                    GameValue quickCost = FormulaHelper.GetTreasureMapQuickFinishCost(account.TreasuremapQuickFinishTimes);
+                    if (hurried == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.TreasuremapNotFound));
+                        break;
+                    }
+                    if (account.TreasuremapQuickFinishTimes >= GlobalVar.TreasuremapQuickFinishDailyTimes)
+                    {
+                        replies.Add(Fail(GameExceptionType.TreasuremapQuickFinishOverDailyMaxTimes));
+                        break;
+                    }
+                    if (account.RMB < quickCost.Value)
+                    {
+                        replies.Add(Fail(GameExceptionType.GamerRMBNotEnough));
+                        break;
+                    }
+                    account.TreasuremapQuickFinishTimes++;
+                    replies.Add(DepositPay(account, DepositType.TreasuremapQuickFinish, quickCost.Type, quickCost.Value, new List<Item>()));
+                    TreasuremapDone(account, hurried);
+                    replies.Add(TreasuremapListQuery(account));
+                    break;
+                case (int)GameRequestType.TreasuremapStop:
+                    // Vars: gamer ID, the expedition. It ends now, what it found kept for its report.
+                    Treasuremap stopped = account.Treasuremaps.Find(m => m.UniqueID.ToString() == Var(request, 1));
+                    if (stopped == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.TreasuremapNotFound));
+                        break;
+                    }
+                    TreasuremapDone(account, stopped);
+                    replies.Add(TreasuremapListQuery(account));
+                    break;
                 case (int)GameRequestType.TreasuremapGetReward:
                     // Vars: gamer ID, the expedition. A finished expedition's finds (its events' values and items) are given,
                     // and it leaves the list.
@@ -670,8 +731,16 @@ namespace GameServer
             Message message = Reply(GameLogType.TreasuremapListQuery);
             message.Obj.Add(SerializationHelper.Serialize(account.TreasuremapList));
             message.AddInt(account.TreasuremapBuyQueueNumber);
-            message.AddInt(0);
+            message.AddInt(account.TreasuremapQuickFinishTimes);
             return message;
+        }
+
+        // The expedition is done now, in full and in the list, its report's finds waiting.
+        static void TreasuremapDone(Account account, Treasuremap map)
+        {
+            map.Status = TreasuremapGamerStatus.Done;
+            map.ExpiredDate = map.NodeCompleteDate = DateTime.Now;
+            account.TreasuremapList.Find(d => d.UniqueID == map.UniqueID).Status = map.Status;
         }
 
         // Whether the day's chests of 1, 3 and 5 wins are opened, the bools the ranking match's dispatcher reads.
