@@ -465,7 +465,8 @@ public class P9aTests
     }
 
     // J66: the top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
-    // lists (the top bar counts them); one given up goes from the board and from the server; the board's history.
+    // lists (the top bar counts them) and the airship's trips left; one given up goes from the board and from the server;
+    // the board's history.
     [Fact]
     public void TheWantedBoardListsTheTargetsAndOneIsGivenUp()
     {
@@ -475,6 +476,8 @@ public class P9aTests
         account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 1, RefreshTick = 10 });
         account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 2, RefreshTick = 11 });
         GameSession.EnterTown("hunter");
+        // A trip come back since the login: the board asks for the trips.
+        account.AirshipTranportTimes = 3;
         ButtonBase button = WindowManager.GamerInfoContent.btnWanted;
         Assert.True(Player.PressWired(button.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedList)));
@@ -484,6 +487,7 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => (targets = board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).ToArray()).Length == 2));
         Assert.Equal(new[] { "Goblin", "Knight" }, targets.Select(t => t.txtName.text));
         Assert.Equal("2", button.txtNum.text);
+        Assert.True(Player.RunUntil(() => board.txtBoatTimes.text.StartsWith("(3/")));
 
         Assert.True(Player.PressWired(targets[0].btnCancel.gameObject));
         Assert.True(Player.PressWired(Object.FindObjectOfType<WantedIgnorePanel>().btnConfirm.gameObject));

@@ -434,13 +434,13 @@ namespace GameServer
                     EnterBattle(account, hunt, GameLogType.WantedEnter, replies);
                     break;
                 case (int)GameRequestType.TransportToTown:
-                    // The airship's trip to the target's town takes one of the day's trips (AirshipDispatcher.AirshipTimesChange).
+                    // The airship's trip to the target's town takes one of the day's trips.
                     account.AirshipTranportTimes--;
-                    message = Reply(GameLogType.AirshipTimesChange);
-                    message.AddInt(account.AirshipTranportTimes);
-                    message.AddInt(int.Parse(Var(request, 1)));
-                    message.AddDateTime(account.NextAirshipTransportTime);
-                    replies.Add(message);
+                    replies.Add(AirshipTimesChange(account, int.Parse(Var(request, 1))));
+                    break;
+                case (int)GameRequestType.RefreshAirshipTimes:
+                    // The wanted board asks for the trips left and when the next comes.
+                    replies.Add(AirshipTimesChange(account, 0));
                     break;
                 case (int)GameRequestType.QueryWantedHistoryList:
                     // The wanted of the board's past refreshes (WantedDispatcher.WantedQueryHistoryList).
@@ -732,6 +732,16 @@ namespace GameServer
             message.Obj.Add(SerializationHelper.Serialize(account.TreasuremapList));
             message.AddInt(account.TreasuremapBuyQueueNumber);
             message.AddInt(account.TreasuremapQuickFinishTimes);
+            return message;
+        }
+
+        // AirshipDispatcher.AirshipTimesChange: the day's trips left, the town (unread), when the next trip comes.
+        static Message AirshipTimesChange(Account account, int townID)
+        {
+            Message message = Reply(GameLogType.AirshipTimesChange);
+            message.AddInt(account.AirshipTranportTimes);
+            message.AddInt(townID);
+            message.AddDateTime(account.NextAirshipTransportTime);
             return message;
         }
 
