@@ -44,6 +44,8 @@ public class P9bTests
         Assert.True(Player.PressWired(point.gameObject));
         Assert.True(window.DetailContent.gameObject.activeInHierarchy);
         Assert.Equal("Crystal cave", window.DetailContent.SecretLandDetailContent.txtName.text);
+        // The detail asks for the battlefield stones, kept for the mijings' hard difficulties.
+        Assert.True(Player.RunUntil(() => LocalCache.MijingBattleFieldTable.SequenceEqual(GameSession.Server.State.StoneBattleField)));
     }
 
     // A closed slot asks for a key: without one in the bag the player is told so.

@@ -51,6 +51,8 @@ namespace GameServer
         // Reward ID -> an arena chest of the day's challenges: its values, and in RelatedValue the challenges it asks (as the
         // reward table's CompareValue).
         public Dictionary<int, Reward> ArenaDailyWinRewards = new Dictionary<int, Reward>();
+        // The root IDs of the battlefield stones the mijings' hard difficulties bring.
+        public List<int> StoneBattleField = new List<int>();
         // Rank type -> the arena's ladder of that type.
         public Dictionary<int, List<ArenaGamerDisplay>> ArenaRanks = new Dictionary<int, List<ArenaGamerDisplay>>();
         // The score a won ranking match gives.

@@ -122,6 +122,13 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(won));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.StoneBattleFieldQuery:
+                    // The mijing detail asks for the battlefield stones its hard difficulties bring (BattleDispatcher.
+                    // StoneBattleFieldQuery: their root IDs).
+                    message = Reply(GameLogType.StoneBattleFieldQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(State.StoneBattleField));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.ArenaRefreshList:
                     // A refresh offers the opponents the state holds next (those shown are held for the refresh after), and
                     // answers as a query does.
