@@ -187,13 +187,14 @@ public class P9aTests
 
     // J62: the hub's arena item opens the arena with the player's rank and its ladder; the cooldown is cleared for its
     // RMB; a refresh brings the next opponents, and an opponent's detail leads to the challenge's formation, whose start
-    // fights the opponent's heroes for the energy shown. Won, the player takes the opponent's rank; the battle field lists
-    // the challenge, which is shared; the day's first chest and the best rank's waiting reward are taken.
+    // fights the opponent's heroes for the energy shown. Won, the player takes the opponent's rank, a new best; the
+    // battle field lists the challenge, which is shared; the day's first chest and the best rank's waiting reward are
+    // taken.
     [Fact]
     public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
     {
         GameServer.Account account = Account("challenger");
-        account.ArenaShadowData = new ArenaGamerData { Rank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
+        account.ArenaShadowData = new ArenaGamerData { Rank = 42, BestRank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
         account.ArenaData.NextChallengeTime = System.DateTime.Now.AddMinutes(10);
         account.RMB = 100;
         account.RewardList.Add(new Reward { RewardID = 7511, DepositType = DepositType.ArenaBestRank, RewardValueList = { new GameValue { Type = GameValueType.RMB, Value = 50 } } });
@@ -245,6 +246,10 @@ public class P9aTests
         arena = window.ArenaChallengeContent;
         Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "41"));
         Assert.Equal(42, account.ArenaOpponentList.Single(o => o.Name == "Rival").Rank);
+        // A new best rank, one place up, shows.
+        ArenaHistoryRankContent best = null;
+        Assert.True(Player.RunUntil(() => (best = Object.FindObjectOfType<ArenaHistoryRankContent>()) != null && best.gameObject.activeInHierarchy));
+        Assert.Equal("1", best.txtUpgradeRank.text);
 
         Assert.True(Player.PressWired(arena.BattleFieldBtn.gameObject));
         ArenaBattleFieldItem fought = Object.FindObjectsOfType<ArenaBattleFieldItem>().Single(item => item.gameObject.activeInHierarchy);

@@ -609,7 +609,8 @@ namespace GameServer
                 case BattleType.Arena:
                     // The gamer takes the rank of an opponent above it, who takes the gamer's; the win counts in the day's and
                     // the gamer's history (ArenaDispatcher.ArenaFinishChallenge: the gamer, the opponents, the history, the
-                    // rank change, the old rank, the day's wins and losses). A win ends the challenge's cooldown.
+                    // "changed rank" that the new best rank's popup shows as its RMB reward, none here, the old rank, the
+                    // day's wins and losses). A win ends the challenge's cooldown.
                     ArenaGamerData shadow = account.ArenaShadowData;
                     ArenaGamerDisplay beaten = account.ArenaOpponentList.Find(o => o.GamerID == battle.Var.TargetID) ?? battle.Var.TargetArenaGamerDisplay;
                     int oldRank = shadow.Rank;
@@ -631,7 +632,7 @@ namespace GameServer
                     arena.Obj.Add(SerializationHelper.Serialize(shadow));
                     arena.Obj.Add(SerializationHelper.Serialize(account.ArenaOpponentList));
                     arena.Obj.Add(SerializationHelper.Serialize(challenge));
-                    foreach (int value in new[] { oldRank - shadow.Rank, oldRank, account.ArenaData.DailyWinTimes, account.ArenaData.DailyLoseTimes })
+                    foreach (int value in new[] { 0, oldRank, account.ArenaData.DailyWinTimes, account.ArenaData.DailyLoseTimes })
                         arena.AddInt(value);
                     replies.Add(arena);
                     break;
