@@ -250,6 +250,7 @@ public class P9aTests
         ArenaHistoryRankContent best = null;
         Assert.True(Player.RunUntil(() => (best = Object.FindObjectOfType<ArenaHistoryRankContent>()) != null && best.gameObject.activeInHierarchy));
         Assert.Equal("1", best.txtUpgradeRank.text);
+        Assert.True(Player.RunUntil(() => !best.gameObject.activeSelf));
 
         Assert.True(Player.PressWired(arena.BattleFieldBtn.gameObject));
         ArenaBattleFieldItem fought = Object.FindObjectsOfType<ArenaBattleFieldItem>().Single(item => item.gameObject.activeInHierarchy);
@@ -574,6 +575,7 @@ public class P9aTests
         WantedRewardContent reward = null;
         Assert.True(Player.RunUntil(() => (reward = Object.FindObjectOfType<WantedRewardContent>()) != null && reward.gameObject.activeInHierarchy));
         Assert.Equal("Goblin", reward.txtName.text);
+        Assert.True(Player.RunUntil(() => !reward.gameObject.activeSelf));
         Assert.Equal(spoils + 1, account.Items.Where(item => item.ItemID == 504).Sum(item => item.Number));
     }
 }
