@@ -31,6 +31,14 @@ public class P9aTests
         return account;
     }
 
+    // The confirm panel, once shown, confirmed.
+    static void PressConfirm()
+    {
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+    }
+
     internal static FightItem Item(FightWindow window, FightActivityType type)
     {
         return window.TabFight.ListItems.Find(item => item.Type == type);
@@ -85,9 +93,7 @@ public class P9aTests
 
         // The reset's price (the copy's first reset cost) is confirmed and paid; the times come back.
         Assert.True(Player.PressWired(detail.ResetBtn));
-        ConfirmPanel confirm = null;
-        Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
-        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        PressConfirm();
         Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "5/5"));
         Assert.Equal(30, account.RMB);
         Assert.Equal(30, LocalCache.Gamer.RMB);
@@ -147,6 +153,10 @@ public class P9aTests
         Assert.Equal(1, BattleCache.GetInstance().CurrentBattleID);
         BattleTests.WinAndLeave(account);
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
+        // The win counts in the dungeon's history, as the sweep's did.
+        SecretLandHistory history = LocalCache.Gamer.SecretLandData.SecretLandHistoryList.Single();
+        Assert.Equal(1, history.TotalWinTimes);
+        Assert.Equal(2, history.DailyTimes);
     }
 
     // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
@@ -175,14 +185,19 @@ public class P9aTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J62: the hub's arena item opens the arena with the player's rank and its ladder; a refresh brings the next
-    // opponents, and an opponent's detail leads to the challenge's formation, whose start fights the opponent's heroes for
-    // the energy shown.
+    // J62: the hub's arena item opens the arena with the player's rank and its ladder; the cooldown is cleared for its
+    // RMB; a refresh brings the next opponents, and an opponent's detail leads to the challenge's formation, whose start
+    // fights the opponent's heroes for the energy shown. Won, the player takes the opponent's rank, a new best; the
+    // battle field lists the challenge, which is shared; the day's first chest and the best rank's waiting reward are
+    // taken.
     [Fact]
     public void TheArenaShowsTheOpponentsAndAChallengeOpensItsFormation()
     {
         GameServer.Account account = Account("challenger");
-        account.ArenaShadowData = new ArenaGamerData { Rank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
+        account.ArenaShadowData = new ArenaGamerData { Rank = 42, BestRank = 42, BattleGamer = new BattleGamer { Fighting = 1234 } };
+        account.ArenaData.NextChallengeTime = System.DateTime.Now.AddMinutes(10);
+        account.RMB = 100;
+        account.RewardList.Add(new Reward { RewardID = 7511, DepositType = DepositType.ArenaBestRank, RewardValueList = { new GameValue { Type = GameValueType.RMB, Value = 50 } } });
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.ArenaNextOpponentList.Add(new ArenaGamerDisplay { GamerID = System.Guid.NewGuid(), Name = "Rival", Avatar = "3", Rank = 41, Fighting = 1500, BattleHeroList = { new BattleHeroInfo { HeroID = 1, Level = 13 }, new BattleHeroInfo { HeroID = 2, Level = 13 } } });
         account.ArenaNextOpponentList.Add(new ArenaGamerDisplay { GamerID = System.Guid.NewGuid(), Name = "Champion", Avatar = "5", Rank = 40, Fighting = 2100 });
@@ -195,6 +210,11 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => window.OnReturn != null));
         Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "42"));
         Assert.Equal("1234", arena.MyFightingLabel.text);
+        Assert.True(arena.CDObject.activeSelf);
+        Assert.True(Player.PressWired(arena.CleanCDBtn.gameObject));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => !arena.CDObject.activeSelf));
+        Assert.Equal(90, account.RMB);
         // The window asked for the arena's ladder too.
         Assert.True(Player.RunUntil(() => LocalCache.ArenaRankTable.ContainsKey(0) && LocalCache.ArenaRankTable[0].Count == 2));
         // A refresh asks the server for the opponents; they come into view one after another.
@@ -222,6 +242,35 @@ public class P9aTests
         Assert.Equal(new[] { 1, 2 }, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Enemy).Cast<MobController>().Select(enemy => enemy.MobModel.mobID).OrderBy(id => id));
         BattleTests.WinAndLeave(account);
         Assert.True(Player.RunUntil(() => Player.InTown() && WindowManager.IsWindowOpened(WindowType.Arena)));
+        window = Object.FindObjectOfType<ArenaWindowController>();
+        arena = window.ArenaChallengeContent;
+        Assert.True(Player.RunUntil(() => arena.MyRankLabel.text == "41"));
+        Assert.Equal(42, account.ArenaOpponentList.Single(o => o.Name == "Rival").Rank);
+        // A new best rank, one place up, shows.
+        ArenaHistoryRankContent best = null;
+        Assert.True(Player.RunUntil(() => (best = Object.FindObjectOfType<ArenaHistoryRankContent>()) != null && best.gameObject.activeInHierarchy));
+        Assert.Equal("1", best.txtUpgradeRank.text);
+        Assert.True(Player.RunUntil(() => !best.gameObject.activeSelf));
+
+        Assert.True(Player.PressWired(arena.BattleFieldBtn.gameObject));
+        ArenaBattleFieldItem fought = Object.FindObjectsOfType<ArenaBattleFieldItem>().Single(item => item.gameObject.activeInHierarchy);
+        Assert.Equal("Rival", fought.TxtName.text);
+        Assert.True(Player.PressWired(fought.btnShare.gameObject));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("Msg_Share_Success"))));
+
+        Assert.True(Player.PressWired(arena.btnDailyWinChest.gameObject));
+        ArenaDailyWinChest chest = window.ArenaDailyWinChestContent.ChestList[0];
+        Assert.True(chest.RewardBtn.gameObject.activeSelf);
+        int money = account.Money;
+        Assert.True(Player.PressWired(chest.RewardBtn.gameObject));
+        Assert.True(Player.RunUntil(() => chest.Rewarded.gameObject.activeSelf));
+        Assert.Equal(money + 200, account.Money);
+
+        Assert.True(Player.PressWired(arena.btnReward.gameObject));
+        Assert.True(Player.PressWired(arena.RewardContent.listRewardItem.Single().BtnGet));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 140));
+        Assert.Equal(140, account.RMB);
     }
 
     // J62, the arena's defence: its formation, the heroes placed and saved, has them defend the gamer.
@@ -249,14 +298,18 @@ public class P9aTests
 
     // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
     // finished one's row opens its report, whose confirm collects its finds; the window's map list leads to a map's
-    // start, with a hero chosen, for the money shown.
+    // start, with a hero chosen, for the money shown; one under way opens its map, from which it is stopped or quick
+    // finished.
     [Fact]
     public void TheTreasureWindowListsTheExpeditions()
     {
         GameServer.Account account = Account("digger");
         account.Money = 1000;
+        account.RMB = 100;
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
-        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path });
+        var sailing = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 1, Status = TreasuremapGamerStatus.Path, ExpiredDate = System.DateTime.Now.AddHours(1) };
+        account.Treasuremaps.Add(sailing);
+        account.TreasuremapList.Add(new TreasuremapDisplay { UniqueID = sailing.UniqueID, MapID = 1, Status = TreasuremapGamerStatus.Path });
         var done = new Treasuremap { UniqueID = System.Guid.NewGuid(), MapID = 2, Status = TreasuremapGamerStatus.Done,
             EventList = { new TreasuremapEventHistory { GameValueList = { new GameValue(GameValueType.Money, 300) }, ItemList = { new Item(504, 2) } } } };
         account.Treasuremaps.Add(done);
@@ -300,9 +353,34 @@ public class P9aTests
         Assert.True(Player.PressWired(window.HeroChooseCtx.BtnConfirm.gameObject));
         Assert.True(Player.PressWired(start.BtnExplore));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 100));
-        Assert.Equal(1, account.Treasuremaps.Single(map => map.Status == TreasuremapGamerStatus.Path).MapID);
+        Assert.Equal(1, account.Treasuremaps.Last().MapID);
         Assert.True(Player.RunUntil(() => window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().Count(e => e.TxtName.text == "Sunken ship") == 2));
+
+        // An expedition under way shows its map, which asks for its events: its leg ends with it. Stopped, it is done.
+        TreasureMapDetailContent map = OpenTheExpedition(window, sailing.UniqueID);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TreasuremapData.MapList.Single(m => m.UniqueID == sailing.UniqueID).NodeCompleteDate == sailing.ExpiredDate));
+        Assert.True(Player.PressWired(map.BtnInterrupt));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TreasuremapData.MapDisplayList.Single(m => m.UniqueID == sailing.UniqueID).Status == TreasuremapGamerStatus.Done));
+        // The one set out is quick finished for the RMB shown.
+        map = OpenTheExpedition(window, account.Treasuremaps.Single(m => m.Status == TreasuremapGamerStatus.Path).UniqueID);
+        Assert.Equal("50", map.txtCost.text);
+        Assert.True(Player.PressWired(map.BtnComplete));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.TreasuremapData.DailyQuickFinishTimes == 1));
+        Assert.Equal(50, account.RMB);
+        Assert.Equal(2, LocalCache.Gamer.TreasuremapData.MapDisplayList.Count(m => m.Status == TreasuremapGamerStatus.Done));
         WindowManager.CloseAllWindow();
+    }
+
+    // The treasure window's row of the expedition, pressed, opens its map.
+    static TreasureMapDetailContent OpenTheExpedition(TreasureWindowController window, System.Guid uniqueID)
+    {
+        ExploreListItem row = null;
+        Assert.True(Player.RunUntil(() => (row = window.ExploreListContent.GetComponentsInChildren<ExploreListItem>().FirstOrDefault(e => e.mapUniqueID == uniqueID)) != null));
+        TreasureMapDetailContent map = null;
+        Assert.True(Player.RunUntil(() => { Player.Press(row); return (map = Object.FindObjectOfType<TreasureMapDetailContent>()) != null && map.TxtMapName.text == "Sunken ship"; }));
+        return map;
     }
 
     // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
@@ -416,7 +494,8 @@ public class P9aTests
     }
 
     // J66: the top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
-    // lists (the top bar counts them); one given up goes from the board and from the server; the board's history.
+    // lists (the top bar counts them) and the airship's trips left; one given up goes from the board and from the server;
+    // the board's history.
     [Fact]
     public void TheWantedBoardListsTheTargetsAndOneIsGivenUp()
     {
@@ -426,6 +505,8 @@ public class P9aTests
         account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 1, RefreshTick = 10 });
         account.WantedRefreshList.Add(new WantedRefreshData { WantedID = 2, RefreshTick = 11 });
         GameSession.EnterTown("hunter");
+        // A trip come back since the login: the board asks for the trips.
+        account.AirshipTranportTimes = 3;
         ButtonBase button = WindowManager.GamerInfoContent.btnWanted;
         Assert.True(Player.PressWired(button.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.WantedList)));
@@ -435,6 +516,7 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => (targets = board.gridMonsterItem.GetComponentsInChildren<WantedIconItem>().Where(i => i.Data.WantedID != 0).ToArray()).Length == 2));
         Assert.Equal(new[] { "Goblin", "Knight" }, targets.Select(t => t.txtName.text));
         Assert.Equal("2", button.txtNum.text);
+        Assert.True(Player.RunUntil(() => board.txtBoatTimes.text.StartsWith("(3/")));
 
         Assert.True(Player.PressWired(targets[0].btnCancel.gameObject));
         Assert.True(Player.PressWired(Object.FindObjectOfType<WantedIgnorePanel>().btnConfirm.gameObject));
@@ -499,9 +581,11 @@ public class P9aTests
         return target;
     }
 
-    // The target's challenge fights its battle with both heroes, won back to the zone map.
+    // The target's challenge fights its battle with both heroes, won back to the zone map; its spoils go to the bag,
+    // shown with the target's name.
     internal static void ChallengeAndWin(GameServer.Account account, WantedDetailContent detail, float entered)
     {
+        int spoils = account.Items.Where(item => item.ItemID == 504).Sum(item => item.Number);
         Assert.True(Player.PressWired(detail.btnChallenge.gameObject));
         FormationWindow formation = BattleTests.PlaceBothHeroes();
         // A battle starts at most three seconds after the town's entry (BattleMessageControl.SendBattleStart).
@@ -511,5 +595,10 @@ public class P9aTests
             && GameControl.Instance != null && GameControl.Instance.LoadFinished));
         BattleTests.WinAndLeave(account);
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
+        WantedRewardContent reward = null;
+        Assert.True(Player.RunUntil(() => (reward = Object.FindObjectOfType<WantedRewardContent>()) != null && reward.gameObject.activeInHierarchy));
+        Assert.Equal("Goblin", reward.txtName.text);
+        Assert.True(Player.RunUntil(() => !reward.gameObject.activeSelf));
+        Assert.Equal(spoils + 1, account.Items.Where(item => item.ItemID == 504).Sum(item => item.Number));
     }
 }
