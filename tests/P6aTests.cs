@@ -264,6 +264,7 @@ public class P6aTests
         GameServer.Account account = PlayerLikeTester("p6a-god");
         account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = 1300, Number = 1 });
         account.Money = 25000;
+        account.RMB = 200;
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
         GodDetailContent detail = null;
@@ -316,6 +317,19 @@ public class P6aTests
         Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).RuneSuitList.Single().RuneList.Single().Level);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3101);
         Assert.Equal(5000, account.Money);
+
+        // Reset from the stone page, confirmed for the 200 diamonds shown, the god is back at level 1 and the food of
+        // the level it showed (50 experience) comes back.
+        Player.Press(detail.listTabs[0]);
+        Assert.True(Player.PressWired(detail.SkillTabContent.btnLevelReset.gameObject));
+        GodLevelResetContent reset = UnityEngine.Object.FindObjectOfType<GodLevelResetContent>();
+        Assert.Equal("50", reset.txtFetishNum.text);
+        Assert.Equal("200", reset.BtnSure.txtCost.text);
+        Assert.True(Player.PressWired(reset.BtnSure.gameObject));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "1"));
+        Assert.Equal(5, account.Items.Single(item => item.ItemID == 778).Number);
+        Assert.Equal(0, account.RMB);
         GameSession.LogOut();
     }
 
@@ -328,6 +342,9 @@ public class P6aTests
         GameServer.Account account = PlayerLikeTester("p6a-mojing");
         var second = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1 };
         account.HeroData.MoJingList.Add(second);
+        // The Knight's own PvP setup (the clone shares the tester's), and the diamonds for the bag's extend.
+        account.Heroes.Single(hero => hero.HeroID == 1).MoJingConfigList = new System.Collections.Generic.List<MoJingConfig> { new MoJingConfig { Type = MoJingConfigType.PvP } };
+        account.RMB = 50;
         GameSession.EnterTown(account.UserName, "secret");
         MoJingManageContent manage = OpenMoJingManager();
         MoJingDetailContent detail = OpenMoJingDetail(manage, account.HeroData.MoJingList[0].UniqueID);
@@ -360,6 +377,19 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => slot.mMojing == null));
         Assert.Equal(2, LocalCache.Gamer.HeroData.MoJingList.Count);
         Assert.Contains(second, account.HeroData.MoJingList);
+
+        // The bag's extend, confirmed for the 50 diamonds shown, gives it 5 more places.
+        Assert.True(Player.PressWired(manage.BtnExtend));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => manage.txtBagSpace.text == "2/55"));
+        Assert.Equal(0, account.RMB);
+
+        // The PvP setup's switch, confirmed, puts the Knight's PvP crystals in effect.
+        Assert.True(Player.PressWired(manage.tabPvpSet.gameObject));
+        MoJingSetChoosePanel choose = UnityEngine.Object.FindObjectOfType<MoJingSetChoosePanel>();
+        Assert.True(Player.PressWired(choose.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).MoJingConfigList.Single().IsEffect));
+        Assert.True(account.Heroes.Single(hero => hero.HeroID == 1).MoJingConfigList.Single().IsEffect);
         GameSession.LogOut();
     }
 
@@ -421,6 +451,14 @@ public class P6aTests
         Assert.Equal(5001, account.HeroData.MoJingList.Single().MoJingID);
         Assert.Equal(money - 300, account.Money);
         GameSession.LogOut();
+    }
+
+    // The confirm panel's confirm, once the panel shows.
+    static void PressConfirm()
+    {
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
     }
 
     // The HUD's MoJing button: the manager, on the first hero, listing the bag's crystals.

@@ -112,8 +112,10 @@ public class P6bTests
     {
         GameSession.Start();
         GameServer.Account account = NewGamer("armourer");
-        account.Items.Add(new Item(501, 2));
-        SmithyForgingContent forging = PressTheKnightsWeaponInTheForgingTab(account, 911).ForgingContent;
+        account.Items.Add(new Item(501, 4));
+        account.Items.Add(new Item(911, 1));
+        SmithyBuildingController smithy = PressTheKnightsWeaponInTheForgingTab(account, 911);
+        SmithyForgingContent forging = smithy.ForgingContent;
         HeroDetailEquip weapon = forging.ListEquipItem.Single(slot => slot.Position == EquipPosition.Weapon);
         HeroEquipDetailContent detail = forging.EquipDetailContent;
         Assert.Equal("Iron sword", detail.TxtName.text);
@@ -121,8 +123,16 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => detail.TxtName.text == "Steel sword"));
         Assert.Equal(912, weapon.equipData.ItemID);
         Assert.Equal(912, account.Heroes.Single().EquipList.Single().ItemID);
-        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501) == 0));
-        Assert.DoesNotContain(account.Items, each => each.ItemID == 501);
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 501) == 2));
+        Assert.Equal(2, account.Items.Single(each => each.ItemID == 501).Number);
+
+        // The remould tab remakes the bag's iron sword, with its 2 iron, into the rare rune sword.
+        Player.Press(smithy.listTab.Single(tab => tab.Value == 5));
+        SmithyReformItem runeSword = null;
+        Assert.True(Player.RunUntil(() => (runeSword = smithy.ReformContent.GetComponentsInChildren<SmithyReformItem>().FirstOrDefault(item => item.TxtName.text == "Rune sword")) != null));
+        Assert.True(Player.PressWired(runeSword.BtnReform));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 921) == 1));
+        Assert.DoesNotContain(account.Items, each => each.ItemID == 501 || each.ItemID == 911);
         CloseRoom();
     }
 
@@ -132,7 +142,9 @@ public class P6bTests
     {
         GameSession.Start();
         GameServer.Account account = NewGamer("refiner");
-        account.ForgeCoin = 8;
+        account.ForgeCoin = 78;
+        account.Money = 100;
+        account.Items.Add(new Item(501, 1));
         SmithyBuildingController smithy = PressTheKnightsWeaponInTheForgingTab(account, 911);
         EquipRefineTabContent refine = smithy.ForgingContent.EquipDetailContent.RefineDetail;
         Assert.Equal(new[] { "0", "1" }, new[] { refine.txtBeforeLevel.text, refine.txtAfterLevel.text });
@@ -140,8 +152,22 @@ public class P6bTests
         Assert.True(Player.RunUntil(() => refine.txtBeforeLevel.text == "1"));
         Assert.Equal("2", refine.txtAfterLevel.text);
         Assert.Equal(1, account.Heroes.Single().EquipList.Single().RefineLevel);
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 3));
-        Assert.Equal(3, account.ForgeCoin);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.ForgeCoin == 73));
+        Assert.Equal(73, account.ForgeCoin);
+
+        // Refined to the most (5), the piece breaks through once, for the iron and the 100 money its board shows.
+        for (int level = 2; level <= 5; level++)
+        {
+            Assert.True(Player.PressWired(refine.BtnRefine));
+            Assert.True(Player.RunUntil(() => account.Heroes.Single().EquipList.Single().RefineLevel == level));
+        }
+        Assert.True(Player.RunUntil(() => refine.breachBoard.activeSelf));
+        Assert.Equal("100", refine.btnBreach.txtCost.text);
+        Assert.True(Player.PressWired(refine.btnBreach.gameObject));
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).EquipList.Single().BreakthroughTimes == 1));
+        Assert.Equal(1, account.Heroes.Single().EquipList.Single().BreakthroughTimes);
+        Assert.DoesNotContain(account.Items, each => each.ItemID == 501);
+        Assert.Equal(0, account.Money);
         CloseRoom();
     }
 

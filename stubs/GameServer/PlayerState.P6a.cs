@@ -26,6 +26,8 @@ namespace GameServer
         public int MoJingUpgradeMoney;
         // The money forging crystals costs (as the formula table's MoJingForgeCost of their rarity says).
         public int MoJingForgeMoney;
+        // The diamonds buying more room in the crystals' bag costs (as the formula table's BuyMoJingBagCost says).
+        public int MoJingBagRMB;
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
         // Rune ID -> the rune stone its making and upgrades take (as the rune table's item says).

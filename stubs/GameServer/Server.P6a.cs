@@ -356,6 +356,51 @@ namespace GameServer
                     forgedReply.Obj.Add(SerializationHelper.Serialize(newMoJing));
                     replies.Add(forgedReply);
                     break;
+                case (int)GameRequestType.BuyMoJingBag:
+                    // The bag takes the settings' more crystals (GlobalVar 26), up to their most (25), for the diamonds the formula
+                    // table's BuyMoJingBagCost says.
+                    GamerHeroData bagOwner = account.HeroData;
+                    if (bagOwner.BuyMoJingBagNum + State.GlobalVar[24] >= State.GlobalVar[25])
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingBagBuyMax));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MoJingBagRMB, replies)) break;
+                    bagOwner.BuyMoJingBagNum += State.GlobalVar[26];
+                    bagOwner.BuyMoJingBagTimes++;
+                    Message bagBought = Reply(GameLogType.MoJingBuyBag);
+                    foreach (int value in new[] { bagOwner.BuyMoJingBagNum, bagOwner.BuyMoJingBagTimes }) bagBought.AddInt(value);
+                    replies.Add(bagBought);
+                    break;
+                case (int)GameRequestType.SetMoJingConfigAffect:
+                    // The hero's PvP setup is in effect (True) or not.
+                    MoJingConfig pvpConfig = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1))?.MoJingConfigList.Find(c => c.Type == MoJingConfigType.PvP);
+                    if (pvpConfig == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroNotFound));
+                        break;
+                    }
+                    pvpConfig.IsEffect = bool.Parse(Var(request, 2));
+                    Message configRenew = Reply(GameLogType.MoJingConfigRenew);
+                    configRenew.AddInt(int.Parse(Var(request, 1)));
+                    configRenew.AddInt((int)MoJingConfigType.PvP);
+                    configRenew.AddBool(pvpConfig.IsEffect);
+                    replies.Add(configRenew);
+                    break;
+                case (int)GameRequestType.ResetPet:
+                    // The god goes back to level 1 for the settings' diamonds (GlobalVar 46), and the god food its levels ate
+                    // comes back.
+                    Pet reset = RequestedPet(account, request, replies);
+                    if (reset == null || !PayValue(account, GameValueType.RMB, State.GlobalVar[46], replies)) break;
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0,
+                        new List<Item> { new Item(State.PetLevelFood.ItemID, State.PetLevelFood.Number * (reset.Level - 1)) }));
+                    reset.Level = 1;
+                    reset.Exp = 0;
+                    Message petReset = Reply(GameLogType.PetReset);
+                    petReset.AddInt(State.PetLevelFood.ItemID);
+                    petReset.Obj.Add(SerializationHelper.Serialize(reset));
+                    replies.Add(petReset);
+                    break;
                 case (int)GameRequestType.HeroSellMoJing:
                     // The bag's crystals (their unique IDs the values) are sold for the money their rarity fetches.
                     var sold = account.HeroData.MoJingList.FindAll(m => request.VarTable.Skip(1).Contains(m.UniqueID.ToString()));

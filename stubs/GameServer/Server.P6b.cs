@@ -121,6 +121,37 @@ namespace GameServer
                     refine.Obj.Add(SerializationHelper.Serialize(refined));
                     replies.Add(refine);
                     break;
+                case (int)GameRequestType.BreakthroughEquip:
+                    // The hero's equipment in the position breaks through once more, for what its row's breakthrough group of
+                    // the times done lists (the items and the values).
+                    Equip broken = account.Heroes.Find(h => h.HeroID == int.Parse(Var(request, 1)))?.EquipList.Find(e => e.Position == (EquipPosition)int.Parse(Var(request, 2)));
+                    if (broken == null || broken.BreakthroughTimes >= ItemRow(broken.ItemID).BreakthroughTimes)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroEquipBreakthroughTimesMax));
+                        break;
+                    }
+                    List<ItemReward> breakCost = ItemRow(broken.ItemID).BreakthroughItemList.FindAll(r => r.Group == broken.BreakthroughTimes);
+                    if (!PayItems(account, breakCost.FindAll(r => r.ItemID > 0).ConvertAll(r => new Item(r.ItemID, r.Number)), replies)) break;
+                    PayValues(account, DepositType.Equip, breakCost.FindAll(r => r.ItemID == 0).ConvertAll(r => new GameValue(r.ValueType, r.Number)), replies);
+                    broken.BreakthroughTimes++;
+                    Message breakthrough = Reply(GameLogType.SmithyBreakthrough);
+                    breakthrough.AddInt(int.Parse(Var(request, 1)));
+                    breakthrough.Obj.Add(SerializationHelper.Serialize(broken));
+                    replies.Add(breakthrough);
+                    break;
+                case (int)GameRequestType.SmithyRemouldEquip:
+                    // The rare equipment is made of the materials its row lists (the equipment it is remade from among them)
+                    // and goes to the bag.
+                    List<MaterialItem> remouldMaterials = ItemRow(int.Parse(Var(request, 1))).MaterialList;
+                    if (remouldMaterials.Count == 0 || !PayItems(account, remouldMaterials.FindAll(m => m.ItemID > 0).ConvertAll(m => new Item(m.ItemID, m.Number)), replies)) break;
+                    PayValues(account, DepositType.Equip, GameValueHelper.ToGameValueList(remouldMaterials), replies);
+                    var remoulded = new Item(int.Parse(Var(request, 1)), 1);
+                    replies.Add(DepositGain(account, DepositType.Equip, GameValueType.Unknown, 0, new List<Item> { remoulded }));
+                    Message remould = Reply(GameLogType.HeroEquipRemould);
+                    remould.AddInt(0);
+                    remould.Obj.Add(SerializationHelper.Serialize(remoulded));
+                    replies.Add(remould);
+                    break;
                 case (int)GameRequestType.WeaponEnchant:
                     // The hero's weapon is offered the weapon enchants to choose from, for the price its panel shows
                     // (EquipEnchantContent: money and forge coins growing with the enchants done and the weapon's level,
@@ -375,6 +406,19 @@ namespace GameServer
         ItemSource ItemRow(int itemID)
         {
             return State.ItemRows.GetValueOrDefault(itemID) ?? new ItemSource();
+        }
+
+        // Takes the items from the bag, with the push the client reads; false, with the failure, when the bag holds too few
+        // of one.
+        static bool PayItems(Account account, List<Item> items, List<Message> replies)
+        {
+            if (!items.TrueForAll(item => account.Items.Exists(held => held.ItemID == item.ItemID && held.Number >= item.Number)))
+            {
+                replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                return false;
+            }
+            replies.Add(DepositPay(account, DepositType.Equip, GameValueType.Unknown, 0, items));
+            return true;
         }
 
         // The values paid, each with the push the client reads.
