@@ -399,6 +399,9 @@ public class P6aTests
     {
         GameServer.Account account = PlayerLikeTester("p6a-mojing-up");
         int money = account.Money = 500;
+        account.RMB = 20;
+        var keen = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1, PrefixIDList = { 5101 } };
+        account.HeroData.MoJingList.Add(keen);
         GameSession.EnterTown(account.UserName, "secret");
         MoJingDetailContent detail = OpenMoJingDetail(OpenMoJingManager(), account.HeroData.MoJingList[0].UniqueID);
         Assert.Equal("100", detail.suitBoard.btnStrength.txtCost.text);
@@ -407,6 +410,24 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList[0].Level == 2));
         Assert.Equal(money - 100, LocalCache.Gamer.Money);
         Assert.Equal(money - 100, account.Money);
+
+        // The change tab: the bag's other ruby, given up after the confirm for the 20 diamonds its button shows, leaves
+        // its prefix as a set to choose; the set chosen is the crystal's.
+        Player.Press(detail.listTabs[1]);
+        MoJingDetailChangeBoard change = detail.changeBoard;
+        MoJingBreakItem givenUp = null;
+        Assert.True(Player.RunUntil(() => (givenUp = change.GetComponentsInChildren<MoJingBreakItem>().FirstOrDefault(item => item.MoJingUniqueID == keen.UniqueID.ToString())) != null));
+        Assert.True(Player.PressWired(givenUp.gameObject));
+        Assert.Equal("20", change.btnChange.txtCost.text);
+        Assert.True(Player.PressWired(change.btnChange.gameObject));
+        Assert.True(Player.PressWired(change.BreakConfirmPanel.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => change.listAttItem[1].HasPrefixAtt));
+        Assert.Equal(0, account.RMB);
+        Assert.DoesNotContain(keen.UniqueID, account.HeroData.MoJingList.Select(moJing => moJing.UniqueID));
+        Assert.True(Player.PressWired(change.listAttItem[1].gameObject));
+        Assert.True(Player.PressWired(change.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList[0].PrefixIDList.SequenceEqual(new[] { 5101 })));
+        Assert.Equal(new[] { 5101 }, account.HeroData.MoJingList.Single().PrefixIDList);
         GameSession.LogOut();
     }
 

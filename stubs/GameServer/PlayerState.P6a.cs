@@ -28,6 +28,10 @@ namespace GameServer
         public int MoJingForgeMoney;
         // The diamonds buying more room in the crystals' bag costs (as the formula table's BuyMoJingBagCost says).
         public int MoJingBagRMB;
+        // The diamonds learning another crystal's prefixes costs (as the formula table's MoJingReLearnCost says).
+        public int MoJingReLearnRMB;
+        // MoJing ID -> the times a material crystal has (as the crystal table's MaxMaterialTimes says).
+        public Dictionary<int, int> MoJingMaterialTimes = new Dictionary<int, int>();
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
         // Rune ID -> the rune stone its making and upgrades take (as the rune table's item says).

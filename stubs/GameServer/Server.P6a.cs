@@ -331,11 +331,40 @@ namespace GameServer
                     if (!PayValue(account, GameValueType.Money, State.MoJingUpgradeMoney, replies)) break;
                     upgraded.Level++;
                     upgraded.UpgradeTimes++;
-                    Message upgradeRenew = Reply(GameLogType.MoJingRenew);
-                    upgradeRenew.AddInt(int.Parse(Var(request, 1)));
-                    upgradeRenew.AddInt(int.Parse(Var(request, 3)));
-                    upgradeRenew.Obj.Add(SerializationHelper.Serialize(upgraded));
-                    replies.Add(upgradeRenew);
+                    replies.Add(MoJingRenew(Var(request, 1), Var(request, 3), upgraded));
+                    break;
+                case (int)GameRequestType.ReLearnMoJingPrifix:
+                    // The crystal (on the hero, or in the bag for hero 0) learns the prefixes of the bag's crystal given up (the
+                    // fourth value) as one more set to choose from, for the diamonds its change button shows; a material crystal
+                    // given up spends one of its times, another is used up.
+                    MoJing relearned = HeldMoJing(account, Var(request, 1), Var(request, 3), Var(request, 2));
+                    MoJing givenUp = account.HeroData.MoJingList.Find(m => m.UniqueID.ToString() == Var(request, 4));
+                    if (relearned == null || givenUp == null || givenUp == relearned)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MoJingReLearnRMB, replies, DepositType.MoJingRelearnPrefix)) break;
+                    if (State.MoJingMaterialTimes.ContainsKey(givenUp.MoJingID)) givenUp.MaterialTimes--;
+                    else account.HeroData.MoJingList.Remove(givenUp);
+                    relearned.TempPrefixList.Add(new MoJingTempPrefix { MoJingPrefixList = new List<int>(givenUp.PrefixIDList) });
+                    relearned.RefreshPrefixTimes++;
+                    replies.Add(MoJingBag(account));
+                    replies.Add(MoJingRenew(Var(request, 1), Var(request, 3), relearned));
+                    break;
+                case (int)GameRequestType.ChooseMoJingPrefix:
+                    // The crystal takes the set of prefixes chosen (its index the second value; -1 keeps its own) and the sets
+                    // to choose from are gone.
+                    MoJing chooser = HeldMoJing(account, Var(request, 3), Var(request, 4), Var(request, 1));
+                    int setIndex = int.Parse(Var(request, 2));
+                    if (chooser == null || setIndex >= chooser.TempPrefixList.Count)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingTempPrefixNotFound));
+                        break;
+                    }
+                    if (setIndex >= 0) chooser.PrefixIDList = chooser.TempPrefixList[setIndex].MoJingPrefixList;
+                    chooser.TempPrefixList = new List<MoJingTempPrefix>();
+                    replies.Add(MoJingRenew(Var(request, 3), Var(request, 4), chooser));
                     break;
                 case (int)GameRequestType.ForgeMoJing:
                     // The bag's crystals (their unique IDs joined by ';') forge one new crystal of the first one's kind, for the
@@ -476,6 +505,23 @@ namespace GameServer
             worn.Obj.Add(SerializationHelper.Serialize(WornMoJing(account, request)));
             replies.Add(worn);
             replies.Add(MoJingBag(account));
+        }
+
+        // The crystal of that unique ID the hero (in the setup) wears, or the bag holds for hero 0.
+        static MoJing HeldMoJing(Account account, string heroID, string setup, string uniqueID)
+        {
+            List<MoJing> holder = heroID == "0" ? account.HeroData.MoJingList : account.WornMoJing.GetValueOrDefault(heroID + "/" + setup, new List<MoJing>());
+            return holder.Find(m => m.UniqueID.ToString() == uniqueID);
+        }
+
+        // One crystal changed, on the hero's setup or in the bag for hero 0 (MoJingDispatcher.MoJingRenew).
+        static Message MoJingRenew(string heroID, string setup, MoJing moJing)
+        {
+            Message renewed = Reply(GameLogType.MoJingRenew);
+            renewed.AddInt(int.Parse(heroID));
+            renewed.AddInt(int.Parse(setup));
+            renewed.Obj.Add(SerializationHelper.Serialize(moJing));
+            return renewed;
         }
 
         static Message MoJingBag(Account account)
