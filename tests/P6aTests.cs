@@ -399,9 +399,12 @@ public class P6aTests
     {
         GameServer.Account account = PlayerLikeTester("p6a-mojing-up");
         int money = account.Money = 500;
-        account.RMB = 20;
+        account.RMB = 30;
         var keen = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1, PrefixIDList = { 5101 } };
-        account.HeroData.MoJingList.Add(keen);
+        // Two ruby shards out of times: one about to pass its time, one with an hour left.
+        var passing = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now.AddSeconds(2) };
+        var shard = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now.AddHours(1) };
+        account.HeroData.MoJingList.AddRange(new[] { keen, passing, shard });
         GameSession.EnterTown(account.UserName, "secret");
         MoJingDetailContent detail = OpenMoJingDetail(OpenMoJingManager(), account.HeroData.MoJingList[0].UniqueID);
         Assert.Equal("100", detail.suitBoard.btnStrength.txtCost.text);
@@ -415,8 +418,21 @@ public class P6aTests
         // its prefix as a set to choose; the set chosen is the crystal's.
         Player.Press(detail.listTabs[1]);
         MoJingDetailChangeBoard change = detail.changeBoard;
-        MoJingBreakItem givenUp = null;
-        Assert.True(Player.RunUntil(() => (givenUp = change.GetComponentsInChildren<MoJingBreakItem>().FirstOrDefault(item => item.MoJingUniqueID == keen.UniqueID.ToString())) != null));
+
+        // A shard out of times, pressed in its list, shows its charge panel: the one passing its time is gone once its
+        // countdown ends; the other is charged again for the 10 diamonds shown.
+        Assert.True(Player.PressWired(ChangeListItem(change, passing).gameObject));
+        Assert.True(Player.RunUntil(() => !account.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)));
+        Assert.True(Player.RunUntil(() => !LocalCache.Gamer.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)
+            && UnityEngine.Object.FindObjectOfType<MoJingChargeEnergyContent>() == null));
+        Assert.True(Player.PressWired(ChangeListItem(change, shard).gameObject));
+        MoJingChargeEnergyContent charge = UnityEngine.Object.FindObjectOfType<MoJingChargeEnergyContent>();
+        Assert.Equal("10", charge.btnEnergy.txtCost.text);
+        Assert.True(Player.PressWired(charge.btnEnergy.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == shard.UniqueID && moJing.MaterialTimes == 3)));
+        Assert.Equal(20, account.RMB);
+
+        MoJingBreakItem givenUp = ChangeListItem(change, keen);
         Assert.True(Player.PressWired(givenUp.gameObject));
         Assert.Equal("20", change.btnChange.txtCost.text);
         Assert.True(Player.PressWired(change.btnChange.gameObject));
@@ -427,7 +443,7 @@ public class P6aTests
         Assert.True(Player.PressWired(change.listAttItem[1].gameObject));
         Assert.True(Player.PressWired(change.btnConfirm.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList[0].PrefixIDList.SequenceEqual(new[] { 5101 })));
-        Assert.Equal(new[] { 5101 }, account.HeroData.MoJingList.Single().PrefixIDList);
+        Assert.Equal(new[] { 5101 }, account.HeroData.MoJingList[0].PrefixIDList);
         GameSession.LogOut();
     }
 
@@ -472,6 +488,14 @@ public class P6aTests
         Assert.Equal(5001, account.HeroData.MoJingList.Single().MoJingID);
         Assert.Equal(money - 300, account.Money);
         GameSession.LogOut();
+    }
+
+    // The crystal's item in the detail's change list, once it shows.
+    static MoJingBreakItem ChangeListItem(MoJingDetailChangeBoard change, MoJing moJing)
+    {
+        MoJingBreakItem item = null;
+        Assert.True(Player.RunUntil(() => (item = change.GetComponentsInChildren<MoJingBreakItem>().FirstOrDefault(each => each.MoJingUniqueID == moJing.UniqueID.ToString())) != null));
+        return item;
     }
 
     // The confirm panel's confirm, once the panel shows.

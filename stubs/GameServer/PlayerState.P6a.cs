@@ -32,6 +32,8 @@ namespace GameServer
         public int MoJingReLearnRMB;
         // MoJing ID -> the times a material crystal has (as the crystal table's MaxMaterialTimes says).
         public Dictionary<int, int> MoJingMaterialTimes = new Dictionary<int, int>();
+        // The diamonds a material crystal's times cost (as the formula table's MoJingBuyMaterialTimesCost says).
+        public int MoJingMaterialTimesRMB;
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
         // Rune ID -> the rune stone its making and upgrades take (as the rune table's item says).

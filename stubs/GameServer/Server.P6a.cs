@@ -385,6 +385,24 @@ namespace GameServer
                     forgedReply.Obj.Add(SerializationHelper.Serialize(newMoJing));
                     replies.Add(forgedReply);
                     break;
+                case (int)GameRequestType.BuyMoJingMaterialTimes:
+                    // The bag's material crystal out of times has all its times again, for the diamonds its charge button shows.
+                    MoJing charged = HeldMoJing(account, "0", string.Empty, Var(request, 1));
+                    if (charged == null || charged.MaterialTimes > 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotNeedBuyMaterialTimes));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MoJingMaterialTimesRMB, replies)) break;
+                    charged.MaterialTimes = State.MoJingMaterialTimes.GetValueOrDefault(charged.MoJingID);
+                    charged.BuyMaterialTimes++;
+                    replies.Add(MoJingRenew("0", "0", charged));
+                    break;
+                case (int)GameRequestType.RemoveExpiredMoJing:
+                    // The bag's material crystals past their time are gone.
+                    account.HeroData.MoJingList.RemoveAll(m => State.MoJingMaterialTimes.ContainsKey(m.MoJingID) && m.ExpiredTime != DateTime.MinValue && m.ExpiredTime <= DateTime.Now);
+                    replies.Add(MoJingBag(account));
+                    break;
                 case (int)GameRequestType.BuyMoJingBag:
                     // The bag takes the settings' more crystals (GlobalVar 26), up to their most (25), for the diamonds the formula
                     // table's BuyMoJingBagCost says.
