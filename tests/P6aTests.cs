@@ -199,9 +199,20 @@ public class P6aTests
     public void TurningAHerosNoticesOffIsKept()
     {
         GameServer.Account account = PlayerLikeTester("p6a-notice");
+        // The Knight's life chart at its last rank, and 3 of its fragments.
+        account.Heroes.Single(hero => hero.HeroID == 1).LifeChartLevel = 2;
+        account.Items.Add(new Item(2003, 3));
         GameSession.EnterTown(account.UserName, "secret");
         HeroDetailContent detail = OpenHeroDetail(1);
         Assert.True(detail.listResetTabs[0].Checked);
+
+        // Its summary offers the fragments for 5 omens fragments each: all exchanged, they are gone for 15.
+        HeroExchangerBoard exchange = detail.SummaryContent.exchangeBoard;
+        Assert.True(exchange.gameObject.activeInHierarchy);
+        Assert.True(Player.PressWired(exchange.btnExchangeAll.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.OmnesFragment == 15 && exchange.txtNumber.text == "0"));
+        Assert.Equal(15, account.OmnesFragment);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 2003);
 
         Player.Press(detail.listResetTabs[1]);
         Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).IgnoreNotice));

@@ -8,6 +8,8 @@ namespace GameServer
     {
         // Hero ID -> the fragments its forging uses (as the hero table says).
         public Dictionary<int, Item> HeroFragments = new Dictionary<int, Item>();
+        // A hero's fragment item ID -> the omens fragments one is worth (as the hero table's OmensFragmentNumber says).
+        public Dictionary<int, int> OmensFragments = new Dictionary<int, int>();
         // Pet ID -> the items unlocking the god uses (as the god table says).
         public Dictionary<int, Item> PetUnlockItems = new Dictionary<int, Item>();
         // The god food a god eats to rise one level (as the god experience curve and the food's worth make it).

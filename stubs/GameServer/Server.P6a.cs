@@ -32,6 +32,17 @@ namespace GameServer
                     forged.Obj.Add(SerializationHelper.Serialize(hero));
                     replies.Add(forged);
                     break;
+                case (int)GameRequestType.ExchangeOmensFragment:
+                    // The hero's fragments (the item, the number) go for the omens fragments each is worth (as its board shows).
+                    int omens;
+                    if (!State.OmensFragments.TryGetValue(int.Parse(Var(request, 1)), out omens))
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                        break;
+                    }
+                    if (!Pay(account, new Item(int.Parse(Var(request, 1)), int.Parse(Var(request, 2))), replies)) break;
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.OmnesFragment, omens * int.Parse(Var(request, 2)), new List<Item>()));
+                    break;
                 case (int)GameRequestType.PetUnlockPet:
                     // What unlocking the god takes is used up and the god joins at level 1.
                     int petID = int.Parse(Var(request, 1));
