@@ -199,9 +199,20 @@ public class P6aTests
     public void TurningAHerosNoticesOffIsKept()
     {
         GameServer.Account account = PlayerLikeTester("p6a-notice");
+        // The Knight's life chart at its last rank, and 3 of its fragments.
+        account.Heroes.Single(hero => hero.HeroID == 1).LifeChartLevel = 2;
+        account.Items.Add(new Item(2003, 3));
         GameSession.EnterTown(account.UserName, "secret");
         HeroDetailContent detail = OpenHeroDetail(1);
         Assert.True(detail.listResetTabs[0].Checked);
+
+        // Its summary offers the fragments for 5 omens fragments each: all exchanged, they are gone for 15.
+        HeroExchangerBoard exchange = detail.SummaryContent.exchangeBoard;
+        Assert.True(exchange.gameObject.activeInHierarchy);
+        Assert.True(Player.PressWired(exchange.btnExchangeAll.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.OmnesFragment == 15 && exchange.txtNumber.text == "0"));
+        Assert.Equal(15, account.OmnesFragment);
+        Assert.DoesNotContain(account.Items, item => item.ItemID == 2003);
 
         Player.Press(detail.listResetTabs[1]);
         Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).IgnoreNotice));
@@ -264,6 +275,7 @@ public class P6aTests
         GameServer.Account account = PlayerLikeTester("p6a-god");
         account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = 1300, Number = 1 });
         account.Money = 25000;
+        account.RMB = 200;
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
         GodDetailContent detail = null;
@@ -316,6 +328,19 @@ public class P6aTests
         Assert.Equal(1, account.PetData.PetList.Single(pet => pet.PetID == 2).RuneSuitList.Single().RuneList.Single().Level);
         Assert.DoesNotContain(account.Items, item => item.ItemID == 3101);
         Assert.Equal(5000, account.Money);
+
+        // Reset from the stone page, confirmed for the 200 diamonds shown, the god is back at level 1 and the food of
+        // the level it showed (50 experience) comes back.
+        Player.Press(detail.listTabs[0]);
+        Assert.True(Player.PressWired(detail.SkillTabContent.btnLevelReset.gameObject));
+        GodLevelResetContent reset = UnityEngine.Object.FindObjectOfType<GodLevelResetContent>();
+        Assert.Equal("50", reset.txtFetishNum.text);
+        Assert.Equal("200", reset.BtnSure.txtCost.text);
+        Assert.True(Player.PressWired(reset.BtnSure.gameObject));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => detail.LevelLabel.text == "1"));
+        Assert.Equal(5, account.Items.Single(item => item.ItemID == 778).Number);
+        Assert.Equal(0, account.RMB);
         GameSession.LogOut();
     }
 
@@ -328,6 +353,9 @@ public class P6aTests
         GameServer.Account account = PlayerLikeTester("p6a-mojing");
         var second = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1 };
         account.HeroData.MoJingList.Add(second);
+        // The Knight's own PvP setup (the clone shares the tester's), and the diamonds for the bag's extend.
+        account.Heroes.Single(hero => hero.HeroID == 1).MoJingConfigList = new System.Collections.Generic.List<MoJingConfig> { new MoJingConfig { Type = MoJingConfigType.PvP } };
+        account.RMB = 50;
         GameSession.EnterTown(account.UserName, "secret");
         MoJingManageContent manage = OpenMoJingManager();
         MoJingDetailContent detail = OpenMoJingDetail(manage, account.HeroData.MoJingList[0].UniqueID);
@@ -360,6 +388,19 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => slot.mMojing == null));
         Assert.Equal(2, LocalCache.Gamer.HeroData.MoJingList.Count);
         Assert.Contains(second, account.HeroData.MoJingList);
+
+        // The bag's extend, confirmed for the 50 diamonds shown, gives it 5 more places.
+        Assert.True(Player.PressWired(manage.BtnExtend));
+        PressConfirm();
+        Assert.True(Player.RunUntil(() => manage.txtBagSpace.text == "2/55"));
+        Assert.Equal(0, account.RMB);
+
+        // The PvP setup's switch, confirmed, puts the Knight's PvP crystals in effect.
+        Assert.True(Player.PressWired(manage.tabPvpSet.gameObject));
+        MoJingSetChoosePanel choose = UnityEngine.Object.FindObjectOfType<MoJingSetChoosePanel>();
+        Assert.True(Player.PressWired(choose.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).MoJingConfigList.Single().IsEffect));
+        Assert.True(account.Heroes.Single(hero => hero.HeroID == 1).MoJingConfigList.Single().IsEffect);
         GameSession.LogOut();
     }
 
@@ -369,6 +410,12 @@ public class P6aTests
     {
         GameServer.Account account = PlayerLikeTester("p6a-mojing-up");
         int money = account.Money = 500;
+        account.RMB = 30;
+        var keen = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1, PrefixIDList = { 5101 } };
+        // Two ruby shards out of times: one about to pass its time, one with an hour left.
+        var passing = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now.AddSeconds(2) };
+        var shard = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now.AddHours(1) };
+        account.HeroData.MoJingList.AddRange(new[] { keen, passing, shard });
         GameSession.EnterTown(account.UserName, "secret");
         MoJingDetailContent detail = OpenMoJingDetail(OpenMoJingManager(), account.HeroData.MoJingList[0].UniqueID);
         Assert.Equal("100", detail.suitBoard.btnStrength.txtCost.text);
@@ -377,6 +424,37 @@ public class P6aTests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList[0].Level == 2));
         Assert.Equal(money - 100, LocalCache.Gamer.Money);
         Assert.Equal(money - 100, account.Money);
+
+        // The change tab: the bag's other ruby, given up after the confirm for the 20 diamonds its button shows, leaves
+        // its prefix as a set to choose; the set chosen is the crystal's.
+        Player.Press(detail.listTabs[1]);
+        MoJingDetailChangeBoard change = detail.changeBoard;
+
+        // A shard out of times, pressed in its list, shows its charge panel: the one passing its time is gone once its
+        // countdown ends; the other is charged again for the 10 diamonds shown.
+        Assert.True(Player.PressWired(ChangeListItem(change, passing).gameObject));
+        Assert.True(Player.RunUntil(() => !account.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)));
+        Assert.True(Player.RunUntil(() => !LocalCache.Gamer.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)
+            && UnityEngine.Object.FindObjectOfType<MoJingChargeEnergyContent>() == null));
+        Assert.True(Player.PressWired(ChangeListItem(change, shard).gameObject));
+        MoJingChargeEnergyContent charge = UnityEngine.Object.FindObjectOfType<MoJingChargeEnergyContent>();
+        Assert.Equal("10", charge.btnEnergy.txtCost.text);
+        Assert.True(Player.PressWired(charge.btnEnergy.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == shard.UniqueID && moJing.MaterialTimes == 3)));
+        Assert.Equal(20, account.RMB);
+
+        MoJingBreakItem givenUp = ChangeListItem(change, keen);
+        Assert.True(Player.PressWired(givenUp.gameObject));
+        Assert.Equal("20", change.btnChange.txtCost.text);
+        Assert.True(Player.PressWired(change.btnChange.gameObject));
+        Assert.True(Player.PressWired(change.BreakConfirmPanel.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => change.listAttItem[1].HasPrefixAtt));
+        Assert.Equal(0, account.RMB);
+        Assert.DoesNotContain(keen.UniqueID, account.HeroData.MoJingList.Select(moJing => moJing.UniqueID));
+        Assert.True(Player.PressWired(change.listAttItem[1].gameObject));
+        Assert.True(Player.PressWired(change.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HeroData.MoJingList[0].PrefixIDList.SequenceEqual(new[] { 5101 })));
+        Assert.Equal(new[] { 5101 }, account.HeroData.MoJingList[0].PrefixIDList);
         GameSession.LogOut();
     }
 
@@ -421,6 +499,22 @@ public class P6aTests
         Assert.Equal(5001, account.HeroData.MoJingList.Single().MoJingID);
         Assert.Equal(money - 300, account.Money);
         GameSession.LogOut();
+    }
+
+    // The crystal's item in the detail's change list, once it shows.
+    static MoJingBreakItem ChangeListItem(MoJingDetailChangeBoard change, MoJing moJing)
+    {
+        MoJingBreakItem item = null;
+        Assert.True(Player.RunUntil(() => (item = change.GetComponentsInChildren<MoJingBreakItem>().FirstOrDefault(each => each.MoJingUniqueID == moJing.UniqueID.ToString())) != null));
+        return item;
+    }
+
+    // The confirm panel's confirm, once the panel shows.
+    static void PressConfirm()
+    {
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
     }
 
     // The HUD's MoJing button: the manager, on the first hero, listing the bag's crystals.

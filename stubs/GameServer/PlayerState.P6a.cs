@@ -8,6 +8,8 @@ namespace GameServer
     {
         // Hero ID -> the fragments its forging uses (as the hero table says).
         public Dictionary<int, Item> HeroFragments = new Dictionary<int, Item>();
+        // A hero's fragment item ID -> the omens fragments one is worth (as the hero table's OmensFragmentNumber says).
+        public Dictionary<int, int> OmensFragments = new Dictionary<int, int>();
         // Pet ID -> the items unlocking the god uses (as the god table says).
         public Dictionary<int, Item> PetUnlockItems = new Dictionary<int, Item>();
         // The god food a god eats to rise one level (as the god experience curve and the food's worth make it).
@@ -26,6 +28,14 @@ namespace GameServer
         public int MoJingUpgradeMoney;
         // The money forging crystals costs (as the formula table's MoJingForgeCost of their rarity says).
         public int MoJingForgeMoney;
+        // The diamonds buying more room in the crystals' bag costs (as the formula table's BuyMoJingBagCost says).
+        public int MoJingBagRMB;
+        // The diamonds learning another crystal's prefixes costs (as the formula table's MoJingReLearnCost says).
+        public int MoJingReLearnRMB;
+        // MoJing ID -> the times a material crystal has (as the crystal table's MaxMaterialTimes says).
+        public Dictionary<int, int> MoJingMaterialTimes = new Dictionary<int, int>();
+        // The diamonds a material crystal's times cost (as the formula table's MoJingBuyMaterialTimesCost says).
+        public int MoJingMaterialTimesRMB;
         // MoJing ID -> the money the crystal sells for (as the formula table's MoJingSellPrice says for its rarity).
         public Dictionary<int, int> MoJingSellPrice = new Dictionary<int, int>();
         // Rune ID -> the rune stone its making and upgrades take (as the rune table's item says).

@@ -32,6 +32,17 @@ namespace GameServer
                     forged.Obj.Add(SerializationHelper.Serialize(hero));
                     replies.Add(forged);
                     break;
+                case (int)GameRequestType.ExchangeOmensFragment:
+                    // The hero's fragments (the item, the number) go for the omens fragments each is worth (as its board shows).
+                    int omens;
+                    if (!State.OmensFragments.TryGetValue(int.Parse(Var(request, 1)), out omens))
+                    {
+                        replies.Add(Fail(GameExceptionType.ItemNotEnough));
+                        break;
+                    }
+                    if (!Pay(account, new Item(int.Parse(Var(request, 1)), int.Parse(Var(request, 2))), replies)) break;
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.OmnesFragment, omens * int.Parse(Var(request, 2)), new List<Item>()));
+                    break;
                 case (int)GameRequestType.PetUnlockPet:
                     // What unlocking the god takes is used up and the god joins at level 1.
                     int petID = int.Parse(Var(request, 1));
@@ -331,11 +342,40 @@ namespace GameServer
                     if (!PayValue(account, GameValueType.Money, State.MoJingUpgradeMoney, replies)) break;
                     upgraded.Level++;
                     upgraded.UpgradeTimes++;
-                    Message upgradeRenew = Reply(GameLogType.MoJingRenew);
-                    upgradeRenew.AddInt(int.Parse(Var(request, 1)));
-                    upgradeRenew.AddInt(int.Parse(Var(request, 3)));
-                    upgradeRenew.Obj.Add(SerializationHelper.Serialize(upgraded));
-                    replies.Add(upgradeRenew);
+                    replies.Add(MoJingRenew(Var(request, 1), Var(request, 3), upgraded));
+                    break;
+                case (int)GameRequestType.ReLearnMoJingPrifix:
+                    // The crystal (on the hero, or in the bag for hero 0) learns the prefixes of the bag's crystal given up (the
+                    // fourth value) as one more set to choose from, for the diamonds its change button shows; a material crystal
+                    // given up spends one of its times, another is used up.
+                    MoJing relearned = HeldMoJing(account, Var(request, 1), Var(request, 3), Var(request, 2));
+                    MoJing givenUp = account.HeroData.MoJingList.Find(m => m.UniqueID.ToString() == Var(request, 4));
+                    if (relearned == null || givenUp == null || givenUp == relearned)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MoJingReLearnRMB, replies, DepositType.MoJingRelearnPrefix)) break;
+                    if (State.MoJingMaterialTimes.ContainsKey(givenUp.MoJingID)) givenUp.MaterialTimes--;
+                    else account.HeroData.MoJingList.Remove(givenUp);
+                    relearned.TempPrefixList.Add(new MoJingTempPrefix { MoJingPrefixList = new List<int>(givenUp.PrefixIDList) });
+                    relearned.RefreshPrefixTimes++;
+                    replies.Add(MoJingBag(account));
+                    replies.Add(MoJingRenew(Var(request, 1), Var(request, 3), relearned));
+                    break;
+                case (int)GameRequestType.ChooseMoJingPrefix:
+                    // The crystal takes the set of prefixes chosen (its index the second value; -1 keeps its own) and the sets
+                    // to choose from are gone.
+                    MoJing chooser = HeldMoJing(account, Var(request, 3), Var(request, 4), Var(request, 1));
+                    int setIndex = int.Parse(Var(request, 2));
+                    if (chooser == null || setIndex >= chooser.TempPrefixList.Count)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingTempPrefixNotFound));
+                        break;
+                    }
+                    if (setIndex >= 0) chooser.PrefixIDList = chooser.TempPrefixList[setIndex].MoJingPrefixList;
+                    chooser.TempPrefixList = new List<MoJingTempPrefix>();
+                    replies.Add(MoJingRenew(Var(request, 3), Var(request, 4), chooser));
                     break;
                 case (int)GameRequestType.ForgeMoJing:
                     // The bag's crystals (their unique IDs joined by ';') forge one new crystal of the first one's kind, for the
@@ -355,6 +395,69 @@ namespace GameServer
                     Message forgedReply = Reply(GameLogType.MoJingForge);
                     forgedReply.Obj.Add(SerializationHelper.Serialize(newMoJing));
                     replies.Add(forgedReply);
+                    break;
+                case (int)GameRequestType.BuyMoJingMaterialTimes:
+                    // The bag's material crystal out of times has all its times again, for the diamonds its charge button shows.
+                    MoJing charged = HeldMoJing(account, "0", string.Empty, Var(request, 1));
+                    if (charged == null || charged.MaterialTimes > 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingNotNeedBuyMaterialTimes));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MoJingMaterialTimesRMB, replies)) break;
+                    charged.MaterialTimes = State.MoJingMaterialTimes.GetValueOrDefault(charged.MoJingID);
+                    charged.BuyMaterialTimes++;
+                    replies.Add(MoJingRenew("0", "0", charged));
+                    break;
+                case (int)GameRequestType.RemoveExpiredMoJing:
+                    // The bag's material crystals past their time are gone.
+                    account.HeroData.MoJingList.RemoveAll(m => State.MoJingMaterialTimes.ContainsKey(m.MoJingID) && m.ExpiredTime != DateTime.MinValue && m.ExpiredTime <= DateTime.Now);
+                    replies.Add(MoJingBag(account));
+                    break;
+                case (int)GameRequestType.BuyMoJingBag:
+                    // The bag takes the settings' more crystals (GlobalVar 26), up to their most (25), for the diamonds the formula
+                    // table's BuyMoJingBagCost says.
+                    GamerHeroData bagOwner = account.HeroData;
+                    if (bagOwner.BuyMoJingBagNum + State.GlobalVar[24] >= State.GlobalVar[25])
+                    {
+                        replies.Add(Fail(GameExceptionType.MoJingBagBuyMax));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MoJingBagRMB, replies)) break;
+                    bagOwner.BuyMoJingBagNum += State.GlobalVar[26];
+                    bagOwner.BuyMoJingBagTimes++;
+                    Message bagBought = Reply(GameLogType.MoJingBuyBag);
+                    foreach (int value in new[] { bagOwner.BuyMoJingBagNum, bagOwner.BuyMoJingBagTimes }) bagBought.AddInt(value);
+                    replies.Add(bagBought);
+                    break;
+                case (int)GameRequestType.SetMoJingConfigAffect:
+                    // The hero's PvP setup is in effect (True) or not.
+                    MoJingConfig pvpConfig = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1))?.MoJingConfigList.Find(c => c.Type == MoJingConfigType.PvP);
+                    if (pvpConfig == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.HeroNotFound));
+                        break;
+                    }
+                    pvpConfig.IsEffect = bool.Parse(Var(request, 2));
+                    Message configRenew = Reply(GameLogType.MoJingConfigRenew);
+                    configRenew.AddInt(int.Parse(Var(request, 1)));
+                    configRenew.AddInt((int)MoJingConfigType.PvP);
+                    configRenew.AddBool(pvpConfig.IsEffect);
+                    replies.Add(configRenew);
+                    break;
+                case (int)GameRequestType.ResetPet:
+                    // The god goes back to level 1 for the settings' diamonds (GlobalVar 46), and the god food its levels ate
+                    // comes back.
+                    Pet reset = RequestedPet(account, request, replies);
+                    if (reset == null || !PayValue(account, GameValueType.RMB, State.GlobalVar[46], replies)) break;
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0,
+                        new List<Item> { new Item(State.PetLevelFood.ItemID, State.PetLevelFood.Number * (reset.Level - 1)) }));
+                    reset.Level = 1;
+                    reset.Exp = 0;
+                    Message petReset = Reply(GameLogType.PetReset);
+                    petReset.AddInt(State.PetLevelFood.ItemID);
+                    petReset.Obj.Add(SerializationHelper.Serialize(reset));
+                    replies.Add(petReset);
                     break;
                 case (int)GameRequestType.HeroSellMoJing:
                     // The bag's crystals (their unique IDs the values) are sold for the money their rarity fetches.
@@ -431,6 +534,23 @@ namespace GameServer
             worn.Obj.Add(SerializationHelper.Serialize(WornMoJing(account, request)));
             replies.Add(worn);
             replies.Add(MoJingBag(account));
+        }
+
+        // The crystal of that unique ID the hero (in the setup) wears, or the bag holds for hero 0.
+        static MoJing HeldMoJing(Account account, string heroID, string setup, string uniqueID)
+        {
+            List<MoJing> holder = heroID == "0" ? account.HeroData.MoJingList : account.WornMoJing.GetValueOrDefault(heroID + "/" + setup, new List<MoJing>());
+            return holder.Find(m => m.UniqueID.ToString() == uniqueID);
+        }
+
+        // One crystal changed, on the hero's setup or in the bag for hero 0 (MoJingDispatcher.MoJingRenew).
+        static Message MoJingRenew(string heroID, string setup, MoJing moJing)
+        {
+            Message renewed = Reply(GameLogType.MoJingRenew);
+            renewed.AddInt(int.Parse(heroID));
+            renewed.AddInt(int.Parse(setup));
+            renewed.Obj.Add(SerializationHelper.Serialize(moJing));
+            return renewed;
         }
 
         static Message MoJingBag(Account account)
