@@ -67,4 +67,31 @@ public class LoginTests
         ServerTabItem shown = firstLoad.ServerListContent.TabListRoot.GetComponentsInChildren<ServerTabItem>().Single(t => t.BGSprite.spriteName == "board_bottom_11");
         Assert.Equal("最近登录", shown.GroupNameLabel.text);
     }
+
+    // The activity hall's phone tab: a code asked for the number is held by the server (no text message here); a wrong
+    // code is refused with the server's text, the code held binds the phone.
+    [Fact]
+    public void ThePhoneTabBindsTheNumberWithTheCodeHeld()
+    {
+        GameServer.Account account = GameSession.NewGamer("phonebinder");
+        GameSession.EnterTown("phonebinder");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        ActivityHallContent hall = null;
+        Assert.True(Player.RunUntil(() => (hall = UnityEngine.Object.FindObjectOfType<ActivityHallContent>()) != null && hall.dicCacheTab.ContainsKey((int)Destiny.Game.ActivityTabType.MobileBind)));
+        Player.Press(hall.dicCacheTab[(int)Destiny.Game.ActivityTabType.MobileBind].tabButton);
+        BindMobileTab tab = hall.TabMobileBind;
+        Assert.True(Player.RunUntil(() => tab.btnBind.GetEnable));
+        tab.inputNo.value = "13800000000";
+        Assert.True(Player.PressWired(tab.btnGetCode.gameObject));
+        Assert.True(Player.RunUntil(() => !tab.btnGetCode.GetEnable && account.MobileBindCode != string.Empty));
+        tab.inputCode.value = "wrong";
+        Assert.True(Player.PressWired(tab.btnBind.gameObject));
+        Assert.True(Player.RunUntil(() => Shows("wrong verification code")));
+        Assert.False(LocalCache.Gamer.HasBindMobile);
+        tab.inputCode.value = account.MobileBindCode;
+        Assert.True(Player.PressWired(tab.btnBind.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.HasBindMobile && tab.spBindOK.gameObject.activeSelf && !tab.btnBind.GetEnable));
+        Assert.True(account.HasBindMobile);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
 }

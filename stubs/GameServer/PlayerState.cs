@@ -89,5 +89,7 @@ namespace GameServer
         public List<Item> Items = new List<Item>();
         public List<Guid> Mails = new List<Guid>();
         public List<string> UsedCDKeys = new List<string>();
+        // The phone number a bind code was asked for, and the code held for it (empty when none was asked).
+        public string MobileBindNumber = string.Empty, MobileBindCode = string.Empty;
     }
 }

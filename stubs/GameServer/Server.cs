@@ -318,6 +318,29 @@ namespace GameServer
                     deposit.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
                     replies.Add(deposit);
                     break;
+                case (int)GameRequestType.RWTBindMobile:
+                    if (session.Account == null) goto default;
+                    // No text message is sent: the code for the number is held in the state, for the player to type.
+                    session.Account.MobileBindNumber = Var(request, 1);
+                    session.Account.MobileBindCode = Random.Shared.Next(100000, 1000000).ToString();
+                    replies.Add(Reply(GameLogType.MobileBindGetVerifySuccess));
+                    break;
+                case (int)GameRequestType.RWTMobileBindVerifyCode:
+                    if (session.Account == null) goto default;
+                    // The code held for the number binds it; a wrong or empty one is refused.
+                    if (session.Account.MobileBindCode == string.Empty || Var(request, 1) != session.Account.MobileBindNumber || Var(request, 2) != session.Account.MobileBindCode)
+                    {
+                        Message wrong = Fail(GameExceptionType.MobileBindVerifyCodeError);
+                        // The client shows the server's own text for this error.
+                        wrong.AddString("wrong verification code");
+                        replies.Add(wrong);
+                        break;
+                    }
+                    session.Account.HasBindMobile = true;
+                    Message bound = Reply(GameLogType.MobileBindSuccess);
+                    bound.AddBool(true);
+                    replies.Add(bound);
+                    break;
                 case ProtoCodeType.SavePlayerOperator:
                     lock (State.OperationLog) State.OperationLog[Var(request, 0)] = request.ObjectTable[1].Deserialize<List<ClientLogData>>();
                     replies.Add(Reply(GameLogType.Success));
