@@ -3,19 +3,24 @@ using UnityEngine;
 using Xunit;
 
 // J21: the HUD's explore button (its click bound by the HUD's prefab) leaves the tower for the zone map, which shows
-// its towns; the home button goes back to the tower.
+// its towns; the home button goes back to the tower. The Goblin fort's mark, pressed while its quest is held, walks the
+// party there and investigates the town: the quest's objective to investigate it is done.
 [Collection("Engine")]
 public class ZoneTests
 {
     [Fact]
     public void TheExploreButtonOpensTheZoneMapAndHomeGoesBack()
     {
-        QuestTests.EnterTownAs("explorer", account => { });
+        GameServer.Account explorer = null;
+        QuestTests.EnterTownAs("explorer", account => (explorer = account).QuestData.ProgressList.Add(QuestTests.Progress(301, new Destiny.Game.ProgressObjective { Code = "190:2", MaxStatus = 1 })));
         SystemButtonContent hud = WindowManager.BottomButtonContent;
         Assert.True(hud.BtnExplore.gameObject.activeInHierarchy);
         Player.Press(hud.BtnExplore);
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && ZoneController.Instance != null && !LoadManager.HasLoadingProgress));
         Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<MapMark>().Any(mark => mark.LablMapName.text == "First town")));
+        Assert.True(Player.PressWired(Object.FindObjectsOfType<MapMark>().Single(mark => mark.TownSource.TownID == 2).gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Single(quest => quest.SourceID == 301).ObjectiveList[0].IsComplete, 15f));
+        Assert.True(explorer.QuestData.ProgressList.Single(quest => quest.SourceID == 301).ObjectiveList[0].IsComplete);
 
         Assert.True(Player.RunUntil(() => (hud = WindowManager.BottomButtonContent) != null && hud.BtnHome.gameObject.activeInHierarchy));
         Player.Press(hud.BtnHome);

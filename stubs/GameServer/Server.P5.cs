@@ -34,6 +34,21 @@ namespace GameServer
             if (items.Count > 0) replies.Add(DepositGain(account, deposit, GameValueType.Unknown, 0, items));
         }
 
+        // Each objective of the gamer's quests of the trigger on the target (an NPC, a town) is done, its quest renewed.
+        static void CompleteObjectives(Account account, ObjectiveTriggerType trigger, int targetID, List<Message> replies)
+        {
+            foreach (QuestProgress quest in account.QuestData.ProgressList)
+                foreach (ProgressObjective objective in quest.ObjectiveList.FindAll(each => each.TriggerType == trigger && each.TargetID == targetID && !each.IsComplete))
+                {
+                    objective.Status = objective.MaxStatus;
+                    Message renewed = Reply(GameLogType.ObjectiveRenew);
+                    renewed.AddString(quest.SourceID.ToString());
+                    renewed.AddInt(ProgressType.Quest);
+                    renewed.Obj.Add(SerializationHelper.Serialize(quest));
+                    replies.Add(renewed);
+                }
+        }
+
         partial void HandleP5(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
@@ -68,18 +83,21 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.TownTalkToNPC:
                     // The gamer talked to the NPC: each objective of its quests to find him is done.
-                    int npcID = int.Parse(Var(request, 1));
-                    foreach (QuestProgress quest in account.QuestData.ProgressList)
-                        foreach (ProgressObjective objective in quest.ObjectiveList.FindAll(each => each.TriggerType == ObjectiveTriggerType.FindNPC && each.TargetID == npcID && !each.IsComplete))
-                        {
-                            objective.Status = objective.MaxStatus;
-                            Message renewed = Reply(GameLogType.ObjectiveRenew);
-                            renewed.AddString(quest.SourceID.ToString());
-                            renewed.AddInt(ProgressType.Quest);
-                            renewed.Obj.Add(SerializationHelper.Serialize(quest));
-                            replies.Add(renewed);
-                        }
+                    CompleteObjectives(account, ObjectiveTriggerType.FindNPC, int.Parse(Var(request, 1)), replies);
                     replies.Add(Reply(GameLogType.TownNPCTalk));
+                    break;
+                case (int)GameRequestType.TalkToAreaNPC:
+                    // The zone's NPC found: each objective of the gamer's quests to find him is done.
+                    CompleteObjectives(account, ObjectiveTriggerType.FindAreaNPC, int.Parse(Var(request, 1)), replies);
+                    replies.Add(Reply(GameLogType.ZoneNPCTalk));
+                    break;
+                case (int)GameRequestType.FindAreaNPCAndCasting:
+                    // The casting at the zone's NPC ran to its end: each objective of the gamer's quests to cast there is done.
+                    CompleteObjectives(account, ObjectiveTriggerType.FindNPCAndCasting, int.Parse(Var(request, 1)), replies);
+                    break;
+                case (int)GameRequestType.TownInvestigate:
+                    // The town investigated from the zone's map: each objective of the gamer's quests to investigate it is done.
+                    CompleteObjectives(account, ObjectiveTriggerType.TownInvestigate, int.Parse(Var(request, 1)), replies);
                     break;
                 case (int)GameRequestType.UnlockTowerRoom:
                     // The room (its TowerRoomType) is open to the gamer.
