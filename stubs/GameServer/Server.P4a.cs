@@ -25,6 +25,10 @@ namespace GameServer
                     battle.Var.CopyID = worldQuest ? session.Account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(Var(request, 1))).CopyID : int.Parse(Var(request, 1));
                     EnterBattle(session.Account, battle, worldQuest ? GameLogType.WorldQuestCopyEnter : GameLogType.CopyEnter, replies);
                     break;
+                case (int)GameRequestType.TownFindNPCAndCasting:
+                    // The casting at the town's NPC ran to its end: each objective of the gamer's quests to cast there is done.
+                    CompleteObjectives(session.Account, ObjectiveTriggerType.FindNPCAndCasting, int.Parse(Var(request, 1)), replies);
+                    break;
                 case (int)GameRequestType.FinishBattle:
                     // Vars: gamer ID; objects: the passport, the battle's result.
                     BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
