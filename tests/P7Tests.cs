@@ -42,7 +42,7 @@ public class P7Tests
     }
 
     // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
-    // (for a gamer in no guild, its line without a guild title).
+    // (for a gamer in no guild, its line without a guild title); the friend reported from there, the report goes in.
     [Fact]
     public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
     {
@@ -87,6 +87,14 @@ public class P7Tests
         ChatDailog voice = chat.privateChat.dailogTable.GetComponentsInChildren<ChatDailog>().First(each => each.GetChatMsg().Mode == ChatMode.OnlySound);
         Assert.True(Player.PressWired(voice.voiceBar.gameObject));
         Assert.True(ChatCache.Instance.IsSoundPlayed(voice.GetChatMsg().SoundUniqueID));
+        // Aria reported for advertising: the report goes in, kept by the server, and the player is told so.
+        Assert.True(Player.PressWired(chat.privateChat.ReportBtn.gameObject));
+        ReportWindow report = chat.privateChat.reportWindow;
+        Assert.True(Player.RunUntil(() => report.chooseWindow.activeInHierarchy));
+        Player.Press(report.toggle1);
+        Assert.True(Player.PressWired(report.submitBtn1));
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("Msg_Report_Success"))));
+        Assert.Equal(new[] { aria.GamerID.ToString(), ReportType.Advertisement.ToString() }, account.Reports.Single().Skip(1).Take(2));
         WindowManager.CloseWindow(WindowType.Association);
         WindowManager.CloseWindow(WindowType.Social);
     }

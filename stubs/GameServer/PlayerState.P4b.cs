@@ -1,4 +1,4 @@
-// The campaign's state (part P4b): the campaign battle a gamer is in, and the battles' replays the gamer can load.
+// The campaign's state (part P4b): the campaign battle a gamer is in, the battles' replays the gamer can load, its reports.
 using System;
 using System.Collections.Generic;
 using Destiny.Game;
@@ -11,5 +11,7 @@ namespace GameServer
         public List<BattleReplay> BattleReplayList = new List<BattleReplay>();
         // When the gamers of the synced battle were ready, from which its turns run.
         public DateTime BattleSyncStart;
+        // The reports the gamer made of a chat line or a battle: each its request's vars.
+        public List<List<string>> Reports = new List<List<string>>();
     }
 }

@@ -33,6 +33,12 @@ namespace GameServer
                     enter.Obj.Add(SerializationHelper.Serialize(battle));
                     replies.Add(enter);
                     break;
+                case (int)GameRequestType.ReportChatDirty:
+                case (int)GameRequestType.ReportBattle:
+                    // The report (whom, why, what) is kept for the game's staff; the gamer is told it went in.
+                    account.Reports.Add(new List<string>(request.VarTable));
+                    replies.Add(Reply(GameLogType.ReportSuccess));
+                    break;
                 case (int)GameRequestType.BattleRecordLoad:
                     // Vars: gamer ID, the replay's ID, gamer ID.
                     BattleReplay replay = account.BattleReplayList.Find(r => r.BattleReplayID.ToString() == Var(request, 1));
