@@ -63,8 +63,8 @@ public static class Program
             UnityEngine.Object.DestroyImmediate(map.CurrentActionNPC.gameObject);
             UnityEngine.Object.DestroyImmediate(map.CurrentActionMark.gameObject);
             UnityEngine.Object.DestroyImmediate(map._controller.gameObject);
-            // The towns' places on the map.
-            foreach (string tag in new[] { "Town1", "Town2" })
+            // The towns' and a chest's places on the map.
+            foreach (string tag in new[] { "Town1", "Town2", "Chest1" })
             {
                 MapPositionTag town = new GameObject(tag).AddComponent<MapPositionTag>();
                 town.PosTag = tag;

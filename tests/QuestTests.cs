@@ -164,4 +164,28 @@ public class QuestTests
         Assert.True(Player.RunUntil(() => account.Battle == null && Player.InTown()));
         WindowManager.CloseAllWindow(false);
     }
+
+    // The activity hall's achievement points tab (its activity on): with the ten points a reward asks, the reward is got.
+    [Fact]
+    public void TheAchievementPointsTabGivesTheRewardOfThePointsHeld()
+    {
+        EnterTownAs("pointholder", account =>
+        {
+            account.AchievementPoint = 10;
+            if (account.SpecialActivityList.Count == 0)
+                account.SpecialActivityList.Add(new SpecialActivity { UniqueID = Guid.NewGuid(), SpecialActivityID = 7664, StartTime = DateTime.Today.AddDays(-1), EndTime = DateTime.Today.AddDays(7), RemoveTime = DateTime.Today.AddDays(7) });
+        });
+        int money = LocalCache.Gamer.Money;
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        ActivityHallContent hall = null;
+        Assert.True(Player.RunUntil(() => (hall = UnityEngine.Object.FindObjectOfType<ActivityHallContent>()) != null && hall.dicCacheTab.ContainsKey((int)ActivityTabType.Achievement)));
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.Achievement].tabButton);
+        AchievementPointItem reward = null;
+        Assert.True(Player.RunUntil(() => (reward = hall.TabAchievPoint.GetComponentsInChildren<AchievementPointItem>().FirstOrDefault()) != null && reward.btnReward.GetEnable));
+        Assert.Equal("10", reward.txtPoint.text);
+        Assert.True(Player.PressWired(reward.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 100 && reward.transGetted.localScale == UnityEngine.Vector3.one));
+        Assert.Equal(money + 100, GameSession.Server.State.Find("pointholder").Money);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
 }

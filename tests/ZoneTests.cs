@@ -4,7 +4,8 @@ using Xunit;
 
 // J21: the HUD's explore button (its click bound by the HUD's prefab) leaves the tower for the zone map, which shows
 // its towns; the home button goes back to the tower. The Goblin fort's mark, pressed while its quest is held, walks the
-// party there and investigates the town: the quest's objective to investigate it is done.
+// party there and investigates the town: the quest's objective to investigate it is done. The map's chest, pressed,
+// gives what it holds.
 [Collection("Engine")]
 public class ZoneTests
 {
@@ -21,6 +22,12 @@ public class ZoneTests
         Assert.True(Player.PressWired(Object.FindObjectsOfType<MapMark>().Single(mark => mark.TownSource.TownID == 2).gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Single(quest => quest.SourceID == 301).ObjectiveList[0].IsComplete, 15f));
         Assert.True(explorer.QuestData.ProgressList.Single(quest => quest.SourceID == 301).ObjectiveList[0].IsComplete);
+        // The drifted chest, pressed on the map, opens and gives its money.
+        ZoneMapChest chest = Object.FindObjectOfType<ZoneMapChest>();
+        int money = LocalCache.Gamer.Money;
+        Player.Press(chest);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 150 && chest.Effect_Open.activeSelf));
+        Assert.Equal(new[] { 1 }, explorer.RewardedMapChestList);
 
         Assert.True(Player.RunUntil(() => (hud = WindowManager.BottomButtonContent) != null && hud.BtnHome.gameObject.activeInHierarchy));
         Player.Press(hud.BtnHome);

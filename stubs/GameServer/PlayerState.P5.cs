@@ -1,5 +1,5 @@
 // P5's state: the town the gamer walks (0 when in none) and where it stands, the world quests; the world quests the server
-// offers, the gamers standing in each town, the quests' and guides' rewards.
+// offers, the gamers standing in each town, the quests', guides', drama boxes', achievement points' and map chests' rewards.
 namespace GameServer
 {
     public partial class Account
@@ -20,5 +20,11 @@ namespace GameServer
         // AdventureGuideSource have them.
         public System.Collections.Generic.Dictionary<int, Destiny.Game.QuestSource> QuestRewards = new System.Collections.Generic.Dictionary<int, Destiny.Game.QuestSource>();
         public System.Collections.Generic.Dictionary<int, Destiny.Game.AdventureGuideSource> GuideRewards = new System.Collections.Generic.Dictionary<int, Destiny.Game.AdventureGuideSource>();
+        // Reward ID -> the achievement points' rewards (RewardSource rows of the Achievement type): the points each asks, what it gives.
+        public System.Collections.Generic.Dictionary<int, Destiny.Game.RewardSource> AchievementRewards = new System.Collections.Generic.Dictionary<int, Destiny.Game.RewardSource>();
+        // Chest ID -> the map's chests (MapChestSource rows): what each gives.
+        public System.Collections.Generic.Dictionary<int, Destiny.Game.MapChestSource> MapChests = new System.Collections.Generic.Dictionary<int, Destiny.Game.MapChestSource>();
+        // Town ID -> its drama quests' boxes (TownSource's QuestRewardList): the branch chains finished each opens, and what it gives.
+        public System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.TownDramaQuestReward>> TownDramaQuestRewards = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.TownDramaQuestReward>>();
     }
 }

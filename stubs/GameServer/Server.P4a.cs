@@ -2,6 +2,7 @@
 // won battle gives, its mode's part gives).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -28,6 +29,13 @@ namespace GameServer
                 case (int)GameRequestType.TownFindNPCAndCasting:
                     // The casting at the town's NPC ran to its end: each objective of the gamer's quests to cast there is done.
                     CompleteObjectives(session.Account, ObjectiveTriggerType.FindNPCAndCasting, int.Parse(Var(request, 1)), replies);
+                    break;
+                case (int)GameRequestType.SetOperateConfirm:
+                    // Vars: gamer ID, the confirmations the gamer no longer wants asked ("3,5"): kept, and sent back as the gamer's list.
+                    session.Account.OperateConfirmList = Var(request, 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(type => (OperateConfirmType)int.Parse(type)).ToList();
+                    Message confirms = Reply(GameLogType.GamerOperateConfirmList);
+                    confirms.AddObj(session.Account.OperateConfirmList);
+                    replies.Add(confirms);
                     break;
                 case (int)GameRequestType.FinishBattle:
                     // Vars: gamer ID; objects: the passport, the battle's result.

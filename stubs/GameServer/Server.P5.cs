@@ -49,6 +49,13 @@ namespace GameServer
                 }
         }
 
+        // Gains the rows of a reward: each a value (of a value type) or an item.
+        void GainMaterials(Account account, DepositType deposit, List<MaterialItem> rewards, List<Message> replies)
+        {
+            GainReward(account, deposit, rewards.FindAll(reward => reward.ValueType != GameValueType.Unknown).ConvertAll(reward => new GameValue { Type = reward.ValueType, Value = reward.Number }),
+                rewards.FindAll(reward => reward.ValueType == GameValueType.Unknown).ConvertAll(reward => new Item(reward.ItemID, reward.Number)), replies);
+        }
+
         partial void HandleP5(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
@@ -148,13 +155,56 @@ namespace GameServer
                     int guideID = int.Parse(Var(request, 1));
                     AdventureGuideHistory history = account.AdventureGuideData.HistoryList.Find(each => each.GuideID == guideID);
                     if (history == null) account.AdventureGuideData.HistoryList.Add(history = new AdventureGuideHistory { GuideID = guideID });
-                    List<MaterialItem> guideRewards = history.HasRewarded ? new List<MaterialItem>() : State.GuideRewards.GetValueOrDefault(guideID, new AdventureGuideSource()).RewardList;
-                    GainReward(account, DepositType.AdventureGuideChest, guideRewards.FindAll(reward => reward.ValueType != GameValueType.Unknown).ConvertAll(reward => new GameValue { Type = reward.ValueType, Value = reward.Number }),
-                        guideRewards.FindAll(reward => reward.ValueType == GameValueType.Unknown).ConvertAll(reward => new Item(reward.ItemID, reward.Number)), replies);
+                    GainMaterials(account, DepositType.AdventureGuideChest, history.HasRewarded ? new List<MaterialItem>() : State.GuideRewards.GetValueOrDefault(guideID, new AdventureGuideSource()).RewardList, replies);
                     history.HasRewarded = true;
                     Message rewarded = Reply(GameLogType.AdventureGuideHistoryRenew);
                     rewarded.Obj.Add(SerializationHelper.Serialize(history));
                     replies.Add(rewarded);
+                    break;
+                case (int)GameRequestType.GetDramaReQuestReward:
+                    // Vars: gamer ID, town, the box's number. A box of the town opens once.
+                    int dramaTownID = int.Parse(Var(request, 1)), boxNumber = int.Parse(Var(request, 2));
+                    GamerTownDramaQuestHistory townHistory = account.QuestData.TownDramaQuestHistoryList.Find(each => each.TownID == dramaTownID);
+                    if (townHistory == null) account.QuestData.TownDramaQuestHistoryList.Add(townHistory = new GamerTownDramaQuestHistory { TownID = dramaTownID });
+                    TownDramaQuestReward box = State.TownDramaQuestRewards.GetValueOrDefault(dramaTownID, new List<TownDramaQuestReward>()).Find(each => each.Number == boxNumber);
+                    if (box == null || townHistory.RewardedNumberList.Contains(boxNumber))
+                    {
+                        replies.Add(Fail(box == null ? GameExceptionType.TownDramaQuestCannotReward : GameExceptionType.TownDramaQuestAlreadyRewarded));
+                        break;
+                    }
+                    GainMaterials(account, DepositType.TownDramaQuestReward, box.RewardItemList, replies);
+                    townHistory.RewardedNumberList.Add(boxNumber);
+                    Message boxOpened = Reply(GameLogType.TownDramaQuestHistoryRenew);
+                    boxOpened.Obj.Add(SerializationHelper.Serialize(townHistory));
+                    boxOpened.AddBool(false);
+                    replies.Add(boxOpened);
+                    break;
+                case (int)GameRequestType.GetAchievementReward:
+                    // The achievement points' reward (its RewardSource row), once, with the points it asks.
+                    RewardSource achievement = State.AchievementRewards.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    if (achievement == null || account.RewardHistoryList.Exists(each => each.RewardID == achievement.RewardID) || account.AchievementPoint < achievement.CompareValue)
+                    {
+                        replies.Add(Fail(achievement == null ? GameExceptionType.RewardNotFound : account.AchievementPoint < achievement.CompareValue
+                            ? GameExceptionType.GamerAchievementPointNotEnough : GameExceptionType.RewardTotalNumberMax));
+                        break;
+                    }
+                    GiveReward(account, new Reward { RewardID = achievement.RewardID, DepositType = DepositType.AchievementReward, RewardValueList = achievement.RewardValueList,
+                        RewardItemList = achievement.RewardItemList }, "", replies);
+                    break;
+                case (int)GameRequestType.GetMapChestReward:
+                    // The map's chest (its MapChestSource row), opened once, gives its values.
+                    int chestID = int.Parse(Var(request, 1));
+                    MapChestSource chest = State.MapChests.GetValueOrDefault(chestID);
+                    if (chest == null || account.RewardedMapChestList.Contains(chestID))
+                    {
+                        replies.Add(Fail(chest == null ? GameExceptionType.RewardNotFound : GameExceptionType.RewardTotalNumberMax));
+                        break;
+                    }
+                    account.RewardedMapChestList.Add(chestID);
+                    GainReward(account, DepositType.GetReward, chest.RewardValueList, new List<Item>(), replies);
+                    Message chestOpened = Reply(GameLogType.MapChestRewarded);
+                    chestOpened.AddInt(chestID);
+                    replies.Add(chestOpened);
                     break;
                 case (int)GameRequestType.QueryWorldQuestList:
                     Message worldQuests = Reply(GameLogType.WorldQuestQuery);

@@ -43,9 +43,9 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIBasicSprite
 {
-    // Serialized as in the toolkit: a prefab's sprite comes with its atlas (a blank one on a placeholder).
+    // Serialized as in the toolkit: a prefab's sprite comes with its atlas (a blank one on a placeholder) and its name.
     [SerializeField] UIAtlas mAtlas;
-    string mSpriteName;
+    [SerializeField] string mSpriteName;
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
