@@ -2,6 +2,7 @@
 // won battle gives, its mode's part gives).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Destiny.Framework;
 using Destiny.Game;
 
@@ -31,6 +32,15 @@ namespace GameServer
                     BattleGamer defence = session.Account.ArenaShadowData.BattleGamer;
                     defence.HeroInfoList = BattleGroup(session.Account, 1, Var(request, 1)).HeroInfoList;
                     ReplyWith(replies, GameLogType.ArenaDefenceChange, defence);
+                    break;
+                case (int)GameRequestType.TownFindNPCAndCasting:
+                    // The casting at the town's NPC ran to its end: each objective of the gamer's quests to cast there is done.
+                    CompleteObjectives(session.Account, ObjectiveTriggerType.FindNPCAndCasting, int.Parse(Var(request, 1)), replies);
+                    break;
+                case (int)GameRequestType.SetOperateConfirm:
+                    // Vars: gamer ID, the confirmations the gamer no longer wants asked ("3,5"): kept, and sent back as the gamer's list.
+                    session.Account.OperateConfirmList = Var(request, 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(type => (OperateConfirmType)int.Parse(type)).ToList();
+                    ReplyWith(replies, GameLogType.GamerOperateConfirmList, session.Account.OperateConfirmList);
                     break;
                 case (int)GameRequestType.FinishBattle:
                     // Vars: gamer ID; objects: the passport, the battle's result.
