@@ -316,7 +316,7 @@ public class P9bTests
     public void AMonsterOfTheRoomIsFought()
     {
         GameServer.Account account = LogInInsideAMijing("monsterhunter", mijing =>
-            mijing.RoomList[0].MonsterList.Add(new MiJingMonster { Tag = "Monster1", RoomID = 1001, BattleID = 1 }));
+            mijing.RoomList[0].MonsterList.Add(new MiJingMonster { Tag = "Monster1", RoomID = 1001, BattleID = 1, Score = 40 }));
         PressInTheRoom("Monster1");
         MijingTeamContent team = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MyMijingTeamContent;
         MijingTeamItem challenger = null;
@@ -336,6 +336,10 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => (exit = UnityEngine.Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
         UICamera.Notify(exit.gameObject, "OnPress", false);
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && MijingCache.Instance.CanTouch, 30));
+        // The won battle beat the monster: its score is the player's, and the room shows it no more.
+        Assert.True(monster.HasRemoved);
+        Assert.Equal(40, MijingCache.Instance.DictGamerIDToData[account.GamerID].Score);
+        Assert.False(MijingCache.Instance.DictTagToGameObject.ContainsKey("Monster1"));
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 

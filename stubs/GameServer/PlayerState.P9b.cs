@@ -11,6 +11,8 @@ namespace GameServer
         public List<MiJingDisplay> MiJingDisplayList = new List<MiJingDisplay>();
         // The mijing the gamer is in (its ID is CurrentMiJingID), null when none.
         public MiJing MiJing;
+        // The crawl monster's battle the gamer is in, null when none.
+        public BattleInfo MiJingBattle;
     }
 
     public partial class PlayerState

@@ -204,7 +204,17 @@ namespace GameServer
                     var crawlBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.MiJingBattle, BattleID = fought.BattleID, GroupList = { challengers } };
                     crawlBattle.Var.MiJingMonsterTag = fought.Tag;
                     crawlBattle.Var.MiJingRoomID = fighter.RoomID;
+                    account.MiJingBattle = crawlBattle;
                     EnterBattle(account, crawlBattle, GameLogType.MiJingBattleEnter, replies);
+                    break;
+                case (int)GameRequestType.FinishBattle:
+                    // The result itself is taken by P4a; a won crawl battle beats its monster.
+                    BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
+                    if (account.MiJingBattle == null || result.BattleID != account.MiJingBattle.UniqueID)
+                        break;
+                    if (result.Status == BattleResultStatus.Win)
+                        MiJingMonsterBeaten(account, account.MiJingBattle.Var.MiJingMonsterTag, replies);
+                    account.MiJingBattle = null;
                     break;
                 case (int)GameRequestType.MiJingCalculate:
                     // MiJingDispatcher.MiJingMemberCalculated: the gamer, its scores as MijingResultContent.SetScoreData shows
@@ -282,6 +292,36 @@ namespace GameServer
                 gamer.HeroDisplayList.Add(new HeroDisplay { HeroID = hero.HeroID, Level = hero.Level });
             }
             return gamer;
+        }
+
+        // The monster of the tag is beaten: its score is the gamer's (MiJingDispatcher.MiJingScoreRenew: who, the score), the
+        // battle's result (MiJingBattleResult: the tag, the score gained and now held), and the monster,
+        // gone from its room, is told to all in the mijing (MiJingMonsterChange: the tag, the gamer, the monster).
+        void MiJingMonsterBeaten(Account account, string tag, List<Message> replies)
+        {
+            MiJingGamer winner = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+            MiJingMonster beaten = winner == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == winner.RoomID).MonsterList.Find(m => m.Tag == tag);
+            if (beaten == null)
+                return;
+            winner.Score += beaten.Score;
+            Message message = Reply(GameLogType.MiJingScoreRenew);
+            message.Obj.Add(SerializationHelper.Serialize(winner.GamerID));
+            message.AddInt(winner.Score);
+            replies.Add(message);
+            message = Reply(GameLogType.MiJingBattleResult);
+            message.Obj.Add(SerializationHelper.Serialize(new MiJingBattleResult { MonsterTag = tag, GainScore = beaten.Score, RemainScore = winner.Score }));
+            replies.Add(message);
+            beaten.Status = MiJingMonsterStatus.None;
+            beaten.HasRemoved = true;
+            beaten.HPRatio = 0;
+            beaten.ChallengeList.Clear();
+            beaten.HeroList.Clear();
+            message = Reply(GameLogType.MiJingMonsterChange);
+            message.AddString(tag);
+            message.Dbl.Add(0);
+            message.Obj.Add(SerializationHelper.Serialize(beaten));
+            replies.Add(message);
+            State.Accounts.FindAll(a => a != account && a.MiJing == account.MiJing).ForEach(a => Push(a, message));
         }
 
         // The gamer's place in its room, kept for the next detail query; the other members of its mijing see it move
