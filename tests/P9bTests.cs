@@ -326,6 +326,12 @@ public class P9bTests
         Assert.Equal(Vector3.one, team.BtnConfirm.transform.localScale);
         MiJingMonster monster = account.MiJing.RoomList[0].MonsterList[0];
         Assert.Equal(new[] { 1, 2 }, monster.HeroList.Select(h => h.HeroID));
+        // The second hero pressed in the formation goes out of it; pressed in the player's row, it comes back.
+        GameObject second = team.listTransHeroOuter[1].GetComponentInChildren<MijingFormationHeroItem>().gameObject;
+        Assert.True(Player.PressWired(second));
+        Assert.True(Player.RunUntil(() => monster.HeroList.Count == 1 && !second.activeSelf));
+        Assert.True(Player.PressWired(challenger.GetComponentsInChildren<MijingTeamHeroItem>().Single(h => h.HeroID == 2).gameObject));
+        Assert.True(Player.RunUntil(() => monster.HeroList.Count == 2 && second.activeSelf));
         Assert.True(Player.PressWired(team.BtnConfirm));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
         Assert.Equal(BattleType.MiJingBattle, BattleCache.GetInstance().BattleInfo.Type);
@@ -371,7 +377,8 @@ public class P9bTests
         GameServer.Account account = LogInInsideAMijing("cardpicker", mijing =>
         {
             for (int i = 0; i < 3; i++)
-                mijing.GamerList[0].CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, Item = new Item(1801, 1) });
+                mijing.GamerList[0].CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, Item = new Item(i == 1 ? 1802 : 1801, 1) });
+            GameSession.Server.State.Find("cardpicker").RMB = 100;
         });
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch));
@@ -383,6 +390,12 @@ public class P9bTests
         Assert.True(Player.PressWired(screen.ResultContent.BtnGoPickCard));
         MijingPickCardContent cards = screen.PickCardContent;
         Assert.True(cards.gameObject.activeInHierarchy);
+        // The cards dealt again, for the first redrop's diamonds: the second card holds the third's item.
+        Assert.True(Player.PressWired(cards.btnRedrop.gameObject));
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 80 && MijingCache.Instance.DictGamerIDToData[account.GamerID].RedropCardTimes == 1));
+        Assert.Equal(1802, account.MiJing.GamerList[0].CardList[0].Item.ItemID);
         Assert.True(Player.PressWired(cards.CardList[1].CardTypeSprite.gameObject));
         Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasPickedCard && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 1));
         Assert.Equal(1801, cards.CardList[1].ItemIcon.Item.ItemID);

@@ -25,5 +25,7 @@ namespace GameServer
         public List<MiJingLadderTopDisplay> MiJingLadderList = new List<MiJingLadderTopDisplay>();
         // Each drop group's items (by its ID), as a mijing chest drops them.
         public Dictionary<int, List<Item>> ItemDropGroups = new Dictionary<int, List<Item>>();
+        // The diamonds of a mijing's card redrop, by the redrop's count (CalculationSource's MiJingRedropCardCost).
+        public Dictionary<int, int> MiJingRedropCardCosts = new Dictionary<int, int>();
     }
 }

@@ -42,7 +42,7 @@ namespace GameServer
                         break;
                     }
                     account.MiJing = new MiJing { MiJingID = miJingID, UniqueID = slot.MiJingActivity.UniqueID, Mode = MiJingMode.Single,
-                        StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1) };
+                        StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1), TryTimes = slot.TryTimes, MaxTryTimes = State.GlobalVar[28] };
                     rooms.ForEach(r => account.MiJing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
                     account.MiJing.GamerList.Add(EnteringGamer(account, Var(request, 2), rooms[0]));
                     account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
@@ -150,13 +150,7 @@ namespace GameServer
                         monster.Status = MiJingMonsterStatus.Waiting;
                         monster.ChallengeList.Add(challenger);
                         monster.HeroList = trigger.HeroList.ConvertAll(h => new MiJingChallengeHero { GamerID = trigger.GamerID, HeroID = h.HeroID });
-                        message = Reply(GameLogType.MiJingBattleMemberChange);
-                        message.AddString(monster.Tag);
-                        message.AddInt((int)monster.Status);
-                        message.AddBool(true);
-                        message.Obj.Add(SerializationHelper.Serialize(challenger));
-                        message.Obj.Add(SerializationHelper.Serialize(monster.HeroList));
-                        replies.Add(message);
+                        replies.Add(MiJingBattleMemberChange(monster, true, SerializationHelper.Serialize(challenger)));
                         break;
                     }
                     MiJingChest chest = room == null ? null : room.ChestList.Find(c => c.Tag == Var(request, 3) && !c.PickedGamerList.Contains(trigger.GamerID));
@@ -181,14 +175,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.MiJingNotFound));
                         break;
                     }
-                    trigger.RoomID = door.NextRoomID;
-                    trigger.X = trigger.Y = 0;
-                    account.MiJing.RoomList.Find(r => r.RoomID == door.NextRoomID).IsUnlock = true;
-                    message = Reply(GameLogType.MiJingEnterRoom);
-                    message.Obj.Add(SerializationHelper.Serialize(trigger.GamerID));
-                    message.AddInt(door.NextRoomID);
-                    message.AddBool(false);
-                    replies.Add(message);
+                    replies.Add(MiJingEnterRoom(account, trigger, door.NextRoomID));
                     break;
                 case (int)GameRequestType.MiJingEnterMonsterBattle:
                     // The challenger fights the monster's battle with the heroes of its formation (MiJingDispatcher.MiJingBattleEnter).
@@ -265,6 +252,136 @@ namespace GameServer
                     message.AddBool(false);
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.MiJingLeaveBattleGamer:
+                    // The gamer leaves the monster's challengers with its heroes; none left, the monster waits no more.
+                    MiJingGamer leaving = MiJingMember(account);
+                    MiJingMonster left = MiJingRoomMonster(account, leaving, Var(request, 2));
+                    if (left == null)
+                        break;
+                    left.ChallengeList.RemoveAll(c => c.GamerID == leaving.GamerID);
+                    left.HeroList.RemoveAll(h => h.GamerID == leaving.GamerID);
+                    if (left.ChallengeList.Count == 0)
+                        left.Status = MiJingMonsterStatus.None;
+                    replies.Add(MiJingBattleMemberChange(left, false, SerializationHelper.Serialize(leaving.GamerID)));
+                    break;
+                case (int)GameRequestType.MiJingSetBattleFormation:
+                    // A challenger's hero goes into or out of the monster's formation (after the tag, the gamer, the hero,
+                    // whether in): MiJingDispatcher.MijingMonsterFormationRenew reads the tag and the formation.
+                    MiJingGamer setter = MiJingMember(account);
+                    MiJingMonster formed = MiJingRoomMonster(account, setter, Var(request, 2));
+                    if (formed == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingMonsterNotFound));
+                        break;
+                    }
+                    Guid heroGamerID = new Guid(Var(request, 3));
+                    int formedHeroID = int.Parse(Var(request, 4));
+                    formed.HeroList.RemoveAll(h => h.GamerID == heroGamerID && h.HeroID == formedHeroID);
+                    if (bool.Parse(Var(request, 5)))
+                        formed.HeroList.Add(new MiJingChallengeHero { GamerID = heroGamerID, HeroID = formedHeroID });
+                    message = Reply(GameLogType.MiJingMonsterFormationRenew);
+                    message.AddString(formed.Tag);
+                    message.Obj.Add(SerializationHelper.Serialize(formed.HeroList));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingChangeLeaderHero:
+                    // The hero asked leads the gamer's heroes, the one the crawl shows walking.
+                    MiJingGamer led = MiJingMember(account);
+                    HPHero leaderHero = led == null ? null : led.HeroList.Find(h => h.HeroID == int.Parse(Var(request, 2)));
+                    if (leaderHero == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingMemberNotFound));
+                        break;
+                    }
+                    led.HeroList.Remove(leaderHero);
+                    led.HeroList.Insert(0, leaderHero);
+                    replies.Add(MiJingHeroHPChange(led));
+                    break;
+                case (int)GameRequestType.MiJingHealHero:
+                    // The hurt heroes alive are healed for the heal's money (GlobalVar.MiJingHealCost, the global value 34).
+                    MiJingGamer healed = MiJingMember(account);
+                    if (healed == null || !healed.HeroList.Exists(h => h.HPRatio > 0 && h.HPRatio < 1))
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingMemberNoNeedHeal));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.Money, State.GlobalVar[34], replies))
+                        break;
+                    healed.HeroList.FindAll(h => h.HPRatio > 0).ForEach(h => h.HPRatio = 1);
+                    replies.Add(MiJingHeroHPChange(healed));
+                    break;
+                case (int)GameRequestType.MiJingRedropCard:
+                    // The gamer's cards are dealt again for the diamonds of its next redrop (CalculationSource's
+                    // MiJingRedropCardCost): each card takes the next card's item (MiJingDispatcher.MiJingCardRedrop reads
+                    // the cards and the redrops made).
+                    MiJingGamer redropper = MiJingMember(account);
+                    List<MiJingCard> dealt = redropper == null ? new List<MiJingCard>() : redropper.CardList.FindAll(c => c.Item != null);
+                    if (dealt.Count == 0)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNoCardNeedRedrop));
+                        break;
+                    }
+                    if (!PayValue(account, GameValueType.RMB, State.MiJingRedropCardCosts.GetValueOrDefault(redropper.RedropCardTimes + 1), replies))
+                        break;
+                    redropper.RedropCardTimes++;
+                    Item first = dealt[0].Item;
+                    for (int i = 0; i < dealt.Count; i++)
+                        dealt[i].Item = i + 1 < dealt.Count ? dealt[i + 1].Item : first;
+                    message = Reply(GameLogType.MiJingCardRedrop);
+                    message.Obj.Add(SerializationHelper.Serialize(dealt));
+                    message.AddInt(redropper.RedropCardTimes);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingBuyShopItem:
+                    // The gamer buys an item of the room's shop NPC (after the room, the NPC's tag, the item) for its price,
+                    // once a buy of its stack: MiJingDispatcher.MiJingNPCBuyItem reads the room, the tag, the item sold.
+                    MiJingRoom shopRoom = account.MiJing == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == int.Parse(Var(request, 2)));
+                    MiJingNPC shop = shopRoom == null ? null : shopRoom.NPCList.Find(n => n.Tag == Var(request, 3));
+                    MiJingShopItem sold = shop == null ? null : shop.ShopItemList.Find(i => i.ItemID == int.Parse(Var(request, 4)));
+                    if (sold == null || sold.BuyHistory.Count >= sold.MaxStackNumber)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingEventNotFound));
+                        break;
+                    }
+                    if (!PayValue(account, sold.CostType, sold.CostValue, replies))
+                        break;
+                    sold.BuyHistory.Add(new Guid(account.GamerID));
+                    replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(sold.ItemID, sold.ItemNumber) }));
+                    message = Reply(GameLogType.MiJingNPCBuyItem);
+                    message.AddInt(shopRoom.RoomID);
+                    message.AddString(shop.Tag);
+                    message.Obj.Add(SerializationHelper.Serialize(sold));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingTransport:
+                    // The gamer goes to a room of its mijing it has opened, picked on the map.
+                    MiJingGamer traveller = MiJingMember(account);
+                    MiJingRoom target = traveller == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == int.Parse(Var(request, 2)));
+                    if (target == null || !target.IsUnlock)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingRoomIsLocked));
+                        break;
+                    }
+                    replies.Add(MiJingEnterRoom(account, traveller, target.RoomID));
+                    break;
+                case (int)GameRequestType.MiJingTryAgain:
+                    // A single mijing is left to be tried again from its slot, one try more (MiJingDispatcher.MiJingTryAgain:
+                    // the slot's activity, its tries, its records of the day).
+                    MiJingSlotInfo tried = account.MiJing == null ? null : account.MiJingData.SlotList.Find(s => s.MiJingActivity != null && s.MiJingActivity.UniqueID == account.MiJing.UniqueID);
+                    if (tried == null || account.MiJing.Mode != MiJingMode.Single)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingTryAgainRequireSingle));
+                        break;
+                    }
+                    tried.TryTimes++;
+                    account.MiJing = null;
+                    account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = Guid.Empty;
+                    message = Reply(GameLogType.MiJingTryAgain);
+                    message.AddString(tried.MiJingActivity.UniqueID.ToString());
+                    message.AddInt(tried.TryTimes);
+                    message.Obj.Add(SerializationHelper.Serialize(tried.DailyRecordList));
+                    replies.Add(message);
+                    break;
                 case (int)GameRequestType.MiJingLeave:
                     // The gamer is out of its mijing: MiJingDispatcher.MijingLeave reads who left and whether a team member
                     // (a solo player is not: it stays in the list, flagged as left).
@@ -299,8 +416,8 @@ namespace GameServer
         // gone from its room, is told to all in the mijing (MiJingMonsterChange: the tag, the gamer, the monster).
         void MiJingMonsterBeaten(Account account, string tag, List<Message> replies)
         {
-            MiJingGamer winner = account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
-            MiJingMonster beaten = winner == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == winner.RoomID).MonsterList.Find(m => m.Tag == tag);
+            MiJingGamer winner = MiJingMember(account);
+            MiJingMonster beaten = MiJingRoomMonster(account, winner, tag);
             if (beaten == null)
                 return;
             winner.Score += beaten.Score;
@@ -322,6 +439,54 @@ namespace GameServer
             message.Obj.Add(SerializationHelper.Serialize(beaten));
             replies.Add(message);
             State.Accounts.FindAll(a => a != account && a.MiJing == account.MiJing).ForEach(a => Push(a, message));
+        }
+
+        // The gamer's member of its running mijing, null when none.
+        static MiJingGamer MiJingMember(Account account)
+        {
+            return account.MiJing == null ? null : account.MiJing.GamerList.Find(g => g.GamerID.ToString() == account.GamerID);
+        }
+
+        // The monster of the tag in the member's room, null when none.
+        static MiJingMonster MiJingRoomMonster(Account account, MiJingGamer member, string tag)
+        {
+            return member == null ? null : account.MiJing.RoomList.Find(r => r.RoomID == member.RoomID).MonsterList.Find(m => m.Tag == tag);
+        }
+
+        // MiJingDispatcher.MiJingBattleMemberChange: the monster's tag and status, whether a challenger came (its
+        // challenger) or left (its gamer ID), the monster's formation.
+        static Message MiJingBattleMemberChange(MiJingMonster monster, bool added, byte[] gamer)
+        {
+            Message message = Reply(GameLogType.MiJingBattleMemberChange);
+            message.AddString(monster.Tag);
+            message.AddInt((int)monster.Status);
+            message.AddBool(added);
+            message.Obj.Add(gamer);
+            message.Obj.Add(SerializationHelper.Serialize(monster.HeroList));
+            return message;
+        }
+
+        // MiJingDispatcher.MiJingMemberHeroHPChange: the member and its heroes, the leader first.
+        static Message MiJingHeroHPChange(MiJingGamer member)
+        {
+            Message message = Reply(GameLogType.MiJingMemberHeroHPChange);
+            message.Obj.Add(SerializationHelper.Serialize(member.GamerID));
+            message.Obj.Add(SerializationHelper.Serialize(member.HeroList));
+            return message;
+        }
+
+        // The member goes into the room of its mijing given, now open (MiJingDispatcher.MiJingEnterRoom: who, the room,
+        // whether from a battle).
+        static Message MiJingEnterRoom(Account account, MiJingGamer member, int roomID)
+        {
+            member.RoomID = roomID;
+            member.X = member.Y = 0;
+            account.MiJing.RoomList.Find(r => r.RoomID == roomID).IsUnlock = true;
+            Message message = Reply(GameLogType.MiJingEnterRoom);
+            message.Obj.Add(SerializationHelper.Serialize(member.GamerID));
+            message.AddInt(roomID);
+            message.AddBool(false);
+            return message;
         }
 
         // The gamer's place in its room, kept for the next detail query; the other members of its mijing see it move
