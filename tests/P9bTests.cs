@@ -156,6 +156,7 @@ public class P9bTests
         GameSession.Server.State.MiJingLadderList.RemoveAll(l => l.MiJingID == 1);
         GameSession.Server.State.MiJingLadderList.Add(new MiJingLadderTopDisplay { MiJingID = 1,
             TopGamerList = { new MiJingLadder { Rank = 1, Display = new GamerLadderDisplay { GamerName = "Champion" } } } });
+        GameSession.Server.State.GlobalVar[28] = 1;
         MiJingListWindow window = OpenList("explorer");
         Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
         Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
@@ -179,8 +180,12 @@ public class P9bTests
         ShowTheResult(account, screen);
         Assert.True(Player.RunUntil(() => screen.ResultContent.HighScoreLabel.text.Contains("300")));
         Assert.Equal(300, account.MiJingData.BestRecordList.Single().Score);
-        Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
+        // The one try of the day (the global value 28) taken: the player leaves the mijing to try it again from its slot.
+        Assert.True(Player.PressWired(screen.ResultContent.BtnTryAgain));
+        GameSession.Server.State.GlobalVar[28] = 0;
         TownTests.EnteredTown(account);
+        Assert.Null(account.MiJing);
+        Assert.Equal(1, LocalCache.Gamer.MiJingData.SlotList[0].TryTimes);
         Assert.True(MijingCache.Instance.MijingPrefab == null && UnityEngine.Object.FindObjectOfType<MijingController>() == null);
         Assert.True(Player.RunUntil(() => WindowManager.BottomButtonContent != null && WindowManager.BottomButtonContent.BtnHome.gameObject.activeInHierarchy));
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
