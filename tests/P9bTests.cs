@@ -374,6 +374,43 @@ public class P9bTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
+    // J68: in a room of NPCs, the player presses the healer: asked, it heals the hurt hero for the heal's money; then
+    // the trader: its item bought, for its price, reaches the bag, and the shop shows it sold out.
+    [Fact]
+    public void TheRoomsNpcsHealAndSell()
+    {
+        GameServer.Account account = LogInInsideAMijing("npcvisitor", mijing =>
+        {
+            mijing.RoomList.Add(new MiJingRoom { RoomID = 1002, IsUnlock = true, NPCList = {
+                new MiJingNPC { Tag = "Npc1", RoomID = 1002, NPCType = MiJingNPCType.Revive },
+                new MiJingNPC { Tag = "Npc2", RoomID = 1002, NPCType = MiJingNPCType.Shop, ShopItemList = {
+                    new MiJingShopItem { ItemID = 1801, ItemNumber = 2, CostType = GameValueType.Money, CostValue = 30, MaxStackNumber = 1 } } } } });
+            mijing.GamerList[0].RoomID = 1002;
+            mijing.GamerList[0].HeroList[1].HPRatio = 0.5;
+            GameSession.Server.State.Find("npcvisitor").Money = 100;
+            GameSession.Server.State.GlobalVar[34] = 25;
+        });
+        PressInTheRoom("Npc1");
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 75 && MijingCache.Instance.DictGamerIDToData[account.GamerID].HeroList[1].HPRatio == 1));
+        GameSession.Server.State.GlobalVar[34] = 0;
+
+        PressInTheRoom("Npc2");
+        MijingShopContent shop = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MijingShopContent;
+        MijingShopItem item = null;
+        Assert.True(Player.RunUntil(() => (item = shop.GetComponentInChildren<MijingShopItem>()) != null));
+        Assert.True(Player.PressWired(item.gameObject));
+        ConfirmBuyPanel buy = null;
+        Assert.True(Player.RunUntil(() => (buy = UnityEngine.Object.FindObjectOfType<ConfirmBuyPanel>()) != null));
+        Assert.True(Player.PressWired(buy.btnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 45 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 2));
+        Assert.True(Player.RunUntil(() => item.BoughtMaxObj.activeSelf));
+        Assert.Equal(new Guid(account.GamerID), account.MiJing.RoomList[1].NPCList[1].ShopItemList[0].BuyHistory.Single());
+        LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
+    }
+
     // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
     // then the player leaves the mijing from the cards.
     [Fact]
