@@ -127,6 +127,19 @@ public static class Program
                 pickCard.CardList.Add(pickCard.transform.Find("Card" + i).GetComponent<MijingCardItem>());
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;
+            // The invite panel's tabs (friends, guild) and its list's item, as its prefab binds them.
+            InvitePlayerContent invite = controller.UIContent.inviteContent;
+            invite.listTabs = new List<TabButtonBase>();
+            for (int i = 0; i < 2; i++)
+            {
+                TabButtonBase tab = invite.transform.Find("Tab" + i).GetComponent<TabButtonBase>();
+                tab.Value = i;
+                tab.TabChangeAction = invite.OnTabChange;
+                invite.listTabs.Add(tab);
+            }
+            UnityEngine.Object.DestroyImmediate(invite.GridOuter.ItemPrefab);
+            invite.GridOuter.ItemPrefab = (GameObject)Resources.Load("UI/Components/MiJing/InvitePlayerItem", typeof(GameObject));
+            invite.GridOuter.MaxDisplayItemNum = 10;
             // The result's own rank row: the sprite of its head icon, below the placeholders' depth.
             GamerAvatarIcon head = controller.UIContent.ResultContent.SelfRank.HeadIcon;
             head.AvatarIcon = new GameObject("AvatarIcon").AddComponent<UISprite>();

@@ -278,11 +278,20 @@ public class P9bTests
         GameServer.Account account = Account("teamjoiner");
         account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
         account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = leader.MiJing.UniqueID,
-            Mode = MiJingMode.Multiple, CreateGamerName = "teamleader", CurrentNumber = 1, RemainSeconds = 600 } };
+            Mode = MiJingMode.Multiple, CreateGamerName = "teamleader", CurrentNumber = 1, RemainSeconds = 600 },
+            new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(), Mode = MiJingMode.Multiple, CreateGamerName = "stranger", CurrentNumber = 1, RemainSeconds = 600 } };
+        // A friend of the player's, whom it invites from the crawl.
+        GameServer.Account friend = GameSession.NewGamer("teamfriend");
+        friend.Level = 40;
+        account.Friends.Add(new Guid(friend.GamerID));
         MiJingListWindow window = OpenList("teamjoiner");
         Assert.True(Player.RunUntil(() => window.tabList[1].TabChangeAction != null));
         Player.Press(window.tabList[1]);
         MijingActivityItem item = null;
+        // The stranger's mijing deleted from the team tab is refused.
+        Assert.True(Player.RunUntil(() => window.activityContent.GetComponentsInChildren<MijingActivityItem>().Length == 2));
+        Assert.True(Player.PressWired(window.activityContent.GetComponentsInChildren<MijingActivityItem>()[1].btnOtherDelete.gameObject));
+        Assert.True(Player.RunUntil(() => account.MiJingDisplayList.Count == 1));
         Assert.True(Player.RunUntil(() => (item = window.activityContent.GetComponentsInChildren<MijingActivityItem>().FirstOrDefault()) != null));
         Assert.True(Player.PressWired(item.btnOtherEnter.gameObject));
         // The player has no card picks of the team's mijings left: it is asked whether to go in all the same.
@@ -301,6 +310,15 @@ public class P9bTests
         Assert.Contains(MijingUIContainer.Instance.HPSliderPanel.GetComponentsInChildren<UILabel>(), l => l.text == "teamleader");
         GameSession.Server.MiJingMove(leader, 8, 6);
         Assert.True(Player.RunUntil(() => Vector3.Distance(other.transform.position, new Vector3(8, 0, 6)) < 1));
+        // The player invites its friend: the invite is the mijing's, and the friend's team tab holds the mijing.
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.True(Player.PressWired(screen.btnInvite.gameObject));
+        InvitePlayerItem invited = null;
+        Assert.True(Player.RunUntil(() => (invited = screen.inviteContent.GetComponentsInChildren<InvitePlayerItem>().FirstOrDefault()) != null));
+        Assert.Equal("teamfriend", invited.txtName.text);
+        Assert.True(Player.PressWired(invited.BtnInvite));
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.MijingInfo.InviteList.Count == 1));
+        Assert.Equal(leader.MiJing.UniqueID, friend.MiJingDisplayList.Single().UniqueID);
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
         leader.MiJing = null;
     }

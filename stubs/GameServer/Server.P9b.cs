@@ -382,6 +382,46 @@ namespace GameServer
                     message.Obj.Add(SerializationHelper.Serialize(tried.DailyRecordList));
                     replies.Add(message);
                     break;
+                case (int)GameRequestType.QueryMiJingInviteGamerList:
+                    // The gamers the gamer may invite to its mijing: its friends, then its guild's members (MiJingDispatcher.MiJingInviteQuery).
+                    message = Reply(GameLogType.MiJingInviteQuery);
+                    message.Obj.Add(SerializationHelper.Serialize(InviteDisplays(a => account.Friends.Contains(new Guid(a.GamerID)))));
+                    message.Obj.Add(SerializationHelper.Serialize(InviteDisplays(a => a != account && account.GuildData.GuildID != Guid.Empty && a.GuildData.GuildID == account.GuildData.GuildID)));
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.MiJingInvite:
+                    // The gamer invites another (its ID before the mijing's): the invite is the mijing's (MiJingDispatcher.MiJingInviteRenew:
+                    // the mijing, the invite); the one invited finds the mijing on its team tab and is told who invites it to which
+                    // (MiJingDispatcher.MiJingInvite: the mijing's ID, its unique ID, the inviter's name).
+                    Account invited = State.Accounts.Find(a => a.GamerID == Var(request, 1));
+                    if (invited == null || account.MiJing == null || account.MiJing.InviteList.Exists(i => i.GamerID.ToString() == invited.GamerID))
+                    {
+                        replies.Add(Fail(invited == null || account.MiJing == null ? GameExceptionType.MiJingInviteTargetIsInvalid : GameExceptionType.MiJingAlreadyInviteTarget));
+                        break;
+                    }
+                    MiJingInvite invite = new MiJingInvite { GamerID = new Guid(invited.GamerID), Status = MiJingApplyStatus.Apply };
+                    account.MiJing.InviteList.Add(invite);
+                    invited.MiJingDisplayList.Add(new MiJingDisplay { UniqueID = account.MiJing.UniqueID, MiJingID = account.MiJing.MiJingID, Mode = account.MiJing.Mode,
+                        CreateGamerName = account.GamerName, CurrentNumber = account.MiJing.GamerList.Count, RemainSeconds = (int)(account.MiJing.EndDate - DateTime.Now).TotalSeconds });
+                    message = Reply(GameLogType.MiJingInviteRenew);
+                    message.AddString(account.MiJing.UniqueID.ToString());
+                    message.Obj.Add(SerializationHelper.Serialize(invite));
+                    replies.Add(message);
+                    message = Reply(GameLogType.MiJingInvite);
+                    message.AddInt(account.MiJing.MiJingID);
+                    message.AddString(account.MiJing.UniqueID.ToString());
+                    message.AddString(account.GamerName);
+                    Push(invited, message);
+                    break;
+                case (int)GameRequestType.MiJingApplyInvite:
+                    // The one invited answers the invite to the mijing of the unique ID; refused, the mijing goes from its team tab.
+                    Guid invitingID = new Guid(Var(request, 1));
+                    MiJingApplyStatus answer = Enum.Parse<MiJingApplyStatus>(Var(request, 2));
+                    State.Accounts.FindAll(a => a.MiJing != null && a.MiJing.UniqueID == invitingID).ForEach(a =>
+                        a.MiJing.InviteList.FindAll(i => i.GamerID.ToString() == account.GamerID).ForEach(i => i.Status = answer));
+                    if (answer == MiJingApplyStatus.Refuse)
+                        account.MiJingDisplayList.RemoveAll(d => d.UniqueID == invitingID);
+                    break;
                 case (int)GameRequestType.MiJingLeave:
                     // The gamer is out of its mijing: MiJingDispatcher.MijingLeave reads who left and whether a team member
                     // (a solo player is not: it stays in the list, flagged as left).
@@ -439,6 +479,13 @@ namespace GameServer
             message.Obj.Add(SerializationHelper.Serialize(beaten));
             replies.Add(message);
             State.Accounts.FindAll(a => a != account && a.MiJing == account.MiJing).ForEach(a => Push(a, message));
+        }
+
+        // The gamers that the test given picks, as an invite list shows them.
+        List<GamerMiJingInviteDisplay> InviteDisplays(Predicate<Account> picked)
+        {
+            return State.Accounts.FindAll(picked).ConvertAll(a => new GamerMiJingInviteDisplay { GamerID = new Guid(a.GamerID), Name = a.GamerName,
+                Avatar = a.Avatar, Level = a.Level, Fighting = a.Fighting, IsOnline = true });
         }
 
         // The gamer's member of its running mijing, null when none.
