@@ -127,6 +127,16 @@ public static class Program
                 pickCard.CardList.Add(pickCard.transform.Find("Card" + i).GetComponent<MijingCardItem>());
             UnityEngine.Object.DestroyImmediate(pickCard._controller.gameObject);
             pickCard._controller = controller;
+            // The player's heroes at the top, as its prefab holds them (the first leads; another pressed is asked to lead):
+            // the panel is made again while off, so that its Awake binds them.
+            GameObject myHeroesObject = controller.UIContent.MyHeroContent.gameObject;
+            UnityEngine.Object.DestroyImmediate(controller.UIContent.MyHeroContent);
+            myHeroesObject.SetActive(false);
+            Destiny.Mijing.MijingMyHeroContent myHeroes = myHeroesObject.AddComponent<Destiny.Mijing.MijingMyHeroContent>();
+            for (int i = 1; i <= 4; i++)
+                myHeroes.HeroList.Add(myHeroesObject.transform.Find("Hero" + i).GetComponent<Destiny.Mijing.MijingUIHPHero>());
+            controller.UIContent.MyHeroContent = myHeroes;
+            myHeroesObject.SetActive(true);
             // The invite panel's tabs (friends, guild) and its list's item, as its prefab binds them.
             InvitePlayerContent invite = controller.UIContent.inviteContent;
             invite.listTabs = new List<TabButtonBase>();

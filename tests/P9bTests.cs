@@ -243,6 +243,10 @@ public class P9bTests
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
         Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        // The second hero pressed, and asked, leads the player's heroes.
+        Assert.True(Player.PressWired(screen.MyHeroContent.HeroList[1].gameObject));
+        Assert.True(Player.PressWired(screen.ChangeLeaderHeroContent.BtnOK));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HeroList[0].HeroID == 2 && screen.MyHeroContent.HeroList[0].HPHero.HeroID == 2));
         LeaveThroughTheResult(account, screen);
     }
 
