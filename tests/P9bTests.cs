@@ -433,6 +433,37 @@ public class P9bTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
+    // J68: the player's auto run waits in the secret-land list with its cards: a card turned for the run's score shows
+    // its drop group's item, which reaches the bag; the turned cards dealt again for diamonds; the reward taken ends the run.
+    [Fact]
+    public void AnAutoRunsCardsArePicked()
+    {
+        GameServer.Account account = Account("autorunner");
+        account.RMB = 100;
+        account.MiJingData.AutoMiJingData = new AutoMiJingData { UniqueID = Guid.NewGuid(), MiJingID = 1, TotalScore = 100 };
+        for (int i = 0; i < 3; i++)
+            account.MiJingData.AutoMiJingData.CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, DropGroupID = 2801, CostValue = 30 });
+        GameSession.Server.State.ItemDropGroups[2801] = new List<Item> { new Item(1801, 1) };
+        MiJingListWindow window = OpenList("autorunner");
+        MijingPickCardOutContent cards = window.PickCardContent;
+        Assert.True(Player.RunUntil(() => cards.ScoreLabel.text == "100" && cards.CardList[0].OnCardClick != null));
+        Assert.True(Player.PressWired(cards.CardList[0].CardTypeSprite.gameObject));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 1 && LocalCache.Gamer.MiJingData.AutoMiJingData.UsedScore == 30));
+        Assert.Equal("70", cards.ScoreLabel.text);
+
+        Assert.True(Player.PressWired(cards.btnRedrop.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 80 && LocalCache.Gamer.MiJingData.AutoMiJingData.RedropTimes == 1));
+
+        Assert.True(Player.PressWired(cards.BtnOK));
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.MiJingData.AutoMiJingData.MiJingID == 0 && cards == null));
+        Assert.Equal(0, account.MiJingData.AutoMiJingData.MiJingID);
+    }
+
     // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
     // then the player leaves the mijing from the cards.
     [Fact]

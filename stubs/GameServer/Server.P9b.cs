@@ -311,25 +311,66 @@ namespace GameServer
                     replies.Add(MiJingHeroHPChange(healed));
                     break;
                 case (int)GameRequestType.MiJingRedropCard:
-                    // The gamer's cards are dealt again for the diamonds of its next redrop (CalculationSource's
-                    // MiJingRedropCardCost): each card takes the next card's item (MiJingDispatcher.MiJingCardRedrop reads
-                    // the cards and the redrops made).
+                    // The gamer's turned cards are dealt again (MiJingDispatcher.MiJingCardRedrop: the cards, the redrops made).
                     MiJingGamer redropper = MiJingMember(account);
-                    List<MiJingCard> dealt = redropper == null ? new List<MiJingCard>() : redropper.CardList.FindAll(c => c.Item != null);
-                    if (dealt.Count == 0)
-                    {
-                        replies.Add(Fail(GameExceptionType.MiJingNoCardNeedRedrop));
-                        break;
-                    }
-                    if (!PayValue(account, GameValueType.RMB, State.MiJingRedropCardCosts.GetValueOrDefault(redropper.RedropCardTimes + 1), replies))
+                    List<MiJingCard> dealt = redropper == null ? null : RedropCards(account, redropper.CardList, redropper.RedropCardTimes, replies);
+                    if (dealt == null)
                         break;
                     redropper.RedropCardTimes++;
-                    Item first = dealt[0].Item;
-                    for (int i = 0; i < dealt.Count; i++)
-                        dealt[i].Item = i + 1 < dealt.Count ? dealt[i + 1].Item : first;
                     message = Reply(GameLogType.MiJingCardRedrop);
                     message.Obj.Add(SerializationHelper.Serialize(dealt));
                     message.AddInt(redropper.RedropCardTimes);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.RedropAutoMiJingCard:
+                    // The same for the auto run's turned cards (MiJingDispatcher.MiJingAutoCardRedrop: the cards, the redrops made).
+                    AutoMiJingData auto = account.MiJingData.AutoMiJingData;
+                    List<MiJingCard> autoDealt = RedropCards(account, auto.CardList, auto.RedropTimes, replies);
+                    if (autoDealt == null)
+                        break;
+                    auto.RedropTimes++;
+                    message = Reply(GameLogType.MiJingAutoCardRedrop);
+                    message.Obj.Add(SerializationHelper.Serialize(autoDealt));
+                    message.AddInt(auto.RedropTimes);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.PickAutoMiJingCard:
+                    // The auto run's card of the index is turned for its price, the run's score or diamonds: it shows the first
+                    // item of its drop group, which is gained (MiJingDispatcher.MiJingMemberPickCardAuto: the card, whether
+                    // diamonds paid; the client counts the score used).
+                    AutoMiJingData run = account.MiJingData.AutoMiJingData;
+                    MiJingCard turned = run.CardList.Find(c => c.Index == int.Parse(Var(request, 1)));
+                    if (turned == null || turned.HasOpen || !State.ItemDropGroups.TryGetValue(turned.DropGroupID, out List<Item> cardDrops))
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingCardNotFound));
+                        break;
+                    }
+                    bool useRMB = turned.CostType == GameValueType.RMB;
+                    if (!useRMB && run.TotalScore - run.UsedScore < turned.CostValue)
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingScoreNotEnough));
+                        break;
+                    }
+                    if (useRMB && !PayValue(account, GameValueType.RMB, turned.CostValue, replies))
+                        break;
+                    if (!useRMB)
+                        run.UsedScore += turned.CostValue;
+                    run.HasPickedRMBCard |= useRMB;
+                    turned.Item = cardDrops[0];
+                    replies.Add(DepositGain(account, DepositType.MiJingLeave, GameValueType.Unknown, 0, new List<Item> { turned.Item }));
+                    message = Reply(GameLogType.MiJingMemberPickCardAuto);
+                    message.Obj.Add(SerializationHelper.Serialize(turned));
+                    message.AddBool(useRMB);
+                    replies.Add(message);
+                    break;
+                case (int)GameRequestType.GetAutoMiJingReward:
+                    // The auto run ends, its cards' items gained as they were turned (MiJingDispatcher.MiJingAutoReward: no more
+                    // items or values, the gamer's auto run, none now).
+                    account.MiJingData.AutoMiJingData = new AutoMiJingData();
+                    message = Reply(GameLogType.MiJingAutoReward);
+                    message.Obj.Add(SerializationHelper.Serialize(new List<Item>()));
+                    message.Obj.Add(SerializationHelper.Serialize(new List<GameValue>()));
+                    message.Obj.Add(SerializationHelper.Serialize(account.MiJingData.AutoMiJingData));
                     replies.Add(message);
                     break;
                 case (int)GameRequestType.MiJingBuyShopItem:
@@ -486,6 +527,25 @@ namespace GameServer
         {
             return State.Accounts.FindAll(picked).ConvertAll(a => new GamerMiJingInviteDisplay { GamerID = new Guid(a.GamerID), Name = a.GamerName,
                 Avatar = a.Avatar, Level = a.Level, Fighting = a.Fighting, IsOnline = true });
+        }
+
+        // The cards turned are dealt again for the diamonds of the redrop after those made (CalculationSource's
+        // MiJingRedropCardCost), each taking the next one's item: those cards, or null (refused) when none is turned or the
+        // diamonds are too few.
+        List<MiJingCard> RedropCards(Account account, List<MiJingCard> cards, int redropsMade, List<Message> replies)
+        {
+            List<MiJingCard> dealt = cards.FindAll(c => c.Item != null);
+            if (dealt.Count == 0)
+            {
+                replies.Add(Fail(GameExceptionType.MiJingNoCardNeedRedrop));
+                return null;
+            }
+            if (!PayValue(account, GameValueType.RMB, State.MiJingRedropCardCosts.GetValueOrDefault(redropsMade + 1), replies))
+                return null;
+            Item first = dealt[0].Item;
+            for (int i = 0; i < dealt.Count; i++)
+                dealt[i].Item = i + 1 < dealt.Count ? dealt[i + 1].Item : first;
+            return dealt;
         }
 
         // The gamer's member of its running mijing, null when none.
