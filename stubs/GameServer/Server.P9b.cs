@@ -313,26 +313,13 @@ namespace GameServer
                 case (int)GameRequestType.MiJingRedropCard:
                     // The gamer's turned cards are dealt again (MiJingDispatcher.MiJingCardRedrop: the cards, the redrops made).
                     MiJingGamer redropper = MiJingMember(account);
-                    List<MiJingCard> dealt = redropper == null ? null : RedropCards(account, redropper.CardList, redropper.RedropCardTimes, replies);
-                    if (dealt == null)
-                        break;
-                    redropper.RedropCardTimes++;
-                    message = Reply(GameLogType.MiJingCardRedrop);
-                    message.Obj.Add(SerializationHelper.Serialize(dealt));
-                    message.AddInt(redropper.RedropCardTimes);
-                    replies.Add(message);
+                    if (redropper != null)
+                        RedropCards(account, redropper.CardList, ref redropper.RedropCardTimes, GameLogType.MiJingCardRedrop, replies);
                     break;
                 case (int)GameRequestType.RedropAutoMiJingCard:
-                    // The same for the auto run's turned cards (MiJingDispatcher.MiJingAutoCardRedrop: the cards, the redrops made).
+                    // The same for the auto run's turned cards (MiJingDispatcher.MiJingAutoCardRedrop).
                     AutoMiJingData auto = account.MiJingData.AutoMiJingData;
-                    List<MiJingCard> autoDealt = RedropCards(account, auto.CardList, auto.RedropTimes, replies);
-                    if (autoDealt == null)
-                        break;
-                    auto.RedropTimes++;
-                    message = Reply(GameLogType.MiJingAutoCardRedrop);
-                    message.Obj.Add(SerializationHelper.Serialize(autoDealt));
-                    message.AddInt(auto.RedropTimes);
-                    replies.Add(message);
+                    RedropCards(account, auto.CardList, ref auto.RedropTimes, GameLogType.MiJingAutoCardRedrop, replies);
                     break;
                 case (int)GameRequestType.PickAutoMiJingCard:
                     // The auto run's card of the index is turned for its price, the run's score or diamonds: it shows the first
@@ -530,22 +517,26 @@ namespace GameServer
         }
 
         // The cards turned are dealt again for the diamonds of the redrop after those made (CalculationSource's
-        // MiJingRedropCardCost), each taking the next one's item: those cards, or null (refused) when none is turned or the
-        // diamonds are too few.
-        List<MiJingCard> RedropCards(Account account, List<MiJingCard> cards, int redropsMade, List<Message> replies)
+        // MiJingRedropCardCost), each taking the next one's item, and counted; the renew given reads those cards and the
+        // redrops made. None turned, or the diamonds too few, it is refused.
+        void RedropCards(Account account, List<MiJingCard> cards, ref int redropsMade, GameLogType renew, List<Message> replies)
         {
             List<MiJingCard> dealt = cards.FindAll(c => c.Item != null);
             if (dealt.Count == 0)
             {
                 replies.Add(Fail(GameExceptionType.MiJingNoCardNeedRedrop));
-                return null;
+                return;
             }
             if (!PayValue(account, GameValueType.RMB, State.MiJingRedropCardCosts.GetValueOrDefault(redropsMade + 1), replies))
-                return null;
+                return;
             Item first = dealt[0].Item;
             for (int i = 0; i < dealt.Count; i++)
                 dealt[i].Item = i + 1 < dealt.Count ? dealt[i + 1].Item : first;
-            return dealt;
+            redropsMade++;
+            Message message = Reply(renew);
+            message.Obj.Add(SerializationHelper.Serialize(dealt));
+            message.AddInt(redropsMade);
+            replies.Add(message);
         }
 
         // The gamer's member of its running mijing, null when none.
