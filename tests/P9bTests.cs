@@ -327,6 +327,37 @@ public class P9bTests
         leader.MiJing = null;
     }
 
+    // J68: the guild's boss mijing on the secret-land list's team tab is entered from its detail and formation: a new one
+    // opens, at its first room, with the player's heroes.
+    [Fact]
+    public void AGuildsBossMijingIsEntered()
+    {
+        GameServer.Account account = Account("bosshunter");
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(),
+            Mode = MiJingMode.GuildBoss, CreateGamerName = "guildmaster", RemainSeconds = 600 } };
+        MiJingListWindow window = OpenList("bosshunter");
+        Assert.True(Player.RunUntil(() => window.tabList[1].TabChangeAction != null));
+        Player.Press(window.tabList[1]);
+        MijingActivityItem item = null;
+        Assert.True(Player.RunUntil(() => (item = window.activityContent.GetComponentsInChildren<MijingActivityItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(item.btnGuildEnter.gameObject));
+        Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress && MijingCache.Instance.CanTouch));
+        Assert.Equal(MiJingMode.GuildBoss, account.MiJing.Mode);
+        Assert.Equal(new[] { 1, 2 }, account.MiJing.GamerList.Single().HeroList.Select(h => h.HeroID));
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        // Its exit, confirmed, leaves it at once, back to the town.
+        Assert.True(Player.PressWired(screen.BtnExit.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => Player.InTown() && account.MiJing == null));
+    }
+
     // The player presses a thing of the room (a door, a monster, a chest) where it stands.
     static GameObject PressInTheRoom(string tag)
     {

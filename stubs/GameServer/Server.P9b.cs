@@ -41,14 +41,10 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.MiJingNotFound));
                         break;
                     }
-                    account.MiJing = new MiJing { MiJingID = miJingID, UniqueID = slot.MiJingActivity.UniqueID, Mode = MiJingMode.Single,
-                        StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1), TryTimes = slot.TryTimes, MaxTryTimes = State.GlobalVar[28] };
-                    rooms.ForEach(r => account.MiJing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
-                    account.MiJing.GamerList.Add(EnteringGamer(account, Var(request, 2), rooms[0]));
-                    account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
-                    message = Reply(GameLogType.MiJingEnter);
-                    message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
-                    replies.Add(message);
+                    MiJing single = NewMiJing(miJingID, slot.MiJingActivity.UniqueID, MiJingMode.Single, rooms);
+                    single.TryTimes = slot.TryTimes;
+                    single.MaxTryTimes = State.GlobalVar[28];
+                    JoinMiJing(account, single, Var(request, 2), replies);
                     break;
                 case (int)GameRequestType.MiJingUseKey:
                     // The key goes from the bag and opens the closed slot on the key's mijing: the slots renewed, then the use.
@@ -115,24 +111,28 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.MiJingMultipleEnter:
                     // The gamer joins the team's running mijing that the display names (its unique ID after the formation's
-                    // four), at its first room: the members in it are told (MiJingDispatcher.MiJingGamerEnter), the gamer
-                    // gets the mijing (MiJingEnter).
+                    // four).
                     Account leader = State.Accounts.Find(a => a.MiJing != null && a.MiJing.UniqueID.ToString() == Var(request, 5));
                     if (leader == null)
                     {
                         replies.Add(Fail(GameExceptionType.MiJingNotFound));
                         break;
                     }
-                    MiJingGamer joined = EnteringGamer(account, Var(request, 1), leader.MiJing.RoomList[0].RoomID);
-                    message = Reply(GameLogType.MiJingGamerEnter);
-                    message.Obj.Add(SerializationHelper.Serialize(joined));
-                    State.Accounts.FindAll(a => a.MiJing == leader.MiJing).ForEach(a => Push(a, message));
-                    leader.MiJing.GamerList.Add(joined);
-                    account.MiJing = leader.MiJing;
-                    account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = account.MiJing.UniqueID;
-                    message = Reply(GameLogType.MiJingEnter);
-                    message.Obj.Add(SerializationHelper.Serialize(account.MiJing));
-                    replies.Add(message);
+                    JoinMiJing(account, leader.MiJing, Var(request, 1), replies);
+                    break;
+                case (int)GameRequestType.MiJingGuildBossEnter:
+                    // The gamer goes into its guild's boss mijing of the ID (after the formation's four), at its first room:
+                    // the one another member of its guild runs, or a new one.
+                    int bossMiJingID = int.Parse(Var(request, 5));
+                    Account guildMember = State.Accounts.Find(a => a != account && a.MiJing != null && a.MiJing.Mode == MiJingMode.GuildBoss
+                        && a.MiJing.MiJingID == bossMiJingID && a.GuildData.GuildID == account.GuildData.GuildID);
+                    List<int> bossRooms = null;
+                    if (guildMember == null && !State.MiJingRoomList.TryGetValue(bossMiJingID, out bossRooms))
+                    {
+                        replies.Add(Fail(GameExceptionType.MiJingNotFound));
+                        break;
+                    }
+                    JoinMiJing(account, guildMember != null ? guildMember.MiJing : NewMiJing(bossMiJingID, Guid.NewGuid(), MiJingMode.GuildBoss, bossRooms), Var(request, 1), replies);
                     break;
                 case (int)GameRequestType.MiJingMove:
                     MiJingMove(account, double.Parse(Var(request, 2), CultureInfo.InvariantCulture), double.Parse(Var(request, 3), CultureInfo.InvariantCulture));
@@ -464,6 +464,30 @@ namespace GameServer
                     replies.Add(message);
                     break;
             }
+        }
+
+        // A mijing opened now for an hour, its first room open.
+        static MiJing NewMiJing(int miJingID, Guid uniqueID, MiJingMode mode, List<int> rooms)
+        {
+            MiJing mijing = new MiJing { MiJingID = miJingID, UniqueID = uniqueID, Mode = mode, StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1) };
+            rooms.ForEach(r => mijing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
+            return mijing;
+        }
+
+        // The gamer goes into the mijing, at its first room, with the heroes of its formation: the members in it are told
+        // (MiJingDispatcher.MiJingGamerEnter), the gamer gets the mijing (MiJingEnter).
+        void JoinMiJing(Account account, MiJing mijing, string heroIDs, List<Message> replies)
+        {
+            MiJingGamer joined = EnteringGamer(account, heroIDs, mijing.RoomList[0].RoomID);
+            Message message = Reply(GameLogType.MiJingGamerEnter);
+            message.Obj.Add(SerializationHelper.Serialize(joined));
+            State.Accounts.FindAll(a => a.MiJing == mijing).ForEach(a => Push(a, message));
+            mijing.GamerList.Add(joined);
+            account.MiJing = mijing;
+            account.CurrentMiJingID = account.MiJingData.CurrentMiJingID = mijing.UniqueID;
+            message = Reply(GameLogType.MiJingEnter);
+            message.Obj.Add(SerializationHelper.Serialize(mijing));
+            replies.Add(message);
         }
 
         // The gamer in a mijing, at the room given, with the heroes of its formation (their IDs joined by ','), at their
