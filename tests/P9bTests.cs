@@ -169,6 +169,8 @@ public class P9bTests
         Assert.Equal(account.MiJing.UniqueID, account.CurrentMiJingID);
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        // The room holds the monster the state gives it.
+        Assert.True(MijingCache.Instance.DictTagToGameObject.ContainsKey("Monster1"));
         Assert.True(Player.RunUntil(() => screen.ResultContent.SelfRank.TxtName.text == "explorer"));
         Assert.True(Player.RunUntil(() => !string.IsNullOrEmpty(screen.ResultContent.SelfRank.HeadIcon.AvatarIcon.spriteName)
             && screen.ResultContent.SelfRank.TxtLevel.text.StartsWith(account.Level.ToString())));

@@ -19,6 +19,8 @@ namespace GameServer
     {
         // Each mijing's rooms (by mijing ID), the first the one it is entered by.
         public Dictionary<int, List<int>> MiJingRoomList = new Dictionary<int, List<int>>();
+        // Each room's things (its monsters, chests, doors, NPCs) as a mijing opening it holds them, by room ID.
+        public Dictionary<int, MiJingRoom> MiJingRooms = new Dictionary<int, MiJingRoom>();
         // Each mijing key's mijing (by the key's item ID), as the key's item row names it.
         public Dictionary<int, int> MiJingKeys = new Dictionary<int, int>();
         // Each mijing's ladder: its leaders.

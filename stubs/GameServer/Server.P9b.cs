@@ -466,11 +466,16 @@ namespace GameServer
             }
         }
 
-        // A mijing opened now for an hour, its first room open.
-        static MiJing NewMiJing(int miJingID, Guid uniqueID, MiJingMode mode, List<int> rooms)
+        // A mijing opened now for an hour, its rooms with the things the state gives them, its first room open.
+        MiJing NewMiJing(int miJingID, Guid uniqueID, MiJingMode mode, List<int> rooms)
         {
             MiJing mijing = new MiJing { MiJingID = miJingID, UniqueID = uniqueID, Mode = mode, StartDate = DateTime.Now, EndDate = DateTime.Now.AddHours(1) };
-            rooms.ForEach(r => mijing.RoomList.Add(new MiJingRoom { RoomID = r, IsUnlock = r == rooms[0] }));
+            foreach (int roomID in rooms)
+            {
+                MiJingRoom room = SerializationHelper.Deserialize<MiJingRoom>(SerializationHelper.Serialize(State.MiJingRooms.GetValueOrDefault(roomID, new MiJingRoom { RoomID = roomID })));
+                room.IsUnlock = roomID == rooms[0];
+                mijing.RoomList.Add(room);
+            }
             return mijing;
         }
 
