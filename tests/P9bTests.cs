@@ -158,6 +158,7 @@ public class P9bTests
         GameSession.Server.State.MiJingLadderList.RemoveAll(l => l.MiJingID == 1);
         GameSession.Server.State.MiJingLadderList.Add(new MiJingLadderTopDisplay { MiJingID = 1,
             TopGamerList = { new MiJingLadder { Rank = 1, Display = new GamerLadderDisplay { GamerName = "Champion" } } } });
+        GameSession.Server.State.GlobalVar[28] = 1;
         MiJingListWindow window = OpenList("explorer");
         Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
         Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
@@ -170,6 +171,8 @@ public class P9bTests
         Assert.Equal(account.MiJing.UniqueID, account.CurrentMiJingID);
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        // The room holds the monster the state gives it.
+        Assert.True(MijingCache.Instance.DictTagToGameObject.ContainsKey("Monster1"));
         Assert.True(Player.RunUntil(() => screen.ResultContent.SelfRank.TxtName.text == "explorer"));
         Assert.True(Player.RunUntil(() => !string.IsNullOrEmpty(screen.ResultContent.SelfRank.HeadIcon.AvatarIcon.spriteName)
             && screen.ResultContent.SelfRank.TxtLevel.text.StartsWith(account.Level.ToString())));
@@ -181,8 +184,12 @@ public class P9bTests
         ShowTheResult(account, screen);
         Assert.True(Player.RunUntil(() => screen.ResultContent.HighScoreLabel.text.Contains("300")));
         Assert.Equal(300, account.MiJingData.BestRecordList.Single().Score);
-        Assert.True(Player.PressWired(screen.ResultContent.btnOnlyLeave));
+        // The one try of the day (the global value 28) taken: the player leaves the mijing to try it again from its slot.
+        Assert.True(Player.PressWired(screen.ResultContent.BtnTryAgain));
+        GameSession.Server.State.GlobalVar[28] = 0;
         TownTests.EnteredTown(account);
+        Assert.Null(account.MiJing);
+        Assert.Equal(1, LocalCache.Gamer.MiJingData.SlotList[0].TryTimes);
         Assert.True(MijingCache.Instance.MijingPrefab == null && UnityEngine.Object.FindObjectOfType<MijingController>() == null);
         Assert.True(Player.RunUntil(() => WindowManager.BottomButtonContent != null && WindowManager.BottomButtonContent.BtnHome.gameObject.activeInHierarchy));
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
@@ -240,6 +247,10 @@ public class P9bTests
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.Equal("Crystal cave", screen.MiJingNameLabel.text);
         Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        // The second hero pressed, and asked, leads the player's heroes.
+        Assert.True(Player.PressWired(screen.MyHeroContent.HeroList[1].gameObject));
+        Assert.True(Player.PressWired(screen.ChangeLeaderHeroContent.BtnOK));
+        Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HeroList[0].HeroID == 2 && screen.MyHeroContent.HeroList[0].HPHero.HeroID == 2));
         LeaveThroughTheResult(account, screen);
     }
 
@@ -275,11 +286,20 @@ public class P9bTests
         GameServer.Account account = Account("teamjoiner");
         account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
         account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = leader.MiJing.UniqueID,
-            Mode = MiJingMode.Multiple, CreateGamerName = "teamleader", CurrentNumber = 1, RemainSeconds = 600 } };
+            Mode = MiJingMode.Multiple, CreateGamerName = "teamleader", CurrentNumber = 1, RemainSeconds = 600 },
+            new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(), Mode = MiJingMode.Multiple, CreateGamerName = "stranger", CurrentNumber = 1, RemainSeconds = 600 } };
+        // A friend of the player's, whom it invites from the crawl.
+        GameServer.Account friend = GameSession.NewGamer("teamfriend");
+        friend.Level = 40;
+        account.Friends.Add(new Guid(friend.GamerID));
         MiJingListWindow window = OpenList("teamjoiner");
         Assert.True(Player.RunUntil(() => window.tabList[1].TabChangeAction != null));
         Player.Press(window.tabList[1]);
         MijingActivityItem item = null;
+        // The stranger's mijing deleted from the team tab is refused.
+        Assert.True(Player.RunUntil(() => window.activityContent.GetComponentsInChildren<MijingActivityItem>().Length == 2));
+        Assert.True(Player.PressWired(window.activityContent.GetComponentsInChildren<MijingActivityItem>()[1].btnOtherDelete.gameObject));
+        Assert.True(Player.RunUntil(() => account.MiJingDisplayList.Count == 1));
         Assert.True(Player.RunUntil(() => (item = window.activityContent.GetComponentsInChildren<MijingActivityItem>().FirstOrDefault()) != null));
         Assert.True(Player.PressWired(item.btnOtherEnter.gameObject));
         // The player has no card picks of the team's mijings left: it is asked whether to go in all the same.
@@ -298,8 +318,48 @@ public class P9bTests
         Assert.Contains(MijingUIContainer.Instance.HPSliderPanel.GetComponentsInChildren<UILabel>(), l => l.text == "teamleader");
         GameSession.Server.MiJingMove(leader, 8, 6);
         Assert.True(Player.RunUntil(() => Vector3.Distance(other.transform.position, new Vector3(8, 0, 6)) < 1));
+        // The player invites its friend: the invite is the mijing's, and the friend's team tab holds the mijing.
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.True(Player.PressWired(screen.btnInvite.gameObject));
+        InvitePlayerItem invited = null;
+        Assert.True(Player.RunUntil(() => (invited = screen.inviteContent.GetComponentsInChildren<InvitePlayerItem>().FirstOrDefault()) != null));
+        Assert.Equal("teamfriend", invited.txtName.text);
+        Assert.True(Player.PressWired(invited.BtnInvite));
+        Assert.True(Player.RunUntil(() => MijingCache.Instance.MijingInfo.InviteList.Count == 1));
+        Assert.Equal(leader.MiJing.UniqueID, friend.MiJingDisplayList.Single().UniqueID);
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
         leader.MiJing = null;
+    }
+
+    // J68: the guild's boss mijing on the secret-land list's team tab is entered from its detail and formation: a new one
+    // opens, at its first room, with the player's heroes.
+    [Fact]
+    public void AGuildsBossMijingIsEntered()
+    {
+        GameServer.Account account = Account("bosshunter");
+        account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(),
+            Mode = MiJingMode.GuildBoss, CreateGamerName = "guildmaster", RemainSeconds = 600 } };
+        MiJingListWindow window = OpenList("bosshunter");
+        Assert.True(Player.RunUntil(() => window.tabList[1].TabChangeAction != null));
+        Player.Press(window.tabList[1]);
+        MijingActivityItem item = null;
+        Assert.True(Player.RunUntil(() => (item = window.activityContent.GetComponentsInChildren<MijingActivityItem>().FirstOrDefault()) != null));
+        Assert.True(Player.PressWired(item.btnGuildEnter.gameObject));
+        Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        Assert.True(Player.PressWired(formation.BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress && MijingCache.Instance.CanTouch));
+        Assert.Equal(MiJingMode.GuildBoss, account.MiJing.Mode);
+        Assert.Equal(new[] { 1, 2 }, account.MiJing.GamerList.Single().HeroList.Select(h => h.HeroID));
+        MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
+        Assert.Equal("Crystal hall", screen.MiJingRoomNameLabel.text);
+        // Its exit, confirmed, leaves it at once, back to the town.
+        Assert.True(Player.PressWired(screen.BtnExit.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => Player.InTown() && account.MiJing == null));
     }
 
     // The player presses a thing of the room (a door, a monster, a chest) where it stands.
@@ -318,7 +378,7 @@ public class P9bTests
     public void AMonsterOfTheRoomIsFought()
     {
         GameServer.Account account = LogInInsideAMijing("monsterhunter", mijing =>
-            mijing.RoomList[0].MonsterList.Add(new MiJingMonster { Tag = "Monster1", RoomID = 1001, BattleID = 1 }));
+            mijing.RoomList[0].MonsterList.Add(new MiJingMonster { Tag = "Monster1", RoomID = 1001, BattleID = 1, Score = 40 }));
         PressInTheRoom("Monster1");
         MijingTeamContent team = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MyMijingTeamContent;
         MijingTeamItem challenger = null;
@@ -328,6 +388,12 @@ public class P9bTests
         Assert.Equal(Vector3.one, team.BtnConfirm.transform.localScale);
         MiJingMonster monster = account.MiJing.RoomList[0].MonsterList[0];
         Assert.Equal(new[] { 1, 2 }, monster.HeroList.Select(h => h.HeroID));
+        // The second hero pressed in the formation goes out of it; pressed in the player's row, it comes back.
+        GameObject second = team.listTransHeroOuter[1].GetComponentInChildren<MijingFormationHeroItem>().gameObject;
+        Assert.True(Player.PressWired(second));
+        Assert.True(Player.RunUntil(() => monster.HeroList.Count == 1 && !second.activeSelf));
+        Assert.True(Player.PressWired(challenger.GetComponentsInChildren<MijingTeamHeroItem>().Single(h => h.HeroID == 2).gameObject));
+        Assert.True(Player.RunUntil(() => monster.HeroList.Count == 2 && second.activeSelf));
         Assert.True(Player.PressWired(team.BtnConfirm));
         Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished, 30));
         Assert.Equal(BattleType.MiJingBattle, BattleCache.GetInstance().BattleInfo.Type);
@@ -338,6 +404,10 @@ public class P9bTests
         Assert.True(Player.RunUntil(() => (exit = UnityEngine.Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
         UICamera.Notify(exit.gameObject, "OnPress", false);
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && MijingCache.Instance.CanTouch, 30));
+        // The won battle beat the monster: its score is the player's, and the room shows it no more.
+        Assert.True(monster.HasRemoved);
+        Assert.Equal(40, MijingCache.Instance.DictGamerIDToData[account.GamerID].Score);
+        Assert.False(MijingCache.Instance.DictTagToGameObject.ContainsKey("Monster1"));
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
@@ -361,6 +431,74 @@ public class P9bTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
+    // J68: in a room of NPCs, the player presses the healer: asked, it heals the hurt hero for the heal's money; then
+    // the trader: its item bought, for its price, reaches the bag, and the shop shows it sold out.
+    [Fact]
+    public void TheRoomsNpcsHealAndSell()
+    {
+        GameServer.Account account = LogInInsideAMijing("npcvisitor", mijing =>
+        {
+            mijing.RoomList.Add(new MiJingRoom { RoomID = 1002, IsUnlock = true, NPCList = {
+                new MiJingNPC { Tag = "Npc1", RoomID = 1002, NPCType = MiJingNPCType.Revive },
+                new MiJingNPC { Tag = "Npc2", RoomID = 1002, NPCType = MiJingNPCType.Shop, ShopItemList = {
+                    new MiJingShopItem { ItemID = 1801, ItemNumber = 2, CostType = GameValueType.Money, CostValue = 30, MaxStackNumber = 1 } } } } });
+            mijing.GamerList[0].RoomID = 1002;
+            mijing.GamerList[0].HeroList[1].HPRatio = 0.5;
+            GameSession.Server.State.Find("npcvisitor").Money = 100;
+            GameSession.Server.State.GlobalVar[34] = 25;
+        });
+        PressInTheRoom("Npc1");
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 75 && MijingCache.Instance.DictGamerIDToData[account.GamerID].HeroList[1].HPRatio == 1));
+        GameSession.Server.State.GlobalVar[34] = 0;
+
+        PressInTheRoom("Npc2");
+        MijingShopContent shop = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MijingShopContent;
+        MijingShopItem item = null;
+        Assert.True(Player.RunUntil(() => (item = shop.GetComponentInChildren<MijingShopItem>()) != null));
+        Assert.True(Player.PressWired(item.gameObject));
+        ConfirmBuyPanel buy = null;
+        Assert.True(Player.RunUntil(() => (buy = UnityEngine.Object.FindObjectOfType<ConfirmBuyPanel>()) != null));
+        Assert.True(Player.PressWired(buy.btnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 45 && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 2));
+        Assert.True(Player.RunUntil(() => item.BoughtMaxObj.activeSelf));
+        Assert.Equal(new Guid(account.GamerID), account.MiJing.RoomList[1].NPCList[1].ShopItemList[0].BuyHistory.Single());
+        LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
+    }
+
+    // J68: the player's auto run waits in the secret-land list with its cards: a card turned for the run's score shows
+    // its drop group's item, which reaches the bag; the turned cards dealt again for diamonds; the reward taken ends the run.
+    [Fact]
+    public void AnAutoRunsCardsArePicked()
+    {
+        GameServer.Account account = Account("autorunner");
+        account.RMB = 100;
+        account.MiJingData.AutoMiJingData = new AutoMiJingData { UniqueID = Guid.NewGuid(), MiJingID = 1, TotalScore = 100 };
+        for (int i = 0; i < 3; i++)
+            account.MiJingData.AutoMiJingData.CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, DropGroupID = 2801, CostValue = 30 });
+        GameSession.Server.State.ItemDropGroups[2801] = new List<Item> { new Item(1801, 1) };
+        MiJingListWindow window = OpenList("autorunner");
+        MijingPickCardOutContent cards = window.PickCardContent;
+        Assert.True(Player.RunUntil(() => cards.ScoreLabel.text == "100" && cards.CardList[0].OnCardClick != null));
+        Assert.True(Player.PressWired(cards.CardList[0].CardTypeSprite.gameObject));
+        Assert.True(Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 1 && LocalCache.Gamer.MiJingData.AutoMiJingData.UsedScore == 30));
+        Assert.Equal("70", cards.ScoreLabel.text);
+
+        Assert.True(Player.PressWired(cards.btnRedrop.gameObject));
+        ConfirmPanel confirm = null;
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 80 && LocalCache.Gamer.MiJingData.AutoMiJingData.RedropTimes == 1));
+
+        Assert.True(Player.PressWired(cards.BtnOK));
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.MiJingData.AutoMiJingData.MiJingID == 0 && cards == null));
+        Assert.Equal(0, account.MiJingData.AutoMiJingData.MiJingID);
+    }
+
     // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
     // then the player leaves the mijing from the cards.
     [Fact]
@@ -369,7 +507,8 @@ public class P9bTests
         GameServer.Account account = LogInInsideAMijing("cardpicker", mijing =>
         {
             for (int i = 0; i < 3; i++)
-                mijing.GamerList[0].CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, Item = new Item(1801, 1) });
+                mijing.GamerList[0].CardList.Add(new MiJingCard { Index = i, Type = MiJingCardType.Copper, Item = new Item(i == 1 ? 1802 : 1801, 1) });
+            GameSession.Server.State.Find("cardpicker").RMB = 100;
         });
         MijingUIContent screen = UnityEngine.Object.FindObjectOfType<MijingUIContent>();
         Assert.True(Player.RunUntil(() => MijingCache.Instance.CanTouch));
@@ -381,6 +520,12 @@ public class P9bTests
         Assert.True(Player.PressWired(screen.ResultContent.BtnGoPickCard));
         MijingPickCardContent cards = screen.PickCardContent;
         Assert.True(cards.gameObject.activeInHierarchy);
+        // The cards dealt again, for the first redrop's diamonds: the second card holds the third's item.
+        Assert.True(Player.PressWired(cards.btnRedrop.gameObject));
+        Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(confirm.BtnConfirm));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 80 && MijingCache.Instance.DictGamerIDToData[account.GamerID].RedropCardTimes == 1));
+        Assert.Equal(1802, account.MiJing.GamerList[0].CardList[0].Item.ItemID);
         Assert.True(Player.PressWired(cards.CardList[1].CardTypeSprite.gameObject));
         Assert.True(Player.RunUntil(() => account.MiJing.GamerList[0].HasPickedCard && ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 1801) == 1));
         Assert.Equal(1801, cards.CardList[1].ItemIcon.Item.ItemID);
