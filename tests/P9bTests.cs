@@ -158,7 +158,6 @@ public class P9bTests
         GameSession.Server.State.MiJingLadderList.RemoveAll(l => l.MiJingID == 1);
         GameSession.Server.State.MiJingLadderList.Add(new MiJingLadderTopDisplay { MiJingID = 1,
             TopGamerList = { new MiJingLadder { Rank = 1, Display = new GamerLadderDisplay { GamerName = "Champion" } } } });
-        GameSession.Server.State.GlobalVar[28] = 1;
         MiJingListWindow window = OpenList("explorer");
         Assert.True(Player.PressWired(window.GetComponentsInChildren<SecretLandPoint>().Single().gameObject));
         Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
@@ -186,7 +185,6 @@ public class P9bTests
         Assert.Equal(300, account.MiJingData.BestRecordList.Single().Score);
         // The one try of the day (the global value 28) taken: the player leaves the mijing to try it again from its slot.
         Assert.True(Player.PressWired(screen.ResultContent.BtnTryAgain));
-        GameSession.Server.State.GlobalVar[28] = 0;
         TownTests.EnteredTown(account);
         Assert.Null(account.MiJing);
         Assert.Equal(1, LocalCache.Gamer.MiJingData.SlotList[0].TryTimes);
@@ -445,14 +443,12 @@ public class P9bTests
             mijing.GamerList[0].RoomID = 1002;
             mijing.GamerList[0].HeroList[1].HPRatio = 0.5;
             GameSession.Server.State.Find("npcvisitor").Money = 100;
-            GameSession.Server.State.GlobalVar[34] = 25;
         });
         PressInTheRoom("Npc1");
         ConfirmPanel confirm = null;
         Assert.True(Player.RunUntil(() => (confirm = UnityEngine.Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.BtnConfirm.activeSelf));
         Assert.True(Player.PressWired(confirm.BtnConfirm));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 75 && MijingCache.Instance.DictGamerIDToData[account.GamerID].HeroList[1].HPRatio == 1));
-        GameSession.Server.State.GlobalVar[34] = 0;
 
         PressInTheRoom("Npc2");
         MijingShopContent shop = UnityEngine.Object.FindObjectOfType<MijingUIContent>().MijingShopContent;
