@@ -287,7 +287,7 @@ public class GuildCache
 
     public void RenewGamerTitle(string gamerID, Title title, Guid guildID)
     {
-        GuildGamerDisplay property = GetGamerDisplay(gamerID);
+        GuildGamerDisplay property = GetGamerDisplay(new Guid(gamerID));
         if (property != null)
         {
             property.Title = title;

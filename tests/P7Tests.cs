@@ -647,7 +647,8 @@ public class P7Tests
     }
 
     // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
-    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out.
+    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out; it takes one
+    // gamer asking to join in and refuses another, sets the guild's announcement and hands the guild to the new member.
     [Fact]
     public void TheGuildsDetailListsItsMembers()
     {
@@ -659,7 +660,10 @@ public class P7Tests
         leader.GuildData.GuildID = member.GuildData.GuildID = guild.GuildID;
         leader.GuildTitle = Title.Leader;
         member.GuildTitle = Title.Normal;
-        NewGamer("guildapplicant").GuildApplications.Add(guild.GuildID);
+        var applicant = NewGamer("guildapplicant");
+        applicant.GuildApplications.Add(guild.GuildID);
+        var refused = NewGamer("guildrefused");
+        refused.GuildApplications.Add(guild.GuildID);
         GameSession.EnterTown("guildleader");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -685,6 +689,37 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(member.GamerID)) == null));
         Assert.Equal(Guid.Empty, member.GuildData.GuildID);
         Assert.Equal(1, guild.MemberNumber);
+
+        // The requests tab: one gamer asking is taken in, the other refused.
+        Player.Press(detail.listTabs[1]);
+        GuildPlayerApplyItem[] asking = null;
+        Assert.True(Player.RunUntil(() => (asking = detail.tabApply.gridOuter.GetItemList<GuildPlayerApplyItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
+        Assert.True(Player.PressWired(asking.First(each => each.avtarIcon.NameLabel.text == "guildapplicant").BtnAgree));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(applicant.GamerID)) != null));
+        Assert.Equal(guild.GuildID, applicant.GuildData.GuildID);
+        Assert.Equal(2, guild.MemberNumber);
+        Assert.True(Player.PressWired(asking.First(each => each.avtarIcon.NameLabel.text == "guildrefused").BtnRefuse));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.ListGuildApply.Count == 0));
+        Assert.Empty(refused.GuildApplications);
+        Assert.Equal(Guid.Empty, refused.GuildData.GuildID);
+
+        // The manage panel's announcement, sent with its update button.
+        Assert.True(Player.PressWired(detail.BtnGuildManager));
+        detail.ManagerContent.txtAnnouncement.value = "Hides at dawn";
+        Assert.True(Player.PressWired(detail.ManagerContent.BtnUpdate));
+        Assert.True(Player.RunUntil(() => detail.txtAnnouncement.text == "Hides at dawn"));
+        Assert.Equal("Hides at dawn", guild.Announcement);
+
+        // The new member is made leader, once confirmed.
+        Player.Press(detail.listTabs[0]);
+        Assert.True(Player.RunUntil(() => (managed = detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.txtName.text == "guildapplicant")) != null));
+        Assert.True(Player.PressWired(managed.BtnManage));
+        Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnChangeLeader));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(leader.GamerID)).Title == Title.Normal
+            && GuildCache.Instance.GetGamerDisplay(Guid.Parse(applicant.GamerID)).Title == Title.Leader));
+        Assert.Equal(Title.Leader, applicant.GuildTitle);
+        Assert.Equal(Title.Normal, leader.GuildTitle);
         WindowManager.CloseWindow(WindowType.Association);
     }
 

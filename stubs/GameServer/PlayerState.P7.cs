@@ -19,6 +19,9 @@ namespace GameServer
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.
         public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
+        // The guilds' wishes for items and the battle replays their members shared, the guild's events.
+        public List<GuildTreasuremapDonateMessage> GuildWishes = new List<GuildTreasuremapDonateMessage>();
+        public List<GuildReplayMessage> GuildReplays = new List<GuildReplayMessage>();
         // The stronghold builds (GuildPointBuildSource): their prosperity, material, diamonds and reward.
         public List<GuildPointBuildSource> GuildPointBuilds = new List<GuildPointBuildSource> { new GuildPointBuildSource { GuildPointBuildID = 7400, Level = 1, Prosperity = 10, RMB = 20,
             MaterialList = new List<MaterialItem> { new MaterialItem { ItemID = 501, Number = 2 } }, RewardValueList = new List<MaterialItem> { new MaterialItem { ItemID = 2002, Number = 1 } } } };

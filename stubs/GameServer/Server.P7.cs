@@ -328,15 +328,109 @@ namespace GameServer
                     replies.Add(donated);
                     break;
                 case (int)GameRequestType.GuildIWant:
-                    // The gamer's wish for an item, told to its guild.
+                    // The gamer's wish for an item, told to its guild and kept among its events.
                     session.Account.GuildData.DailyWantTimes++;
                     Message wish = Reply(GameLogType.GuildWant);
-                    wish.Obj.Add(SerializationHelper.Serialize(new GuildTreasuremapDonateMessage { Type = GuildMessageType.Want, Date = DateTime.Now, UniqueID = Guid.NewGuid(),
+                    var wanted = new GuildTreasuremapDonateMessage { Type = GuildMessageType.Want, Date = DateTime.Now, UniqueID = Guid.NewGuid(),
                         GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level, Avatar = session.Account.Avatar,
                         AvatarAura = session.Account.AvatarAura, Title = session.Account.GuildTitle, ItemID = int.Parse(Var(request, 1)),
-                        DonateList = new List<TreasuremapDonate>(), ExpritedDate = DateTime.Now.AddDays(1) }));
+                        DonateList = new List<TreasuremapDonate>(), ExpritedDate = DateTime.Now.AddDays(1) };
+                    lock (State.GuildWishes) State.GuildWishes.Add(wanted);
+                    wish.Obj.Add(SerializationHelper.Serialize(wanted));
                     wish.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
                     replies.Add(wish);
+                    break;
+                case (int)GameRequestType.GuildIGive:
+                    // One of the gamer's items given to another member's wish, once an item.
+                    GuildTreasuremapDonateMessage helped;
+                    lock (State.GuildWishes) helped = State.GuildWishes.Find(w => w.UniqueID.ToString() == Var(request, 1));
+                    if (helped == null || helped.DonateList.Exists(d => d.ItemID.ToString() == Var(request, 2)))
+                    {
+                        replies.Add(Fail(helped == null ? GameExceptionType.GuildWantNotFound : GameExceptionType.GuildWantAlreadyHelped));
+                        break;
+                    }
+                    if (!Pay(session.Account, new Item(int.Parse(Var(request, 2)), 1), replies)) break;
+                    helped.DonateList.Add(new TreasuremapDonate { GamerID = Guid.Parse(session.Account.GamerID), ItemID = int.Parse(Var(request, 2)) });
+                    Message given = Reply(GameLogType.GuildGive);
+                    given.AddBool(true);
+                    given.Obj.Add(SerializationHelper.Serialize(helped));
+                    replies.Add(given);
+                    break;
+                case (int)GameRequestType.GuildQueryEventList:
+                    // The guild's events: its members' wishes and the replays they shared (the client drops those it has).
+                    Message events = Reply(GameLogType.GuildEventQuery);
+                    events.Obj.Add(SerializationHelper.Serialize(new List<GuildOperateMessage>()));
+                    lock (State.GuildWishes)
+                        events.Obj.Add(SerializationHelper.Serialize(State.GuildWishes.FindAll(w => GuildOf(w.GamerID) == session.Account.GuildData.GuildID)));
+                    lock (State.GuildReplays)
+                        events.Obj.Add(SerializationHelper.Serialize(State.GuildReplays.FindAll(r => GuildOf(r.GamerID) == session.Account.GuildData.GuildID)));
+                    replies.Add(events);
+                    break;
+                case (int)GameRequestType.GuildApproval:
+                case (int)GameRequestType.GuildRefuseApply:
+                    // A leader or governor takes a gamer asking to join into its guild, or refuses it.
+                    Account applicant;
+                    lock (State.Accounts) applicant = State.Accounts.Find(a => a.GamerID == Var(request, 1) && a.GuildApplications.Contains(session.Account.GuildData.GuildID));
+                    if (applicant == null || session.Account.GuildTitle != Title.Leader && session.Account.GuildTitle != Title.Governor)
+                    {
+                        replies.Add(Fail(applicant == null ? GameExceptionType.GuildGamerApplyExpired : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    applicant.GuildApplications.Remove(session.Account.GuildData.GuildID);
+                    if (request.Type == (int)GameRequestType.GuildRefuseApply)
+                    {
+                        Message refused = Reply(GameLogType.GuildRefuseMyApply);
+                        refused.AddString(session.Account.GuildData.GuildID.ToString());
+                        Push(applicant, refused);
+                        Message applyRemoved = Reply(GameLogType.GuildApplyRemove);
+                        applyRemoved.AddString(Var(request, 1));
+                        replies.Add(applyRemoved);
+                        break;
+                    }
+                    lock (State.Guilds) State.Guilds.FindAll(g => g.GuildID == session.Account.GuildData.GuildID).ForEach(g => g.MemberNumber++);
+                    applicant.GuildApplications.Clear();
+                    applicant.GuildData = new GamerGuildData { GuildID = session.Account.GuildData.GuildID };
+                    applicant.GuildTitle = Title.Normal;
+                    Message joinedGuild = Reply(GameLogType.GamerGuildDataUpdate);
+                    joinedGuild.Obj.Add(SerializationHelper.Serialize(applicant.GuildData));
+                    Push(applicant, joinedGuild);
+                    Message approved = Reply(GameLogType.GuildApprovalJoin);
+                    approved.AddString(Var(request, 1));
+                    approved.Obj.Add(SerializationHelper.Serialize(GuildGamer(applicant)));
+                    replies.Add(approved);
+                    break;
+                case (int)GameRequestType.GuildTransferLeader:
+                    // The leader hands its guild to another member and becomes a plain member.
+                    Account heir;
+                    lock (State.Accounts) heir = State.Accounts.Find(a => a.GamerID == Var(request, 1) && a.GuildData.GuildID == session.Account.GuildData.GuildID);
+                    if (heir == null || session.Account.GuildTitle != Title.Leader)
+                    {
+                        replies.Add(Fail(heir == null ? GameExceptionType.TargetIsNotInYourGuild : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    session.Account.GuildTitle = Title.Normal;
+                    heir.GuildTitle = Title.Leader;
+                    Message transferred = Reply(GameLogType.GuildLeaderTransfer);
+                    transferred.AddString(session.Account.GamerID);
+                    transferred.AddString(heir.GamerID);
+                    replies.Add(transferred);
+                    break;
+                case (int)GameRequestType.ChangeBaseData:
+                    // A leader or governor sets its guild's badge, its way in and (where flagged) its announcement.
+                    GuildDetailDisplay changedGuild;
+                    lock (State.Guilds) changedGuild = State.Guilds.Find(g => g.GuildID == session.Account.GuildData.GuildID);
+                    if (changedGuild == null || session.Account.GuildTitle != Title.Leader && session.Account.GuildTitle != Title.Governor)
+                    {
+                        replies.Add(Fail(changedGuild == null ? GameExceptionType.GuildNotFound : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    changedGuild.Icon = Var(request, 2);
+                    changedGuild.ApplyStatus = (GuildApplyStatus)int.Parse(Var(request, 3));
+                    if (Var(request, 4) == bool.TrueString)
+                        changedGuild.Announcement = Var(request, 1);
+                    Message baseData = Reply(GameLogType.GuildDataChange);
+                    baseData.Obj.Add(SerializationHelper.Serialize(changedGuild));
+                    replies.Add(baseData);
                     break;
                 case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
                 case (int)GameRequestType.QueryMyGuildPointOverview:
@@ -715,6 +809,13 @@ namespace GameServer
             message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(stones).Select((a, i) => new StoneNumberLadder {
                 Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = stones(a), Number = stones(a), Display = display(a) }).ToList()));
             return message;
+        }
+
+        // The guild of a gamer of this server (none for another).
+        Guid GuildOf(Guid gamerID)
+        {
+            Account account = State.FindGamer(gamerID.ToString());
+            return account == null ? Guid.Empty : account.GuildData.GuildID;
         }
 
         static GuildGamerDisplay GuildGamer(Account account)
