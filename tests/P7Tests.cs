@@ -185,7 +185,8 @@ public class P7Tests
     }
 
     // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
-    // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward.
+    // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward. The
+    // rewards tab's collect-all takes the reward waiting there.
     [Fact]
     public void AMailsAttachmentIsCollected()
     {
@@ -198,6 +199,9 @@ public class P7Tests
             Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 200) } } };
         var read = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasRead = true };
         var account = NewGamer("mailcollector");
+        var waiting = new Reward { RewardID = 7651, UniqueID = Guid.NewGuid(), ExpiredTime = DateTime.Now.AddDays(1),
+            RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
+        account.RewardList.Add(waiting);
         foreach (MailRecord each in new[] { mail, other, read })
         {
             account.MailRecords.Add(each);
@@ -223,6 +227,12 @@ public class P7Tests
         Player.Press(window.transform.Find("BtnDeleteAll"));
         Assert.True(Player.RunUntil(() => MailHelper.GetMail(read.UniqueID.ToString()) == null));
         Assert.Equal(new[] { mail, other }, account.MailRecords);
+        int diamonds = account.RMB;
+        Player.Press(window.listTabs[1]);
+        Assert.True(Player.RunUntil(() => window.rewardContent.BtnReceiveAll.activeSelf));
+        Assert.True(Player.PressWired(window.rewardContent.BtnReceiveAll));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && LocalCache.Gamer.RewardList.Count == 0));
+        Assert.Empty(account.RewardList);
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
@@ -751,14 +761,17 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward.
+    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward;
+    // a gamer who bound the gamer's own code earns the reward for one friend who came.
     [Fact]
     public void TheInviteTabShowsTheCodeAndBindsAnothers()
     {
         GameSession.Start();
         var inviter = NewGamer("inviter");
         var account = NewGamer("invitee");
+        NewGamer("invitedbyinvitee").BoundShareCode = account.GamerID.Substring(0, 8);
         GameSession.EnterTown("invitee");
+        int money = account.Money;
         int diamonds = account.RMB;
 
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
@@ -772,6 +785,12 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && !invite.inputCodeItemObj.activeSelf));
         Assert.Equal(inviter.GamerID.Substring(0, 8), account.BoundShareCode);
         Assert.Equal(diamonds + 50, account.RMB);
+
+        InviteFriendsItem came = null;
+        Assert.True(Player.RunUntil(() => (came = invite.GetComponentsInChildren<InviteFriendsItem>().FirstOrDefault(each => each.btnReward.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(came.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 1000 && came.spGetted.gameObject.activeSelf));
+        Assert.Equal(money + 1000, account.Money);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 

@@ -31,6 +31,10 @@ namespace GameServer
         public List<int> GuildDonateGains = new List<int> { 20, 60, 200 };
         // What binding another gamer's invite code gives (the ShareCodeBind row of RewardSource).
         public Reward ShareCodeBindReward = new Reward { RewardID = 7400, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
+        // What the week's share gives (RewardSource row LocalCache.WeiXinShareRewardID), and the rewards for gamers bound to
+        // the invite code (the ShareCodeBuddyLevelUp rows: RelatedValue, the gamers it asks for).
+        public Reward WeeklyShareReward = new Reward { RewardID = 153, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 20) } };
+        public List<Reward> ShareBuddyRewards = new List<Reward> { new Reward { RewardID = 7401, RelatedValue = 1, RewardValueList = new List<GameValue> { new GameValue(GameValueType.Money, 1000) } } };
     }
 
     public partial class Account

@@ -214,6 +214,42 @@ namespace GameServer
                     allReceived.AddBool(session.Account.MailRecords.Exists(m => !m.HasRead));
                     replies.Add(allReceived);
                     break;
+                case (int)GameRequestType.GetAllRewardByUniqueID:
+                    // The mail window's rewards or presents waiting for the gamer, each by its unique ID, all collected.
+                    foreach (string uniqueID in Var(request, 1).Split(','))
+                    {
+                        Reward present = session.Account.RewardList.Find(r => r.UniqueID.ToString() == uniqueID);
+                        if (present != null)
+                            GiveReward(session.Account, present, uniqueID, replies);
+                    }
+                    if (replies.Count == 0)
+                        replies.Add(Fail(GameExceptionType.RewardNotFound));
+                    break;
+                case (int)GameRequestType.GetShareReward:
+                case (int)GameRequestType.GetBindShareReward:
+                    // The week's share reward once a share is owed one, or the reward for as many gamers bound to the invite code
+                    // as its row asks (RelatedValue), once.
+                    int boundCount;
+                    lock (State.Accounts) boundCount = State.Accounts.Count(a => a.BoundShareCode == InviteCode(session.Account));
+                    Reward shareReward = request.Type == (int)GameRequestType.GetShareReward ? (session.Account.ShareRewardID > 0 ? State.WeeklyShareReward : null)
+                        : State.ShareBuddyRewards.Find(r => r.RewardID.ToString() == Var(request, 1) && r.RelatedValue <= boundCount
+                            && !session.Account.RewardHistoryList.Exists(h => h.RewardID == r.RewardID));
+                    if (shareReward == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ShareRewardNotFound));
+                        break;
+                    }
+                    GainRewardOnce(session.Account, DepositType.Unknown, shareReward, replies);
+                    if (request.Type == (int)GameRequestType.GetBindShareReward)
+                        break;
+                    // The next share is owed a reward a week on.
+                    session.Account.ShareRewardID = 0;
+                    session.Account.NextShareRewardTime = DateTime.Today.AddDays(7);
+                    Message shareRenew = Reply(GameLogType.ShareDataRenew);
+                    shareRenew.AddInt(0);
+                    shareRenew.AddDateTime(session.Account.NextShareRewardTime);
+                    replies.Add(shareRenew);
+                    break;
                 case (int)GameRequestType.GuildCreate:
                     // The founder's new guild, at level 1 with the founder as its one member, for the founding price.
                     if (!PayValue(session.Account, GameValueType.RMB, State.GuildCreateRMB, replies)) break;
@@ -736,12 +772,7 @@ namespace GameServer
                         break;
                     }
                     session.Account.BoundShareCode = Var(request, 1);
-                    foreach (GameValue value in State.ShareCodeBindReward.RewardValueList)
-                        replies.Add(DepositGain(session.Account, DepositType.ShareCodeBind, value.Type, value.Value, new List<Item>()));
-                    session.Account.RewardHistoryList.Add(new RewardHistory { RewardID = State.ShareCodeBindReward.RewardID, DailyNumber = 1, TotalNumber = 1 });
-                    Message bindHistory = Reply(GameLogType.RewardHistoryAdd);
-                    bindHistory.AddInt(State.ShareCodeBindReward.RewardID);
-                    replies.Add(bindHistory);
+                    GainRewardOnce(session.Account, DepositType.ShareCodeBind, State.ShareCodeBindReward, replies);
                     replies.Add(Reply(GameLogType.SocialShareCodeBindResult));
                     break;
                 case (int)GameRequestType.QueryMailList:
@@ -809,6 +840,16 @@ namespace GameServer
             message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(stones).Select((a, i) => new StoneNumberLadder {
                 Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = stones(a), Number = stones(a), Display = display(a) }).ToList()));
             return message;
+        }
+
+        // A reward the gamer takes once: its values and items gained, its history kept.
+        void GainRewardOnce(Account account, DepositType deposit, Reward reward, List<Message> replies)
+        {
+            GainReward(account, deposit, reward.RewardValueList, reward.RewardItemList, replies);
+            account.RewardHistoryList.Add(new RewardHistory { RewardID = reward.RewardID, DailyNumber = 1, TotalNumber = 1 });
+            Message history = Reply(GameLogType.RewardHistoryAdd);
+            history.AddInt(reward.RewardID);
+            replies.Add(history);
         }
 
         // The guild of a gamer of this server (none for another).
