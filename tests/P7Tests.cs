@@ -794,7 +794,8 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent.
+    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent; the list drawn again for its
+    // gold shows a hero lent since.
     [Fact]
     public void ACopysFormationHiresAHeroAnotherGamerLent()
     {
@@ -803,6 +804,7 @@ public class P7Tests
         var account = NewGamer("hirer");
         account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
         account.Energy = 80;
+        account.Money = 3000;
         FightWindow hub = P9aTests.OpenFightHub("hirer");
         Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
@@ -815,6 +817,11 @@ public class P7Tests
         HireListItem item = null;
         Assert.True(Player.RunUntil(() => (item = formation.HireListCtx.gridOuter.GetItemList<HireListItem>().FirstOrDefault(each => each.gameObject.activeSelf
             && each.txtName.text == "worldlender")) != null));
+        NewGamer("laterlender").ShadowHeroes.Add(new ShadowHero { Hero = new Hero { HeroID = 1, Level = 20 }, RoleType = BasicRoleType.Defense });
+        Assert.True(Player.PressWired(formation.HireListCtx.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 1000 && formation.HireListCtx.gridOuter.GetItemList<HireListItem>().Exists(each => each.gameObject.activeSelf
+            && each.txtName.text == "laterlender")));
+        Assert.Equal(1000, account.Money);
         Assert.True(Player.PressWired(item.btnHire.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.ShadowHeroData.HireHero != null));
         Assert.Equal(2, LocalCache.Gamer.ShadowHeroData.HireHero.Hero.HeroID);

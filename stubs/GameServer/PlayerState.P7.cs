@@ -15,6 +15,8 @@ namespace GameServer
         public List<GuildDetailDisplay> Guilds = new List<GuildDetailDisplay>();
         // The basic roles (BasicRoleSource) whose heroes a gamer may lend.
         public List<int> LendableBasicRoles = new List<int> { 1, 2 };
+        // The gold a new draw of the hire list costs (HireListContent's button).
+        public int HireRefreshMoney = 2000;
         // The comments on heroes, gods, stones and copies.
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.

@@ -655,11 +655,7 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.QueryMyShadowHero:
                     // The basic roles whose heroes may be lent, the gamer's hire data, its lent heroes, none in hire.
-                    // The world's hire table: the heroes the other gamers lent.
-                    lock (State.Accounts)
-                        session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { new ShadowHeroHireTable { Type = ShadowHireType.World,
-                            HireList = State.Accounts.Where(a => a != session.Account).SelectMany(a => a.ShadowHeroes.Select(s => new ShadowHeroHire {
-                                GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() } };
+                    session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { WorldHireTable(session.Account) };
                     Message shadows = Reply(GameLogType.ShadowHeroQuery);
                     shadows.Obj.Add(SerializationHelper.Serialize(State.LendableBasicRoles));
                     shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData));
@@ -679,6 +675,14 @@ namespace GameServer
                     set.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HasSetList));
                     set.Obj.Add(SerializationHelper.Serialize(shadow));
                     replies.Add(set);
+                    break;
+                case (int)GameRequestType.RefreshHireHeroList:
+                    // The world's table drawn again for the gold the button shows.
+                    if (!PayValue(session.Account, GameValueType.Money, State.HireRefreshMoney, replies)) break;
+                    session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { WorldHireTable(session.Account) };
+                    Message hireTables = Reply(GameLogType.ShadowHeroHireTableRenew);
+                    hireTables.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HireList));
+                    replies.Add(hireTables);
                     break;
                 case (int)GameRequestType.HireShadowHero:
                     // A lent hero of the table the gamer hires from, hired for the day.
@@ -840,6 +844,14 @@ namespace GameServer
             message.Obj.Add(SerializationHelper.Serialize(gamers.OrderByDescending(stones).Select((a, i) => new StoneNumberLadder {
                 Key = Guid.Parse(a.GamerID), Rank = i + 1, CompareValue = stones(a), Number = stones(a), Display = display(a) }).ToList()));
             return message;
+        }
+
+        // The world's hire table: the heroes the other gamers lent.
+        ShadowHeroHireTable WorldHireTable(Account account)
+        {
+            lock (State.Accounts)
+                return new ShadowHeroHireTable { Type = ShadowHireType.World, HireList = State.Accounts.Where(a => a != account).SelectMany(a => a.ShadowHeroes.Select(s => new ShadowHeroHire {
+                    GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() };
         }
 
         // A reward the gamer takes once: its values and items gained, its history kept.
