@@ -612,13 +612,15 @@ public class P7Tests
     }
 
     // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
-    // its stronghold panel gives the guild's rank and dominion there, and builds it.
+    // its stronghold panel gives the guild's rank and dominion there, and builds it; its defence formation is set, and its
+    // leader has the guild change its guild point by itself.
     [Fact]
     public void TheGuildsActivitiesShowItsStronghold()
     {
         GameSession.Start();
         var account = NewGamer("warlord");
         account.Items.Add(new Item(501, 5));
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
         var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
         lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
         account.GuildData.GuildID = guild.GuildID;
@@ -653,6 +655,17 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.DailyPointBuildNumber == 1));
         Assert.Equal(3, account.Items.Find(each => each.ItemID == 501).Number);
         Assert.Equal(130, mill.Prosperity);
+
+        // The leader picks the automatic change in its list.
+        Assert.True(Player.RunUntil(() => stronghold.attackView.enchange.gameObject.activeInHierarchy));
+        stronghold.attackView.enchange.value = TranslationHelper.Translate("Msg_BGZD");
+        Assert.True(Player.RunUntil(() => guild.GuildPointAutoChange && GuildCache.Instance.MyGuildDetail.GuildPointAutoChange));
+
+        Assert.True(Player.PressWired(stronghold.btnYellow.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        // Its save button sends it (a press within three seconds of the last is dropped: the player presses again until it goes).
+        Assert.True(Player.RunUntil(() => LocalCache.CurrentGuildPointDisplay.HasSetDefender || !Player.PressWired(formation.BtnSave.gameObject)));
+        Assert.Equal(new[] { "1", "2" }, account.GuildPointDefenceHeroes.Split(',').Where(id => id != "0").OrderBy(id => id));
         WindowManager.CloseWindow(WindowType.Association);
     }
 

@@ -24,6 +24,8 @@ namespace GameServer
         // The guilds' wishes for items and the battle replays their members shared, the guild's events.
         public List<GuildTreasuremapDonateMessage> GuildWishes = new List<GuildTreasuremapDonateMessage>();
         public List<GuildReplayMessage> GuildReplays = new List<GuildReplayMessage>();
+        // The diamonds a guild point attack bought costs (CalculationSource's BuyAttackGuildPointRMB).
+        public int GuildPointAttackBuyRMB = 50;
         // The stronghold builds (GuildPointBuildSource): their prosperity, material, diamonds and reward.
         public List<GuildPointBuildSource> GuildPointBuilds = new List<GuildPointBuildSource> { new GuildPointBuildSource { GuildPointBuildID = 7400, Level = 1, Prosperity = 10, RMB = 20,
             MaterialList = new List<MaterialItem> { new MaterialItem { ItemID = 501, Number = 2 } }, RewardValueList = new List<MaterialItem> { new MaterialItem { ItemID = 2002, Number = 1 } } } };
@@ -77,6 +79,9 @@ namespace GameServer
         public GamerCommentData CommentData = new GamerCommentData();
         // The red packets this gamer may open, each as this gamer sees it.
         public List<RedPacketDisplay> RedPackets = new List<RedPacketDisplay>();
+        // The heroes (their IDs, comma-separated) defending the gamer's guild point, and its guild point battles.
+        public string GuildPointDefenceHeroes = string.Empty;
+        public List<GuildPointBattleRecord> GuildPointHistory = new List<GuildPointBattleRecord>();
     }
 
     // Another player as the social screens show it.

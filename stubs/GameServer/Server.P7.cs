@@ -526,6 +526,53 @@ namespace GameServer
                             GamerID = Guid.Parse(a.GamerID), Name = a.GamerName, Avatar = a.Avatar, Level = a.Level }).ToList()));
                     replies.Add(defenders);
                     break;
+                case (int)GameRequestType.GuildPointBuyAttackTimes:
+                    // One more attack on the day's guild points, for the diamonds the confirm shows (BuyAttackGuildPointRMB of
+                    // the buys done), up to the day's buys.
+                    if (session.Account.GuildData.DailyPointAttackBuyNumber >= GlobalVar.GuildPointAttackDailyBuyTimes)
+                    {
+                        replies.Add(Fail(GameExceptionType.GuildPointAttackBuyTimesOverMax));
+                        break;
+                    }
+                    if (!PayValue(session.Account, GameValueType.RMB, State.GuildPointAttackBuyRMB, replies)) break;
+                    session.Account.GuildData.DailyPointAttackBuyNumber++;
+                    replies.Add(GuildPointTimes(session.Account));
+                    break;
+                case (int)GameRequestType.SetGuildPointAutoChange:
+                    // Whether the gamer's guild changes its guild point by itself.
+                    GuildDetailDisplay autoGuild;
+                    lock (State.Guilds) autoGuild = State.Guilds.Find(g => g.GuildID == session.Account.GuildData.GuildID);
+                    if (autoGuild == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.GuildNotFound));
+                        break;
+                    }
+                    autoGuild.GuildPointAutoChange = Var(request, 1) == bool.TrueString;
+                    Message autoChange = Reply(GameLogType.GuildPointAutoRenew);
+                    autoChange.AddBool(autoGuild.GuildPointAutoChange);
+                    replies.Add(autoChange);
+                    break;
+                case (int)GameRequestType.GuildPointSetDefenderFormation:
+                    // The heroes that defend the gamer's guild point when another guild attacks it.
+                    session.Account.GuildPointDefenceHeroes = Var(request, 1);
+                    replies.Add(Reply(GameLogType.GuildPointDefenderSet));
+                    break;
+                case (int)GameRequestType.ShareGuildPointBattleReplay:
+                    // One of the gamer's guild point battles shared among its guild's events.
+                    GuildPointBattleRecord record = session.Account.GuildPointHistory.Find(r => r.BattleReplayID.ToString() == Var(request, 1));
+                    if (record == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.BattleReplayNotFound));
+                        break;
+                    }
+                    var sharedReplay = new GuildReplayMessage { Type = GuildMessageType.Chat, Date = DateTime.Now, UniqueID = Guid.NewGuid(), GamerID = Guid.Parse(session.Account.GamerID),
+                        BattleType = BattleType.GuildPoint, Gamer1 = session.Account.GamerName, Gamer2 = record.Name, GuildPointBattleRecord = record };
+                    lock (State.GuildReplays) State.GuildReplays.Add(sharedReplay);
+                    replies.Add(Reply(GameLogType.ReplayShareSuccess));
+                    Message replayShared = Reply(GameLogType.Guild_ReplayShare);
+                    replayShared.Obj.Add(SerializationHelper.Serialize(sharedReplay));
+                    replies.Add(replayShared);
+                    break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
                     packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));
@@ -854,6 +901,15 @@ namespace GameServer
                     GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() };
         }
 
+        // The gamer's guild point attacks and buys of the day (GuildPointDispatcher.GuildPointTimesRenew).
+        static Message GuildPointTimes(Account account)
+        {
+            Message message = Reply(GameLogType.GuildPointTimesRenew);
+            message.AddInt(account.GuildData.DailyPointAttackNumber);
+            message.AddInt(account.GuildData.DailyPointAttackBuyNumber);
+            return message;
+        }
+
         // A reward the gamer takes once: its values and items gained, its history kept.
         void GainRewardOnce(Account account, DepositType deposit, Reward reward, List<Message> replies)
         {
@@ -874,7 +930,8 @@ namespace GameServer
         static GuildGamerDisplay GuildGamer(Account account)
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
-                GuildID = account.GuildData.GuildID, Title = account.GuildTitle, DailyDonation = account.GuildDailyDonation, TotalDonation = account.GuildTotalDonation };
+                GuildID = account.GuildData.GuildID, Title = account.GuildTitle, DailyDonation = account.GuildDailyDonation, TotalDonation = account.GuildTotalDonation,
+                HistoryList = account.GuildPointHistory };
         }
 
         // A gamer's invite code: its friend code, the first eight letters of its id.
