@@ -41,8 +41,8 @@ public class P7Tests
         Assert.True(WindowManager.GamerChatCtx.gameObject.activeInHierarchy && WindowManager.GamerInfoContent.transHead.gameObject.activeSelf);
     }
 
-    // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
-    // (for a gamer in no guild, its line without a guild title).
+    // J40: a friend's detail, with the friend's slogan and heroes, opens the private chat with that friend, where a whispered
+    // line comes back from the server (for a gamer in no guild, its line without a guild title).
     [Fact]
     public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
     {
@@ -50,6 +50,8 @@ public class P7Tests
         var account = NewGamer("whisperer");
         GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
         account.Friends.Add(aria.GamerID);
+        aria.Slogan = "Tower first";
+        aria.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 2, Level = 30 } };
         GameSession.EnterTown("whisperer");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
@@ -58,7 +60,11 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
             && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
         Assert.True(Player.PressWired(item.HeadBtn.gameObject));
-        Assert.True(Player.RunUntil(() => window.SocialGamerDetailContent.gameObject.activeSelf));
+        Assert.True(Player.RunUntil(() => window.SocialGamerDetailContent.gameObject.activeSelf && window.SocialGamerDetailContent.SloganLabel.text == "Tower first"));
+        Assert.Equal(2, Assert.Single(LocalCache.SocialGamerHeroTable[aria.GamerID.ToString()]).HeroID);
+        // Its hero's slot opens the hero's detail.
+        Assert.True(Player.PressWired(window.SocialGamerDetailContent.HeroRootList[0].gameObject));
+        Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<GamerHeroDetailContent>().Any(each => each.gameObject.activeInHierarchy && each.txtName.text == "Archer")));
         Assert.True(Player.PressWired(window.SocialGamerDetailContent.ChatBtn.gameObject));
         Chat chat = null;
         Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<Chat>()) != null && chat.privateChat.gameObject.activeSelf

@@ -92,5 +92,7 @@ namespace GameServer
         public int Level;
         public int Fighting;
         public int Avatar;
+        public string Slogan = string.Empty;
+        public List<Hero> Heroes = new List<Hero>();
     }
 }

@@ -176,6 +176,60 @@ namespace GameServer
                     chest.AddInt(session.Account.RewardFriendPointChestTimes);
                     replies.Add(chest);
                     break;
+                case (int)GameRequestType.SocialQueryFriendHero:
+                case (int)GameRequestType.QueryHeroDetail:
+                    // Another gamer's heroes and slogan, or one of its heroes in full.
+                    Account other = State.FindGamer(Var(request, 1));
+                    OtherGamer otherGamer = State.OtherGamers.Find(g => g.GamerID.ToString() == Var(request, 1));
+                    List<Hero> otherHeroes = other != null ? other.Heroes : otherGamer != null ? otherGamer.Heroes : new List<Hero>();
+                    if (request.Type == (int)GameRequestType.QueryHeroDetail)
+                    {
+                        Hero shown = otherHeroes.Find(h => h.HeroID.ToString() == Var(request, 2));
+                        if (shown == null)
+                        {
+                            replies.Add(Fail(GameExceptionType.HeroNotFound));
+                            break;
+                        }
+                        Message heroDetail = Reply(GameLogType.HeroDetailQuery);
+                        heroDetail.AddString(Var(request, 1));
+                        heroDetail.AddString(Var(request, 2));
+                        heroDetail.Obj.Add(SerializationHelper.Serialize(shown));
+                        replies.Add(heroDetail);
+                        break;
+                    }
+                    Message friendHeroes = Reply(GameLogType.SocialFriendHeroQuery);
+                    friendHeroes.AddString(Var(request, 1));
+                    friendHeroes.AddString(other != null ? other.Slogan : otherGamer != null ? otherGamer.Slogan : string.Empty);
+                    friendHeroes.Obj.Add(SerializationHelper.Serialize(otherHeroes.Select(h => new HeroDisplay { HeroID = h.HeroID, Level = h.Level, StarLevel = h.StarLevel }).ToList()));
+                    replies.Add(friendHeroes);
+                    break;
+                case (int)GameRequestType.SocialAdvanceFriendQuery:
+                    // The players recommended as friends: the others not yet friends nor asked.
+                    Message advance = Reply(GameLogType.SocialAdvanceFriendQuery);
+                    advance.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => !session.Account.Friends.Contains(g.GamerID) && !session.Account.FriendApplications.Contains(g.GamerID))
+                        .Select(SocialGamer).ToList()));
+                    replies.Add(advance);
+                    break;
+                case (int)GameRequestType.QueryGamerSimpleDisplayList:
+                    // The gamers asked for (their ids joined with ";"), as the chat shows them.
+                    string[] askedIDs = Var(request, 1).Split(';');
+                    List<GamerSimpleDisplay> simple = State.OtherGamers.FindAll(g => askedIDs.Contains(g.GamerID.ToString())).Select(g => new GamerSimpleDisplay {
+                        GamerID = g.GamerID, GUIDStr = g.GamerID.ToString(), Name = g.Name, Avatar = g.Avatar.ToString(), Level = g.Level, Fighting = g.Fighting }).ToList();
+                    lock (State.Accounts)
+                        simple.AddRange(State.Accounts.FindAll(a => a.GamerID != string.Empty && askedIDs.Contains(a.GamerID)).Select(a => new GamerSimpleDisplay {
+                            GamerID = Guid.Parse(a.GamerID), GUIDStr = a.GamerID, Name = a.GamerName, Avatar = a.Avatar.ToString(), AvatarAura = a.AvatarAura, Level = a.Level,
+                            Fighting = a.Fighting, GuildID = a.GuildData.GuildID.ToString() }));
+                    Message simpleDisplays = Reply(GameLogType.GamerSimpleDisplayQuery);
+                    simpleDisplays.Obj.Add(SerializationHelper.Serialize(simple));
+                    replies.Add(simpleDisplays);
+                    break;
+                case (int)GameRequestType.SocialFriendCancelFight:
+                    // The gamer takes its challenge back.
+                    Message cancelled = Reply(GameLogType.SocialFightCancel);
+                    cancelled.AddBool(true);
+                    cancelled.AddString(session.Account.GamerName);
+                    replies.Add(cancelled);
+                    break;
                 case (int)GameRequestType.SocialFriendFight:
                     // The challenge goes out to the friend, who has this long to answer.
                     Message challenge = Reply(GameLogType.SocialFightFriendSend);
