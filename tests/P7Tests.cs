@@ -325,12 +325,14 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written.
+    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written
+    // and a hero chosen for its shown heroes.
     [Fact]
     public void TheAvatarOpensTheLicenceOnTheGamersOverview()
     {
         GameSession.Start();
         var account = NewGamer("licensee");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 2, Level = 12 } };
         GameSession.EnterTown("licensee");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
@@ -345,6 +347,13 @@ public class P7Tests
         Player.Press(overview);
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Slogan == "Up the tower"));
         Assert.Equal("Up the tower", account.Slogan);
+
+        Assert.True(Player.PressWired(overview.HeroListRootList[0].gameObject));
+        HeroChooseItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = licence.HeroChooseCtx.GridOuter.GetItemList<HeroChooseItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(archer.gameObject));
+        Assert.True(Player.RunUntil(() => FormationHelper.GetFormation(LocalCache.Gamer, FormationType.Show)?.HeroList.Contains(2) == true));
+        Assert.Equal(new[] { 2 }, account.FormationList.Find(each => each.Type == FormationType.Show).HeroList);
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 

@@ -859,6 +859,20 @@ namespace GameServer
                     added.AddInt(head.AvatarID);
                     replies.Add(added);
                     break;
+                case (int)GameRequestType.RenewFormation:
+                    // Vars: gamer ID, the heroes' IDs, pet, attack and defence index, the formation's type: the licence's shown heroes kept.
+                    var formationType = (FormationType)int.Parse(Var(request, 5));
+                    Formation renewed = session.Account.FormationList.Find(f => f.Type == formationType);
+                    if (renewed == null)
+                        session.Account.FormationList.Add(renewed = new Formation { Type = formationType });
+                    renewed.HeroList = Var(request, 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                    renewed.PetID = int.Parse(Var(request, 2));
+                    renewed.AttackIndex = int.Parse(Var(request, 3));
+                    renewed.DefenceIndex = int.Parse(Var(request, 4));
+                    Message formationRenew = Reply(GameLogType.GamerFormationRenew);
+                    formationRenew.Obj.Add(SerializationHelper.Serialize(renewed));
+                    replies.Add(formationRenew);
+                    break;
                 case (int)GameRequestType.QueryMyShareData:
                     // The gamer's invite code (its friend code) and the gamers who bound it.
                     Message shareCode = Reply(GameLogType.SocialShareCodeQuery);
