@@ -284,7 +284,9 @@ public static class GuildDispatcher
         {
             GuildCache.Instance.MyGuildDetail.GuildPointAutoChange = msg.Bool.Get<bool>(0);
         }
-        MessageHelper.NotifyAll(msg);
+        GameEvent evt = new GameEvent();
+        evt.addArgs(msg.Bool.Get<bool>(0));
+        MessageHelper.NotifyAll(msg, evt);
     }
 
     // Obj 0: a new guild event.

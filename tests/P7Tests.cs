@@ -627,8 +627,8 @@ public class P7Tests
     }
 
     // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
-    // its stronghold panel gives the guild's rank and dominion there, and builds it; its defence formation is set, and its
-    // leader has the guild change its guild point by itself.
+    // its stronghold panel gives the guild's rank and dominion there, and builds it; its defence formation is set, its
+    // leader has the guild change its guild point by itself, and shares a battle of its own from its members' battlefield.
     [Fact]
     public void TheGuildsActivitiesShowItsStronghold()
     {
@@ -636,6 +636,8 @@ public class P7Tests
         var account = NewGamer("warlord");
         account.Items.Add(new Item(501, 5));
         account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        var defended = new GuildPointBattleRecord { Name = "Raider", Level = 20, Avatar = "1", HasWin = true, Date = DateTime.Now, BattleReplayID = Guid.NewGuid() };
+        account.GuildPointHistory.Add(defended);
         var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
         lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
         account.GuildData.GuildID = guild.GuildID;
@@ -676,12 +678,25 @@ public class P7Tests
         stronghold.attackView.enchange.value = TranslationHelper.Translate("Msg_BGZD");
         Assert.True(Player.RunUntil(() => guild.GuildPointAutoChange && GuildCache.Instance.MyGuildDetail.GuildPointAutoChange));
 
+        GuildPointMemberItem warlord = null;
+        Assert.True(Player.RunUntil(() => (warlord = stronghold.memberView.contentLoopGrid.GetItemList<GuildPointMemberItem>().FirstOrDefault(each => each.gameObject.activeInHierarchy)) != null));
+        Assert.True(Player.PressWired(warlord.btnBattleField.gameObject));
+        ArenaBattleFieldItem battle = null;
+        Assert.True(Player.RunUntil(() => (battle = Object.FindObjectOfType<GuildPointBattleFieldContent>()?.itemListOuter.GetItemList<ArenaBattleFieldItem>()
+            .FirstOrDefault(each => each.gameObject.activeSelf && each.btnShare.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(battle.btnShare.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("Msg_Share_Success"))
+            && GuildCache.Instance.ListReplayMsg.Exists(each => each.GuildPointBattleRecord.BattleReplayID == defended.BattleReplayID)));
+        Assert.Contains(GameSession.Server.State.GuildReplays, each => each.GuildPointBattleRecord.BattleReplayID == defended.BattleReplayID);
+
         Assert.True(Player.PressWired(stronghold.btnYellow.gameObject));
         FormationWindow formation = BattleTests.PlaceBothHeroes();
         // Its save button sends it (a press within three seconds of the last is dropped: the player presses again until it goes).
         Assert.True(Player.RunUntil(() => LocalCache.CurrentGuildPointDisplay.HasSetDefender || !Player.PressWired(formation.BtnSave.gameObject)));
         Assert.Equal(new[] { "1", "2" }, account.GuildPointDefenceHeroes.Split(',').Where(id => id != "0").OrderBy(id => id));
-        WindowManager.CloseWindow(WindowType.Association);
+
+        WindowManager.CloseAllWindow();
     }
 
     // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking

@@ -26,6 +26,8 @@ namespace GameServer
         public List<GuildReplayMessage> GuildReplays = new List<GuildReplayMessage>();
         // The diamonds a guild point attack bought costs (CalculationSource's BuyAttackGuildPointRMB).
         public int GuildPointAttackBuyRMB = 50;
+        // The reputation a won guild point attack takes from the holding guild.
+        public int GuildPointWinReputation = 100;
         // The stronghold builds (GuildPointBuildSource): their prosperity, material, diamonds and reward.
         public List<GuildPointBuildSource> GuildPointBuilds = new List<GuildPointBuildSource> { new GuildPointBuildSource { GuildPointBuildID = 7400, Level = 1, Prosperity = 10, RMB = 20,
             MaterialList = new List<MaterialItem> { new MaterialItem { ItemID = 501, Number = 2 } }, RewardValueList = new List<MaterialItem> { new MaterialItem { ItemID = 2002, Number = 1 } } } };
@@ -82,6 +84,8 @@ namespace GameServer
         // The heroes (their IDs, comma-separated) defending the gamer's guild point, and its guild point battles.
         public string GuildPointDefenceHeroes = string.Empty;
         public List<GuildPointBattleRecord> GuildPointHistory = new List<GuildPointBattleRecord>();
+        // The guild point attack the gamer is fighting.
+        public BattleInfo GuildPointBattle;
     }
 
     // Another player as the social screens show it.

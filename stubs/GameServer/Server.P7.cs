@@ -627,6 +627,59 @@ namespace GameServer
                     replayShared.Obj.Add(SerializationHelper.Serialize(sharedReplay));
                     replies.Add(replayShared);
                     break;
+                case (int)GameRequestType.GuildPointAttackEnterBattle:
+                    // Vars: gamer ID, the point, the defender, the chosen heroes' IDs, pet, positions, groups. The heroes fight the
+                    // defender's defence formation on the duel's battle, one of the day's attacks taken.
+                    GuildPointDisplay attackedPoint;
+                    lock (State.GuildPoints) attackedPoint = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    Account defender = State.FindGamer(Var(request, 2));
+                    if (attackedPoint == null || defender == null || defender.GuildData.GuildID != attackedPoint.OwnGuildID || attackedPoint.OwnGuildID == session.Account.GuildData.GuildID)
+                    {
+                        replies.Add(Fail(attackedPoint != null && attackedPoint.OwnGuildID == session.Account.GuildData.GuildID ? GameExceptionType.GuildPointCannotAttackOwnGuild
+                            : GameExceptionType.GuildPointDefenderIsNull));
+                        break;
+                    }
+                    if (session.Account.GuildData.DailyPointAttackNumber >= GlobalVar.GuildPointAttackDailyMaxNumber + session.Account.GuildData.DailyPointAttackBuyNumber)
+                    {
+                        replies.Add(Fail(GameExceptionType.GuildPointCannotAttackDailyMaxNumber));
+                        break;
+                    }
+                    var pointBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.GuildPoint, BattleID = DuelBattleID, GroupList = { BattleGroup(session.Account, 1, Var(request, 3)),
+                        OpponentGroup(Guid.Parse(defender.GamerID), defender.GamerName, defender.Level, BattleGroup(defender, 2, defender.GuildPointDefenceHeroes).HeroInfoList) } };
+                    pointBattle.Var.GuildPointID = attackedPoint.PointID;
+                    pointBattle.Var.TargetID = Guid.Parse(defender.GamerID);
+                    session.Account.GuildPointBattle = pointBattle;
+                    session.Account.GuildData.DailyPointAttackNumber++;
+                    replies.Add(GuildPointTimes(session.Account));
+                    EnterBattle(session.Account, pointBattle, GameLogType.GuildPointEnterBattle, replies);
+                    break;
+                case (int)GameRequestType.FinishBattle:
+                    // A guild point attack's end (its battle result answered in P4a): the battle in both gamers' histories; a win
+                    // takes reputation at the point from the holding guild to the attacker's.
+                    BattleResult pointResult = request.ObjectTable[1].Deserialize<BattleResult>();
+                    BattleInfo attack = session.Account.GuildPointBattle;
+                    if (attack == null || pointResult.BattleID != attack.UniqueID)
+                        break;
+                    session.Account.GuildPointBattle = null;
+                    bool attackWon = pointResult.Status == BattleResultStatus.Win;
+                    Account held = State.FindGamer(attack.Var.TargetID.ToString());
+                    GuildPointDisplay contested;
+                    lock (State.GuildPoints) contested = State.GuildPoints.Find(p => p.PointID == attack.Var.GuildPointID);
+                    session.Account.GuildPointHistory.Add(new GuildPointBattleRecord { Name = held.GamerName, Level = held.Level, Avatar = held.Avatar.ToString(), HasWin = attackWon,
+                        Date = DateTime.Now, BattleReplayID = attack.UniqueID, Reputation = attackWon ? State.GuildPointWinReputation : 0 });
+                    held.GuildPointHistory.Add(new GuildPointBattleRecord { Name = session.Account.GamerName, Level = session.Account.Level, Avatar = session.Account.Avatar.ToString(),
+                        HasWin = !attackWon, Date = DateTime.Now, BattleReplayID = attack.UniqueID });
+                    if (!attackWon || contested == null)
+                        break;
+                    GuildPointGuildDisplay attackerGuild = PointGuild(contested, session.Account.GuildData.GuildID), holderGuild = PointGuild(contested, contested.OwnGuildID);
+                    attackerGuild.Reputation += State.GuildPointWinReputation;
+                    holderGuild.Reputation -= State.GuildPointWinReputation;
+                    Message reputation = Reply(GameLogType.GuildPointBattleRepChange);
+                    reputation.Obj.Add(SerializationHelper.Serialize(attackerGuild));
+                    reputation.Obj.Add(SerializationHelper.Serialize(holderGuild));
+                    reputation.AddDouble(State.GuildPointWinReputation);
+                    replies.Add(reputation);
+                    break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
                     packets.Obj.Add(SerializationHelper.Serialize(session.Account.RedPackets));
@@ -976,6 +1029,19 @@ namespace GameServer
             message.AddInt(account.GuildData.DailyPointAttackNumber);
             message.AddInt(account.GuildData.DailyPointAttackBuyNumber);
             return message;
+        }
+
+        // A guild's standing at a guild point, added there where it has none yet.
+        GuildPointGuildDisplay PointGuild(GuildPointDisplay point, Guid guildID)
+        {
+            GuildPointGuildDisplay standing = point.GuildDisplayList.Find(g => g.GuildID == guildID);
+            if (standing != null)
+                return standing;
+            GuildDetailDisplay guild;
+            lock (State.Guilds) guild = State.Guilds.Find(g => g.GuildID == guildID);
+            point.GuildDisplayList.Add(standing = new GuildPointGuildDisplay { GuildID = guildID, GuildName = guild == null ? string.Empty : guild.GuildName,
+                Icon = guild == null ? string.Empty : guild.Icon, GuildLevel = guild == null ? 0 : guild.Level });
+            return standing;
         }
 
         // A reward the gamer takes once: its values and items gained, its history kept.
