@@ -236,6 +236,44 @@ namespace GameServer
                     challenge.AddString(Var(request, 1));
                     challenge.AddDateTime(DateTime.Now.AddSeconds(30));
                     replies.Add(challenge);
+                    // A friend who is a gamer of this server is asked (SocialDispatcher.SocialFightReceive).
+                    Account challenged = State.FindGamer(Var(request, 1));
+                    if (challenged == null)
+                        break;
+                    Message received = Reply(GameLogType.SocialFightReceive);
+                    foreach (string text in new[] { session.Account.GamerID, session.Account.GamerName, session.Account.Avatar.ToString() })
+                        received.AddString(text);
+                    foreach (int number in new[] { session.Account.Level, session.Account.Avatar, 0, session.Account.AvatarAura })
+                        received.AddInt(number);
+                    received.AddDateTime(DateTime.Now.AddSeconds(30));
+                    Push(challenged, received);
+                    break;
+                case (int)GameRequestType.SocialFriendResponseFight:
+                    // The friend challenged takes the challenge up (both go to the fight's formation) or refuses it.
+                    Account challenger = State.FindGamer(Var(request, 1));
+                    if (challenger == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialFightExpired));
+                        break;
+                    }
+                    if (Var(request, 2) != bool.TrueString)
+                    {
+                        Message refusedFight = Reply(GameLogType.SocialFightRefused);
+                        refusedFight.AddString(session.Account.GamerID);
+                        refusedFight.AddString(session.Account.GamerName);
+                        refusedFight.AddBool(Var(request, 3) == bool.TrueString);
+                        Push(challenger, refusedFight);
+                        break;
+                    }
+                    // Each side is told the fight's id and the other side.
+                    string friendBattle = Guid.NewGuid().ToString();
+                    Message challengerTold = Reply(GameLogType.SocialFightAccept), challengedTold = Reply(GameLogType.SocialFightAccept);
+                    challengerTold.AddString(friendBattle);
+                    challengerTold.AddString(session.Account.GamerID);
+                    challengedTold.AddString(friendBattle);
+                    challengedTold.AddString(challenger.GamerID);
+                    Push(challenger, challengerTold);
+                    replies.Add(challengedTold);
                     break;
                 case (int)GameRequestType.GetMailReward:
                 case (int)GameRequestType.ReceiveAll:
