@@ -41,8 +41,9 @@ public class P7Tests
         Assert.True(WindowManager.GamerChatCtx.gameObject.activeInHierarchy && WindowManager.GamerInfoContent.transHead.gameObject.activeSelf);
     }
 
-    // J40: a friend's detail opens the private chat with that friend, where a whispered line comes back from the server
-    // (for a gamer in no guild, its line without a guild title); the friend reported from there, the report goes in.
+    // J40: a friend's detail, with the friend's slogan and heroes, opens the private chat with that friend, where a whispered
+    // line comes back from the server (for a gamer in no guild, its line without a guild title); the friend reported from
+    // there, the report goes in.
     [Fact]
     public void AFriendsDetailOpensThePrivateChatWhereAWhisperComesBack()
     {
@@ -50,6 +51,8 @@ public class P7Tests
         var account = NewGamer("whisperer");
         GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
         account.Friends.Add(aria.GamerID);
+        aria.Slogan = "Tower first";
+        aria.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 2, Level = 30 } };
         GameSession.EnterTown("whisperer");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
@@ -58,7 +61,11 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
             && (item = window.FriendListContent.GridOuter.GetItemList<FriendItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
         Assert.True(Player.PressWired(item.HeadBtn.gameObject));
-        Assert.True(Player.RunUntil(() => window.SocialGamerDetailContent.gameObject.activeSelf));
+        Assert.True(Player.RunUntil(() => window.SocialGamerDetailContent.gameObject.activeSelf && window.SocialGamerDetailContent.SloganLabel.text == "Tower first"));
+        Assert.Equal(2, Assert.Single(LocalCache.SocialGamerHeroTable[aria.GamerID.ToString()]).HeroID);
+        // Its hero's slot opens the hero's detail.
+        Assert.True(Player.PressWired(window.SocialGamerDetailContent.HeroRootList[0].gameObject));
+        Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<GamerHeroDetailContent>().Any(each => each.gameObject.activeInHierarchy && each.txtName.text == "Archer")));
         Assert.True(Player.PressWired(window.SocialGamerDetailContent.ChatBtn.gameObject));
         Chat chat = null;
         Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<Chat>()) != null && chat.privateChat.gameObject.activeSelf
@@ -193,7 +200,8 @@ public class P7Tests
     }
 
     // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
-    // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward.
+    // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward. The
+    // rewards tab's collect-all takes the reward waiting there.
     [Fact]
     public void AMailsAttachmentIsCollected()
     {
@@ -206,6 +214,9 @@ public class P7Tests
             Reward = new Reward { RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.Money, 200) } } };
         var read = new MailRecord { UniqueID = Guid.NewGuid(), MailTemplateID = template.TemplateID, LastUpdateTime = DateTime.Now, HasRead = true };
         var account = NewGamer("mailcollector");
+        var waiting = new Reward { RewardID = 7651, UniqueID = Guid.NewGuid(), ExpiredTime = DateTime.Now.AddDays(1),
+            RewardValueList = new System.Collections.Generic.List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
+        account.RewardList.Add(waiting);
         foreach (MailRecord each in new[] { mail, other, read })
         {
             account.MailRecords.Add(each);
@@ -231,6 +242,12 @@ public class P7Tests
         Player.Press(window.transform.Find("BtnDeleteAll"));
         Assert.True(Player.RunUntil(() => MailHelper.GetMail(read.UniqueID.ToString()) == null));
         Assert.Equal(new[] { mail, other }, account.MailRecords);
+        int diamonds = account.RMB;
+        Player.Press(window.listTabs[1]);
+        Assert.True(Player.RunUntil(() => window.rewardContent.BtnReceiveAll.activeSelf));
+        Assert.True(Player.PressWired(window.rewardContent.BtnReceiveAll));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && LocalCache.Gamer.RewardList.Count == 0));
+        Assert.Empty(account.RewardList);
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
@@ -317,12 +334,14 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written.
+    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written
+    // and a hero chosen for its shown heroes.
     [Fact]
     public void TheAvatarOpensTheLicenceOnTheGamersOverview()
     {
         GameSession.Start();
         var account = NewGamer("licensee");
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 2, Level = 12 } };
         GameSession.EnterTown("licensee");
 
         Player.Press(WindowManager.GamerInfoContent.AvtarSprite);
@@ -337,6 +356,13 @@ public class P7Tests
         Player.Press(overview);
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Slogan == "Up the tower"));
         Assert.Equal("Up the tower", account.Slogan);
+
+        Assert.True(Player.PressWired(overview.HeroListRootList[0].gameObject));
+        HeroChooseItem archer = null;
+        Assert.True(Player.RunUntil(() => (archer = licence.HeroChooseCtx.GridOuter.GetItemList<HeroChooseItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(archer.gameObject));
+        Assert.True(Player.RunUntil(() => FormationHelper.GetFormation(LocalCache.Gamer, FormationType.Show)?.HeroList.Contains(2) == true));
+        Assert.Equal(new[] { 2 }, account.FormationList.Find(each => each.Type == FormationType.Show).HeroList);
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
@@ -610,13 +636,17 @@ public class P7Tests
     }
 
     // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
-    // its stronghold panel gives the guild's rank and dominion there, and builds it.
+    // its stronghold panel gives the guild's rank and dominion there, and builds it; its defence formation is set, its
+    // leader has the guild change its guild point by itself, and shares a battle of its own from its members' battlefield.
     [Fact]
     public void TheGuildsActivitiesShowItsStronghold()
     {
         GameSession.Start();
         var account = NewGamer("warlord");
         account.Items.Add(new Item(501, 5));
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
+        var defended = new GuildPointBattleRecord { Name = "Raider", Level = 20, Avatar = "1", HasWin = true, Date = DateTime.Now, BattleReplayID = Guid.NewGuid() };
+        account.GuildPointHistory.Add(defended);
         var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Millers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
         lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
         account.GuildData.GuildID = guild.GuildID;
@@ -651,11 +681,36 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.GuildData.DailyPointBuildNumber == 1));
         Assert.Equal(3, account.Items.Find(each => each.ItemID == 501).Number);
         Assert.Equal(130, mill.Prosperity);
-        WindowManager.CloseWindow(WindowType.Association);
+
+        // The leader picks the automatic change in its list.
+        Assert.True(Player.RunUntil(() => stronghold.attackView.enchange.gameObject.activeInHierarchy));
+        stronghold.attackView.enchange.value = TranslationHelper.Translate("Msg_BGZD");
+        Assert.True(Player.RunUntil(() => guild.GuildPointAutoChange && GuildCache.Instance.MyGuildDetail.GuildPointAutoChange));
+
+        GuildPointMemberItem warlord = null;
+        Assert.True(Player.RunUntil(() => (warlord = stronghold.memberView.contentLoopGrid.GetItemList<GuildPointMemberItem>().FirstOrDefault(each => each.gameObject.activeInHierarchy)) != null));
+        Assert.True(Player.PressWired(warlord.btnBattleField.gameObject));
+        ArenaBattleFieldItem battle = null;
+        Assert.True(Player.RunUntil(() => (battle = Object.FindObjectOfType<GuildPointBattleFieldContent>()?.itemListOuter.GetItemList<ArenaBattleFieldItem>()
+            .FirstOrDefault(each => each.gameObject.activeSelf && each.btnShare.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(battle.btnShare.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => Shown(TranslationHelper.Translate("Msg_Share_Success"))
+            && GuildCache.Instance.ListReplayMsg.Exists(each => each.GuildPointBattleRecord.BattleReplayID == defended.BattleReplayID)));
+        Assert.Contains(GameSession.Server.State.GuildReplays, each => each.GuildPointBattleRecord.BattleReplayID == defended.BattleReplayID);
+
+        Assert.True(Player.PressWired(stronghold.btnYellow.gameObject));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        // Its save button sends it (a press within three seconds of the last is dropped: the player presses again until it goes).
+        Assert.True(Player.RunUntil(() => LocalCache.CurrentGuildPointDisplay.HasSetDefender || !Player.PressWired(formation.BtnSave.gameObject)));
+        Assert.Equal(new[] { "1", "2" }, account.GuildPointDefenceHeroes.Split(',').Where(id => id != "0").OrderBy(id => id));
+
+        WindowManager.CloseAllWindow();
     }
 
     // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
-    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out.
+    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out; it takes one
+    // gamer asking to join in and refuses another, sets the guild's announcement and hands the guild to the new member.
     [Fact]
     public void TheGuildsDetailListsItsMembers()
     {
@@ -667,7 +722,10 @@ public class P7Tests
         leader.GuildData.GuildID = member.GuildData.GuildID = guild.GuildID;
         leader.GuildTitle = Title.Leader;
         member.GuildTitle = Title.Normal;
-        NewGamer("guildapplicant").GuildApplications.Add(guild.GuildID);
+        var applicant = NewGamer("guildapplicant");
+        applicant.GuildApplications.Add(guild.GuildID);
+        var refused = NewGamer("guildrefused");
+        refused.GuildApplications.Add(guild.GuildID);
         GameSession.EnterTown("guildleader");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -693,6 +751,37 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(member.GamerID)) == null));
         Assert.Equal(Guid.Empty, member.GuildData.GuildID);
         Assert.Equal(1, guild.MemberNumber);
+
+        // The requests tab: one gamer asking is taken in, the other refused.
+        Player.Press(detail.listTabs[1]);
+        GuildPlayerApplyItem[] asking = null;
+        Assert.True(Player.RunUntil(() => (asking = detail.tabApply.gridOuter.GetItemList<GuildPlayerApplyItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
+        Assert.True(Player.PressWired(asking.First(each => each.avtarIcon.NameLabel.text == "guildapplicant").BtnAgree));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(applicant.GamerID)) != null));
+        Assert.Equal(guild.GuildID, applicant.GuildData.GuildID);
+        Assert.Equal(2, guild.MemberNumber);
+        Assert.True(Player.PressWired(asking.First(each => each.avtarIcon.NameLabel.text == "guildrefused").BtnRefuse));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.ListGuildApply.Count == 0));
+        Assert.Empty(refused.GuildApplications);
+        Assert.Equal(Guid.Empty, refused.GuildData.GuildID);
+
+        // The manage panel's announcement, sent with its update button.
+        Assert.True(Player.PressWired(detail.BtnGuildManager));
+        detail.ManagerContent.txtAnnouncement.value = "Hides at dawn";
+        Assert.True(Player.PressWired(detail.ManagerContent.BtnUpdate));
+        Assert.True(Player.RunUntil(() => detail.txtAnnouncement.text == "Hides at dawn"));
+        Assert.Equal("Hides at dawn", guild.Announcement);
+
+        // The new member is made leader, once confirmed.
+        Player.Press(detail.listTabs[0]);
+        Assert.True(Player.RunUntil(() => (managed = detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>().FirstOrDefault(each => each.gameObject.activeSelf && each.txtName.text == "guildapplicant")) != null));
+        Assert.True(Player.PressWired(managed.BtnManage));
+        Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnChangeLeader));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(leader.GamerID)).Title == Title.Normal
+            && GuildCache.Instance.GetGamerDisplay(Guid.Parse(applicant.GamerID)).Title == Title.Leader));
+        Assert.Equal(Title.Leader, applicant.GuildTitle);
+        Assert.Equal(Title.Normal, leader.GuildTitle);
         WindowManager.CloseWindow(WindowType.Association);
     }
 
@@ -724,14 +813,17 @@ public class P7Tests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward.
+    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward;
+    // a gamer who bound the gamer's own code earns the reward for one friend who came.
     [Fact]
     public void TheInviteTabShowsTheCodeAndBindsAnothers()
     {
         GameSession.Start();
         var inviter = NewGamer("inviter");
         var account = NewGamer("invitee");
+        NewGamer("invitedbyinvitee").BoundShareCode = account.GamerID.Substring(0, 8);
         GameSession.EnterTown("invitee");
+        int money = account.Money;
         int diamonds = account.RMB;
 
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
@@ -745,10 +837,17 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && !invite.inputCodeItemObj.activeSelf));
         Assert.Equal(inviter.GamerID.Substring(0, 8), account.BoundShareCode);
         Assert.Equal(diamonds + 50, account.RMB);
+
+        InviteFriendsItem came = null;
+        Assert.True(Player.RunUntil(() => (came = invite.GetComponentsInChildren<InviteFriendsItem>().FirstOrDefault(each => each.btnReward.gameObject.activeSelf)) != null));
+        Assert.True(Player.PressWired(came.btnReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 1000 && came.spGetted.gameObject.activeSelf));
+        Assert.Equal(money + 1000, account.Money);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent.
+    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent; the list drawn again for its
+    // gold shows a hero lent since.
     [Fact]
     public void ACopysFormationHiresAHeroAnotherGamerLent()
     {
@@ -757,6 +856,7 @@ public class P7Tests
         var account = NewGamer("hirer");
         account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
         account.Energy = 80;
+        account.Money = 3000;
         FightWindow hub = P9aTests.OpenFightHub("hirer");
         Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
@@ -769,6 +869,11 @@ public class P7Tests
         HireListItem item = null;
         Assert.True(Player.RunUntil(() => (item = formation.HireListCtx.gridOuter.GetItemList<HireListItem>().FirstOrDefault(each => each.gameObject.activeSelf
             && each.txtName.text == "worldlender")) != null));
+        NewGamer("laterlender").ShadowHeroes.Add(new ShadowHero { Hero = new Hero { HeroID = 1, Level = 20 }, RoleType = BasicRoleType.Defense });
+        Assert.True(Player.PressWired(formation.HireListCtx.btnConfirm.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == 1000 && formation.HireListCtx.gridOuter.GetItemList<HireListItem>().Exists(each => each.gameObject.activeSelf
+            && each.txtName.text == "laterlender")));
+        Assert.Equal(1000, account.Money);
         Assert.True(Player.PressWired(item.btnHire.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.ShadowHeroData.HireHero != null));
         Assert.Equal(2, LocalCache.Gamer.ShadowHeroData.HireHero.Hero.HeroID);

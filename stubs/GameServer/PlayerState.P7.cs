@@ -15,10 +15,19 @@ namespace GameServer
         public List<GuildDetailDisplay> Guilds = new List<GuildDetailDisplay>();
         // The basic roles (BasicRoleSource) whose heroes a gamer may lend.
         public List<int> LendableBasicRoles = new List<int> { 1, 2 };
+        // The gold a new draw of the hire list costs (HireListContent's button).
+        public int HireRefreshMoney = 2000;
         // The comments on heroes, gods, stones and copies.
         public List<Comment> Comments = new List<Comment>();
         // The guild points on the map, each with its holder and the guilds fighting for it.
         public List<GuildPointDisplay> GuildPoints = new List<GuildPointDisplay>();
+        // The guilds' wishes for items and the battle replays their members shared, the guild's events.
+        public List<GuildTreasuremapDonateMessage> GuildWishes = new List<GuildTreasuremapDonateMessage>();
+        public List<GuildReplayMessage> GuildReplays = new List<GuildReplayMessage>();
+        // The diamonds a guild point attack bought costs (CalculationSource's BuyAttackGuildPointRMB).
+        public int GuildPointAttackBuyRMB = 50;
+        // The reputation a won guild point attack takes from the holding guild.
+        public int GuildPointWinReputation = 100;
         // The stronghold builds (GuildPointBuildSource): their prosperity, material, diamonds and reward.
         public List<GuildPointBuildSource> GuildPointBuilds = new List<GuildPointBuildSource> { new GuildPointBuildSource { GuildPointBuildID = 7400, Level = 1, Prosperity = 10, RMB = 20,
             MaterialList = new List<MaterialItem> { new MaterialItem { ItemID = 501, Number = 2 } }, RewardValueList = new List<MaterialItem> { new MaterialItem { ItemID = 2002, Number = 1 } } } };
@@ -28,6 +37,10 @@ namespace GameServer
         public List<int> GuildDonateGains = new List<int> { 20, 60, 200 };
         // What binding another gamer's invite code gives (the ShareCodeBind row of RewardSource).
         public Reward ShareCodeBindReward = new Reward { RewardID = 7400, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 50) } };
+        // What the week's share gives (RewardSource row LocalCache.WeiXinShareRewardID), and the rewards for gamers bound to
+        // the invite code (the ShareCodeBuddyLevelUp rows: RelatedValue, the gamers it asks for).
+        public Reward WeeklyShareReward = new Reward { RewardID = 153, RewardValueList = new List<GameValue> { new GameValue(GameValueType.RMB, 20) } };
+        public List<Reward> ShareBuddyRewards = new List<Reward> { new Reward { RewardID = 7401, RelatedValue = 1, RewardValueList = new List<GameValue> { new GameValue(GameValueType.Money, 1000) } } };
     }
 
     public partial class Account
@@ -68,6 +81,11 @@ namespace GameServer
         public GamerCommentData CommentData = new GamerCommentData();
         // The red packets this gamer may open, each as this gamer sees it.
         public List<RedPacketDisplay> RedPackets = new List<RedPacketDisplay>();
+        // The heroes (their IDs, comma-separated) defending the gamer's guild point, and its guild point battles.
+        public string GuildPointDefenceHeroes = string.Empty;
+        public List<GuildPointBattleRecord> GuildPointHistory = new List<GuildPointBattleRecord>();
+        // The guild point attack the gamer is fighting.
+        public BattleInfo GuildPointBattle;
     }
 
     // Another player as the social screens show it.
@@ -78,5 +96,7 @@ namespace GameServer
         public int Level;
         public int Fighting;
         public int Avatar;
+        public string Slogan = string.Empty;
+        public List<Hero> Heroes = new List<Hero>();
     }
 }

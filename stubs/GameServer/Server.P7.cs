@@ -176,12 +176,104 @@ namespace GameServer
                     chest.AddInt(session.Account.RewardFriendPointChestTimes);
                     replies.Add(chest);
                     break;
+                case (int)GameRequestType.SocialQueryFriendHero:
+                case (int)GameRequestType.QueryHeroDetail:
+                    // Another gamer's heroes and slogan, or one of its heroes in full.
+                    Account other = State.FindGamer(Var(request, 1));
+                    OtherGamer otherGamer = State.OtherGamers.Find(g => g.GamerID.ToString() == Var(request, 1));
+                    List<Hero> otherHeroes = other != null ? other.Heroes : otherGamer != null ? otherGamer.Heroes : new List<Hero>();
+                    if (request.Type == (int)GameRequestType.QueryHeroDetail)
+                    {
+                        Hero shown = otherHeroes.Find(h => h.HeroID.ToString() == Var(request, 2));
+                        if (shown == null)
+                        {
+                            replies.Add(Fail(GameExceptionType.HeroNotFound));
+                            break;
+                        }
+                        Message heroDetail = Reply(GameLogType.HeroDetailQuery);
+                        heroDetail.AddString(Var(request, 1));
+                        heroDetail.AddString(Var(request, 2));
+                        heroDetail.Obj.Add(SerializationHelper.Serialize(shown));
+                        replies.Add(heroDetail);
+                        break;
+                    }
+                    Message friendHeroes = Reply(GameLogType.SocialFriendHeroQuery);
+                    friendHeroes.AddString(Var(request, 1));
+                    friendHeroes.AddString(other != null ? other.Slogan : otherGamer != null ? otherGamer.Slogan : string.Empty);
+                    friendHeroes.Obj.Add(SerializationHelper.Serialize(otherHeroes.Select(h => new HeroDisplay { HeroID = h.HeroID, Level = h.Level, StarLevel = h.StarLevel }).ToList()));
+                    replies.Add(friendHeroes);
+                    break;
+                case (int)GameRequestType.SocialAdvanceFriendQuery:
+                    // The players recommended as friends: the others not yet friends nor asked.
+                    Message advance = Reply(GameLogType.SocialAdvanceFriendQuery);
+                    advance.Obj.Add(SerializationHelper.Serialize(State.OtherGamers.FindAll(g => !session.Account.Friends.Contains(g.GamerID) && !session.Account.FriendApplications.Contains(g.GamerID))
+                        .Select(SocialGamer).ToList()));
+                    replies.Add(advance);
+                    break;
+                case (int)GameRequestType.QueryGamerSimpleDisplayList:
+                    // The gamers asked for (their ids joined with ";"), as the chat shows them.
+                    string[] askedIDs = Var(request, 1).Split(';');
+                    List<GamerSimpleDisplay> simple = State.OtherGamers.FindAll(g => askedIDs.Contains(g.GamerID.ToString())).Select(g => new GamerSimpleDisplay {
+                        GamerID = g.GamerID, GUIDStr = g.GamerID.ToString(), Name = g.Name, Avatar = g.Avatar.ToString(), Level = g.Level, Fighting = g.Fighting }).ToList();
+                    lock (State.Accounts)
+                        simple.AddRange(State.Accounts.FindAll(a => a.GamerID != string.Empty && askedIDs.Contains(a.GamerID)).Select(a => new GamerSimpleDisplay {
+                            GamerID = Guid.Parse(a.GamerID), GUIDStr = a.GamerID, Name = a.GamerName, Avatar = a.Avatar.ToString(), AvatarAura = a.AvatarAura, Level = a.Level,
+                            Fighting = a.Fighting, GuildID = a.GuildData.GuildID.ToString() }));
+                    Message simpleDisplays = Reply(GameLogType.GamerSimpleDisplayQuery);
+                    simpleDisplays.Obj.Add(SerializationHelper.Serialize(simple));
+                    replies.Add(simpleDisplays);
+                    break;
+                case (int)GameRequestType.SocialFriendCancelFight:
+                    // The gamer takes its challenge back.
+                    Message cancelled = Reply(GameLogType.SocialFightCancel);
+                    cancelled.AddBool(true);
+                    cancelled.AddString(session.Account.GamerName);
+                    replies.Add(cancelled);
+                    break;
                 case (int)GameRequestType.SocialFriendFight:
                     // The challenge goes out to the friend, who has this long to answer.
                     Message challenge = Reply(GameLogType.SocialFightFriendSend);
                     challenge.AddString(Var(request, 1));
                     challenge.AddDateTime(DateTime.Now.AddSeconds(30));
                     replies.Add(challenge);
+                    // A friend who is a gamer of this server is asked (SocialDispatcher.SocialFightReceive).
+                    Account challenged = State.FindGamer(Var(request, 1));
+                    if (challenged == null)
+                        break;
+                    Message received = Reply(GameLogType.SocialFightReceive);
+                    foreach (string text in new[] { session.Account.GamerID, session.Account.GamerName, session.Account.Avatar.ToString() })
+                        received.AddString(text);
+                    foreach (int number in new[] { session.Account.Level, session.Account.Avatar, 0, session.Account.AvatarAura })
+                        received.AddInt(number);
+                    received.AddDateTime(DateTime.Now.AddSeconds(30));
+                    Push(challenged, received);
+                    break;
+                case (int)GameRequestType.SocialFriendResponseFight:
+                    // The friend challenged takes the challenge up (both go to the fight's formation) or refuses it.
+                    Account challenger = State.FindGamer(Var(request, 1));
+                    if (challenger == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialFightExpired));
+                        break;
+                    }
+                    if (Var(request, 2) != bool.TrueString)
+                    {
+                        Message refusedFight = Reply(GameLogType.SocialFightRefused);
+                        refusedFight.AddString(session.Account.GamerID);
+                        refusedFight.AddString(session.Account.GamerName);
+                        refusedFight.AddBool(Var(request, 3) == bool.TrueString);
+                        Push(challenger, refusedFight);
+                        break;
+                    }
+                    // Each side is told the fight's id and the other side.
+                    string friendBattle = Guid.NewGuid().ToString();
+                    Message challengerTold = Reply(GameLogType.SocialFightAccept), challengedTold = Reply(GameLogType.SocialFightAccept);
+                    challengerTold.AddString(friendBattle);
+                    challengerTold.AddString(session.Account.GamerID);
+                    challengedTold.AddString(friendBattle);
+                    challengedTold.AddString(challenger.GamerID);
+                    Push(challenger, challengerTold);
+                    replies.Add(challengedTold);
                     break;
                 case (int)GameRequestType.GetMailReward:
                 case (int)GameRequestType.ReceiveAll:
@@ -213,6 +305,42 @@ namespace GameServer
                     allReceived.Obj.Add(SerializationHelper.Serialize(collected.Select(m => m.UniqueID).ToList()));
                     allReceived.AddBool(session.Account.MailRecords.Exists(m => !m.HasRead));
                     replies.Add(allReceived);
+                    break;
+                case (int)GameRequestType.GetAllRewardByUniqueID:
+                    // The mail window's rewards or presents waiting for the gamer, each by its unique ID, all collected.
+                    foreach (string uniqueID in Var(request, 1).Split(','))
+                    {
+                        Reward present = session.Account.RewardList.Find(r => r.UniqueID.ToString() == uniqueID);
+                        if (present != null)
+                            GiveReward(session.Account, present, uniqueID, replies);
+                    }
+                    if (replies.Count == 0)
+                        replies.Add(Fail(GameExceptionType.RewardNotFound));
+                    break;
+                case (int)GameRequestType.GetShareReward:
+                case (int)GameRequestType.GetBindShareReward:
+                    // The week's share reward once a share is owed one, or the reward for as many gamers bound to the invite code
+                    // as its row asks (RelatedValue), once.
+                    int boundCount;
+                    lock (State.Accounts) boundCount = State.Accounts.Count(a => a.BoundShareCode == InviteCode(session.Account));
+                    Reward shareReward = request.Type == (int)GameRequestType.GetShareReward ? (session.Account.ShareRewardID > 0 ? State.WeeklyShareReward : null)
+                        : State.ShareBuddyRewards.Find(r => r.RewardID.ToString() == Var(request, 1) && r.RelatedValue <= boundCount
+                            && !session.Account.RewardHistoryList.Exists(h => h.RewardID == r.RewardID));
+                    if (shareReward == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.ShareRewardNotFound));
+                        break;
+                    }
+                    GainRewardOnce(session.Account, DepositType.Unknown, shareReward, replies);
+                    if (request.Type == (int)GameRequestType.GetBindShareReward)
+                        break;
+                    // The next share is owed a reward a week on.
+                    session.Account.ShareRewardID = 0;
+                    session.Account.NextShareRewardTime = DateTime.Today.AddDays(7);
+                    Message shareRenew = Reply(GameLogType.ShareDataRenew);
+                    shareRenew.AddInt(0);
+                    shareRenew.AddDateTime(session.Account.NextShareRewardTime);
+                    replies.Add(shareRenew);
                     break;
                 case (int)GameRequestType.GuildCreate:
                     // The founder's new guild, at level 1 with the founder as its one member, for the founding price.
@@ -328,15 +456,109 @@ namespace GameServer
                     replies.Add(donated);
                     break;
                 case (int)GameRequestType.GuildIWant:
-                    // The gamer's wish for an item, told to its guild.
+                    // The gamer's wish for an item, told to its guild and kept among its events.
                     session.Account.GuildData.DailyWantTimes++;
                     Message wish = Reply(GameLogType.GuildWant);
-                    wish.Obj.Add(SerializationHelper.Serialize(new GuildTreasuremapDonateMessage { Type = GuildMessageType.Want, Date = DateTime.Now, UniqueID = Guid.NewGuid(),
+                    var wanted = new GuildTreasuremapDonateMessage { Type = GuildMessageType.Want, Date = DateTime.Now, UniqueID = Guid.NewGuid(),
                         GamerID = Guid.Parse(session.Account.GamerID), GamerName = session.Account.GamerName, GamerLevel = session.Account.Level, Avatar = session.Account.Avatar,
                         AvatarAura = session.Account.AvatarAura, Title = session.Account.GuildTitle, ItemID = int.Parse(Var(request, 1)),
-                        DonateList = new List<TreasuremapDonate>(), ExpritedDate = DateTime.Now.AddDays(1) }));
+                        DonateList = new List<TreasuremapDonate>(), ExpritedDate = DateTime.Now.AddDays(1) };
+                    lock (State.GuildWishes) State.GuildWishes.Add(wanted);
+                    wish.Obj.Add(SerializationHelper.Serialize(wanted));
                     wish.Obj.Add(SerializationHelper.Serialize(session.Account.GuildData));
                     replies.Add(wish);
+                    break;
+                case (int)GameRequestType.GuildIGive:
+                    // One of the gamer's items given to another member's wish, once an item.
+                    GuildTreasuremapDonateMessage helped;
+                    lock (State.GuildWishes) helped = State.GuildWishes.Find(w => w.UniqueID.ToString() == Var(request, 1));
+                    if (helped == null || helped.DonateList.Exists(d => d.ItemID.ToString() == Var(request, 2)))
+                    {
+                        replies.Add(Fail(helped == null ? GameExceptionType.GuildWantNotFound : GameExceptionType.GuildWantAlreadyHelped));
+                        break;
+                    }
+                    if (!Pay(session.Account, new Item(int.Parse(Var(request, 2)), 1), replies)) break;
+                    helped.DonateList.Add(new TreasuremapDonate { GamerID = Guid.Parse(session.Account.GamerID), ItemID = int.Parse(Var(request, 2)) });
+                    Message given = Reply(GameLogType.GuildGive);
+                    given.AddBool(true);
+                    given.Obj.Add(SerializationHelper.Serialize(helped));
+                    replies.Add(given);
+                    break;
+                case (int)GameRequestType.GuildQueryEventList:
+                    // The guild's events: its members' wishes and the replays they shared (the client drops those it has).
+                    Message events = Reply(GameLogType.GuildEventQuery);
+                    events.Obj.Add(SerializationHelper.Serialize(new List<GuildOperateMessage>()));
+                    lock (State.GuildWishes)
+                        events.Obj.Add(SerializationHelper.Serialize(State.GuildWishes.FindAll(w => GuildOf(w.GamerID) == session.Account.GuildData.GuildID)));
+                    lock (State.GuildReplays)
+                        events.Obj.Add(SerializationHelper.Serialize(State.GuildReplays.FindAll(r => GuildOf(r.GamerID) == session.Account.GuildData.GuildID)));
+                    replies.Add(events);
+                    break;
+                case (int)GameRequestType.GuildApproval:
+                case (int)GameRequestType.GuildRefuseApply:
+                    // A leader or governor takes a gamer asking to join into its guild, or refuses it.
+                    Account applicant;
+                    lock (State.Accounts) applicant = State.Accounts.Find(a => a.GamerID == Var(request, 1) && a.GuildApplications.Contains(session.Account.GuildData.GuildID));
+                    if (applicant == null || session.Account.GuildTitle != Title.Leader && session.Account.GuildTitle != Title.Governor)
+                    {
+                        replies.Add(Fail(applicant == null ? GameExceptionType.GuildGamerApplyExpired : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    applicant.GuildApplications.Remove(session.Account.GuildData.GuildID);
+                    if (request.Type == (int)GameRequestType.GuildRefuseApply)
+                    {
+                        Message refused = Reply(GameLogType.GuildRefuseMyApply);
+                        refused.AddString(session.Account.GuildData.GuildID.ToString());
+                        Push(applicant, refused);
+                        Message applyRemoved = Reply(GameLogType.GuildApplyRemove);
+                        applyRemoved.AddString(Var(request, 1));
+                        replies.Add(applyRemoved);
+                        break;
+                    }
+                    lock (State.Guilds) State.Guilds.FindAll(g => g.GuildID == session.Account.GuildData.GuildID).ForEach(g => g.MemberNumber++);
+                    applicant.GuildApplications.Clear();
+                    applicant.GuildData = new GamerGuildData { GuildID = session.Account.GuildData.GuildID };
+                    applicant.GuildTitle = Title.Normal;
+                    Message joinedGuild = Reply(GameLogType.GamerGuildDataUpdate);
+                    joinedGuild.Obj.Add(SerializationHelper.Serialize(applicant.GuildData));
+                    Push(applicant, joinedGuild);
+                    Message approved = Reply(GameLogType.GuildApprovalJoin);
+                    approved.AddString(Var(request, 1));
+                    approved.Obj.Add(SerializationHelper.Serialize(GuildGamer(applicant)));
+                    replies.Add(approved);
+                    break;
+                case (int)GameRequestType.GuildTransferLeader:
+                    // The leader hands its guild to another member and becomes a plain member.
+                    Account heir;
+                    lock (State.Accounts) heir = State.Accounts.Find(a => a.GamerID == Var(request, 1) && a.GuildData.GuildID == session.Account.GuildData.GuildID);
+                    if (heir == null || session.Account.GuildTitle != Title.Leader)
+                    {
+                        replies.Add(Fail(heir == null ? GameExceptionType.TargetIsNotInYourGuild : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    session.Account.GuildTitle = Title.Normal;
+                    heir.GuildTitle = Title.Leader;
+                    Message transferred = Reply(GameLogType.GuildLeaderTransfer);
+                    transferred.AddString(session.Account.GamerID);
+                    transferred.AddString(heir.GamerID);
+                    replies.Add(transferred);
+                    break;
+                case (int)GameRequestType.ChangeBaseData:
+                    // A leader or governor sets its guild's badge, its way in and (where flagged) its announcement.
+                    GuildDetailDisplay changedGuild;
+                    lock (State.Guilds) changedGuild = State.Guilds.Find(g => g.GuildID == session.Account.GuildData.GuildID);
+                    if (changedGuild == null || session.Account.GuildTitle != Title.Leader && session.Account.GuildTitle != Title.Governor)
+                    {
+                        replies.Add(Fail(changedGuild == null ? GameExceptionType.GuildNotFound : GameExceptionType.GuildGamerHasNoPermission));
+                        break;
+                    }
+                    changedGuild.Icon = Var(request, 2);
+                    changedGuild.ApplyStatus = (GuildApplyStatus)int.Parse(Var(request, 3));
+                    if (Var(request, 4) == bool.TrueString)
+                        changedGuild.Announcement = Var(request, 1);
+                    Message baseData = Reply(GameLogType.GuildDataChange);
+                    baseData.Obj.Add(SerializationHelper.Serialize(changedGuild));
+                    replies.Add(baseData);
                     break;
                 case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
                 case (int)GameRequestType.QueryMyGuildPointOverview:
@@ -395,6 +617,106 @@ namespace GameServer
                         defenders.Obj.Add(SerializationHelper.Serialize(State.Accounts.FindAll(a => a.GuildData.GuildID == attacked.OwnGuildID).Select(a => new GuildPointDefenderDisplay {
                             GamerID = Guid.Parse(a.GamerID), Name = a.GamerName, Avatar = a.Avatar, Level = a.Level }).ToList()));
                     replies.Add(defenders);
+                    break;
+                case (int)GameRequestType.GuildPointBuyAttackTimes:
+                    // One more attack on the day's guild points, for the diamonds the confirm shows (BuyAttackGuildPointRMB of
+                    // the buys done), up to the day's buys.
+                    if (session.Account.GuildData.DailyPointAttackBuyNumber >= GlobalVar.GuildPointAttackDailyBuyTimes)
+                    {
+                        replies.Add(Fail(GameExceptionType.GuildPointAttackBuyTimesOverMax));
+                        break;
+                    }
+                    if (!PayValue(session.Account, GameValueType.RMB, State.GuildPointAttackBuyRMB, replies)) break;
+                    session.Account.GuildData.DailyPointAttackBuyNumber++;
+                    replies.Add(GuildPointTimes(session.Account));
+                    break;
+                case (int)GameRequestType.SetGuildPointAutoChange:
+                    // Whether the gamer's guild changes its guild point by itself.
+                    GuildDetailDisplay autoGuild;
+                    lock (State.Guilds) autoGuild = State.Guilds.Find(g => g.GuildID == session.Account.GuildData.GuildID);
+                    if (autoGuild == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.GuildNotFound));
+                        break;
+                    }
+                    autoGuild.GuildPointAutoChange = Var(request, 1) == bool.TrueString;
+                    Message autoChange = Reply(GameLogType.GuildPointAutoRenew);
+                    autoChange.AddBool(autoGuild.GuildPointAutoChange);
+                    replies.Add(autoChange);
+                    break;
+                case (int)GameRequestType.GuildPointSetDefenderFormation:
+                    // The heroes that defend the gamer's guild point when another guild attacks it.
+                    session.Account.GuildPointDefenceHeroes = Var(request, 1);
+                    replies.Add(Reply(GameLogType.GuildPointDefenderSet));
+                    break;
+                case (int)GameRequestType.ShareGuildPointBattleReplay:
+                    // One of the gamer's guild point battles shared among its guild's events.
+                    GuildPointBattleRecord record = session.Account.GuildPointHistory.Find(r => r.BattleReplayID.ToString() == Var(request, 1));
+                    if (record == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.BattleReplayNotFound));
+                        break;
+                    }
+                    var sharedReplay = new GuildReplayMessage { Type = GuildMessageType.Chat, Date = DateTime.Now, UniqueID = Guid.NewGuid(), GamerID = Guid.Parse(session.Account.GamerID),
+                        BattleType = BattleType.GuildPoint, Gamer1 = session.Account.GamerName, Gamer2 = record.Name, GuildPointBattleRecord = record };
+                    lock (State.GuildReplays) State.GuildReplays.Add(sharedReplay);
+                    replies.Add(Reply(GameLogType.ReplayShareSuccess));
+                    Message replayShared = Reply(GameLogType.Guild_ReplayShare);
+                    replayShared.Obj.Add(SerializationHelper.Serialize(sharedReplay));
+                    replies.Add(replayShared);
+                    break;
+                case (int)GameRequestType.GuildPointAttackEnterBattle:
+                    // Vars: gamer ID, the point, the defender, the chosen heroes' IDs, pet, positions, groups. The heroes fight the
+                    // defender's defence formation on the duel's battle, one of the day's attacks taken.
+                    GuildPointDisplay attackedPoint;
+                    lock (State.GuildPoints) attackedPoint = State.GuildPoints.Find(p => p.PointID.ToString() == Var(request, 1));
+                    Account defender = State.FindGamer(Var(request, 2));
+                    if (attackedPoint == null || defender == null || defender.GuildData.GuildID != attackedPoint.OwnGuildID || attackedPoint.OwnGuildID == session.Account.GuildData.GuildID)
+                    {
+                        replies.Add(Fail(attackedPoint != null && attackedPoint.OwnGuildID == session.Account.GuildData.GuildID ? GameExceptionType.GuildPointCannotAttackOwnGuild
+                            : GameExceptionType.GuildPointDefenderIsNull));
+                        break;
+                    }
+                    if (session.Account.GuildData.DailyPointAttackNumber >= GlobalVar.GuildPointAttackDailyMaxNumber + session.Account.GuildData.DailyPointAttackBuyNumber)
+                    {
+                        replies.Add(Fail(GameExceptionType.GuildPointCannotAttackDailyMaxNumber));
+                        break;
+                    }
+                    var pointBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.GuildPoint, BattleID = DuelBattleID, GroupList = { BattleGroup(session.Account, 1, Var(request, 3)),
+                        OpponentGroup(Guid.Parse(defender.GamerID), defender.GamerName, defender.Level, BattleGroup(defender, 2, defender.GuildPointDefenceHeroes).HeroInfoList) } };
+                    pointBattle.Var.GuildPointID = attackedPoint.PointID;
+                    pointBattle.Var.TargetID = Guid.Parse(defender.GamerID);
+                    session.Account.GuildPointBattle = pointBattle;
+                    session.Account.GuildData.DailyPointAttackNumber++;
+                    replies.Add(GuildPointTimes(session.Account));
+                    EnterBattle(session.Account, pointBattle, GameLogType.GuildPointEnterBattle, replies);
+                    break;
+                case (int)GameRequestType.FinishBattle:
+                    // A guild point attack's end (its battle result answered in P4a): the battle in both gamers' histories; a win
+                    // takes reputation at the point from the holding guild to the attacker's.
+                    BattleResult pointResult = request.ObjectTable[1].Deserialize<BattleResult>();
+                    BattleInfo attack = session.Account.GuildPointBattle;
+                    if (attack == null || pointResult.BattleID != attack.UniqueID)
+                        break;
+                    session.Account.GuildPointBattle = null;
+                    bool attackWon = pointResult.Status == BattleResultStatus.Win;
+                    Account held = State.FindGamer(attack.Var.TargetID.ToString());
+                    GuildPointDisplay contested;
+                    lock (State.GuildPoints) contested = State.GuildPoints.Find(p => p.PointID == attack.Var.GuildPointID);
+                    session.Account.GuildPointHistory.Add(new GuildPointBattleRecord { Name = held.GamerName, Level = held.Level, Avatar = held.Avatar.ToString(), HasWin = attackWon,
+                        Date = DateTime.Now, BattleReplayID = attack.UniqueID, Reputation = attackWon ? State.GuildPointWinReputation : 0 });
+                    held.GuildPointHistory.Add(new GuildPointBattleRecord { Name = session.Account.GamerName, Level = session.Account.Level, Avatar = session.Account.Avatar.ToString(),
+                        HasWin = !attackWon, Date = DateTime.Now, BattleReplayID = attack.UniqueID });
+                    if (!attackWon || contested == null)
+                        break;
+                    GuildPointGuildDisplay attackerGuild = PointGuild(contested, session.Account.GuildData.GuildID), holderGuild = PointGuild(contested, contested.OwnGuildID);
+                    attackerGuild.Reputation += State.GuildPointWinReputation;
+                    holderGuild.Reputation -= State.GuildPointWinReputation;
+                    Message reputation = Reply(GameLogType.GuildPointBattleRepChange);
+                    reputation.Obj.Add(SerializationHelper.Serialize(attackerGuild));
+                    reputation.Obj.Add(SerializationHelper.Serialize(holderGuild));
+                    reputation.AddDouble(State.GuildPointWinReputation);
+                    replies.Add(reputation);
                     break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);
@@ -525,11 +847,7 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.QueryMyShadowHero:
                     // The basic roles whose heroes may be lent, the gamer's hire data, its lent heroes, none in hire.
-                    // The world's hire table: the heroes the other gamers lent.
-                    lock (State.Accounts)
-                        session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { new ShadowHeroHireTable { Type = ShadowHireType.World,
-                            HireList = State.Accounts.Where(a => a != session.Account).SelectMany(a => a.ShadowHeroes.Select(s => new ShadowHeroHire {
-                                GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() } };
+                    session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { WorldHireTable(session.Account) };
                     Message shadows = Reply(GameLogType.ShadowHeroQuery);
                     shadows.Obj.Add(SerializationHelper.Serialize(State.LendableBasicRoles));
                     shadows.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData));
@@ -549,6 +867,14 @@ namespace GameServer
                     set.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HasSetList));
                     set.Obj.Add(SerializationHelper.Serialize(shadow));
                     replies.Add(set);
+                    break;
+                case (int)GameRequestType.RefreshHireHeroList:
+                    // The world's table drawn again for the gold the button shows.
+                    if (!PayValue(session.Account, GameValueType.Money, State.HireRefreshMoney, replies)) break;
+                    session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { WorldHireTable(session.Account) };
+                    Message hireTables = Reply(GameLogType.ShadowHeroHireTableRenew);
+                    hireTables.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HireList));
+                    replies.Add(hireTables);
                     break;
                 case (int)GameRequestType.HireShadowHero:
                     // A lent hero of the table the gamer hires from, hired for the day.
@@ -624,6 +950,20 @@ namespace GameServer
                     added.AddInt(head.AvatarID);
                     replies.Add(added);
                     break;
+                case (int)GameRequestType.RenewFormation:
+                    // Vars: gamer ID, the heroes' IDs, pet, attack and defence index, the formation's type: the licence's shown heroes kept.
+                    var formationType = (FormationType)int.Parse(Var(request, 5));
+                    Formation renewed = session.Account.FormationList.Find(f => f.Type == formationType);
+                    if (renewed == null)
+                        session.Account.FormationList.Add(renewed = new Formation { Type = formationType });
+                    renewed.HeroList = Var(request, 1).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                    renewed.PetID = int.Parse(Var(request, 2));
+                    renewed.AttackIndex = int.Parse(Var(request, 3));
+                    renewed.DefenceIndex = int.Parse(Var(request, 4));
+                    Message formationRenew = Reply(GameLogType.GamerFormationRenew);
+                    formationRenew.Obj.Add(SerializationHelper.Serialize(renewed));
+                    replies.Add(formationRenew);
+                    break;
                 case (int)GameRequestType.QueryMyShareData:
                     // The gamer's invite code (its friend code) and the gamers who bound it.
                     Message shareCode = Reply(GameLogType.SocialShareCodeQuery);
@@ -642,12 +982,7 @@ namespace GameServer
                         break;
                     }
                     session.Account.BoundShareCode = Var(request, 1);
-                    foreach (GameValue value in State.ShareCodeBindReward.RewardValueList)
-                        replies.Add(DepositGain(session.Account, DepositType.ShareCodeBind, value.Type, value.Value, new List<Item>()));
-                    session.Account.RewardHistoryList.Add(new RewardHistory { RewardID = State.ShareCodeBindReward.RewardID, DailyNumber = 1, TotalNumber = 1 });
-                    Message bindHistory = Reply(GameLogType.RewardHistoryAdd);
-                    bindHistory.AddInt(State.ShareCodeBindReward.RewardID);
-                    replies.Add(bindHistory);
+                    GainRewardOnce(session.Account, DepositType.ShareCodeBind, State.ShareCodeBindReward, replies);
                     replies.Add(Reply(GameLogType.SocialShareCodeBindResult));
                     break;
                 case (int)GameRequestType.QueryMailList:
@@ -717,10 +1052,58 @@ namespace GameServer
             return message;
         }
 
+        // The world's hire table: the heroes the other gamers lent.
+        ShadowHeroHireTable WorldHireTable(Account account)
+        {
+            lock (State.Accounts)
+                return new ShadowHeroHireTable { Type = ShadowHireType.World, HireList = State.Accounts.Where(a => a != account).SelectMany(a => a.ShadowHeroes.Select(s => new ShadowHeroHire {
+                    GamerID = Guid.Parse(a.GamerID), GamerName = a.GamerName, Hero = s.Hero })).ToList() };
+        }
+
+        // The gamer's guild point attacks and buys of the day (GuildPointDispatcher.GuildPointTimesRenew).
+        static Message GuildPointTimes(Account account)
+        {
+            Message message = Reply(GameLogType.GuildPointTimesRenew);
+            message.AddInt(account.GuildData.DailyPointAttackNumber);
+            message.AddInt(account.GuildData.DailyPointAttackBuyNumber);
+            return message;
+        }
+
+        // A guild's standing at a guild point, added there where it has none yet.
+        GuildPointGuildDisplay PointGuild(GuildPointDisplay point, Guid guildID)
+        {
+            GuildPointGuildDisplay standing = point.GuildDisplayList.Find(g => g.GuildID == guildID);
+            if (standing != null)
+                return standing;
+            GuildDetailDisplay guild;
+            lock (State.Guilds) guild = State.Guilds.Find(g => g.GuildID == guildID);
+            point.GuildDisplayList.Add(standing = new GuildPointGuildDisplay { GuildID = guildID, GuildName = guild == null ? string.Empty : guild.GuildName,
+                Icon = guild == null ? string.Empty : guild.Icon, GuildLevel = guild == null ? 0 : guild.Level });
+            return standing;
+        }
+
+        // A reward the gamer takes once: its values and items gained, its history kept.
+        void GainRewardOnce(Account account, DepositType deposit, Reward reward, List<Message> replies)
+        {
+            GainReward(account, deposit, reward.RewardValueList, reward.RewardItemList, replies);
+            account.RewardHistoryList.Add(new RewardHistory { RewardID = reward.RewardID, DailyNumber = 1, TotalNumber = 1 });
+            Message history = Reply(GameLogType.RewardHistoryAdd);
+            history.AddInt(reward.RewardID);
+            replies.Add(history);
+        }
+
+        // The guild of a gamer of this server (none for another).
+        Guid GuildOf(Guid gamerID)
+        {
+            Account account = State.FindGamer(gamerID.ToString());
+            return account == null ? Guid.Empty : account.GuildData.GuildID;
+        }
+
         static GuildGamerDisplay GuildGamer(Account account)
         {
             return new GuildGamerDisplay { GamerID = Guid.Parse(account.GamerID), GamerName = account.GamerName, Avatar = account.Avatar.ToString(), Level = account.Level,
-                GuildID = account.GuildData.GuildID, Title = account.GuildTitle, DailyDonation = account.GuildDailyDonation, TotalDonation = account.GuildTotalDonation };
+                GuildID = account.GuildData.GuildID, Title = account.GuildTitle, DailyDonation = account.GuildDailyDonation, TotalDonation = account.GuildTotalDonation,
+                HistoryList = account.GuildPointHistory };
         }
 
         // A gamer's invite code: its friend code, the first eight letters of its id.
