@@ -176,6 +176,7 @@ namespace GameServer
             {
                 try { session.Stream.Write(frame, 0, frame.Length); }
                 catch (IOException) { return false; }
+                catch (ObjectDisposedException) { return false; }
             }
             return true;
         }
