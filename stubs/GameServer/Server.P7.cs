@@ -219,9 +219,7 @@ namespace GameServer
                         simple.AddRange(State.Accounts.FindAll(a => a.GamerID != string.Empty && askedIDs.Contains(a.GamerID)).Select(a => new GamerSimpleDisplay {
                             GamerID = Guid.Parse(a.GamerID), GUIDStr = a.GamerID, Name = a.GamerName, Avatar = a.Avatar.ToString(), AvatarAura = a.AvatarAura, Level = a.Level,
                             Fighting = a.Fighting, GuildID = a.GuildData.GuildID.ToString() }));
-                    Message simpleDisplays = Reply(GameLogType.GamerSimpleDisplayQuery);
-                    simpleDisplays.Obj.Add(SerializationHelper.Serialize(simple));
-                    replies.Add(simpleDisplays);
+                    ReplyWith(replies, GameLogType.GamerSimpleDisplayQuery, simple);
                     break;
                 case (int)GameRequestType.SocialFriendCancelFight:
                     // The gamer takes its challenge back.
@@ -556,9 +554,7 @@ namespace GameServer
                     changedGuild.ApplyStatus = (GuildApplyStatus)int.Parse(Var(request, 3));
                     if (Var(request, 4) == bool.TrueString)
                         changedGuild.Announcement = Var(request, 1);
-                    Message baseData = Reply(GameLogType.GuildDataChange);
-                    baseData.Obj.Add(SerializationHelper.Serialize(changedGuild));
-                    replies.Add(baseData);
+                    ReplyWith(replies, GameLogType.GuildDataChange, changedGuild);
                     break;
                 case (int)GameRequestType.QueryGuildPointsOwnedByMyGuild:
                 case (int)GameRequestType.QueryMyGuildPointOverview:
@@ -661,9 +657,7 @@ namespace GameServer
                         BattleType = BattleType.GuildPoint, Gamer1 = session.Account.GamerName, Gamer2 = record.Name, GuildPointBattleRecord = record };
                     lock (State.GuildReplays) State.GuildReplays.Add(sharedReplay);
                     replies.Add(Reply(GameLogType.ReplayShareSuccess));
-                    Message replayShared = Reply(GameLogType.Guild_ReplayShare);
-                    replayShared.Obj.Add(SerializationHelper.Serialize(sharedReplay));
-                    replies.Add(replayShared);
+                    ReplyWith(replies, GameLogType.Guild_ReplayShare, sharedReplay);
                     break;
                 case (int)GameRequestType.GuildPointAttackEnterBattle:
                     // Vars: gamer ID, the point, the defender, the chosen heroes' IDs, pet, positions, groups. The heroes fight the
@@ -872,9 +866,7 @@ namespace GameServer
                     // The world's table drawn again for the gold the button shows.
                     if (!PayValue(session.Account, GameValueType.Money, State.HireRefreshMoney, replies)) break;
                     session.Account.ShadowHeroData.HireList = new List<ShadowHeroHireTable> { WorldHireTable(session.Account) };
-                    Message hireTables = Reply(GameLogType.ShadowHeroHireTableRenew);
-                    hireTables.Obj.Add(SerializationHelper.Serialize(session.Account.ShadowHeroData.HireList));
-                    replies.Add(hireTables);
+                    ReplyWith(replies, GameLogType.ShadowHeroHireTableRenew, session.Account.ShadowHeroData.HireList);
                     break;
                 case (int)GameRequestType.HireShadowHero:
                     // A lent hero of the table the gamer hires from, hired for the day.
@@ -960,9 +952,7 @@ namespace GameServer
                     renewed.PetID = int.Parse(Var(request, 2));
                     renewed.AttackIndex = int.Parse(Var(request, 3));
                     renewed.DefenceIndex = int.Parse(Var(request, 4));
-                    Message formationRenew = Reply(GameLogType.GamerFormationRenew);
-                    formationRenew.Obj.Add(SerializationHelper.Serialize(renewed));
-                    replies.Add(formationRenew);
+                    ReplyWith(replies, GameLogType.GamerFormationRenew, renewed);
                     break;
                 case (int)GameRequestType.QueryMyShareData:
                     // The gamer's invite code (its friend code) and the gamers who bound it.

@@ -646,9 +646,7 @@ namespace GameServer
                     delved.TotalWinTimes++;
                     delved.DailyTimes++;
                     delved.LastFinishTime = DateTime.Now;
-                    Message secretLand = Reply(GameLogType.SecretLandRenewHistory);
-                    secretLand.Obj.Add(SerializationHelper.Serialize(delved));
-                    replies.Add(secretLand);
+                    ReplyWith(replies, GameLogType.SecretLandRenewHistory, delved);
                     break;
                 case BattleType.Wanted:
                     // The target's drop group's items go to the bag, shown with the target's name (WantedDispatcher.WantedReward:
