@@ -50,6 +50,13 @@ public static class Program
         {
             ZoneContent map = root.GetComponent<ZoneController>().ZoneContent;
             map.CameraFollow.gameObject.AddComponent<Camera>().tag = Tag.BLUR_CAMERA;
+            // The main camera, under the one that follows, looks down on the map and shows its units (MapNPC's labels
+            // follow UCameras[1]).
+            Camera main = new GameObject("Main Camera").AddComponent<Camera>();
+            main.tag = Tag.MAIN_CAMERA;
+            main.transform.parent = map.CameraFollow.transform;
+            main.transform.localPosition = new Vector3(0, 20, 0);
+            main.transform.localRotation = Quaternion.Euler(90, 0, 0);
             foreach (string path in new[] { "UnitList", "Navigation/AreaParent", "EffectParent", "EventList" })
             {
                 Transform parent = map.transform;
@@ -63,13 +70,17 @@ public static class Program
             UnityEngine.Object.DestroyImmediate(map.CurrentActionNPC.gameObject);
             UnityEngine.Object.DestroyImmediate(map.CurrentActionMark.gameObject);
             UnityEngine.Object.DestroyImmediate(map._controller.gameObject);
-            // The towns' and a chest's places on the map.
-            foreach (string tag in new[] { "Town1", "Town2", "Chest1" })
+            // The player's input on the map sits on the map itself, where AddOperator would look for it.
+            UnityEngine.Object.DestroyImmediate(map._ZoneOperator.gameObject);
+            map._ZoneOperator = map.gameObject.AddComponent<ZoneOperator>();
+            // The towns', a chest's and an NPC's places on the map.
+            foreach (string tag in new[] { "Town1", "Town2", "Chest1", "NPC1" })
             {
                 MapPositionTag town = new GameObject(tag).AddComponent<MapPositionTag>();
                 town.PosTag = tag;
                 town.transform.parent = map.transform;
             }
+            map.transform.Find("NPC1").position = new Vector3(3, 0, 3);
         }, typeof(ZoneController));
         // The void tower's scene holds four floors in view, each with the spot of its action.
         EngineHost.AddSceneRoot("VoidScene", "VoidControl", root =>

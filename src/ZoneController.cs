@@ -57,6 +57,8 @@ public class ZoneController : MonoBehaviour
         MissedCampaignHistoryMsgList.Clear();
         MissedAcceptQuestMsgList.Clear();
         ZoneContent.RenewTownPointList(true);
+        // The zone's NPCs the gamer's quests show stand on the map.
+        ZoneContent.RefreshNPCList();
         yield return StartCoroutine(ZoneContent.RefreshNPCQuestState());
     }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's input on the zone map: a tap on the ground sends the party there. Stories, chests and
-/// tutorials switch it off for a while.
+/// The player's input on the zone map: a tap on an NPC opens its talk panel, a tap on the ground sends the party
+/// there. Stories, chests and tutorials switch it off for a while.
 /// </summary>
 public class ZoneOperator : MonoBehaviour
 {
@@ -16,7 +16,11 @@ public class ZoneOperator : MonoBehaviour
         }
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit))
+        if (Physics.Raycast(ray, out hit) && hit.collider.GetComponent<MapNPC>() != null)
+        {
+            GetComponent<ZoneContent>().OnClickNPC(hit.collider.GetComponent<MapNPC>().NPCID);
+        }
+        else if (hit.collider != null)
         {
             GetComponent<ZoneContent>().MoveTo(hit.point);
         }

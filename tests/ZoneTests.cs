@@ -5,7 +5,8 @@ using Xunit;
 // J21: the HUD's explore button (its click bound by the HUD's prefab) leaves the tower for the zone map, which shows
 // its towns; the home button goes back to the tower. The Goblin fort's mark, pressed while its quest is held, walks the
 // party there and investigates the town: the quest's objective to investigate it is done. The map's chest, pressed,
-// gives what it holds.
+// gives what it holds. The ferryman, tapped on the map, opens his talk panel: his word heard and his lamp lit there
+// complete the quests' objectives to find him and to cast at him.
 [Collection("Engine")]
 public class ZoneTests
 {
@@ -13,7 +14,12 @@ public class ZoneTests
     public void TheExploreButtonOpensTheZoneMapAndHomeGoesBack()
     {
         GameServer.Account explorer = null;
-        QuestTests.EnterTownAs("explorer", account => (explorer = account).QuestData.ProgressList.Add(QuestTests.Progress(301, new Destiny.Game.ProgressObjective { Code = "190:2", MaxStatus = 1 })));
+        QuestTests.EnterTownAs("explorer", account =>
+        {
+            (explorer = account).QuestData.ProgressList.Add(QuestTests.Progress(301, new Destiny.Game.ProgressObjective { Code = "190:2", MaxStatus = 1 }));
+            account.QuestData.ProgressList.Add(QuestTests.Progress(7102, new Destiny.Game.ProgressObjective { Code = "151:21", MaxStatus = 1 }));
+            account.QuestData.ProgressList.Add(QuestTests.Progress(7103, new Destiny.Game.ProgressObjective { Code = "152:21", MaxStatus = 1 }));
+        });
         SystemButtonContent hud = WindowManager.BottomButtonContent;
         Assert.True(hud.BtnExplore.gameObject.activeInHierarchy);
         Player.Press(hud.BtnExplore);
@@ -28,6 +34,17 @@ public class ZoneTests
         Player.Press(chest);
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 150 && chest.Effect_Open.activeSelf));
         Assert.Equal(new[] { 1 }, explorer.RewardedMapChestList);
+        // The ferryman's rows: the lamp's casting first, then his word; each tap opens the panel anew.
+        MapNPC ferryman = Object.FindObjectsOfType<MapNPC>().Single(npc => npc.NPCID == 21);
+        foreach (int quest in new[] { 7103, 7102 })
+        {
+            Player.PressPointer(Camera.main.WorldToScreenPoint(ferryman.transform.position));
+            Player.ReleasePointer();
+            MapTalkContent talk = Object.FindObjectOfType<MapTalkContent>();
+            Assert.True(talk.gameObject.activeSelf);
+            Assert.True(Player.PressWired(talk.TableContent.GetComponentsInChildren<MapTalkItem>().First().gameObject));
+            Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Single(each => each.SourceID == quest).ObjectiveList[0].IsComplete, 15f));
+        }
 
         Assert.True(Player.RunUntil(() => (hud = WindowManager.BottomButtonContent) != null && hud.BtnHome.gameObject.activeInHierarchy));
         Player.Press(hud.BtnHome);
