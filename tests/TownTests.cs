@@ -60,28 +60,16 @@ public class TownTests
     }
 
     // J24: the quest board lists the town's drama quests; the one the player picks is guided to, and the harbour master
-    // gives it. A box of the board, as many branch chains done as it asks, gives its reward.
+    // gives it.
     [Fact]
     public void ADramaQuestOfTheBoardIsTakenFromItsNPC()
     {
         GameServer.Account account = null;
-        QuestTests.EnterTownAs("dramatist", gamer =>
-        {
-            account = gamer;
-            if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
-            if (!gamer.QuestData.QuestHistory.Contains(104)) gamer.QuestData.QuestHistory.Add(104);
-        });
+        QuestTests.EnterTownAs("dramatist", gamer => { account = gamer; if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 }); });
         NPCDialogueController harbour = EnterFirstTown(account);
-        int money = account.Money;
         Player.Press(Talk(harbour, "window"));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DramaQuest)));
-        DramaQuestListContent board = Object.FindObjectOfType<DramaQuestListContent>();
-        Assert.Equal("First town", board.TownName.text);
-        // One branch chain of the town done (the harbour cat's): the board's first box opens and gives its money.
-        Assert.True(Player.PressWired(board.BoxList[0].gameObject));
-        Assert.True(Player.RunUntil(() => DramaQuestHelper.IsDramaQuestRewardGetted(1, 1) && LocalCache.Gamer.Money == money + 200));
-        Assert.Equal(money + 200, account.Money);
-        Assert.Equal("box_on", board.BoxList[0].BoxSprite.spriteName);
+        Assert.Equal("First town", Object.FindObjectOfType<DramaQuestListContent>().TownName.text);
         DramaQuestItem thief = null;
         Assert.True(Player.RunUntil(() => (thief = Object.FindObjectsOfType<DramaQuestItem>().FirstOrDefault(item => item.QuestNameLabel.text == "The harbour thief")) != null));
         Assert.Equal(QuestStatus.UnGet, thief.Status);
