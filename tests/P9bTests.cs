@@ -334,6 +334,8 @@ public class P9bTests
     [Fact]
     public void AGuildsBossMijingIsEntered()
     {
+        // A battle start within 3 s of the last town or battle request is dropped (BattleMessageControl.SendBattleStart).
+        float opened = Time.realtimeSinceStartup;
         GameServer.Account account = Account("bosshunter");
         account.Heroes = new List<Hero> { new Hero { HeroID = 1, Level = 12 }, new Hero { HeroID = 2, Level = 12 } };
         account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(),
@@ -346,6 +348,7 @@ public class P9bTests
         Assert.True(Player.PressWired(item.btnGuildEnter.gameObject));
         Assert.True(Player.PressWired(window.DetailContent.SecretLandDetailContent.btnEnter.gameObject));
         FormationWindow formation = BattleTests.PlaceBothHeroes();
+        Assert.True(Player.RunUntil(() => Time.realtimeSinceStartup > opened + 3));
         Assert.True(Player.PressWired(formation.BtnStart.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && !LoadManager.HasLoadingProgress && MijingCache.Instance.CanTouch));
         Assert.Equal(MiJingMode.GuildBoss, account.MiJing.Mode);
