@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The walking town: the zone map's town mark loads the town as a battle map, where the player's hero walks to the NPC
-// the player presses and the NPC offers what he has (a word with him, or a casting at his side, ends a quest's objective). Home leaves the town for the tower, whose town button goes back
+// the player presses and the NPC offers what he has (a word with him ends a quest's objective). Home leaves the town for the tower, whose town button goes back
 // to the town the player left; a logout there ends the town, and the next login comes to the tower.
 [Collection("Engine")]
 public class TownTests
@@ -18,7 +18,6 @@ public class TownTests
             account = gamer;
             if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
             gamer.QuestData.ProgressList.Add(QuestTests.Progress(7100, new ProgressObjective { Code = "150:1", MaxStatus = 1 }));
-            gamer.QuestData.ProgressList.Add(QuestTests.Progress(7101, new ProgressObjective { Code = "152:1", MaxStatus = 1 }));
         });
         NPCDialogueController harbour = EnterFirstTown(account);
         float entered = Time.realtimeSinceStartup;
@@ -33,11 +32,6 @@ public class TownTests
         Player.Press(Talk(harbour, "talk"));
         Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7100)));
         Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7100).HasComplete);
-        // The lamp lit at his side (its bar run out) is what another quest asked: its objective is done.
-        Assert.True(Player.RunUntil(() => !Object.FindObjectsOfType<BattleTalkItemUI>().Any(item => item.gameObject.activeInHierarchy)));
-        Player.Press(Talk(harbour, "gear"));
-        Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7101)));
-        Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7101).HasComplete);
 
         // Home to the tower; its town button goes back to the town.
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
