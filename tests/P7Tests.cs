@@ -907,6 +907,45 @@ public class P7Tests
         }));
     }
 
+    // J41: a friend's challenge, sent from the friend's own client, is taken up: the fight's formation opens, the player's
+    // start waits for the friend's, whose start begins the fight; the fight is won and the win taken, back in the town.
+    [Fact]
+    public void AFriendsChallengeIsTakenUpAndTheFightWon()
+    {
+        var account = NewGamer("challenged");
+        var friend = NewGamer("challenger");
+        foreach (GameServer.Account gamer in new[] { account, friend })
+            if (gamer.Heroes.Count == 0) gamer.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
+        GameSession.EnterTown("challenged");
+        // The friend's client: a connection of its own, logged in; what the server sends it is read and let go.
+        friend.Token = "challenger";
+        using var friendClient = new System.Net.Sockets.TcpClient("127.0.0.1", GameSession.Server.TcpPort);
+        new System.Threading.Thread(() => { try { friendClient.GetStream().CopyTo(System.IO.Stream.Null); } catch (Exception) { } }) { IsBackground = true }.Start();
+        Action<GameRequestType, string[]> friendSends = (type, vars) =>
+        {
+            byte[] payload = Destiny.Framework.SerializationHelper.Serialize(new Destiny.Framework.RequestData { Type = (int)type, VarTable = vars.ToList() });
+            byte[] frame = BitConverter.GetBytes(payload.Length + 8).Concat(new byte[4]).Concat(payload).ToArray();
+            friendClient.GetStream().Write(frame, 0, frame.Length);
+        };
+        friendSends(GameRequestType.Login, new[] { friend.UserName, friend.Token });
+        friendSends(GameRequestType.SocialFriendFight, new[] { friend.GamerID, account.GamerID, "Duel?" });
+
+        ConfirmPanel challenge = null;
+        Assert.True(Player.RunUntil(() => (challenge = Object.FindObjectOfType<ConfirmPanel>()) != null && challenge.BtnConfirm.activeSelf));
+        Assert.True(Player.PressWired(challenge.BtnConfirm));
+        FormationWindow formation = BattleTests.PlaceBothHeroes();
+        Assert.Equal(account.FriendFight, LocalCache.CurrentFriendBattleUniqueID);
+        // The player's start waits for the friend (its button off); the friend's starts the fight for both.
+        Assert.True(Player.RunUntil(() => account.FriendFightGroup != null || !Player.PressWired(formation.BtnStart.gameObject)));
+        Assert.True(Player.RunUntil(() => !formation.BtnStart.GetComponent<ButtonBase>().enabled));
+        friendSends(GameRequestType.SocialFriendEnterFight, new[] { friend.GamerID, "1,2", "1", "0", "0", account.FriendFight, "0", "1" });
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        Assert.Equal(BattleType.FriendPVP, BattleCache.GetInstance().BattleInfo.Type);
+        Assert.Equal(friend.Battle, account.Battle);
+        BattleTests.WinAndLeave(account);
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     internal static bool Shown(string message)
     {
         return Object.FindObjectsOfType<FixedMessage>().Any(each => each.transform.Find("UIRoot/Content").GetComponent<UILabel>().text.Contains(message));

@@ -86,6 +86,9 @@ namespace GameServer
         public List<GuildPointBattleRecord> GuildPointHistory = new List<GuildPointBattleRecord>();
         // The guild point attack the gamer is fighting.
         public BattleInfo GuildPointBattle;
+        // The friend fight the gamer took up (its id) and its side once entered.
+        public string FriendFight = string.Empty;
+        public BattleGroupInfo FriendFightGroup;
     }
 
     // Another player as the social screens show it.

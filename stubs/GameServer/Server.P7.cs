@@ -270,8 +270,39 @@ namespace GameServer
                     challengerTold.AddString(session.Account.GamerID);
                     challengedTold.AddString(friendBattle);
                     challengedTold.AddString(challenger.GamerID);
+                    challenger.FriendFight = session.Account.FriendFight = friendBattle;
+                    challenger.FriendFightGroup = session.Account.FriendFightGroup = null;
                     Push(challenger, challengerTold);
                     replies.Add(challengedTold);
+                    break;
+                case (int)GameRequestType.SocialFriendEnterFight:
+                    // Vars: gamer ID, the chosen heroes' IDs, pet, attack and defence index, the fight's id, groups. The first
+                    // side in waits for the other (both told its name); the second starts the fight for both, the first side's
+                    // group first (PVPBattleDispatch.JoinPVPBattle: whether the gamer is that side's opponent).
+                    Account fightFriend = null;
+                    if (session.Account.FriendFight != string.Empty && session.Account.FriendFight == Var(request, 5))
+                        lock (State.Accounts) fightFriend = State.Accounts.Find(a => a != session.Account && a.FriendFight == Var(request, 5));
+                    if (fightFriend == null)
+                    {
+                        replies.Add(Fail(GameExceptionType.SocialFightExpired));
+                        break;
+                    }
+                    session.Account.FriendFightGroup = BattleGroup(session.Account, fightFriend.FriendFightGroup == null ? 1 : 2, Var(request, 1));
+                    if (fightFriend.FriendFightGroup == null)
+                    {
+                        Message ready = Reply(GameLogType.SocialFightReady);
+                        ready.AddString(session.Account.GamerName);
+                        Push(fightFriend, ready);
+                        replies.Add(ready);
+                        break;
+                    }
+                    var friendFight = new BattleInfo { UniqueID = Guid.Parse(Var(request, 5)), Type = BattleType.FriendPVP, BattleID = DuelBattleID,
+                        GroupList = { fightFriend.FriendFightGroup, session.Account.FriendFightGroup } };
+                    var friendEntered = new List<Message>();
+                    EnterBattle(fightFriend, friendFight, GameLogType.PVPBattleEnter, friendEntered).AddBool(false);
+                    Push(fightFriend, friendEntered.ToArray());
+                    EnterBattle(session.Account, friendFight, GameLogType.PVPBattleEnter, replies).AddBool(true);
+                    fightFriend.FriendFight = session.Account.FriendFight = string.Empty;
                     break;
                 case (int)GameRequestType.GetMailReward:
                 case (int)GameRequestType.ReceiveAll:
