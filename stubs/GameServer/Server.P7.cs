@@ -260,6 +260,8 @@ namespace GameServer
                         refusedFight.AddString(session.Account.GamerID);
                         refusedFight.AddString(session.Account.GamerName);
                         refusedFight.AddBool(Var(request, 3) == bool.TrueString);
+                        // A fight taken up and left from its formation is over for both.
+                        challenger.FriendFight = session.Account.FriendFight = string.Empty;
                         Push(challenger, refusedFight);
                         break;
                     }
@@ -1141,9 +1143,12 @@ namespace GameServer
             return message;
         }
 
-        static SocialGamer SocialGamer(OtherGamer gamer)
+        // Online while a gamer of this server by that id is connected (a friend offline cannot be challenged).
+        SocialGamer SocialGamer(OtherGamer gamer)
         {
-            return new SocialGamer { GamerID = gamer.GamerID, GamerName = gamer.Name, Avatar = gamer.Avatar.ToString(), Level = gamer.Level, Fighting = gamer.Fighting };
+            bool online;
+            lock (sessions) online = sessions.Exists(s => s.Account != null && s.Account.GamerID == gamer.GamerID.ToString());
+            return new SocialGamer { GamerID = gamer.GamerID, GamerName = gamer.Name, Avatar = gamer.Avatar.ToString(), Level = gamer.Level, Fighting = gamer.Fighting, IsOnline = online };
         }
 
         // The level and fighting ladders of the other players and this gamer, in the order of their value; the guilds' ladder.
