@@ -33,6 +33,11 @@ public class TownTests
         Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7100)));
         Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7100).HasComplete);
 
+        // Pip, met in the town, pressed, comes along: the gamer's follower, with its HUD button, walking behind the hero.
+        PressNPC(UnitContainer.Instance.GetControllerByMobIDTag(21, "pip").Single());
+        Assert.True(Player.RunUntil(() => account.FollowerData.FollowerList.Contains(1) && WindowManager.GamerInfoContent.btnFollow.Text == "Pip"));
+        Assert.Single(UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Neutral).OfType<NPCFollowerController>());
+
         // Home to the tower; its town button goes back to the town.
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
         Assert.True(Player.RunUntil(Player.InTown));

@@ -33,6 +33,15 @@ namespace GameServer
                     defence.HeroInfoList = BattleGroup(session.Account, 1, Var(request, 1)).HeroInfoList;
                     ReplyWith(replies, GameLogType.ArenaDefenceChange, defence);
                     break;
+                case (int)GameRequestType.InviteFollower:
+                    // Vars: gamer ID, the follower (FollowerSource) met on the map: it goes with the gamer, answered with
+                    // its seat in the gamer's followers and the followers.
+                    List<int> followers = session.Account.FollowerData.FollowerList;
+                    int follower = int.Parse(Var(request, 1));
+                    if (!followers.Contains(follower))
+                        followers.Add(follower);
+                    ReplyWith(replies, GameLogType.FollowerInvite, followers).AddInt(followers.IndexOf(follower));
+                    break;
                 case (int)GameRequestType.TownFindNPCAndCasting:
                     // The casting at the town's NPC ran to its end: each objective of the gamer's quests to cast there is done.
                     CompleteObjectives(session.Account, ObjectiveTriggerType.FindNPCAndCasting, int.Parse(Var(request, 1)), replies);
