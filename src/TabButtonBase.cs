@@ -32,6 +32,9 @@ public class TabButtonBase : MonoBehaviour
 
     private bool mChecked;
 
+    /// <summary>Checked before its owner gave it its action (the owner's Start): reported when it starts.</summary>
+    private bool unreported;
+
     public bool Checked
     {
         get { return mChecked; }
@@ -57,6 +60,7 @@ public class TabButtonBase : MonoBehaviour
             }
             if (changed && TabChangeAction != null)
                 TabChangeAction(this);
+            unreported = value && TabChangeAction == null;
         }
     }
 
@@ -103,6 +107,8 @@ public class TabButtonBase : MonoBehaviour
     {
         if (startsChecked && !mChecked)
             Checked = true;
+        else if (unreported && TabChangeAction != null)
+            TabChangeAction(this);
     }
 
     void OnClick()

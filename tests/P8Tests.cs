@@ -156,7 +156,7 @@ public class P8Tests
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
         var hall = Object.FindObjectOfType<ActivityHallContent>();
-        Assert.True(hall.dicCacheTab[(int)ActivityTabType.VIPCard].Checked);
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.VIPCard].tabButton);
         var card = Object.FindObjectOfType<VIPCardTab>();
         Assert.True(card.txtUnBought.gameObject.activeSelf);
         // Its tip for a gamer without a card quotes a day's RMB and tech coins (the daily VIP reward's row).
@@ -238,7 +238,7 @@ public class P8Tests
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
         var hall = Object.FindObjectOfType<ActivityHallContent>();
-        Assert.True(hall.dicCacheTab[(int)ActivityTabType.LoginSum].Checked);
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.LoginSum].tabButton);
         ActivityRewardItem days = hall.tabSumSign.GetComponentsInChildren<ActivityRewardItem>().Single();
         Assert.Equal("3", days.TxtDays.text);
         Assert.True(Player.PressWired(days.BtnGetRewad));
@@ -326,8 +326,9 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.NoticeActivity)));
     }
 
-    // J52 special shop: with a special pack on offer the activity hall opens on its special shop tab, which lists the
-    // pack with the times left after those bought; the pack, bought from its detail, costs real money, so its order waits for the platform, which never pays.
+    // J52 special shop: the activity hall opens on its once gift, whose buy costs real money, so its order waits for the
+    // platform, which never pays; with a special pack on offer its special shop tab lists the pack with the times left
+    // after those bought; the pack, bought from its detail, costs real money too and ends unpaid.
     [Fact]
     public void ASpecialPackEndsUnpaid()
     {
@@ -344,7 +345,13 @@ public class P8Tests
         Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
         var hall = Object.FindObjectOfType<ActivityHallContent>();
-        Assert.True(hall.dicCacheTab[(int)ActivityTabType.SpecialShop].Checked);
+        Assert.True(hall.dicCacheTab[(int)ActivityTabType.OnceRMBGift].Checked);
+        OnceRMBGiftTab gift = hall.TabOnceRMBGift;
+        Assert.True(Player.RunUntil(() => gift.NameLabel.text == "Hero's gift"));
+        Assert.Equal("30.00", gift.BuyBtn.Label.text);
+        Assert.True(Player.PressWired(gift.BuyBtn.gameObject));
+        Assert.True(Player.RunUntil(() => account.UnpaidOrders.Count == 1));
+        Player.Press(hall.dicCacheTab[(int)ActivityTabType.SpecialShop].tabButton);
         SpecialShopGiftItem pack = null;
         Assert.True(Player.RunUntil(() => (pack = hall.TabSpecialShop.listShopItem.SelectMany(each => each.listGiftItems)
             .FirstOrDefault(each => each.gameObject.activeSelf && each.SpecialShopID == 2300)) != null));
@@ -355,8 +362,8 @@ public class P8Tests
         var detail = Object.FindObjectOfType<SpecialShopBuyContent>();
         Assert.Equal("30", detail.txtPriceCost.text);
         Assert.True(Player.PressWired(detail.btnBuy.gameObject));
-        Assert.True(Player.RunUntil(() => account.UnpaidOrders.Count == 1));
-        Assert.Equal(2, account.UnpaidOrders.Values.Single());
+        Assert.True(Player.RunUntil(() => account.UnpaidOrders.Count == 2));
+        Assert.Equal(new[] { 2, 2 }, account.UnpaidOrders.Values);
         Assert.Equal(rmb, LocalCache.Gamer.RMB);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }

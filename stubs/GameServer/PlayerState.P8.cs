@@ -71,5 +71,7 @@ namespace GameServer
         public Dictionary<int, List<ShopItem>> CollectionGoods = new Dictionary<int, List<ShopItem>>();
         // The theme collections' packs for real money (SpecialShopSource's ChargeIndex): pack ID -> its recharge pack.
         public Dictionary<int, int> CollectionPacks = new Dictionary<int, int>();
+        // The hall's once gifts for real money (OnceRMBGiftSource's ChargeIndex): gift ID -> its recharge pack.
+        public Dictionary<int, int> OnceGifts = new Dictionary<int, int>();
     }
 }

@@ -485,9 +485,11 @@ namespace GameServer
                     replies.Add(DepositGain(account, DepositType.Unknown, GameValueType.Unknown, 0, new List<Item> { new Item(good.ItemID, good.Number) }));
                     break;
                 case (int)GameRequestType.ActivityCollectionBuyRMBShop:
-                    // A theme collection's pack (the state's packs) costs real money: its order waits for the platform's
-                    // payment, as a special pack's does.
-                    if (State.CollectionPacks.TryGetValue(int.Parse(Var(request, 1)), out int collectionCharge))
+                case (int)GameRequestType.BuyOnceGiftRMB:
+                    // A theme collection's pack (the state's packs) or the hall's once gift (the state's gifts) costs real
+                    // money: its order waits for the platform's payment, as a special pack's does.
+                    Dictionary<int, int> charges = request.Type == (int)GameRequestType.BuyOnceGiftRMB ? State.OnceGifts : State.CollectionPacks;
+                    if (charges.TryGetValue(int.Parse(Var(request, 1)), out int collectionCharge))
                         replies.Add(OrderCreated(account, collectionCharge));
                     break;
                 case (int)GameRequestType.QueryDailyActivity:
