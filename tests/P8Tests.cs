@@ -195,6 +195,39 @@ public class P8Tests
         Assert.False(left.btnOnlineReward.gameObject.activeSelf);
     }
 
+    // J57 novice quests: the login's novice query (its days not over) shows the left column's novice button, whose window
+    // lists the first day's quest, done: got, its RMB is the gamer's; the milestone tab's reward, its one quest got, gives
+    // the badge and shows it got.
+    [Fact]
+    public void GetsTheNoviceQuestRewards()
+    {
+        GameServer.Account account = GameSession.NewGamer("novice");
+        if (account.NoviceQuests.Count == 0)
+        {
+            account.SpecialActivityData.FiveDaysActivityStartDate = System.DateTime.Today;
+            account.NoviceQuests.Add(QuestTests.Progress(7110, new ProgressObjective { Status = 1, MaxStatus = 1 }));
+        }
+        GameSession.EnterTown("novice");
+        int rmb = LocalCache.Gamer.RMB;
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnNovice.gameObject));
+        NoviceRewardContent window = null;
+        NoviceRewardItem quest = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<NoviceRewardContent>()) != null
+            && (quest = Object.FindObjectOfType<NoviceRewardItem>()) != null));
+        Assert.Equal("Sign in on the first day", quest.TxtQuestName.text);
+        Assert.True(Player.PressWired(quest.BtnGetReward.gameObject));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == rmb + 20));
+        Assert.Equal(Vector3.one, quest.transCompleted.localScale);
+
+        Player.Press(window.tabTotalReward);
+        NoviceTotalRewardItem total = Object.FindObjectOfType<NoviceTotalRewardItem>();
+        Assert.Equal("Novice badgex1", total.txtName.text);
+        Assert.True(Player.PressWired(total.btnReceive.gameObject));
+        Assert.True(Player.RunUntil(() => total.transGetted.localScale == Vector3.one));
+        Assert.Contains(account.Items, item => item.ItemID == 225 && item.Number == 1);
+        WindowManager.CloseWindow(WindowType.NoviceReward);
+    }
+
     // J57 investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so,
     // and its first level's reward, got, gives its RMB and shows it got.
     [Fact]

@@ -27,6 +27,8 @@ namespace GameServer
         // The special activities (SpecialActivitySource) on for the gamer, and its progress in them and loop rewards' draws.
         public List<SpecialActivity> SpecialActivityList = new List<SpecialActivity>();
         public GamerSpecialActivityData SpecialActivityData = new GamerSpecialActivityData();
+        // The novice quests (QuestSource NewGamerQuest) given from SpecialActivityData.FiveDaysActivityStartDate on.
+        public List<QuestProgress> NoviceQuests = new List<QuestProgress>();
         // The theme collections (SpecialActivityCollectionSource) on for the gamer, with their activities and progress.
         public List<SpecialActivityCollection> SpecialActivityCollections = new List<SpecialActivityCollection>();
         // The wheel of the activity that sells RMB for RMB (its steps, each with its price and its least and most

@@ -19,6 +19,18 @@ namespace GameServer
                 case (int)GameRequestType.QueryServerTime:
                     replies.Add(ServerTime());
                     break;
+                case (int)GameRequestType.QueryNoviceQuest when session.Account != null:
+                    // The novice quests not yet rewarded, the day of them reached, their end (the settings' days, GlobalVar 13) and the
+                    // quests paid in blocks.
+                    Account gamer = session.Account;
+                    DateTime noviceStart = gamer.SpecialActivityData.FiveDaysActivityStartDate.Date;
+                    Message novice = Reply(GameLogType.FiveDaysQuestQuery);
+                    novice.AddObj(gamer.NoviceQuests.FindAll(quest => !gamer.QuestData.QuestHistory.Contains(quest.SourceID)));
+                    novice.AddInt((DateTime.Today - noviceStart).Days + 1);
+                    novice.AddDateTime(noviceStart.AddDays(State.GlobalVar[13]));
+                    novice.AddInt(gamer.SpecialActivityData.HasRewardedFiveDaysNum);
+                    replies.Add(novice);
+                    break;
             }
         }
 

@@ -418,6 +418,37 @@ namespace GameServer
                     GainReward(account, DepositType.GetLevelInvestmentReward, tierReward.RewardValueList, tierReward.RewardItemList, replies);
                     ReplyWith(replies, GameLogType.LevelInvestmentGetReward, account.VIPData.InvestmentHistoryList);
                     break;
+                case (int)GameRequestType.GetFirstchargeReward:
+                    // Vars: gamer ID, a novice quest: done, it gives its reward once.
+                    int noviceQuestID = int.Parse(Var(request, 1));
+                    QuestProgress noviceQuest = account.NoviceQuests.Find(quest => quest.SourceID == noviceQuestID);
+                    if (noviceQuest == null || !noviceQuest.HasComplete || account.QuestData.QuestHistory.Contains(noviceQuestID))
+                    {
+                        replies.Add(Fail(noviceQuest == null ? GameExceptionType.QuestNotFound
+                            : noviceQuest.HasComplete ? GameExceptionType.QuestHasAlreadyCompleted : GameExceptionType.QuestNotCompleted));
+                        break;
+                    }
+                    GainQuestReward(account, noviceQuestID, DepositType.QuestReward, replies);
+                    account.QuestData.QuestHistory.Add(noviceQuestID);
+                    Message noviceRewarded = Reply(GameLogType.QuestComplete);
+                    noviceRewarded.AddInt(noviceQuestID);
+                    replies.Add(noviceRewarded);
+                    break;
+                case (int)GameRequestType.GetTotalReward:
+                    // The novice quests rewarded up to the next ten (or to the last): a badge (GlobalVar 12) for each since the last paid.
+                    int noviceQuestsPaid = account.SpecialActivityData.HasRewardedFiveDaysNum;
+                    int noviceQuestsDue = Math.Min(noviceQuestsPaid / 10 * 10 + 10, account.NoviceQuests.Count);
+                    if (noviceQuestsDue <= noviceQuestsPaid || account.NoviceQuests.Count(quest => account.QuestData.QuestHistory.Contains(quest.SourceID)) < noviceQuestsDue)
+                    {
+                        replies.Add(Fail(GameExceptionType.RewardNotFound));
+                        break;
+                    }
+                    account.SpecialActivityData.HasRewardedFiveDaysNum = noviceQuestsDue;
+                    replies.Add(DepositGain(account, DepositType.GetSpecialActivityReward, GameValueType.Unknown, 0, new List<Item> { new Item(State.GlobalVar[12], noviceQuestsDue - noviceQuestsPaid) }));
+                    Message noviceTotal = Reply(GameLogType.FiveDaysQuestReward);
+                    noviceTotal.AddInt(noviceQuestsDue);
+                    replies.Add(noviceTotal);
+                    break;
                 case (int)GameRequestType.BuyMonthCard:
                     // A month card of the level for the months chosen, at its RMB price a month, runs on from its end (from
                     // now where it has none or it has ended).
