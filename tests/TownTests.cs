@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // The walking town: the zone map's town mark loads the town as a battle map, where the player's hero walks to the NPC
-// the player presses and the NPC offers what he has (a word with him ends a quest's objective). Home leaves the town for the tower, whose town button goes back
+// the player presses and the NPC offers what he has (a word with him ends a quest's objective, a riddle answered right a
+// hidden quest). Home leaves the town for the tower, whose town button goes back
 // to the town the player left; a logout there ends the town, and the next login comes to the tower.
 [Collection("Engine")]
 public class TownTests
@@ -32,6 +33,12 @@ public class TownTests
         Player.Press(Talk(harbour, "talk"));
         Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7100)));
         Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7100).HasComplete);
+
+        // The stranger's riddle (the town's choose dialogue), answered right, ends his hidden quest: its money is the gamer's.
+        int money = LocalCache.Gamer.Money;
+        Player.Press(Talk(NPC(14), "talk", "The harbour master"));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 100));
+        Assert.Contains(7111, account.QuestData.QuestHistory);
 
         // Home to the tower; its town button goes back to the town.
         Player.Press(WindowManager.BottomButtonContent.BtnHome);

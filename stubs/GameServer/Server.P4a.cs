@@ -26,6 +26,16 @@ namespace GameServer
                     battle.Var.CopyID = worldQuest ? session.Account.WorldQuestData.ProgressList.Find(quest => quest.QuestID == int.Parse(Var(request, 1))).CopyID : int.Parse(Var(request, 1));
                     EnterBattle(session.Account, battle, worldQuest ? GameLogType.WorldQuestCopyEnter : GameLogType.CopyEnter, replies);
                     break;
+                case (int)GameRequestType.CompleteHiddenQuest:
+                    // Vars: gamer ID, the hidden quest a town NPC's choice answered right: done once.
+                    int hiddenQuestID = int.Parse(Var(request, 1));
+                    if (session.Account.QuestData.QuestHistory.Contains(hiddenQuestID))
+                    {
+                        replies.Add(Fail(GameExceptionType.QuestHasAlreadyCompleted));
+                        break;
+                    }
+                    RewardQuestOnce(session.Account, hiddenQuestID, replies);
+                    break;
                 case (int)GameRequestType.ArenaDefenceSet:
                     // Vars: gamer ID, the chosen heroes' IDs, pet, attack and defence index, groups: the heroes defend the
                     // gamer in the arena.
@@ -63,6 +73,16 @@ namespace GameServer
                         BattleWon(session.Account, finished, result, replies);
                     break;
             }
+        }
+
+        // The quest's reward given, the quest kept in the gamer's history and its end told (QuestDispatcher.QuestComplete).
+        void RewardQuestOnce(Account account, int questID, List<Message> replies)
+        {
+            GainQuestReward(account, questID, DepositType.QuestReward, replies);
+            account.QuestData.QuestHistory.Add(questID);
+            Message completed = Reply(GameLogType.QuestComplete);
+            completed.AddInt(questID);
+            replies.Add(completed);
         }
 
         // The gamer enters the battle: its start, then the mode's enter reply carrying it (returned for what more the mode's

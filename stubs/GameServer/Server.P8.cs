@@ -428,11 +428,7 @@ namespace GameServer
                             : noviceQuest.HasComplete ? GameExceptionType.QuestHasAlreadyCompleted : GameExceptionType.QuestNotCompleted));
                         break;
                     }
-                    GainQuestReward(account, noviceQuestID, DepositType.QuestReward, replies);
-                    account.QuestData.QuestHistory.Add(noviceQuestID);
-                    Message noviceRewarded = Reply(GameLogType.QuestComplete);
-                    noviceRewarded.AddInt(noviceQuestID);
-                    replies.Add(noviceRewarded);
+                    RewardQuestOnce(account, noviceQuestID, replies);
                     break;
                 case (int)GameRequestType.GetTotalReward:
                     // The novice quests rewarded up to the next ten (or to the last): a badge (GlobalVar 12) for each since the last paid.

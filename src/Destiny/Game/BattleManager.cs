@@ -200,7 +200,7 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// The battle's win and lose rules, its stories and its monsters' waves, from its table row.
+        /// The battle's win and lose rules, its stories, its choose dialogues and its monsters' waves, from its table row.
         /// </summary>
         public static void InitStory()
         {
@@ -208,6 +208,7 @@ namespace Destiny.Game
             BattleRuleFactory.CreateBattleRule(source.BattleRuleID);
             BattleCache.GetInstance().CurrentDialogueIDList = new List<int>(source.DialogueList);
             StoryManager.Instance.Init();
+            ChooseDialogueManager.Init(source);
             BattleWaveManager.Init(source.MonsterSpawnList);
             BattleCache.GetInstance().CanUseSkillManual = BattleCache.GetInstance().StoryID == 0;
         }
