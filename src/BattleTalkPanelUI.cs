@@ -107,6 +107,8 @@ public class BattleTalkPanelUI : MonoBehaviour
 
 		if (animator != null)
 		{
+			// A closing panel is no longer the one the next talk reuses: its close would destroy that talk.
+			UIContainer.Instance.TransTalkPanelUI = null;
 			animator.Play("Out");
 			StartCoroutine(WaitToClose());
 		}
