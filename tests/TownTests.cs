@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The walking town: the zone map's town mark loads the town as a battle map, where the player's hero walks to the NPC
-// the player presses and the NPC offers what he has (a word with him ends a quest's objective). Home leaves the town for the tower, whose town button goes back
+// the player presses and the NPC offers what he has (a word with him, or a casting at his side, ends a quest's objective). Home leaves the town for the tower, whose town button goes back
 // to the town the player left; a logout there ends the town, and the next login comes to the tower.
 [Collection("Engine")]
 public class TownTests
@@ -18,6 +18,7 @@ public class TownTests
             account = gamer;
             if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
             gamer.QuestData.ProgressList.Add(QuestTests.Progress(7100, new ProgressObjective { Code = "150:1", MaxStatus = 1 }));
+            gamer.QuestData.ProgressList.Add(QuestTests.Progress(7101, new ProgressObjective { Code = "152:1", MaxStatus = 1 }));
         });
         NPCDialogueController harbour = EnterFirstTown(account);
         float entered = Time.realtimeSinceStartup;
@@ -29,9 +30,16 @@ public class TownTests
         Assert.True(Vector3.Distance(hero.transform.position, harbour.transform.position) < Vector3.Distance(start, harbour.transform.position));
         Assert.Contains(Object.FindObjectsOfType<BattleTalkItemUI>(), item => item.SpriteIcon.spriteName == "window");
         // A word with him is what a quest asked: its objective is done.
-        Player.Press(Talk(harbour, "talk"));
+        BattleTalkItemUI word = Talk(harbour, "talk");
+        Player.Press(word);
         Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7100)));
         Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7100).HasComplete);
+        // The lamp lit at his side (its bar run out) is what another quest asked: its objective is done. (Pressed once the
+        // panel the word was chosen on has faded, as a fading panel's offers are those of before the word.)
+        Assert.True(Player.RunUntil(() => word == null));
+        Player.Press(Talk(harbour, "gear"));
+        Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7101)));
+        Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7101).HasComplete);
 
         // Home to the tower; its town button goes back to the town.
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
@@ -54,16 +62,29 @@ public class TownTests
     }
 
     // J24: the quest board lists the town's drama quests; the one the player picks is guided to, and the harbour master
-    // gives it.
+    // gives it. A box of the board, as many branch chains done as it asks, gives its reward.
     [Fact]
     public void ADramaQuestOfTheBoardIsTakenFromItsNPC()
     {
         GameServer.Account account = null;
-        QuestTests.EnterTownAs("dramatist", gamer => { account = gamer; if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 }); });
+        QuestTests.EnterTownAs("dramatist", gamer =>
+        {
+            account = gamer;
+            if (gamer.Heroes.Count == 0) gamer.Heroes.Add(new Hero { HeroID = 1, Level = 12 });
+            if (!gamer.QuestData.QuestHistory.Contains(104)) gamer.QuestData.QuestHistory.Add(104);
+        });
         NPCDialogueController harbour = EnterFirstTown(account);
-        Player.Press(Talk(harbour, "window"));
+        int money = account.Money;
+        BattleTalkItemUI window = Talk(harbour, "window");
+        Player.Press(window);
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.DramaQuest)));
-        Assert.Equal("First town", Object.FindObjectOfType<DramaQuestListContent>().TownName.text);
+        DramaQuestListContent board = Object.FindObjectOfType<DramaQuestListContent>();
+        Assert.Equal("First town", board.TownName.text);
+        // One branch chain of the town done (the harbour cat's): the board's first box opens and gives its money.
+        Assert.True(Player.PressWired(board.BoxList[0].gameObject));
+        Assert.True(Player.RunUntil(() => DramaQuestHelper.IsDramaQuestRewardGetted(1, 1) && LocalCache.Gamer.Money == money + 200));
+        Assert.Equal(money + 200, account.Money);
+        Assert.Equal("box_on", board.BoxList[0].BoxSprite.spriteName);
         DramaQuestItem thief = null;
         Assert.True(Player.RunUntil(() => (thief = Object.FindObjectsOfType<DramaQuestItem>().FirstOrDefault(item => item.QuestNameLabel.text == "The harbour thief")) != null));
         Assert.Equal(QuestStatus.UnGet, thief.Status);
@@ -71,6 +92,8 @@ public class TownTests
         Assert.False(WindowManager.IsWindowOpened(WindowType.DramaQuest));
         Assert.True(DirectionManager.IsNPCGuiding(1));
 
+        // Pressed once the panel the board was chosen on has faded.
+        Assert.True(Player.RunUntil(() => window == null));
         Player.Press(Talk(harbour, "exclamation_yellow", "The harbour thief"));
         Assert.True(Player.RunUntil(() => account.QuestData.ProgressList.Exists(quest => quest.SourceID == 103) && QuestHelper.HasQuest(103)));
         Player.Press(WindowManager.BottomButtonContent.BtnHome);
