@@ -14,6 +14,7 @@ public static class LoadManager
 {
     private const string WindowRootPath = "UI/Loading/LoadingRoot";
     private const string PKRootPath = "UI/Loading/LoadingPKRoot";
+    private const string GuildPointRootPath = "UI/Loading/LoadingGuildPointRoot";
 
     public static LoadingRoot WindowRoot;
     public static LoadingRoot PKRoot;
@@ -139,9 +140,9 @@ public static class LoadManager
             WindowManager.WillOpenParams = vars;
         }
         LoadingRoot root = CreateRootFor(sceneName);
-        // The PK screen plays in without loading (its battle shows it, PlayInNoLoad): the scene loads at once, and the
-        // screen tells the load (IsPKLoading) until the battle takes it down.
-        if (root == null || root == PKRoot)
+        // The PK and guild point screens play in without loading (their battle shows them, PlayInNoLoad): the scene loads
+        // at once, and the screen tells the load (IsPKLoading, LoadingRoot.IsInLoading) until the battle takes it down.
+        if (root == null || root == PKRoot || root == GuildPointRoot)
         {
             ExecuteLoading();
             _isLoading = root == null;
@@ -151,8 +152,8 @@ public static class LoadManager
     }
 
     /// <summary>
-    /// A battle of several players loads behind the PK screen, the rest behind the window screen.
-    /// (The guild point screen comes with the battle part, which knows a battle's type.)
+    /// A battle of several players loads behind the PK screen, a guild point attack behind the guild
+    /// point screen (its two sides), the rest behind the window screen.
     /// </summary>
     private static LoadingRoot CreateRootFor(string sceneName)
     {
@@ -162,6 +163,11 @@ public static class LoadManager
         {
             PKRoot = CreateRoot(PKRootPath);
             return PKRoot;
+        }
+        if (sceneName.Contains(SceneType.Battle.ToString()) && BattleCache.GetInstance().BattleInfo.Type == BattleType.GuildPoint)
+        {
+            GuildPointRoot = CreateRoot(GuildPointRootPath);
+            return GuildPointRoot;
         }
         WindowRoot = CreateRoot(WindowRootPath);
         return WindowRoot;

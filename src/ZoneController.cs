@@ -52,11 +52,15 @@ public class ZoneController : MonoBehaviour
         EnableAirShip = LocalCache.Gamer.AirshipID > 0;
         ClientHelper.SendRequest(this, GameRequestType.EnterZone, ZoneID);
         yield return StartCoroutine(ZoneContent.InitZone());
+        // The window the load asked for (a guild point attack's window after its battle).
+        WindowManager.OpenWillOpenWindow();
         // The map is up: the loading screen goes.
         LoadManager.SetProgress(100);
         MissedCampaignHistoryMsgList.Clear();
         MissedAcceptQuestMsgList.Clear();
         ZoneContent.RenewTownPointList(true);
+        // The zone's guild points, marked on their towns once they come (GuildPointDisplayQuery).
+        ClientHelper.SendRequest(this, GameRequestType.QueryPointDisplayList, string.Join(",", MapHelper.GetZoneGuildPointIDList(ZoneID)));
         // The zone's NPCs the gamer's quests show stand on the map.
         ZoneContent.RefreshNPCList();
         yield return StartCoroutine(ZoneContent.RefreshNPCQuestState());
@@ -195,6 +199,12 @@ public class ZoneController : MonoBehaviour
     public void OnCampaignHistory(GameEvent evt)
     {
         ZoneContent.RenewTownPointList();
+    }
+
+    [Observer(GameLogType.GuildPointDisplayQuery)]
+    public void OnGuildPointDisplayQuery(GameEvent evt)
+    {
+        ZoneContent.RenewGuildPointList((List<GuildPointSimpleDisplay>)evt.getArgs()[0], true);
     }
 
     [Observer(GameLogType.MapChestRewarded)]

@@ -655,7 +655,8 @@ public class P7Tests
             GuildDisplayList = new System.Collections.Generic.List<GuildPointGuildDisplay> {
                 new GuildPointGuildDisplay { GuildID = Guid.NewGuid(), GuildName = "Bakers", Reputation = 400 },
                 new GuildPointGuildDisplay { GuildID = guild.GuildID, GuildName = "Millers", Reputation = 250 } } };
-        lock (GameSession.Server.State.GuildPoints) GameSession.Server.State.GuildPoints.Add(mill);
+        // First of the state's points, before a mill another test left.
+        lock (GameSession.Server.State.GuildPoints) GameSession.Server.State.GuildPoints.Insert(0, mill);
         GameSession.EnterTown("warlord");
 
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
@@ -705,6 +706,61 @@ public class P7Tests
         Assert.True(Player.RunUntil(() => LocalCache.CurrentGuildPointDisplay.HasSetDefender || !Player.PressWired(formation.BtnSave.gameObject)));
         Assert.Equal(new[] { "1", "2" }, account.GuildPointDefenceHeroes.Split(',').Where(id => id != "0").OrderBy(id => id));
 
+        WindowManager.CloseAllWindow();
+    }
+
+    // J44 attack: the zone map marks the stronghold another guild holds; its window buys one more attack for diamonds,
+    // lists the holders' defenders, and one of them is fought and beaten: the reputation there goes to the attacker's guild.
+    [Fact]
+    public void AStrongholdOnTheZoneMapIsAttackedAndWon()
+    {
+        GameSession.Start();
+        var holder = NewGamer("millkeeper");
+        holder.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 1 }, new Hero { HeroID = 2, Level = 1 } };
+        holder.GuildPointDefenceHeroes = "1,2";
+        var account = NewGamer("raider");
+        account.Level = 30;
+        account.ZoneID = 1;
+        account.RMB = 100;
+        account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 30 }, new Hero { HeroID = 2, Level = 30 } };
+        holder.GuildData.GuildID = Guid.NewGuid();
+        account.GuildData.GuildID = Guid.NewGuid();
+        var raiders = new GuildPointGuildDisplay { GuildID = account.GuildData.GuildID, GuildName = "Raiders", Reputation = 100 };
+        var millers = new GuildPointGuildDisplay { GuildID = holder.GuildData.GuildID, GuildName = "Millers", Reputation = 300 };
+        var mill = new GuildPointDisplay { PointID = 2300, OwnGuildID = holder.GuildData.GuildID, GuildName = "Millers", Icon = "2", Prosperity = 120,
+            VisitGuildList = new System.Collections.Generic.List<GuildPointGuildDisplay>(), GuildDisplayList = new System.Collections.Generic.List<GuildPointGuildDisplay> { millers, raiders } };
+        // First of the state's points, before a mill another test left.
+        lock (GameSession.Server.State.GuildPoints) GameSession.Server.State.GuildPoints.Insert(0, mill);
+        GameSession.EnterTown("raider");
+
+        Player.Press(WindowManager.BottomButtonContent.BtnExplore);
+        GuildPointItem marker = null;
+        Assert.True(Player.RunUntil(() => (marker = Object.FindObjectOfType<GuildPointItem>()) != null && marker.gameObject.activeInHierarchy && !LoadManager.HasLoadingProgress));
+        Assert.True(Player.PressWired(marker.gameObject));
+        GuildPointWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<GuildPointWindow>()) != null && window.goEnattack.activeSelf));
+        Assert.EndsWith("5", window.txtAttNum.text);
+        // One more attack bought for the diamonds its confirm shows.
+        Assert.True(Player.PressWired(window.btnBuyAttNum.gameObject));
+        Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
+        Assert.True(Player.RunUntil(() => window.txtAttNum.text.EndsWith("6")));
+        Assert.Equal(50, account.RMB);
+
+        Assert.True(Player.PressWired(window.btnAttack.gameObject));
+        Assert.True(Player.RunUntil(() => window.attackView.defenders[0].txtName.text == "millkeeper"));
+        Assert.True(Player.PressWired(window.attackView.defenders[0].btnAttack.gameObject));
+        Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+        BattleTests.WinAndLeave(account);
+        Assert.True(Player.RunUntil(() => Player.InScene("Zone") && WindowManager.IsWindowOpened(WindowType.GuildPointWindow)));
+        Assert.Equal(200, raiders.Reputation);
+        Assert.Equal(200, millers.Reputation);
+        Assert.True(Assert.Single(account.GuildPointHistory).HasWin);
+        // The reputation taken shows, the attacker's share up and the holder's down.
+        GuildPointAccountContent taken = null;
+        Assert.True(Player.RunUntil(() => (taken = Object.FindObjectOfType<GuildPointAccountContent>()) != null && taken.gameObject.activeInHierarchy));
+        Assert.Equal("+1.00%", taken.txtSelfUpdate.text);
+        Assert.Equal("2.00%", taken.txtOppDominance.text);
         WindowManager.CloseAllWindow();
     }
 

@@ -84,8 +84,10 @@ namespace GameServer
         // The heroes (their IDs, comma-separated) defending the gamer's guild point, and its guild point battles.
         public string GuildPointDefenceHeroes = string.Empty;
         public List<GuildPointBattleRecord> GuildPointHistory = new List<GuildPointBattleRecord>();
-        // The guild point attack the gamer is fighting.
+        // The guild point attack the gamer is fighting, and the reputation its win changed (a pop-up made in the battle
+        // would go with the battle's scene).
         public BattleInfo GuildPointBattle;
+        public Destiny.Framework.Message GuildPointRepChange;
     }
 
     // Another player as the social screens show it.

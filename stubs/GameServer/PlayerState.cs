@@ -16,7 +16,8 @@ namespace GameServer
         public Dictionary<string, CDKeyReward> CDKeys = new Dictionary<string, CDKeyReward>();
         // The game's settings, in the positions CoreDispatcher.GlobalVarInfo reads (11: a day's money buys; 23: recharge is open, 31: the CD-key
         // exchange is open; 32, 33: the diamonds a god's third and fourth stone configurations cost; 36: sharing is open; 38: a day's hires;
-        // 42: the void tower's top floor; 44: a missed sign-in's price in RMB; 71: a day's stronghold builds; 78: the guild war is on;
+        // 42: the void tower's top floor; 44: a missed sign-in's price in RMB; 68: a guild point's whole reputation; 69, 70:
+        // a day's guild point attacks and their buys; 71: a day's stronghold builds; 78: the guild war is on;
         // 81: invite codes are open; 88: team mijings are open; 89: the guild's activities are open; 93, 94: a friend point and the
         // friend points a chest takes).
         public List<int> GlobalVar = new List<int>();

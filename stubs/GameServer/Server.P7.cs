@@ -574,6 +574,17 @@ namespace GameServer
                     Message pointReply = Reply(GameLogType.GuildPointQuery);
                     pointReply.Obj.Add(SerializationHelper.Serialize(point));
                     replies.Add(pointReply);
+                    // A won attack's reputation change, shown once the attacker is back at the point's window.
+                    if (session.Account.GuildPointRepChange != null)
+                        replies.Add(session.Account.GuildPointRepChange);
+                    session.Account.GuildPointRepChange = null;
+                    break;
+                case (int)GameRequestType.QueryPointDisplayList:
+                    // The zone map's guild points (their IDs comma-separated) with their holders' badges.
+                    string[] zonePoints = Var(request, 1).Split(',');
+                    lock (State.GuildPoints)
+                        ReplyWith(replies, GameLogType.GuildPointDisplayQuery, State.GuildPoints.FindAll(p => zonePoints.Contains(p.PointID.ToString())).Select(p => new GuildPointSimpleDisplay {
+                            GuildPointID = p.PointID, Icon = string.IsNullOrEmpty(p.Icon) ? 0 : int.Parse(p.Icon) }).ToList());
                     break;
                 case (int)GameRequestType.GuildPointBuild:
                     // A build of the stronghold paid with its material (or its diamonds where the gamer lacks it): the point's
@@ -617,7 +628,7 @@ namespace GameServer
                 case (int)GameRequestType.GuildPointBuyAttackTimes:
                     // One more attack on the day's guild points, for the diamonds the confirm shows (BuyAttackGuildPointRMB of
                     // the buys done), up to the day's buys.
-                    if (session.Account.GuildData.DailyPointAttackBuyNumber >= GlobalVar.GuildPointAttackDailyBuyTimes)
+                    if (session.Account.GuildData.DailyPointAttackBuyNumber >= State.GlobalVar[70])
                     {
                         replies.Add(Fail(GameExceptionType.GuildPointAttackBuyTimesOverMax));
                         break;
@@ -671,7 +682,7 @@ namespace GameServer
                             : GameExceptionType.GuildPointDefenderIsNull));
                         break;
                     }
-                    if (session.Account.GuildData.DailyPointAttackNumber >= GlobalVar.GuildPointAttackDailyMaxNumber + session.Account.GuildData.DailyPointAttackBuyNumber)
+                    if (session.Account.GuildData.DailyPointAttackNumber >= State.GlobalVar[69] + session.Account.GuildData.DailyPointAttackBuyNumber)
                     {
                         replies.Add(Fail(GameExceptionType.GuildPointCannotAttackDailyMaxNumber));
                         break;
@@ -710,7 +721,7 @@ namespace GameServer
                     reputation.Obj.Add(SerializationHelper.Serialize(attackerGuild));
                     reputation.Obj.Add(SerializationHelper.Serialize(holderGuild));
                     reputation.AddDouble(State.GuildPointWinReputation);
-                    replies.Add(reputation);
+                    session.Account.GuildPointRepChange = reputation;
                     break;
                 case (int)GameRequestType.QueryRedPacketList:
                     Message packets = Reply(GameLogType.RedPacketListQuery);

@@ -209,6 +209,20 @@ namespace UnityEngine
                 return;
             }
             Type elementType = target.GetType().GetGenericArguments()[0];
+            if (!typeof(Object).IsAssignableFrom(elementType))
+            {
+                // "List.name=A;B" on a list of [Serializable] parts: one part a value, its references children of a child so named.
+                foreach (string value in values.Split(';'))
+                {
+                    var holder = (GameObject)PlaceholderChild(typeof(GameObject), names[names.Length - 2] + value, ((Component)owner).gameObject);
+                    object part = Cloner.NewInstance(elementType);
+                    foreach (FieldInfo field in elementType.GetFields(InstanceFields))
+                        if (Cloner.IsSerialized(field) && typeof(Object).IsAssignableFrom(field.FieldType))
+                            field.SetValue(part, PlaceholderChild(field.FieldType, field.Name, holder));
+                    list.Add(part);
+                }
+                return;
+            }
             FieldInfo member = elementType.GetField(names[names.Length - 1], InstanceFields);
             PropertyInfo property = member == null ? elementType.GetProperty(names[names.Length - 1], InstanceFields) : null;
             Type memberType = member != null ? member.FieldType : property.PropertyType;
