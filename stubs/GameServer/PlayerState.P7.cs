@@ -87,10 +87,10 @@ namespace GameServer
         // The guild point attack the gamer is fighting, and the reputation its win changed (a pop-up made in the battle
         // would go with the battle's scene).
         public BattleInfo GuildPointBattle;
+        public Destiny.Framework.Message GuildPointRepChange;
         // The friend fight the gamer took up (its id) and its side once entered.
         public string FriendFight = string.Empty;
         public BattleGroupInfo FriendFightGroup;
-        public Destiny.Framework.Message GuildPointRepChange;
     }
 
     // Another player as the social screens show it.
