@@ -165,6 +165,8 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => card.lights.Count(light => light.gameObject.activeSelf) == 1));
         Assert.True(Player.PressWired(card.sliverCard.btnBuy.gameObject));
         var months = Object.FindObjectOfType<VIPCardMonthBoard>();
+        // The board shows at the card animation's end.
+        Assert.True(Player.RunUntil(() => months.transform.localScale == Vector3.one));
         Assert.True(Player.PressWired(months.btnBuy));
         Assert.True(Player.RunUntil(() => card.transHave.localScale == Vector3.one));
         Assert.Equal(0, LocalCache.Gamer.RMB);
@@ -316,6 +318,7 @@ public class P8Tests
         Assert.True(Player.RunUntil(() => wheel.goTips.activeSelf));
         Assert.True(Player.PressWired(wheel.btnCatch.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 25));
+        Assert.True(Player.RunUntil(() => string.Concat(wheel.turnTable.listTurnItem.Select(reel => reel.listValueLabel[0].text)) == "00025"));
         Assert.Equal("wheeler", LocalCache.Gamer.ListRMBBuyRMBRecord.Single().GamerName);
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
