@@ -156,8 +156,8 @@ public enum NPCGuardState : int
     Finished = 4,
     Failed = 5,
     OnMovingAndBattle = 6,
-    None = -1,
-    AcceptWait = 7,
+    None = 0,
+    AcceptWait = 0,
 }
 
 public enum NormalAttackEnum : int
