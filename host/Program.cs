@@ -73,8 +73,8 @@ public static class Program
             // The player's input on the map sits on the map itself, where AddOperator would look for it.
             UnityEngine.Object.DestroyImmediate(map._ZoneOperator.gameObject);
             map._ZoneOperator = map.gameObject.AddComponent<ZoneOperator>();
-            // The towns', a chest's and an NPC's places on the map.
-            foreach (string tag in new[] { "Town1", "Town2", "Chest1", "NPC1" })
+            // The towns', a chest's and an NPC's places on the map, and the nodes of his escort's path.
+            foreach (string tag in new[] { "Town1", "Town2", "Chest1", "NPC1", "Guard1", "Guard2" })
             {
                 MapPositionTag town = new GameObject(tag).AddComponent<MapPositionTag>();
                 town.PosTag = tag;
