@@ -6,7 +6,8 @@ using Xunit;
 // its towns; the home button goes back to the tower. The Goblin fort's mark, pressed while its quest is held, walks the
 // party there and investigates the town: the quest's objective to investigate it is done. The map's chest, pressed,
 // gives what it holds. The ferryman, tapped on the map, opens his talk panel: his word heard and his lamp lit there
-// complete the quests' objectives to find him and to cast at him.
+// complete the quests' objectives to find him and to cast at him; his escort, refused, is offered again, and started, its
+// battle won on the way, ends in its reward and its objective done.
 [Collection("Engine")]
 public class ZoneTests
 {
@@ -19,6 +20,8 @@ public class ZoneTests
             (explorer = account).QuestData.ProgressList.Add(QuestTests.Progress(301, new Destiny.Game.ProgressObjective { Code = "190:2", MaxStatus = 1 }));
             account.QuestData.ProgressList.Add(QuestTests.Progress(7102, new Destiny.Game.ProgressObjective { Code = "151:21", MaxStatus = 1 }));
             account.QuestData.ProgressList.Add(QuestTests.Progress(7103, new Destiny.Game.ProgressObjective { Code = "152:21", MaxStatus = 1 }));
+            account.QuestData.ProgressList.Add(QuestTests.Progress(7104, new Destiny.Game.ProgressObjective { Code = "153:1", MaxStatus = 1 }));
+            account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         });
         SystemButtonContent hud = WindowManager.BottomButtonContent;
         Assert.True(hud.BtnExplore.gameObject.activeInHierarchy);
@@ -34,15 +37,28 @@ public class ZoneTests
         Player.Press(chest);
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 150 && chest.Effect_Open.activeSelf));
         Assert.Equal(new[] { 1 }, explorer.RewardedMapChestList);
-        // The ferryman's rows: the lamp's casting first, then his word; each tap opens the panel anew.
         MapNPC ferryman = Object.FindObjectsOfType<MapNPC>().Single(npc => npc.NPCID == 21);
-        foreach (int quest in new[] { 7103, 7102 })
+        MapTalkItem[] Tap()
         {
             Player.PressPointer(Camera.main.WorldToScreenPoint(ferryman.transform.position));
             Player.ReleasePointer();
-            MapTalkContent talk = Object.FindObjectOfType<MapTalkContent>();
-            Assert.True(talk.gameObject.activeSelf);
-            Assert.True(Player.PressWired(talk.TableContent.GetComponentsInChildren<MapTalkItem>().First().gameObject));
+            return Object.FindObjectOfType<MapTalkContent>()?.TableContent.GetComponentsInChildren<MapTalkItem>();
+        }
+        // The escort's rows: refuse, then start with both heroes; tapped at his battle, it is fought, and he walks on.
+        Assert.True(Player.PressWired(Tap()[1].gameObject));
+        Assert.True(Player.PressWired(Tap()[0].gameObject));
+        Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
+        Assert.True(Player.RunUntil(() => ferryman.GuardState == NPCGuardState.WaitBattle, 15f));
+        Tap();
+        Assert.True(Player.RunUntil(() => Player.InScene("Battle")));
+        Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress, 60f));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 350 && LocalCache.CurrentNPCGuardData == null, 15f));
+        Assert.True(LocalCache.Gamer.QuestList.Single(quest => quest.SourceID == 7104).ObjectiveList[0].IsComplete);
+        // The ferryman's rows: the lamp's casting first, then his word; each tap opens the panel anew.
+        ferryman = Object.FindObjectsOfType<MapNPC>().Single(npc => npc.NPCID == 21);
+        foreach (int quest in new[] { 7103, 7102 })
+        {
+            Assert.True(Player.PressWired(Tap().First().gameObject));
             Assert.True(Player.RunUntil(() => LocalCache.Gamer.QuestList.Single(each => each.SourceID == quest).ObjectiveList[0].IsComplete, 15f));
         }
 

@@ -1,5 +1,6 @@
 // P5's state: the town the gamer walks (0 when in none) and where it stands, the world quests; the world quests the server
-// offers, the gamers standing in each town, the quests', guides', drama boxes', achievement points' and map chests' rewards.
+// offers, the gamers standing in each town, the quests', guides', drama boxes', achievement points' and map chests' rewards;
+// the gamer's escort and the zone's escorts with their rewards.
 namespace GameServer
 {
     public partial class Account
@@ -8,6 +9,9 @@ namespace GameServer
         public double TownX, TownZ;
         // The day's world quests and how many were changed today.
         public Destiny.Game.GamerWorldQuestData WorldQuestData = new Destiny.Game.GamerWorldQuestData();
+        // The escort the gamer runs (null when none) and its battle: the heroes chosen at its start, the node's battle entered.
+        public Destiny.Game.NPCGuardData NPCGuard;
+        public Destiny.Game.BattleInfo NPCGuardBattle;
     }
 
     public partial class PlayerState
@@ -24,6 +28,9 @@ namespace GameServer
         public System.Collections.Generic.Dictionary<int, Destiny.Game.RewardSource> AchievementRewards = new System.Collections.Generic.Dictionary<int, Destiny.Game.RewardSource>();
         // Chest ID -> the map's chests (MapChestSource rows): what each gives.
         public System.Collections.Generic.Dictionary<int, Destiny.Game.MapChestSource> MapChests = new System.Collections.Generic.Dictionary<int, Destiny.Game.MapChestSource>();
+        // Escort ID -> the zone's escorts (NPCGuardSource rows: the path's nodes and their battles), and what each gives finished.
+        public System.Collections.Generic.Dictionary<int, Destiny.Game.NPCGuardSource> NPCGuards = new System.Collections.Generic.Dictionary<int, Destiny.Game.NPCGuardSource>();
+        public System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.GameValue>> NPCGuardRewards = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.GameValue>>();
         // Town ID -> its drama quests' boxes (TownSource's QuestRewardList): the branch chains finished each opens, and what it gives.
         public System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.TownDramaQuestReward>> TownDramaQuestRewards = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Destiny.Game.TownDramaQuestReward>>();
     }

@@ -240,6 +240,62 @@ namespace GameServer
                     changed.Obj.Add(SerializationHelper.Serialize(held[changedIndex]));
                     replies.Add(changed);
                     break;
+                case (int)GameRequestType.StartNPCGuard:
+                case (int)GameRequestType.EnterGuardBattle:
+                case (int)GameRequestType.FinishGuard:
+                case (int)GameRequestType.CancelGuard:
+                    // Vars: gamer ID, the escort, then the heroes chosen (a start) or the node whose battle is entered. An escort
+                    // starts on a quest's objective of it not yet done; the rest are of the escort running.
+                    NPCGuardSource guard = State.NPCGuards.GetValueOrDefault(int.Parse(Var(request, 1)));
+                    bool starting = request.Type == (int)GameRequestType.StartNPCGuard;
+                    if (guard == null || (starting ? !account.QuestData.ProgressList.Exists(quest => quest.ObjectiveList.Exists(each => each.TriggerType == ObjectiveTriggerType.NPCGuard
+                        && each.TargetID == guard.NPCGuardID && !each.IsComplete)) : account.NPCGuard?.GuardID != guard.NPCGuardID))
+                    {
+                        replies.Add(Fail(GameExceptionType.ZoneNPCGuardNotFound));
+                        break;
+                    }
+                    if (starting)
+                    {
+                        // The NPC, unhurt, sets off from the path's first node with the heroes chosen to fight its battles.
+                        account.NPCGuard = new NPCGuardData { GuardID = guard.NPCGuardID, Tag = guard.PathNodeList[0].Tag, NPCHP = 1, StartMoveTime = System.DateTime.Now };
+                        account.NPCGuardBattle = new BattleInfo { Type = BattleType.NPCGuard, GroupList = { BattleGroup(account, 1, Var(request, 2)) } };
+                        ReplyWith(replies, GameLogType.ZoneNPCStartGuard, account.NPCGuard);
+                        break;
+                    }
+                    if (request.Type == (int)GameRequestType.EnterGuardBattle)
+                    {
+                        // The battle of the node after the one the NPC reached.
+                        NPCGuardNode node = guard.GetNextNode(account.NPCGuard.Tag);
+                        if (node == null || node.Tag != Var(request, 2) || node.BattleList.Count == 0)
+                        {
+                            replies.Add(Fail(GameExceptionType.ZoneNPCGuardTagError));
+                            break;
+                        }
+                        BattleInfo fight = account.NPCGuardBattle;
+                        fight.UniqueID = System.Guid.NewGuid();
+                        fight.BattleID = node.BattleList[0];
+                        fight.Var.NPCGuardID = guard.NPCGuardID;
+                        fight.Var.NPCGuardNodeTag = node.Tag;
+                        EnterBattle(account, fight, GameLogType.ZoneNPCGuardBattleStart, replies);
+                        break;
+                    }
+                    // Finished, the escort gives its reward and its quests' objectives are done; given up, nothing.
+                    if (request.Type == (int)GameRequestType.FinishGuard)
+                    {
+                        GainReward(account, DepositType.GetReward, State.NPCGuardRewards.GetValueOrDefault(guard.NPCGuardID, new List<GameValue>()), new List<Item>(), replies);
+                        CompleteObjectives(account, ObjectiveTriggerType.NPCGuard, guard.NPCGuardID, replies);
+                    }
+                    ReplyWith(replies, GameLogType.ZoneNPCGuardEnd, account.NPCGuard);
+                    account.NPCGuard = null;
+                    break;
+                case (int)GameRequestType.FinishBattle:
+                    // The escort's battle won (its result taken in P4a): the NPC goes on from the battle's node.
+                    BattleResult guardResult = request.ObjectTable[1].Deserialize<BattleResult>();
+                    if (account.NPCGuard == null || guardResult.BattleID != account.NPCGuardBattle.UniqueID || guardResult.Status != BattleResultStatus.Win)
+                        break;
+                    account.NPCGuard.Tag = account.NPCGuardBattle.Var.NPCGuardNodeTag;
+                    ReplyWith(replies, GameLogType.ZoneNPCGuardRenew, account.NPCGuard);
+                    break;
                 case (int)GameRequestType.EventQuery:
                     Message events = Reply(GameLogType.EventDataQuery);
                     events.Obj.Add(SerializationHelper.Serialize(new List<EventData>()));
