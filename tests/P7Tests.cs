@@ -201,7 +201,7 @@ public class P7Tests
 
     // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
     // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward. The
-    // rewards tab's collect-all takes the reward waiting there.
+    // rewards tab shows the reward waiting there, and its collect-all takes it.
     [Fact]
     public void AMailsAttachmentIsCollected()
     {
@@ -244,9 +244,11 @@ public class P7Tests
         Assert.Equal(new[] { mail, other }, account.MailRecords);
         int diamonds = account.RMB;
         Player.Press(window.listTabs[1]);
-        Assert.True(Player.RunUntil(() => window.rewardContent.BtnReceiveAll.activeSelf));
+        HallPresentItem row = null;
+        Assert.True(Player.RunUntil(() => (row = window.rewardContent.GridLoopOuter.GetItemList<HallPresentItem>().FirstOrDefault(each => each.gameObject.activeSelf)) != null));
+        Assert.Equal("Three days' login", row.TitleLable.text);
         Assert.True(Player.PressWired(window.rewardContent.BtnReceiveAll));
-        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && LocalCache.Gamer.RewardList.Count == 0));
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == diamonds + 50 && !row.gameObject.activeSelf));
         Assert.Empty(account.RewardList);
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
@@ -765,8 +767,9 @@ public class P7Tests
     }
 
     // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
-    // to join; the leader manages the others but not itself: it makes a member governor, then puts it out; it takes one
-    // gamer asking to join in and refuses another, sets the guild's announcement and hands the guild to the new member.
+    // to join (the members hidden meanwhile); the leader manages the others but not itself: it makes a member governor, then
+    // puts it out; it takes one gamer asking to join in, its row gone, and refuses another, sets the guild's announcement and
+    // hands the guild to the new member, the rows showing both new titles.
     [Fact]
     public void TheGuildsDetailListsItsMembers()
     {
@@ -812,8 +815,10 @@ public class P7Tests
         Player.Press(detail.listTabs[1]);
         GuildPlayerApplyItem[] asking = null;
         Assert.True(Player.RunUntil(() => (asking = detail.tabApply.gridOuter.GetItemList<GuildPlayerApplyItem>().Where(each => each.gameObject.activeSelf).ToArray()).Length == 2));
+        Assert.False(detail.tabInfo.gameObject.activeSelf);
         Assert.True(Player.PressWired(asking.First(each => each.avtarIcon.NameLabel.text == "guildapplicant").BtnAgree));
         Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(applicant.GamerID)) != null));
+        Assert.Single(asking, each => each.gameObject.activeSelf);
         Assert.Equal(guild.GuildID, applicant.GuildData.GuildID);
         Assert.Equal(2, guild.MemberNumber);
         Assert.True(Player.PressWired(asking.First(each => each.avtarIcon.NameLabel.text == "guildrefused").BtnRefuse));
@@ -834,8 +839,8 @@ public class P7Tests
         Assert.True(Player.PressWired(managed.BtnManage));
         Assert.True(Player.PressWired(detail.tabInfo.PlayerMgrPanel.BtnChangeLeader));
         Assert.True(Player.PressWired(Object.FindObjectOfType<ConfirmPanel>().BtnConfirm));
-        Assert.True(Player.RunUntil(() => GuildCache.Instance.GetGamerDisplay(Guid.Parse(leader.GamerID)).Title == Title.Normal
-            && GuildCache.Instance.GetGamerDisplay(Guid.Parse(applicant.GamerID)).Title == Title.Leader));
+        Assert.True(Player.RunUntil(() => managed.txtTitle.text == GuildUIHelper.GetTitleText(Title.Leader) && detail.tabInfo.transOuter.GetItemList<GuildPlayerItem>()
+            .Exists(each => each.txtName.text == "guildleader" && each.txtTitle.text == GuildUIHelper.GetTitleText(Title.Normal))));
         Assert.Equal(Title.Leader, applicant.GuildTitle);
         Assert.Equal(Title.Normal, leader.GuildTitle);
         WindowManager.CloseWindow(WindowType.Association);

@@ -536,13 +536,13 @@ namespace GameServer
                         break;
                     }
                     applicant.GuildApplications.Remove(session.Account.GuildData.GuildID);
+                    Message applyRemoved = Reply(GameLogType.GuildApplyRemove);
+                    applyRemoved.AddString(Var(request, 1));
                     if (request.Type == (int)GameRequestType.GuildRefuseApply)
                     {
                         Message refused = Reply(GameLogType.GuildRefuseMyApply);
                         refused.AddString(session.Account.GuildData.GuildID.ToString());
                         Push(applicant, refused);
-                        Message applyRemoved = Reply(GameLogType.GuildApplyRemove);
-                        applyRemoved.AddString(Var(request, 1));
                         replies.Add(applyRemoved);
                         break;
                     }
@@ -557,6 +557,7 @@ namespace GameServer
                     approved.AddString(Var(request, 1));
                     approved.Obj.Add(SerializationHelper.Serialize(GuildGamer(applicant)));
                     replies.Add(approved);
+                    replies.Add(applyRemoved);
                     break;
                 case (int)GameRequestType.GuildTransferLeader:
                     // The leader hands its guild to another member and becomes a plain member.
@@ -573,6 +574,13 @@ namespace GameServer
                     transferred.AddString(session.Account.GamerID);
                     transferred.AddString(heir.GamerID);
                     replies.Add(transferred);
+                    // The guild is told of both members' new titles with their displays.
+                    foreach (Account retitled in new[] { session.Account, heir })
+                    {
+                        Message titleChanged = Reply(GameLogType.Guild_MemberTitleChange);
+                        titleChanged.Obj.Add(SerializationHelper.Serialize(GuildGamer(retitled)));
+                        replies.Add(titleChanged);
+                    }
                     break;
                 case (int)GameRequestType.ChangeBaseData:
                     // A leader or governor sets its guild's badge, its way in and (where flagged) its announcement.
