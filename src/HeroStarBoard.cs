@@ -8,6 +8,7 @@ public class HeroStarBoard : MonoBehaviour
 {
     public UILabel TxtStar;
     public UILabel TxtNumber;
+    public UIButton BtnUpgrade;
 
     private Hero _hero;
 
@@ -23,5 +24,17 @@ public class HeroStarBoard : MonoBehaviour
     {
         if (_hero == null || _hero.Data == null) return;
         TxtNumber.text = ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, _hero.Data.FragmentItemID).ToString();
+    }
+
+    // The button: the window's controller raises the hero to his life chart's next rank.
+    public void UpgradeLifeChart()
+    {
+        HeroWindowController.Instance.UpgradeLifeChart(_hero.HeroID, _hero.LifeChartLevel + 1);
+    }
+
+    // The stars: what the next rank gives.
+    public void ShowStarUpTip()
+    {
+        Tip.ShowStarUpTip(_hero, TxtStar.gameObject, TipPosition.Crosswise);
     }
 }

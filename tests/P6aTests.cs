@@ -105,14 +105,14 @@ public class P6aTests
         GameSession.LogOut();
     }
 
-    // The HUD's hero button, then the owned hero's item in the list: its detail, filled.
+    // The HUD's hero button, then, once the window has opened, the owned hero's item in the list: its detail, filled.
     static HeroDetailContent OpenHeroDetail(int heroID)
     {
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
         HeroWindowController window = null;
         HeroItem item = null;
         Assert.True(Player.RunUntil(() => (item = (window = UnityEngine.Object.FindObjectOfType<HeroWindowController>())?.listHeroContent.HeroListComponent
-            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(each => each.HeroID == heroID)) != null));
+            .GridOuter.GetItemList<HeroItem>().FirstOrDefault(each => each.HeroID == heroID)) != null && window.IsOpened));
         Player.Press(item);
         HeroDetailContent detail = window.HeroDetailContent;
         Assert.True(Player.RunUntil(() => detail.DetailInfo.TxtLevel.text != string.Empty && detail.listResetTabs.Any(tab => tab.Checked)));
@@ -194,21 +194,32 @@ public class P6aTests
         GameSession.LogOut();
     }
 
-    // J27: the hero detail's notice switch turns the hero's notices off; the server keeps it and the client says so.
+    // J27: the hero detail's star board raises the hero's stars; its notice switch turns the hero's notices off; the
+    // server keeps it and the client says so.
     [Fact]
     public void TurningAHerosNoticesOffIsKept()
     {
         GameServer.Account account = PlayerLikeTester("p6a-notice");
-        // The Knight's life chart at its last rank, and 3 of its fragments.
-        account.Heroes.Single(hero => hero.HeroID == 1).LifeChartLevel = 2;
-        account.Items.Add(new Item(2003, 3));
+        // The Knight's life chart a rank short of its last, and 8 of its fragments.
+        Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
+        knight.LifeChartLevel = 1;
+        account.Items.Add(new Item(2003, 8));
+        int money = account.Money = 1500;
         GameSession.EnterTown(account.UserName, "secret");
         HeroDetailContent detail = OpenHeroDetail(1);
         Assert.True(detail.listResetTabs[0].Checked);
 
-        // Its summary offers the fragments for 5 omens fragments each: all exchanged, they are gone for 15.
+        // The star board's button: the last rank, a star more, for 5 fragments and 1000 money; the star-up panel shows
+        // and the summary, at the last rank, offers the 3 fragments left for 5 omens fragments each.
+        HeroStarBoard stars = detail.SummaryContent.StarBoard;
+        Player.Press(stars.BtnUpgrade);
         HeroExchangerBoard exchange = detail.SummaryContent.exchangeBoard;
-        Assert.True(exchange.gameObject.activeInHierarchy);
+        Assert.True(Player.RunUntil(() => exchange.gameObject.activeInHierarchy));
+        Assert.Equal("1", stars.TxtStar.text);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<HeroStarUpContent>());
+        Assert.Equal(new[] { 2, 1, money - 1000 }, new[] { knight.LifeChartLevel, knight.StarLevel, account.Money });
+
+        // All exchanged, they are gone for 15.
         Assert.True(Player.PressWired(exchange.btnExchangeAll.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.OmnesFragment == 15 && exchange.txtNumber.text == "0"));
         Assert.Equal(15, account.OmnesFragment);
@@ -219,6 +230,19 @@ public class P6aTests
         Assert.True(account.Heroes.Single(hero => hero.HeroID == 1).IgnoreNotice);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<FixedMessage>(),
             message => message.transform.Find("UIRoot/Content").GetComponent<UILabel>().text == TranslationHelper.Translate("Msg_YGBYXTS"));
+        GameSession.LogOut();
+    }
+
+    // J27's rule: the star board's button with fewer fragments than the next rank takes is refused; nothing is taken.
+    [Fact]
+    public void RaisingAHerosStarsShortOfFragmentsIsRefused()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-star-short");
+        account.Items.Add(new Item(2003, 1));
+        GameSession.EnterTown(account.UserName, "secret");
+        Player.Press(OpenHeroDetail(1).SummaryContent.StarBoard.BtnUpgrade);
+        Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("GameExceptionType_HeroPieceNotEnough"))));
+        Assert.Equal(new[] { 0, 1 }, new[] { account.Heroes.Single(hero => hero.HeroID == 1).LifeChartLevel, account.Items.Single(item => item.ItemID == 2003).Number });
         GameSession.LogOut();
     }
 

@@ -8,6 +8,8 @@ namespace GameServer
     {
         // Hero ID -> the fragments its forging uses (as the hero table says).
         public Dictionary<int, Item> HeroFragments = new Dictionary<int, Item>();
+        // Hero ID -> his life chart: its fragment item and ranks (as the hero and life chart tables say).
+        public Dictionary<int, LifeChartSource> LifeCharts = new Dictionary<int, LifeChartSource>();
         // A hero's fragment item ID -> the omens fragments one is worth (as the hero table's OmensFragmentNumber says).
         public Dictionary<int, int> OmensFragments = new Dictionary<int, int>();
         // Pet ID -> the items unlocking the god uses (as the god table says).

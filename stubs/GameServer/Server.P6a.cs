@@ -301,6 +301,30 @@ namespace GameServer
                     if (taken != null) equipped.Obj.Add(SerializationHelper.Serialize(taken));
                     replies.Add(equipped);
                     break;
+                case (int)GameRequestType.HeroUpgradeLifeChart:
+                    // The hero rises to his life chart's next rank for its fragments and money; a rank that approves adds a
+                    // star (HeroUIHelper.getStarUpAtt), and the rank's feature is his. The hero comes first: the pay's
+                    // push renews the star board with him.
+                    Hero charted = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 1));
+                    LifeChartSource chart = charted == null ? null : State.LifeCharts.GetValueOrDefault(charted.HeroID);
+                    RankLifeChart rank = chart?.RankLifeChartList.Find(r => r.Order == charted.LifeChartLevel + 1);
+                    GameExceptionType refusal = chart == null ? GameExceptionType.HeroNotFound : rank == null ? GameExceptionType.HeroLifeChartLevelMax
+                        : (account.Items.Find(i => i.ItemID == chart.FragmentID)?.Number ?? 0) < rank.CostFragmentNumber ? GameExceptionType.HeroPieceNotEnough
+                        : account.Money < rank.CostValue ? GameExceptionType.GamerMoneyNotEnough : GameExceptionType.Success;
+                    if (refusal != GameExceptionType.Success)
+                    {
+                        replies.Add(Fail(refusal));
+                        break;
+                    }
+                    charted.LifeChartLevel = rank.Order;
+                    if (rank.IsApproveRank) charted.StarLevel++;
+                    if (rank.FeatureID > 0) charted.FeatureList.Add(rank.FeatureID);
+                    Message raised = Reply(GameLogType.HeroUpgradeLifeChart);
+                    foreach (int value in new[] { charted.HeroID, charted.LifeChartLevel, charted.StarLevel }) raised.AddInt(value);
+                    raised.Obj.Add(SerializationHelper.Serialize(charted.FeatureList));
+                    replies.Add(raised);
+                    replies.Add(DepositPay(account, DepositType.Unknown, GameValueType.Money, rank.CostValue, new List<Item> { new Item(chart.FragmentID, rank.CostFragmentNumber) }));
+                    break;
                 case (int)GameRequestType.HeroEquipMoJing:
                     // The crystal leaves the bag for the hero's setup of that kind (PvE or PvP); the one on its slot
                     // goes back to the bag.
