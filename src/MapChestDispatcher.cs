@@ -9,6 +9,7 @@ public static class MapChestDispatcher
     public static void GetMapChestReward(Message msg)
     {
         int chestID = CollectionHelper.Get<int>(msg.Int, 0);
+        BattleManager.MapChestRewarded(chestID);
         GameEvent e = new GameEvent();
         e.addArgs(chestID);
         MessageHelper.NotifyAll(msg, e);

@@ -963,6 +963,9 @@ public partial class ZoneContent : MonoBehaviour
             case AreaDramaType.ProgressBar:
                 float seconds = 0f;
                 float.TryParse(drama.Param1, out seconds);
+                MapProgressBar bar = AssetBundleLoader.getInstance().CreateGameObject(ResourcesPath.BATTLE_UI_ProgressBar).GetComponent<MapProgressBar>();
+                UIHelper.AddToUIRoot(bar.transform);
+                bar.SetData(drama.Text, seconds);
                 yield return new WaitForSeconds(seconds);
                 break;
             case AreaDramaType.CameraMoveTo:

@@ -42,8 +42,12 @@ public class TownTests
         Assert.True(Player.RunUntil(() => QuestHelper.IsQuestComplete(7101)));
         Assert.True(account.QuestData.ProgressList.Find(quest => quest.SourceID == 7101).HasComplete);
 
-        // Pip, met in the town, pressed, comes along: the gamer's follower, with its HUD button, walking behind the hero.
+        // Pip, met in the town, pressed, says his line (his story, started in story state), and once it is pressed comes
+        // along: the gamer's follower, with its HUD button, walking behind the hero.
         PressNPC(UnitContainer.Instance.GetControllerByMobIDTag(21, "pip").Single());
+        BubbleDialogueControl line = null;
+        Assert.True(Player.RunUntil(() => (line = Object.FindObjectsOfType<BubbleDialogueControl>().FirstOrDefault(each => each.lblContent.text == "Take me along!")) != null));
+        Player.Press(line);
         Assert.True(Player.RunUntil(() => account.FollowerData.FollowerList.Contains(1) && WindowManager.GamerInfoContent.btnFollow.Text == "Pip"));
         Assert.Single(UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Neutral).OfType<NPCFollowerController>());
 

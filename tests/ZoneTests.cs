@@ -5,7 +5,7 @@ using Xunit;
 // J21: the HUD's explore button (its click bound by the HUD's prefab) leaves the tower for the zone map, which shows
 // its towns; the home button goes back to the tower. The Goblin fort's mark, pressed while its quest is held, walks the
 // party there and investigates the town: the quest's objective to investigate it is done. The map's chest, pressed,
-// gives what it holds. The ferryman, tapped on the map, opens his talk panel: his word heard and his lamp lit there
+// gives what it holds, once. The ferryman, tapped on the map, opens his talk panel: his word heard and his lamp lit there
 // complete the quests' objectives to find him and to cast at him.
 [Collection("Engine")]
 public class ZoneTests
@@ -34,6 +34,9 @@ public class ZoneTests
         Player.Press(chest);
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.Money == money + 150 && chest.Effect_Open.activeSelf));
         Assert.Equal(new[] { 1 }, explorer.RewardedMapChestList);
+        // Pressed again, the opened chest asks nothing: no refusal is shown.
+        Player.Press(chest);
+        Assert.False(Player.RunUntil(() => Object.FindObjectsOfType<FixedMessage>().Any(message => message.IsPlaying), 2f));
         // The ferryman's rows: the lamp's casting first, then his word; each tap opens the panel anew.
         MapNPC ferryman = Object.FindObjectsOfType<MapNPC>().Single(npc => npc.NPCID == 21);
         foreach (int quest in new[] { 7103, 7102 })

@@ -424,7 +424,7 @@ namespace Destiny.Game
                 Transform trans = BattleUIFactory.CreateBattleUI(BattleUIEnum.UITalkPanel);
                 BattleTalkPanelUI ui = trans.GetComponent<BattleTalkPanelUI>();
                 ui.OnSelectFinish = SelectTalkFinish;
-                ui.SetData(npcName, npcTalkContent, ListBattleTalk);
+                ui.SetData(npcName, context, ListBattleTalk);
             }
             else
             {

@@ -46,6 +46,11 @@ namespace Destiny.Game
         public void SetDialogues(int index, List<Step> steps, Action<int> changeState)
         {
             init(steps, index, changeState);
+            // Started in story state, the new story is the one played.
+            if (!ChangeMapStory)
+            {
+                changeState(index);
+            }
         }
 
         /// <summary>
