@@ -145,6 +145,9 @@ public class P9aTests
         Assert.True(Player.PressWired(detail.AutoOneBtn.gameObject));
         Assert.True(Player.RunUntil(() => detail.SweepContent.gameObject.activeSelf && detail.SweepContent.ListRewardItem.Count == 1));
         Assert.Equal(1, account.SecretLandData.SecretLandHistoryList.Single().DailyTimes);
+        // It takes the energy shown and gives the dungeon's drop.
+        Assert.Equal(80 - 6, LocalCache.Gamer.Energy);
+        Assert.Equal(2, account.Items.Single(item => item.ItemID == 504).Number);
 
         Assert.True(Player.PressWired(detail.EnterBtn));
         Assert.True(Player.PressWired(BattleTests.PlaceBothHeroes().BtnStart.gameObject));
@@ -152,6 +155,8 @@ public class P9aTests
         Assert.Equal(BattleType.SecretLand, BattleCache.GetInstance().BattleInfo.Type);
         Assert.Equal(1, BattleCache.GetInstance().CurrentBattleID);
         BattleTests.WinAndLeave(account);
+        // None of the heroes fell: three stars.
+        Assert.Equal(3, account.BattleResults.Last().Star);
         Assert.True(Player.RunUntil(() => Player.InScene("Zone") && !LoadManager.HasLoadingProgress));
         // The win counts in the dungeon's history, as the sweep's did.
         SecretLandHistory history = LocalCache.Gamer.SecretLandData.SecretLandHistoryList.Single();
@@ -268,9 +273,12 @@ public class P9aTests
         Assert.Equal(money + 200, account.Money);
 
         Assert.True(Player.PressWired(arena.btnReward.gameObject));
-        Assert.True(Player.PressWired(arena.RewardContent.listRewardItem.Single().BtnGet));
+        ArenaRewardItem rankReward = arena.RewardContent.listRewardItem.Single();
+        Assert.True(Player.PressWired(rankReward.BtnGet));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.RMB == 140));
         Assert.Equal(140, account.RMB);
+        // Taken, it shows so, its button gone.
+        Assert.True(Player.RunUntil(() => rankReward.goGetted.activeSelf && !rankReward.BtnGet.activeSelf));
     }
 
     // J62, the arena's defence: its formation, the heroes placed and saved, has them defend the gamer.
@@ -517,6 +525,8 @@ public class P9aTests
         Assert.Equal(new[] { "Goblin", "Knight" }, targets.Select(t => t.txtName.text));
         Assert.Equal("2", button.txtNum.text);
         Assert.True(Player.RunUntil(() => board.txtBoatTimes.text.StartsWith("(3/")));
+        // The next trip is to come: the board waits for it, asking no more till then.
+        Assert.True(LocalCache.Gamer.NextAirshipTransportTime > System.DateTime.Now);
 
         Assert.True(Player.PressWired(targets[0].btnCancel.gameObject));
         Assert.True(Player.PressWired(Object.FindObjectOfType<WantedIgnorePanel>().btnConfirm.gameObject));

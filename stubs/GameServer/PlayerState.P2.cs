@@ -43,7 +43,8 @@ namespace GameServer
         public bool HasBindMobile;
         public DateTime NextVIPBuyTime;
         public DateTime NextEnergyRestoreTime;
-        public DateTime NextAirshipTransportTime;
+        // When the day's airship trips come back: the next day.
+        public DateTime NextAirshipTransportTime = DateTime.Today.AddDays(1);
         public DateTime NextChangeNameDate;
         public DateTime NextShareRewardTime;
         public Passport Passport = new Passport();

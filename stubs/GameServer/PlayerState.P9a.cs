@@ -38,8 +38,9 @@ namespace GameServer
         // Copy ID -> its row of the copy table: the energy a win costs, the items it drops, its resets' costs, its chest's
         // drop group.
         public Dictionary<int, CopySource> Copies = new Dictionary<int, CopySource>();
-        // Dungeon ID -> the battle it is fought on (the first of the dungeon table's battle list).
-        public Dictionary<int, int> SecretLandBattles = new Dictionary<int, int>();
+        // Dungeon ID -> its row of the dungeon table: the battles it is fought on (the first), the energy it costs, the
+        // items it drops.
+        public Dictionary<int, SecretLandSource> SecretLands = new Dictionary<int, SecretLandSource>();
         // Wanted ID -> the battle its target is fought on (as the wanted table says).
         public Dictionary<int, int> WantedBattles = new Dictionary<int, int>();
         // Wanted ID -> the items of its target's drop group (as the wanted table's NormalDropGroupID gives them).

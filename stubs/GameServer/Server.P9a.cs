@@ -92,19 +92,19 @@ namespace GameServer
                     // Vars: gamer ID, dungeon ID, the chosen heroes' IDs, pet, positions, least difficulty, groups. The dungeon
                     // is fought on its battle.
                     int secretLandEntered = int.Parse(Var(request, 1));
-                    if (!State.SecretLandBattles.TryGetValue(secretLandEntered, out int secretLandBattleID))
+                    if (!State.SecretLands.TryGetValue(secretLandEntered, out SecretLandSource enteredLand))
                     {
                         replies.Add(Fail(GameExceptionType.SecretLandNotFound));
                         break;
                     }
-                    var secretLandBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.SecretLand, BattleID = secretLandBattleID,
+                    var secretLandBattle = new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.SecretLand, BattleID = enteredLand.BattleList[0],
                         GroupList = { BattleGroup(account, 1, Var(request, 2)) } };
                     secretLandBattle.Var.SecretLandID = secretLandEntered;
                     EnterBattle(account, secretLandBattle, GameLogType.SecretLandEnter, replies);
                     break;
                 case (int)GameRequestType.SecretLandAuto:
-                    // As a copy's sweep: a dungeon already won is won the times asked, one drop a time; no rounds, time,
-                    // gold or experience told.
+                    // As a copy's sweep: a dungeon already won is won the times asked for the energy its detail shows, each
+                    // time its drops (as the dungeon table says); no rounds, time, gold or experience told.
                     int secretLandID = int.Parse(Var(request, 1));
                     int sweeps = int.Parse(Var(request, 2));
                     SecretLandHistory won = account.SecretLandData.SecretLandHistoryList.Find(h => h.SecretLandID == secretLandID);
@@ -114,9 +114,13 @@ namespace GameServer
                         break;
                     }
                     won.DailyTimes += sweeps;
+                    SecretLandSource swept = State.SecretLands.GetValueOrDefault(secretLandID, new SecretLandSource());
+                    replies.Add(EnergyChange(account, account.Energy - swept.EnergyCost * sweeps, swept.EnergyCost * sweeps));
+                    List<Item> sweptDrops = swept.DropItemList.ConvertAll(itemID => new Item(itemID, 1));
+                    replies.Add(DepositGain(account, DepositType.SecretLandFinish, GameValueType.Unknown, 0, Enumerable.Repeat(sweptDrops, sweeps).SelectMany(d => d).ToList()));
                     var sweepDrops = new List<CopyAutoDrop>();
                     for (int i = 1; i <= sweeps; i++)
-                        sweepDrops.Add(new CopyAutoDrop { Times = i });
+                        sweepDrops.Add(new CopyAutoDrop { Times = i, ItemList = sweptDrops });
                     message = Reply(GameLogType.SecretLandAuto);
                     message.Obj.Add(SerializationHelper.Serialize(sweepDrops));
                     message.Obj.Add(SerializationHelper.Serialize(won));
@@ -213,6 +217,9 @@ namespace GameServer
                         break;
                     }
                     GiveReward(account, rankReward, "", replies);
+                    // The reward panel renews its buttons on the history's add (ArenaRewardlContent.OnRewardGetted), a reward
+                    // counting as taken once gone from the waiting list: its removal goes first.
+                    replies.Reverse(replies.Count - 2, 2);
                     break;
                 case (int)GameRequestType.ShareArenaBattleReplay:
                     // Vars: gamer ID, the replay, 0. A challenge of the gamer's history is shared (GamerDispatcher.ReplayShareSuccess).

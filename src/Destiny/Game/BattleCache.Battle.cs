@@ -122,7 +122,8 @@ namespace Destiny.Game
             RewardAmount = 0;
             FinalAbilityAddByDestiny = 0;
             HasSendBattleResult = false;
-            battleResult = new BattleResult();
+            // Three stars, one lost for each hero that falls (UnitContainer.RemoveControllerFromCategory).
+            battleResult = new BattleResult { Star = 3 };
             LastDieVoice = string.Empty;
             HasClickedFinalAbilityButton = false;
             RewardItems.Clear();
