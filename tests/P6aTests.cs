@@ -412,8 +412,9 @@ public class P6aTests
         int money = account.Money = 500;
         account.RMB = 30;
         var keen = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1, PrefixIDList = { 5101 } };
-        // Two ruby shards out of times: one about to pass its time, one with an hour left.
-        var passing = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now.AddSeconds(2) };
+        // Two ruby shards out of times: one at its time (the panel's countdown ends up to a second early), one with an
+        // hour left.
+        var passing = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now };
         var shard = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5002, Level = 1, ExpiredTime = System.DateTime.Now.AddHours(1) };
         account.HeroData.MoJingList.AddRange(new[] { keen, passing, shard });
         GameSession.EnterTown(account.UserName, "secret");
@@ -430,7 +431,7 @@ public class P6aTests
         Player.Press(detail.listTabs[1]);
         MoJingDetailChangeBoard change = detail.changeBoard;
 
-        // A shard out of times, pressed in its list, shows its charge panel: the one passing its time is gone once its
+        // A shard out of times, pressed in its list, shows its charge panel: the one past its time is gone once its
         // countdown ends; the other is charged again for the 10 diamonds shown.
         Assert.True(Player.PressWired(ChangeListItem(change, passing).gameObject));
         Assert.True(Player.RunUntil(() => !account.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)));
@@ -449,6 +450,7 @@ public class P6aTests
         Assert.True(Player.PressWired(change.btnChange.gameObject));
         Assert.True(Player.PressWired(change.BreakConfirmPanel.btnConfirm.gameObject));
         Assert.True(Player.RunUntil(() => change.listAttItem[1].HasPrefixAtt));
+        Assert.Equal("Keen", change.listAttItem[1].listPrefixLabel[0].text);
         Assert.Equal(0, account.RMB);
         Assert.DoesNotContain(keen.UniqueID, account.HeroData.MoJingList.Select(moJing => moJing.UniqueID));
         Assert.True(Player.PressWired(change.listAttItem[1].gameObject));

@@ -163,6 +163,7 @@ public class P6bTests
         }
         Assert.True(Player.RunUntil(() => refine.breachBoard.activeSelf));
         Assert.Equal("100", refine.btnBreach.txtCost.text);
+        Assert.Equal(501, refine.listCostItem[0].matItem.ItemID);
         Assert.True(Player.PressWired(refine.btnBreach.gameObject));
         Assert.True(Player.RunUntil(() => HeroHelper.GetHero(LocalCache.Gamer, 1).EquipList.Single().BreakthroughTimes == 1));
         Assert.Equal(1, account.Heroes.Single().EquipList.Single().BreakthroughTimes);
