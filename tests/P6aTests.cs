@@ -434,9 +434,9 @@ public class P6aTests
         // A shard out of times, pressed in its list, shows its charge panel: the one past its time is gone once its
         // countdown ends; the other is charged again for the 10 diamonds shown.
         Assert.True(Player.PressWired(ChangeListItem(change, passing).gameObject));
-        Assert.True(Player.RunUntil(() => !account.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)));
         Assert.True(Player.RunUntil(() => !LocalCache.Gamer.HeroData.MoJingList.Exists(moJing => moJing.UniqueID == passing.UniqueID)
             && UnityEngine.Object.FindObjectOfType<MoJingChargeEnergyContent>() == null));
+        Assert.DoesNotContain(account.HeroData.MoJingList, moJing => moJing.UniqueID == passing.UniqueID);
         Assert.True(Player.PressWired(ChangeListItem(change, shard).gameObject));
         MoJingChargeEnergyContent charge = UnityEngine.Object.FindObjectOfType<MoJingChargeEnergyContent>();
         Assert.Equal("10", charge.btnEnergy.txtCost.text);
