@@ -115,9 +115,7 @@ namespace GameServer
                     }
                     won.DailyTimes += sweeps;
                     SecretLandSource swept = State.SecretLands.GetValueOrDefault(secretLandID, new SecretLandSource());
-                    replies.Add(EnergyChange(account, account.Energy - swept.EnergyCost * sweeps, swept.EnergyCost * sweeps));
-                    List<Item> sweptDrops = swept.DropItemList.ConvertAll(itemID => new Item(itemID, 1));
-                    replies.Add(DepositGain(account, DepositType.SecretLandFinish, GameValueType.Unknown, 0, Enumerable.Repeat(sweptDrops, sweeps).SelectMany(d => d).ToList()));
+                    List<Item> sweptDrops = WinTimes(account, swept.EnergyCost, swept.DropItemList, DepositType.SecretLandFinish, sweeps, replies);
                     var sweepDrops = new List<CopyAutoDrop>();
                     for (int i = 1; i <= sweeps; i++)
                         sweepDrops.Add(new CopyAutoDrop { Times = i, ItemList = sweptDrops });
@@ -687,12 +685,18 @@ namespace GameServer
         List<Item> WinCopy(Account account, int copyID, int times, List<Message> replies)
         {
             CopySource copy = State.Copies.GetValueOrDefault(copyID, new CopySource());
-            replies.Add(EnergyChange(account, account.Energy - copy.EnergyCost * times, copy.EnergyCost * times));
-            List<Item> drops = copy.DropItemList.ConvertAll(itemID => new Item(itemID, 1));
+            return WinTimes(account, copy.EnergyCost, copy.DropItemList, DepositType.CopyFinish, times, replies);
+        }
+
+        // A copy or dungeon won the times given: their energy taken, each time's drops given; the drops of one time.
+        List<Item> WinTimes(Account account, int energyCost, List<int> dropItemList, DepositType deposit, int times, List<Message> replies)
+        {
+            replies.Add(EnergyChange(account, account.Energy - energyCost * times, energyCost * times));
+            List<Item> drops = dropItemList.ConvertAll(itemID => new Item(itemID, 1));
             var gained = new List<Item>();
             for (int i = 0; i < times; i++)
                 gained.AddRange(drops);
-            replies.Add(DepositGain(account, DepositType.CopyFinish, GameValueType.Unknown, 0, gained));
+            replies.Add(DepositGain(account, deposit, GameValueType.Unknown, 0, gained));
             return drops;
         }
 
