@@ -122,7 +122,7 @@ public class P9aTests
     }
 
     // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and
-    // entered from its team setup: its battle is fought, and the win leads back to the zone map.
+    // entered from its team setup: its battle is fought for its energy and drop, and the win leads back to the zone map.
     [Fact]
     public void AMaterialsDungeonOpensItsDetailAndIsSwept()
     {
@@ -162,6 +162,10 @@ public class P9aTests
         SecretLandHistory history = LocalCache.Gamer.SecretLandData.SecretLandHistoryList.Single();
         Assert.Equal(1, history.TotalWinTimes);
         Assert.Equal(2, history.DailyTimes);
+        // And, as the sweep, takes its energy and gives its drop.
+        Assert.Equal(80 - 6 - 6, account.Energy);
+        Assert.Equal(80 - 6 - 6, LocalCache.Gamer.Energy);
+        Assert.Equal(3, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 504).Number);
     }
 
     // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon

@@ -572,7 +572,7 @@ namespace GameServer
 
         // What a won battle gives in the part's modes: a copy counts the win and its stars, takes its energy and gives its
         // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward); an arena
-        // challenge climbs the ladder; a dungeon counts in its history; a wanted fight gives its target's drops and counts in the target's history.
+        // challenge climbs the ladder; a dungeon takes its energy, gives its drops and counts in its history; a wanted fight gives its target's drops and counts in the target's history.
         void BattleWon(Account account, BattleInfo battle, BattleResult result, List<Message> replies)
         {
             switch (battle.Type)
@@ -642,8 +642,10 @@ namespace GameServer
                     replies.Add(arena);
                     break;
                 case BattleType.SecretLand:
-                    // The win counts in the dungeon's history, its best stars kept (SecretLandDispatcher.SecretLandRenewHistory),
-                    // which the dungeon's sweep asks for.
+                    // As a copy's win, it takes the dungeon's energy and gives its drops; the win counts in the dungeon's history,
+                    // its best stars kept (SecretLandDispatcher.SecretLandRenewHistory), which the dungeon's sweep asks for.
+                    SecretLandSource land = State.SecretLands.GetValueOrDefault(battle.Var.SecretLandID, new SecretLandSource());
+                    WinTimes(account, land.EnergyCost, land.DropItemList, DepositType.SecretLandFinish, 1, replies);
                     SecretLandHistory delved = account.SecretLandData.SecretLandHistoryList.Find(h => h.SecretLandID == battle.Var.SecretLandID);
                     if (delved == null)
                         account.SecretLandData.SecretLandHistoryList.Add(delved = new SecretLandHistory { SecretLandID = battle.Var.SecretLandID });
