@@ -212,9 +212,11 @@ public class P6aTests
         // The star board's button: the last rank, a star more, for 5 fragments and 1000 money; the star-up panel shows
         // and the summary, at the last rank, offers the 3 fragments left for 5 omens fragments each.
         HeroStarBoard stars = detail.SummaryContent.StarBoard;
+        Assert.Equal(Vector3.one, detail.RedPointSummary.transform.localScale);
         Player.Press(stars.BtnUpgrade);
         HeroExchangerBoard exchange = detail.SummaryContent.exchangeBoard;
         Assert.True(Player.RunUntil(() => exchange.gameObject.activeInHierarchy));
+        Assert.True(Player.RunUntil(() => detail.RedPointSummary.transform.localScale == Vector3.zero));
         Assert.Equal("1", stars.TxtStar.text);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<HeroStarUpContent>());
         Assert.Equal(new[] { 2, 1, money - 1000 }, new[] { knight.LifeChartLevel, knight.StarLevel, account.Money });

@@ -197,7 +197,7 @@ namespace UnityEngine
                 }
                 if (!typeof(Object).IsAssignableFrom(field.FieldType))
                 {
-                    field.SetValue(target, Convert.ChangeType(values, field.FieldType));
+                    field.SetValue(target, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, values) : Convert.ChangeType(values, field.FieldType));
                     return;
                 }
                 if (field.GetValue(target) is Object filled)
