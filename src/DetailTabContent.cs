@@ -15,8 +15,8 @@ public class DetailTabContent : MonoBehaviour
     {
         if (hero == null || hero.Data == null) return;
         TxtName.text = hero.Data.Name;
-        TxtLevel.text = hero.Level.ToString();
-        TxtStar.text = hero.StarLevel.ToString();
+        TxtLevel.text = (hero.Hero ?? hero).Level.ToString();
+        TxtStar.text = (hero.Hero ?? hero).StarLevel.ToString();
         TxtFighting.text = hero.Hero == null ? string.Empty : hero.Hero.Fighting.ToString();
     }
 }

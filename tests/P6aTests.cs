@@ -216,7 +216,10 @@ public class P6aTests
         HeroExchangerBoard exchange = detail.SummaryContent.exchangeBoard;
         Assert.True(Player.RunUntil(() => exchange.gameObject.activeInHierarchy));
         Assert.Equal("1", stars.TxtStar.text);
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<HeroStarUpContent>());
+        // The star-up panel lights his one star and goes, letting later notices show.
+        HeroStarUpContent starUp = UnityEngine.Object.FindObjectOfType<HeroStarUpContent>();
+        Assert.Equal(1, starUp.listStars.Count(star => star.gameObject.activeSelf));
+        Assert.True(Player.RunUntil(() => !starUp.gameObject.activeSelf && !LocalCache.IsMsgContentDisplay));
         Assert.Equal(new[] { 2, 1, money - 1000 }, new[] { knight.LifeChartLevel, knight.StarLevel, account.Money });
 
         // All exchanged, they are gone for 15.
@@ -230,6 +233,12 @@ public class P6aTests
         Assert.True(account.Heroes.Single(hero => hero.HeroID == 1).IgnoreNotice);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<FixedMessage>(),
             message => message.transform.Find("UIRoot/Content").GetComponent<UILabel>().text == TranslationHelper.Translate("Msg_YGBYXTS"));
+
+        // Back at the window's list, his item shows the new star.
+        Assert.True(Player.PressWired(WindowManager.ReturnButton));
+        HeroItem item = UnityEngine.Object.FindObjectOfType<HeroWindowController>().listHeroContent.HeroListComponent.GridOuter.GetItemList<HeroItem>().Single(each => each.HeroID == 1);
+        Assert.True(Player.RunUntil(() => item.gameObject.activeInHierarchy));
+        Assert.Equal("1", item.heroContentItem.StarTxt.text);
         GameSession.LogOut();
     }
 
