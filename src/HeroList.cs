@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Destiny.Game;
 using UnityEngine;
 
@@ -48,8 +47,7 @@ public class HeroList : MonoBehaviour
             if (item.HeroData != null && (hero == null || item.HeroData.HeroID == hero.HeroID))
             {
                 // The item's copy (also the list's data, refilled when the list shows again) takes its hero as he is now.
-                foreach (FieldInfo field in typeof(Hero).GetFields(BindingFlags.Public | BindingFlags.Instance))
-                    field.SetValue(item.HeroData, field.GetValue(item.HeroData.Hero));
+                item.HeroData.Renew();
                 item.SetData(item.HeroData);
             }
         }

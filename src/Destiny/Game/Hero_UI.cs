@@ -10,12 +10,20 @@ namespace Destiny.Game
     {
         public Hero_UI(Hero hero, HeroUIType type)
         {
+            Hero = hero;
+            Renew();
+            UIType = type;
+        }
+
+        /// <summary>
+        /// The copy takes its hero's fields as they are now.
+        /// </summary>
+        public void Renew()
+        {
             foreach (FieldInfo field in typeof(Hero).GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                field.SetValue(this, field.GetValue(hero));
+                field.SetValue(this, field.GetValue(Hero));
             }
-            Hero = hero;
-            UIType = type;
         }
 
         public Hero_UI(HeroSource source, HeroUIType type)
