@@ -401,9 +401,10 @@ public class P9bTests
         Assert.Equal(2, UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Count);
         Assert.True(Player.RunUntil(() => account.BattleResults.Count > 0, 60));
         Assert.Equal(BattleResultStatus.Win, account.BattleResults.Last().Status);
-        // The crawl's own result screen shows the score gained; its leave goes back to the crawl.
+        // The crawl's own result screen shows the score gained and the heroes who fought; its leave goes back to the crawl.
         MijingBattleResultContent result = null;
         Assert.True(Player.RunUntil(() => (result = UnityEngine.Object.FindObjectOfType<MijingBattleResultContent>()) != null && result.BattleScoreLabel.text == "40"));
+        Assert.Equal(new[] { "Knight", "Archer" }, result.Heroes.Take(2).Select(h => h.heroContent.TxtName.text));
         Assert.True(Player.PressWired(result.BtnLeave.gameObject));
         Assert.True(Player.RunUntil(() => Player.InScene("MijingScene") && MijingCache.Instance.CanTouch, 30));
         // The won battle beat the monster: its score is the player's, and the room shows it no more.

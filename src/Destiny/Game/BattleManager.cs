@@ -183,7 +183,10 @@ namespace Destiny.Game
                 for (int j = 0; j < group.HeroInfoList.Count; j++)
                 {
                     Vector3 pos = new Vector3((j - group.HeroInfoList.Count / 2) * 3.5f, 0, mine ? -8 : 8);
-                    AddUnit(group, pos, angle, group.HeroInfoList, category, group.Pet, group.HeroInfoList[j].HeroID, group.AttributeList, group.EntanglementList);
+                    MobController unit = AddUnit(group, pos, angle, group.HeroInfoList, category, group.Pet, group.HeroInfoList[j].HeroID, group.AttributeList, group.EntanglementList);
+                    // Group 1's heroes and the others', for the result screens (as BattleStatisticControl.Initailize models them).
+                    if (unit != null) (group.Group == 1 ? BattleCache.GetInstance().BattleHeroDict : BattleCache.GetInstance().BattleEnemyDict)[unit.MobModel.MobKey]
+                        = new BattleHeroDataModel { HeroInfo = group.HeroInfoList[j], MobID = SourceCache<HeroSource>.GetSource(group.HeroInfoList[j].HeroID).MobID };
                 }
             }
         }
