@@ -197,7 +197,7 @@ namespace UnityEngine
                 }
                 if (!typeof(Object).IsAssignableFrom(field.FieldType))
                 {
-                    field.SetValue(target, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, values) : Convert.ChangeType(values, field.FieldType));
+                    field.SetValue(target, ValueOf(values, field.FieldType));
                     return;
                 }
                 if (field.GetValue(target) is Object filled)
@@ -235,7 +235,7 @@ namespace UnityEngine
             foreach (string value in values.Split(';'))
             {
                 object element = PlaceholderChild(elementType, names[names.Length - 2] + value, ((Component)owner).gameObject);
-                object memberValue = memberType.IsEnum ? Enum.Parse(memberType, value) : Convert.ChangeType(value, memberType);
+                object memberValue = ValueOf(value, memberType);
                 if (member != null)
                     member.SetValue(element, memberValue);
                 else
@@ -296,7 +296,7 @@ namespace UnityEngine
             }
             if (!typeof(IList).IsAssignableFrom(field.FieldType))
             {
-                field.SetValue(part, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, value) : Convert.ChangeType(value, field.FieldType));
+                field.SetValue(part, ValueOf(value, field.FieldType));
                 return;
             }
             Type elementType = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
@@ -340,7 +340,7 @@ namespace UnityEngine
                 object child = PlaceholderChild(type, names[0] + value, prefab);
                 ((Component)child).gameObject.prop = prefab.prop;
                 FieldInfo member = names.Length > 1 ? type.GetField(names[1], InstanceFields) : null;
-                member?.SetValue(child, member.FieldType.IsEnum ? Enum.Parse(member.FieldType, value) : Convert.ChangeType(value, member.FieldType));
+                member?.SetValue(child, ValueOf(value, member.FieldType));
             }
         }
 
@@ -431,6 +431,12 @@ namespace UnityEngine
         }
 
         // The type of that full name, or of that name in any namespace.
+        // A Prefabs.txt value as a field of the type takes it: an enum by its member's name.
+        static object ValueOf(string value, Type type)
+        {
+            return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type);
+        }
+
         static Type FindType(string typeName)
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())

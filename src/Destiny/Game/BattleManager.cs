@@ -185,8 +185,9 @@ namespace Destiny.Game
                     Vector3 pos = new Vector3((j - group.HeroInfoList.Count / 2) * 3.5f, 0, mine ? -8 : 8);
                     MobController unit = AddUnit(group, pos, angle, group.HeroInfoList, category, group.Pet, group.HeroInfoList[j].HeroID, group.AttributeList, group.EntanglementList);
                     // Group 1's heroes and the others', for the result screens (as BattleStatisticControl.Initailize models them).
-                    if (unit != null) (group.Group == 1 ? BattleCache.GetInstance().BattleHeroDict : BattleCache.GetInstance().BattleEnemyDict)[unit.MobModel.MobKey]
-                        = new BattleHeroDataModel { HeroInfo = group.HeroInfoList[j], MobID = SourceCache<HeroSource>.GetSource(group.HeroInfoList[j].HeroID).MobID };
+                    if (unit == null) continue;
+                    Dictionary<string, BattleHeroDataModel> heroes = group.Group == 1 ? BattleCache.GetInstance().BattleHeroDict : BattleCache.GetInstance().BattleEnemyDict;
+                    heroes[unit.MobModel.MobKey] = new BattleHeroDataModel { HeroInfo = group.HeroInfoList[j], MobID = SourceCache<HeroSource>.GetSource(group.HeroInfoList[j].HeroID).MobID };
                 }
             }
         }
