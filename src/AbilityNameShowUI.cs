@@ -222,9 +222,9 @@ public class AbilityNameShowUI : MonoBehaviour
             }
             if (humanMob == null)
                 continue;
-            // Distance is taken from dest, so this needs dest to be set whenever SpriteType is
-            // assigned.
-            float distance = TargetHelper.GetDistanceInBoundaryY(dest.position, humanMob.transform.position);
+            // Distance is taken from destPos, which follows dest when set and otherwise the
+            // position given to SetVec.
+            float distance = TargetHelper.GetDistanceInBoundaryY(destPos, humanMob.transform.position);
             if (distance < range + mob.MobModel.radius + humanMob.MobModel.radius)
             {
                 showOn = true;
