@@ -25,8 +25,8 @@ using Destiny.Game;
         public bool Checked
         {
             get { return tabButton.Checked; }
-            // The setter always checks the tab, whatever value is given.
-            set { tabButton.Checked = true; }
+            // The setter passes the given value on to the tab.
+            set { tabButton.Checked = value; }
         }
         public void SetActivateObject(GameObject go)
         {
