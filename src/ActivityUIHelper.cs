@@ -199,7 +199,7 @@ public static class ActivityUIHelper
     public static bool IsSpecialActivityOpen(SpecialActivityType type)
     {
         bool flag = CollectionHelper.Has( LocalCache.Gamer.SpecialActivityList , s => s.Data.Type == type );
-        return true;
+        return flag;
     }
 
     /// <summary>
@@ -738,7 +738,7 @@ public static class ActivityUIHelper
             SpecialShop shop = CollectionHelper.Get<SpecialShop>(shopList, i);
             // Shops are grouped into one grid per Rank, and the grids are then sorted by ascending
             // Rank.
-            SpecialShopGrid_UI grid = list.Find(t => t.Rank == shop.Rank);
+            SpecialShopGrid_UI grid = list.Find(t => t.Rank == (shop.Rank != 0 ? shop.Rank : shop.Data.Rank));
             if (grid == null)
             {
                 grid = new SpecialShopGrid_UI();
