@@ -249,6 +249,9 @@ public class AnimatorEx : MonoBehaviour, Destiny.Game.IExecutable
 
         UnityEngine.RuntimeAnimatorController aac = animator.runtimeAnimatorController;
 
+        this.defaultPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+        this.defaultRotation = new Quaternion(transform.localRotation.x, transform.localRotation.y, transform.localRotation.z, transform.localRotation.w);
+
         if (aac != null)
         {
             if (String.IsNullOrEmpty(defaultState))
@@ -266,8 +269,6 @@ public class AnimatorEx : MonoBehaviour, Destiny.Game.IExecutable
 
             this.Play(defaultState);
         }
-        this.defaultPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
-        this.defaultRotation = new Quaternion(transform.localRotation.x, transform.localRotation.y, transform.localRotation.z, transform.localRotation.w);
     }
     void OnEnable()
     {
@@ -384,6 +385,12 @@ public class AnimatorEx : MonoBehaviour, Destiny.Game.IExecutable
                     OnAnimateFinish(state);
                 }
 					state = defaultState;
+					currentRepeat = new List<Vector4>();
+					for (int i = 0; i < _repeats.Count; i++)
+					{
+						if (_repeats[i].AnimatorNameToString == state)
+							currentRepeat.Add(new Vector4(_repeats[i].StartFrame, _repeats[i].EndFrame, _repeats[i].RepeatTimes, _repeats[i].Speed));
+					}
 					GetMaxFrame ();
 					frame = 0;
 					StartCorssFade ();
