@@ -250,7 +250,7 @@ public class ArenaChallengeContent : MonoBehaviour
         }
         //自己的名次位置
         Vector2 sPosition = ArenaUIHelper.GetSelfPosition(myRank, results);
-        // Reading ArenaSelfItem deactivates it, so the own marker is hidden after each layout.
+        // Reading ArenaSelfItem activates it, so the own marker is shown after each layout.
         ArenaSelfItem.transform.localPosition = new Vector2(sPosition.x - arenaItemMoveX,
             startMoveY - sPosition.y);
     }
@@ -609,7 +609,7 @@ public class ArenaChallengeContent : MonoBehaviour
     #region 属性
 
     /// <summary>
-    /// Created once under EnemyListRoot; every read also deactivates it.
+    /// Created once under EnemyListRoot; every read also activates it.
     /// </summary>
     private ArenaSelfPosItem ArenaSelfItem
     {
@@ -625,7 +625,7 @@ public class ArenaChallengeContent : MonoBehaviour
 
                 UIEventListener.Get(go).onClick = OnSelfClick;
             }
-            NGUITools.SetActive(arenaSelfItem.gameObject, false);
+            NGUITools.SetActive(arenaSelfItem.gameObject, true);
             return arenaSelfItem;
         }
     }

@@ -231,6 +231,8 @@ public class P9aTests
         ArenaOpponentItem[] opponents = null;
         Assert.True(Player.RunUntil(() => (opponents = arena.EnemyListRoot.GetComponentsInChildren<ArenaOpponentItem>()).Length == 2));
         Assert.Equal(new[] { "Champion", "Rival" }, opponents.Select(o => o.NameLabel.text));
+        // The gamer's own place shows among them.
+        Assert.True(arena.EnemyListRoot.GetComponentsInChildren<ArenaSelfPosItem>(true).Single().gameObject.activeSelf);
 
         Assert.True(Player.PressWired(opponents[1].gameObject));
         ArenaEnemyDetailContent detail = arena.EnemyDetailContent;
