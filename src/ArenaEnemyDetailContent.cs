@@ -150,15 +150,16 @@ public class ArenaEnemyDetailContent : EffectAnimator
         //显示守护神信息
         PetSource pet = data.Pet.Data;
 
-        // With no guardian the method stops here, so the guardian level, icon, buff icons, special
-        // challenge count and both button states stay as the last opponent left them.
+        // With no guardian the level is cleared and the default guardian icon is shown.
         if (pet == null)
         {
-            return;
+            TxtGodLevel.text = string.Empty;
         }
-
-        //设置等级
-        TxtGodLevel.text = string.Format(string.Empty + TranslationHelper.Translate("Msg_DJ") + " {0}", data.Pet.PetLevel);
+        else
+        {
+            //设置等级
+            TxtGodLevel.text = string.Format(string.Empty + TranslationHelper.Translate("Msg_DJ") + " {0}", data.Pet.PetLevel);
+        }
 
         //设置守护神图片
         string curIcon = pet == null ? "god_banner_01" : "god_banner_" + pet.Icon;

@@ -238,6 +238,9 @@ public class P9aTests
         ArenaEnemyDetailContent detail = arena.EnemyDetailContent;
         Assert.Equal("Rival", detail.TxtTargetName.text);
         Assert.Equal("1500", detail.TxtFighting.text);
+        // Rival has no guardian; the challenge's energy cost and the special challenges left show all the same.
+        Assert.Equal(GlobalVar.ArenaConsumeEnergyNumber.ToString(), detail.btnFight.txtCost.text);
+        Assert.Equal("0/0", detail.txtSPTimes.text);
         Assert.True(Player.PressWired(detail.btnFight.gameObject));
         // Once today's arena coins reach the settings' cap, the challenge goes on only when confirmed.
         ConfirmPanel confirm = null;
