@@ -15,6 +15,8 @@ public class ArenaHistoryRankContent : EffectAnimator
 
     public UITable TableContent;
 
+    private ItemIcon rewardItem;
+
     protected override void Awake()
     {
         base.Awake();
@@ -42,10 +44,13 @@ public class ArenaHistoryRankContent : EffectAnimator
         {
             NGUITools.SetActive(rewardObj, true);
 
-            // A fresh ItemIcon is created on every nonzero call and earlier ones are never
-            // removed, so repeated refreshes add more icons under transOuter.
-            ItemIcon item = UnityHelper.CreateContent<ItemIcon>(
-                this, "UI/Components/ItemIcon", transOuter);
+            // The ItemIcon is created on the first nonzero call and reused on later refreshes.
+            if (rewardItem == null)
+            {
+                rewardItem = UnityHelper.CreateContent<ItemIcon>(
+                    this, "UI/Components/ItemIcon", transOuter);
+            }
+            ItemIcon item = rewardItem;
 
             item.NeedNum = true;
 
