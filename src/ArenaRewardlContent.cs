@@ -93,7 +93,7 @@ public class ArenaRewardlContent : EffectAnimator
         var count = listRewardSource.Count;
 
         // Only the first count items are set and shown; items left over from a longer earlier list
-        // stay active with their old data.
+        // are hidden.
         for (int i = 0; i < count; i++)
         {
             ArenaRewardItem item = _getItem(i);
@@ -101,6 +101,11 @@ public class ArenaRewardlContent : EffectAnimator
             UnityHelper.SetGOActive(item, true);
 
             item.SetData(listRewardSource.Get(i));
+        }
+
+        for (int i = count; i < listRewardItem.Count; i++)
+        {
+            UnityHelper.SetGOActive(listRewardItem.Get(i), false);
         }
 
         //重新定位
