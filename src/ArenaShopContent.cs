@@ -229,7 +229,7 @@ public class ArenaShopContent : EffectAnimator
                 t.MSaleData.Index == index
             );
             if (item != null)
-                item.SetData(saleData, ShopType.Unknown);
+                item.SetData(saleData, item.MType);
         }
     }
 
