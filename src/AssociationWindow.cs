@@ -717,8 +717,14 @@ public class AssociationWindow : WindowBase
             // of.
             flag = CollectionHelper.Has(items, t => t.Number > 0) || flag;
         }
-        // MyGuildDetail is used without a null check here.
-        int maxTimes = GuildUIHelper.GetMaxDailyWantTimes(GuildCache.Instance.MyGuildDetail.Level);
+        // Without a guild detail there is no daily limit to read, so the red point stays off.
+        var myDetail = GuildCache.Instance.MyGuildDetail;
+        if (myDetail == null)
+        {
+            btnHelp.RefreshPoint(false);
+            return;
+        }
+        int maxTimes = GuildUIHelper.GetMaxDailyWantTimes(myDetail.Level);
         int remainTimes = maxTimes - LocalCache.Gamer.GuildData.DailyWantTimes;
         // The red point needs both owned materials and at least one help request left today.
         btnHelp.RefreshPoint(flag && remainTimes > 0);
