@@ -33,6 +33,10 @@ public static class AtlasHelper
         else
         {
             string _defaultAtlas = AtlasAssetFileManager.GetAtlasBySprite(defaultIcon);
+            if (_defaultAtlas == string.Empty)
+            {
+                _defaultAtlas = "AblityIcon";
+            }
             // The default icon may live in another atlas, so the atlas is swapped before setting
             // its name.
             if (sp.atlas.name != _defaultAtlas)
@@ -72,6 +76,10 @@ public static class AtlasHelper
         else
         {
             string _defaultAtlas = AtlasAssetFileManager.GetAtlasBySprite(defaultIcon);
+            if (_defaultAtlas == string.Empty)
+            {
+                _defaultAtlas = "MobIcon";
+            }
             if (sp.atlas.name != _defaultAtlas)
             {
                 UIAtlas abilityAtlas = ((GameObject)AssetBundleLoader.getInstance().GetLoadGameObject("PartIcons/" + _defaultAtlas, typeof(GameObject))).GetComponent<UIAtlas>();
