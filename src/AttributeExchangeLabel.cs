@@ -47,6 +47,7 @@ public class AttributeExchangeLabel : MonoBehaviour, IDataFill
         if (type.ToString().IndexOf("Percent") != -1)
         {
             num /= 100.0;
+            num2 /= 100.0;
             flag = true;
         }
 
