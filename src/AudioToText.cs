@@ -39,6 +39,7 @@ public class AudioToText : MonoBehaviour {
     string dirPath;
     AudioClip clip;
     float musicVolume = 0;
+    bool musicLowered = false;
 
 #if UNITY_ANDROID
     AndroidJavaClass jc;
@@ -317,10 +318,15 @@ public class AudioToText : MonoBehaviour {
         audioSource.clip = audioClip;
         audioSource.Play();
 
-        musicVolume = SoundManager.Instance.MusicVolume;
+        if (!musicLowered)
+        {
+            musicVolume = SoundManager.Instance.MusicVolume;
+            musicLowered = true;
+        }
         SoundManager.Instance.SetMusicVolume(0.1f);
         yield return new WaitForSeconds(sec);
         SoundManager.Instance.SetMusicVolume(musicVolume);
+        musicLowered = false;
     }
 
     void OnDestroy()
