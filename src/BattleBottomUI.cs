@@ -8,12 +8,9 @@ public class BattleBottomUI : MonoBehaviour
     private void Start()
     {
         // The pause button is activated only in record playback.
-        if (LocalCache.BattleMode == BattleModeEnum.Record)
+        if (isPauseBtn)
         {
-            if (isPauseBtn)
-            {
-                gameObject.SetActive(true);
-            }
+            gameObject.SetActive(LocalCache.BattleMode == BattleModeEnum.Record);
         }
         if (Table != null)
         {
