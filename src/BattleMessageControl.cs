@@ -329,6 +329,10 @@ public class BattleMessageControl : MonoBehaviour
         // The replayed battle is the one its battle info names, as for the other battles the server sends.
         BattleCache.GetInstance().CurrentBattleID = -1;
 
+        if (loadingScene && LocalCache.BattleMode == BattleModeEnum.Record)
+        {
+            LocalCache.Gamer.GamerID = BattleCache.GetInstance().CacheGamerID;
+        }
         LocalCache.BattleMode = BattleModeEnum.Record;
 
         string enemyID = string.Empty;
