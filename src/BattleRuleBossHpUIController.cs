@@ -50,8 +50,11 @@ public class BattleRuleBossHpUIController : MonoBehaviour {
             int startWidth = (int)(202 * lastHp);
             // 202 is the bar width in pixels.
             int endWidth = (int)(202 * num);
-            MiddleList[currentIndex].width = startWidth;
-            TweenWidth.Begin(MiddleList[currentIndex], 0.5f, endWidth);
+            if (num != lastHp)
+            {
+                MiddleList[currentIndex].width = startWidth;
+                TweenWidth.Begin(MiddleList[currentIndex], 0.5f, endWidth);
+            }
 
 
 			lastHp = num;
