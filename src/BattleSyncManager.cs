@@ -43,7 +43,7 @@ public class BattleSyncManager
         for (int i = 0; i < recordList.Count; i++)
         {
             BattleRecord record = recordList[i];
-            if (!_RecordList.Has(a => a.Type != record.Type || !IsSame(a.Value, record.Value) || a.StartTurn == record.StartTurn || a.EndTurn == record.EndTurn))
+            if (!_RecordList.Has(a => a.Type == record.Type && IsSame(a.Value, record.Value) && a.StartTurn == record.StartTurn && a.EndTurn == record.EndTurn))
             {
                 _RecordList.Add(record);
             }
@@ -54,7 +54,7 @@ public class BattleSyncManager
         // Local records are stamped with the current turn as both start and end.
         int turn = GameControl.Instance.CoreExecutor.GetTurn(true);
 
-        if (!_RecordList.Has(a => a.Type != type || !IsSame(a.ArrPara, paras2) || a.StartTurn == turn || a.EndTurn == turn))
+        if (!_RecordList.Has(a => a.Type == type && IsSame(a.ArrPara, paras2) && a.StartTurn == turn && a.EndTurn == turn))
         {
             _RecordList.Add(new BattleRecord { ArrPara = paras2, EndTurn = turn, StartTurn = turn, Type = type });
         }
