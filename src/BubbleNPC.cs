@@ -37,6 +37,7 @@ public class BubbleNPC : MonoBehaviour
         TimerManager.RemoveTask(yieldToIn);
         TimerManager.RemoveTask(toDoOut);
         TimerManager.RemoveTask(delayToCheck);
+        RemoveButtonsClick();
     }
 
     public void Init()
@@ -107,7 +108,8 @@ public class BubbleNPC : MonoBehaviour
 
     private void AddButtonsClick()
     {
-        // Replaces the stored list, so handlers already added to earlier buttons stay attached.
+        // Detaches handlers from the stored buttons before the list is replaced.
+        RemoveButtonsClick();
         listButtons = Object.FindObjectsOfType<ButtonBase>().ToList();
         for (int i = 0; i < listButtons.Count; i++)
         {
