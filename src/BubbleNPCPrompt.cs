@@ -98,6 +98,7 @@ public class BubbleNPCPrompt : MonoBehaviour
             if (bubbleData != null && mAnimator != null && (int)bubbleData.Type == (int)obj)
             {
                 UnityHelper.SetGOActive(mAnimator.gameObject, false);
+                bubbleData = null;
             }
             return;
         }
@@ -203,6 +204,7 @@ public class BubbleNPCPrompt : MonoBehaviour
             }
             // The bubble hides after any click with data, even for types that open nothing.
             UnityHelper.SetGOActive(mAnimator.gameObject, false);
+            bubbleData = null;
         }
     }
 
