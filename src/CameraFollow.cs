@@ -498,7 +498,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
 
             // Eases by 5 * fixedDeltaTime of the remaining gap each turn, which is 10 percent at a
             // fixed step of 0.02.
-            myTransform.position = UnityEngine.Vector3.Lerp(myTransform.position, targetCamPos, 5 * UnityEngine.Time.fixedDeltaTime) + Offset;
+            myTransform.position = UnityEngine.Vector3.Lerp(myTransform.position, targetCamPos + Offset, 5 * UnityEngine.Time.fixedDeltaTime);
         }
         var screenZ = FirstScreenVec.z + (BattleCache.GetInstance().CurrentScreen + 1) * MapFactory.WallRowSpace;
         // The screen counter advances once the camera comes within 7 units of the next screen.
@@ -596,7 +596,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
                 {
                     float disMove = UnityEngine.Vector3.Distance(storyPosition, myTransform.position);
                     float time = disMove / speedMove;
-                    speedRotate = dis / time;
+                    speedRotate = time > 0 ? dis / time : 1;
                 }
                 bStoryTurnOK = false;
             }
@@ -650,7 +650,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
                 dis = UnityEngine.Vector3.Distance(storyPosition, myTransform.position);
                 float time = dis / speedMove;
                 float disRotate = UnityEngine.Vector3.Distance(storyRotation.eulerAngles, myTransform.eulerAngles);
-                speedRotate = disRotate / time;
+                speedRotate = time > 0 ? disRotate / time : 1;
                 bStoryTurnOK = false;
             }
 
@@ -827,6 +827,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
             // Zeroed so that leftover speed and acceleration do not carry into the next step.
             speedMove = 0;
             aSpeedMove = 0;
+            speedRotate = 0;
         }
     }
 }
