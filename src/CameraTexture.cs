@@ -68,7 +68,7 @@ public class CameraTexture : MonoBehaviour
     void SetBlur(UITexture tex, float blur)
     {
         var m = tex.material;
-        m.SetFloat("_Blur", 0f);
+        m.SetFloat("_Blur", blur);
 
         // Setting null first makes reassigning the same material count as a change.
         tex.material = null;
