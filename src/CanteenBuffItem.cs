@@ -79,8 +79,8 @@ public class CanteenBuffItem : MonoBehaviour, IDataFill
             UnityHelper.SetGOActive(TxtDuration, true);
             remainTime = (int) TimeHelper.GetRemainTime(mMeal.Buff.ExpiredTime);
             TxtDuration.text = TimeHelper.GetRemainTimeStr2(remainTime);
-            // Each call to SetData adds another one-second task. Calling it again for a buffed
-            // meal can register OnRefresh more than once.
+            // Any earlier one-second task is removed first so that OnRefresh is registered only once.
+            TimerManager.RemoveTask(OnRefresh);
             TimerManager.AddTask(1, OnRefresh);
             UnityHelper.SetGOActive(CDEffect, true);
         }
