@@ -38,13 +38,14 @@ public class ChapterListContent : MonoBehaviour
         {          
             ZoneChapter_UI zone_ui = CollectionHelper.Get(zoneList, i);  
             CopyListRegionItem zoneItem = _getRegionItem(i);
+            zoneItem.gameObject.SetActive(true);
             zoneItem.SetData(zone_ui);
            
             for (int j = 0; j < zone_ui.ListChapter.Count; j++)
             {
-                // Items beyond the current total are not hidden here. A shorter list can leave
-                // earlier pooled items still showing.
+                // Items beyond the current total are hidden after the loop, so reused items are shown here.
                 CopyListItem chapterItem = _getChapterItem(chapterInde);
+                chapterItem.gameObject.SetActive(true);
                 chapterItem.SetData(CollectionHelper.Get(zone_ui.ListChapter, j));
                 chapterInde++;
                 if (chapterID != 0 && chapterID == chapterItem.chapterID)
@@ -56,6 +57,14 @@ public class ChapterListContent : MonoBehaviour
                     chapterItem.IsSelect = false;
                 }
             }
+        }
+        for (int k = zoneList.Count; k < listRegionItem.Count; k++)
+        {
+            listRegionItem[k].gameObject.SetActive(false);
+        }
+        for (int k = chapterInde; k < list_chapter.Count; k++)
+        {
+            list_chapter[k].gameObject.SetActive(false);
         }
         // The table must be repositioned after all region and chapter items are filled, or the
         // rows overlap.
