@@ -168,6 +168,7 @@ public class ChatVoiceHelper : MonoBehaviour
         }
         else
         {
+            fileId_guid.Remove(fileid);
             UIManager.ShowMessage(TranslationHelper.Translate("Msg_Voice_Download_Fail"));
         }
     }
@@ -278,14 +279,14 @@ public class ChatVoiceHelper : MonoBehaviour
         {
             Recording = true;
             LogHelper.Log("_StartRecord");
-            // File name is whole Unix seconds, so two starts within the same second produce the
-            // same name.
+            // File name is whole Unix seconds plus a unique suffix, so two starts within the same
+            // second produce different names.
             TimeSpan cha = (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0));
-            string fileName = Convert.ToInt64(cha.TotalSeconds).ToString();
+            string fileName = Convert.ToInt64(cha.TotalSeconds).ToString() + "_" + Guid.NewGuid().ToString("N");
             currentRecordFileName = fileName;
             Debug.Log(currentRecordFileName);
-            // A second start in the same second is dropped after Recording has already been set to
-            // true.
+            // A start whose name is already registered is dropped after Recording has already been
+            // set to true.
             if (fileName_record.ContainsKey(record_dir + currentRecordFileName))
                 return;
             LogHelper.Log(record_dir + currentRecordFileName);
