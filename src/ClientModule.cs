@@ -962,15 +962,29 @@ public class ClientModule : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// The queue is run and cleared on the main thread each frame. Actions added while it runs are
-    /// also invoked, because Count is read again on every pass, and then cleared with the rest.
+    /// The queue is taken and cleared on the main thread each frame, then run. Actions added while
+    /// it runs wait for the next frame.
     /// </summary>
     void Update_ActionList()
     {
-        if (_ActionList.Count == 0) return;
-        for (int i = 0; i < _ActionList.Count; i++)
-            _ActionList[i].Invoke();
-        _ActionList.Clear();
+        Action[] actions;
+        lock (_ActionList)
+        {
+            if (_ActionList.Count == 0) return;
+            actions = _ActionList.ToArray();
+            _ActionList.Clear();
+        }
+        for (int i = 0; i < actions.Length; i++)
+        {
+            try
+            {
+                actions[i].Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
     }
 
     /// <summary>
@@ -979,7 +993,10 @@ public class ClientModule : MonoBehaviour
     /// </summary>
     public static void RunOnUIThread(Action act)
     {
-        _ActionList.Add(act);
+        lock (_ActionList)
+        {
+            _ActionList.Add(act);
+        }
     }
 
     void RenewRoute(GameLogType logType, Action<Message> action)
