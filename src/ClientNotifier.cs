@@ -31,8 +31,7 @@ public class ClientNotifier
     }
 
     /// <summary>
-    /// Dictionary.Add throws if notifyType already has a list, so this overload works once per
-    /// type.
+    /// Appends to the existing list when notifyType already has observers.
     /// </summary>
     public void Bind<T>(GameLogType notifyType, T ui, Action<GameEvent> method)
     {
@@ -41,7 +40,7 @@ public class ClientNotifier
         temp.owner = ui;
         temp.Action = method;
 
-        _observerTable.Add(notifyType, new List<NotifyObserver>() {temp});
+        _observerTable.Add(notifyType, temp, false);
     }
 
     /// <summary>
@@ -120,9 +119,9 @@ public class ClientNotifier
             OnNotityAction(notifyType);
         }
 
-        List<NotifyObserver> list = _observerTable.Get(notifyType, new List<NotifyObserver>());
+        List<NotifyObserver> list = new List<NotifyObserver>(_observerTable.Get(notifyType, new List<NotifyObserver>()));
 
-        // max is captured up front, so removing an observer during dispatch can go out of range.
+        // Dispatch runs over a copy, so removing an observer during dispatch is safe.
         // Handler exceptions propagate here.
         for (int i = 0, max = list.Count; i < max; i++)
         {
@@ -142,7 +141,7 @@ public class ClientNotifier
 
     public void Notify<T>(GameLogType notifyType, GameEvent e = null) where T : MonoBehaviour
     {
-        List<NotifyObserver> list = _observerTable.Get(notifyType, new List<NotifyObserver>());
+        List<NotifyObserver> list = new List<NotifyObserver>(_observerTable.Get(notifyType, new List<NotifyObserver>()));
         string key = typeof (T).Name;
 
         // Only observers whose ModuleKey equals T's simple name are called. Their exceptions are
