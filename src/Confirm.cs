@@ -131,7 +131,7 @@ public class Confirm
 	/// </summary>
 	public static void SetConfirmLayer(int layer, int targetX, int targetZ)
 	{
-		ConfirmPanel confirmPanel = Confirm.getConfirmPanel();
+		ConfirmPanel confirmPanel = (Confirm._confirmPanel != null) ? Confirm._confirmPanel : Confirm.getConfirmPanel();
 		foreach (Transform transform in confirmPanel.GetComponentsInChildren<Transform>())
 		{
 			transform.gameObject.layer = layer;
