@@ -77,7 +77,8 @@ public class ConfirmPanel : EffectAnimator
         _frame=0;
         _p=0;
         // The bar fill is the fraction of time left, for example 3 s left of 10 gives 0.3.
-        _ProgressBar.SetValue(countDown / maxCountdown);
+        if (_ProgressBar != null)
+            _ProgressBar.SetValue(countDown / maxCountdown);
         if (countDown <= 0)
         {
             // When the countdown runs out it acts like Cancel, so the cancel callback fires. The
@@ -217,6 +218,7 @@ public class ConfirmPanel : EffectAnimator
         _CheckBoxOKEvent = okFunc;
         _CheckBoxCancelEvent = cancelFunc;
 
+        NGUITools.SetActive(CostObj, false);
         NGUITools.SetActive(CheckBoxObject, true);
         NGUITools.SetActive(BtnOk, false);
         NGUITools.SetActive(BtnConfirm, true);
