@@ -302,7 +302,7 @@ public class CopyDetailContent : EffectAnimator
 
     private void OnAutoThreeClick(GameObject go)
     {
-        _tryAuto(3);
+        _tryAuto(copySource != null && copySource.DailyTimes > 0 ? copySource.DailyTimes : 3);
     }
 
     /// <summary>

@@ -97,6 +97,10 @@ public class P9aTests
         Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "5/5"));
         Assert.Equal(30, account.RMB);
         Assert.Equal(30, LocalCache.Gamer.RMB);
+        // The multi-sweep takes the copy's daily limit, five.
+        Assert.True(Player.PressWired(detail.AutoThreeBtn.gameObject));
+        Assert.True(Player.RunUntil(() => detail.RemainTimesLabel.text == "0/5"));
+        Assert.Equal(5, account.CopyHistoryList.First().DailyWinTimes);
 
         WindowManager.CloseAllWindow();
         P6bTests.PressInTheBag(505);
