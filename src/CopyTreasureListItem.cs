@@ -73,6 +73,7 @@ public class CopyTreasureListItem : MonoBehaviour, IDataFill
         {
             ItemReward reward = data.FirstWinRewardList.Get(i);
             ItemIcon item = _getItem(index);
+            item.gameObject.SetActive(true);
             item.NeedNum = true;
             item.ShowTip = true;
             // An ItemID of 0 marks a plain game value such as currency, shown by type and number
@@ -91,6 +92,10 @@ public class CopyTreasureListItem : MonoBehaviour, IDataFill
             {
                 break;
             }
+        }
+        for (int j = index; j < list_cache_item.Count; j++)
+        {
+            list_cache_item[j].gameObject.SetActive(false);
         }
         UnityHelper.RepositionUITable(ListRewardOuter.gameObject);
     }
