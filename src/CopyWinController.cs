@@ -187,7 +187,7 @@ public class CopyWinController : WindowBase
         for (int i = 0, size = copyList.Count; i < size; i++)
         {
             CopyData copyData = copyList[i];
-            var history = CopyHelper.GetCopyHistory(copyData.Data.RootID);
+            var history = CopyHelper.GetCopyHistory(copyData.CopyID);
             var cData = new CopyData_UI
             {
                 MapX = copyData.MapX,
