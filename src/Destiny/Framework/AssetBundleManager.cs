@@ -294,7 +294,14 @@ namespace Destiny.Framework
                                 BundleFileUtils.writeFile(BundleFileUtils.UPDATEMD5_FILE, MD5String);
                             };
 
+                            assetListFailed = false;
                             yield return StartCoroutine(downLoadAssetList(progress, listLoadInfo[i].AssetBundleName.ToLower(), saveMD5));
+                            if (assetListFailed)
+                            {
+                                if (updateResult != null)
+                                    updateResult(CheckResult.FAILURE, xmlName);
+                                yield break;
+                            }
                         }
                     }
                     //清理不用的资源
@@ -357,6 +364,7 @@ namespace Destiny.Framework
         }
 
         Dictionary<string, string> localList = new Dictionary<string, string>();
+        private bool assetListFailed = false;
         private bool checkLocalFileComplete(string assetbundleDir)
         {
             localList = new Dictionary<string, string>();
@@ -392,7 +400,9 @@ namespace Destiny.Framework
                 yield return www;
                 if (www.error != null)
                 {
-                    throw new Exception("WWW download:" + www.error);
+                    Logger.Log("WWW download:" + www.error);
+                    assetListFailed = true;
+                    yield break;
                 }
                 UnityEngine.Object obj = www.assetBundle.LoadAsset(VERTION_LIST);
                 TextAsset asset = obj as TextAsset;
@@ -434,6 +444,12 @@ namespace Destiny.Framework
 					string dataurl = URL + assetbundleDir + ".zp";
 					WWW www_count = new WWW (URL + assetbundleDir + "_count.txt?t=" + versionStr);
 					yield return www_count;
+					if (www_count.error != null)
+					{
+						Logger.Log("WWW download:" + www_count.error);
+						assetListFailed = true;
+						yield break;
+					}
 					int count = Convert.ToInt32(www_count.text);
 					for (int i = 0; i < count; i++) {
 						string url = dataurl.Replace (".zp", "_" + i + ".zp");
@@ -445,7 +461,9 @@ namespace Destiny.Framework
 							}
 
 							if (www1.error != null) {
-								throw new Exception ("WWW download:" + www1.error + " filepath:" + dataurl);
+								Logger.Log ("WWW download:" + www1.error + " filepath:" + dataurl);
+								assetListFailed = true;
+								yield break;
 							}
 							progress ("资源下载完毕，解压中。。。", (int)(100f * (i + 1) / count), 100);
 							yield return new WaitForSeconds (0.05f);
@@ -550,7 +568,9 @@ namespace Destiny.Framework
                         yield return www;
                         if (www.error != null)
                         {
-                            throw new Exception("WWW download:" + www.error + " filepath:" + dataurl);
+                            Logger.Log("WWW download:" + www.error + " filepath:" + dataurl);
+                            assetListFailed = true;
+                            yield break;
                         }
                         currentPercent = www.progress;
                         progress("资源下载中。。。", currentFinished, currentTotalToFinish * 2);
