@@ -53,9 +53,13 @@ namespace Destiny.Framework
 			}
 			string line;
 			string content = string.Empty;
+			bool firstLine = true;
 			while ((line = sr.ReadLine()) != null)
 			{
+				if (!firstLine)
+					content += "\n";
 				content += line;
+				firstLine = false;
 			}
 			sr.Close();
 			sr.Dispose();
@@ -137,7 +141,13 @@ namespace Destiny.Framework
 		public static void DeleteAllAssetbundle(string suffix)
 		{
             DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath); 
-			BundleFileUtils.DeleteAllFiles(dir);
+			if (!dir.Exists)
+				return;
+			foreach (FileInfo file in dir.GetFiles("*", SearchOption.AllDirectories))
+			{
+				if (suffix == null || file.Name.EndsWith(suffix, StringComparison.Ordinal))
+					file.Delete();
+			}
 		}
 
 		public static void DeleteAllFiles(FileSystemInfo info)
