@@ -248,17 +248,17 @@ namespace  Destiny.Framework
         {
             int month = date.Month;
             int day = date.Day;
-            if (day < dayOfMonth)
+            if (day < Math.Min(dayOfMonth, DateTime.DaysInMonth(date.Year, month)))
             {
-                return new DateTime(date.Year, month, dayOfMonth);
+                return new DateTime(date.Year, month, Math.Min(dayOfMonth, DateTime.DaysInMonth(date.Year, month)));
             }
             else if (month < 12)
             {
-                return new DateTime(date.Year, month+1, dayOfMonth);
+                return new DateTime(date.Year, month+1, Math.Min(dayOfMonth, DateTime.DaysInMonth(date.Year, month + 1)));
             }
             else
             {
-                return new DateTime(date.Year+ 1, 1, dayOfMonth);
+                return new DateTime(date.Year+ 1, 1, Math.Min(dayOfMonth, DateTime.DaysInMonth(date.Year + 1, 1)));
             }
         }
         public static long GetTimeStamp(DateTime dateTime)
