@@ -32,7 +32,7 @@ namespace Destiny.Framework
         {
             if (String.IsNullOrEmpty(salt))
             {
-                salt = CreatePasswordSalt();
+                salt = string.Empty;
             }
             var algorithm = HashAlgorithm.Create("MD5");
             var encoding = Encoding.Unicode;
