@@ -16,6 +16,7 @@ namespace Destiny.Framework
         public FNV1_32()
         {
             HashSizeValue = 32;
+            Initialize();
         }
 
         public override void Initialize()
@@ -62,6 +63,7 @@ namespace Destiny.Framework
         public FNV1a_32()
         {
             HashSizeValue = 32;
+            Initialize();
         }
 
         public override void Initialize()
