@@ -26,7 +26,6 @@ namespace Destiny.Framework
             if (manager == null)
             {
                 manager = FindObjectOfType<FirstGameManager>();
-                manager = null;
             }
 
             return manager;
@@ -344,6 +343,7 @@ namespace Destiny.Framework
                         }
 
                         startNew = true;
+                        zip = null;
                     }
                 }
 
