@@ -46,6 +46,27 @@ public class ReconnectTests
         Assert.False(UIManager.IsLoading);
     }
 
+    // A reply comes too late while the socket is still open: the client reconnects over it with ReLogin and does not tell
+    // the player the connection is lost.
+    [Fact]
+    public void ALateReplyReconnectsOverTheOpenSocket()
+    {
+        using Server server = LogInAndDrop();
+        ClientHelper.SendRequest(module, GameRequestType.Tick);
+        Player.RunUntil(() => !client.IsReconnecting && !client.IsClosed);
+        // StartReconnect connects at most once in 5 s.
+        Player.RunUntil(() => false, 5.5f);
+        client.TimeoutTime = DateTime.Now;
+        Assert.True(Player.RunUntil(() => client.ReconnectTimes > 0));
+        Player.RunUntil(() => !client.IsReconnecting && client.ReconnectTimes == 0);
+        ClientHelper.SendRequest(module, GameRequestType.ChangeName, "Late");
+        Player.RunUntil(() => LocalCache.Gamer.GamerName == "Late");
+        client.Disconnect();
+
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ReconnectConfirm>());
+        Assert.Equal("Late", LocalCache.Gamer.GamerName);
+    }
+
     [Fact]
     public void AReconnectThatCannotConnectAsksThePlayer()
     {

@@ -498,6 +498,7 @@ namespace Destiny.Framework
 
                 try
                 {
+                    this.IsReconnecting = false;
                     this.Connect(
                         this.ServerIP,
                         this.ServerPort,
@@ -526,6 +527,7 @@ namespace Destiny.Framework
                 }
                 finally
                 {
+                    this.IsReconnecting = true;
                     // Runs even if Connect throws, so a new deadline is always set.
                     this.RefreshTimeoutTime();
                 }
