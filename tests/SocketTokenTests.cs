@@ -45,6 +45,20 @@ public class SocketTokenTests
     }
 
     [Fact]
+    public void AFullChunkAfterAPartialPacketIsKept()
+    {
+        var token = new SocketToken(null, 16, true) { ReceivePoolIndex = 0 };
+        var stream = new List<byte>(Frame(7, 1, 2, 3, 4));
+        stream.AddRange(Frame(8, 5, 6, 7, 8));
+        stream.AddRange(Frame(9, 9, 10, 11, 12));
+
+        var packets = Receive(token, stream.GetRange(0, 16).ToArray());
+        packets.AddRange(Receive(token, stream.GetRange(16, 16).ToArray()));
+        packets.AddRange(Receive(token, stream.GetRange(32, 4).ToArray()));
+        Assert.Equal(new[] { 7, 8, 9 }, packets.ConvertAll(p => BitConverter.ToInt32(p, 4)));
+    }
+
+    [Fact]
     public void ALengthPastTheBufferIsRefused()
     {
         var token = new SocketToken(null, 16, true) { ReceivePoolIndex = 0 };

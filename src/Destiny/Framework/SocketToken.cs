@@ -82,11 +82,18 @@ namespace Destiny.Framework
         {
             if (count > 0)
             {
-                // A chunk that would overflow the assembly buffer is dropped silently, and the
-                // stream then loses sync.
+                // A chunk that would overflow the assembly buffer first moves the leftover bytes to
+                // the front, and the buffer grows if they still do not fit.
                 if (bufferEnd + count > _buffer.Length)
                 {
-                    return;
+                    int length = bufferEnd - bufferStart;
+                    Buffer.BlockCopy(_buffer, bufferStart, _buffer, 0, length);
+                    bufferStart = 0;
+                    bufferEnd = length;
+                    if (bufferEnd + count > _buffer.Length)
+                    {
+                        Array.Resize(ref _buffer, bufferEnd + count);
+                    }
                 }
                 Buffer.BlockCopy(data, this.ReceivePoolIndex*_bufferSize, _buffer, bufferEnd, count);
                 bufferEnd += count;
@@ -107,7 +114,7 @@ namespace Destiny.Framework
                 packageLength = BitConverter.ToInt32(_buffer, bufferStart);
                 // The limit is the buffer size. With a 1024 buffer, a length of 2000 throws and
                 // resets packageLength.
-                if (packageLength < 0 || packageLength > _buffer.Length)
+                if (packageLength < _headerLength || packageLength > _bufferSize)
                 {
                     int invalidLength = packageLength;
                     packageLength = 0;
@@ -115,7 +122,7 @@ namespace Destiny.Framework
                 }
             }
             //开始解包
-            if (packageLength > 0 && packageLength != _headerLength && length >= packageLength)
+            if (packageLength > 0 && length >= packageLength)
             {
                 _data = new byte[packageLength];
                 // _data includes the 4 header bytes. With bytes 10,0,0,0 followed by 6 payload
