@@ -195,9 +195,8 @@ namespace Destiny.Framework
             {
                 if (!string.IsNullOrEmpty(period.Date))
                 {
-                    // Only day of year is compared, so a Date matches that calendar day in any
-                    // year, shifted by leap years. Parsing uses the current culture.
-                    if (Convert.ToDateTime(period.Date).DayOfYear != today.DayOfYear)
+                    // The whole date is compared, year included. Parsing uses the current culture.
+                    if (Convert.ToDateTime(period.Date).Date != today.Date)
                     {
                         continue;
                     }
