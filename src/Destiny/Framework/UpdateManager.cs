@@ -246,8 +246,7 @@ namespace Destiny.Framework
 
                     if (www1.error != null)
                     {
-                        Logger.Log(www1.error);
-                        updateFail.Invoke();
+                        updateFailedAct(www1.error);
 
                         yield break;
                     }
