@@ -69,7 +69,7 @@ namespace Destiny.Game
             myTransform.localScale = Vector3.one;
             dying = false;
             curTurn = 0;
-            this.range = ActionInstance.CastAbility.Data.SelectRange;
+            this.range = ActionInstance.CastAbility != null ? ActionInstance.CastAbility.Data.SelectRange : 0;
             statusDuration = (int)Para1;
             // The level stays 1 when no ability is cast. DamageRadio scales the damage with
             // rounding, so 100 * 1.25 gives 125.
@@ -181,7 +181,7 @@ namespace Destiny.Game
         {
             for (int i = 0, count = targets.Count; i < count; i++)
             {
-                var status = StatusFactory.CreateStatus(StatusIDDebuff, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, targets[i], 1, 0, ActionInstance.CastAbility.AbilityID, ActionInstance.CastAbility.StoneID, statusLevel);
+                var status = StatusFactory.CreateStatus(StatusIDDebuff, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, targets[i], 1, 0, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.AbilityID : default, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.StoneID : default, statusLevel);
                 BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, targets[i], status, status.Duration);
             }
         }
@@ -192,12 +192,12 @@ namespace Destiny.Game
             statusDuration = (int)Para1;
             // Para1 and Para2 are durations in seconds, converted to turns. Both statuses land on
             // the caster, and the debuff goes first.
-            var debuffStatus = StatusFactory.CreateStatus(StatusIDDebuff, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, ActionInstance.CasterUnit, 1, 0, ActionInstance.CastAbility.AbilityID, ActionInstance.CastAbility.StoneID, statusLevel);
+            var debuffStatus = StatusFactory.CreateStatus(StatusIDDebuff, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, ActionInstance.CasterUnit, 1, 0, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.AbilityID : default, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.StoneID : default, statusLevel);
             BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, ActionInstance.CasterUnit, debuffStatus, debuffStatus.Duration);
 
             // 吸收
             statusDuration = (int)Para2;
-            var statusChange = StatusFactory.CreateStatus(StatusIDChange, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, ActionInstance.CasterUnit, 1, 0, ActionInstance.CastAbility.AbilityID, ActionInstance.CastAbility.StoneID, statusLevel);
+            var statusChange = StatusFactory.CreateStatus(StatusIDChange, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, ActionInstance.CasterUnit, 1, 0, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.AbilityID : default, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.StoneID : default, statusLevel);
             BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, ActionInstance.CasterUnit,statusChange, statusChange.Duration);
         }
         #endregion
