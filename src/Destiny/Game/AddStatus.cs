@@ -128,7 +128,7 @@ namespace Destiny.Game
                         abilityID = instance.Status.AbilityID;
                         stoneID = instance.Status.StoneID;
                     }
-                    else
+                    else if (instance.CastAbility != null)
                     {
                         abilityID = instance.CastAbility.AbilityID;
                         stoneID = instance.CastAbility.StoneID;

@@ -89,13 +89,13 @@ namespace Destiny.Game
 
             }
             // The ability id and level come from the status when one exists, otherwise from the
-            // cast ability, which must then be non-null.
+            // cast ability when there is one.
             if (instance.Status != null)
             {
                 tempDamage.AbilityID = instance.Status.AbilityID;
                 tempDamage.Level = instance.Status.Level;
             }
-            else
+            else if (instance.CastAbility != null)
             {
                 tempDamage.AbilityID = instance.CastAbility.AbilityID;
                 tempDamage.Level = instance.CastAbility.Level;

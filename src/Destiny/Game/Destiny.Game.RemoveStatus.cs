@@ -50,7 +50,7 @@ namespace Destiny.Game
                 nAbilityLv = instance.Status.Level;
                 nStoneID = instance.Status.StoneID;
             }
-            else
+            else if (instance.CastAbility != null)
             {
                 nAbilityID = instance.CastAbility.AbilityID;
                 nAbilityLv = instance.CastAbility.Level;

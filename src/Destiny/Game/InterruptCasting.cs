@@ -13,7 +13,7 @@ namespace Destiny.Game
         public static BattleEffectResult ApplyBattleEffect(BattleActionInstance instance, List<MobController> targets,
             List<string> methodValues)
         {
-            // targets must not be null. When Status is null, CastAbility must be set.
+            // targets must not be null.
             if(targets.Count==0)
             {
                 return new BattleEffectResult();
@@ -30,7 +30,7 @@ namespace Destiny.Game
                 stoneId = instance.Status.StoneID;
 
             }
-            else
+            else if (instance.CastAbility != null)
             {
                 abilityId = instance.CastAbility.AbilityID;
                 abilityLevel = instance.CastAbility.Level;
