@@ -66,9 +66,8 @@ namespace Destiny.Game
             battleDamage.SetAbilityIDorStatusID(instance);
 
             var enhanceChange = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercent, instance);
-            // Only the damage-type enhancement is applied. The first lookup's value is
-            // overwritten.
-            enhanceChange = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercentByDamageType, instance, battleDamage);
+            // The general enhancement and the by-damage-type enhancement are summed.
+            enhanceChange += DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercentByDamageType, instance, battleDamage);
             // The enhancement is a percent, so 320 at 25 gives 400, truncated toward zero.
             battleDamage.Damage = (int)(battleDamage.Damage * (1f + enhanceChange * 0.01f));
 

@@ -106,10 +106,9 @@ namespace Destiny.Game
 
             tempDamage.SetAbilityIDorStatusID(instance);
 
-            // This first result is overwritten on the next line; only the by-damage-type
-            // enhancement is applied.
+            // The general enhancement and the by-damage-type enhancement are summed.
             float DamageUpPercent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercent, instance, null);
-            DamageUpPercent = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercentByDamageType, instance, tempDamage);
+            DamageUpPercent += DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercentByDamageType, instance, tempDamage);
 
             // Enhancement is a percent: 310 with 20 gives (int)(310 * 1.2) = 372, truncated rather
             // than rounded.

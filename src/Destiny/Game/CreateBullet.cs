@@ -223,9 +223,8 @@ namespace Destiny.Game
             _instanceDamage.DirectHurt = true;
             _instanceDamage.SetAbilityIDorStatusID(instance);
             float _destDamage =  DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercent,instance,null);
-            // This call overwrites the result of the previous one, so only the damage-type
-            // enhancement goes into the multiplier.
-            _destDamage = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercentByDamageType, instance,_instanceDamage);
+            // The general enhancement and the by-damage-type enhancement are summed.
+            _destDamage += DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.DamageUpPercentByDamageType, instance,_instanceDamage);
             _instanceDamage.Damage = (int)(_instanceDamage.Damage*(1 + _destDamage*0.01f));
 
             //步骤三、发射子弹
