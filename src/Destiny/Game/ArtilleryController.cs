@@ -40,7 +40,7 @@ namespace Destiny.Game
             damage = pDamage;
             // Cooldown in turns from attack speed, truncated toward zero; a very high speed gives
             // 0, so the turret may attack as soon as it faces the target.
-            atkCDTurn = (int)(TurnManager.TurnPerSeconds / pSpeed * 0.001f);
+            atkCDTurn = (int)(TurnManager.TurnPerSeconds / pSpeed);
             modelID = pModelID;
 
             animator.InitByModelID(modelID);
