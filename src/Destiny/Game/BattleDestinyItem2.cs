@@ -388,6 +388,10 @@ namespace Destiny.Game
                 // This is the tap-to-aim path, as opposed to dragging. It needs the button held on
                 // this slot with enough touchForce, and every gate below must pass before
                 // TouchCanCast is raised.
+                if (buttonDown)
+                {
+                    touchForce++;
+                }
                 if (buttonDown && !touchCanCast && touchForce >= 3)
                 {
                     if (!canDoTouch)
