@@ -188,16 +188,9 @@ namespace Destiny.Game
 
         public void Drag(int index, int count, Vector3 vec)
         {
-            // Spreads count items 2 units apart around vec.x. With count 4, integer count/2 is 2,
-            // so index 0..3 gives offsets -1.5, 0.5, 2.5, 4.5.
-            if (count % 2 == 0)
-            {
-                vec.x += 2 * index - count / 2 + 0.5f;
-            }
-            else
-            {
-                vec.x += 2 * index - count / 2;
-            }
+            // Spreads count items 2 units apart around vec.x. With count 4,
+            // index 0..3 gives offsets -3, -1, 1, 3.
+            vec.x += 2 * index - (count - 1);
             myTransform.position = vec;
         }
 
