@@ -158,7 +158,10 @@ namespace Destiny.Game
 
                     // This overwrites the instance's ability id before each trigger, so after the
                     // loop it holds the id of the last additional ability.
-                    instance.CastAbility.AbilityID = list[i].AbilityID;
+                    if (instance.CastAbility != null)
+                    {
+                        instance.CastAbility.AbilityID = list[i].AbilityID;
+                    }
                     list[i].Trigger(instance.CasterUnit, instance, triggerType, targets, true);
                 }
             }
@@ -246,6 +249,11 @@ namespace Destiny.Game
                         // changes the result.
                         float val = effectValues.GetFloat(listReady[i].ValueIndex, 0f);
                         val = val * (1f + listReady[i].ValuePercent) + listReady[i].ValueAdd;
+                        // Slots between stay missing (null), so they still read as their defaults.
+                        while (effectValues.Count <= listReady[i].ValueIndex)
+                        {
+                            effectValues.Add(null);
+                        }
                         effectValues[listReady[i].ValueIndex] = val.ToString();
                     }
                 }
