@@ -766,6 +766,10 @@ namespace Destiny.Game
             }
             else
             {
+                if (listValue.Count == 0)
+                {
+                    return string.Empty;
+                }
                 int random = MathHelper.GetRandom(0, listValue.Count - 1);
                 return listValue[random];
             }
