@@ -136,10 +136,12 @@ namespace Destiny.Game
                     int l2 = listA[lA].Value.Count;
                     if (listA[lA].GamerID != gamerID)
                     {
+                        addedA = true;
                         same = false;
                     }
                     else if (l2 != paras.Count)//值的个数不相同
                     {
+                        addedA = true;
                         same = false;
                     }
                     else
