@@ -6,6 +6,7 @@ namespace Destiny.Game
     {
 
         int curDeadCount = 0;
+        int prevDeadCount = 0;
 
         protected override void ChildInit()
         {
@@ -21,6 +22,7 @@ namespace Destiny.Game
 
             if (this.curDeadCount < BattleCache.GetInstance().CurrentDeadMonsterAmount)
             {
+                prevDeadCount = curDeadCount;
                 curDeadCount = BattleCache.GetInstance().CurrentDeadMonsterAmount;
                 if (this.HasChanceDropItem())
                 {
@@ -41,7 +43,7 @@ namespace Destiny.Game
                 else
                     return false;
             }
-            if (this.curDeadCount > 0 && this.curDeadCount % this.condition.Parameter2 == 0)
+            if (this.curDeadCount > 0 && this.curDeadCount / this.condition.Parameter2 > this.prevDeadCount / this.condition.Parameter2)
             {
                 return true;
             }
