@@ -88,6 +88,7 @@ namespace Destiny.Game
             this.doneWin = false;
             this.doneLose = false;
             this.doneDraw = false;
+            this.readyNextBattleTurn = 0;
             BattleCache.GetInstance().StoryID = 0;
         }
         /// <summary>
