@@ -648,9 +648,8 @@ namespace Destiny.Game
                 BattleStatisticDetailItem item = CreateItem();
                 item.SetData(tabType, gamerID, godData.DispelCount, liveTime,
                        keyDispel.Value.StoneID, 0, transform, false);
-                // The deity version passes true for both break and dispel rows, while the hero
-                // version passes false for dispel rows.
-                item.SetControl(keyDispel.Value, true);
+                // Dispel rows pass false, as in the hero version.
+                item.SetControl(keyDispel.Value, false);
             }
 
             GridContainer.Reposition();
