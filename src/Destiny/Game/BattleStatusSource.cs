@@ -405,13 +405,12 @@ namespace Destiny.Game
             // stay the same. New fields go after PercentageValueAdd, which has no trailing '^'.
             sb.Append((int)Type).Append("^");
             sb.Append(Value).Append("^");
-            // Doubles are written with the current culture's number format. A culture that uses a
-            // comma as the decimal mark writes text that has to be read back under that same
-            // culture.
-            sb.Append(PercentageValue).Append("^");
+            // Doubles are written with the invariant number format, so the text reads back the same
+            // under any culture.
+            sb.Append(PercentageValue.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append("^");
             sb.Append((int)ConvertFrom).Append("^");
             sb.Append(ValueAdd).Append("^");
-            sb.Append(PercentageValueAdd);
+            sb.Append(PercentageValueAdd.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return sb.ToString();
         }
 
@@ -423,10 +422,20 @@ namespace Destiny.Game
             var arr = data.SplitTrim("^");
             Type = (AttributeType)arr.GetInt(0);
             Value = arr.GetInt(1);
-            PercentageValue = arr.GetDouble(2);
+            double parsed;
+            PercentageValue = TryReadDouble(data, 2, out parsed) ? parsed : arr.GetDouble(2);
             ConvertFrom = (AttributeType)arr.GetInt(3);
             ValueAdd = arr.GetInt(4);
-            PercentageValueAdd = arr.GetDouble(5);
+            PercentageValueAdd = TryReadDouble(data, 5, out parsed) ? parsed : arr.GetDouble(5);
+        }
+
+        private static bool TryReadDouble(string data, int index, out double result)
+        {
+            result = 0;
+            if (data == null) return false;
+            var parts = data.Split('^');
+            return index < parts.Length && double.TryParse(parts[index].Trim().Replace(',', '.'),
+                System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
         }
     }
 }
