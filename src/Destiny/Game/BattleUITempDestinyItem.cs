@@ -92,7 +92,9 @@ namespace Destiny.Game
                     this.Move();
                     break;
                 case 3:// 动画结束
-                    AnimDownFinish();
+                    AnimatorStateInfo downInfo = animMoveDown.GetCurrentAnimatorStateInfo(0);
+                    if (downInfo.IsName("TempDestiny_Down") && downInfo.normalizedTime >= 1f)
+                        AnimDownFinish();
                     break;
                 case 4:
                     // 完成
