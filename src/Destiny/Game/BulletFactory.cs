@@ -214,10 +214,10 @@ namespace Destiny.Game
             blt.UnitFrom = bulletFrom;
             blt.Damage = damage;
             // TargetMob is non-null only when des was given, so des.position is safe here.
-            // bulletFrom, however, is dereferenced without a check.
+            // bulletFrom may be null, so its id is only read when it is given.
             if (blt.TargetMob != null)
             {
-                BattleSyncManager.LogD("create bullet des:", blt.TargetMob.MobModel.mobID, " ", des.position.ToString(), " ori:", ori.position, ",bulletID:", bulletID, ",From:", bulletFrom.MobModel.mobID, ",damage:", damage.Damage);
+                BattleSyncManager.LogD("create bullet des:", blt.TargetMob.MobModel.mobID, " ", des.position.ToString(), " ori:", ori.position, ",bulletID:", bulletID, ",From:", bulletFrom != null ? (object)bulletFrom.MobModel.mobID : "null", ",damage:", damage.Damage);
             }
             //设置子弹层级
             if (ori != null)
