@@ -75,8 +75,8 @@ namespace Destiny.Game
             if (lastDiningTime == DateTime.MinValue)
                 return false;
 
-            // Only minutes of the day are compared, so a meal eaten in this window yesterday also
-            // counts as inside the cooldown.
+            // IsBetween places the window on today's date, so a meal eaten in this window
+            // yesterday is outside it.
             return DateTimeHelper.IsBetween(lastDiningTime, temp.StartMinute, temp.EndMinute);
         }
 
