@@ -185,6 +185,7 @@ namespace Destiny.Game
             if (ListAbilityInHPSteps.Count > 0)
             {
                 // Set to -1 because EnterNextAbility increments first, which lands on ability 0.
+                curHPStepIndex = 0;
                 curCDAbilityIndex = -1;
                 this.EnterNextAbility();
             }
