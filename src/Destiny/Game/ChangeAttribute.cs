@@ -58,9 +58,9 @@ namespace Destiny.Game
                     fromMob = instance.CasterUnit;
                 }
 
-                // The arguments are passed as (destType, fromType) into parameters named
-                // (fromType, destType), so the roles swap inside the callee.
-                ChangeAttributeToMob(instance.CasterUnit, destType, fromType, value, changePercentB, fromMob, bAppend, instance, changeType, changeTypeValue);
+                // The arguments are passed as (fromType, destType) into parameters named
+                // (fromType, destType), so the roles match inside the callee.
+                ChangeAttributeToMob(instance.CasterUnit, fromType, destType, value, changePercentB, fromMob, bAppend, instance, changeType, changeTypeValue);
 
             }
             else
@@ -75,7 +75,7 @@ namespace Destiny.Game
                         {
                             fromMob = targets[i];
                         }
-                        ChangeAttributeToMob(targets[i], destType, fromType, value, changePercentB, fromMob, bAppend, instance, changeType, changeTypeValue);
+                        ChangeAttributeToMob(targets[i], fromType, destType, value, changePercentB, fromMob, bAppend, instance, changeType, changeTypeValue);
                     }
                 }
             }
