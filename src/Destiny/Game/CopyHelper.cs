@@ -227,11 +227,11 @@ namespace Destiny.Game
 				return CopyTreasureStatus.Locked;
 			}
 
-			// The required stage must have three stars. At level 1 or below that is enough; above
+			// The required stage, if any, must have three stars. At level 1 or below that is enough; above
 			// level 1 its own chest must also have been claimed.
 			CopySource requireData = SourceCache<CopySource>.GetSource(data.RequireCopyID);
 			// 需要1级bosss打完后才是准备状态
-			if (IsRequireBossCopyComplete(requireData)) {
+			if (requireData == null || IsRequireBossCopyComplete(requireData)) {
 				// Prepare means the treasure is unlocked but this level has not been finished yet.
 				// Reward means it is finished but its chest is still unclaimed.
 				if (copyHistory.MaxFinishedLevel >= data.CopyLevel) {
