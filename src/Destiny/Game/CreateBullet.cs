@@ -131,6 +131,8 @@ namespace Destiny.Game
                 case 3:
                     time = 0;
                     //步骤一、选择子弹起源父类 以及目标
+                    if (targets == null)
+                        targets = new List<MobController>();
                     if (targets.Count == 0 && instance.Destination != null)
                     {
                         m_Destination = instance.Destination;
