@@ -100,6 +100,7 @@ namespace Destiny.Game
                                 // Reassigning id carries into later iterations and into the id 260
                                 // checks below.
                                 id = fashionSource.FashionAppendixList[o].MobID;
+                                arg.MobID = id;
                                 mobSource = SourceCache<MobSource>.GetSource(id);
                                 mobModelSource = mobSource.GetModel();
                                 break;
@@ -150,8 +151,7 @@ namespace Destiny.Game
                                 // The first trigger uses suffix 0, so the anchor name "P" becomes
                                 // "P0".
                                 int radioStep = (instance.ActionTriggerTimes - 1) % 4;
-                                positionStr += radioStep.ToString();
-                                TransformData td = UnitContainer.Instance.GetPosition(positionStr);
+                                TransformData td = UnitContainer.Instance.GetPosition(positionStr + radioStep.ToString());
                                 arg.position = td.Position;
                             }
                             else
@@ -520,9 +520,8 @@ namespace Destiny.Game
                     m.OwnerCategoryOriginal = instance.CasterUnit.OriginalCategory;
                     //兼容时停道具
                     float timeF = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.SummonMobDuration, instance);
-                    // duration grows on every iteration, so each later summon gets the bonus added
-                    // again.
-                    duration += timeF;
+                    // The bonus is added to a per-unit copy, so every summon gets it once.
+                    float unitDuration = duration + timeF;
                     //叠兵时间充能//
                     float dValue = AbilityEnhanceManager.GetValueByType(m.MobModel.GamerID, EnhanceType.SummonHpUp);
                     int preHp = m.MobModel.GetAttribute(AttributeType.MaxHitPoint);
@@ -546,7 +545,7 @@ namespace Destiny.Game
                     }
                     if (!hpBarHide)
                     {
-                        m.DeadDuration = Mathf.CeilToInt(duration * TurnManager.TurnPerSeconds);
+                        m.DeadDuration = Mathf.CeilToInt(unitDuration * TurnManager.TurnPerSeconds);
                         if (LocalCache.BattleMode == BattleModeEnum.Multiple)
                         {
                             if (destinyFlag)
