@@ -39,9 +39,8 @@ namespace Destiny.Game
                         // per step this is 6 steps, times adddNumPercent.
                         float extendPercent = (1 - percent) / (changeValue * 0.01f);
                         float addPercent = extendPercent * adddNumPercent;
-                        // This replaces the damage with only the added percent, not 100% plus the
-                        // added percent.
-                        instance.damage.Damage = (int)(instance.damage.Damage * (addPercent * 0.01f) + addNum);
+                        // This scales the damage by 100% plus the added percent.
+                        instance.damage.Damage = (int)(instance.damage.Damage * (1 + addPercent * 0.01f) + addNum);
                     }
                     break;
                 case 2: //目标血量百分比越低 伤害占比越高
