@@ -7,7 +7,7 @@ namespace Destiny.Game
     public class DamageChange
     {
         /// <summary>
-        /// Changes instance.damage, which must already exist; the branches by changeType scale it
+        /// Changes instance.damage and does nothing without it; the branches by changeType scale it
         /// by percent, by the target's missing health, or by status stacks.
         /// </summary>
         public static BattleEffectResult ApplyBattleEffect(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
@@ -22,6 +22,11 @@ namespace Destiny.Game
             int level = EffectHelper.GetLevel(instance);
             addNum += level * addNum_Level;
             adddNumPercent += level * adddNumPercent_Level;
+
+            if (instance.damage == null)
+            {
+                return new BattleEffectResult();
+            }
 
             switch (changeType)
             {

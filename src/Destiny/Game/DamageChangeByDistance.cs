@@ -60,6 +60,11 @@ namespace Destiny.Game
             // Distance 12, minimum 2, step 5 and 10 per step gives 20 extra damage.
             float addDamage = ((dis - minDistance) / changeValue) * changeAddNum;
 
+            if (instance.damage == null)
+            {
+                return new BattleEffectResult();
+            }
+
             instance.damage.Damage = UnityEngine.Mathf.RoundToInt(instance.damage.Damage * (1 + changeAddNumPercent * 0.01f) + addDamage);
 
             return new BattleEffectResult();
