@@ -274,6 +274,7 @@ namespace Destiny.Game
             {
                 transform = mob.transform;
             }
+            string alwaysEffectPath = strModelPath;
             if (needScale)
             {
                 strModelPath = EffectFactory.GetEffectPath(strModelPath, modelSize);
@@ -340,7 +341,7 @@ namespace Destiny.Game
             // the CheckAlwaysEffect test finds next time.
             if (turn == -1 && !addToStatus)
             {
-                mob.AddAlwaysEffect(strModelPath, go.gameObject);
+                mob.AddAlwaysEffect(alwaysEffectPath, go.gameObject);
             }
             return true;
         }
