@@ -23,8 +23,8 @@ namespace Destiny.Game
                 return;
             }
 
-            // Dispose here leaves Start running in the same frame on the emptied object, and it
-            // reads targets before the destroy lands.
+            // Dispose here leaves Start running in the same frame on the emptied object, so Start
+            // checks targets again before reading them.
             if (this.targets == null || this.targets.Count == 0 || this.targets[0] == null)
             {
                 this.Dispose();
@@ -34,6 +34,11 @@ namespace Destiny.Game
 
         private void Start()
         {
+            if (this.targets == null || this.targets.Count == 0 || this.targets[0] == null)
+            {
+                return;
+            }
+
             int count = 0;
             int length = this.targets.Count;
 
