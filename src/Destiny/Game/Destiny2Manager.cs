@@ -496,8 +496,8 @@ namespace Destiny.Game
                     int group = record.ArrPara.Group;
                     string systemUniqueTag = record.ArrPara.SystemUniqueTag;
                     AbilitySource source = SourceCache<AbilitySource>.GetSource(data.AbilityID);
-                    // Marks the cast queue unusable before the caster is found, even if the loop
-                    // later returns.
+                    // Marks the cast queue unusable before the caster is found, even if the record
+                    // is later skipped.
                     CanUse[data.Index] = false;
                     AbilityDes = string.Empty;
                     AbilityName = string.Empty;
@@ -531,9 +531,9 @@ namespace Destiny.Game
                     }
                     else
                     {
-                        // A record with no matching unit ends the whole replay; later records in
-                        // the list are not played.
-                        return;
+                        // A record with no matching unit is skipped; later records in the list
+                        // are still played.
+                        continue;
                     }
 
                     // localClient is false for the local gamer's own record and true for everyone
