@@ -341,7 +341,7 @@ namespace Destiny.Game
 
         /// <summary>
         /// Returns whether the stones should show this turn. On the hidden-to-shown edge it
-        /// restores all three stones, including any left shrunk mid-animation. On the
+        /// restores the stones in use, including any left shrunk mid-animation. On the
         /// shown-to-hidden edge it hides them and resets the cooldown count.
         /// </summary>
         private bool CheckShowDestiny()
@@ -350,9 +350,9 @@ namespace Destiny.Game
             {
                 if (!isShowing)
                 {
-                    DestinyItem[0].gameObject.SetActive(true);
-                    DestinyItem[1].gameObject.SetActive(true);
-                    DestinyItem[2].gameObject.SetActive(true);
+                    DestinyItem[0].gameObject.SetActive(destinyAmount >= 2);
+                    DestinyItem[1].gameObject.SetActive(destinyAmount == 1 || destinyAmount >= 3);
+                    DestinyItem[2].gameObject.SetActive(destinyAmount >= 2);
 
                     spriteDestiny.gameObject.SetActive(true);
                     GoAutoBtn.SetActive(true);
