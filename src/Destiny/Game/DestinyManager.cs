@@ -202,8 +202,8 @@ namespace Destiny.Game
 					int pick = 0;
 					if (!useInnerCDOrder)
 					{
-						// The upper bound is the sum over all candidates and is not lowered after
-						// removals, so a roll above the last remaining total leaves pick at 0.
+						// The upper bound is the sum over the remaining candidates, so every roll
+						// lands on one of their totals.
 						int random2 = Destiny.Framework.MathHelper.GetRandom(1, chanceSum, DestinyRandom);
 						count = chanceList.Count;
 						for (int k = 0; k < count; k++)
@@ -231,6 +231,7 @@ namespace Destiny.Game
 						previousChance = chanceList[pick - 1];
 					}
 					removedChance -= previousChance;
+					chanceSum -= removedChance;
 					chanceList.RemoveAt(pick);
 					count = chanceList.Count;
 					for (int l = pick; l < count; l++)
@@ -290,6 +291,7 @@ namespace Destiny.Game
 						previousChance = chanceList[pick - 1];
 					}
 					removedChance -= previousChance;
+					chanceSum -= removedChance;
 					chanceList.RemoveAt(pick);
 					count = chanceList.Count;
 					for (int o = pick; o < count; o++)
@@ -506,7 +508,7 @@ namespace Destiny.Game
 			{
 				Destiny2Manager.BattleRecordTemp.ArrPara.Group = BattleCache.GetInstance().MyGroup;
 				BattleRecordManager.Instance.Record(Destiny2Manager.BattleRecordTemp.GamerID, BattleRecordType.Destiny, Destiny2Manager.BattleRecordTemp.Value, Destiny2Manager.BattleRecordTemp.ArrPara);
-				Destiny2Manager.ShowUseDestinyInfo(BattleRecordTemp.ArrPara.Data, LocalCache.Gamer.GamerID);
+				Destiny2Manager.ShowUseDestinyInfo(Destiny2Manager.BattleRecordTemp.ArrPara.Data, LocalCache.Gamer.GamerID);
 			}
 		}
 
