@@ -171,6 +171,7 @@ namespace Destiny.Game
                     // Off screen a plain character (NpcID 0) also releases any portal it had
                     // claimed.
                     if (NpcID == 0) DisposeAnchorPoint();
+                    else if (transAnchorPoint.gameObject.activeSelf) transAnchorPoint.gameObject.SetActive(false);
 
                     BattleHelper.SetHeroAnchorDirectionPos(myTransform.position, directionTran, halfHeight);
                     if (!directionTran.gameObject.activeSelf) directionTran.gameObject.SetActive(true);
@@ -187,6 +188,11 @@ namespace Destiny.Game
                 else if (BattleCache.GetInstance().curMapIndex != lastMapIndex)
                 {
                     teleCache = GetTeleporter(MapIndex, 0);
+                    if (teleLast != null && teleLast != teleCache)
+                    {
+                        teleLast.SetShownDirection(false);
+                        teleLast = null;
+                    }
                     lastMapIndex = BattleCache.GetInstance().curMapIndex;
                 }
 
