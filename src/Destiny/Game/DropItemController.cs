@@ -417,12 +417,12 @@ namespace Destiny.Game
                     var posTarget = UIContainer.Instance.TransUIReward.position;
                     // A DestPos of zero means no target, so items go to the reward display;
                     // otherwise the item transform is briefly moved to the target's UI position to
-                    // read its local position, then put back.
+                    // read its position, then put back.
                     if (DestPos != Vector3.zero)
                     {
                         var posLast = listTranItem[i].position;
                         listTranItem[i].position = BattleUIHelper.GetUIPosByWorld(DestPos);
-                        posTarget = listTranItem[i].localPosition;
+                        posTarget = listTranItem[i].position;
                         listTranItem[i].position = posLast;
                     }
                     // The curve bends on a control point half way up from the start height to the
@@ -676,6 +676,7 @@ namespace Destiny.Game
                 go.transform.position = myPos;
                 dummy.Gold = gold;
                 dummy.ItemType = 1;
+                Gold = 0;
             }
             //hp
             if (HPValue > 0)
