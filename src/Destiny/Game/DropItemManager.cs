@@ -326,8 +326,8 @@ namespace Destiny.Game
 		}
 
 		/// <summary>
-		/// Prunes destroyed or dying drops from dropList. result is never set to true, so this
-		/// always returns false.
+		/// Prunes destroyed or dying drops from dropList. Returns true while any live, non-dying
+		/// drop remains.
 		/// </summary>
 		public static bool CheckHasDropItem()
 		{
@@ -345,7 +345,7 @@ namespace Destiny.Game
 				}
 				else if (!dropList[index].CheckIsDieing())
 				{
-					result = false;
+					result = true;
 				}
 				else
 				{
