@@ -23,7 +23,7 @@ namespace Destiny.Game
                 // At effect level 0 every effect is suppressed and null is returned. At level 1
                 // the low-quality folder variants are used.
                 prefabName = CheckEffectLevel(prefabName);
-                if (prefabName == string.Empty)
+                if (BattleSetting.BattleEffectLevel == 0)
                     return null;
             }
             #endregion
@@ -239,6 +239,8 @@ namespace Destiny.Game
         {
             if (BattleSetting.BattleEffectLevel == 1)
             {
+                if (path == null)
+                    return path;
                 path = path.Replace("/new/", "/new_low/");
                 path = path.Replace("/skills/", "/skills_low/");
                 return path;
