@@ -245,8 +245,8 @@ namespace Destiny.Game
             string[] teleporterPartArray = teleporterInfoList.Split(';');
             // triggerParam picks the entry. With "12|A;15|B" and triggerParam "1", the entry is
             // "15|B", so the code loads map 15 with start "B". An index past the end does nothing.
-            int idx = int.Parse(triggerParam);
-            if (idx >= teleporterPartArray.Length)
+            int idx;
+            if (!int.TryParse(triggerParam, out idx) || idx < 0 || idx >= teleporterPartArray.Length)
             {
                 return true;
             }
