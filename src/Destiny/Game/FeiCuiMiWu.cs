@@ -120,8 +120,8 @@ namespace Destiny.Game
         {
             for (int i = targets.Count, max = 0; max < i; max++)
             {
-                // This reads CastAbility unguarded, unlike the damage setup in init.
-                BattleStatus status = StatusFactory.CreateStatus(statusID, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, targets[max], 0, 0, ActionInstance.CastAbility.AbilityID, ActionInstance.CastAbility.StoneID, statusLevel);
+                // CastAbility may be absent, as in the damage setup in init.
+                BattleStatus status = StatusFactory.CreateStatus(statusID, statusDuration * TurnManager.TurnPerSeconds, battleDamage, ActionInstance, targets[max], 0, 0, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.AbilityID : default, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.StoneID : default, statusLevel);
                 BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, targets[max], status, status.Duration);
 
             }
