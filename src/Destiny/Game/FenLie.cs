@@ -90,25 +90,30 @@ namespace Destiny.Game
         {
             int abilityID = 0;
             int stoneID = 0;
+            // The status damage and level come from ActionInstance.Status; without it, no damage
+            // and the cast ability's level.
+            BattleDamage damage = null;
+            int level = 0;
             if (ActionInstance.Status != null)
             {
                 abilityID = ActionInstance.Status.AbilityID;
                 stoneID = ActionInstance.Status.StoneID;
+                damage = ActionInstance.Status.Damage;
+                level = ActionInstance.Status.Level;
             }
-            else
+            else if (ActionInstance.CastAbility != null)
             {
                 abilityID = ActionInstance.CastAbility.AbilityID;
                 stoneID = ActionInstance.CastAbility.StoneID;
+                level = ActionInstance.CastAbility.Level;
             }
 
-            // The status damage and level always come from ActionInstance.Status, even on the
-            // branch where Status was null.
-            BattleStatus status = StatusFactory.CreateStatus(8, 0, ActionInstance.Status.Damage, ActionInstance, ActionInstance.CasterUnit, 1, 0, abilityID,
-                stoneID, ActionInstance.Status.Level);
+            BattleStatus status = StatusFactory.CreateStatus(8, 0, damage, ActionInstance, ActionInstance.CasterUnit, 1, 0, abilityID,
+                stoneID, level);
             status = BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, ActionInstance.CasterUnit, status, status.Duration);
             listStatus.Add(status);
-            status = StatusFactory.CreateStatus(117, 0, ActionInstance.Status.Damage, ActionInstance, ActionInstance.CasterUnit, 1, 0, abilityID,
-                stoneID, ActionInstance.Status.Level);
+            status = StatusFactory.CreateStatus(117, 0, damage, ActionInstance, ActionInstance.CasterUnit, 1, 0, abilityID,
+                stoneID, level);
             status = BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, ActionInstance.CasterUnit, status, status.Duration);
             listStatus.Add(status);
         }
