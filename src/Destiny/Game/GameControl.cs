@@ -292,8 +292,8 @@ namespace Destiny.Game
         IEnumerator DoStartInit()
         {
             // This runs one loading step about every 1/30 of a second, so the loading screen stays
-            // responsive. The loop ends when step 17 sets step to -1.
-            while (step != -1)
+            // responsive. The loop ends when step 17 sets step to -1 or a forced exit sets -2.
+            while (step >= 0)
             {
                 Execute(0);
                 yield return new WaitForSeconds(0.03333f);
@@ -302,9 +302,9 @@ namespace Destiny.Game
 
         public void LoadOnStep()
         {
-            // This runs every remaining loading step in the same frame. It relies on the step
-            // chain reaching -1.
-            while (step != -1)
+            // This runs every remaining loading step in the same frame. It stops when the step
+            // chain reaches -1 or a forced exit sets a negative step.
+            while (step >= 0)
             {
                 Execute(0);
             }
