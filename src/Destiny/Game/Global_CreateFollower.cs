@@ -77,7 +77,10 @@ namespace Destiny.Game
             // Followers are grouped under "entryMap_map". For example, entry map 3 and map 7 give
             // "3_7".
             string tidyKey = entryMapIndex + "_" + mapIndex;
-            NPCFollowerControl.Instance.AddWaitFollower(tidyKey, tempController.gameObject);
+            if (tempController != null)
+            {
+                NPCFollowerControl.Instance.AddWaitFollower(tidyKey, tempController.gameObject);
+            }
 
             story.StepFinish(story.curIndex);
         }
