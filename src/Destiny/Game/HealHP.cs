@@ -54,6 +54,8 @@ namespace Destiny.Game
             {
                 return new BattleEffectResult();
             }
+            bool hasRecord = isUseRecordDamage && instance.damage != null;
+            int recordDamage = hasRecord ? instance.damage.Damage : 0;
             // A non-empty targets list wins; the instance's own TargetList is used only when
             // targets is empty, and both branches apply the same steps.
             if (targets.Count > 0)
@@ -63,7 +65,11 @@ namespace Destiny.Game
                     MobController target = targets[i];
                     // With a recorded damage, that stored value is healed again for every target
                     // instead of being rebuilt from attributes.
-                    if (!isUseRecordDamage || instance.damage == null)
+                    if (hasRecord)
+                    {
+                        instance.damage.Damage = recordDamage;
+                    }
+                    else
                     {
                         // Percent of the target's attribute plus a flat amount, truncated:
                         // attribute 1000 at 15 percent plus 20 gives 170.
@@ -142,7 +148,11 @@ namespace Destiny.Game
                 for (int i = 0, imax = instance.TargetList.Count; i < imax; i++)
                 {
                     MobController target = instance.TargetList[i];
-                    if (!isUseRecordDamage || instance.damage == null)
+                    if (hasRecord)
+                    {
+                        instance.damage.Damage = recordDamage;
+                    }
+                    else
                     {
                         int attributeValue = (int)(target.MobModel.GetAttribute((AttributeType)attType) * attackPe * 0.01f) + addValue;
                         instance.damage = instance.CasterUnit.MobModel.CastHeal(attributeValue, true);
