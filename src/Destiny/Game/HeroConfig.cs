@@ -299,14 +299,14 @@ namespace Destiny.Game
         #region ISourceEntity
 
         /// <summary>
-        /// Text form is "AbilityID^Order", for example 1203^2. ReleaseLevel is not part of this
-        /// form.
+        /// Text form is "AbilityID^Order^ReleaseLevel", for example 1203^2^5.
         /// </summary>
         public string Serialize()
         {
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             stringBuilder.Append(AbilityID).Append("^");
-            stringBuilder.Append(Order);
+            stringBuilder.Append(Order).Append("^");
+            stringBuilder.Append(ReleaseLevel);
             return stringBuilder.ToString();
         }
         /// <summary>
@@ -318,6 +318,7 @@ namespace Destiny.Game
             String[] Datas = StringHelper.SplitTrim(data, "^");
             AbilityID = LinqHelper.GetInt(Datas, 0);
             Order = LinqHelper.GetInt(Datas, 1);
+            ReleaseLevel = LinqHelper.GetInt(Datas, 2);
         }
 
         #endregion
