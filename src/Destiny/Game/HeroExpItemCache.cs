@@ -52,7 +52,8 @@ namespace Destiny.Game
             }
             //else 从某处计算出结果，然后返回
             CalculateExpItemList(exp);
-            return _expItemTable[exp];
+            List<Item> result;
+            return _expItemTable.TryGetValue(exp, out result) ? result : new List<Item>();
         }
 
         /// <summary>
