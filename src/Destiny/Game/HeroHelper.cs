@@ -198,12 +198,12 @@ namespace Destiny.Game
                     AttributeHelper.Combine(moJingSuitAttributeList, list);
                 }
             }
-            // The awaken list is built but never combined into the total below, so it does not
-            // affect AttributeTable.
+            // The awaken list holds the bonuses for the hero's current awaken level and is
+            // combined into the total below.
             if (hero.Data.EnableAwaken
                 && hero.IsAwaken)
             {
-                List<AttributeValue> attributeTable = AttributeHelper.ToAttributeList(hero.Data.AwakenAttributeTable.Where(a => a.Rank == hero.AwakenLevel).ToList());
+                List<AttributeValue> attributeTable = AttributeHelper.ToAttributeList(hero.Data.AwakenAttributeTable, hero.AwakenLevel);
                 awakenAttributeList = attributeTable;
             }
             AttributeHelper.Combine(basicAttributeList, mobAttributeList);
@@ -215,6 +215,7 @@ namespace Destiny.Game
             AttributeHelper.Combine(basicAttributeList, equipAttributeList);
             AttributeHelper.Combine(basicAttributeList, moJingAttributeList);
             AttributeHelper.Combine(basicAttributeList, moJingSuitAttributeList);
+            AttributeHelper.Combine(basicAttributeList, awakenAttributeList);
             hero.AttributeTable = basicAttributeList;
         }
 
