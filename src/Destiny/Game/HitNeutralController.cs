@@ -54,6 +54,11 @@ namespace Destiny.Game
                 }
                 else
                 {
+                    if (targetMobCon == null)
+                    {
+                        continue;
+                    }
+
                     // 不是中立怪直接跳过
                     if (targetMobCon.Category != FacadeCategoryEnum.Neutral)
                     {
