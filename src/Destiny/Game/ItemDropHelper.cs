@@ -6,6 +6,10 @@ namespace Destiny.Game
 {
     public static class ItemDropHelper
     {
+        // Current nesting depth of the DropID / DropList walks.
+        [ThreadStatic]
+        static int dropDepth;
+
         /// <summary>
         /// Builds one PetStone per RandomStone, in input order.
         /// </summary>
@@ -146,9 +150,12 @@ namespace Destiny.Game
                 {
                     var dropGroup = SourceCache<ItemDropGroupSource>.GetSource(drop.ItemDropGroupID);
 
-                    if (dropGroup != null)
+                    if (dropGroup != null && dropDepth < 10)
                     {
-                        var dropIDList = DropID(dropGroup.DropList);
+                        List<int> dropIDList;
+                        dropDepth++;
+                        try { dropIDList = DropID(dropGroup.DropList); }
+                        finally { dropDepth--; }
 
                         for (int x = 0, xCnt = dropIDList.Count; x < xCnt; x++)
                         {
@@ -183,9 +190,12 @@ namespace Destiny.Game
                 {
                     var dropGroup = SourceCache<ItemDropGroupSource>.GetSource(drop.ItemDropGroupID);
 
-                    if (dropGroup != null)
+                    if (dropGroup != null && dropDepth < 10)
                     {
-                        var dropIDList = DropList(dropGroup.DropList);
+                        List<ItemDrop_UI> dropIDList;
+                        dropDepth++;
+                        try { dropIDList = DropList(dropGroup.DropList); }
+                        finally { dropDepth--; }
 
                         for (int x = 0, xCnt = dropIDList.Count; x < xCnt; x++)
                         {
