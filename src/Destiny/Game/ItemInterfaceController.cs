@@ -105,6 +105,10 @@ namespace Destiny.Game
                 UpdateTalk = false;
                 BattleQuestHelper.GetSpecialTalk(0, ItemTag, Category, ref specailTalkAmount,
                 ref specailTalkTriggerAmount, ListBattleTalk, NpcID, LoadedCondition, listExplore, gameObject, Head, ref headIconTag);
+                if (headIconTag != null)
+                {
+                    directionTag.SetUISprite(headIconTag.GetComponentInChildren<UISprite>());
+                }
             }
             if (!showing)
             {
