@@ -178,8 +178,8 @@ namespace Destiny.Game
                 return;
 
             // Only status 117 is added here; statusIDInvincible is not applied.
-            BattleStatus status = StatusFactory.CreateStatus(statusIDNoAction, abilityTurn, battleDamage, ActionInstance, ActionInstance.CasterUnit, 0, 0, ActionInstance.CastAbility.AbilityID, 
-                ActionInstance.CastAbility.StoneID, statusLevel);
+            BattleStatus status = StatusFactory.CreateStatus(statusIDNoAction, abilityTurn, battleDamage, ActionInstance, ActionInstance.CasterUnit, 0, 0, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.AbilityID : 0, 
+                ActionInstance.CastAbility != null ? ActionInstance.CastAbility.StoneID : 0, statusLevel);
             BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, ActionInstance.CasterUnit, status, status.Duration);
         }
 
@@ -197,8 +197,8 @@ namespace Destiny.Game
                 return;
 
             // The speed-up lasts 150 turns.
-            BattleStatus status = StatusFactory.CreateStatus(statusIDSpeedUp, 150, battleDamage, ActionInstance, ActionInstance.CasterUnit, 1, 0, ActionInstance.CastAbility.AbilityID,
-                ActionInstance.CastAbility.StoneID, statusLevel);
+            BattleStatus status = StatusFactory.CreateStatus(statusIDSpeedUp, 150, battleDamage, ActionInstance, ActionInstance.CasterUnit, 1, 0, ActionInstance.CastAbility != null ? ActionInstance.CastAbility.AbilityID : 0,
+                ActionInstance.CastAbility != null ? ActionInstance.CastAbility.StoneID : 0, statusLevel);
             BattleStatusHelper.AddStatus(ActionInstance, ActionInstance.CasterUnit, ActionInstance.CasterUnit, status, status.Duration);
         }
 
@@ -242,7 +242,7 @@ namespace Destiny.Game
             ApplyDamage.ApplyBattleEffect(ActionInstance, targets, new List<string>() { UnityHelper.EnumToString<DamageType>(DamageType.Physical), Para1.ToString(), Para2.ToString(), "0", "1" });
 
             //播放受击特效
-            int count = targets.Count;
+            int count = targets != null ? targets.Count : 0;
             for (int i = 0; i < count; i++)
             {
                 if (targets[i] == null || targets[i] as MobController == null)
