@@ -381,11 +381,11 @@ namespace Destiny.Game
 
             // The link is owned by the ability if present, otherwise by the status, so it is
             // cleaned up with its owner. Without either, it is tracked by neither.
-            if (instance.CastAbility != null)
+            if (effect && instance.CastAbility != null)
             {
                 instance.CastAbility.EffectList.Add(effect.gameObject);
             }
-            else if (instance.Status != null)
+            else if (effect && instance.Status != null)
             {
                 instance.Status.ListEffect.Add(effect.gameObject);
             }
