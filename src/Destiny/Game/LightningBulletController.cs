@@ -50,8 +50,13 @@ namespace Destiny.Game
                 targetCategory.Add(FacadeCategoryEnum.Hero);
                 var list = container.GetControllerFromCategorys(targetCategory);
 
-                // ToList()[0] throws when no unit of either category is still alive.
-                var nearUnit = (from a in list where a != null select a).OrderBy(a => Vector3.Distance(end, a.transform.position)).ToList()[0];
+                // No unit of either category may still be alive, so the nearest one can be null.
+                var nearUnit = (from a in list where a != null select a).OrderBy(a => Vector3.Distance(end, a.transform.position)).FirstOrDefault();
+                if (nearUnit == null)
+                {
+                    Die();
+                    return;
+                }
 
                 BattleEvent evet = new BattleEvent(BattleEventEnum.BULLET_HIT, new object[]
                 {
