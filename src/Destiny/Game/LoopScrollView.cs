@@ -96,6 +96,11 @@ namespace Destiny.Game
                     widget.GetComponent<LoopItem>().SetData(dataList[i]);
                     NGUITools.SetActive(widget.gameObject, i < m_MaxCount);
                 }
+
+                for (int i = m_MaxCount; i < cache_itemList.Count; i++)
+                {
+                    NGUITools.SetActive(cache_itemList[i].gameObject, false);
+                }
             }
 
             m_uigrid.Reposition();
@@ -165,7 +170,7 @@ namespace Destiny.Game
             UIWidget from = cache_itemList[checkIndex];
             // z and w are 1 for a horizontal or vertical grid, so only the axis of that
             // arrangement gets the offset of one cell.
-            Vector3 deltaPos = new Vector2(dir * m_posParam.x * m_posParam.z, dir * m_posParam.y * m_posParam.w);
+            Vector3 deltaPos = new Vector2(-dir * m_posParam.x * m_posParam.z, dir * m_posParam.y * m_posParam.w);
             from.cachedTransform.localPosition = cache_itemList[sampleIndex].cachedTransform.localPosition + deltaPos;
             cache_itemList.RemoveAt(checkIndex);
             cache_itemList.Insert(sampleIndex, from);
