@@ -159,7 +159,7 @@ namespace Destiny.Game {
                 cache_itemList[i].transform.localPosition = Vector3.zero;
             }
             cache_itemList.Sort((t1, t2) => {
-                return t1.GetComponent<LoopItem>().Index >= t2.GetComponent<LoopItem>().Index ? 0 : -1;
+                return t1.GetComponent<LoopItem>().Index.CompareTo(t2.GetComponent<LoopItem>().Index);
             });
         }
 
@@ -230,7 +230,7 @@ namespace Destiny.Game {
             var rightItemIndex = int.Parse(cache_itemList[itemIndex].gameObject.name);
             // Stops at the data edges: no row is moved above data index m_startIndex or past the
             // last rows.
-            if (rightItemIndex <= m_startIndex || rightItemIndex >= m_MaxCount - MaxColumn + 1) {
+            if (rightItemIndex <= m_startIndex || rightItemIndex >= m_MaxCount - 1) {
                 return;
             }
             Vector3 deltaPos = new Vector2(0, directionRatio * this.m_posParam.y);
@@ -250,12 +250,12 @@ namespace Destiny.Game {
                 // item named 8 pulls the top row in as 9,10,11.
                 var number = leftItemIndex <= rightItemIndex ? rightItemIndex + 1 + i : rightItemIndex - MaxColumn + i;
                 curItem.name = number.ToString();
-                // Past the data end SetData is skipped, but the item is still activated.
+                // Past the data end SetData is skipped and the item is hidden.
                 if (number < m_dataList.Count) {
                     curItem.GetComponent<LoopItem>().SetData(m_dataList[number]);
                     NGUITools.SetActive(curItem.gameObject, true);
                 } else {
-                    NGUITools.SetActive(curItem.gameObject, true);
+                    NGUITools.SetActive(curItem.gameObject, false);
                 }
                 // Writing back into right keeps the moved row in column order for the insert
                 // below.
