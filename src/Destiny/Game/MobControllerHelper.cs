@@ -621,7 +621,7 @@ namespace Destiny.Game
                 if (targetMob.State == MobActionState.Die || targetMob.State == MobActionState.Destroy)
                 {   continue;   }
 
-                if (false == targetMob.IsInvincible || targetMob.CanBeAttacked)
+                if (false == targetMob.IsInvincible && targetMob.CanBeAttacked)
                 {
                     havNotBeAttackTarget = false;
                     break;
