@@ -125,7 +125,7 @@ namespace Destiny.Game
             #region 特效处理 如果缩放需要，则缩放
             // Child particle effects under "EF" are scaled along with the model, using the X
             // component only.
-            if (source.scale.x != 1f)
+            if (source.scale.x != 1f && !object.Equals(source.scale, Vector3.zero))
             {
                 Transform tran = ModelHelper.FindChindTransformByName(ownerPrefab.transform, "EF");
                 if (tran != null)
