@@ -190,8 +190,12 @@ namespace Destiny.Game
                                         }
                                     }
                                 }
-                                // Draws from the whole filtered list; an empty list would fail
-                                // here.
+                                // Draws from the whole filtered list; an empty list skips this
+                                // entry.
+                                if (voiceID.Count == 0)
+                                {
+                                    continue;
+                                }
                                 curIndex = MathHelper.GetRandom(0, voiceID.Count - 1);
                                 soundId = voiceID[curIndex];
                             }
