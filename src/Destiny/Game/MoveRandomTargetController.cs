@@ -24,15 +24,20 @@ namespace Destiny.Game
         public override void Reset()
         {
             base.Reset();
+            destMob = null;
             GetTarget();
         }
 
         private void GetTarget()
         {
+            if (destMob != null && (destMob.State == MobActionState.Die || destMob.State == MobActionState.Destroy))
+            {
+                destMob = null;
+            }
             if (destMob == null)
             {
-                // Runs once on Reset and again each Move until a target is held; destMob is never
-                // cleared here.
+                // Runs once on Reset and again each Move until a live target is held; a dead
+                // target is cleared above.
                 var controllers = UnitContainer.Instance.GetControllerFromCategorys(listTargetCategory, false, false);
                 if (controllers != null && controllers.Count > 0)
                 {
