@@ -156,7 +156,7 @@ namespace Destiny.Game
                 else
                 {
                     // 不是中立怪直接跳过
-                    if (targetMobCon.Category != FacadeCategoryEnum.Neutral && targetMobCon.Category != FacadeCategoryEnum.Neutral3)
+                    if (targetMobCon == null || (targetMobCon.Category != FacadeCategoryEnum.Neutral && targetMobCon.Category != FacadeCategoryEnum.Neutral3))
                     {
                         targetController[i] = null;
                         continue;
