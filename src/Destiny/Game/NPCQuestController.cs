@@ -337,6 +337,7 @@ namespace Destiny.Game
                 }
                 else if (BattleCache.GetInstance().curMapIndex != this.lastMapIndex)
                 {
+                    this.DisposeTeleportor();
 					this.teleCache = GetTeleporter(this.MapIndex, 0);
                     // lastMapIndex is not set on the first lookup, so the second frame usually
                     // repeats the search once.
