@@ -68,9 +68,9 @@ namespace Destiny.Game.Novice
                 float f = 0;
                 if (UICamera.mainCamera != null)
                 {
-                    // Mode 2 keeps the size and shifts x instead. Here f is half of (aspect*1334 -
+                    // Mode 2 keeps the size and shifts x instead. Here f is half of (aspect*750 -
                     // 750): with a 1334x750 screen, f = (1334 - 750) * 0.5 = 292.
-                    f = (UICamera.mainCamera.pixelWidth * 1f / UICamera.mainCamera.pixelHeight / 750f * 1334f * 750f - 750) * 0.5f;
+                    f = (UICamera.mainCamera.pixelWidth * 1f / UICamera.mainCamera.pixelHeight * 750f - 750) * 0.5f;
                 }
                 go.transform.localPosition = new Vector3(float.Parse(positionparam[0]) + f, float.Parse(positionparam[1]));
                 UISprite sprite = go.transform.GetComponentInChildren<UISprite>();
