@@ -135,7 +135,7 @@ namespace Destiny.Game
                 second = first;
                 deltaPos = Input.mousePosition;
 
-                inOperating = true;
+                inOperating = false;
 
                 if (Camera.main != null)
                 {
@@ -160,6 +160,7 @@ namespace Destiny.Game
                         // layer.
                         if ((bDead == false && Physics.Raycast(ray, out hit, 999f, downMask.value)) || bDead == true)
                         {
+                            inOperating = true;
                             layerIndex = hit.transform.gameObject.layer;
                             hitPoint = hit.point;
 
