@@ -153,7 +153,10 @@ namespace Destiny.Game
             }
             Vector3 pos = GetVec();
 
-            pos = UnitContainer.Instance.GetInBoundaryByDrag(pos);
+            if (!(listMob.Count > 0 && listMob[0] is SkillRangeControl))
+            {
+                pos = UnitContainer.Instance.GetInBoundaryByDrag(pos);
+            }
 
             int len = listMob.Count;
             for (int i = 0; i < len; i++)
@@ -493,7 +496,10 @@ namespace Destiny.Game
                 {
                     Vector3 pos = GetVec();
 
-                    pos = UnitContainer.Instance.GetInBoundaryByDrag(pos);
+                    if (!(listMob.Count > 0 && listMob[0] is SkillRangeControl))
+                    {
+                        pos = UnitContainer.Instance.GetInBoundaryByDrag(pos);
+                    }
 
                     if (OperationAnchor != null)
                     {
