@@ -296,13 +296,16 @@ namespace Destiny.Game
             }
             else
             {
-                // An unknown petID puts a null entry in the list, and this loop does not skip
-                // nulls.
+                // An unknown petID puts a null entry in the list, which this loop skips.
                 petList = new List<Pet>() { GetPet(LocalCache.Gamer, petID) };
             }
             for (int i = 0, len = petList.Count; i < len; i++)
             {
                 Pet pet = petList[i];
+                if (pet == null)
+                {
+                    continue;
+                }
                 List<PetTalentData> talentList = pet.Data.TalentList;
                 for (int j = 0, l = talentList.Count; j < l; j++)
                 {
@@ -385,7 +388,7 @@ namespace Destiny.Game
         }
 
         /// <summary>
-        /// With petID -1 every owned pet is checked; a single null pet here is not skipped.
+        /// With petID -1 every owned pet is checked; a null pet is skipped.
         /// </summary>
         public static bool HasFaithPointToLearnFaith(int petID = -1)
         {
@@ -401,6 +404,10 @@ namespace Destiny.Game
             for (int i = 0, len = petList.Count; i < len; i++)
             {
                 Pet pet = petList[i];
+                if (pet == null)
+                {
+                    continue;
+                }
                 if (pet.FaithPoint > 0)
                 {
                     return true;
@@ -513,7 +520,11 @@ namespace Destiny.Game
         public static bool HasNewStoneToEquip(int petID, int position)
         {
             Pet pet = GetPet(LocalCache.Gamer, petID);
-            // The socket config is assumed to exist; a missing pet or position is not guarded.
+            // A pet the gamer does not own has no socket to fill; a missing position is not guarded.
+            if (pet == null)
+            {
+                return false;
+            }
             PetStoneData stoneConfig = pet.Data.StoneDataList.Find(s => s.Position == position);
             PetStone stone = pet.StoneList.Find(s => s.Position == position);
             if (stone != null)
