@@ -172,7 +172,11 @@ namespace Destiny.Game
                         modelRadius = targets[i].MobModel.ModelSize;
                         break;
                     case 6:  // 施法者受击点
-                        tv = instance.CasterUnit.TransformTakeAttack.position;
+                        tv = instance.CasterUnit.transform.position;
+                        if (null != instance.CasterUnit.TransformTakeAttack)
+                        {
+                            tv = instance.CasterUnit.TransformTakeAttack.position;
+                        }
                         scale = instance.CasterUnit.initChildScale * instance.CasterUnit.transform.localScale.x;
                         modelRadius = instance.CasterUnit.MobModel.ModelSize;
                         break;
@@ -241,14 +245,14 @@ namespace Destiny.Game
                         break;
                 }
 
+                string effectPath = path;
                 if (isEffectLv)
                 {
-                    // Path is reassigned, so with several targets each later pass starts from the
-                    // already converted path.
-                    path = EffectFactory.GetEffectPath(path,modelRadius);
+                    // Each target converts its own copy, starting from the original path.
+                    effectPath = EffectFactory.GetEffectPath(path,modelRadius);
                 }
                 
-                Transform trans = EffectFactory.CreateEffect(BattleEffectShowType.AbilityEffect, tv, path, ignoreLayer);
+                Transform trans = EffectFactory.CreateEffect(BattleEffectShowType.AbilityEffect, tv, effectPath, ignoreLayer);
                 if (null == trans)
                 {
                     // A failed create ends the whole call, so later targets get no effect.
