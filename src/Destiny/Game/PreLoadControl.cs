@@ -212,6 +212,7 @@ namespace Destiny.Game
                 return;
             }
 
+            List<MobAbility> normalAbilities = null;
             for (int i = 0, imax = LocalCache.Gamer.FormationList.Count; i < imax; i++)
             {
                 Formation formation = LocalCache.Gamer.FormationList[i];
@@ -250,9 +251,18 @@ namespace Destiny.Game
                     //装载技能特效
                     if (formation.Type == FormationType.Normal)
                     {
-                        CacheMobAbilityEffect(mobData.AbilityList);
+                        if (normalAbilities == null)
+                        {
+                            normalAbilities = new List<MobAbility>();
+                        }
+                        normalAbilities.AddRange(mobData.AbilityList);
                     }
                 }
+            }
+
+            if (normalAbilities != null)
+            {
+                CacheMobAbilityEffect(normalAbilities);
             }
         }
 
