@@ -44,7 +44,7 @@ namespace Destiny.Game
                             {
                                 list.Add(targetBySelectTargetCamp[i]);
                             }
-                            else
+                            else if (distance <= 0f)
                             {
                                 list.Add(targetBySelectTargetCamp[i]);
                             }
