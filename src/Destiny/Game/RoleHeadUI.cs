@@ -67,11 +67,14 @@ namespace Destiny.Game
             UseEffect.SetActive(false);
 
             isUsing = false;
+
+            MobAlive = true;
+            Icon.color = Color.white;
 		}
 
         /// <summary>
-        /// Runs its body only once, at the first frame the unit is missing or dead. It greys the
-        /// icon and disables the button permanently.
+        /// Runs its body once per unit, at the first frame the unit is missing or dead. It greys the
+        /// icon and disables the button until SetBattleUnit gives it a new unit.
         /// </summary>
         private void ChangeState()
         {
