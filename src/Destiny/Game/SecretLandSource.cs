@@ -327,10 +327,10 @@ namespace Destiny.Game
     public class SecretLand
     {
         /// <summary>
-        /// Parameterless form, used by protobuf, sets only the two lists; OpenWeekDays stays null
+        /// Parameterless form, used by protobuf, sets the three lists; OpenWeekDays starts empty
         /// until filled.
         /// </summary>
-        public SecretLand() { this.OpenTimeList = new List<TimeDurationSpan>(); this.BuffList = new List<SecretLandBuff>(); }
+        public SecretLand() { this.OpenTimeList = new List<TimeDurationSpan>(); this.BuffList = new List<SecretLandBuff>(); this.OpenWeekDays = new List<int>(); }
         public SecretLand(SecretLandSource source)
         {
             // Window is today from server-time midnight to the next midnight, so one day long.
