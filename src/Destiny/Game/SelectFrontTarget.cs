@@ -39,7 +39,7 @@ namespace Destiny.Game
 			// A range bonus of 50 turns a distance of 4 into 6.
 			distance *= (1f + value * 0.01f);
 			Vector3 v = new Vector3(0f, 0f, 0f);
-			if (reverse)
+			if (!reverse)
 			{
 				Vector3 forward = instance.CasterUnit.transform.forward;
 				// The offset flips with the caster's facing along z, so the circle follows
