@@ -23,6 +23,10 @@ namespace Destiny.Game
 					continue;
 				}
 				MobController mobController = lstItems[i] as MobController;
+				if (mobController == null)
+				{
+					continue;
+				}
 				// A unit with no set role matches on its 1-based position in the list, such as "3"
 				// for the third entry.
 				string spliteRoleIndex = (i + 1).ToString();
