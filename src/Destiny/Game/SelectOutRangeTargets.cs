@@ -132,11 +132,10 @@ namespace Destiny.Game
             //需要返回多个结果时,随机选取规定数量
             if (showCount > 0)
             {
-                // Random picks without repetition; picking stops once fewer results remain than
-                // are still wanted.
+                // Random picks without repetition; picking stops once no results remain.
                 for (; showCount > 0; showCount--)
                 {
-                    if (result.Count < showCount)
+                    if (result.Count == 0)
                         break;
                     var rd = MathHelper.GetRandom(0, result.Count - 1);
                     targets.Add(result[rd]);
