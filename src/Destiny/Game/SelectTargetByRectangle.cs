@@ -72,9 +72,9 @@ namespace Destiny.Game
                     //这里只能为小怪防御塔
                     if (instance.CasterUnit.Category == FacadeCategoryEnum.Enemy)
                     {
-                        // Subtracting (0,0,-1) adds 1 on z. Both branches therefore put the axis
-                        // along +z from the caster.
-                        sectorCenterPos = instance.CasterUnit.transform.position - new Vector3(0, 0, -1f);
+                        // Adding (0,0,-1) subtracts 1 on z. The enemy branch therefore puts the axis
+                        // along -z from the caster.
+                        sectorCenterPos = instance.CasterUnit.transform.position + new Vector3(0, 0, -1f);
                     }
                     else
                     {
