@@ -34,19 +34,19 @@ namespace Destiny.Game
             int length = sele.Count;
             for (int i = 0; i < length; i++)
             {
-                if (targetLimt > 0 && targets.Count >= targetLimt)
-                    break;
                 if (roles.Contains(sele[i].MobModel.BasicRoleID.ToString()))
                 {
                     targets.Add(sele[i]);
                 }
             }
+            TargetHelper.TargetListFilter(targets);
+            if (targetLimt > 0 && targets.Count >= targetLimt)
+                targets.RemoveRange(targetLimt, targets.Count - targetLimt);
             if (targets.Count > 0)
             {
-                // The caster turns at once toward the first match, before any filtering.
+                // The caster turns at once toward the first match, after filtering.
                 instance.CasterUnit.TurnImmediately(targets[0].transform.position - instance.CasterUnit.transform.position);
             }
-            TargetHelper.TargetListFilter(targets);
             TargetHelper.TurnToTarget(instance.CasterUnit, instance, targets);
             var btr = new BattleEffectResult();
             //没有找到目标时走Right分支,否则走Left分支
