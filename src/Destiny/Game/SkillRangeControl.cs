@@ -154,6 +154,8 @@ namespace Destiny.Game
 
             if (!Destiny2Manager.DragOut)
             {
+                if (abilityNameShow != null)
+                    Destroy(abilityNameShow.gameObject);
                 DestroyImmediate(gameObject);
             }
         }
