@@ -72,7 +72,7 @@ namespace Destiny.Game
         [ProtoMember(16), SourceField(Title = "区域上大小缩放")]
         public float ScaleRadio { get; set; }
 
-        [ProtoMember(17), SourceField(Title = "区域上朝向")]
+        [ProtoMember(17, IsRequired = true), SourceField(Title = "区域上朝向")]
         public float Rotation { get; set; }
 
         [ProtoMember(18), SourceField(Title = "接取或完成任务后显示")]
