@@ -11,11 +11,12 @@ namespace Destiny.Game
 
     #region Load
     /// <summary>
-    /// This is set after the first-load set and again after a full load. Because
-    /// LoadFirstLoadSource sets it too, a later LoadSources or LoadSourcesSync without isForce
-    /// skips every other table.
+    /// This is set after the first-load set and again after a full load. The full loads check
+    /// hasFullLoad instead, so a later LoadSources or LoadSourcesSync without isForce still loads
+    /// every table.
     /// </summary>
     public static bool hasLoad;
+    private static bool hasFullLoad;
     /// <summary>
     /// 加载免执行的表
     /// </summary>
@@ -44,7 +45,7 @@ namespace Destiny.Game
     public static System.Collections.IEnumerator LoadSources(bool isForce = false, bool isReload = false)
     {
         // isForce reloads every table even after a full load. isReload is not read here.
-        if (hasLoad && !isForce) { yield break; }
+        if (hasFullLoad && !isForce) { yield break; }
 
         // Loading tips and heroes are read before anything else in the full load, ahead of the
         // first progress step. This matches the reasons given for them in LoadFirstLoadSource.
@@ -195,6 +196,7 @@ namespace Destiny.Game
         // The flag is set before the language is applied, so the tables count as loaded even if
         // the language step is not reached.
         hasLoad = true;
+        hasFullLoad = true;
 		
         Logger.Log("设置语言");
         // The language is always set to Traditional Chinese after the tables are loaded. It does
@@ -210,7 +212,7 @@ namespace Destiny.Game
     /// </summary>
     public static void LoadSourcesSync(bool isForce = false)
     {
-        if (hasLoad && !isForce)
+        if (hasFullLoad && !isForce)
         {
             return;
         }
@@ -332,6 +334,7 @@ namespace Destiny.Game
         LoadSourceFromFile<GuildPointBuildSource>(false);
 
         hasLoad = true;
+        hasFullLoad = true;
 
         Logger.Log("设置语言");
         LanguageManager.SetLanguage(LanguageType.zhTW);
@@ -409,10 +412,12 @@ namespace Destiny.Game
                 return;
             }
 
+#if UNITY_EDITOR
             if (name == "AbilityCastAISource")
             {
                 File.WriteAllBytes(Application.dataPath + "/../2.bytes", bytes1);
             }
+#endif
 
             //先一次性全部加载进来
             result = SerializationHelper.Deserialize<List<T>>(bytes1);
