@@ -29,7 +29,7 @@ namespace Destiny.Game
 			get{
 				// The first item with a rank title wins; the translated default is used when none
 				// has one.
-				List<SpecialShop> ranks = ShopItemList.Where(t => !string.IsNullOrEmpty(t.Data.RankTitle)).ToList();
+				List<SpecialShop> ranks = ShopItemList.Where(t => t.Data != null && !string.IsNullOrEmpty(t.Data.RankTitle)).ToList();
 				if(ranks.Count <= 0)
 					return TranslationHelper.Translate("Msg_YRLB");
 				return ranks.Get(0).Data.RankTitle;
