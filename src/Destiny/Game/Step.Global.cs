@@ -88,7 +88,7 @@ namespace Destiny.Game  {
 			
 			var listDestroyTransform = listDST;
 			int count = listDestroyTransform.Count;
-			for(int i=0;i<count-1;i++)
+			for(int i=0;i<count;i++)
 			{
 				UnityEngine.Object.Destroy(listDestroyTransform[i].gameObject);
 			}
@@ -435,7 +435,8 @@ namespace Destiny.Game  {
 				}
 				List<BaseController> heros = UnitContainer.Instance.GetControllerFromCategory(category);
 					
-				int jCount = heros.Count;
+				int jCount = heros != null ? heros.Count : 0;
+				bool registered = false;
 				for(int j=0;j<jCount;j++)
 				{
 					if(heros[j] == null)
@@ -445,18 +446,19 @@ namespace Destiny.Game  {
 					    var fixTime = float.Parse(listData[2]);
 
 					    var eff = DialogueFactory.CreateDialogue(3, heros[j] as MobController, String.Empty, int.Parse(listData[1]), new Vector3(0,0,0), fixTime);
-					    if(j == 0)
+					    if(!registered)
 					    {
 						    var controller = eff.GetComponent<BubbleExpressionControl>();
 						    if (!hide)
 						    {
 						        controller.StepFinishFun = story.StepFinish;
 						        controller.StepIndex = story.curIndex;
+						        registered = true;
 						    }
 					    }
 				}
 
-			    if (hide)
+			    if (hide || !registered)
 			    {
 			        story.StepFinish(story.curIndex);
 			    }else if(story.curStep.WithNext)
