@@ -51,7 +51,7 @@ namespace Destiny.Game
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             sb.Append((int)this.Type).Append("^");
-            sb.Append(string.Join("$", this.ListData.ToArray())).Append("^");
+            sb.Append(string.Join("$", this.ListData != null ? this.ListData.ToArray() : new string[0])).Append("^");
             sb.Append(this.WithNext).Append("^");
             sb.Append(Comment);
             return sb.ToString();
