@@ -59,6 +59,10 @@ namespace Destiny.Game
                 }
                 control = new StoryControl();
                 StorySource source = SourceCache<StorySource>.GetSource(BattleCache.GetInstance().CurrentDialogueIDList[i]);
+                if (source == null)
+                {
+                    continue;
+                }
                 // The control's index is its position in listStoryControl, which
                 // ChangeStateToStory later uses as curStoryIndex.
                 control.init(EffectHelper.Clone(source.StepList, 0), listStoryControl.Count, ChangeStateToStory);
