@@ -365,9 +365,8 @@ namespace Destiny.Game
                 string conV = pair.Value.ConditionValue;
                 string strKey = storyKey + "|" + conV;
                 // Once a one-time story is seen, its "condition|value" key sits in LoadedCondition
-                // and the story is not offered again. The match is a plain substring search, so
-                // one key contained in a longer one also counts as seen.
-                if (LoadedCondition.IndexOf(strKey) >= 0)
+                // and the story is not offered again. Only a whole ';'-terminated entry matches.
+                if ((";" + LoadedCondition).IndexOf(";" + strKey + ";") >= 0)
                 {
                     continue;
                 }

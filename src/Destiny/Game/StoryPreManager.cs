@@ -196,9 +196,9 @@ namespace Destiny.Game
                                     }
 
                                     CollectionHelper.Add(dictConditionStory, temp, addTemp, false);
-                                    // IsMatchCondition is only ever set to true here and is reset
-                                    // only by a client-side header, so a met condition stays in
-                                    // force for later blocks until such a header appears.
+                                    // IsMatchCondition is reset for each header and set only when
+                                    // this block's own condition is met.
+                                    IsMatchCondition = false;
                                     if (ConditionManager.CheckCondition(condition, conditionValue, false, false, string.Empty))//这个条件满足以后NPC显示
                                     {
                                         IsMatchCondition = true;
@@ -252,6 +252,7 @@ namespace Destiny.Game
                                         if (mSpawn == null)
                                         {
                                             Debug.LogError("战斗ID" + BattleCache.GetInstance().CurrentBattleID + "里没有配置单位:对应的别名是" + warningTag);
+                                            continue;
                                         }
                                         int mobid = mSpawn.MobID;
                                         string unitTag = parts[1];
@@ -283,6 +284,7 @@ namespace Destiny.Game
                                         if (mSpawn == null)
                                         {
                                             Debug.LogError("战斗ID" + BattleCache.GetInstance().CurrentBattleID + "里没有配置单位:对应的别名是" + warningTag);
+                                            break;
                                         }
                                         mobid = mSpawn.MobID;
                                     }
@@ -341,6 +343,7 @@ namespace Destiny.Game
                                 string itemtag = LinqHelper.GetString(list[i].ListData, 0, string.Empty);
                                 string key = itemid + "|" + itemtag;
                                 CollectionHelper.Add(dictTagToMap, key, mapIndex);
+                                CollectionHelper.Add(dictTagToStory, key, list[i]);
                                 CollectionHelper.Add(dictStoryInMap, mapIndex, list[i], false);
                             }
                             break;
@@ -455,6 +458,9 @@ namespace Destiny.Game
                                 case StepType.Global_CreateFollower:
                                     story.ListData[4] = newmapid.ToString();
                                     break;
+                                case StepType.Global_DropStoryItem:
+                                    story.ListData[8] = newmapid.ToString();
+                                    break;
                                 default:
                                     story.ListData[2] = newmapid.ToString();
                                     break;
@@ -529,12 +535,11 @@ namespace Destiny.Game
                     ///需要等新手引导界面发送完数据以后才执行新手引导剧情 在剧情里面作弊，不会选出新手引导剧情
                     if (list[i].JustOnce)
                     {
-                        // The play-once key is "condition|value", e.g. "3|10". The check is a
-                        // substring match on the saved list, so a key can also match inside a
-                        // longer saved key.
+                        // The play-once key is "condition|value", e.g. "3|10". The check matches
+                        // only a whole ';'-terminated entry of the saved list.
                         loadedConditioKey = ((int)prefernece).ToString() + "|" + conditionValue;
                         //该条件的剧情已经执行过，不需要再执行
-                        if (LoadedCondition.IndexOf(loadedConditioKey) >= 0)
+                        if ((";" + LoadedCondition).IndexOf(";" + loadedConditioKey + ";") >= 0)
                         {
                             continue;
                         }
@@ -580,7 +585,7 @@ namespace Destiny.Game
                     {
                         loadedConditioKey = ((int)prefernece).ToString() + "|" + conditionValue;
                         //该条件的剧情已经执行过，不需要再执行
-                        if (LoadedCondition.IndexOf(loadedConditioKey) >= 0)
+                        if ((";" + LoadedCondition).IndexOf(";" + loadedConditioKey + ";") >= 0)
                         {
                             continue;
                         }
