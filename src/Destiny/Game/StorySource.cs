@@ -197,9 +197,9 @@ namespace Destiny.Game
                     //这一步存在需要读取的文字数据
                     for (int j = 0; j < StepTextIndexDic[step.Type].Count; j++)
                     {
-                        // Unlike the load methods, this has no null or length check on ListData,
-                        // so a short list throws.
-                        TranslateHelper.SaveText(this, "S" + i + "_" + j, StepList[i].ListData[StepTextIndexDic[step.Type][j]]);
+                        // Like the load methods, skips steps whose ListData is null or too short.
+                        if (StepList[i].ListData != null && StepTextIndexDic[step.Type][j] < StepList[i].ListData.Count)
+                            TranslateHelper.SaveText(this, "S" + i + "_" + j, StepList[i].ListData[StepTextIndexDic[step.Type][j]]);
                     }
                 }
             }
