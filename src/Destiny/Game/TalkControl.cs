@@ -262,15 +262,12 @@ namespace Destiny.Game
                     // the last line, GetData reads past the end.
                     GetData();
 
-                    // When the side changes, lastPositionType is updated, but DoStep only runs
-                    // when an animator has already been chosen.
+                    // When the side changes, lastPositionType is updated, and DoStep runs whether
+                    // or not an animator has already been chosen.
                     if (lastPositionType != positionType || (positionType == 0 && lastMob != curMob))//前后左右任意变化。需要重新播放收回
                     {
                         lastPositionType = positionType;
-                        if (curAnimator != null)
-                        {
-                            DoStep();
-                        }
+                        DoStep();
                     }
                     else
                     {
