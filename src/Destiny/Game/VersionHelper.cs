@@ -66,9 +66,9 @@ namespace Destiny.Game
         /// </summary>
         public static string GetXmlKeyByPath(string path)
         {
-            var temp = path.Replace("BundleList", string.Empty);
-            // Only the exact "BundleList" path reaches this test, because a path ending in ".xml"
-            // is never empty here.
+            var temp = path.Replace("BundleList", string.Empty).Replace(".xml", string.Empty);
+            // The extension is removed first, so the all-resource file name "BundleList.xml"
+            // is empty here.
             if (string.IsNullOrEmpty(temp))
                 return GlobalVar.AllResourceVersionKey;
             return temp.Replace("_", string.Empty).Replace(".xml", string.Empty);
