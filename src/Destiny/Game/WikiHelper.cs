@@ -9,8 +9,7 @@ namespace Destiny.Game
     {
         /// <summary>
         /// Entries sort by level from highest to lowest, and ties sort by hero ID from lowest to
-        /// highest. Equal IDs return -1 and never 0, so this is not a consistent comparer for
-        /// entries that share an ID.
+        /// highest. Equal IDs return 0.
         /// </summary>
         public static int SortWikiOrderByLevel(Wiki a, Wiki b)
         {
@@ -19,21 +18,25 @@ namespace Destiny.Game
             if (a.WikiLevel < b.WikiLevel)
                 return 1;
 
-            if (a.HeroID <= b.HeroID)
+            if (a.HeroID < b.HeroID)
                 return -1;
-            else
+            else if (a.HeroID > b.HeroID)
                 return 1;
+            else
+                return 0;
         }
         
         /// <summary>
-        /// Sorts by ascending hero ID. Two equal IDs compare as -1 instead of 0.
+        /// Sorts by ascending hero ID. Two equal IDs compare as 0.
         /// </summary>
         public static int SortWikiOrderByHeroID(Wiki a, Wiki b)
         {
-            if (a.HeroID <= b.HeroID)
+            if (a.HeroID < b.HeroID)
                 return -1;
-            else
+            else if (a.HeroID > b.HeroID)
                 return 1;
+            else
+                return 0;
         }
 
         public static bool HasWiki(this LocalGamer gamer, int heroID)
