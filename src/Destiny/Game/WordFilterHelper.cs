@@ -19,6 +19,7 @@ namespace Destiny.Game
                 return false;
             }
 
+            str = str ?? string.Empty;
             var strlen = Encoding.UTF8.GetByteCount(str);
             if (strlen > maxLength || strlen < minLength)
             {
