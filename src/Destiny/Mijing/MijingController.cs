@@ -965,6 +965,7 @@ namespace Destiny.Mijing
 			{
 				List<MijingPlayerController> players = MijingCache.Instance.DictGamerIDToListUnits[member.GamerID.ToString()];
 				players.ForEach(a => GameObject.Destroy(a.gameObject));
+				players.Clear();
 			}
 
 			if (member.HasLeft == true)
@@ -1297,11 +1298,11 @@ namespace Destiny.Mijing
 			}
 
 			member.TotalTime = time;
-			// time2 starts as MaxTime minus TotalTime; when MaxTime is positive it is replaced by
+			// time2 starts as MaxTime minus TotalTime; when MaxTime is not positive it is replaced by
 			// the time left until EndDate, and gof is set.
 			double time2 = member.MaxTime - member.TotalTime;
 			bool gof = false;
-			if (member.MaxTime > 0)
+			if (member.MaxTime <= 0)
 			{
 				time2 = TimeHelper.GetRemainTime(pMiJing.EndDate);
 				gof = true;
