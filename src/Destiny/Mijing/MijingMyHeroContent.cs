@@ -57,6 +57,7 @@ namespace Destiny.Mijing
         void OnDestroy()
         {
             ClientNotifier.GetInstance().Unbind(this);
+            TimerManager.RemoveTask(StartRemainTime);
         }
 
         /// <summary>
@@ -207,6 +208,7 @@ namespace Destiny.Mijing
             if (mDisplay != null && mDisplay.Mode == MiJingMode.GuildBoss)
             {
                 deltaTime = second;
+                TimerManager.RemoveTask(StartRemainTime);
                 TimerManager.AddTask(1, StartRemainTime);
             }
         }
