@@ -147,7 +147,7 @@ public static class DirectionManager
                 if (zoneID == middleNPC.ZoneID)
                 {
                     return SourceCache<NPCSource>.GetSourceList().Find(a =>
-                        a.ZoneID == LocalCache.CacheZoneID && a.TransportTownID == middleNPC.TownID &&
+                        a.ZoneID == LocalCache.CacheZoneID && a.TransportTownID > 0 && a.TransportTownID == middleNPC.TownID &&
                         SourceCache<TownSource>.GetSource(a.TransportTownID).ZoneID == zoneID &&
                         !string.IsNullOrEmpty(a.TagName));
                 }
@@ -527,6 +527,7 @@ public static class DirectionManager
                                 guide.TransferToZoneNPCID = quest.Data.TransferToZoneNPCID;
                             }
                         }
+                        break;
                     }
                 }
             }
