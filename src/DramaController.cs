@@ -33,6 +33,7 @@ public class DramaController : MonoBehaviour
         if (zone.DramaNPCID == 0)
         {
             LoadManager.LoadZoneMap(LocalCache.CacheZoneID, false);
+            return;
         }
 
         GameObject background = AssetBundleLoader.getInstance().CreateGameObject("Region" + LocalCache.CacheZoneID + "/Pub/pub", 0f, 0f, 0f);
