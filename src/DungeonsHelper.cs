@@ -474,12 +474,13 @@ public static class DungeonsHelper
 
         if (secretLand.OpenTimeList.Count > 0)
         {
-            // now.Minute is only the minute within the hour (0 to 59), not minutes since midnight.
-            TimeDurationSpan timeSpan = GetCurrentTimeSpan(secretLand.OpenTimeList, now.Minute);
+            // Span bounds are minutes since midnight.
+            int minuteOfDay = now.Hour * 60 + now.Minute;
+            TimeDurationSpan timeSpan = GetCurrentTimeSpan(secretLand.OpenTimeList, minuteOfDay);
             if (timeSpan == null)
                 return 0;
 
-            return timeSpan.StartMinute - now.Minute;
+            return timeSpan.StartMinute - minuteOfDay;
         }
         return 0;
     }
