@@ -35,14 +35,14 @@ public class EffectMessageContent : EffectAnimator
 	void Hide()
 	{
         IsPlaying = false;
-        // Destroy(this) removes only this component, not its GameObject.
-        Destroy(this);
+        // Destroy(gameObject) removes the whole message object, not only this component.
+        Destroy(gameObject);
 	}
 
     public override void OnOpenFinished()
     {
         IsPlaying = false;
-        Destroy(this);
+        Destroy(gameObject);
     }
     
 }
