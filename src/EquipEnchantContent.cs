@@ -102,9 +102,9 @@ public class EquipEnchantContent : EffectAnimator
         for (int i = 0; i < maxMatCount; i++)
         {
             CostItemIcon matItem = listcostItems.Get(i);
-            // This compares against the full cost list, which includes money, so the last active
-            // slot may receive a null entry from listCost.
-            if (listGameValues.Count > i)
+            // This compares against the non-money cost list, so every active slot receives an
+            // entry from listCost.
+            if (listCost.Count > i)
             {
                 GameValue gv1 = listCost.Get(i);
 
