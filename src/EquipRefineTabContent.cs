@@ -199,6 +199,10 @@ public class EquipRefineTabContent : MonoBehaviour
     void OnRefineClick(GameObject go)
     {
         //check
+        if (CurrentHero == null || CurrentEquip == null)
+        {
+            return;
+        }
         var refineCostList = FormulaHelper.GetEquipRefineCostList(CurrentEquip);
 
         if (!GamerValidateHelper.ValidateCost(LocalCache.Gamer, refineCostList))
