@@ -51,16 +51,17 @@ public class EquipWearItem : LoopItem{
                     NGUITools.SetActive(UpResultObj, false);
                     TxtDownResult.text = result + "%";
                 } else {
-                    // If the worn piece has 0 strength and the candidate also 0, this divides 0 by
-                    // 0; the result is then not a valid int.
-                    var result = Convert.ToInt32((curEquipFighting - heroEquipFighting) * 100d / heroEquipFighting);
+                    // If the worn piece has 0 strength no percentage is computed and the result is 0.
+                    var result = heroEquipFighting > 0 ? Convert.ToInt32((curEquipFighting - heroEquipFighting) * 100d / heroEquipFighting) : 0;
 
-                    // On equal strength neither indicator is changed, so whatever the row showed
-                    // before stays visible.
+                    // On equal strength both indicators are hidden.
                     if (result > 0) {
                         NGUITools.SetActive(UpResultObj, true);
                         NGUITools.SetActive(DownResultObj, false);
                         TxtUpResult.text = result + "%";
+                    } else {
+                        NGUITools.SetActive(UpResultObj, false);
+                        NGUITools.SetActive(DownResultObj, false);
                     }
                 }
 
