@@ -188,10 +188,10 @@ public class ExploreHeroChooseContent : EffectAnimator
 
     private void OnSelectHeroClickHandler(GameObject go)
     {
-        // A click on an empty slot finds no item and does nothing; otherwise that slot's hero is
-        // deselected.
+        // A click on an empty slot (no item, or its item hidden by scale) does nothing; otherwise
+        // that slot's hero is deselected.
         var contentItem = go.GetComponentInChildren<HeroContentItem>();
-        if (contentItem == null)
+        if (contentItem == null || contentItem.transform.localScale == Vector3.zero)
         {
             return;
         }
