@@ -99,6 +99,12 @@ public class FightWindow : WindowBase
         TabFight.RenewItemData(FightActivityType.Arena);
     }
 
+    [Observer(GameLogType.CopyHistoryQuery)]
+    public void OnCopyQuery(GameEvent evt)
+    {
+        TabFight.RenewItemData(FightActivityType.Copy);
+    }
+
     [Observer(GameLogType.VoidTestQuery)]
     public void OnVoidTestQuery(GameEvent evt)
     {
