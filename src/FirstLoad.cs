@@ -348,13 +348,13 @@ public class FirstLoad : MonoBehaviour
     }
 
     /// <summary>
-    /// userName and userToken go into the query string as given, with no URL escaping.
+    /// userName and userToken go into the query string URL-escaped.
     /// </summary>
     public void LoginPassport(string userName, string userToken, string sdkTag,
     Action<string> onSuccess = null, Action<string> onError = null)
     {
         string loginUrl = LoginHelper.GetLoginUrl(sdkTag)
-        + "?userName=" + userName + "&token=" + userToken;
+        + "?userName=" + Uri.EscapeDataString(userName) + "&token=" + Uri.EscapeDataString(userToken);
 
         if (!UIManager.IsLoading)
         {

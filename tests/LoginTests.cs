@@ -52,6 +52,15 @@ public class LoginTests
         GameSession.LoginScreen();
     }
 
+    // A password with the signs of a query string ('+', '&', '=') reaches the passport server as typed.
+    [Fact]
+    public void APasswordWithQuerySignsLogsIn()
+    {
+        GameSession.NewGamer("querier").Password = "a+b&c=d";
+        GameSession.EnterTown("querier", "a+b&c=d");
+        Assert.Equal("querier", LocalCache.Gamer.UserName);
+    }
+
     [Fact]
     public void TheLastServerIsOfferedOnTheNextLoginAndItsListOpensOnTheRecentServers()
     {
