@@ -107,8 +107,8 @@ public class FormationGodContent : EffectAnimator
     private void renewCurrentGod(FormationGodItem _currentGod)
     {
 
-        // Re-centering on the current item is ignored, so the configuration list is not rebuilt.
-        if (_currentGod == null || _currentGod == currentGodItem) { return; }
+        // Re-centering on the current item also rebuilds the configuration list.
+        if (_currentGod == null) { return; }
 
         if (currentGodItem != null)
         {
