@@ -335,7 +335,7 @@ public class FormationHeroListContent : MonoBehaviour
 			break;
 		case WorldQuestChallengeMode.NumberLimit:
 			// Counts the heroes already placed, before this one is added.
-			if (this.formationController.formationHeroIDList.Count((int hid) => hid != 0) > worldQuest.NumberLimit)
+			if (this.formationController.formationHeroIDList.Count((int hid) => hid != 0) >= worldQuest.NumberLimit)
 			{
 				UIManager.ShowMessage(this, string.Format(TranslationHelper.Translate("Msg_CZYXZDSLW") + "{0}" + TranslationHelper.Translate("Msg_G"), worldQuest.NumberLimit), false);
 				return false;
