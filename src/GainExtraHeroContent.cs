@@ -64,5 +64,6 @@ public class GainExtraHeroContent : EffectAnimator
     public override void OnCloseFinished()
     {
         base.OnCloseFinished();
+        listFragItems.Clear();
     }
 }
