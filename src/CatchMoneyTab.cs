@@ -151,7 +151,7 @@ public class CatchMoneyTab : MonoBehaviour
         renewReward(result);
     }
 
-    [Observer(GameLogType.CrossServer_Data)]
+    [Observer(GameLogType.GainRewardContentClose)]
     public void OnGainRewardClose(GameEvent evt)
     {
         renewActivitySetp();

@@ -42,7 +42,7 @@ public class GainRewardList : EffectAnimator
             WindowManager.OnWindowOpenOrClose(WindowType.PopupContent, false);
         }
 
-        ClientNotifier.GetInstance().NotifyAll(GameLogType.CrossServer_Data, null);
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.GainRewardContentClose, null);
         if (delayCoroutine != null)
         {
             StopCoroutine(delayCoroutine);

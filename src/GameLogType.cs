@@ -32,8 +32,7 @@ public enum GameLogType
     CrossServer_Tick = 57601,
     CrossServer_CancelBattle = 57602,
     /// <summary>
-    /// CrossServer_Data shares 57603 with GainRewardContentClose. Parsing or printing either value
-    /// cannot tell the two names apart.
+    /// CrossServer_Data is 57603, the last of the CrossServer codes.
     /// </summary>
     CrossServer_Data = 57603,
     Create = 256,
@@ -842,7 +841,7 @@ public enum GameLogType
 
     ClientMessageNotify_Client = 57606,
     //有的奖励对话需要等高速进场播完之后。
-    GainRewardContentClose = 57603,
+    GainRewardContentClose = 57610,
     GamerGainNewMoJing = 57604,
     GamerAddFashion_Client = 57607,
 

@@ -35,8 +35,8 @@ public class VoidTestFirstRewardContent : EffectAnimator
         {
             WindowManager.OnWindowOpenOrClose(WindowType.PopupContent, false);
         }
-        // Tells listeners that cross-server data may have changed once the popup is gone.
-        ClientNotifier.GetInstance().NotifyAll(GameLogType.CrossServer_Data, null);
+        // Tells listeners that the reward popup is gone.
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.GainRewardContentClose, null);
     }
     public override void Open()
     {

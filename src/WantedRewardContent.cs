@@ -34,8 +34,8 @@ public class WantedRewardContent : EffectAnimator
     {
         if (WindowManager.OnWindowOpenOrClose != null)
             WindowManager.OnWindowOpenOrClose(WindowType.PopupContent, false);
-        // Destroying the popup sends a CrossServer_Data notice with no data to every listener.
-        ClientNotifier.GetInstance().NotifyAll(GameLogType.CrossServer_Data, null);
+        // Destroying the popup sends a GainRewardContentClose notice with no data to every listener.
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.GainRewardContentClose, null);
     }
 
     public void RenewData(int wantedID, List<Item> itemList)
