@@ -128,7 +128,8 @@ public class GamerInfoContent : MonoBehaviour
         ClientNotifier.GetInstance().Unbind(this);
         WindowManager.GamerInfoContent = null;
 
-        NotifyManager.Instance.AddAction(NotifyType.Remove_Bubble, onRemoveNotify);
+        NotifyManager.Instance.RemoveAction(NotifyType.Prestige_Reward, onNotifyHandler);
+        NotifyManager.Instance.RemoveAction(NotifyType.Remove_Bubble, onRemoveNotify);
 
         TimerManager.RemoveTask(onRankingGameTimeRefresh);
         WindowManager.OnWindowOpenOrClose -= this.OnWindowOpenOrClose;
