@@ -107,6 +107,11 @@ public class GlobalAdventureTab : MonoBehaviour
         SoundManager.Instance.FadeForUniqueMusic(0.3f);
     }
 
+    void OnDestroy()
+    {
+        TimerManager.RemoveTask(_refreshCD);
+    }
+
     public void RenewData()
     {
         LotteryDisplay display = LocalCache.Gamer.LotteryData.DisplayList
@@ -179,6 +184,7 @@ public class GlobalAdventureTab : MonoBehaviour
             _refreshCD();
             // The timer task is registered only while time remains; _refreshCD removes it once the
             // count drops below zero.
+            TimerManager.RemoveTask(_refreshCD);
             if (mCDRemain > 0) { TimerManager.AddTask(1, _refreshCD); }
         }
     }
