@@ -122,12 +122,11 @@ public class GlobalChatTab : ChatTabBase
     {
         int count = listMsgItem.Count;
 
-        // Keeps 30 items by dropping the oldest child; this assumes child 0 and list entry 0 are
-        // the same item.
+        // Keeps 30 items by dropping the oldest tracked item.
         if (count >= 30)
         {
             //销毁第一个
-            Destroy(transOuter.GetChild(0).gameObject);
+            Destroy(listMsgItem[0].gameObject);
             //并且移除队列
             listMsgItem.RemoveAt(0);
         }
@@ -145,7 +144,7 @@ public class GlobalChatTab : ChatTabBase
         if (count >= 30)
         {
             //销毁第一个
-            Destroy(transOuter.GetChild(0).gameObject);
+            Destroy(listMsgItem[0].gameObject);
             //并且移除队列
             listMsgItem.RemoveAt(0);
         }
