@@ -425,6 +425,9 @@ public class GodDetailContent : MonoBehaviour
     {
         yield return new WaitForSeconds(lockEffectTime);
         UnityHelper.SetGOActive(UnlockEffectObj, false);
+        // A locked deity shown meanwhile, or an active novice lock, keeps the locked view.
+        if (Pet == null || LocalCache.IsNoviceGodLocked)
+            yield break;
         UnityHelper.SetGOActive(boardLocked, false);
         UnityHelper.SetGOActive(TabOuter, true);
         UnityHelper.SetGOActive(setBoard, true);
