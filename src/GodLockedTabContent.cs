@@ -44,7 +44,11 @@ public class GodLockedTabContent : MonoBehaviour
 			UnityHelper.SetGOActive(btnComment, GlobalVar.IsSystemCommentOpen);
 		}
 		
-		// petSource is used here without a null check even though the block above allows null.
+		// Nothing more to show when there is no pet source.
+		if(petSource == null)
+		{
+			return;
+		}
 		Pet pet = new Pet() { PetID = petSource.PetID, Level = 1 };
 		StartCoroutine(yieldRefreshAbility(pet));
 
