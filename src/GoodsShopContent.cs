@@ -25,6 +25,7 @@ public class GoodsShopContent : WindowBase
 
     void OnDestroy()
     {
+        TimerManager.RemoveTask(_RefreshTimeLabel);
         ClientNotifier.GetInstance().Unbind(this);
     }
 
@@ -64,6 +65,7 @@ public class GoodsShopContent : WindowBase
         if (remainTime > 0)
         {
             txtRefreshTime.text = string.Format("{0}", TimeHelper.GetRemainTimeStr3(remainTime));
+            TimerManager.RemoveTask(_RefreshTimeLabel);
             TimerManager.AddTask(1, _RefreshTimeLabel);
         }
     }
