@@ -39,7 +39,7 @@ public class GrayAndBoom : MonoBehaviour
 
         // When the material instance is replaced, both properties are written again, because the
         // new material does not have the earlier values.
-        if (_uiTex.DynamicMat != _lastMat)
+        if (_uiTex.DynamicMat != _lastMat && _uiTex.DynamicMat != null)
         {
             _lastMat = _uiTex.DynamicMat;
             if (gray)
