@@ -48,7 +48,7 @@ public class GuildBossView : MonoBehaviour
             {
                 // Takes the first guild boss whose MiJing ID has not been shown yet, so the same
                 // ID never appears twice.
-                targetBoss = mGuildBossList.Find(t => showMJID.IndexOf(t.MiJingID)<=-1);
+                targetBoss = mGuildBossList.Find(t => showMJID.IndexOf(t.MiJingID)<=-1 && _isBossOpenToday(t));
             }
 
             if (target != null)
@@ -98,5 +98,12 @@ public class GuildBossView : MonoBehaviour
         MijingActivityItem tmpItem = UnityHelper.CreateComponent<MijingActivityItem>(activityList, index, "UI/Components/SecretLand/MijingActivityItem", outer.transform);
 
         return tmpItem;
+    }
+
+    private bool _isBossOpenToday(GuildBoss boss)
+    {
+        DayOfWeek week = TimeHelper.Now.AddHours(-4).DayOfWeek;
+        MiJingSource mj = SourceCache<MiJingSource>.GetSource(boss.MiJingID);
+        return mj != null && mj.OpenWeekDay.IndexOf(week.ToInt()) > -1;
     }
 }
