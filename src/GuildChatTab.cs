@@ -206,7 +206,7 @@ public class GuildChatTab : ChatTabBase
         if (count >= 30)
         {
             //销毁第一个
-            Destroy(transOuter.GetChild(0).gameObject);
+            Destroy(listMsgItem.Get(0).gameObject);
             //并且移除队列
             listMsgItem.RemoveAt(0);
         }
@@ -224,7 +224,7 @@ public class GuildChatTab : ChatTabBase
         if (count >= 30)
         {
             //销毁第一个
-            Destroy(transOuter.GetChild(0).gameObject);
+            Destroy(listMsgItem.Get(0).gameObject);
             //并且移除队列
             listMsgItem.RemoveAt(0);
         }
