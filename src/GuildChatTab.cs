@@ -95,14 +95,15 @@ public class GuildChatTab : ChatTabBase
         }
         else
         {
-            listMsgItem.ForEach(t => t.RenewGiveStatus());
+            listMsgItem.ToList().ForEach(t => t.RenewGiveStatus());
         }
     }
 
     private void OnRemoveNotifyHandler(GuildMsgItem item)
     {
-        // Removed notices are hidden rather than destroyed, then the table is laid out again.
+        // A removed notice is hidden and leaves the list, then the table is laid out again.
         UnityHelper.SetGOActive(item, false);
+        listMsgItem.Remove(item);
         UnityHelper.RepositionUITable(transOuter.gameObject);
     }
     private void renewMsgList(List<IGuildMessage> listMsg)

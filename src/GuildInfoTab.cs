@@ -737,12 +737,13 @@ public class GuildMsgTab : MonoBehaviour
 
     public void RenewGiveMsg()
     {
-        listMsgItem.ForEach(t => t.RenewGiveStatus());
+        listMsgItem.ToList().ForEach(t => t.RenewGiveStatus());
     }
 
     void OnRemoveNotifyHandler(GuildMsgItem item)
     {
         UnityHelper.SetGOActive(item, false);
+        listMsgItem.Remove(item);
         UnityHelper.RepositionUITable(transOuter.gameObject);
     }
 
