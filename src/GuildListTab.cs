@@ -22,7 +22,6 @@ public class GuildListTab : MonoBehaviour
 
     void OnDisable()
     {
-        curLastIndex = 0;
         for (int i = 0; i < listItems.Count; i++)
         {
             NGUITools.SetActive(listItems.Get(i).gameObject, false);
@@ -32,8 +31,8 @@ public class GuildListTab : MonoBehaviour
     void OnEnable()
     {
         mScrollView.onDragFinished += OnDrageFinishedHandler;
-        // Rebuilds from the last received page when the tab is shown again.
-        RenewList(mListDisplay, curLastIndex);
+        // Rebuilds from all cached pages when the tab is shown again.
+        RenewList(mListDisplay == null ? null : GuildCache.Instance.ListGuildDisplay, curLastIndex);
     }
 
     public void InitData()
