@@ -28,6 +28,7 @@ public class GuildPointAttackTargetView : MonoBehaviour
             GuildPointDefenderItem item = defenders.Get(i);
             if (i < defenderDataList.Count)
             {
+                item.goSelf.SetActive(true);
                 // Picking any defender hides this whole view before the formation window opens.
                 item.Init(defenderDataList.Get(i),() =>
                 {
