@@ -46,6 +46,7 @@ public class GuildPointRankListContent : EffectAnimator
             }
             else
             {
+                UnityHelper.SetGOActive(selfItem, true);
                 selfItem.SetData(display);
             }
         }
