@@ -165,6 +165,7 @@ public class HUDLabelText : MonoBehaviour
             // pool.
             this.mList.Remove(entry);
             this.mUnused.Add(entry);
+            NGUITools.SetActive(entry.label.gameObject, false);
         }
     }
 
