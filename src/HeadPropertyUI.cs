@@ -53,6 +53,9 @@ public class HeadPropertyUI : MonoBehaviour
 
         if (colorType != -1)
         {
+            if (roleItem != null)
+                Destroy(roleItem.gameObject);
+
             go = Destiny.Framework.AssetBundleLoader.getInstance().CreateGameObject("Region1/Battle/UI/HpSlider");
 
             go.transform.parent = parent;
@@ -88,6 +91,9 @@ public class HeadPropertyUI : MonoBehaviour
 
         if (hasHeadIcon)
         {
+            if (headIcon != null)
+                Destroy(headIcon.gameObject);
+
             GameObject iconGo = Destiny.Framework.AssetBundleLoader.getInstance().CreateGameObject("Battle/Common/UI/NpcBubbleIcon");
 
             headIcon = iconGo.transform;
@@ -129,6 +135,9 @@ public class HeadPropertyUI : MonoBehaviour
 
         if (score >= 0)
         {
+            if (scoreTable != null)
+                Destroy(scoreTable.gameObject);
+
             GameObject obj = Destiny.Game.AssetFactory.CreateUIFromCache("Battle/Common/UI/MobScore");
 
             scoreTable = obj.GetComponent<UITable>();
@@ -230,6 +239,9 @@ public class HeadPropertyUI : MonoBehaviour
             }
 
 			else if(score==0 && scoreTable != null){
+				if (!scoreTable.gameObject.activeSelf)
+					scoreTable.gameObject.SetActive(true);
+
 				if (spriteScore != null){
 					if(spriteScore.gameObject.activeSelf)
 						spriteScore.gameObject.SetActive(false);
