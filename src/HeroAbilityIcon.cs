@@ -172,8 +172,11 @@ public class HeroAbilityIcon : MonoBehaviour, IDataFill
                 bool enbleLearn = !isNotExist && GamerValidateHelper.ValidateCost(LocalCache.Gamer, upgradeCost)
                     && !abilityUi.IsMax;
                 spLevelUpBg.transform.localScale = enbleLearn ? Vector3.one : Vector3.zero;
-                // Unlike the book branch, levelUpAni is used here without a null check.
-                levelUpAni.enabled = enbleLearn;
+                // As in the book branch, levelUpAni is optional here.
+                if (levelUpAni != null)
+                {
+                    levelUpAni.enabled = enbleLearn;
+                }
             }
             else
             {
