@@ -39,6 +39,7 @@ public class HeroAbilityTip : MonoBehaviour
         if (ability != null)
         {
             TipLevel.text = string.Format("Lv.{0}", ability.Level);
+            TipDescription.text = UIHelper.GetAbilityDescription(source.Description, ability.Level, false);
 
             TipExtraDescription.text = string.Empty + TranslationHelper.Translate("Msg_EWSH") + "20%";
         }
@@ -104,7 +105,7 @@ public class HeroAbilityTip : MonoBehaviour
 
         float Des_ypos = (Des_height == 0) ? Name_ypos : Name_ypos - Name_height - 11;
         TipDescription.transform.localPosition = new Vector3(Name_xpos, Des_ypos, 0);
-        float Ex_ypos = (Ex_height == 0) ? Name_ypos : Des_ypos - Des_height - 11;
+        float Ex_ypos = (Ex_height == 0) ? Des_ypos - Des_height : Des_ypos - Des_height - 11;
         TipExtraDescription.transform.localPosition = new Vector3(Name_xpos, Ex_ypos, 0);
 
         // The height never drops below the name height. The extra 30 is padding.
