@@ -50,13 +50,14 @@ public class HeroDetailEquip : MonoBehaviour
         equipData = equipUI.Equip;
         heroData = equipUI.Hero;
 
-        // Runs before the null check so the dot is updated for empty slots as well; resetIcon then
-        // hides it.
+        // Runs before the null check so the dot is updated for empty slots as well; after resetIcon
+        // it runs again so the dot stays visible.
         refreshPointData();
 
         if (equipUI.Equip == null)
         {
             resetIcon();
+            refreshPointData();
         }
         else
         {
@@ -94,6 +95,7 @@ public class HeroDetailEquip : MonoBehaviour
 
         if (transEnchant != null)
         {
+            UnityHelper.SetGOActive(transEnchant.gameObject, true);
             if (spWeaponFrame == null)
             {
                 spWeaponFrame = transEnchant.GetComponent<UISprite>();
