@@ -141,7 +141,7 @@ public class HeroEatFoodContent : MonoBehaviour
                 this.RefreshDisplay();
             else
             {
-                pressTimes--;
+                pressTimes = Math.Max(0, pressTimes - 1);
                 pressed = false;
             }
         }
@@ -236,6 +236,7 @@ public class HeroEatFoodContent : MonoBehaviour
                 hero.Level -= levelUp;
                 //如果已经无法升级了，直接吃满
                 _heroWindowController.FeedHeroExp(_currentHero.HeroID, foodItem.ItemID, pressTimes);
+                pressTimes = 0;
                 return false;
             }
         }
@@ -248,13 +249,14 @@ public class HeroEatFoodContent : MonoBehaviour
         else
         {
             // The exhausted item is hidden instead of rebuilt. The held press ends here and sends
-            // its count, so the later release has pressTimes still set but pressed false.
+            // its count, so the later release finds pressTimes cleared and pressed false.
             NGUITools.SetActive(currentUseItem.gameObject, false);
             FoodListRoot.gameObject.RepositionUITable();
             pressed = false;
             if (this.pressTimes > 0)
             {
                 _heroWindowController.FeedHeroExp(_currentHero.HeroID, foodItem.ItemID, pressTimes);
+                pressTimes = 0;
             }
         }
 

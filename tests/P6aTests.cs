@@ -78,6 +78,30 @@ public class P6aTests
         GameSession.LogOut();
     }
 
+    // J27: held on the potions, the hero eats until its level meets the gamer's; what it ate is sent once, and the
+    // release sends nothing more.
+    [Fact]
+    public void HoldingFoodUpToTheLevelCapFeedsItOnce()
+    {
+        GameServer.Account account = PlayerLikeTester("p6a-feedcap");
+        Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
+        knight.Level = 10;
+        knight.Exp = 225;
+        account.Items.Add(new Item(601, 5));
+        GameSession.EnterTown(account.UserName, "secret");
+        HeroDetailContent detail = OpenHeroDetail(1);
+        Assert.True(Player.PressWired(detail.FoodBtn));
+        HeroEatFoodItem potion = detail.HeroUseFoodContent.GetComponentsInChildren<HeroEatFoodItem>().Single();
+
+        UICamera.Notify(potion.gameObject, "OnPress", true);
+        Assert.True(Player.RunUntil(() => knight.Level == 12));
+        UICamera.Notify(potion.gameObject, "OnPress", false);
+        Player.RunUntil(() => ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 601) < 2, 2f);
+        Assert.Equal(2, ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, 601));
+        Assert.Equal(new[] { 12, 375 }, new[] { knight.Level, knight.Exp });
+        GameSession.LogOut();
+    }
+
     // J27 equipping: the detail's weapon opens its equipment detail, whose change tab offers the bag's better blade;
     // confirmed, the hero wears it and the sword it replaces goes to the bag.
     [Fact]
