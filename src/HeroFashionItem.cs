@@ -76,6 +76,16 @@ public class HeroFashionItem : MonoBehaviour, IDataFill
         // reused.
         TimerManager.RemoveTask(onTimeRefresh);
         TimerManager.RemoveTask(onExpiredCD);
+        if (this.mFashion != null)
+        {
+            renewStatus();
+        }
+    }
+
+    void OnDisable()
+    {
+        TimerManager.RemoveTask(onTimeRefresh);
+        TimerManager.RemoveTask(onExpiredCD);
     }
 
     public void SetData(object data)
@@ -116,6 +126,8 @@ public class HeroFashionItem : MonoBehaviour, IDataFill
                 remain = string.Format(TranslationHelper.Translate("Msg_SZSYTS"), TimeHelper.GetTimeText2(remainTime));
                 // Schedules an expiry check after the remaining seconds and a one-second refresh
                 // of the countdown text.
+                TimerManager.RemoveTask(onExpiredCD);
+                TimerManager.RemoveTask(onTimeRefresh);
                 TimerManager.AddTask(remainTime, onExpiredCD);
                 TimerManager.AddTask(1, onTimeRefresh);
             }
