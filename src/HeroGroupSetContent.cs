@@ -66,7 +66,7 @@ public class HeroGroupSetContent : EffectAnimator
         Destiny.Game.FormationGroup group = Destiny.Game.FormationGroupHelper.GetFormationGroup(LocalCache.Gamer, mGroupData.GroupID);
         // The hero list always has at least five entries after this loop, so indexes 0 to 4 are
         // valid for the rest of the editor.
-        mHeroList = group == null ? new List<int>() { 0, 0, 0, 0, 0 } : group.HeroList;
+        mHeroList = group == null ? new List<int>() { 0, 0, 0, 0, 0 } : new List<int>(group.HeroList);
 
         for (int i = 0; i < 5;i++)
         {
