@@ -1015,7 +1015,7 @@ public static class HeroUIHelper
         var mStDungeonList = mStDungeonSource == null
             ? new List<RankLifeChart>()
             : mStDungeonSource.RankLifeChartList.OrderBy(d => d.Order).ToList();
-        return mStDungeonList.LastOrDefault().Order;
+        return mStDungeonList.Count == 0 ? 0 : mStDungeonList.Last().Order;
     }
 
     /// <summary>
@@ -1126,9 +1126,9 @@ public static class HeroUIHelper
 	var mStDungeonSource = SourceCache<LifeChartSource>.GetSource(hero.Data.LifeChartID);
         var prewRequire = mStDungeonSource.RankLifeChartList.Find(c => c.Order == hero.LifeChartLevel);
         // If the current life chart rank is an approve rank, the star level it granted is taken
-        // off so the previous stage's growth is shown. This expects a rank whose Order equals
-        // LifeChartLevel.
-        var star = prewRequire.IsApproveRank ? (hero.StarLevel - 1) : hero.StarLevel;
+        // off so the previous stage's growth is shown. If no rank's Order equals LifeChartLevel,
+        // the star level is kept.
+        var star = prewRequire != null && prewRequire.IsApproveRank ? (hero.StarLevel - 1) : hero.StarLevel;
         var listAtt = AttributeHelper.GetRankAttributeList(hero.Mob.GrowthAttributeTable, star);
         var attr = listAtt.Find(t=>t.Type == type);
         var val = attr != null ? attr.Value : 0;
