@@ -63,14 +63,14 @@ public class HeroSkillRelearnGrid : MonoBehaviour
         {
             RelearnAbilityIcon obj = listAbilityIcon.Get(iMax);
             AbilitySource source = displayAbilityList.Get(iMax);
-            obj.SetData(source, abilityUI.AbilityID == source.AbilityID);
+            obj.SetData(source, source != null && abilityUI.AbilityID == source.AbilityID);
         }
     }
 
     public void RenewResult(Ability_UI newAbility)
     {
         mAbilityUI = newAbility;
-        int index = displayAbilityList.FindIndex(t => t.AbilityID == newAbility.AbilityID);
+        int index = displayAbilityList.FindIndex(t => t != null && t.AbilityID == newAbility.AbilityID);
         newIndex = index;
         curShineItem = null;
         // Number of steps before stopping: Run_Times full laps plus index + 1. With 16 slots, 4
