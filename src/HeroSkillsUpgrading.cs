@@ -64,7 +64,7 @@ public class HeroSkillsUpgrading : MonoBehaviour {
         // 30.
         maxLv = Mathf.Min(myAbilityUI.Hero.Level, myAbilityUI.Hero.MaxLevel);
         iconAbility.SetAbilityData(abilityUI, false);
-        txtTitle.text = string.Format("{0}  等级{1}", abilityUI.Data.Name,abilityUI.Ability.Level);
+        txtTitle.text = string.Format("{0}  等级{1}", abilityUI.Data.Name, abilityUI.Ability != null ? abilityUI.Ability.Level : abilityUI.Level);
         // An Energy of 1000 or more marks the skill with the Msg_JJn type label instead of
         // Msg_PTJN.
         if (abilityUI.Data.Energy >= 1000)
