@@ -55,6 +55,18 @@ public class HotelDetailContent : MonoBehaviour
             UIEventListener.Get(HeroList[i].PosSprite).onClick = OnChooseHero;
         }
     }
+    void OnEnable()
+    {
+        if (Quest != null && Quest.State != AdventureQuestState.Prepared)
+        {
+            TimerManager.RemoveTask(_refresh);
+            _setTime(Quest);
+        }
+    }
+    void OnDisable()
+    {
+        TimerManager.RemoveTask(_refresh);
+    }
     /// <summary>
     /// Heroes picked while the quest is Prepared. SetQuest replaces this with a new empty list, so
     /// a list handed out earlier stops seeing later changes.
@@ -102,6 +114,7 @@ public class HotelDetailContent : MonoBehaviour
     }
     public void SetQuest(AdventureQuest quest)
     {
+        TimerManager.RemoveTask(_refresh);
         Quest = quest;
         tempHeroList = new List<int>();
         AdventureQuestSource source = quest.Data;
