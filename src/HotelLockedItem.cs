@@ -61,6 +61,13 @@ public class HotelLockedItem : MonoBehaviour
                 index++;
             }
         }
+        for (int i = index; i < list_unlockConditon.Count; i++)
+        {
+            if (list_unlockConditon[i] != null)
+            {
+                list_unlockConditon[i].gameObject.SetActive(false);
+            }
+        }
     }
 
     private UILabel _getUnlockConditionLabel(int index)
@@ -76,6 +83,7 @@ public class HotelLockedItem : MonoBehaviour
             UILabel label = item.GetComponent<UILabel>();
             return label;
         });
+        result.gameObject.SetActive(true);
         return result;
     }
 
