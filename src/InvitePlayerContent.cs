@@ -69,9 +69,11 @@ public class InvitePlayerContent : EffectAnimator {
         // and opening the panel.
         mijingInfo = MijingCache.Instance.MijingInfo;
         SetAndOrderListData();
-        // Checking the first tab fires OnTabChange, which draws the friend list. It does nothing
-        // if curTab is already 0 from an earlier open.
+        // Checking the first tab fires OnTabChange, which draws the friend list. curTab is reset
+        // first so the new lists are drawn even when the friend tab is already current.
+        curTab = -1;
         listTabs.Get(0).Checked = true;
+        OnTabChange(listTabs.Get(0));
     }
 
     public void OnTabChange(TabButtonBase tab)
