@@ -53,7 +53,7 @@ public class ItemDragController : MonoBehaviour
 
     void OnDrag(Vector2 vec)
     {
-        if (GameControl.Instance.state == GameState.Story)
+        if (GameControl.Instance.state == GameState.Story || curTowerTrans == null)
             return;
         ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         // The item follows the terrain hit point on x and z and keeps its own height.
@@ -68,7 +68,9 @@ public class ItemDragController : MonoBehaviour
     {
         if (GameControl.Instance.state == GameState.Story)
             return;
-        // Assumes a drag was started; if the drag began in Story mode, curTowerTrans is null here.
+        // If the drag began in Story mode, no item was created and there is nothing to drop.
+        if (curTowerTrans == null)
+            return;
         BattleFacade.GetInstance().DispatchEvent(new BattleEvent(BattleEventEnum.DropItem, curTowerTrans.name), FacadeCategoryEnum.Item);
         curTowerTrans = null;
         isDraging = false;
