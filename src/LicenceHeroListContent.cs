@@ -42,7 +42,7 @@ public class LicenceHeroListContent : EffectAnimator
         renewFormationHero(currentFormationHeroList);
 
         // Each slot root gets a click handler; the hero is read back from the HeroContentItem
-        // under the slot, so a slot without a visible item should not be clickable.
+        // under the slot, so a click on a slot without a visible item does nothing.
         for (int i = 0; i < HeroListRootList.Count; i++)
         {
             UIEventListener.Get(HeroListRootList[i].gameObject).onClick = OnFormationHeroClick;
@@ -92,6 +92,8 @@ public class LicenceHeroListContent : EffectAnimator
     private void OnFormationHeroClick(GameObject go)
     {
         HeroContentItem item = go.GetComponentInChildren<HeroContentItem>();
+        if (item == null)
+            return;
         Hero hero = item.HeroData;
 
         _heroChange(hero);
