@@ -84,13 +84,13 @@ public class LineEffect : MonoBehaviour {
 			ChangeScaleByVec();
 		}
 		
-		if(Point1!=null)
+		if(Point1!=null&&Postion1!=null)
 		{
-			// Postion1 is read unguarded here, so Point1 needs Postion1 assigned.
+			// Postion1 is read here, so Point1 only follows while Postion1 is assigned.
 			Point1.position = Postion1.position;
 		}
 		
-		if(Point2!=null)
+		if(Point2!=null&&Postion2!=null)
 		{
 			Point2.position = Postion2.position;
 		}
