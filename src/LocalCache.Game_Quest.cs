@@ -100,6 +100,8 @@ static public class QuestDispatcher
     static public void QuestEventQuery(Destiny.Framework.Message msg)
     {
         List<Destiny.Game.EventData> eventList = Destiny.Framework.SerializationHelper.Deserialize<List<Destiny.Game.EventData>>(msg.Obj.Get(0));
+        LocalCache.Gamer.EventDataList.Clear();
+        if (eventList != null) LocalCache.Gamer.EventDataList.AddRange(eventList);
         MessageHelper.NotifyAll(msg, null);
     }
 
