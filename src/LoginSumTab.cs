@@ -33,6 +33,25 @@ using Destiny.Game;
 	        UIEventListener.Get(BtnQA).onClick = OnQAClick;
 	    }
 
+	    void OnEnable()
+	    {
+	        if (_remainSec > 0)
+	        {
+	            _remainSec = (int)TimeHelper.GetRemainTime(endTime);
+	            TxtCountDown.text = TimeHelper.GetRemainTimeStr6(endTime);
+	            TimerManager.RemoveTask(_refreshTime);
+	            if (_remainSec > 0)
+	            {
+	                TimerManager.AddTask(1, _refreshTime);
+	            }
+	        }
+	    }
+
+	    void OnDisable()
+	    {
+	        TimerManager.RemoveTask(_refreshTime);
+	    }
+
 	    public void RenewData()
 	    {
 	        // If no DailyLogin source exists, _activityID keeps its value from an earlier call, or
@@ -80,8 +99,9 @@ using Destiny.Game;
 	            if (_remainSec > 0)
 	            {
 	                TxtCountDown.text = TimeHelper.GetRemainTimeStr6(endTime);
-	                // Each call adds another timer task; _refreshTime removes one task once
-	                // _remainSec reaches zero.
+	                // Any earlier timer task is removed first so only one runs; _refreshTime removes
+	                // it once _remainSec reaches zero.
+	                TimerManager.RemoveTask(_refreshTime);
 	                TimerManager.AddTask(1, _refreshTime);
 	            }
 	            TxtTime.text = string.Format("{0}-{1}", TimeHelper.ToTimeDisplay(activity.StartTime, "MM" + TranslationHelper.Translate("Msg_YUE") + "dd" + TranslationHelper.Translate("Msg_RI") + ""), TimeHelper.ToTimeDisplay(activity.EndTime, "MM" + TranslationHelper.Translate("Msg_YUE") + "dd" + TranslationHelper.Translate("Msg_RI") + ""));
