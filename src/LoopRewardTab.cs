@@ -41,11 +41,14 @@ using Destiny.Game;
 	    public void RenewData()
 	    {
 	        SpecialActivity sp = LocalCache.Gamer.SpecialActivityList.Find(s => s.SpecialActivityID == SpecialActivityID);
-	        // With no matching activity the id becomes an empty Guid, but the lines below still
-	        // read sp's fields.
+	        // With no matching activity the id becomes an empty Guid and sp's fields are not
+	        // read.
 	        mSpUniqueID = sp != null ? sp.UniqueID : new Guid();
-	        Description.text = sp.Data.Description;
-	        TimeLabel.text = string.Format("{2}{0}{3}{1}-{4}{0}{5}{1}", TranslationHelper.Translate("Msg_YUE"), TranslationHelper.Translate("Msg_RI"), sp.StartTime.Month, sp.StartTime.Day, sp.EndTime.Month, sp.EndTime.Day);
+	        if (sp != null)
+	        {
+	            Description.text = sp.Data.Description;
+	            TimeLabel.text = string.Format("{2}{0}{3}{1}-{4}{0}{5}{1}", TranslationHelper.Translate("Msg_YUE"), TranslationHelper.Translate("Msg_RI"), sp.StartTime.Month, sp.StartTime.Day, sp.EndTime.Month, sp.EndTime.Day);
+	        }
 	        LoopRewardHistory loop = LocalCache.Gamer.SpecialActivityData.LoopRewardHistoryList.Find(h => h.ActivityID == SpecialActivityID);
 	        // Draw count modulo 4 picks the visible gift, e.g. 6 draws shows GiftList[2]; with no
 	        // history the first gift is shown with no cooldown.
