@@ -146,6 +146,8 @@ public class LotteryBoard : MonoBehaviour, IDataFill
             while ( sum <= total )
             {
                 var step = index < max ? list[ index ] : list[ max - 1 ];
+                if ( step == 0 && index >= max - 1 )
+                    break;
                 itemlast = sum;
                 sum += step;
                 index += 1;
@@ -221,7 +223,7 @@ public class LotteryBoard : MonoBehaviour, IDataFill
             gameEnough = GamerValidateHelper.ValidateCost( LocalCache.Gamer, gv );
 
             // Short on RMB opens the shop straight away instead of showing a message.
-            if ( gv.Type == GameValueType.RMB )
+            if ( gv.Type == GameValueType.RMB && !itemEnough )
             {
                 if ( !GamerValidateHelper.ValidateCost( LocalCache.Gamer, gv.Type, gv.Value ) )
                 {
