@@ -353,14 +353,18 @@ public class LotteryChoiceContent : EffectAnimator
             while (sum <= total)
             {
                 var num = i < length ? times[i] : times[length - 1];
+                if (num == 0 && i >= length - 1)
+                {
+                    break;
+                }
                 start = sum;
                 sum += num;
                 i++;
             }
             barProgress.SetValue(total - start, sum - start);
 
-            // The loop ends only when sum is greater than total, so success is always false and
-            // the tip text never shows here.
+            // The loop ends when sum is greater than total or the last threshold, zero, is reached,
+            // so success is true and the tip text shows only in the latter case.
             var success = total >= sum;
             UnityHelper.SetGOActive(barProgress, !success);
             UnityHelper.SetGOActive(txtExplain, !success);
