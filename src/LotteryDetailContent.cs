@@ -385,8 +385,9 @@ public class LotteryDetailContent : EffectAnimator
     {
         if (mItemIcon != null)
         {
-            OnItemAnimationEnd(mItemIcon.Index, true);
+            int index = mItemIcon.Index;
             mItemIcon = null;
+            OnItemAnimationEnd(index, true);
         }
     }
 
