@@ -76,12 +76,15 @@ public class MSGNotifyListener : MonoBehaviour
             return;
         }
         // _getGamerUp reuses a LevelUp pop-up already waiting in the queue. Two quick level-ups
-        // therefore update one pop-up instead of stacking two, and this Add then places the same
-        // instance in the list a second time.
+        // therefore update one pop-up instead of stacking two, and the instance is only added
+        // when it is not already in the list.
         GamerUpContent info = _getGamerUp();
         info.SetData(LocalCache.Gamer.Level, IncreaseLevel, ChangeEnergy);
         info.Type = EffectAnimatorType.LevelUp;
-        listEffects.Add(info);
+        if (!listEffects.Contains(info))
+        {
+            listEffects.Add(info);
+        }
         IncreaseLevel = 0;
     }
     /// <summary>
@@ -947,7 +950,10 @@ public class MSGNotifyListener : MonoBehaviour
     {
         GamerUpContent info = _getGamerUp();
         info.Type = EffectAnimatorType.LevelUp;
-        listEffects.Add(info);
+        if (!listEffects.Contains(info))
+        {
+            listEffects.Add(info);
+        }
         GainHeroContent content = _getGainHero();
         content.Type = EffectAnimatorType.GainHero;
         listEffects.Add(content);
@@ -1016,7 +1022,10 @@ public class MSGNotifyListener : MonoBehaviour
             HeroUpgradePrompt hero = _getHeroUpgradePrompt();
             hero.Type = EffectAnimatorType.HeroUpgradePrompt;
             hero.RenewData(heroList, eatFoodList);
-            listEffects.Add(hero);
+            if (!listEffects.Contains(hero))
+            {
+                listEffects.Add(hero);
+            }
         }
     }
 
