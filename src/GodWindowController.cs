@@ -72,10 +72,13 @@ public class GodWindowController : WindowBase
         }
     }
 
-    private void Start()
+    private void OnEnable()
     {
         ClientNotifier.GetInstance().Bind(this);
+    }
 
+    private void Start()
+    {
         // Return closes this window type.
         OnReturn = gameObject => { WindowManager.CloseWindow(windowType, true, true, true); };
         WindowManager.GamerInfoContent.ShowValueSprite(GameValueType.Energy, false);
@@ -84,8 +87,8 @@ public class GodWindowController : WindowBase
 
     private void OnDisable()
     {
-        // Undoes what Start and Prepare set: notifier binding, window type, and the currency shown
-        // in the top bar.
+        // Undoes what OnEnable, Start and Prepare set: notifier binding, window type, and the currency
+        // shown in the top bar.
         ClientNotifier.GetInstance().Unbind<GodWindowController>(this);
         LocalCache.WinType = InterfaceType.None;
 

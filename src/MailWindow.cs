@@ -60,9 +60,13 @@ public class MailWindow : WindowBase
         }
     }
 
-    void Start()
+    void OnEnable()
     {
         ClientNotifier.GetInstance().Bind<MailWindow>(this);
+    }
+
+    void Start()
+    {
         OnReturn = (go) => 
         {
             WindowManager.CloseWindow(windowType);
