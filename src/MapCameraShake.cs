@@ -72,6 +72,7 @@ public class MapCameraShake : MonoBehaviour, Destiny.Game.ISoundPlay {
             // starts nothing; its state is set to 0 so it can count down and end.
             if (this.state == 1 && pstate == 2) {
                 this.state = 0;
+                this.isShaking = true;
                 return;
             }
         }
