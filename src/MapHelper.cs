@@ -183,10 +183,9 @@ public static class MapHelper
 
         float randomRange = Destiny.Framework.MathHelper.GetRandom(3f, 5f);
 
-        // The offset's y equals unitPos.y and is then added to unitPos, so the result's height is
-        // twice the unit's; x and z fall within a radius of 3 around the unit. randomRange is not
-        // used in the result.
-        Vector3 q = new Vector3(randomDirection.x, unitPos.y, randomDirection.y) + unitPos;
+        // The offset is horizontal, so the result keeps the unit's height; x and z lie at a
+        // distance of randomRange from the unit in a random direction.
+        Vector3 q = new Vector3(randomDirection.x, 0f, randomDirection.y).normalized * randomRange + unitPos;
 
         return q;
     }
