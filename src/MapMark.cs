@@ -371,6 +371,8 @@ public class MapMark :MonoBehaviour {
             QuestTag.SetActive(false);
             return;
         }
+        _Collider.enabled = true;
+        ParentWidget.SetActive(true);
 
         // Rewarded branch quests are compared with all drama branch quests to pick the quest tag
         // sprite.
