@@ -258,6 +258,16 @@ public class MapNPC : MonoBehaviour
         {
             Destroy(Pointer);
         }
+
+        if (_GuardText != null)
+        {
+            Destroy(_GuardText.gameObject);
+        }
+
+        if (_GuardClick != null)
+        {
+            Destroy(_GuardClick.gameObject);
+        }
     }
 
     void UpdateUIPos()
@@ -810,9 +820,12 @@ public class MapNPC : MonoBehaviour
                 {
                     CurrentGuardData = SourceCache<NPCGuardSource>.GetSource(LocalCache.CurrentNPCGuardData.GuardID);
                 }
-                // Every leg restarts the clock, so _TotalTime is the duration of this one leg,
-                // taken from the next node.
-                LocalCache.CurrentNPCGuardData.StartMoveTime = TimeHelper.GetServerTime();
+                // Each leg has its own clock, stamped here only when unset so a re-entry keeps the
+                // leg's progress; _TotalTime is the duration of this one leg, taken from the next node.
+                if (LocalCache.CurrentNPCGuardData.StartMoveTime == DateTime.MinValue)
+                {
+                    LocalCache.CurrentNPCGuardData.StartMoveTime = TimeHelper.GetServerTime();
+                }
                 var index = 0;
                 index = CurrentGuardData.PathNodeList.FindIndex(a => a.Tag == LocalCache.CurrentNPCGuardData.Tag);
                 if (index == -1)
@@ -993,13 +1006,15 @@ public class MapNPC : MonoBehaviour
                     if (CurrentGuardData.PathNodeList[index + 1].BattleList == null || CurrentGuardData.PathNodeList[index + 1].BattleList.Count == 0 || CurrentGuardData.PathNodeList[index + 1].BattleList[0] == 0)
                     {
                         LocalCache.CurrentNPCGuardData.Tag = CurrentGuardData.PathNodeList[index + 1].Tag;
-                        // Re-entering OnMoving reads the updated tag and resets StartMoveTime, so
-                        // the next leg starts from zero progress.
+                        LocalCache.CurrentNPCGuardData.StartMoveTime = TimeHelper.GetServerTime();
+                        // Re-entering OnMoving reads the updated tag and the StartMoveTime set just
+                        // above, so the next leg starts from zero progress.
                         SetGuardState(NPCGuardState.OnMoving);
                         break;
                     }
                     else
                     {
+                        LocalCache.CurrentNPCGuardData.StartMoveTime = DateTime.MinValue;
                         SetGuardState(NPCGuardState.WaitBattle);
                         State = MapUnitState.Idle;
                     }
