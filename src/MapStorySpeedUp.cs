@@ -41,7 +41,7 @@ public class MapStorySpeedUp : MonoBehaviour
         if (ZoneController.Instance.ZoneContent.InStory ||
             ZoneController.Instance.ZoneContent.IsInDialogAndSpeedUp)
         {
-            if (LocalCache.EnableSpeedUp && !SpeedUp)
+            if (GlobalVar.StoryTalkControl != 1 && LocalCache.EnableSpeedUp && !SpeedUp)
             {
                 SpeedHigh();
             }
@@ -100,6 +100,11 @@ public class MapStorySpeedUp : MonoBehaviour
         // Saved per gamer, so each account keeps its own setting.
         LocalStorage.Save<int>(LocalStorageType.SpeedUpSetting, value, LocalCache.Gamer.GamerID);
         SprSpeedBtn.spriteName = LocalCache.EnableSpeedUp ? "speed_on" : "speed_off";
+
+        if (GlobalVar.StoryTalkControl != 1 && !LocalCache.EnableSpeedUp && SpeedUp)
+        {
+            SpeedNormal();
+        }
     }
 
     /// <summary>
