@@ -441,6 +441,7 @@ public class MaterialFromItem : MonoBehaviour, IDataFill
         // both places must use the same mechanism.
         BtnDetail.transform.localScale = Vector3.zero;
         UnityHelper.SetGOActive(BtnGo, false);
+        BtnGo.SetButtonEnable(true, true);
         NGUITools.SetActive(PlaceObj, false);
         NGUITools.SetActive(FromObj, false);
         NGUITools.SetActive(LockObj, false);
@@ -579,8 +580,9 @@ public class MaterialFromItem : MonoBehaviour, IDataFill
         if (string.IsNullOrEmpty(ID))
         {
             Destiny.Game.UIHelper.SetIcon(this.MaterialIcon, "system_mijing", "system_mijing");
-            // This path writes txtDescription without the null check used elsewhere.
-            txtDescription.text = string.Format("[644127]{0}[-]", TranslationHelper.Translate("Msg_MJJKSKYJLFC"));
+            // This path writes txtDescription only when it is assigned, as elsewhere.
+            if (txtDescription != null)
+                txtDescription.text = string.Format("[644127]{0}[-]", TranslationHelper.Translate("Msg_MJJKSKYJLFC"));
             UnityHelper.SetGOActive(BtnGo, true);
             return;
         }
