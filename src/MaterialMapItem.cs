@@ -84,14 +84,10 @@ public class MaterialMapItem : LoopItem
             }
         }
         // The cleared flag is shown only for elite chapters; normal chapters never get it.
-        if (chapterData.Type == CopyType.Elite && _passed)
-        {
-            SetPassed(true);
-        }
+        SetPassed(chapterData.Type == CopyType.Elite && _passed);
         // The chapter locks when even its easiest copy needs a higher player level than the
         // current one.
-        if (_minLevel > LocalCache.Gamer.Level)
-            SetLock(true, _minLevel);
+        SetLock(_minLevel > LocalCache.Gamer.Level, _minLevel);
     }
 
     public void SetLock(bool isLock, int level = 0)
