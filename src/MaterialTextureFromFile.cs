@@ -10,11 +10,18 @@ public class MaterialTextureFromFile: MonoBehaviour {
 	private Material mat;
 	private bool inited=false;
 
+	private Material FindMaterial()
+	{
+		Renderer r = this.GetComponent<Renderer>();
+		if(r==null) return null;
+		return Application.isPlaying ? r.material : r.sharedMaterial;
+	}
+
 	private void Awake()
 	{
 		if(mat==null)
 		{
-			mat=this.GetComponent<Material>();
+			mat=FindMaterial();
 		}
 
 		if(mat!=null)
@@ -30,7 +37,7 @@ public class MaterialTextureFromFile: MonoBehaviour {
 	void Start () {
 		if(mat==null)
 		{
-			mat=this.GetComponent<Material>();
+			mat=FindMaterial();
 		}
 		
 		if(mat!=null)
