@@ -241,12 +241,12 @@ public class MiJingListWindow : WindowBase
     }
 
     /// <summary>
-    /// Refreshes existing points in order against the not-broken slots. This filter differs from
-    /// the SlotType filter in InitSecretLand, so slot order decides which point gets which slot.
+    /// Refreshes existing points in order against the not-broken regular slots. This filter matches
+    /// the one in InitSecretLand, so each point keeps the slot it was built from.
     /// </summary>
     void renewData()
     {
-        var filterData = LocalCache.Gamer.MiJingData.SlotList.Where(t => t.Status != MiJingDoorInfoStatus.Broken).ToList();
+        var filterData = LocalCache.Gamer.MiJingData.SlotList.Where(t => t.Status != MiJingDoorInfoStatus.Broken && t.SlotType == MiJingSlotType.None).ToList();
         var count = listCacheItems.Count;
         for (var i = 0; i < count; i++)
         {
