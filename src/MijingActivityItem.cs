@@ -107,6 +107,8 @@ public class MijingActivityItem : MonoBehaviour, IDataFill {
     }
 
     void SetSingleActivity() {
+        remainTime = -1;
+        TimerManager.RemoveTask(RenewRemainTime);
         if (mSingleData == null || mSingleData.MiJingActivity == null || mSingleData.MiJingActivity.Data == null) return;
 
         MiJingActivity activity = mSingleData.MiJingActivity;
@@ -269,6 +271,8 @@ public class MijingActivityItem : MonoBehaviour, IDataFill {
             }
 		}
 		else {
+			remainTime = -1;
+			TimerManager.RemoveTask(RenewRemainTime);
 			txtDiscoverer.text = "[875B2A]" + TranslationHelper.Translate("Msg_FXZ") + "：" + mData.CreateGamerName + "[-]";
 			txtState.text = string.Empty;
 
