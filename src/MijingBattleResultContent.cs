@@ -278,6 +278,6 @@ public class MijingBattleResultContent : MonoBehaviour
 	private void showThumb()
 	{
 		UISprite thumb = ScoreBar.thumb.GetChild(0).GetComponent<UISprite>();
-		TweenAlpha.Begin(ScoreBar.thumb.gameObject,1f,1);
+		TweenAlpha.Begin(thumb.gameObject,1f,1);
 	}
 }
