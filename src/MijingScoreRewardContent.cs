@@ -78,6 +78,11 @@ public class MijingScoreRewardContent : EffectAnimator
             float x = (i + 1) * 1f * BarWidth / boxLength;
             box.transform.localPosition = new Vector3(x, 1, 1);
         }
+
+        for (; i < BoxList.Count; i++)
+        {
+            NGUITools.SetActive(BoxList[i].gameObject, false);
+        }
     }
 
 
