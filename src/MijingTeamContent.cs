@@ -110,8 +110,9 @@ public class MijingTeamContent : EffectAnimator
     {
         if (curMonsterTag != string.Empty && curMonsterTag != monsterTag) { return; }
 
-        // list_teamItems is only created once a gamer slot is built, so this line expects
-        // RenewChallengeGamer or Join to have run first.
+        // list_teamItems is only created once a gamer slot is built, so there is nothing to
+        // reset before RenewChallengeGamer or Join has run.
+        if (list_teamItems == null) { return; }
         MijingTeamItem item = list_teamItems.Find(t => t.GamerID == gamerID);
         if (item != null) item.Reset();
     }
