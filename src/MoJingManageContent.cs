@@ -177,8 +177,7 @@ public class MoJingManageContent : WindowBase {
 
     /// <summary>
     /// Full reset for a hero, used on open and on hero switch. mHero must be set before the renew
-    /// calls below, because renewMojingData and renewSuitAtt read it. The closing RenewData redraws
-    /// with configType even if _configType still holds the previous value.
+    /// calls below, because renewMojingData and renewSuitAtt read it.
     /// </summary>
     public void InitData(Hero hero, int position = 0, MoJingConfigType configType = MoJingConfigType.Normal) {
         clickPos = position;
@@ -193,7 +192,7 @@ public class MoJingManageContent : WindowBase {
         renewSuitAtt(configType == MoJingConfigType.PvP ? hero.MoJingSuitList_PvP : hero.MoJingSuitList_PvE);
         RenewBagSpace();
         listBoardTabs.Get(boardTabIndex).Checked = true;
-        OnMoJingConfigTabChange(listBoardTabs.Get(mConfigTab));
+        OnMoJingConfigTabChange(listSetTab.Get(configType == MoJingConfigType.PvP ? 1 : 0));
         RenewData(mHero, configType);
     }
 
@@ -369,6 +368,9 @@ public class MoJingManageContent : WindowBase {
     /// 4 goes to 0. With a single hero the target equals the current index, so nothing happens.
     /// </summary>
     private void switchHero(int direction) {
+        if (_currentListHero == null) {
+            return;
+        }
         int index = _currentListHero.FindIndex(t => t.HeroID == mHero.HeroID);
         int targetIndex = direction == -1 ? index - 1 : index + 1;
         int length = _currentListHero.Count;
