@@ -29,14 +29,14 @@ using Destiny.Game;
 
         void OnDestroy()
         {
-            // Both destroy and disable run the close callback, so the caller is told however the
-            // dialog goes away.
-            if (closePVPSetAction != null) closePVPSetAction();
+            // Whichever of destroy and disable comes first runs the close callback once, so the
+            // caller is told however the dialog goes away.
+            if (closePVPSetAction != null) { Action action = closePVPSetAction; closePVPSetAction = null; action(); }
         }
 
         void OnDisable()
         {
-            if (closePVPSetAction != null) closePVPSetAction();
+            if (closePVPSetAction != null) { Action action = closePVPSetAction; closePVPSetAction = null; action(); }
         }
 
         public void RenewData(Hero hero, bool isEffect)
