@@ -190,8 +190,8 @@ public class MoJingSuitBoard : MonoBehaviour
         }
         var suitData = SourceCache<MoJingSuitSource>.GetSource(suitID);
         txtTitle.text = suitData.Name;
-        // Needs curHero to be set, unlike showGrid, which allows a null hero.
-        var list = HeroUIHelper.GetMoJingList(curPosition, suitID, curHero.HeroID, null, 20, 5, _configType);
+        // A null hero is passed as hero ID 0, as in showGrid.
+        var list = HeroUIHelper.GetMoJingList(curPosition, suitID, curHero == null ? 0 : curHero.HeroID, null, 20, 5, _configType);
         gridMoJingOuter.UpdateListItem(list);
 
         var items = gridMoJingOuter.GetItemList<MoJingListItem>();
