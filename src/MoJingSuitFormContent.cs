@@ -45,7 +45,7 @@ public class MoJingSuitFormContent:EffectAnimator
         }
 
         List<MoJingSuit_UI> suitList = HeroUIHelper.GetAllSuitList(list);
-        // Labels with no matching bonus keep their old text, since setSuit returns early on null.
+        // Labels with no matching bonus are hidden by setSuit.
         for (int i = 0, max = listSuitDesc.Count; i < max; i++)
         {
             var label = CollectionHelper.Get(listSuitDesc, i);
@@ -72,7 +72,11 @@ public class MoJingSuitFormContent:EffectAnimator
 
     private void setSuit(UILabel label, MoJingSuit_UI suit)
     {
-        if (suit == null) return;
+        if (suit == null)
+        {
+            UnityHelper.SetGOActive(label, false);
+            return;
+        }
         if (suit.IsAbiltiy)
         {
             // Takes the last rank whose crystal count and rarity fit; the list is assumed to be
@@ -120,6 +124,7 @@ public class MoJingSuitFormContent:EffectAnimator
                     descript += value.PercentageValue + "%";
                 }
             }
+            UnityHelper.SetGOActive(label, true);
             label.text = descript;
         }
     }
