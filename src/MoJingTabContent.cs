@@ -190,6 +190,7 @@ public class MoJingTabContent : MonoBehaviour
         {
             var t = listAttValue.Get(j);
             AttributeLabel label = _getLabel(cnt);
+            UnityHelper.SetGOActive(label, true);
             label.SetData(t);
 
             cnt++;
@@ -207,9 +208,15 @@ public class MoJingTabContent : MonoBehaviour
             }
 
             AttributeLabel label = _getLabel(cnt);
+            UnityHelper.SetGOActive(label, true);
             label.SetData((AttributeType)type);
 
             cnt++;
+        }
+
+        for (int j = cnt, len = listAttLabel.Count; j < len; j++)
+        {
+            UnityHelper.SetGOActive(listAttLabel[j], false);
         }
 
         gridAttOuter.Reposition();
@@ -276,9 +283,9 @@ public class MoJingTabContent : MonoBehaviour
 
                 if (ability == null)
                 {
-                    // A missing ability hides this whole tab and skips the remaining lines.
-                    UnityHelper.SetGOActive(this, false);
-                    return;
+                    // A missing ability hides only this line.
+                    UnityHelper.SetGOActive(item, false);
+                    continue;
                 }
 
                 txtValue = string.Format("{2}{0}"+TranslationHelper.Translate("Msg_JT")+"：{1}", suit.Level, ability.Data.Description.GetAbilityDescription(ability.AbilityLevel, false), suit.Data.Name);
