@@ -151,7 +151,7 @@ public class MoneyHouseDetailContent : MonoBehaviour
 		ProgressBar.SetValue((float)houseData.SingleValue, (float)houseData.MaxSingleValue);
 		// Remaining seconds equal the missing value divided by speed; for example, (100 - 40) / 2
 		// gives 30 s.
-		double remainTimeInSecond = (houseData.MaxSingleValue - houseData.SingleValue) / houseData.Speed;
+		double remainTimeInSecond = houseData.Speed > 0 ? (houseData.MaxSingleValue - houseData.SingleValue) / houseData.Speed : 0;
 		RemainTimeLabel.text = TimeHelper.GetRemainTimeStr2((int)remainTimeInSecond);
 	}
 

@@ -137,7 +137,7 @@ public class MoneyHouseItem : MonoBehaviour, IDataFill
 	private void _setProgress(MoneyHouseData houseData)
 	{
 		TimeBar.SetValue((float)houseData.SingleValue, (float)houseData.MaxSingleValue);
-		double remainTimeInSecond = (houseData.MaxSingleValue - houseData.SingleValue) / houseData.Speed;
+		double remainTimeInSecond = houseData.Speed > 0 ? (houseData.MaxSingleValue - houseData.SingleValue) / houseData.Speed : 0;
 		TimeRemain.text = TimeHelper.GetRemainTimeStr2((int)remainTimeInSecond);
 	}
 

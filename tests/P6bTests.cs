@@ -489,6 +489,22 @@ public class P6bTests
         CloseRoom();
     }
 
+    // J37: a house with no hero at work (speed 0) shows no time left, not a garbled one.
+    [Fact]
+    public void AnIdleHouseShowsNoTimeLeft()
+    {
+        GameSession.Start();
+        GameServer.Account account = NewGamer("idler");
+        account.MoneyHouseList.Add(new MoneyHouseData { HouseID = 1, Level = 1, MaxSingleValue = 10 });
+        EnterTownWithRoomData("idler");
+
+        MoneyHouseBuildingController moneyHouse = OpenRoom<MoneyHouseBuildingController>(TowerRoomType.MoneyHouse);
+        MoneyHouseItem mine = null;
+        Assert.True(Player.RunUntil(() => (mine = moneyHouse.MoneyHouseListContent.HouseListRoot.GetComponentsInChildren<MoneyHouseItem>().FirstOrDefault()) != null));
+        Assert.Equal("00:00", mine.TimeRemain.text);
+        CloseRoom();
+    }
+
     // J37: a house to unlock, once confirmed, is unlocked on the server and listed among those held.
     [Fact]
     public void AHouseToUnlockIsUnlockedOnConfirm()
