@@ -17,6 +17,13 @@ public class NotificationMananger : MonoBehaviour
     private static Dictionary<NotificationType, List<NotifictionObject>> notifications
         = new Dictionary<NotificationType, List<NotifictionObject>>();
 
+    // 每次切到后台都会重新添加的推送种类
+    private static readonly NotificationType[] rebuiltTypes =
+    {
+        NotificationType.ENERGY, NotificationType.LOGIN, NotificationType.MIJING, NotificationType.SMITH,
+        NotificationType.TREASURE, NotificationType.TECH, NotificationType.CANTEEN, NotificationType.SIGN
+    };
+
 
     // 主活动类
     private static string fullClassName = "com.midatia.destiny.PushAndNotification";
@@ -156,9 +163,9 @@ public class NotificationMananger : MonoBehaviour
                         l.RemoveAt(i);
                 }
 
-                // LOGIN is re-added on every trip to the background, so its list is emptied after
-                // collection to keep it from growing.
-                if (item.Key == NotificationType.LOGIN)
+                // Types re-added on every trip to the background have their lists emptied after
+                // collection to keep them from growing.
+                if (rebuiltTypes.Contains(item.Key))
                 {
                     l.Clear();
                 }
