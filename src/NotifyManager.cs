@@ -85,7 +85,7 @@ public class NotifyManager : MonoBehaviour
         if (null != listNotifyActions
             && listNotifyActions.ContainsKey(type))
         {
-            List<Action<NotifyType,object>> list = listNotifyActions[type];
+            List<Action<NotifyType,object>> list = new List<Action<NotifyType,object>>(listNotifyActions[type]);
             // The count is taken before the loop, so listeners added during dispatch are not
             // called in this round.
             for (int i = 0, c = list.Count; i < c; i++)
