@@ -248,8 +248,8 @@ public class NoviceCover1 : MonoBehaviour
             Camera uiCam = GetUICamera();
             screenPos = uiCam.WorldToScreenPoint(screenPos);
             PositionX = (screenPos.x - CurCamera.pixelRect.x) / CurCamera.pixelRect.width;
-            // Unlike X, Y is not offset by the camera rect origin.
-            PositionY = (screenPos.y) / CurCamera.pixelRect.height;
+            // Like X, Y is offset by the camera rect origin.
+            PositionY = (screenPos.y - CurCamera.pixelRect.y) / CurCamera.pixelRect.height;
             // Width is a fraction of the UI root's manual width; height uses the active height.
             Width = _LastColliderSize.x / this.UIRoot.manualWidth;
             Height = _LastColliderSize.y / this.UIRoot.activeHeight;
@@ -268,8 +268,8 @@ public class NoviceCover1 : MonoBehaviour
             Cover.material.SetFloat("_PosY", PositionY);
             Cover.material.SetFloat("_Width", Width);
             Cover.material.SetFloat("_Height", Width * 750f / 1334f * _PlatformScale);
-            Border.width = (int)Width;
-            Border.height = (int)Width;
+            Border.width = (int)(Width * this.UIRoot.manualWidth);
+            Border.height = (int)(Width * this.UIRoot.manualWidth);
             Border.transform.position = new Vector3(screenPos.x, screenPos.y, 0f);
         }
         catch (Exception ex)
