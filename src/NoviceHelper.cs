@@ -1263,6 +1263,12 @@ public static class NoviceHelper
             }
         }
 
+        if (clickTag == null)
+        {
+            ClientNotifier.GetInstance().NotifyAll(GameLogType.NoviceEvent, new GameEvent());
+            return;
+        }
+
         // The mask for game objects is created once and then reused. Param3 names the object whose
         // Camera is used.
         if (NoviceManager.MaskForGO == null)
