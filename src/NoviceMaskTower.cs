@@ -34,7 +34,7 @@ public class NoviceMaskTower : MonoBehaviour
 		// jumps straight to the target.
 		if (_InMove) {
 			OriPosition = Spr.transform.localPosition;
-			NewPosition = Spr.transform.InverseTransformVector (targetTransform.position);
+			NewPosition = Spr.transform.parent.InverseTransformPoint (targetTransform.position);
 			NewPosition += new Vector3 (x, y);
 		} else {
 			Spr.transform.position = targetTransform.position;
