@@ -154,13 +154,20 @@ public class NoviceTown1 : MonoBehaviour
 					{
 						MapFactory.RemoveWallByIndex(2);
 						BattleCache.GetInstance().TeleporterActive = false;
+						if (transAnchorPoint == null)
+						{
+							transAnchorPoint = BattleUIFactory.CreateBattleUI(BattleUIEnum.AnchorPoint, Vector3.zero, string.Empty);
+						}
 						this.transAnchorPoint.gameObject.SetActive(false);
 						step++;
 					}
 					else if (BattleCache.GetInstance().curMapIndex == 2)
 					{
 						// 已经进入
-						this.transAnchorPoint.gameObject.SetActive(false);
+						if (this.transAnchorPoint != null)
+						{
+							this.transAnchorPoint.gameObject.SetActive(false);
+						}
 					}
 					break;
 				}
