@@ -11,6 +11,7 @@ public class NoviceTweenPosition : MonoBehaviour {
         GameObject unit = GameObject.Find(unitPath);
         if (unit == null) Logger.Log(new object[] { "Novice Not Find Unit" + unitPath });
        _CheckDelay = float.Parse(time);
+        if (unit == null) return;
         targetTrans = unit.transform;
         string[] values = StringHelper.SplitTrim(pos, ",");
         Vector3 end = new Vector3(float.Parse(values[0]), float.Parse(values[1]), float.Parse(values[2]));
@@ -28,7 +29,7 @@ public class NoviceTweenPosition : MonoBehaviour {
             // Other objects get an NGUI TweenPosition that plays once, from the current position
             // to end.
             TweenPosition tween = unit.AddComponent<TweenPosition>();
-            tween.from = targetTrans.position;
+            tween.from = targetTrans.localPosition;
             tween.to = end;
             tween.style = UITweener.Style.Once;
             tween.duration = _CheckDelay;
