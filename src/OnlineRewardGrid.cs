@@ -63,6 +63,11 @@ public class OnlineRewardGrid : MonoBehaviour
 	public void RenewResult(int index)
 	{
 		LocalCache.IsOnlineRewardNotify = true;
+		if (curShineItem != null)
+		{
+			curShineItem.OnShineEnd();
+			curShineItem = null;
+		}
 		// Total number of lights. With 4 slots, 3 laps and index 2, that is 4*3+2+1 = 15, so
 		// lighting ends on slot 2 after three full laps.
 		shineFrame = Item_Max_Num * Run_Times + index + 1;
