@@ -59,6 +59,7 @@ public class OperationBase : IObserver<BattleEvent>, IExecutable
 
     protected void LoadRecord()
     {
+        listOperatorAction.Clear();
         List<float> list = BattleRecordManager.Instance.GetRecord(LocalCache.Gamer.GamerID, BattleRecordType.Move);
         if (list != null)
         {
