@@ -140,8 +140,8 @@ public class OtherPlayerContent : EffectAnimator
         mListHero = heroList;
 
         int i = 0;
-        // heroList must not be null; a cache miss in OnSocialFriendHeroQuery passes null and would
-        // throw here. It also must not hold more heroes than HeroRootList has slots.
+        // heroList must not be null; a cache miss in OnSocialFriendHeroQuery passes an empty list
+        // instead. It also must not hold more heroes than HeroRootList has slots.
         for (; i < heroList.Count; i++)
         {
             var heroDisplay = heroList[i];
@@ -171,7 +171,7 @@ public class OtherPlayerContent : EffectAnimator
         var gamerID = evt.GetString(0);
         var heroes = LocalCache.SocialGamerHeroTable.Get(gamerID, null);
         var slogan = LocalCache.SocialGamerSloganTable.Get(gamerID, null);
-        RenewHeroListAndSlogan(gamerID, heroes, slogan);
+        RenewHeroListAndSlogan(gamerID, heroes ?? new List<Destiny.Game.HeroDisplay>(), slogan);
     }
 
     [Observer(GameLogType.GamerLicenceDisplayQuery)]

@@ -449,7 +449,7 @@ public class SocialGamerDetailContent : EffectAnimator
         var heroDisplayList = LocalCache.SocialGamerHeroTable.Get<string, List<HeroDisplay>>(gamerID);
         var slogan = LocalCache.SocialGamerSloganTable.Get<string, string>(gamerID);
 
-        RenewHeroListAndSlogan(gamerID, heroDisplayList, slogan);
+        RenewHeroListAndSlogan(gamerID, heroDisplayList ?? new List<HeroDisplay>(), slogan);
     }
 
     /// <summary>
