@@ -149,13 +149,16 @@ public class PackageEatFoodItem : LoopItem
             _levelUp++;
             Data.HeroData.Level += 1;
             _expData = new LevelExpData(Data.HeroData.Level, ExpType.Hero, Data.HeroData.Exp);
-            // Going past the cap set by the player's level undoes this feed and sends the feeds
-            // already counted.
+            // Going past the cap set by the player's level undoes this feed, sends the feeds
+            // already counted and ends the hold so nothing is sent again on release.
             if (Data.HeroData.Level > Data.HeroData.GetMaxLevel(LocalCache.Gamer.Level))
             {
                 Data.HeroData.Exp -= exp;
                 Data.HeroData.Level -= _levelUp;
+                pressed = false;
                 _packageWindowController.UseItem(Data.ItemData.ItemID, pressTimes, Data.HeroData.HeroID);
+                // The caller takes back one feed, leaving 0 so the release sends nothing.
+                pressTimes = 1;
                 UIManager.ShowTransMessage(this, "Msg_LevelMax");
                 return false;
             }
