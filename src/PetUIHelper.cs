@@ -121,9 +121,8 @@ public static class PetUIHelper
             return false;
         }
         if (fromStone == null && targetStone == null) return false;//原栏位跟目标栏位都没有符石
-        // Stones can only move between slots of the same gear type. The target slot's data is not
-        // checked for null before this line.
-        if (fromStonePos.RequireGearType != targetStonePos.RequireGearType) return false;
+        // Stones can only move between opened slots of the same gear type.
+        if (targetStonePos == null || fromStonePos.RequireGearType != targetStonePos.RequireGearType) return false;
         // Only the Position fields change; neither stone is removed from or added to the pet's
         // StoneList.
         if (fromStone != null && targetStone != null)//双向交换
