@@ -229,7 +229,7 @@ public class PrestigeUpgrade : EffectAnimator
         // Reaching a threshold pauses progress, moves to the next level's range and replays the
         // jump animation. Progress resumes only when CanProgress is set true again, through
         // Refresh.
-        if (progressExp >= maxExp)///////经验值的进度超过了最大值,进度条设置为最大值，目标进度条要重置值
+        if (progressExp + Mathf.Min(0, gainExp) >= maxExp)///////经验值的进度超过了最大值,进度条设置为最大值，目标进度条要重置值
         {
             CanProgress = false;
             increaseLevel--;
