@@ -60,6 +60,10 @@ public class QuestCompleteContent : EffectAnimator
         {
             renewReward(source.RewardValueList, ItemHelper.ToItemList(source.RewardItemList, 1));
         }
+        else
+        {
+            renewReward(new List<GameValue>(), new List<Item>());
+        }
 
 
     }
@@ -109,15 +113,21 @@ public class QuestCompleteContent : EffectAnimator
             index++;
         }
 
+        for (int i = index; i < list_cache_item.Count; i++)
+        {
+            list_cache_item[i].gameObject.SetActive(false);
+        }
+
         UnityHelper.RepositionUITable(RewardOuter.gameObject);
     }
 
     ItemIcon _getRewardItem(int index)
     {
-        // Icons come from the list_cache_item pool by index and are never hidden here, so icons
-        // past the current count keep their old data.
+        // Icons come from the list_cache_item pool by index; renewReward hides icons past the
+        // current count, and a reused icon is shown again here.
         ItemIcon item = UnityHelper.CreateComponent(list_cache_item, index,
             "UI/Components/RewardItemIcon", RewardOuter);
+        item.gameObject.SetActive(true);
         item.ShowTip = true;
         return item;
     }
