@@ -161,7 +161,14 @@ public class QuestDailyItem : MonoBehaviour, IDataFill
             quest = mQuestData;
             quest.Progress = LocalCache.Gamer.QuestList.Find(t => t.SourceID == mQuestData.QuestID);
             UnityHelper.RemoveAllChildrenImmediate(ObjectiveListParent);
-            SetObjectiveList(quest.QuestSource);
+            if (quest.QuestSource.ObjectiveList.Count > 0)
+            {
+                SetObjectiveList(quest.QuestSource);
+            }
+            else
+            {
+                SetBriefText(quest.QuestSource);
+            }
         }
 
         if (quest.HasRewarded)
@@ -170,7 +177,14 @@ public class QuestDailyItem : MonoBehaviour, IDataFill
 
             // Rewarded quests are redrawn with every objective marked done.
             UnityHelper.RemoveAllChildrenImmediate(ObjectiveListParent);
-            SetObjectiveList(quest.QuestSource, true);
+            if (quest.QuestSource.ObjectiveList.Count > 0)
+            {
+                SetObjectiveList(quest.QuestSource, true);
+            }
+            else
+            {
+                SetBriefText(quest.QuestSource);
+            }
         }
         else if (quest.HasComplete)
         {
@@ -326,6 +340,13 @@ public class QuestDailyItem : MonoBehaviour, IDataFill
         }
 
         RewardParent.Reposition();
+    }
+
+    private void SetBriefText(QuestSource questSource)
+    {
+        UILabel tempObjective = _createQuestObjectiveText();
+        tempObjective.text = questSource.Brief;
+        UnityHelper.RepositionUITable(ObjectiveListParent.gameObject);
     }
 
     private void SetObjectiveText(List<string> textList)
