@@ -162,8 +162,8 @@ public class QuestRegionListItem:MonoBehaviour,IDataFill
     public UIToggle mToggle;
 
     /// <summary>
-    /// The controller is found in Start, so a SetData call before the first frame reaches
-    /// renewRedPoint with a null controller.
+    /// The controller is found in Start, and SetData looks it up itself when called before
+    /// the first frame.
     /// </summary>
     void Start()
     {
@@ -195,6 +195,8 @@ public class QuestRegionListItem:MonoBehaviour,IDataFill
         {
             LocalCache.NewQuestList.Remove(questData.SourceID);
             newObj.localScale = Vector3.one;
+            if (_controller == null)
+                _controller = FindObjectOfType<QuestWindow>();
             _controller.renewRedPoint();
             
         }
