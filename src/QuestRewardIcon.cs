@@ -99,6 +99,7 @@ public class QuestRewardIcon:MonoBehaviour
     public void SetItemData(Item item)
     {
         var source = SourceCache<ItemSource>.GetSource(item.ItemID);
+        ItemUIHelper.SetItemAtlas(Icon, source);
         ItemUIHelper.SetItemIcon(Icon, source.Icon);
         if (Frame != null)
         {
