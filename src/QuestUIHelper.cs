@@ -492,7 +492,7 @@ public static class QuestUIHelper
 		case RedirectionType.Copy:
 			bool isSystemLock = SystemLockHelper.IsSystemLock(SystemType.Copy, false);
 			int copyId = int.Parse(redirection.ID);
-			if (isSystemLock && copyId != 0)
+			if (!isSystemLock && copyId != 0)
 				isSystemLock = CopyUIHelper.IsCopyUnlocked(copyId) ? isSystemLock : true;
 			return isSystemLock;
 
@@ -501,7 +501,7 @@ public static class QuestUIHelper
 		case RedirectionType.ArenaShop:
 			return SystemLockHelper.IsSystemLock(SystemType.Arena, false);
 		case RedirectionType.Acitivity:
-			return ActivityUIHelper.IsSpecialActivityOpen(2);
+			return !ActivityUIHelper.IsSpecialActivityOpen(2);
 		case RedirectionType.Shop:
 			return SystemLockHelper.IsSystemLock(SystemType.RoomShop, false);
 		case RedirectionType.AcademyShop:
@@ -548,7 +548,7 @@ public static class QuestUIHelper
 			{
 				return false;
 			}
-			return ReputationUIHelper.IsReputationActive(level.ReputationID);
+			return !ReputationUIHelper.IsReputationActive(level.ReputationID);
 		case RedirectionType.GainGod:
 			return SystemLockHelper.IsSystemLock(SystemType.PetWindow, false);
 		case RedirectionType.AdventureGuide:
