@@ -198,9 +198,8 @@ public static class RankClientCache
             list.Add(updateLadder);
         }
         list = list.OrderByDescending(l => l.CompareValue).Take(100).ToList();
-        // SortLadder is not called here, so guild rows keep whatever Rank and PreviousRank they
-        // already had. A new guild's Rank stays at its default.
-        LocalCache.Gamer.LadderData.ListGuildLadders = list;
+        // SortLadder recomputes Rank and keeps the earlier Rank as PreviousRank for each guild row.
+        LocalCache.Gamer.LadderData.ListGuildLadders = list.SortLadder<GuildLevelLadder>();
     }
 	
 	private static GuildLadderDisplay ToLadderDisplay(this GuildDetailDisplay guild)
