@@ -37,6 +37,12 @@ public class RankRewardItem : MonoBehaviour, IDataFill
         {
             RankRewardCoinItem ctr = _getRankCoinItem(maxChildCount);
             ctr.SetData(src.RewardItemList.Count);
+            maxChildCount++;
+        }
+
+        for (int i = maxChildCount; i < list_cache_coinItem.Count; i++)
+        {
+            list_cache_coinItem[i].gameObject.SetActive(false);
         }
 
         // Runs after every row is filled so the table lays out both reused and newly created rows.
@@ -57,6 +63,7 @@ public class RankRewardItem : MonoBehaviour, IDataFill
             go.transform.localScale = Vector3.one;
             return go.GetComponent<RankRewardCoinItem>();
         });
+        ctr.gameObject.SetActive(true);
         return ctr;
     }
 
