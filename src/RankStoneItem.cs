@@ -90,7 +90,7 @@ public class RankStoneItem : MonoBehaviour, IDataFill
             TxtName.text = LocalCache.Gamer.GamerName;
             TxtLevel.text = string.Format("{0}" + TranslationHelper.Translate("Msg_J") + string.Empty, LocalCache.Gamer.Level);
             TxtStoneNum.text = LocalCache.Gamer.PetData != null
-                ? LocalCache.Gamer.PetData.StoneList.Count.ToString() : "0";
+                ? PetUIHelper.GetDifferentStoneNumber(LocalCache.Gamer).ToString() : "0";
             // 999 falls in the over-800 branch, so the row shows the unranked text.
             SetRank(999);
             HeadIcon.SetNormal(LocalCache.Gamer.Avatar, LocalCache.Gamer.VIPData.Level, LocalCache.Gamer.AvatarAura);
