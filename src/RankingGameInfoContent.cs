@@ -59,6 +59,7 @@ public class RankingGameInfoContent:MonoBehaviour
                 item.transform.localScale = Vector3.one;
                 ListItems.Add(item);
             }
+            item.gameObject.SetActive(true);
             item.SetData(itemlist[num]);
             item.ShowTip = true;
         }
@@ -78,12 +79,12 @@ public class RankingGameInfoContent:MonoBehaviour
                 item.transform.localScale = Vector3.one;
                 ListItems.Add(item);
             }
+            item.gameObject.SetActive(true);
             item.SetGameValue(valuelist[i]);
             item.ShowTip = true;
             num++;
         }
-        // Hides slots left over from an earlier call with more rewards; shown slots are not
-        // re-enabled here.
+        // Hides slots left over from an earlier call with more rewards.
         for (; num < ListItems.Count; num++)
         {
             ListItems[num].gameObject.SetActive(false);
