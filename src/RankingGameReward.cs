@@ -67,6 +67,7 @@ public class RankingGameReward:MonoBehaviour
                 item.transform.localScale = Vector3.one;
                 ListItems.Add(item);
             }
+            item.gameObject.SetActive(true);
             item.SetData(itemlist[num]);
             item.ShowTip = true;
             item.NeedNum = true;
@@ -85,6 +86,7 @@ public class RankingGameReward:MonoBehaviour
                 item.transform.localScale = Vector3.one;
                 ListItems.Add(item);
             }
+            item.gameObject.SetActive(true);
             item.SetGameValue(_RewardSource.RewardValueList[i]);
             item.ShowTip = true;
             item.NeedNum = true;
