@@ -70,6 +70,7 @@ public class RankingGameShopItem : MonoBehaviour
         {
             TxtLimitRankLevel.text = sale.RequireRankingMatchGroup.ToString();
             TxtLimitRankLevel.transform.parent.gameObject.SetActive(true);
+            UnityHelper.SetGOActive(TxtLimitRankLevel, true);
 
             // The requirement turns red when the player's ranking match group is below the
             // required group, and brown otherwise.
@@ -84,9 +85,10 @@ public class RankingGameShopItem : MonoBehaviour
         }
         else
         {
-            // Only the label itself is hidden. Its parent, activated in the other branch, stays
-            // active if this item was reused.
+            // Both the label and its parent, activated in the other branch, are hidden because
+            // this item may be reused.
             UnityHelper.SetGOActive(TxtLimitRankLevel, false);
+            TxtLimitRankLevel.transform.parent.gameObject.SetActive(false);
         }
     }
 
