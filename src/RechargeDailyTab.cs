@@ -99,8 +99,9 @@ public class RechargeDailyTab : MonoBehaviour
 				if (_remainSec > 0 && TxtCountDown)
 				{
 					TxtCountDown.text = TimeHelper.GetRemainTimeStr6(endTime);
-					// Each renew adds another task while the activity is live; RemoveTask is only
-					// reached when the count runs out or on destroy.
+					// Any earlier task is removed first so only one runs; it is otherwise removed
+					// when the count runs out or on destroy.
+					TimerManager.RemoveTask(_refreshTime);
 					TimerManager.AddTask(1, _refreshTime);
 				}
 				TxtTime.text = $"{TimeHelper.ToTimeDisplay(activity.StartTime, "MM" + TranslationHelper.Translate("Msg_YUE") + "dd" + TranslationHelper.Translate("Msg_RI"))}-{TimeHelper.ToTimeDisplay(activity.EndTime, "MM" + TranslationHelper.Translate("Msg_YUE") + "dd" + TranslationHelper.Translate("Msg_RI"))}";

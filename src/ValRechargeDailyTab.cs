@@ -84,6 +84,7 @@ public class ValRechargeDailyTab : MonoBehaviour
                 if (this._remainSec > 0 && this.TxtCountDown)
                 {
                     this.TxtCountDown.text = TimeHelper.GetRemainTimeStr6(endTime);
+                    TimerManager.RemoveTask(_refreshTime);
                     TimerManager.AddTask(1, _refreshTime);
                 }
 
