@@ -35,6 +35,11 @@ public class RechargeSumTab : MonoBehaviour
 		UIEventListener.Get(BtnQA).onClick = OnQAClick;
 	}
 
+	private void OnDestroy()
+	{
+		TimerManager.RemoveTask(_refreshTime);
+	}
+
 	public void RenewData()
 	{
 		// Takes the first TotalCharge source; any others are ignored.
@@ -76,6 +81,7 @@ public class RechargeSumTab : MonoBehaviour
 			if (_remainSec > 0)
 			{
 				TxtCountdown.text = TimeHelper.GetRemainTimeStr6(endTime);
+				TimerManager.RemoveTask(_refreshTime);
 				TimerManager.AddTask(1, _refreshTime);
 			}
 			TxtTime.text = $"{TimeHelper.ToTimeDisplay(activity.StartTime, "MM" + TranslationHelper.Translate("Msg_YUE") + "dd" + TranslationHelper.Translate("Msg_RI"))}-{TimeHelper.ToTimeDisplay(activity.EndTime, "MM" + TranslationHelper.Translate("Msg_YUE") + "dd" + TranslationHelper.Translate("Msg_RI"))}";
@@ -83,7 +89,7 @@ public class RechargeSumTab : MonoBehaviour
 	}
 
 	/// <summary>
-	/// No destroy hook removes this task, so it can tick until the counter reaches zero.
+	/// Ticks until the counter reaches zero; the task is also removed when the tab is destroyed.
 	/// </summary>
 	private void _refreshTime()
 	{
