@@ -863,7 +863,7 @@ public class RedPointControl : MonoBehaviour
             }
             else
             {
-                mTrans.localScale = Vector3.zero;
+                mTrans.localScale = Vector3.one;
             }
         }
     }
