@@ -6,10 +6,10 @@ public class RendererBecame : MonoBehaviour {
 	/// This relies on a Renderer on the same object.
 	/// </summary>
 	void OnBecameVisible(){
-		NGUITools.SetActive(this.gameObject,true);
+		foreach (Transform child in transform) NGUITools.SetActive(child.gameObject,true);
 	}
 
 	void OnBecameInvisible(){
-		NGUITools.SetActive(this.gameObject,false);
+		foreach (Transform child in transform) NGUITools.SetActive(child.gameObject,false);
 	}
 }
