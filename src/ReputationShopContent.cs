@@ -80,6 +80,7 @@ public class ReputationShopContent : WindowBase {
         // No countdown is started when the refresh time has already passed.
         if (remainTime > 0) {
             TxtRefreshTime.text = string.Format("{0}", TimeHelper.GetRemainTimeStr3(remainTime));
+            TimerManager.RemoveTask(_RefreshTimeLabel);
             TimerManager.AddTask(1, _RefreshTimeLabel);
         }
     }

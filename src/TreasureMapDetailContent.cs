@@ -64,8 +64,8 @@ public class TreasureMapDetailContent : WindowBase
 			_sec = remain;
 			TxtRemainTime.transform.localScale = Vector3.one;
 			TxtRemainTime.text = TimeHelper.GetRemainTimeStr3(_sec);
-			// Every query reply adds the one-second task again, so the countdown relies on
-			// TimerManager handling a task added twice.
+			// Every query reply adds the one-second task again, so the earlier one is removed first.
+			TimerManager.RemoveTask(_refreshTime);
 			TimerManager.AddTask(1, _refreshTime);
 		}
 		else
