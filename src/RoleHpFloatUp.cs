@@ -64,7 +64,7 @@ public class RoleHpFloatUp : MonoBehaviour
 
     public void ShowSkillName(string skillName)
     {
-        if (Destiny.Game.BattleCache.GetInstance().ShowAbilityName)
+        if (Destiny.Game.BattleCache.GetInstance().ShowAbilityName && hudLabelText != null)
         {
             hudLabelText.Add(skillName);
         }
@@ -72,7 +72,7 @@ public class RoleHpFloatUp : MonoBehaviour
 
     public void FadeSkillName()
     {
-        if (Destiny.Game.BattleCache.GetInstance().ShowAbilityName)
+        if (Destiny.Game.BattleCache.GetInstance().ShowAbilityName && hudLabelText != null)
         {
             hudLabelText.Fade();
         }
@@ -154,5 +154,9 @@ public class RoleHpFloatUp : MonoBehaviour
 		// removed.
 		Destroy(HUD,1f);
         Destroy(HUDState, 1f);
+        if (hudLabelText != null)
+        {
+            Destroy(hudLabelText.gameObject, 1f);
+        }
 	}
 }
