@@ -40,6 +40,7 @@ public class ScoreBox : MonoBehaviour
         var newStr = str.Replace("_off", "_on");
         BoxSprite.spriteName = newStr;
         BoxSprite.color = new Color(1, 1, 1f);
+        _IsOpen = true;
     }
 
     public void Close()
@@ -48,6 +49,7 @@ public class ScoreBox : MonoBehaviour
         var newStr = str.Replace("_on", "_off");
         BoxSprite.spriteName = newStr;
         BoxSprite.color = new Color(.5804f, .5804f, .5804f);
+        _IsOpen = false;
     }
 
     //按下宝箱，显示奖励信息
