@@ -66,6 +66,7 @@ public class SecretLandDetailContentNew : MonoBehaviour
     void OnDestroy()
     {
         ClientNotifier.GetInstance().Unbind<SecretLandDetailContentNew>(this);
+        TimerManager.RemoveTask(RenewRemainTime);
     }
 
     void ResetData()
