@@ -56,6 +56,7 @@ public class SecretLandPoint : MonoBehaviour, IDataFill
 
     public void RenewData(MiJingSlotInfo slot)
     {
+        UnityHelper.SetGOActive(this, slotInfo.Status != MiJingDoorInfoStatus.Broken);
         // The switch reads the slotInfo field, not the slot parameter, so callers must assign the
         // field first.
         switch (slotInfo.Status)
@@ -70,7 +71,7 @@ public class SecretLandPoint : MonoBehaviour, IDataFill
                 spPoint.color = Color.white;
                 break;
             case MiJingDoorInfoStatus.Broken:
-                // Broken slots hide the whole marker, and nothing in this switch shows it again.
+                // Broken slots hide the whole marker; any other status shows it again.
                 UnityHelper.SetGOActive(this, false);
                 break;
             case MiJingDoorInfoStatus.Open:
