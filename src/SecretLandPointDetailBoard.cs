@@ -152,6 +152,7 @@ public class SecretLandPointDetailBoard : MonoBehaviour
                 }
                 break;
             case MiJingStatusEnum.NotOpen:
+                txtOpenDay.transform.localScale = Vector3.one;
                 txtOpenDay.text = SecretLandUIHelper.GetOpenWeekText(source);
                 break;
         }
