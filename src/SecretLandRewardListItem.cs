@@ -273,9 +273,11 @@ public class SecretLandRewardListItem : MonoBehaviour {
 					icon.HideMojingBorder();
 				}
 				shown++;
-				// Stops after twelve shown icons; pooled icons past this index keep their earlier
-				// active state.
+				// Stops after twelve shown icons; pooled icons past this index are hidden first.
 				if (shown >= 12) {
+					for (int j = i + 1; j < listItemIcon.Count; j++) {
+						_getItemIcon(j);
+					}
 					break;
 				}
 			} else {
