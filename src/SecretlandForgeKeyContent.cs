@@ -119,9 +119,9 @@ public class SecretlandForgeKeyContent : EffectAnimator
         gridKeyOuter.Reposition();
         int shardNum = FormulaHelper.GetMiJingTreasureKeyForgeCost();
         btnForge.RenewBtn(GameValueType.RMB, shardNum, 0);
-        // The button starts disabled and is only enabled by setChooseItem once all five slots hold
-        // a valid set.
-        btnForge.SetButtonEnable(false);
+        // The button is enabled only when all five slots hold a valid set and the fee is affordable;
+        // a currency refresh re-checks the slots it keeps.
+        btnForge.SetButtonEnable(isRenew && GamerValidateHelper.ValidateCost(LocalCache.Gamer, GameValueType.RMB, shardNum) && _getMaterialValidate());
         // isRenew is true for currency refreshes; it keeps the player's current slot choices and
         // owned count instead of clearing them.
         if (!isRenew)
