@@ -120,7 +120,8 @@ public class SelectMealContent : EffectAnimator
     private void OnConfirmClick(GameObject go)
     {
         // The recipe check only runs when something is selected; with no selection the
-        // OnMealChoose call below still reads _curMealItem.
+        // click does nothing.
+        if (_curMealItem == null) return;
         if (_curMealItem != null && !CanteenUIHelper.IsMealCanActive(_curMealItem.MealID))
         {
             UIManager.ShowTransMessage(this, "Msg_RecipeNotActivated");
