@@ -166,6 +166,7 @@ public class ShareManager : MonoBehaviour
 
     private void clearDisplay()
     {
+        content = string.Empty;
         if (null != _passCopyPanel)
         {
             UnityHelper.SetGOActive(_passCopyPanel, false);
