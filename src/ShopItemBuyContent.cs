@@ -74,6 +74,8 @@ public class ShopItemBuyContent : EffectAnimator
     public void SetData(ShopSale saleData, ShopType type = ShopType.Unknown)
     {
         cur_saleData = saleData;
+        OnConfirmHandle2 = null;
+        mSaleItemData = null;
 
         mType = type;
 
@@ -155,6 +157,12 @@ public class ShopItemBuyContent : EffectAnimator
         iconItem.NeedNum = saleData.Number > 0;
         txtDesc.text = saleData.Data.Description;
         txtBrief.text = saleData.Data.Brief;
+
+        UnityHelper.SetGOActive(txtMoJOrder, false);
+        listMojingAtt.ForEach(t =>
+        {
+            UnityHelper.SetGOActive(t, false);
+        });
 
         if (saleData.Data.Type == ItemType.MoJing)
         {
@@ -299,11 +307,11 @@ public class ShopItemBuyContent : EffectAnimator
 
     private void OnReduceClick(GameObject go)
     {
-        // Lower bound is 1. The quantity is not re-checked against the cost here, and neither
-        // button calls renewCost.
+        // Lower bound is 1. The quantity is not re-checked against the cost here.
         useNumber--;
         useNumber = Mathf.Max(1, useNumber);
         inputNumber.value = useNumber.ToString();
+        renewCost();
     }
 
     private void OnAddClick(GameObject go)
@@ -311,12 +319,14 @@ public class ShopItemBuyContent : EffectAnimator
         useNumber++;
         useNumber = Mathf.Max(1, Mathf.Min(maxNumber, useNumber));
         inputNumber.value = useNumber.ToString();
+        renewCost();
     }
 
     private void OnMaxClick(GameObject go)
     {
         useNumber = maxNumber;
         inputNumber.value = useNumber.ToString();
+        renewCost();
     }
 
     public System.Action<ShopSale, int> OnConfirmAction;
