@@ -46,7 +46,9 @@ public class SmithyForgingContent : MonoBehaviour
         }
         // The previous selection is kept across refreshes. If the hero list is empty, curHeroItem
         // is null here.
-        OnHeroClickHandler(this.curHeroItem);
+        if (this.curHeroItem != null) {
+            OnHeroClickHandler(this.curHeroItem);
+        }
     }
     public void RenewDisplay() {
         UnityHelper.SetGOActive(mScroller, false);
