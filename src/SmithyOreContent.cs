@@ -127,8 +127,8 @@ public class SmithyOreContent : EffectAnimator {
         UnityHelper.ReShow(list_cache_item, newList, _getItem);
         UnityHelper.RepositionUITable(gridOreOuter.gameObject);
         // Auto mode: if the cached ore is not on this tab, check the other tab, whose OnTabChange
-        // looks again. If neither tab holds it, the two can keep switching each other, since bAuto
-        // is cleared only after a match.
+        // looks again. If neither tab holds it, bAuto is cleared before going back to the first
+        // tab, which then selects as in manual mode.
         if (bAuto) {
             var oreItem = list_cache_item.Find(t => t.ItemID == LocalCache.SmithyOreItem);
             if (oreItem == null) {
@@ -136,6 +136,7 @@ public class SmithyOreContent : EffectAnimator {
                 if (tab == 1) {
                     listTabs.Get(1).Checked = true;
                 } else if (tab == 2) {
+                    bAuto = false;
                     listTabs.Get(0).Checked = true;
                 }
             } else {
