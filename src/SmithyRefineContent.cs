@@ -39,7 +39,7 @@ public class SmithyRefineContent : UnityEngine.MonoBehaviour {
         TxtForgeCoin.text = LocalCache.Gamer.ForgeCoin.ToString();
         RefreshHero(hero);
         if(equip != null){
-            RefineDetail.RefreshEquip(hero,equip);
+            RefineDetail.RefreshEquip(CurrentHero,equip);
         }
     }
 
