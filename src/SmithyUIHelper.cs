@@ -262,8 +262,8 @@ public static class SmithyUIHelper
                 continue;
             }
 
-            // The count is capped at what the gamer holds, but this value is only used to skip
-            // items the gamer has none of. The coin totals below use item.Number.
+            // The count is capped at what the gamer holds, and this value is used to skip
+            // items the gamer has none of. The coin totals below use the capped count.
             var itemNun = Mathf.Min(ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, item.ItemID), item.Number);
             if (itemNun == 0)
             {
@@ -274,16 +274,16 @@ public static class SmithyUIHelper
             // DecomposeGain in red coin.
             if (item.Data.Type == ItemType.Equip && item.Data.EquipPosition == EquipPosition.Weapon)
             {
-                var forgeRed = GetWeaponDecomposeForgeCoin(item.Data, item.Number);
-                var forgeBlue = GetWeaponDecomposeForgeCoinBlue(item.Data, item.Number);
-                var forgePurple = GetWeaponDecomposeForgeCoinPurple(item.Data, item.Number);
+                var forgeRed = GetWeaponDecomposeForgeCoin(item.Data, itemNun);
+                var forgeBlue = GetWeaponDecomposeForgeCoinBlue(item.Data, itemNun);
+                var forgePurple = GetWeaponDecomposeForgeCoinPurple(item.Data, itemNun);
                 forgeCoin += forgeRed;
                 forgeCoinBlue += forgeBlue;
                 forgeCoinPurple += forgePurple;
             }
             else
             {
-                var forge = GetDecomposeForgeCoin(item.Data, item.Number);
+                var forge = GetDecomposeForgeCoin(item.Data, itemNun);
                 forgeCoin += forge;
             }
         }
