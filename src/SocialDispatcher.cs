@@ -180,7 +180,10 @@ public static class SocialDispatcher
             {
                 UIManager.ShowMessage(gamerName + TranslationHelper.Translate("Msg_SendYouAGift"));
             }
-            SocialHelper.AddGiveFriend(gamerName.ToString());
+            if (gamerName != null)
+            {
+                SocialHelper.AddGiveFriend(gamerName.ToString());
+            }
         }
     }
 
@@ -212,7 +215,7 @@ public static class SocialDispatcher
 
         var heroList = msg.Obj.Get(0).Deserialize<List<HeroDisplay>>();
 
-        var gamer = LocalCache.Gamer.SocialData.FriendList.Find(f => f.GamerID.ToString() == targetID);
+        var gamer = LocalCache.Gamer.SocialData.FriendList == null ? null : LocalCache.Gamer.SocialData.FriendList.Find(f => f.GamerID.ToString() == targetID);
         if (gamer != null)
         {
             gamer.Slogan = slogan;
