@@ -15,7 +15,7 @@ public static class SocialHelper
     /// </summary>
     private static List<string> friendHasGiveToMe;
     /// <summary>
-    /// Day-of-month on which the cache must be cleared; -1 means no read has happened yet.
+    /// Day number on which the cache must be cleared; -1 means no read has happened yet.
     /// </summary>
     private static int clearDay = -1;
  
@@ -112,13 +112,12 @@ public static class SocialHelper
     }
     public static List<string> ReadFromLocal()
     {
-        // The day-of-month is compared, not the full date, so skipping a whole month on the same
-        // day number would not trigger a clear.
-        if (DateTime.Now.Day == clearDay)
+        // Whole days are compared, so a clear also happens when several days have passed.
+        if (clearDay != -1 && TodayIndex() >= clearDay)
         {
             SocialHelper.CleanGiveFriend();
-            // Schedules the next clear for tomorrow's day-of-month, e.g. on the 31st it becomes 1.
-            clearDay = DateTime.Now.AddDays(1.0).Day;
+            // Schedules the next clear for tomorrow.
+            clearDay = TodayIndex() + 1;
             return friendHasGiveToMe;
         }
         if (friendHasGiveToMe != null)
@@ -126,7 +125,7 @@ public static class SocialHelper
             return friendHasGiveToMe;
         }
         // The first load fixes the reset day to tomorrow, so stored names survive until then.
-        clearDay = DateTime.Now.AddDays(1.0).Day;
+        clearDay = TodayIndex() + 1;
         string text = (string)LocalStorage.Load<string>(LocalStorageType.FriendWithGift, LocalCache.Gamer.GamerID);
         if (text == null)
         {
@@ -139,6 +138,10 @@ public static class SocialHelper
 		{
 			'|'
 		}).ToList<string>();
+    }
+    private static int TodayIndex()
+    {
+        return (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay);
     }
     public static void SaveToLocal()
     {
