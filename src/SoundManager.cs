@@ -602,7 +602,7 @@ public class SoundManager : MonoBehaviour {
 				}
 
 				criAtomSource.transform.parent = this.transform;
-				criAtomSource.volume = soundVolume * soundFadeVolume;
+				criAtomSource.volume = soundVolume;
 				criAtomSource.cueSheet = soundData.CueSheet;
 				criAtomSource.name = "Voice:" + sourceName;
 				
@@ -616,7 +616,7 @@ public class SoundManager : MonoBehaviour {
 					voicePlayer = UnityEngine.Object.Instantiate(criAtomSource) as CriAtomSource;
 					
 					voicePlayer.transform.parent = this.transform;
-					voicePlayer.volume = soundVolume * soundFadeVolume;
+					voicePlayer.volume = soundVolume;
 				} else {
 					// The shared voice player is stopped first only when fadeVolume is 0;
 					// otherwise Play is called on it directly.
@@ -692,7 +692,7 @@ public class SoundManager : MonoBehaviour {
 				}
 
 				criAtomSource.transform.parent = this.transform;
-				criAtomSource.volume = soundVolume * soundFadeVolume;
+				criAtomSource.volume = soundVolume;
 				criAtomSource.cueSheet = soundData.CueSheet;
 				criAtomSource.name = "Audio:" + sourceName;
 				criAtomSource.cueName = soundData.CueName;
@@ -705,7 +705,7 @@ public class SoundManager : MonoBehaviour {
 					audioPlayer = UnityEngine.Object.Instantiate(criAtomSource) as CriAtomSource;
 					
 					audioPlayer.transform.parent = this.transform;
-					audioPlayer.volume = soundVolume * soundFadeVolume;
+					audioPlayer.volume = soundVolume;
 				} else {
 					audioPlayer.Pause(false);
 				}
