@@ -85,6 +85,7 @@ public class SpecialShopItem : MonoBehaviour,IDataFill
                         refreshEndTime();
                         // refreshEndTime is called once first so the label is filled before the
                         // first tick.
+                        TimerManager.RemoveTask(refreshEndTime);
                         TimerManager.AddTask(1, refreshEndTime);
                         txtActTime.transform.localScale = Vector3.one;
                     }
