@@ -121,7 +121,11 @@ internal static class SystemLockHelper
             case SystemUnLockCondition.AirPlane:
             {
                 // Unlocked either by a rewarded quest or by a per-player stored flag equal to "1".
-                // Unlike the other cases there is no null check on Gamer before GamerID is read.
+                // As in the other cases, a missing player counts as unlocked.
+                if (LocalCache.Gamer == null)
+                {
+                    return false;
+                }
                 if (QuestHelper.HasRewardedQuest(476))
                 {
                     return false;
