@@ -110,6 +110,11 @@ public class TextShowComponent : MonoBehaviour {
 			listColor.Add (strText.Substring (offsetIndex, 8));
 			index = offsetIndex + 8;
 			offsetIndex = strText.IndexOf ("[-]", index);
+			if (offsetIndex == -1) {
+				list.Add (strText.Substring (index));
+				index = totalLen;
+				break;
+			}
 			list.Add (strText.Substring (index, offsetIndex - index));
 			index = offsetIndex + 3;
 			// Stops once the close tag reaches or nearly reaches the end of the text, so no empty
