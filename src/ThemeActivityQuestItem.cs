@@ -44,7 +44,7 @@ public class ThemeActivityQuestItem : MonoBehaviour, IDataFill
             // Status is taken as its absolute value and capped at MaxStatus, so a status of 7 with
             // MaxStatus 5 shows 5/5 and a full bar.
             int currentStatus = Math.Min(Math.Abs(progress.Status), progress.MaxStatus);
-            string progressTimeCount = $"{currentStatus}/{mProgressData.Objective.MaxStatus}";
+            string progressTimeCount = $"{currentStatus}/{mProgressData.Objective?.MaxStatus ?? progress.MaxStatus}";
             // The fill is a fraction of the objective's own MaxStatus, e.g. 3 of 5 gives 0.6.
             barProgress.SetText(TranslationHelper.Translate("Msg_JDnn") + progressTimeCount, (currentStatus * 1.0f) / progress.MaxStatus);
 
@@ -55,7 +55,7 @@ public class ThemeActivityQuestItem : MonoBehaviour, IDataFill
         {
             // With no objective entry the row is drawn as finished, full bar in green.
             barProgress.SetText(string.Empty, 0);
-            string progressTimeCount = $"{mProgressData.Objective.MaxStatus}/{mProgressData.Objective.MaxStatus}";
+            string progressTimeCount = $"{mProgressData.Objective?.MaxStatus ?? 0}/{mProgressData.Objective?.MaxStatus ?? 0}";
             barProgress.SetText(TranslationHelper.Translate("Msg_JDnn") + progressTimeCount, 1);
 
             barProgress.slider.foregroundWidget.color = greenColor;
@@ -123,7 +123,7 @@ public class ThemeActivityQuestItem : MonoBehaviour, IDataFill
     {
         // The claim button shows when the reward is claimable (status 1), or when there is no
         // guide target and it is not yet claimed; it is only enabled at status 1.
-        bool flag = ObjectiveTriggerHelper.Guide(mProgressData.Objective.TriggerType, mProgressData.Objective.TriggerValue, false);
+        bool flag = mProgressData?.Objective != null && ObjectiveTriggerHelper.Guide(mProgressData.Objective.TriggerType, mProgressData.Objective.TriggerValue, false);
         UnityHelper.SetGOActive(btnReward, status == 1 || (!flag && (status != -1)));
         btnReward.SetButtonEnable(status == 1, false, false);
         // Travel is hidden first so it stays hidden when there is no objective; it shows only for
