@@ -28,6 +28,7 @@ public class ThemeActivityShopItem : MonoBehaviour, IDataFill
             UnityHelper.SetGOActive(this, false);
             return;
         }
+        UnityHelper.SetGOActive(this, true);
 
         txtName.text = mSaleData.ShopItem.Name;
         itemIcon.SetData(new Item(mSaleData.ShopItem.ItemID, mSaleData.ShopItem.Number));
