@@ -110,7 +110,8 @@ public class ThemeActivityWindow : WindowBase {
         mCollection = collection;
         if (collection == null || collection.Data == null) { return; }
         renewTabList(collection);
-        UnityHelper.SetGOActive(questBoard, true);
+        bool questTab = mTab == null || (mTab.Value != SHOP_ID && mTab.Value != THEME_PECK_ID);
+        UnityHelper.SetGOActive(questBoard, questTab);
         // On the first build the first tab is checked, and its change handler is expected to fill
         // the board. On refreshes the remembered tab is checked again and the quest board is
         // refreshed directly.
@@ -119,7 +120,7 @@ public class ThemeActivityWindow : WindowBase {
         }
         else {
             mTab.Checked = true;
-            questBoard.RenewData(mCollection, mTab.Value);
+            if (questTab) questBoard.RenewData(mCollection, mTab.Value);
         }
         // Placeholders {0} and {1} are the translated month and day suffixes. For example, March 5
         // to March 12 is formatted as 3{0}5{1}-3{0}12{1}.
@@ -136,7 +137,7 @@ public class ThemeActivityWindow : WindowBase {
     }
 
     void renewCost() {
-        if (mCollection == null) return;
+        if (mCollection == null || mCollection.Data == null) return;
         int itemCount = ItemHelper.GetItemNumber(LocalCache.Gamer.ItemList, mCollection.Data.ExchangeItemID);
         mCostItem = new Item(mCollection.Data.ExchangeItemID, itemCount);
         iconCost.SetData(mCostItem);
