@@ -84,6 +84,8 @@ public class ThemeSpecialShopItem : MonoBehaviour, IDataFill
             shop = mShop.ItemData;
 
         txtLimit.transform.localScale = Vector3.one;
+        UnityHelper.SetGOActive(btnBuy, true);
+        txtLocked.transform.localScale = Vector3.zero;
         // MaxTimes of 0 or less means no limit, and both limit labels are cleared.
         if (shop.MaxTimes > 0)
         {
