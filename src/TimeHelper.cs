@@ -56,7 +56,7 @@ public static class TimeHelper
             // uses the local clock shifted by the cached offset. Both paths return local-kind
             // DateTime values.
             var offsetTime = (float)LocalCache.ClientOffsetTime;
-            if (_getCurrentOffset - offsetTime >= 30)
+            if (Math.Abs(_getCurrentOffset - offsetTime) >= 30)
             {
                 return LocalCache.ServerDateTime.AddSeconds(UnityEngine.Time.realtimeSinceStartup - LocalCache.ClientStartTime);
             }
