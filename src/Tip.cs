@@ -684,11 +684,11 @@ public static class Tip
 
     /// <summary>
     /// This mirrors the left-abreast layout, with the tip's left edge on the target's right edge.
-    /// CheckAnchor is left false in this mode.
+    /// CheckAnchor is set true in this mode, as in the other anchored modes.
     /// </summary>
     static void _setRightAbrestPos(UIWidget panel, GameObject go, RectOffset offset)
     {
-        _tip.CheckAnchor = false;
+        _tip.CheckAnchor = true;
         offset = offset == null ? new RectOffset() : offset;
 
         panel.bottomAnchor.target = go.transform;
