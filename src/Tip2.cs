@@ -54,6 +54,7 @@ public class Tip2 : MonoBehaviour
 
         NameLabel.text = abilitySource.Name;
         // Without a learned Ability, the level and the description placeholders use level 1.
+        LevelLabel.transform.localScale = Vector3.one;
         LevelLabel.text = (ability.Ability != null)
             ? ability.Ability.Level.ToString()
             : "1";
