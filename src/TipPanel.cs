@@ -75,8 +75,8 @@ public class TipPanel : MonoBehaviour {
                     // screen edge, and the tip is pushed in so it stays 5 units from the edge.
                     room = (int)(pos.x + Container.width / 2 - screenWidthHalf);
                     if (room > -bound) {
-                        Container.rightAnchor.absolute = -room - bound;
-                        Container.leftAnchor.absolute = Container.width - room - bound;
+                        Container.leftAnchor.absolute = -room - bound;
+                        Container.rightAnchor.absolute = Container.width - room - bound;
                         Vector3 thispos = Container.transform.localPosition;
                         Container.transform.localPosition = new Vector3(
                             thispos.x - room - bound, thispos.y, thispos.z);
@@ -97,8 +97,8 @@ public class TipPanel : MonoBehaviour {
                     Vector3 pos = Container.transform.localPosition;
                     room = (int)(pos.y + Container.height / 2 - screenHeightHalf);
                     if (room > -bound) {
-                        Container.topAnchor.absolute = -room - bound;
-                        Container.bottomAnchor.absolute = Container.height - room - bound;
+                        Container.bottomAnchor.absolute = -room - bound;
+                        Container.topAnchor.absolute = Container.height - room - bound;
                         Vector3 thispos = Container.transform.localPosition;
                         Container.transform.localPosition = new Vector3(
                             thispos.x, thispos.y - room - bound, thispos.z);
