@@ -59,6 +59,7 @@ public class TipPanel_Common : MonoBehaviour
 			}
 		}
 		txtText1.text = itemData.Description;
+		UnityHelper.SetGOActive(txtText1, true);
 		txtText1.color = greenColor;
 		bool flag = !string.IsNullOrEmpty(itemData.Brief);
 		// Only the visibility depends on Brief; the text is assigned either way, so an empty Brief
@@ -134,6 +135,7 @@ public class TipPanel_Common : MonoBehaviour
 					UIHelper.SetTransText(txtExtra, "Msg_SWZW");
 					txtExtra.color = redColor;
 				}
+				UnityHelper.SetGOActive(txtType, true);
 				// Energy of 1000 or more selects the alternative type label; the same threshold
 				// gates the cooldown line below.
 				if (abilityUI.Data.Energy >= 1000)
@@ -154,6 +156,7 @@ public class TipPanel_Common : MonoBehaviour
 					txtText2.text = TranslationHelper.Translate("Msg_XYDJ") + "：" + UIHelper.GetAbilityDescription(abilityUI.Data.Brief, abilityUI.Level);
 					txtText2.color = grayColor;
 				}
+				UnityHelper.SetGOActive(txtText2, true);
 				// The next-level line shows only for a learned ability below max. Its text is
 				// still set for unlearned ones, but the label stays hidden.
 				UnityHelper.SetGOActive(txtText3, !abilityUI.IsMax && abilityUI.HasLearned);
@@ -238,9 +241,10 @@ public class TipPanel_Common : MonoBehaviour
 		UnityHelper.SetGOActive(txtText2, false);
 		UnityHelper.SetGOActive(txtText3, false);
 		UnityHelper.SetGOActive(txtText4, false);
-		// Unlike the other setters, this one neither sets txtDesc visibility nor repositions the
-		// table, so both keep whatever state the previous tip left.
+		// txtDesc is shown only when the stone has a Brief.
+		UnityHelper.SetGOActive(txtDesc, !string.IsNullOrEmpty(stoneData.Brief));
 		txtDesc.text = UIHelper.GetAbilityDescription(stoneData.Brief);
+		tableOuter.Reposition();
 	}
 
 	public void SetFeatureData(FeatureSource featureData)
@@ -253,7 +257,9 @@ public class TipPanel_Common : MonoBehaviour
 		UnityHelper.SetGOActive(txtText2, false);
 		UnityHelper.SetGOActive(txtText3, false);
 		UnityHelper.SetGOActive(txtText4, false);
+		UnityHelper.SetGOActive(txtDesc, true);
 		txtDesc.text = featureData.Description;
+		tableOuter.Reposition();
 	}
 
 	public void SetGameValue(GameValue mValueData)
