@@ -57,16 +57,16 @@ public class TipPanel_MoJing : MonoBehaviour
         var moJingSuitList = bunddedSuitID != 0
             ? new List<MoJingSuit> { new MoJingSuit() { MoJingSuitID = bunddedSuitID, MaxLevel = 4, Rarity = item.MoJingData.Rarity, Level = activedCount } }
             : new List<MoJingSuit>() { };
-        // When the gem belongs to no set, the list is empty and Get(0) is read before any count
-        // check, unlike SetData, which returns first.
-        var suit = moJingSuitList.Get(0).Data;
-        var suitMoJingList = suit.MoJingList;
+        // When the gem belongs to no set, the list is empty, so there is no suit and every member
+        // label gets id 0 and is hidden.
+        var suit = moJingSuitList.Count > 0 ? moJingSuitList.Get(0).Data : null;
+        var suitMoJingList = suit != null ? suit.MoJingList : null;
         var len = listSuitMoJingLabel.Count;
         int matchCount = 0;
         for (int i = 0; i < len; i++)
         {
             var label = listSuitMoJingLabel.Get(i);
-            var moJingID = suitMoJingList.Get(i);
+            var moJingID = suit != null ? suitMoJingList.Get(i) : 0;
             // With a null hero, setMoJing never finds an owned gem, so matchCount stays 0 and
             // every member is shown grey.
             var isActive = setMoJing(label, moJingID, null, configType);
@@ -145,9 +145,18 @@ public class TipPanel_MoJing : MonoBehaviour
         var moJingSuitList = suitID != 0
             ? new List<MoJingSuit> { new MoJingSuit { MoJingSuitID = suitID, MaxLevel = 4, Rarity = mojing.Data.Rarity, Level = activedCount } }
             : new List<MoJingSuit> { };
-        // A gem with no set stops here, leaving the set labels from the previous fill as they
-        // were.
-        if (moJingSuitList.Count <= 0) { return; }
+        // A gem with no set clears the set labels, shows the no-set text and stops here.
+        if (moJingSuitList.Count <= 0)
+        {
+            for (int i = 0; i < listSuitMoJingLabel.Count; i++) { UnityHelper.SetGOActive(listSuitMoJingLabel.Get(i), false); }
+            gridSuitMoJingOuter.Reposition();
+            for (int i = 0; i < listSuitLabel.Count; i++) { listSuitLabel.Get(i).text = string.Empty; }
+            txtSuit.text = string.Empty + TranslationHelper.Translate("Msg_WTZ") + string.Empty;
+            UIHelper.SetTransFormat(txtRequireLevel, "Msg_XZDJ", mojing.Data.RequireLevel);
+            UnityHelper.SetGOActive(txtRequireLevel, !(hero != null && !(hero.Level < mojing.Data.RequireLevel)));
+            tableSuitOuer.Reposition();
+            return;
+        }
 
         var suit = moJingSuitList.Get(0).Data;
         var suitMoJingList = suit.MoJingList;
