@@ -36,12 +36,14 @@ public class TipPanel_StarUp : MonoBehaviour
         string beginSpan = string.Empty;
         if (nextRequire == null)
         {
-            // At max, beginSpan is set but never assigned to txtBegin, and the attribute rows keep
-            // their old values.
+            // At max, txtBegin shows the max-star message and the attribute rows are hidden.
             beginSpan = TranslationHelper.Translate("Msg_StarMax");
+            txtBegin.text = beginSpan;
+            gridAttOuter.gameObject.SetActive(false);
         }
         else
         {
+            gridAttOuter.gameObject.SetActive(true);
             // An approve step raises the star, so the text names the next star level; a normal
             // step stays on the current star.
             int starLevel = !nextRequire.IsApproveRank ? hero.StarLevel : hero.StarLevel + 1;
