@@ -227,6 +227,7 @@ public class TipPanel_MoJing : MonoBehaviour
 
     private void setSuit(UILabel label, MoJingSuit_UI suit)
     {
+        UnityHelper.SetGOActive(label, suit != null);
         if (suit == null) { return; }
         if (suit.IsAbiltiy)
         {

@@ -102,6 +102,7 @@ public class TipPanel_Suit : MonoBehaviour
 
     private void setSuit(UILabel label, MoJingSuit_UI suit)
     {
+        UnityHelper.SetGOActive(label, suit != null);
         if (suit == null) { return; }
         if (suit.IsAbiltiy)
         {
