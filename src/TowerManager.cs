@@ -174,9 +174,10 @@ public static class TowerManager
             }
             TowerRoom roomToOpen = towerController.listRoom.Find(t => t.Type == type);
             if (roomToOpen != null && !roomToOpen.ISLock) {
-                // Only the type is remembered when switching between rooms, so the tag passed here
-                // is not carried over to the next room.
+                // The type and tag are remembered when switching between rooms, so the tag passed
+                // here is carried over to the next room.
                 willOpenRoom = type;
+                willOpenRoomTag = tag;
                 towerController.CloseBuildUI();
             }
         } else {
