@@ -78,7 +78,7 @@ public static class TreasureDispatcher
             map.CurrentNodeList = nodeList;
             map.UniqueID = unqiueId;
             //insertIndex == 0就是不带上次的回响insert，这时list里都没有，直接插入
-            if (map.EventList.Count <= insertIndex) insertIndex = map.EventList.Count - 1;
+            if (map.EventList.Count <= insertIndex) insertIndex = map.EventList.Count;
             insertIndex = Mathf.Max(0, insertIndex);
             map.EventList.InsertRange(insertIndex, eventList);
         }
