@@ -116,7 +116,7 @@ public class UnitContainer
     {
         // Steps up one wall pair at a time until pos lies below the top wall. At the last wall the
         // index is put back and the loop stops, so transWallTop stays the highest wall.
-        while (pos.z > transWallTop.position.z)
+        while (transWallTop != null && pos.z > transWallTop.position.z)
         {
             curWallIndex++;
 
@@ -177,15 +177,14 @@ public class UnitContainer
             if (dir == 1)
             {
                 curWallIndex--;
-                // Going down can set the index to 0. After that, GetLastWallPosZ would read index
-                // -1.
-                if (curWallIndex < 0)
+                // Going down stops at index 1, so GetLastWallPosZ never reads index -1.
+                if (curWallIndex < 1)
                 {
-                    curWallIndex = 0;
+                    curWallIndex = 1;
                     return;
                 }
                 transWallTop = transWallBottom;
-                transWallBottom = transWalls[curWallIndex];
+                transWallBottom = transWalls[curWallIndex - 1];
             }
     }
 
@@ -203,11 +202,19 @@ public class UnitContainer
     public void RemoveWall(Transform wall)
     {
         // The wall is destroyed only after it is taken out of the list. The top is then re-read at
-        // the unchanged index, so the index must still be within the shorter list.
+        // the index, which is first clamped to the shorter list.
         transWalls.Remove(wall);
         UnityEngine.Object.Destroy(wall.gameObject);
 
+        if (curWallIndex >= transWalls.Count)
+        {
+            curWallIndex = transWalls.Count - 1;
+        }
         transWallTop = transWalls[curWallIndex];
+        if (transWallBottom == wall)
+        {
+            transWallBottom = curWallIndex >= 1 ? transWalls[curWallIndex - 1] : null;
+        }
 
         wall = null;
     }
