@@ -102,8 +102,9 @@ public class VIPCardTab : MonoBehaviour
                 // Called once straight away so the label is correct before the first one-second
                 // tick.
                 this.refreshRewardTime();
-                // Each call to RenewStatus with an empty pot and time left adds another one-second
+                // Each call to RenewStatus with an empty pot and time left replaces the one-second
                 // task.
+                TimerManager.RemoveTask(refreshRewardTime);
                 if (this.nextRefreshTime > 0)
                     TimerManager.AddTask(1, refreshRewardTime);
             }
