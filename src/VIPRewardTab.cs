@@ -194,7 +194,8 @@ public class VIPRewardTab : MonoBehaviour
             {
                 this.TxtCountDown.text = string.Format("" + TranslationHelper.Translate("Msg_DJS") + ":{0}",
                 TimeHelper.GetRemainTimeStr6(endTime));
-                // A task is added on each call with time left, with no RemoveTask before it.
+                // Any earlier task is removed before a new one is added on each call with time left.
+                TimerManager.RemoveTask(_refreshTime);
                 TimerManager.AddTask(1, _refreshTime);
             }
 
