@@ -140,8 +140,9 @@ public class VIPRightContent : MonoBehaviour
         {
             this._remaintime = num;
             this.TxtRefreshTime.text = TimeHelper.GetRemainTimeStr3(num);
-            // Each call adds another task, and OnDestroy removes the callback when the panel is
-            // destroyed.
+            // Each call replaces any running task, and OnDestroy removes the callback when the
+            // panel is destroyed.
+            TimerManager.RemoveTask(new Action(this._refreshTime));
             TimerManager.AddTask(1, new Action(this._refreshTime));
         }
     }
