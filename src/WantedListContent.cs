@@ -216,6 +216,7 @@ public class WantedListContent : WindowBase
             // and triggers a query at once.
             this.mCDSec = (int)TimeHelper.GetRemainTime(curGroup == null ? TimeHelper.Now : curGroup.RefreshDate);
             this.wantedCDRefresh();
+            TimerManager.RemoveTask(wantedCDRefresh);
             if (this.mCDSec > 0) { TimerManager.AddTask(1, this.wantedCDRefresh); }
         }
 
@@ -336,6 +337,7 @@ public class WantedListContent : WindowBase
 
         this.mBoatCDSec = (int)TimeHelper.GetRemainTime(LocalCache.Gamer.NextAirshipTransportTime);
         this.boatCDRefresh();
+        TimerManager.RemoveTask(boatCDRefresh);
         if (this.mBoatCDSec > 0) { TimerManager.AddTask(1, this.boatCDRefresh); }
 
     }
