@@ -119,7 +119,7 @@ public class WikiCollectionDetailContent : EffectAnimator
         // click handlers do their own bounds checks.
         UIHelper.SetGray(btnRight.gameObject, pageIndex >= storyList.Count - 1);
            
-        txtStory.text = storyList.Get(pageIndex).Text;
+        txtStory.text = storyList.Count > 0 ? storyList.Get(pageIndex).Text : string.Empty;
         // The page label is 1-based. For example, pageIndex 0 of 3 pages shows "1/3".
         txtPage.text = string.Format(TranslationHelper.Translate("Msg_YS") + "：{0}/{1}", pageIndex + 1, storyList.Count);
     }
