@@ -70,7 +70,21 @@ public static class WindowManager
         RecordWindowOpen(windowType);
 
         // 如果窗口打开后不需要依赖其它窗口，则先把之前打开的窗口先关闭了
-        if (isNoDependent) listOpenedWindows.Clear();
+        if (isNoDependent)
+        {
+            while (listOpenedWindows.Count > 0)
+            {
+                WindowBase opened = listOpenedWindows.LastOrDefault();
+                if (opened != null)
+                {
+                    CloseWindow(opened.windowType, opened.isNoDependent, true, false);
+                }
+                else
+                {
+                    listOpenedWindows.Remove(opened);
+                }
+            }
+        }
 
         WindowBase windowbase = _GetOpenedWindow(windowType);
         // The loading indicator stays up until LoadWindow finishes Prepare. If Prepare never
