@@ -49,8 +49,8 @@ public class WorldQuestDetailContent : MonoBehaviour
 
         if (quest.QuestMode == WorldQuestBaseMode.ChallengeCopy)
         {
-            // CopyData is read without a null check here, unlike in the completion pop-up.
-            txtRequire.text = TranslationHelper.Translate("CompleteCopy") + "-" + quest.CopyData.Name;
+            // CopyData may be missing, as the completion pop-up also allows for.
+            txtRequire.text = TranslationHelper.Translate("CompleteCopy") + (quest.CopyData != null ? "-" + quest.CopyData.Name : "");
             // The condition rows are fixed: row 0 is the quest's own condition and row 1 is a
             // fixed translated line.
             WorldQuestCondition item = _getConditionText(0);
