@@ -19,7 +19,7 @@ public partial class ZoneContent : MonoBehaviour
 
         var curQuest = QuestHelper.GetQuest(curZone.MinQuestHidden);
 
-        if (curQuest != null)
+        if (curQuest != null && nextZone != null)
         {
             // ZoneNumber is filled only once. A quest that already has one keeps it.
             if (string.IsNullOrEmpty(curQuest.ZoneNumber))
@@ -445,6 +445,10 @@ public partial class ZoneContent : MonoBehaviour
             index++;
 
 		}
+        for (; index < GuildPointList.Count; index++)
+        {
+            NGUITools.SetActive(GuildPointList[index].gameObject, false);
+        }
 	}
 
 	GuildPointItem _getGuildPoint(int index)
