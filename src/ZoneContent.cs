@@ -161,6 +161,7 @@ public partial class ZoneContent : MonoBehaviour
             if (j < EggList.Count)
             {
                 eggGo = EggList[j];
+                eggGo.SetActive(true);
             }
             else
             {
@@ -207,7 +208,7 @@ public partial class ZoneContent : MonoBehaviour
         // to is opened, not one merely passed.
         for (int i = 0; i < EggList.Count; i++)
         {
-            if ((EggList[i].transform.position - ZoneController.CurrentMoveToPosition).sqrMagnitude < 1f)
+            if (EggList[i].activeSelf && (EggList[i].transform.position - ZoneController.CurrentMoveToPosition).sqrMagnitude < 1f)
             {
                 eggGo = EggList[i];
                 break;
