@@ -347,7 +347,7 @@ namespace chat
             // The cache entry is made even while disabled, so the partner shows up when OnEnable
             // rebuilds the list.
             ChatCache.Instance.createWhisperMessages(gamerDisplay);
-            if (!this.enabled)
+            if (!isActiveAndEnabled)
                 return;
             this._selectedGamerDisplay = gamerDisplay;
             ChatFriendIcon newIcon = null;
@@ -371,7 +371,7 @@ namespace chat
                 newIcon.name = "A";
                 newIcon.Toggle(true);
             }
-            else
+            else if (newIcon != null)
             {
                 newIcon.name = "A";
                 newIcon = newIcon.GetComponent<ChatFriendIcon>();
