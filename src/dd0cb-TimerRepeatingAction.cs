@@ -118,9 +118,9 @@ public class TimerAction {
                 // InvokeTimes times.
                 if(_invokeNum < InvokeTimes || InvokeTimes == 0) 
                     TaskFun.Invoke ();
-                 // Resets to 1, not 0, so the next firing needs Interval - 1 more ticks. Example:
-                 // with Interval 3, the first firing is at tick 3, later ones every 2 ticks.
-                 _timerTick = 1;
+                 // Resets to 0, so the next firing needs Interval more ticks. Example:
+                 // with Interval 3, the first firing is at tick 3, later ones every 3 ticks.
+                 _timerTick = 0;
                  // Still counts past the limit, so InvokeNum keeps growing after the callback
                  // stops running.
                  _invokeNum += 1;
