@@ -145,28 +145,17 @@ public class TipPanel_MoJing : MonoBehaviour
         var moJingSuitList = suitID != 0
             ? new List<MoJingSuit> { new MoJingSuit { MoJingSuitID = suitID, MaxLevel = 4, Rarity = mojing.Data.Rarity, Level = activedCount } }
             : new List<MoJingSuit> { };
-        // A gem with no set clears the set labels, shows the no-set text and stops here.
-        if (moJingSuitList.Count <= 0)
-        {
-            for (int i = 0; i < listSuitMoJingLabel.Count; i++) { UnityHelper.SetGOActive(listSuitMoJingLabel.Get(i), false); }
-            gridSuitMoJingOuter.Reposition();
-            for (int i = 0; i < listSuitLabel.Count; i++) { listSuitLabel.Get(i).text = string.Empty; }
-            txtSuit.text = string.Empty + TranslationHelper.Translate("Msg_WTZ") + string.Empty;
-            UIHelper.SetTransFormat(txtRequireLevel, "Msg_XZDJ", mojing.Data.RequireLevel);
-            UnityHelper.SetGOActive(txtRequireLevel, !(hero != null && !(hero.Level < mojing.Data.RequireLevel)));
-            tableSuitOuer.Reposition();
-            return;
-        }
-
-        var suit = moJingSuitList.Get(0).Data;
-        var suitMoJingList = suit.MoJingList;
+        // A gem with no set has no suit, so every member label gets id 0 and is hidden, as in
+        // SetDataItem.
+        var suit = moJingSuitList.Count > 0 ? moJingSuitList.Get(0).Data : null;
+        var suitMoJingList = suit != null ? suit.MoJingList : null;
         len = listSuitMoJingLabel.Count;
         int matchCount = 0;
         // Label slots beyond the set's member count get id 0 from Get and are hidden by setMoJing.
         for (int i = 0; i < len; i++)
         {
             var label = listSuitMoJingLabel.Get(i);
-            var moJingID = suitMoJingList.Get(i);
+            var moJingID = suit != null ? suitMoJingList.Get(i) : 0;
             var isActive = setMoJing(label, moJingID, hero, configType);
             if (isActive) { matchCount++; }
         }
