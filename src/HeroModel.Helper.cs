@@ -29,92 +29,92 @@ public static class HeroUIHelper
 
     /// <summary>
     /// Patch slots, one per method. A null slot runs the C# body. The delegate type number must
-    /// match the method's signature, so overloads sharing a name use separate Hitfix0 and Hitfix1
+    /// match the method's signature, so overloads sharing a name use separate Hotfix0 and Hotfix1
     /// slots.
     /// </summary>
-    private static XLua.__Gen_Hotfix_Delegate66 __Hitfix0_GetGamerHerosByTabTag;
-    private static XLua.__Gen_Hotfix_Delegate67 __Hitfix0_GetUnGetHeroSourcesByTabTag;
-    private static XLua.__Gen_Hotfix_Delegate68 __Hitfix0_GetUnGetOrCanGetFromHeroSource;
-    private static XLua.__Gen_Hotfix_Delegate69 __Hitfix0_GetEquipByPos;
-    private static XLua.__Gen_Hotfix_Delegate70 __Hitfix0_GetUngetSourceOrder;
-    private static XLua.__Gen_Hotfix_Delegate71 __Hitfix0_ToHeroList;
-    private static XLua.__Gen_Hotfix_Delegate72 __Hitfix0_ToHeroListUI;
-    private static XLua.__Gen_Hotfix_Delegate73 __Hitfix1_ToHeroListUI;
-    private static XLua.__Gen_Hotfix_Delegate72 __Hitfix0_ToHeroItemUseUI;
-    private static XLua.__Gen_Hotfix_Delegate37 __Hitfix0_GetAbilityReleaseText;
-    private static XLua.__Gen_Hotfix_Delegate74 __Hitfix0_GetBaseAttributeList;
-    private static XLua.__Gen_Hotfix_Delegate75 __Hitfix0_ToFoodItemUI;
-    private static XLua.__Gen_Hotfix_Delegate66 __Hitfix0_GetHeroListForFormation;
-    private static XLua.__Gen_Hotfix_Delegate76 __Hitfix0_ToFormationHeroUIList;
-    private static XLua.__Gen_Hotfix_Delegate77 __Hitfix0_GetHeroRarityBorder;
-    private static XLua.__Gen_Hotfix_Delegate77 __Hitfix0_GetHeroRarityBorder2;
-    private static XLua.__Gen_Hotfix_Delegate77 __Hitfix0_GetHeroRarityBottom;
-    private static XLua.__Gen_Hotfix_Delegate78 __Hitfix0_GetDefaultHeroIcon;
-    private static XLua.__Gen_Hotfix_Delegate79 __Hitfix0_SetMobIcon;
-    private static XLua.__Gen_Hotfix_Delegate37 __Hitfix0_GetAbilityExtraText;
-    private static XLua.__Gen_Hotfix_Delegate80 __Hitfix0_GetHeroNameColor;
-    private static XLua.__Gen_Hotfix_Delegate37 __Hitfix0_GetRediretionText;
-    private static XLua.__Gen_Hotfix_Delegate81 __Hitfix0_Clone;
-    private static XLua.__Gen_Hotfix_Delegate82 __Hitfix0_GetAttributeData;
-    private static XLua.__Gen_Hotfix_Delegate83 __Hitfix1_GetAttributeData;
-    private static XLua.__Gen_Hotfix_Delegate84 __Hitfix0_GetMainAttributeType;
-    private static XLua.__Gen_Hotfix_Delegate31 __Hitfix0_GetMainAttributeTypeName;
-    private static XLua.__Gen_Hotfix_Delegate85 __Hitfix0_ToAbilityUIList;
-    private static XLua.__Gen_Hotfix_Delegate85 __Hitfix0_GetHeroRoleAbilityList;
-    private static XLua.__Gen_Hotfix_Delegate86 __Hitfix0_GetUnlockBookAbilityLevel;
-    private static XLua.__Gen_Hotfix_Delegate43 __Hitfix0_RenewUnlockBookAbilityLevel;
-    private static XLua.__Gen_Hotfix_Delegate20 __Hitfix0_GetLifeChartApproveRank;
-    private static XLua.__Gen_Hotfix_Delegate20 __Hitfix0_GetLastChartRank;
-    private static XLua.__Gen_Hotfix_Delegate20 __Hitfix0_GetLifeChartPrepareRank;
-    private static XLua.__Gen_Hotfix_Delegate74 __Hitfix0_GetRoleUpgradeAttrList;
-    private static XLua.__Gen_Hotfix_Delegate87 __Hitfix0_getStarAtt;
-    private static XLua.__Gen_Hotfix_Delegate88 __Hitfix0_getStarUpAtt;
-    private static XLua.__Gen_Hotfix_Delegate88 __Hitfix0_getStarPrewAtt;
-    private static XLua.__Gen_Hotfix_Delegate89 __Hitfix0_GetAttributeLabelDataList;
-    private static XLua.__Gen_Hotfix_Delegate87 __Hitfix0_GetAttributeValue;
-    private static XLua.__Gen_Hotfix_Delegate30 __Hitfix0_GetAttributeType;
-    private static XLua.__Gen_Hotfix_Delegate90 __Hitfix0_GetUpgradeEquip;
-    private static XLua.__Gen_Hotfix_Delegate90 __Hitfix0_GetMaxUpgradeEquip;
-    private static XLua.__Gen_Hotfix_Delegate91 __Hitfix0_GetEquipRefineAttList;
-    private static XLua.__Gen_Hotfix_Delegate36 __Hitfix0_isEquipCanForgin;
-    private static XLua.__Gen_Hotfix_Delegate36 __Hitfix0_IsEquipGonnaForgin;
-    private static XLua.__Gen_Hotfix_Delegate36 __Hitfix0_IsEquipGonnaRefine;
-    private static XLua.__Gen_Hotfix_Delegate36 __Hitfix0_IsEquipCanRefine;
-    private static XLua.__Gen_Hotfix_Delegate36 __Hitfix0_IsEquipCanBreach;
-    private static XLua.__Gen_Hotfix_Delegate92 __Hitfix0_GetIncreaseMobAttribute;
-    private static XLua.__Gen_Hotfix_Delegate92 __Hitfix0_GetMobAttributeList;
-    private static XLua.__Gen_Hotfix_Delegate93 __Hitfix0_IncreaseAttributeList;
-    private static XLua.__Gen_Hotfix_Delegate87 __Hitfix0_GetValue;
-    private static XLua.__Gen_Hotfix_Delegate94 __Hitfix0_GetHeroEquipList;
-    private static XLua.__Gen_Hotfix_Delegate36 __Hitfix0_HasEquipToWear;
-    private static XLua.__Gen_Hotfix_Delegate95 __Hitfix0_IsMineFetter;
-    private static XLua.__Gen_Hotfix_Delegate20 __Hitfix0_GettHeroAllStart;
-    private static XLua.__Gen_Hotfix_Delegate25 __Hitfix0_IsFetterNew;
-    private static XLua.__Gen_Hotfix_Delegate96 __Hitfix0_GetSuitByMoJing;
-    private static XLua.__Gen_Hotfix_Delegate97 __Hitfix0_GetAllSuitList;
-    private static XLua.__Gen_Hotfix_Delegate97 __Hitfix0_ToSuiUIList;
-    private static XLua.__Gen_Hotfix_Delegate98 __Hitfix0_GetSuitListByMoJing;
-    private static XLua.__Gen_Hotfix_Delegate99 __Hitfix0_GetMoJingAttList;
-    private static XLua.__Gen_Hotfix_Delegate93 __Hitfix0_GetMoJingAttListByPrefix;
-    private static XLua.__Gen_Hotfix_Delegate74 __Hitfix0_GetMaxMoJingAttList;
-    private static XLua.__Gen_Hotfix_Delegate100 __Hitfix0_GetMoJingAttLabelList;
-    private static XLua.__Gen_Hotfix_Delegate74 __Hitfix0_GetMaxAttByPrefixData;
-    private static XLua.__Gen_Hotfix_Delegate101 __Hitfix0_GetMoJingAttRatio;
-    private static XLua.__Gen_Hotfix_Delegate102 __Hitfix0_GetMoJingList;
-    private static XLua.__Gen_Hotfix_Delegate103 __Hitfix0_GetMoJingListByRarity;
-    private static XLua.__Gen_Hotfix_Delegate20 __Hitfix0_GetSuitID;
-    private static XLua.__Gen_Hotfix_Delegate25 __Hitfix0_IsMoJingMaxExp;
-    private static XLua.__Gen_Hotfix_Delegate104 __Hitfix0_ClearNew;
-    private static XLua.__Gen_Hotfix_Delegate105 __Hitfix0_GetMoJingSuitDataList;
-    private static XLua.__Gen_Hotfix_Delegate25 __Hitfix0_IsHeroPvPMoJingEffect;
-    private static XLua.__Gen_Hotfix_Delegate106 __Hitfix0_GetPrefixList;
-    private static XLua.__Gen_Hotfix_Delegate107 __Hitfix0_GetPrefix;
-    private static XLua.__Gen_Hotfix_Delegate108 __Hitfix0_GetSellMoJingList;
-    private static XLua.__Gen_Hotfix_Delegate109 __Hitfix0_GetAbilityBookItems;
-    private static XLua.__Gen_Hotfix_Delegate110 __Hitfix0_checkIsAbilityRule;
-    private static XLua.__Gen_Hotfix_Delegate111 __Hitfix0_GetFashion;
-    private static XLua.__Gen_Hotfix_Delegate112 __Hitfix0_HasWearFashion;
-    private static XLua.__Gen_Hotfix_Delegate113 __Hitfix0_GetHeroForeverFashion;
+    private static XLua.__Gen_Hotfix_Delegate66 __Hotfix0_GetGamerHerosByTabTag;
+    private static XLua.__Gen_Hotfix_Delegate67 __Hotfix0_GetUnGetHeroSourcesByTabTag;
+    private static XLua.__Gen_Hotfix_Delegate68 __Hotfix0_GetUnGetOrCanGetFromHeroSource;
+    private static XLua.__Gen_Hotfix_Delegate69 __Hotfix0_GetEquipByPos;
+    private static XLua.__Gen_Hotfix_Delegate70 __Hotfix0_GetUngetSourceOrder;
+    private static XLua.__Gen_Hotfix_Delegate71 __Hotfix0_ToHeroList;
+    private static XLua.__Gen_Hotfix_Delegate72 __Hotfix0_ToHeroListUI;
+    private static XLua.__Gen_Hotfix_Delegate73 __Hotfix1_ToHeroListUI;
+    private static XLua.__Gen_Hotfix_Delegate72 __Hotfix0_ToHeroItemUseUI;
+    private static XLua.__Gen_Hotfix_Delegate37 __Hotfix0_GetAbilityReleaseText;
+    private static XLua.__Gen_Hotfix_Delegate74 __Hotfix0_GetBaseAttributeList;
+    private static XLua.__Gen_Hotfix_Delegate75 __Hotfix0_ToFoodItemUI;
+    private static XLua.__Gen_Hotfix_Delegate66 __Hotfix0_GetHeroListForFormation;
+    private static XLua.__Gen_Hotfix_Delegate76 __Hotfix0_ToFormationHeroUIList;
+    private static XLua.__Gen_Hotfix_Delegate77 __Hotfix0_GetHeroRarityBorder;
+    private static XLua.__Gen_Hotfix_Delegate77 __Hotfix0_GetHeroRarityBorder2;
+    private static XLua.__Gen_Hotfix_Delegate77 __Hotfix0_GetHeroRarityBottom;
+    private static XLua.__Gen_Hotfix_Delegate78 __Hotfix0_GetDefaultHeroIcon;
+    private static XLua.__Gen_Hotfix_Delegate79 __Hotfix0_SetMobIcon;
+    private static XLua.__Gen_Hotfix_Delegate37 __Hotfix0_GetAbilityExtraText;
+    private static XLua.__Gen_Hotfix_Delegate80 __Hotfix0_GetHeroNameColor;
+    private static XLua.__Gen_Hotfix_Delegate37 __Hotfix0_GetRediretionText;
+    private static XLua.__Gen_Hotfix_Delegate81 __Hotfix0_Clone;
+    private static XLua.__Gen_Hotfix_Delegate82 __Hotfix0_GetAttributeData;
+    private static XLua.__Gen_Hotfix_Delegate83 __Hotfix1_GetAttributeData;
+    private static XLua.__Gen_Hotfix_Delegate84 __Hotfix0_GetMainAttributeType;
+    private static XLua.__Gen_Hotfix_Delegate31 __Hotfix0_GetMainAttributeTypeName;
+    private static XLua.__Gen_Hotfix_Delegate85 __Hotfix0_ToAbilityUIList;
+    private static XLua.__Gen_Hotfix_Delegate85 __Hotfix0_GetHeroRoleAbilityList;
+    private static XLua.__Gen_Hotfix_Delegate86 __Hotfix0_GetUnlockBookAbilityLevel;
+    private static XLua.__Gen_Hotfix_Delegate43 __Hotfix0_RenewUnlockBookAbilityLevel;
+    private static XLua.__Gen_Hotfix_Delegate20 __Hotfix0_GetLifeChartApproveRank;
+    private static XLua.__Gen_Hotfix_Delegate20 __Hotfix0_GetLastChartRank;
+    private static XLua.__Gen_Hotfix_Delegate20 __Hotfix0_GetLifeChartPrepareRank;
+    private static XLua.__Gen_Hotfix_Delegate74 __Hotfix0_GetRoleUpgradeAttrList;
+    private static XLua.__Gen_Hotfix_Delegate87 __Hotfix0_getStarAtt;
+    private static XLua.__Gen_Hotfix_Delegate88 __Hotfix0_getStarUpAtt;
+    private static XLua.__Gen_Hotfix_Delegate88 __Hotfix0_getStarPrewAtt;
+    private static XLua.__Gen_Hotfix_Delegate89 __Hotfix0_GetAttributeLabelDataList;
+    private static XLua.__Gen_Hotfix_Delegate87 __Hotfix0_GetAttributeValue;
+    private static XLua.__Gen_Hotfix_Delegate30 __Hotfix0_GetAttributeType;
+    private static XLua.__Gen_Hotfix_Delegate90 __Hotfix0_GetUpgradeEquip;
+    private static XLua.__Gen_Hotfix_Delegate90 __Hotfix0_GetMaxUpgradeEquip;
+    private static XLua.__Gen_Hotfix_Delegate91 __Hotfix0_GetEquipRefineAttList;
+    private static XLua.__Gen_Hotfix_Delegate36 __Hotfix0_isEquipCanForgin;
+    private static XLua.__Gen_Hotfix_Delegate36 __Hotfix0_IsEquipGonnaForgin;
+    private static XLua.__Gen_Hotfix_Delegate36 __Hotfix0_IsEquipGonnaRefine;
+    private static XLua.__Gen_Hotfix_Delegate36 __Hotfix0_IsEquipCanRefine;
+    private static XLua.__Gen_Hotfix_Delegate36 __Hotfix0_IsEquipCanBreach;
+    private static XLua.__Gen_Hotfix_Delegate92 __Hotfix0_GetIncreaseMobAttribute;
+    private static XLua.__Gen_Hotfix_Delegate92 __Hotfix0_GetMobAttributeList;
+    private static XLua.__Gen_Hotfix_Delegate93 __Hotfix0_IncreaseAttributeList;
+    private static XLua.__Gen_Hotfix_Delegate87 __Hotfix0_GetValue;
+    private static XLua.__Gen_Hotfix_Delegate94 __Hotfix0_GetHeroEquipList;
+    private static XLua.__Gen_Hotfix_Delegate36 __Hotfix0_HasEquipToWear;
+    private static XLua.__Gen_Hotfix_Delegate95 __Hotfix0_IsMineFetter;
+    private static XLua.__Gen_Hotfix_Delegate20 __Hotfix0_GettHeroAllStart;
+    private static XLua.__Gen_Hotfix_Delegate25 __Hotfix0_IsFetterNew;
+    private static XLua.__Gen_Hotfix_Delegate96 __Hotfix0_GetSuitByMoJing;
+    private static XLua.__Gen_Hotfix_Delegate97 __Hotfix0_GetAllSuitList;
+    private static XLua.__Gen_Hotfix_Delegate97 __Hotfix0_ToSuiUIList;
+    private static XLua.__Gen_Hotfix_Delegate98 __Hotfix0_GetSuitListByMoJing;
+    private static XLua.__Gen_Hotfix_Delegate99 __Hotfix0_GetMoJingAttList;
+    private static XLua.__Gen_Hotfix_Delegate93 __Hotfix0_GetMoJingAttListByPrefix;
+    private static XLua.__Gen_Hotfix_Delegate74 __Hotfix0_GetMaxMoJingAttList;
+    private static XLua.__Gen_Hotfix_Delegate100 __Hotfix0_GetMoJingAttLabelList;
+    private static XLua.__Gen_Hotfix_Delegate74 __Hotfix0_GetMaxAttByPrefixData;
+    private static XLua.__Gen_Hotfix_Delegate101 __Hotfix0_GetMoJingAttRatio;
+    private static XLua.__Gen_Hotfix_Delegate102 __Hotfix0_GetMoJingList;
+    private static XLua.__Gen_Hotfix_Delegate103 __Hotfix0_GetMoJingListByRarity;
+    private static XLua.__Gen_Hotfix_Delegate20 __Hotfix0_GetSuitID;
+    private static XLua.__Gen_Hotfix_Delegate25 __Hotfix0_IsMoJingMaxExp;
+    private static XLua.__Gen_Hotfix_Delegate104 __Hotfix0_ClearNew;
+    private static XLua.__Gen_Hotfix_Delegate105 __Hotfix0_GetMoJingSuitDataList;
+    private static XLua.__Gen_Hotfix_Delegate25 __Hotfix0_IsHeroPvPMoJingEffect;
+    private static XLua.__Gen_Hotfix_Delegate106 __Hotfix0_GetPrefixList;
+    private static XLua.__Gen_Hotfix_Delegate107 __Hotfix0_GetPrefix;
+    private static XLua.__Gen_Hotfix_Delegate108 __Hotfix0_GetSellMoJingList;
+    private static XLua.__Gen_Hotfix_Delegate109 __Hotfix0_GetAbilityBookItems;
+    private static XLua.__Gen_Hotfix_Delegate110 __Hotfix0_checkIsAbilityRule;
+    private static XLua.__Gen_Hotfix_Delegate111 __Hotfix0_GetFashion;
+    private static XLua.__Gen_Hotfix_Delegate112 __Hotfix0_HasWearFashion;
+    private static XLua.__Gen_Hotfix_Delegate113 __Hotfix0_GetHeroForeverFashion;
 
     #region 英雄界面部分
 
@@ -127,8 +127,8 @@ public static class HeroUIHelper
     public static List<Game.Hero> GetGamerHerosByTabTag(this List<Game.Hero> heroList, int tag)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetGamerHerosByTabTag != null)
-            return __Hitfix0_GetGamerHerosByTabTag(heroList, tag);
+	if (__Hotfix0_GetGamerHerosByTabTag != null)
+            return __Hotfix0_GetGamerHerosByTabTag(heroList, tag);
 	//------  Hotfix  ---
 	
 	
@@ -146,8 +146,8 @@ public static class HeroUIHelper
     public static List<HeroSource> GetUnGetHeroSourcesByTabTag(this List<Game.Hero> heroList, int tag)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetUnGetHeroSourcesByTabTag != null)
-            return __Hitfix0_GetUnGetHeroSourcesByTabTag(heroList, tag);
+	if (__Hotfix0_GetUnGetHeroSourcesByTabTag != null)
+            return __Hotfix0_GetUnGetHeroSourcesByTabTag(heroList, tag);
 	//------  Hotfix  ---
 	
 	
@@ -180,8 +180,8 @@ public static class HeroUIHelper
     public static List<HeroSource> GetUnGetOrCanGetFromHeroSource(this List<HeroSource> heroList, bool canGet)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetUnGetOrCanGetFromHeroSource != null)
-            return __Hitfix0_GetUnGetOrCanGetFromHeroSource(heroList, canGet);
+	if (__Hotfix0_GetUnGetOrCanGetFromHeroSource != null)
+            return __Hotfix0_GetUnGetOrCanGetFromHeroSource(heroList, canGet);
 	//------  Hotfix  ---
 	
 	
@@ -202,8 +202,8 @@ public static class HeroUIHelper
     public static Game.Equip GetEquipByPos(this List<Game.Equip> equipList, EquipPosition pos)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetEquipByPos != null)
-            return __Hitfix0_GetEquipByPos(equipList, pos);
+	if (__Hotfix0_GetEquipByPos != null)
+            return __Hotfix0_GetEquipByPos(equipList, pos);
 	//------  Hotfix  ---
 	
 	
@@ -229,8 +229,8 @@ public static class HeroUIHelper
     private static int GetUngetSourceOrder(HeroSource source, List<Game.Item> itemList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetUngetSourceOrder != null)
-            return __Hitfix0_GetUngetSourceOrder(source, itemList);
+	if (__Hotfix0_GetUngetSourceOrder != null)
+            return __Hotfix0_GetUngetSourceOrder(source, itemList);
 	//------  Hotfix  ---
 	
 	
@@ -257,8 +257,8 @@ public static class HeroUIHelper
     public static List<Game.Hero> ToHeroList(this List<HeroDisplay> heroList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ToHeroList != null)
-            return __Hitfix0_ToHeroList(heroList);
+	if (__Hotfix0_ToHeroList != null)
+            return __Hotfix0_ToHeroList(heroList);
 	//------  Hotfix  ---
 	
 	
@@ -287,8 +287,8 @@ public static class HeroUIHelper
     public static List<Game.Hero_UI> ToHeroListUI(this List<Game.Hero> heroList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ToHeroListUI != null)
-            return __Hitfix0_ToHeroListUI(heroList);
+	if (__Hotfix0_ToHeroListUI != null)
+            return __Hotfix0_ToHeroListUI(heroList);
 	//------  Hotfix  ---
 	
 	
@@ -314,8 +314,8 @@ public static class HeroUIHelper
     public static List<Game.Hero_UI> ToHeroListUI(this List<HeroSource> heroList, HeroUIType type = HeroUIType.UnGetList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix1_ToHeroListUI != null)
-            return __Hitfix1_ToHeroListUI(heroList, type);
+	if (__Hotfix1_ToHeroListUI != null)
+            return __Hotfix1_ToHeroListUI(heroList, type);
 	//------  Hotfix  ---
 	
 	
@@ -340,8 +340,8 @@ public static class HeroUIHelper
     public static List<Game.Hero_UI> ToHeroItemUseUI(this List<Game.Hero> heroList)
     {
         //------  Hotfix  ---
-	if (__Hitfix0_ToHeroItemUseUI != null)
-            return __Hitfix0_ToHeroItemUseUI(heroList);
+	if (__Hotfix0_ToHeroItemUseUI != null)
+            return __Hotfix0_ToHeroItemUseUI(heroList);
 	//------  Hotfix  ---
 	
 	
@@ -363,8 +363,8 @@ public static class HeroUIHelper
     public static string GetAbilityReleaseText(RoleAbility roleAbility)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAbilityReleaseText != null)
-            return __Hitfix0_GetAbilityReleaseText(roleAbility);
+	if (__Hotfix0_GetAbilityReleaseText != null)
+            return __Hotfix0_GetAbilityReleaseText(roleAbility);
 	//------  Hotfix  ---
 	
 	
@@ -380,8 +380,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetBaseAttributeList(this Game.Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetBaseAttributeList != null)
-            return __Hitfix0_GetBaseAttributeList(hero);
+	if (__Hotfix0_GetBaseAttributeList != null)
+            return __Hotfix0_GetBaseAttributeList(hero);
 	//------  Hotfix  ---
 	
 	
@@ -407,8 +407,8 @@ public static class HeroUIHelper
     public static List<FoodItem_UI> ToFoodItemUI(this List<Game.Item> foodList, Game.Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ToFoodItemUI != null)
-            return __Hitfix0_ToFoodItemUI(foodList, hero);
+	if (__Hotfix0_ToFoodItemUI != null)
+            return __Hotfix0_ToFoodItemUI(foodList, hero);
 	//------  Hotfix  ---
 	
 	
@@ -441,8 +441,8 @@ public static class HeroUIHelper
     public static List<Game.Hero> GetHeroListForFormation(this List<Game.Hero> heroList, int tag = 0)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroListForFormation != null)
-            return __Hitfix0_GetHeroListForFormation(heroList, tag);
+	if (__Hotfix0_GetHeroListForFormation != null)
+            return __Hotfix0_GetHeroListForFormation(heroList, tag);
 	//------  Hotfix  ---
 	
 	
@@ -492,8 +492,8 @@ public static class HeroUIHelper
     public static List<FormationHero_UI> ToFormationHeroUIList(this List<Game.Hero> heroList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ToFormationHeroUIList != null)
-            return __Hitfix0_ToFormationHeroUIList(heroList);
+	if (__Hotfix0_ToFormationHeroUIList != null)
+            return __Hotfix0_ToFormationHeroUIList(heroList);
 	//------  Hotfix  ---
 	
 	
@@ -509,8 +509,8 @@ public static class HeroUIHelper
     public static string GetHeroRarityBorder(Rarity rarity)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroRarityBorder != null)
-            return __Hitfix0_GetHeroRarityBorder(rarity);
+	if (__Hotfix0_GetHeroRarityBorder != null)
+            return __Hotfix0_GetHeroRarityBorder(rarity);
 	//------  Hotfix  ---
 	
 	return "heroFrame";
@@ -519,8 +519,8 @@ public static class HeroUIHelper
     public static string GetHeroRarityBorder2(Rarity rarity)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroRarityBorder2 != null)
-            return __Hitfix0_GetHeroRarityBorder2(rarity);
+	if (__Hotfix0_GetHeroRarityBorder2 != null)
+            return __Hotfix0_GetHeroRarityBorder2(rarity);
 	//------  Hotfix  ---
 	
 	var key = UIHelper.GetRarityKey1(rarity);
@@ -535,8 +535,8 @@ public static class HeroUIHelper
     public static string GetHeroRarityBottom(Rarity rarity)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroRarityBottom != null)
-            return __Hitfix0_GetHeroRarityBottom(rarity);
+	if (__Hotfix0_GetHeroRarityBottom != null)
+            return __Hotfix0_GetHeroRarityBottom(rarity);
 	//------  Hotfix  ---
 	
 	
@@ -550,8 +550,8 @@ public static class HeroUIHelper
     public static string GetDefaultHeroIcon()
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetDefaultHeroIcon != null)
-            return __Hitfix0_GetDefaultHeroIcon();
+	if (__Hotfix0_GetDefaultHeroIcon != null)
+            return __Hotfix0_GetDefaultHeroIcon();
 	//------  Hotfix  ---
 	
 	
@@ -567,8 +567,8 @@ public static class HeroUIHelper
     public static bool SetMobIcon(this UISprite sp, string icon, string defaultIcon = "")
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_SetMobIcon != null)
-            return __Hitfix0_SetMobIcon(sp, icon, defaultIcon);
+	if (__Hotfix0_SetMobIcon != null)
+            return __Hotfix0_SetMobIcon(sp, icon, defaultIcon);
 	//------  Hotfix  ---
 	
 	
@@ -596,8 +596,8 @@ public static class HeroUIHelper
     public static string GetAbilityExtraText(this Ability_UI abilityUi)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAbilityExtraText != null)
-            return __Hitfix0_GetAbilityExtraText(abilityUi);
+	if (__Hotfix0_GetAbilityExtraText != null)
+            return __Hotfix0_GetAbilityExtraText(abilityUi);
 	//------  Hotfix  ---
 	
 	
@@ -614,8 +614,8 @@ public static class HeroUIHelper
     public static Color GetHeroNameColor(int heroID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroNameColor != null)
-            return __Hitfix0_GetHeroNameColor(heroID);
+	if (__Hotfix0_GetHeroNameColor != null)
+            return __Hotfix0_GetHeroNameColor(heroID);
 	//------  Hotfix  ---
 	
 	
@@ -713,8 +713,8 @@ public static class HeroUIHelper
     public static string GetRediretionText(Redirection redirection)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetRediretionText != null)
-            return __Hitfix0_GetRediretionText(redirection);
+	if (__Hotfix0_GetRediretionText != null)
+            return __Hotfix0_GetRediretionText(redirection);
 	//------  Hotfix  ---
 	
 	
@@ -745,8 +745,8 @@ public static class HeroUIHelper
     public static Game.Hero Clone(this Game.Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_Clone != null)
-            return __Hitfix0_Clone(hero);
+	if (__Hotfix0_Clone != null)
+            return __Hotfix0_Clone(hero);
 	//------  Hotfix  ---
 	
 	
@@ -774,8 +774,8 @@ public static class HeroUIHelper
         AttributeType type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAttributeData != null)
-            return __Hitfix0_GetAttributeData(listAttData, type);
+	if (__Hotfix0_GetAttributeData != null)
+            return __Hotfix0_GetAttributeData(listAttData, type);
 	//------  Hotfix  ---
 	
 	
@@ -792,8 +792,8 @@ public static class HeroUIHelper
         AttributeType type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix1_GetAttributeData != null)
-            return __Hitfix1_GetAttributeData(listAttData, type);
+	if (__Hotfix1_GetAttributeData != null)
+            return __Hotfix1_GetAttributeData(listAttData, type);
 	//------  Hotfix  ---
 	
 	
@@ -808,8 +808,8 @@ public static class HeroUIHelper
     public static AttributeType GetMainAttributeType(int basicRoleID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMainAttributeType != null)
-            return __Hitfix0_GetMainAttributeType(basicRoleID);
+	if (__Hotfix0_GetMainAttributeType != null)
+            return __Hotfix0_GetMainAttributeType(basicRoleID);
 	//------  Hotfix  ---
 	
 	
@@ -837,8 +837,8 @@ public static class HeroUIHelper
     public static string GetMainAttributeTypeName(int basicRoleID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMainAttributeTypeName != null)
-            return __Hitfix0_GetMainAttributeTypeName(basicRoleID);
+	if (__Hotfix0_GetMainAttributeTypeName != null)
+            return __Hotfix0_GetMainAttributeTypeName(basicRoleID);
 	//------  Hotfix  ---
 	
 	
@@ -868,8 +868,8 @@ public static class HeroUIHelper
     public static List<Ability_UI> ToAbilityUIList(this Game.Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ToAbilityUIList != null)
-            return __Hitfix0_ToAbilityUIList(hero);
+	if (__Hotfix0_ToAbilityUIList != null)
+            return __Hotfix0_ToAbilityUIList(hero);
 	//------  Hotfix  ---
 	
 	
@@ -895,8 +895,8 @@ public static class HeroUIHelper
     public static List<Ability_UI> GetHeroRoleAbilityList(this Game.Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroRoleAbilityList != null)
-            return __Hitfix0_GetHeroRoleAbilityList(hero);
+	if (__Hotfix0_GetHeroRoleAbilityList != null)
+            return __Hotfix0_GetHeroRoleAbilityList(hero);
 	//------  Hotfix  ---
 	
 	
@@ -928,8 +928,8 @@ public static class HeroUIHelper
     public static List<int> GetUnlockBookAbilityLevel()
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetUnlockBookAbilityLevel != null)
-            return __Hitfix0_GetUnlockBookAbilityLevel();
+	if (__Hotfix0_GetUnlockBookAbilityLevel != null)
+            return __Hotfix0_GetUnlockBookAbilityLevel();
 	//------  Hotfix  ---
 	
 	
@@ -945,9 +945,9 @@ public static class HeroUIHelper
     internal static void RenewUnlockBookAbilityLevel()
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_RenewUnlockBookAbilityLevel != null)
+	if (__Hotfix0_RenewUnlockBookAbilityLevel != null)
 	{
-            __Hitfix0_RenewUnlockBookAbilityLevel();
+            __Hotfix0_RenewUnlockBookAbilityLevel();
             return;
 	}
 	//------  Hotfix  ---
@@ -975,8 +975,8 @@ public static class HeroUIHelper
     public static int GetLifeChartApproveRank(this Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetLifeChartApproveRank != null)
-            return __Hitfix0_GetLifeChartApproveRank(hero);
+	if (__Hotfix0_GetLifeChartApproveRank != null)
+            return __Hotfix0_GetLifeChartApproveRank(hero);
 	//------  Hotfix  ---
 	
 	var level = hero.LifeChartLevel;
@@ -1007,8 +1007,8 @@ public static class HeroUIHelper
     public static int GetLastChartRank(this Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetLastChartRank != null)
-            return __Hitfix0_GetLastChartRank(hero);
+	if (__Hotfix0_GetLastChartRank != null)
+            return __Hotfix0_GetLastChartRank(hero);
 	//------  Hotfix  ---
 	
 	var mStDungeonSource = SourceCache<LifeChartSource>.GetSource(hero.Data.LifeChartID);
@@ -1026,8 +1026,8 @@ public static class HeroUIHelper
     public static int GetLifeChartPrepareRank(this Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetLifeChartPrepareRank != null)
-            return __Hitfix0_GetLifeChartPrepareRank(hero);
+	if (__Hotfix0_GetLifeChartPrepareRank != null)
+            return __Hotfix0_GetLifeChartPrepareRank(hero);
 	//------  Hotfix  ---
 	
 	var level = hero.LifeChartLevel;
@@ -1055,8 +1055,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetRoleUpgradeAttrList(this Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetRoleUpgradeAttrList != null)
-            return __Hitfix0_GetRoleUpgradeAttrList(hero);
+	if (__Hotfix0_GetRoleUpgradeAttrList != null)
+            return __Hotfix0_GetRoleUpgradeAttrList(hero);
 	//------  Hotfix  ---
 	
 	
@@ -1073,8 +1073,8 @@ public static class HeroUIHelper
     public static double getStarAtt(Hero hero, AttributeType type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_getStarAtt != null)
-            return __Hitfix0_getStarAtt(hero, type);
+	if (__Hotfix0_getStarAtt != null)
+            return __Hotfix0_getStarAtt(hero, type);
 	//------  Hotfix  ---
 	
 	var listAtt = AttributeHelper.GetRankAttributeList(hero.Mob.GrowthAttributeTable, hero.StarLevel);
@@ -1097,8 +1097,8 @@ public static class HeroUIHelper
     public static double getStarUpAtt(Hero hero,RankLifeChart nextRequire, AttributeType type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_getStarUpAtt != null)
-            return __Hitfix0_getStarUpAtt(hero, nextRequire, type);
+	if (__Hotfix0_getStarUpAtt != null)
+            return __Hotfix0_getStarUpAtt(hero, nextRequire, type);
 	//------  Hotfix  ---
 	
 	var star = nextRequire.IsApproveRank ? (hero.StarLevel + 1) : hero.StarLevel;
@@ -1119,8 +1119,8 @@ public static class HeroUIHelper
     public static double getStarPrewAtt(Hero hero,RankLifeChart prewLifeChart, AttributeType type)
     {
         //------  Hotfix  ---
-	if (__Hitfix0_getStarPrewAtt != null)
-            return __Hitfix0_getStarPrewAtt(hero, prewLifeChart, type);
+	if (__Hotfix0_getStarPrewAtt != null)
+            return __Hotfix0_getStarPrewAtt(hero, prewLifeChart, type);
 	//------  Hotfix  ---
 	
 	var mStDungeonSource = SourceCache<LifeChartSource>.GetSource(hero.Data.LifeChartID);
@@ -1147,8 +1147,8 @@ public static class HeroUIHelper
     public static List<AttributeData> GetAttributeLabelDataList(this Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAttributeLabelDataList != null)
-            return __Hitfix0_GetAttributeLabelDataList(hero);
+	if (__Hotfix0_GetAttributeLabelDataList != null)
+            return __Hotfix0_GetAttributeLabelDataList(hero);
 	//------  Hotfix  ---
 	
 	
@@ -1182,8 +1182,8 @@ public static class HeroUIHelper
     public static double GetAttributeValue(this Hero hero, AttributeType type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAttributeValue != null)
-            return __Hitfix0_GetAttributeValue(hero, type);
+	if (__Hotfix0_GetAttributeValue != null)
+            return __Hotfix0_GetAttributeValue(hero, type);
 	//------  Hotfix  ---
 	
 	var listRes = hero.GetAttributeLabelDataList();
@@ -1194,8 +1194,8 @@ public static class HeroUIHelper
     public static int GetAttributeType(int type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAttributeType != null)
-            return __Hitfix0_GetAttributeType(type);
+	if (__Hotfix0_GetAttributeType != null)
+            return __Hotfix0_GetAttributeType(type);
 	//------  Hotfix  ---
 	
 	if (AttType0.IndexOf(type) != -1)
@@ -1225,8 +1225,8 @@ public static class HeroUIHelper
     public static ItemSource GetUpgradeEquip(ItemSource equip)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetUpgradeEquip != null)
-            return __Hitfix0_GetUpgradeEquip(equip);
+	if (__Hotfix0_GetUpgradeEquip != null)
+            return __Hotfix0_GetUpgradeEquip(equip);
 	//------  Hotfix  ---
 	
 	return LocalCache.DicNewEquipTable.Get(equip.ItemID, null);
@@ -1240,8 +1240,8 @@ public static class HeroUIHelper
     public static ItemSource GetMaxUpgradeEquip(ItemSource equip)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMaxUpgradeEquip != null)
-            return __Hitfix0_GetMaxUpgradeEquip(equip);
+	if (__Hotfix0_GetMaxUpgradeEquip != null)
+            return __Hotfix0_GetMaxUpgradeEquip(equip);
 	//------  Hotfix  ---
 	
 	
@@ -1283,8 +1283,8 @@ public static class HeroUIHelper
     public static List<RefineAttributeValue> GetEquipRefineAttList(this Equip equip, int level)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetEquipRefineAttList != null)
-            return __Hitfix0_GetEquipRefineAttList(equip, level);
+	if (__Hotfix0_GetEquipRefineAttList != null)
+            return __Hotfix0_GetEquipRefineAttList(equip, level);
 	//------  Hotfix  ---
 	
 	
@@ -1315,8 +1315,8 @@ public static class HeroUIHelper
     public static bool isEquipCanForgin(Equip equip, Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_isEquipCanForgin != null)
-            return __Hitfix0_isEquipCanForgin(equip, hero);
+	if (__Hotfix0_isEquipCanForgin != null)
+            return __Hotfix0_isEquipCanForgin(equip, hero);
 	//------  Hotfix  ---
 	
 	if (hero.IgnoreNotice)
@@ -1347,8 +1347,8 @@ public static class HeroUIHelper
     public static bool IsEquipGonnaForgin(Equip equip, Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsEquipGonnaForgin != null)
-            return __Hitfix0_IsEquipGonnaForgin(equip, hero);
+	if (__Hotfix0_IsEquipGonnaForgin != null)
+            return __Hotfix0_IsEquipGonnaForgin(equip, hero);
 	//------  Hotfix  ---
 	
 	if (hero.IgnoreNotice)
@@ -1378,8 +1378,8 @@ public static class HeroUIHelper
     public static bool IsEquipGonnaRefine(Equip equip,Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsEquipGonnaRefine != null)
-            return __Hitfix0_IsEquipGonnaRefine(equip, hero);
+	if (__Hotfix0_IsEquipGonnaRefine != null)
+            return __Hotfix0_IsEquipGonnaRefine(equip, hero);
 	//------  Hotfix  ---
 	
 	if (hero.IgnoreNotice)
@@ -1417,8 +1417,8 @@ public static class HeroUIHelper
     public static bool IsEquipCanRefine(Equip equip,Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsEquipCanRefine != null)
-            return __Hitfix0_IsEquipCanRefine(equip, hero);
+	if (__Hotfix0_IsEquipCanRefine != null)
+            return __Hotfix0_IsEquipCanRefine(equip, hero);
 	//------  Hotfix  ---
 	
 	if (hero.IgnoreNotice)
@@ -1453,8 +1453,8 @@ public static class HeroUIHelper
     public static bool IsEquipCanBreach(Equip equip, Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsEquipCanBreach != null)
-            return __Hitfix0_IsEquipCanBreach(equip, hero);
+	if (__Hotfix0_IsEquipCanBreach != null)
+            return __Hotfix0_IsEquipCanBreach(equip, hero);
 	//------  Hotfix  ---
 	
 	if (hero.IgnoreNotice)
@@ -1491,8 +1491,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetIncreaseMobAttribute(int mobID, int level, int star)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetIncreaseMobAttribute != null)
-            return __Hitfix0_GetIncreaseMobAttribute(mobID, level, star);
+	if (__Hotfix0_GetIncreaseMobAttribute != null)
+            return __Hotfix0_GetIncreaseMobAttribute(mobID, level, star);
 	//------  Hotfix  ---
 	
         var oneAtt = GetMobAttributeList(mobID, level, star - 1);
@@ -1508,8 +1508,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetMobAttributeList(int mobID, int leve, int star)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMobAttributeList != null)
-            return __Hitfix0_GetMobAttributeList(mobID, leve, star);
+	if (__Hotfix0_GetMobAttributeList != null)
+            return __Hotfix0_GetMobAttributeList(mobID, leve, star);
 	//------  Hotfix  ---
 	
 	var mobSource = SourceCache<MobSource>.GetSource(mobID);
@@ -1533,8 +1533,8 @@ public static class HeroUIHelper
         List<AttributeValue> beforeList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IncreaseAttributeList != null)
-            return __Hitfix0_IncreaseAttributeList(afterList, beforeList);
+	if (__Hotfix0_IncreaseAttributeList != null)
+            return __Hotfix0_IncreaseAttributeList(afterList, beforeList);
 	//------  Hotfix  ---
 	
 	var result = new List<AttributeValue>();
@@ -1560,8 +1560,8 @@ public static class HeroUIHelper
     public static double GetValue(this List<AttributeValue> list, AttributeType type)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetValue != null)
-            return __Hitfix0_GetValue(list, type);
+	if (__Hotfix0_GetValue != null)
+            return __Hotfix0_GetValue(list, type);
 	//------  Hotfix  ---
 	
 	var length = list.Count;
@@ -1582,8 +1582,8 @@ public static class HeroUIHelper
     public static List<BagEquip_UI> GetHeroEquipList(Game.Hero hero, Equip equip)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroEquipList != null)
-            return __Hitfix0_GetHeroEquipList(hero, equip);
+	if (__Hotfix0_GetHeroEquipList != null)
+            return __Hotfix0_GetHeroEquipList(hero, equip);
 	//------  Hotfix  ---
 	
 	List<BagEquip_UI> equipList = new List<BagEquip_UI>();
@@ -1644,8 +1644,8 @@ public static class HeroUIHelper
     public static bool HasEquipToWear(Equip equip, Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_HasEquipToWear != null)
-            return __Hitfix0_HasEquipToWear(equip, hero);
+	if (__Hotfix0_HasEquipToWear != null)
+            return __Hotfix0_HasEquipToWear(equip, hero);
 	//------  Hotfix  ---
 	
 	if (hero.IgnoreNotice)
@@ -1676,8 +1676,8 @@ public static class HeroUIHelper
     public static bool IsMineFetter(this Game.HeroEntanglement fetter, int heroID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsMineFetter != null)
-            return __Hitfix0_IsMineFetter(fetter, heroID);
+	if (__Hotfix0_IsMineFetter != null)
+            return __Hotfix0_IsMineFetter(fetter, heroID);
 	//------  Hotfix  ---
 	
 	if (heroID == 0)
@@ -1694,8 +1694,8 @@ public static class HeroUIHelper
     public static int GettHeroAllStart(List<int> listHero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GettHeroAllStart != null)
-            return __Hitfix0_GettHeroAllStart(listHero);
+	if (__Hotfix0_GettHeroAllStart != null)
+            return __Hotfix0_GettHeroAllStart(listHero);
 	//------  Hotfix  ---
 	
 	int count = 0;
@@ -1723,8 +1723,8 @@ public static class HeroUIHelper
     public static bool IsFetterNew(this HeroEntanglement fetter)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsFetterNew != null)
-            return __Hitfix0_IsFetterNew(fetter);
+	if (__Hotfix0_IsFetterNew != null)
+            return __Hotfix0_IsFetterNew(fetter);
 	//------  Hotfix  ---
 	
 	var collectionStar = fetter.Data.EntanglementList.Get(0);//收集状态
@@ -1746,8 +1746,8 @@ public static class HeroUIHelper
     public static MoJingSuitSource GetSuitByMoJing(MoJingSource mj)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetSuitByMoJing != null)
-            return __Hitfix0_GetSuitByMoJing(mj);
+	if (__Hotfix0_GetSuitByMoJing != null)
+            return __Hotfix0_GetSuitByMoJing(mj);
 	//------  Hotfix  ---
 	
 	var suitID = CollectionHelper.Get<int, int>(LocalCache.HeroMoJingSuitTable, mj.RootID, 0);
@@ -1763,8 +1763,8 @@ public static class HeroUIHelper
     public static List<MoJingSuit_UI> GetAllSuitList(this List<MoJingSuit> listSuit)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAllSuitList != null)
-            return __Hitfix0_GetAllSuitList(listSuit);
+	if (__Hotfix0_GetAllSuitList != null)
+            return __Hotfix0_GetAllSuitList(listSuit);
 	//------  Hotfix  ---
 	
 	var listData = new List<MoJingSuit_UI>();
@@ -1813,8 +1813,8 @@ public static class HeroUIHelper
     public static List<MoJingSuit_UI> ToSuiUIList(this List<MoJingSuit> listSuit)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ToSuiUIList != null)
-            return __Hitfix0_ToSuiUIList(listSuit);
+	if (__Hotfix0_ToSuiUIList != null)
+            return __Hotfix0_ToSuiUIList(listSuit);
 	//------  Hotfix  ---
 	
 	var listData = new List<MoJingSuit_UI>();
@@ -1860,8 +1860,8 @@ public static class HeroUIHelper
     public static List<MoJingSuit> GetSuitListByMoJing(this List<MoJing> listMoJing)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetSuitListByMoJing != null)
-            return __Hitfix0_GetSuitListByMoJing(listMoJing);
+	if (__Hotfix0_GetSuitListByMoJing != null)
+            return __Hotfix0_GetSuitListByMoJing(listMoJing);
 	//------  Hotfix  ---
 	
 	var suitList = new List<MoJingSuit>();
@@ -1915,8 +1915,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetMoJingAttList(this List<MoJing> listMojing,bool isForge = false)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingAttList != null)
-            return __Hitfix0_GetMoJingAttList(listMojing, isForge);
+	if (__Hotfix0_GetMoJingAttList != null)
+            return __Hotfix0_GetMoJingAttList(listMojing, isForge);
 	//------  Hotfix  ---
 	
 	var listAtt = new List<AttributeValue>();
@@ -1947,8 +1947,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetMoJingAttListByPrefix(this MoJing mojing, List<int> listPrefixID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingAttListByPrefix != null)
-            return __Hitfix0_GetMoJingAttListByPrefix(mojing, listPrefixID);
+	if (__Hotfix0_GetMoJingAttListByPrefix != null)
+            return __Hotfix0_GetMoJingAttListByPrefix(mojing, listPrefixID);
 	//------  Hotfix  ---
 	
 	var listAtt = new List<AttributeValue>();
@@ -1972,8 +1972,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetMaxMoJingAttList(this MoJing moJing)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMaxMoJingAttList != null)
-            return __Hitfix0_GetMaxMoJingAttList(moJing);
+	if (__Hotfix0_GetMaxMoJingAttList != null)
+            return __Hotfix0_GetMaxMoJingAttList(moJing);
 	//------  Hotfix  ---
 	
 	var listAtt = new List<AttributeValue>();
@@ -1995,8 +1995,8 @@ public static class HeroUIHelper
     public static List<AttributeLabelData> GetMoJingAttLabelList(this MoJing moJing)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingAttLabelList != null)
-            return __Hitfix0_GetMoJingAttLabelList(moJing);
+	if (__Hotfix0_GetMoJingAttLabelList != null)
+            return __Hotfix0_GetMoJingAttLabelList(moJing);
 	//------  Hotfix  ---
 	
 	var listAtt = new List<AttributeLabelData>();
@@ -2022,8 +2022,8 @@ public static class HeroUIHelper
     public static List<AttributeValue> GetMaxAttByPrefixData(this MoJingPrefixSource prefixData)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMaxAttByPrefixData != null)
-            return __Hitfix0_GetMaxAttByPrefixData(prefixData);
+	if (__Hotfix0_GetMaxAttByPrefixData != null)
+            return __Hotfix0_GetMaxAttByPrefixData(prefixData);
 	//------  Hotfix  ---
 	
 	var listAtt = new List<AttributeValue>();
@@ -2042,8 +2042,8 @@ public static class HeroUIHelper
     public static double GetMoJingAttRatio(this MoJing moJing)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingAttRatio != null)
-            return __Hitfix0_GetMoJingAttRatio(moJing);
+	if (__Hotfix0_GetMoJingAttRatio != null)
+            return __Hotfix0_GetMoJingAttRatio(moJing);
 	//------  Hotfix  ---
 	
 	return moJing.UpgradeRatio;
@@ -2057,8 +2057,8 @@ public static class HeroUIHelper
     public static List<MoJing_UI> GetMoJingList(int pos, int suit, int heroID, MoJing removeMJ = null, int minCount = 0, int columnCount = 5, MoJingConfigType type = MoJingConfigType.Normal)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingList != null)
-            return __Hitfix0_GetMoJingList(pos, suit, heroID, removeMJ, minCount, columnCount, type);
+	if (__Hotfix0_GetMoJingList != null)
+            return __Hotfix0_GetMoJingList(pos, suit, heroID, removeMJ, minCount, columnCount, type);
 	//------  Hotfix  ---
 	
 	var heroList = new List<MoJing_UI>();
@@ -2173,8 +2173,8 @@ public static class HeroUIHelper
     public static List<MoJing_UI> GetMoJingListByRarity(Rarity rarity, int minCount, int columnCount = 5)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingListByRarity != null)
-            return __Hitfix0_GetMoJingListByRarity(rarity, minCount, columnCount);
+	if (__Hotfix0_GetMoJingListByRarity != null)
+            return __Hotfix0_GetMoJingListByRarity(rarity, minCount, columnCount);
 	//------  Hotfix  ---
 	
 	var heroList = LocalCache.Gamer.HeroData.MoJingList.Where(t => !t.IsMaterial && t.Data.Rarity == rarity)
@@ -2214,8 +2214,8 @@ public static class HeroUIHelper
     public static int GetSuitID(this MoJing mojing)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetSuitID != null)
-            return __Hitfix0_GetSuitID(mojing);
+	if (__Hotfix0_GetSuitID != null)
+            return __Hotfix0_GetSuitID(mojing);
 	//------  Hotfix  ---
 	
 	if(mojing == null)
@@ -2232,8 +2232,8 @@ public static class HeroUIHelper
     public static bool IsMoJingMaxExp(this MoJing moJing)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsMoJingMaxExp != null)
-            return __Hitfix0_IsMoJingMaxExp(moJing);
+	if (__Hotfix0_IsMoJingMaxExp != null)
+            return __Hotfix0_IsMoJingMaxExp(moJing);
 	//------  Hotfix  ---
 	
 	if (moJing == null)
@@ -2251,9 +2251,9 @@ public static class HeroUIHelper
     public static void ClearNew(Guid moJingID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_ClearNew != null)
+	if (__Hotfix0_ClearNew != null)
 	{
-            __Hitfix0_ClearNew(moJingID);
+            __Hotfix0_ClearNew(moJingID);
             return;
 	}
 	//------  Hotfix  ---
@@ -2270,8 +2270,8 @@ public static class HeroUIHelper
     public static List<MoJingSuitData_UI> GetMoJingSuitDataList(List<MoJing_UI> listMojing = null)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetMoJingSuitDataList != null)
-            return __Hitfix0_GetMoJingSuitDataList(listMojing);
+	if (__Hotfix0_GetMoJingSuitDataList != null)
+            return __Hotfix0_GetMoJingSuitDataList(listMojing);
 	//------  Hotfix  ---
 	
 	var listRes = new List<MoJingSuitData_UI>();
@@ -2313,8 +2313,8 @@ public static class HeroUIHelper
     public static bool IsHeroPvPMoJingEffect(this Game.Hero hero)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_IsHeroPvPMoJingEffect != null)
-            return __Hitfix0_IsHeroPvPMoJingEffect(hero);
+	if (__Hotfix0_IsHeroPvPMoJingEffect != null)
+            return __Hotfix0_IsHeroPvPMoJingEffect(hero);
 	//------  Hotfix  ---
 	
 	if (hero == null)
@@ -2334,8 +2334,8 @@ public static class HeroUIHelper
     public static List<List<int>> GetPrefixList(List<int> prefixGroupIDList, List<int> ignoreGroupIDList)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetPrefixList != null)
-            return __Hitfix0_GetPrefixList(prefixGroupIDList, ignoreGroupIDList);
+	if (__Hotfix0_GetPrefixList != null)
+            return __Hotfix0_GetPrefixList(prefixGroupIDList, ignoreGroupIDList);
 	//------  Hotfix  ---
 	
 	var length = prefixGroupIDList.Count;
@@ -2358,8 +2358,8 @@ public static class HeroUIHelper
     public static List<int> GetPrefix(int prefixGroupID, int ignoreGroupID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetPrefix != null)
-            return __Hitfix0_GetPrefix(prefixGroupID, ignoreGroupID);
+	if (__Hotfix0_GetPrefix != null)
+            return __Hotfix0_GetPrefix(prefixGroupID, ignoreGroupID);
 	//------  Hotfix  ---
 	
 	var prefixGroup = SourceCache<MoJingPrefixGroupSource>.GetSource(prefixGroupID);
@@ -2371,8 +2371,8 @@ public static class HeroUIHelper
     public static Dictionary<int, List<MoJing_UI>> GetSellMoJingList()
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetSellMoJingList != null)
-            return __Hitfix0_GetSellMoJingList();
+	if (__Hotfix0_GetSellMoJingList != null)
+            return __Hotfix0_GetSellMoJingList();
 	//------  Hotfix  ---
 	
 	var result = new Dictionary<int, List<MoJing_UI>>();
@@ -2399,8 +2399,8 @@ public static class HeroUIHelper
     public static List<AbilityBook_UI> GetAbilityBookItems(Hero hero, Ability ability)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetAbilityBookItems != null)
-            return __Hitfix0_GetAbilityBookItems(hero, ability);
+	if (__Hotfix0_GetAbilityBookItems != null)
+            return __Hotfix0_GetAbilityBookItems(hero, ability);
 	//------  Hotfix  ---
 	
 	var tempSources = SourceCache<ItemSource>.GetSourceList();
@@ -2446,8 +2446,8 @@ public static class HeroUIHelper
     private static bool checkIsAbilityRule(Hero hero, Ability mAbility,int abilityID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_checkIsAbilityRule != null)
-            return __Hitfix0_checkIsAbilityRule(hero, mAbility, abilityID);
+	if (__Hotfix0_checkIsAbilityRule != null)
+            return __Hotfix0_checkIsAbilityRule(hero, mAbility, abilityID);
 	//------  Hotfix  ---
 	
 	var bookAbilitySource = SourceCache<AbilitySource>.GetSource(abilityID);
@@ -2474,8 +2474,8 @@ public static class HeroUIHelper
     public static Fashion GetFashion(int heroID, int fashionID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetFashion != null)
-            return __Hitfix0_GetFashion(heroID, fashionID);
+	if (__Hotfix0_GetFashion != null)
+            return __Hotfix0_GetFashion(heroID, fashionID);
 	//------  Hotfix  ---
 	
 	return LocalCache.Gamer.HeroData.FashionList.Find(t=>t.HeroID == heroID && t.FashionID == fashionID && t.HasExpired == false);
@@ -2484,8 +2484,8 @@ public static class HeroUIHelper
     public static bool HasWearFashion(int heroID, int fashionID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_HasWearFashion != null)
-            return __Hitfix0_HasWearFashion(heroID, fashionID);
+	if (__Hotfix0_HasWearFashion != null)
+            return __Hotfix0_HasWearFashion(heroID, fashionID);
 	//------  Hotfix  ---
 	
 	var hero = HeroHelper.GetHero(LocalCache.Gamer, heroID, false);
@@ -2499,8 +2499,8 @@ public static class HeroUIHelper
     public static FashionSource GetHeroForeverFashion(int heroID)
     {
 	//------  Hotfix  ---
-	if (__Hitfix0_GetHeroForeverFashion != null)
-            return __Hitfix0_GetHeroForeverFashion(heroID);
+	if (__Hotfix0_GetHeroForeverFashion != null)
+            return __Hotfix0_GetHeroForeverFashion(heroID);
 	//------  Hotfix  ---
 	
 	var heroSource = SourceCache<HeroSource>.GetSource(heroID);

@@ -11,14 +11,14 @@ namespace Destiny.Game
 	{
 		public static Dictionary<int, int> GroupTable;
 		private static List<TimeDurationSpan> _openTime;
-		private static __Gen_Hotfix_Delegate30 __Hitfix0_GetWeeklyMaxPoint;
-		private static __Gen_Hotfix_Delegate61 __Hitfix0_GetWinScore;
-		private static __Gen_Hotfix_Delegate62 __Hitfix0_GetLoseScore;
-		private static __Gen_Hotfix_Delegate63 __Hitfix0_GetWinPoint;
-		private static __Gen_Hotfix_Delegate64 __Hitfix0_GetLosePoint;
-		private static __Gen_Hotfix_Delegate65 __Hitfix0_GetOpenTime;
-		private static __Gen_Hotfix_Delegate43 __Hitfix0_RenewOpenTime;
-		private static __Gen_Hotfix_Delegate37 __Hitfix0_GetFormationCondition;
+		private static __Gen_Hotfix_Delegate30 __Hotfix0_GetWeeklyMaxPoint;
+		private static __Gen_Hotfix_Delegate61 __Hotfix0_GetWinScore;
+		private static __Gen_Hotfix_Delegate62 __Hotfix0_GetLoseScore;
+		private static __Gen_Hotfix_Delegate63 __Hotfix0_GetWinPoint;
+		private static __Gen_Hotfix_Delegate64 __Hotfix0_GetLosePoint;
+		private static __Gen_Hotfix_Delegate65 __Hotfix0_GetOpenTime;
+		private static __Gen_Hotfix_Delegate43 __Hotfix0_RenewOpenTime;
+		private static __Gen_Hotfix_Delegate37 __Hotfix0_GetFormationCondition;
 		static RankingGameHelper()
 		{
 			Dictionary<int, int> dictionary = new Dictionary<int, int>();
@@ -35,9 +35,9 @@ namespace Destiny.Game
 		}
 		public static int GetWeeklyMaxPoint(int group)
 		{
-			if (RankingGameHelper.__Hitfix0_GetWeeklyMaxPoint != null)
+			if (RankingGameHelper.__Hotfix0_GetWeeklyMaxPoint != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetWeeklyMaxPoint(group);
+				return RankingGameHelper.__Hotfix0_GetWeeklyMaxPoint(group);
 			}
 			// The default cap ignores the group. It is 6000 plus any positive event buff, and zero
 			// or negative buffs leave it at 6000.
@@ -51,26 +51,26 @@ namespace Destiny.Game
 		}
 		public static int GetWinScore(int group, int currentScore, int opponentScore)
 		{
-			if (RankingGameHelper.__Hitfix0_GetWinScore != null)
+			if (RankingGameHelper.__Hotfix0_GetWinScore != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetWinScore(group, currentScore, opponentScore);
+				return RankingGameHelper.__Hotfix0_GetWinScore(group, currentScore, opponentScore);
 			}
 			// Without a hot-patch, score changes are always zero.
 			return 0;
 		}
 		public static int GetLoseScore(int group, int currentScore, int opponentScore, bool isDraw)
 		{
-			if (RankingGameHelper.__Hitfix0_GetLoseScore != null)
+			if (RankingGameHelper.__Hotfix0_GetLoseScore != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetLoseScore(group, currentScore, opponentScore, isDraw);
+				return RankingGameHelper.__Hotfix0_GetLoseScore(group, currentScore, opponentScore, isDraw);
 			}
 			return 0;
 		}
 		public static int GetWinPoint(int group, int currentWeeklyPoint)
 		{
-			if (RankingGameHelper.__Hitfix0_GetWinPoint != null)
+			if (RankingGameHelper.__Hotfix0_GetWinPoint != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetWinPoint(group, currentWeeklyPoint);
+				return RankingGameHelper.__Hotfix0_GetWinPoint(group, currentWeeklyPoint);
 			}
 			double num = 1.0;
 			int buffValue = ThemeActivityHelper.GetBuffValue(LocalCache.Gamer, DailyActivityBuffType.PvPRewardUp);
@@ -86,9 +86,9 @@ namespace Destiny.Game
 		}
 		public static int GetLosePoint(int group, int currentWeeklyPoint, bool isDraw)
 		{
-			if (RankingGameHelper.__Hitfix0_GetLosePoint != null)
+			if (RankingGameHelper.__Hotfix0_GetLosePoint != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetLosePoint(group, currentWeeklyPoint, isDraw);
+				return RankingGameHelper.__Hotfix0_GetLosePoint(group, currentWeeklyPoint, isDraw);
 			}
 			// A draw costs no points here, before any buff is looked at.
 			if (isDraw)
@@ -107,9 +107,9 @@ namespace Destiny.Game
 		}
 		public static List<TimeDurationSpan> GetOpenTime()
 		{
-			if (RankingGameHelper.__Hitfix0_GetOpenTime != null)
+			if (RankingGameHelper.__Hotfix0_GetOpenTime != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetOpenTime();
+				return RankingGameHelper.__Hotfix0_GetOpenTime();
 			}
 			// The schedule is parsed once, on first request. Call RenewOpenTime after the
 			// configuration changes.
@@ -121,9 +121,9 @@ namespace Destiny.Game
 		}
 		public static void RenewOpenTime()
 		{
-			if (RankingGameHelper.__Hitfix0_RenewOpenTime != null)
+			if (RankingGameHelper.__Hotfix0_RenewOpenTime != null)
 			{
-				RankingGameHelper.__Hitfix0_RenewOpenTime();
+				RankingGameHelper.__Hotfix0_RenewOpenTime();
 				return;
 			}
 			List<TimeDurationSpan> list = new List<TimeDurationSpan>();
@@ -154,9 +154,9 @@ namespace Destiny.Game
 		}
 		public static string GetFormationCondition(RankingMatchScuffleSource quest)
 		{
-			if (RankingGameHelper.__Hitfix0_GetFormationCondition != null)
+			if (RankingGameHelper.__Hotfix0_GetFormationCondition != null)
 			{
-				return RankingGameHelper.__Hitfix0_GetFormationCondition(quest);
+				return RankingGameHelper.__Hotfix0_GetFormationCondition(quest);
 			}
 			string condition = string.Empty;
 			// A null quest yields an empty string, not an exception.

@@ -91,13 +91,13 @@ xlua = { hotfix = function(cls, method, fn) hotfix(rawget(cls, 'UnderlyingSystem
             return 1;
         }
 
-        // Sets the static field __Hitfix0_<method> that the method tests on entry to a delegate calling the Lua
+        // Sets the static field __Hotfix0_<method> that the method tests on entry to a delegate calling the Lua
         // function (the DelegateBridge makes it), or back to null for nil.
         int Hotfix(IntPtr L)
         {
             var type = translator.FastGetCSObj(L, 1) as Type;
             string method = state.ToString(2, false);
-            var field = type == null ? null : type.GetField("__Hitfix0_" + method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            var field = type == null ? null : type.GetField("__Hotfix0_" + method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             if (field == null)
                 return LuaDLL.Lua.luaL_error(L, "no hotfix for " + method);
             field.SetValue(null, translator.GetObject(L, 3, field.FieldType));
