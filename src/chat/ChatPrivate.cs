@@ -258,23 +258,23 @@ namespace chat
                 // Own messages use the right-hand prefab and others use the left. The same rule
                 // holds for every mode.
                 if (chatMsg.GamerID.ToString() == LocalCache.Gamer.GamerID)
-                    newDailog = (GameObject)Instantiate(text_right);
+                    newDailog = Instantiate(text_right);
                 else
-                    newDailog = (GameObject)Instantiate(text_left);
+                    newDailog = Instantiate(text_left);
             }
             else if (chatMsg.Mode == ChatMode.OnlySound)
             {
                 if (chatMsg.GamerID.ToString() == LocalCache.Gamer.GamerID)
-                    newDailog = (GameObject)Instantiate(voice_right);
+                    newDailog = Instantiate(voice_right);
                 else
-                    newDailog = (GameObject)Instantiate(voice_left);
+                    newDailog = Instantiate(voice_left);
             }
             else if (chatMsg.Mode == ChatMode.Emoji)
             {
                 if (chatMsg.GamerID.ToString() == LocalCache.Gamer.GamerID)
-                    newDailog = (GameObject)Instantiate(emoji_right);
+                    newDailog = Instantiate(emoji_right);
                 else
-                    newDailog = (GameObject)Instantiate(emoji_left);
+                    newDailog = Instantiate(emoji_left);
             }
             newDailog.GetComponent<ChatDailog>().SetChatMsg(chatMsg);
             newDailog.SetActive(true);
@@ -283,7 +283,7 @@ namespace chat
 
         ChatFriendIcon CreateFriendIcon(GamerSimpleDisplay display)
         {
-            GameObject newIcon = (GameObject)Instantiate(friendListIcon);
+            GameObject newIcon = Instantiate(friendListIcon);
             newIcon.SetActive(true);
             ChatFriendIcon chatFriendIcon = newIcon.GetComponent<ChatFriendIcon>();
             chatFriendIcon.SetGamerData(display);
@@ -303,7 +303,7 @@ namespace chat
             // new one.
             if (lastChatDailogInTable == null || (chatDailog.GetChatMsg().CreateTime - lastChatDailogInTable.GetChatMsg().CreateTime).TotalSeconds > GlobalVar.ChatTimeStampTime)
             {
-                GameObject timeStampObj = (GameObject)Instantiate(timestamp);
+                GameObject timeStampObj = Instantiate(timestamp);
                 timeStampObj.SetActive(true);
                 timeStampObj.GetComponent<ChatTimeStamp>().SetTime(chatDailog.GetChatMsg().CreateTime);
                 timeStampObj.transform.parent = chatDailog.transform;
