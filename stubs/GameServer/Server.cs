@@ -347,37 +347,37 @@ namespace GameServer
                     replies.Add(Reply(GameLogType.Success));
                     break;
                 default:
-                    // Each part's requests are answered in its own file (Server.<Part>.cs).
-                    HandleP2(session, request, replies);
-                    HandleP3(session, request, replies);
-                    HandleP4a(session, request, replies);
-                    HandleP4b(session, request, replies);
-                    HandleP5(session, request, replies);
-                    HandleP6a(session, request, replies);
-                    HandleP6b(session, request, replies);
-                    HandleP7(session, request, replies);
-                    HandleP8(session, request, replies);
-                    HandleP9a(session, request, replies);
-                    HandleP9b(session, request, replies);
-                    HandleP10(session, request, replies);
+                    // The other requests are answered by subject, each in its own file (Server.<Subject>.cs).
+                    HandleGamer(session, request, replies);
+                    HandleHudAndGuide(session, request, replies);
+                    HandleBattle(session, request, replies);
+                    HandleCampaign(session, request, replies);
+                    HandleMapsAndQuests(session, request, replies);
+                    HandleHeroes(session, request, replies);
+                    HandleBagAndRooms(session, request, replies);
+                    HandleSocial(session, request, replies);
+                    HandleShopsAndActivities(session, request, replies);
+                    HandleGameModes(session, request, replies);
+                    HandleMiJing(session, request, replies);
+                    HandleHotFixAndTools(session, request, replies);
                     if (replies.Count == 0) replies.Add(Reply(GameLogType.Success));
                     break;
             }
             return replies;
         }
 
-        partial void HandleP2(Session session, RequestData request, List<Message> replies);
-        partial void HandleP3(Session session, RequestData request, List<Message> replies);
-        partial void HandleP4a(Session session, RequestData request, List<Message> replies);
-        partial void HandleP4b(Session session, RequestData request, List<Message> replies);
-        partial void HandleP5(Session session, RequestData request, List<Message> replies);
-        partial void HandleP6a(Session session, RequestData request, List<Message> replies);
-        partial void HandleP6b(Session session, RequestData request, List<Message> replies);
-        partial void HandleP7(Session session, RequestData request, List<Message> replies);
-        partial void HandleP8(Session session, RequestData request, List<Message> replies);
-        partial void HandleP9a(Session session, RequestData request, List<Message> replies);
-        partial void HandleP9b(Session session, RequestData request, List<Message> replies);
-        partial void HandleP10(Session session, RequestData request, List<Message> replies);
+        partial void HandleGamer(Session session, RequestData request, List<Message> replies);
+        partial void HandleHudAndGuide(Session session, RequestData request, List<Message> replies);
+        partial void HandleBattle(Session session, RequestData request, List<Message> replies);
+        partial void HandleCampaign(Session session, RequestData request, List<Message> replies);
+        partial void HandleMapsAndQuests(Session session, RequestData request, List<Message> replies);
+        partial void HandleHeroes(Session session, RequestData request, List<Message> replies);
+        partial void HandleBagAndRooms(Session session, RequestData request, List<Message> replies);
+        partial void HandleSocial(Session session, RequestData request, List<Message> replies);
+        partial void HandleShopsAndActivities(Session session, RequestData request, List<Message> replies);
+        partial void HandleGameModes(Session session, RequestData request, List<Message> replies);
+        partial void HandleMiJing(Session session, RequestData request, List<Message> replies);
+        partial void HandleHotFixAndTools(Session session, RequestData request, List<Message> replies);
 
         Message Settings()
         {

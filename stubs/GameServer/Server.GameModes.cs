@@ -1,4 +1,4 @@
-// Part P9a's requests: the fight hub's queries, copies, dungeons, arena, void tower, treasure maps, ranking match and wanted.
+// The game modes' requests: the fight hub's queries, copies, dungeons, arena, void tower, treasure maps, ranking match and wanted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP9a(Session session, RequestData request, List<Message> replies)
+        partial void HandleGameModes(Session session, RequestData request, List<Message> replies)
         {
             // The cross server's first request names the gamer by the token the match search gave.
             if (request.Type == (int)GameRequestType.CrossServer_RankingSearch)
@@ -570,7 +570,7 @@ namespace GameServer
             }
         }
 
-        // What a won battle gives in the part's modes: a copy counts the win and its stars, takes its energy and gives its
+        // What a won battle gives in the game modes: a copy counts the win and its stars, takes its energy and gives its
         // drops; the void tower's floor is passed and left for the next; a ranking match counts the win and the score a win gives (RankingMatchDispatcher.RankingMatchReward); an arena
         // challenge climbs the ladder; a dungeon takes its energy, gives its drops and counts in its history; a wanted fight gives its target's drops and counts in the target's history.
         void BattleWon(Account account, BattleInfo battle, BattleResult result, List<Message> replies)

@@ -1,4 +1,4 @@
-// Part P6a's player state: what forging a hero, unlocking a god and raising it take, and the crystals heroes wear.
+// The heroes' player state: what forging a hero, unlocking a god and raising it take, and the crystals heroes wear.
 using System.Collections.Generic;
 using Destiny.Game;
 

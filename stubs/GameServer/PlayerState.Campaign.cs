@@ -1,4 +1,4 @@
-// The campaign's state (part P4b): the campaign battle a gamer is in, the battles' replays the gamer can load, its reports.
+// The campaign's state: the campaign battle a gamer is in, the battles' replays the gamer can load, its reports.
 using System;
 using System.Collections.Generic;
 using Destiny.Game;

@@ -1,4 +1,4 @@
-// Part P9b's player state: the secret-land slots and the running mijing.
+// The mijing's player state: the secret-land slots and the running mijing.
 using System.Collections.Generic;
 using Destiny.Game;
 

@@ -1,4 +1,4 @@
-// P6b's player state: the smithy, canteen, hotel, money house and academy the tower's rooms show.
+// The rooms' player state: the smithy, canteen, hotel, money house and academy the tower's rooms show.
 using System.Collections.Generic;
 using Destiny.Game;
 

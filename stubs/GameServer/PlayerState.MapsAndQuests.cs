@@ -1,4 +1,4 @@
-// P5's state: the town the gamer walks (0 when in none) and where it stands, the world quests; the world quests the server
+// The maps' and quests' state: the town the gamer walks (0 when in none) and where it stands, the world quests; the world quests the server
 // offers, the gamers standing in each town, the quests', guides', drama boxes', achievement points' and map chests' rewards;
 // the gamer's escort and the zone's escorts with their rewards.
 namespace GameServer

@@ -1,5 +1,5 @@
-// The battle's requests (part P4a): a copy's battle starts with the gamer's chosen heroes, and its result is taken (what a
-// won battle gives, its mode's part gives).
+// The battle's requests: a copy's battle starts with the gamer's chosen heroes, and its result is taken (what a
+// won battle gives, its mode's file gives).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP4a(Session session, RequestData request, List<Message> replies)
+        partial void HandleBattle(Session session, RequestData request, List<Message> replies)
         {
             if (session.Account == null)
                 return;
@@ -77,7 +77,7 @@ namespace GameServer
                     finish.AddInt((int)session.Account.Battle.Type);
                     replies.Add(finish);
                     session.Account.Battle = null;
-                    // What the won battle's mode gives (its part's).
+                    // What the won battle's mode gives (BattleWon).
                     if (result.Status == BattleResultStatus.Win)
                         BattleWon(session.Account, finished, result, replies);
                     break;

@@ -1,4 +1,4 @@
-// P10's requests: the developer login screen's GM login; the update's data files.
+// The hot-fix's and tools' requests: the developer login screen's GM login; the update's data files.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP10(Session session, RequestData request, List<Message> replies)
+        partial void HandleHotFixAndTools(Session session, RequestData request, List<Message> replies)
         {
             switch (request.Type)
             {

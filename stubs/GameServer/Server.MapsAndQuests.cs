@@ -1,4 +1,4 @@
-// P5's requests: the tower, town and zone maps, the world map and the quests, answered from the account's state.
+// The maps' and quests' requests: the tower, town and zone maps, the world map and the quests, answered from the account's state.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -56,7 +56,7 @@ namespace GameServer
                 rewards.FindAll(reward => reward.ValueType == GameValueType.Unknown).ConvertAll(reward => new Item(reward.ItemID, reward.Number)), replies);
         }
 
-        partial void HandleP5(Session session, RequestData request, List<Message> replies)
+        partial void HandleMapsAndQuests(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
             if (account == null) return;
@@ -289,7 +289,7 @@ namespace GameServer
                     account.NPCGuard = null;
                     break;
                 case (int)GameRequestType.FinishBattle:
-                    // The escort's battle won (its result taken in P4a): the NPC goes on from the battle's node.
+                    // The escort's battle won (its result taken in Server.Battle.cs): the NPC goes on from the battle's node.
                     BattleResult guardResult = request.ObjectTable[1].Deserialize<BattleResult>();
                     if (account.NPCGuard == null || guardResult.BattleID != account.NPCGuardBattle.UniqueID || guardResult.Status != BattleResultStatus.Win)
                         break;

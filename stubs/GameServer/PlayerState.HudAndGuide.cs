@@ -1,4 +1,4 @@
-// Part P3's player state: the systems that have something new for the gamer, the novice guide's step, and the gamer's levels.
+// The HUD's and the guide's player state: the systems that have something new for the gamer, the novice guide's step, and the gamer's levels.
 using System.Collections.Generic;
 
 namespace GameServer

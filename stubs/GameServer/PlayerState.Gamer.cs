@@ -1,4 +1,4 @@
-// P2's player state: the rest of what the gamer's info carries at login (GamerDispatcher.GamerInfoQuery), named as
+// The gamer's player state: the rest of what the gamer's info carries at login (GamerDispatcher.GamerInfoQuery), named as
 // LocalGamer names it.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Part P6a: heroes, formations, gods and MoJing crystals. Each action changes the player state the plain way its
+// Heroes, formations, gods and MoJing crystals. Each action changes the player state the plain way its
 // name says and answers with the pushes the client's dispatchers read.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP6a(Session session, RequestData request, List<Message> replies)
+        partial void HandleHeroes(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
             if (account == null) return;
@@ -189,7 +189,7 @@ namespace GameServer
                     replies.Add(renewed);
                     break;
                 case (int)GameRequestType.UseItem:
-                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's part pays the food
+                    // Food fed to a hero (its ID the third value) gives the hero the food's experience; the bag's UseItem pays the food
                     // (before this gain).
                     int foodID = int.Parse(Var(request, 1)), foodNumber = int.Parse(Var(request, 2)), foodExp;
                     Hero eater = account.Heroes.Find(h => h.HeroID.ToString() == Var(request, 3));

@@ -1,4 +1,4 @@
-// P7's requests: chat, friends, mail, guild, ranks, profile.
+// The social requests: chat, friends, mail, guild, ranks, profile.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP7(Session session, RequestData request, List<Message> replies)
+        partial void HandleSocial(Session session, RequestData request, List<Message> replies)
         {
             // A gamer not yet created has no place among the others.
             if (session.Account == null || session.Account.GamerID == string.Empty)
@@ -738,7 +738,7 @@ namespace GameServer
                     EnterBattle(session.Account, pointBattle, GameLogType.GuildPointEnterBattle, replies);
                     break;
                 case (int)GameRequestType.FinishBattle:
-                    // A guild point attack's end (its battle result answered in P4a): the battle in both gamers' histories; a win
+                    // A guild point attack's end (its battle result answered in Server.Battle.cs): the battle in both gamers' histories; a win
                     // takes reputation at the point from the holding guild to the attacker's.
                     BattleResult pointResult = request.ObjectTable[1].Deserialize<BattleResult>();
                     BattleInfo attack = session.Account.GuildPointBattle;

@@ -1,4 +1,4 @@
-// The campaign's requests (part P4b): a campaign's battle starts with the gamer's chosen heroes, and its won result
+// The campaign's requests: a campaign's battle starts with the gamer's chosen heroes, and its won result
 // counts in the gamer's campaign history; a battle's replay is loaded from those the gamer holds; a synced (online)
 // battle's loading, turns and operations go to its gamers as its battle server relays them.
 using System;
@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP4b(Session session, RequestData request, List<Message> replies)
+        partial void HandleCampaign(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
             if (account == null)
@@ -96,7 +96,7 @@ namespace GameServer
                     replies.Add(tick);
                     break;
                 case (int)GameRequestType.FinishBattle:
-                    // The result itself is taken by the battle's part; a campaign's win counts in its history.
+                    // The result itself is taken in Server.Battle.cs; a campaign's win counts in its history.
                     BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
                     if (account.CampaignBattle == null || result.BattleID != account.CampaignBattle.UniqueID)
                         break;

@@ -1,4 +1,4 @@
-// Part P9a's player state: copies, arena, void tower, treasure maps, ranking match and wanted; what the server knows of
+// The game modes' player state: copies, arena, void tower, treasure maps, ranking match and wanted; what the server knows of
 // their tables.
 using System.Collections.Generic;
 using Destiny.Game;

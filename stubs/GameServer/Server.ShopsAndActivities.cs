@@ -1,4 +1,4 @@
-// Part P8's requests: sign-in, shops, lottery, recharge and VIP, activities.
+// The shops' and activities' requests: sign-in, shops, lottery, recharge and VIP, activities.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP8(Session session, RequestData request, List<Message> replies)
+        partial void HandleShopsAndActivities(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
             if (account == null)

@@ -1,4 +1,4 @@
-// The battle's state (part P4a): the battle a gamer is in, and the results of those it finished.
+// The battle's state: the battle a gamer is in, and the results of those it finished.
 using System.Collections.Generic;
 using Destiny.Game;
 

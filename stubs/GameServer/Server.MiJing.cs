@@ -1,4 +1,4 @@
-// Part P9b's requests: the secret-land slots and the mijing crawl.
+// The mijing's requests: the secret-land slots and the mijing crawl.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP9b(Session session, RequestData request, List<Message> replies)
+        partial void HandleMiJing(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
             if (account == null)
@@ -195,7 +195,7 @@ namespace GameServer
                     EnterBattle(account, crawlBattle, GameLogType.MiJingBattleEnter, replies);
                     break;
                 case (int)GameRequestType.FinishBattle:
-                    // The result itself is taken by P4a; a won crawl battle beats its monster.
+                    // The result itself is taken in Server.Battle.cs; a won crawl battle beats its monster.
                     BattleResult result = request.ObjectTable[1].Deserialize<BattleResult>();
                     if (account.MiJingBattle == null || result.BattleID != account.MiJingBattle.UniqueID)
                         break;

@@ -1,4 +1,4 @@
-// P7's part of the player state: the other players beside the test player (friends, chat partners, ladder leaders).
+// The social part of the player state: the other players beside the test player (friends, chat partners, ladder leaders).
 using System;
 using System.Collections.Generic;
 using Destiny.Game;

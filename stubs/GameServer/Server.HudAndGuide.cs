@@ -1,4 +1,4 @@
-// Part P3's requests: the red points the HUD lights, the novice guide's steps and the experience that levels the gamer up.
+// The HUD's and the guide's requests: the red points the HUD lights, the novice guide's steps and the experience that levels the gamer up.
 using System.Collections.Generic;
 using Destiny.Framework;
 using Destiny.Game;
@@ -16,7 +16,7 @@ namespace GameServer
             return GainExp(account, level, exp);
         }
 
-        partial void HandleP3(Session session, RequestData request, List<Message> replies)
+        partial void HandleHudAndGuide(Session session, RequestData request, List<Message> replies)
         {
             if (session.Account == null)
                 return;

@@ -1,4 +1,4 @@
-// P6b's requests: the bag, the tower's rooms (smithy, canteen, hotel, headquarters, money house, academy) and the wiki,
+// The bag's and rooms' requests: the bag, the tower's rooms (smithy, canteen, hotel, headquarters, money house, academy) and the wiki,
 // each answered from the account's state in the positions the client's dispatcher reads.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP6b(Session session, RequestData request, List<Message> replies)
+        partial void HandleBagAndRooms(Session session, RequestData request, List<Message> replies)
         {
             Account account = session.Account;
             if (account == null) return;
@@ -25,7 +25,7 @@ namespace GameServer
                         replies.Add(Fail(GameExceptionType.ItemNotEnough));
                         break;
                     }
-                    // Paid before what the use gives (P6a's hero experience), as the client reads them.
+                    // Paid before what the use gives (the hero experience, Server.Heroes.cs), as the client reads them.
                     replies.Insert(0, DepositPay(account, DepositType.UseItem, GameValueType.Unknown, 0, new List<Item> { new Item(itemID, number) }));
                     Message used = Reply(GameLogType.ItemUse);
                     used.AddInt(itemID);
@@ -295,7 +295,7 @@ namespace GameServer
                     break;
                 case (int)GameRequestType.FightNormal:
                     // Vars: gamer ID, the practice battle's ID, the chosen heroes' IDs (comma-separated), pet, positions, groups.
-                    // The practice battle plays its row's battle; its result is taken by the battle's part.
+                    // The practice battle plays its row's battle; its result is taken in Server.Battle.cs.
                     var drillGroup = BattleGroup(account, 1, Var(request, 2));
                     int drillBattleID = State.SciamachyBattles.GetValueOrDefault(int.Parse(Var(request, 1)));
                     EnterBattle(account, new BattleInfo { UniqueID = Guid.NewGuid(), Type = BattleType.Sciamachy, BattleID = drillBattleID, GroupList = { drillGroup } },

@@ -1,4 +1,4 @@
-// Part P10's state: the update's data files (the Lua hot-fix among them) and their data version.
+// The hot-fix's and tools' state: the update's data files (the Lua hot-fix among them) and their data version.
 using System.Collections.Generic;
 
 namespace GameServer

@@ -1,4 +1,4 @@
-// Part P8's player state: sign-in, recharge orders, the daily activity, shops, reputation, lotteries.
+// The shops' and activities' player state: sign-in, recharge orders, the daily activity, shops, reputation, lotteries.
 using System.Collections.Generic;
 using Destiny.Game;
 
@@ -6,7 +6,7 @@ namespace GameServer
 {
     public partial class Account
     {
-        // Today's signed windows and the month's count are SignData (PlayerState.P2.cs), which the login sends.
+        // Today's signed windows and the month's count are SignData (PlayerState.Gamer.cs), which the login sends.
         // Recharge orders the platform has not paid: order ID -> recharge pack (VIPBuyID, a special pack's ChargeIndex).
         public Dictionary<string, int> UnpaidOrders = new Dictionary<string, int>();
         // Today's activity (DailyActivitySource), its quests' progress and buff.

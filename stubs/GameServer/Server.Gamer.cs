@@ -1,4 +1,4 @@
-// P2's requests and the gamer pushes: each push changes the account the plain way its name says and gives the message
+// The gamer's requests and the gamer pushes: each push changes the account the plain way its name says and gives the message
 // in the positions the client's dispatcher reads; Push sends them to the gamer's connection unasked, as a server does.
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        partial void HandleP2(Session session, RequestData request, List<Message> replies)
+        partial void HandleGamer(Session session, RequestData request, List<Message> replies)
         {
             switch (request.Type)
             {
