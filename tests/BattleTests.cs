@@ -13,12 +13,12 @@ public class BattleTests
     public void ACopyBattleIsFoughtToItsResultAndBackToTheTown()
     {
         // The HUD's Fight button, the hub's copy item, the chapter map's first copy, its detail's enter button.
-        FightWindow hub = P9aTests.OpenFightHub();
+        FightWindow hub = GameModeTests.OpenFightHub();
         GameServer.Account account = GameSession.Server.State.Find("tester");
         int results = account.BattleResults.Count;
         int energy = account.Energy;
         int wins = account.CopyHistoryList.Find(history => history.CopyID == 101)?.DailyWinTimes ?? 0;
-        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        Assert.True(Player.PressWired(GameModeTests.Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
         Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
         Assert.True(Player.PressWired(Object.FindObjectOfType<CopyDetailContent>().EnterBtn));

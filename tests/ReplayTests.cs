@@ -43,8 +43,8 @@ public class ReplayTests
         account.BattleReplayList.Add(replay);
         int results = account.BattleResults.Count;
 
-        FightWindow hub = P9aTests.OpenFightHub("replayer");
-        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Arena).gameObject));
+        FightWindow hub = GameModeTests.OpenFightHub("replayer");
+        Assert.True(Player.PressWired(GameModeTests.Item(hub, FightActivityType.Arena).gameObject));
         ArenaWindowController window = null;
         Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<ArenaWindowController>()) != null && window.OnReturn != null));
         ArenaChallengeContent arena = window.ArenaChallengeContent;

@@ -3,9 +3,9 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// Part P8 from the town: sign-in, recharge and VIP, shops, activities.
+// From the town: sign-in, recharge and VIP, shops, activities.
 [Collection("Engine")]
-public class P8Tests
+public class ShopsAndActivitiesTests
 {
     const string Name = "shopper";
 
@@ -572,8 +572,8 @@ public class P8Tests
             account.PvPToken = 10;
             account.ShopList.Add(new Shop { ShopID = 7600, SaleList = { new ShopSale { Index = 1, ItemID = 701, Number = 1, CostType = GameValueType.PvPToken, CostValue = 5, Stack = 0, MaxStack = 1 } } });
         }
-        FightWindow hub = P9aTests.OpenFightHub("refresher");
-        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Arena).gameObject));
+        FightWindow hub = GameModeTests.OpenFightHub("refresher");
+        Assert.True(Player.PressWired(GameModeTests.Item(hub, FightActivityType.Arena).gameObject));
         ArenaChallengeContent arena = null;
         Assert.True(Player.RunUntil(() => (arena = Object.FindObjectOfType<ArenaWindowController>()?.ArenaChallengeContent) != null));
         Assert.True(Player.PressWired(arena.ArenaShopBtn.gameObject));
@@ -633,7 +633,7 @@ public class P8Tests
     public void BuysInTheReputationShopFromTheBag()
     {
         EnterTown();
-        P6bTests.PressInTheBag(503);
+        BagAndRoomsTests.PressInTheBag(503);
         MaterialFromItem source = null;
         Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.PrestigeShop)) != null));
         Assert.True(Player.PressWired(source.BtnGo.gameObject));

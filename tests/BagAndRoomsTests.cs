@@ -5,9 +5,9 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-// P6b, the bag, the tower's rooms and the wiki, each from the town the player's way.
+// The bag, the tower's rooms and the wiki, each from the town the player's way.
 [Collection("Engine")]
-public class P6bTests
+public class BagAndRoomsTests
 {
     // J32: the HUD bag button lists the gamer's items; a token's use panel uses them up on the server; a material shows its sources.
     [Fact]

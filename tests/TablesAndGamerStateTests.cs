@@ -9,9 +9,9 @@ using Destiny.Game;
 using GameServer;
 using Xunit;
 
-// P2: the tables loaded at the start (J7) and the gamer's state kept in step with the server (J8).
+// The tables loaded at the start and the gamer's state kept in step with the server.
 [Collection("Engine")]
-public class P2Tests
+public class TablesAndGamerStateTests
 {
     // J7: once the start has reached the town, every table holds the rows shipped in src/Resources/Tables, one the
     // loader reads without rows is empty, and what is built from them is there: the HUD's experience bar reads the

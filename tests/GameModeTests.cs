@@ -3,10 +3,10 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// P9a: the fight hub and what it leads to (copies, arena, void tower, treasure maps), from the HUD's Fight button; the
+// The fight hub and what it leads to (copies, arena, void tower, treasure maps), from the HUD's Fight button; the
 // ranking match and the wanted board, from the top bar.
 [Collection("Engine")]
-public class P9aTests
+public class GameModeTests
 {
     // The fight hub window, open from the HUD, its items filled from the server's answers.
     internal static FightWindow OpenFightHub(string userName = "tester")
@@ -103,7 +103,7 @@ public class P9aTests
         Assert.Equal(5, account.CopyHistoryList.First().DailyWinTimes);
 
         WindowManager.CloseAllWindow();
-        P6bTests.PressInTheBag(505);
+        BagAndRoomsTests.PressInTheBag(505);
         MaterialFromItem source = null;
         Assert.True(Player.RunUntil(() => (source = Object.FindObjectsOfType<MaterialFromItem>().FirstOrDefault(each => each.redirection?.Type == RedirectionType.CopyTreasure)) != null));
         Assert.True(Player.PressWired(source.BtnGo.gameObject));
@@ -135,7 +135,7 @@ public class P9aTests
         account.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         account.SecretLandData.SecretLandHistoryList.Add(new SecretLandHistory { SecretLandID = 1, StarLevel = 3 });
         GameSession.EnterTown("delver");
-        P6bTests.PressInTheBag(504);
+        BagAndRoomsTests.PressInTheBag(504);
         MaterialFromListContent from = null;
         Assert.True(Player.RunUntil(() => (from = Object.FindObjectOfType<MaterialFromListContent>()) != null && from.SourceName.text == "Crystal shard"));
         MaterialFromItem dungeon = from.GetComponentsInChildren<MaterialFromItem>().Single();
@@ -275,7 +275,7 @@ public class P9aTests
         Assert.Equal("Rival", fought.TxtName.text);
         Assert.True(Player.PressWired(fought.btnShare.gameObject));
         PressConfirm();
-        Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("Msg_Share_Success"))));
+        Assert.True(Player.RunUntil(() => SocialTests.Shown(TranslationHelper.Translate("Msg_Share_Success"))));
 
         Assert.True(Player.PressWired(arena.btnDailyWinChest.gameObject));
         ArenaDailyWinChest chest = window.ArenaDailyWinChestContent.ChestList[0];
@@ -481,7 +481,7 @@ public class P9aTests
             Assert.Equal(new[] { "640", "7", "3", "1" }, new[] { record.LblScore, record.LblWin, record.LblLose, record.LblDailyWin }.Select(l => l.text));
 
             Assert.True(Player.PressWired(record.BtnSearch));
-            Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("GameExceptionType_RankingMatchFormationNotSet"))));
+            Assert.True(Player.RunUntil(() => SocialTests.Shown(TranslationHelper.Translate("GameExceptionType_RankingMatchFormationNotSet"))));
             Assert.Null(account.RankingMatchSearchHeroes);
 
             Assert.True(Player.PressWired(record.BtnFormation));

@@ -4,10 +4,10 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// P6a: heroes, hero groups, gods and MoJing crystals, from the HUD's hero, god and MoJing buttons, each with the tester's heroes and items on a player
+// Heroes, hero groups, gods and MoJing crystals, from the HUD's hero, god and MoJing buttons, each with the tester's heroes and items on a player
 // of its own (the actions change the player state).
 [Collection("Engine")]
-public class P6aTests
+public class HeroTests
 {
     // A created gamer holding what the tester holds (in the town when it logs in).
     static GameServer.Account PlayerLikeTester(string userName)
@@ -276,7 +276,7 @@ public class P6aTests
         account.Items.Add(new Item(2003, 1));
         GameSession.EnterTown(account.UserName, "secret");
         Player.Press(OpenHeroDetail(1).SummaryContent.StarBoard.BtnUpgrade);
-        Assert.True(Player.RunUntil(() => P7Tests.Shown(TranslationHelper.Translate("GameExceptionType_HeroPieceNotEnough"))));
+        Assert.True(Player.RunUntil(() => SocialTests.Shown(TranslationHelper.Translate("GameExceptionType_HeroPieceNotEnough"))));
         Assert.Equal(new[] { 0, 1 }, new[] { account.Heroes.Single(hero => hero.HeroID == 1).LifeChartLevel, account.Items.Single(item => item.ItemID == 2003).Number });
         GameSession.LogOut();
     }

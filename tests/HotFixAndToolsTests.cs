@@ -3,9 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// P10: the Lua hot-fix (J69), the developer login screen (J70) and the editor script (J71).
+// The Lua hot-fix, the developer login screen and the editor script.
 [Collection("Engine")]
-public class P10Tests
+public class HotFixAndToolsTests
 {
     static string DropIconSprite()
     {

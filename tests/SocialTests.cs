@@ -5,9 +5,9 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-// P7, the social jobs, each from the town the player's way, against the other players in the server's state.
+// Chat, friends, mail, guild, ranks and profile, each from the town the player's way, against the other players in the server's state.
 [Collection("Engine")]
-public class P7Tests
+public class SocialTests
 {
     // J40: the HUD chat bar opens the chat on the world channel, its hall with the gamer's own earlier line (a gamer in no
     // guild); a line the player says reaches the server and comes back; the chat closed, the HUD is back.
@@ -392,11 +392,11 @@ public class P7Tests
         for (int fights = 1; fights <= 2; fights++)
         {
             // The wanted board's Go to the goblin thief's town, where it is fought and won, back to the zone map.
-            MobController target = P9aTests.GoToTheTarget(account, out float entered);
+            MobController target = GameModeTests.GoToTheTarget(account, out float entered);
             TownTests.PressNPC(target);
             WantedDetailContent detail = null;
             Assert.True(Player.RunUntil(() => (detail = Object.FindObjectOfType<WantedDetailContent>()) != null && detail.gameObject.activeInHierarchy));
-            P9aTests.ChallengeAndWin(account, detail, entered);
+            GameModeTests.ChallengeAndWin(account, detail, entered);
             Assert.Equal(fights, account.WantedData.HistoryList.Single(h => h.WantedID == 1).Times);
 
             // The archer's unlock board counts the fights; the unlock shows once there are two.
@@ -583,8 +583,8 @@ public class P7Tests
         var aria = new Comment { UniqueID = Guid.NewGuid(), Type = CommentType.Copy, SourceID = 101, CreateGamerID = Guid.NewGuid(), CreateGamerName = "Aria",
             CreateTime = DateTime.Now, Content = "Mind the goblins", Up = 2 };
         lock (GameSession.Server.State.Comments) GameSession.Server.State.Comments.Add(aria);
-        FightWindow hub = P9aTests.OpenFightHub("commenter");
-        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        FightWindow hub = GameModeTests.OpenFightHub("commenter");
+        Assert.True(Player.PressWired(GameModeTests.Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
         Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
         CopyDetailContent detail = null;
@@ -918,8 +918,8 @@ public class P7Tests
         account.Heroes = new System.Collections.Generic.List<Hero> { new Hero { HeroID = 1, Level = 12 } };
         account.Energy = 80;
         account.Money = 3000;
-        FightWindow hub = P9aTests.OpenFightHub("hirer");
-        Assert.True(Player.PressWired(P9aTests.Item(hub, FightActivityType.Copy).gameObject));
+        FightWindow hub = GameModeTests.OpenFightHub("hirer");
+        Assert.True(Player.PressWired(GameModeTests.Item(hub, FightActivityType.Copy).gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.Copy)));
         Assert.True(Player.PressWired(Object.FindObjectOfType<CopyWinController>().MapItemOuter.GetComponentInChildren<CopyEnemyItem>().gameObject));
         Assert.True(Player.PressWired(Object.FindObjectOfType<CopyDetailContent>().EnterBtn));

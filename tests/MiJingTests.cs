@@ -6,9 +6,9 @@ using Destiny.Mijing;
 using UnityEngine;
 using Xunit;
 
-// P9b: the secret lands and the mijing crawl, from the HUD's secret-land button.
+// The secret lands and the mijing crawl, from the HUD's secret-land button.
 [Collection("Engine")]
-public class P9bTests
+public class MiJingTests
 {
     // A player of this test's own, holding one open secret-land slot in the first town.
     static GameServer.Account Account(string userName)
@@ -74,8 +74,8 @@ public class P9bTests
             MiJingActivity = new MiJingActivity { MiJingID = 2 } });
         GameSession.EnterTown("keyholder");
         Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<GamerInfoContent>().BtnMiJing.txtNum.text == "1"));
-        FightWindow hub = P9aTests.OpenFightHub("keyholder");
-        FightItem item = P9aTests.Item(hub, FightActivityType.MiJing);
+        FightWindow hub = GameModeTests.OpenFightHub("keyholder");
+        FightItem item = GameModeTests.Item(hub, FightActivityType.MiJing);
         Assert.Equal("1/2", item.txtCurDesc.text);
         Assert.True(Player.PressWired(item.gameObject));
         Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.SecretLand)));
