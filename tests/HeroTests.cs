@@ -27,7 +27,7 @@ public class HeroTests
     [Fact]
     public void ForgingAHeroFromItsFragmentsListsItAsOwned()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-hero");
+        GameServer.Account account = PlayerLikeTester("hero");
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
         HeroList list = null;
@@ -54,7 +54,7 @@ public class HeroTests
     [Fact]
     public void FeedingAHeroExpFoodRaisesItsLevel()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-feed");
+        GameServer.Account account = PlayerLikeTester("feed");
         Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
         knight.Level = 10;
         knight.Exp = 225;
@@ -83,7 +83,7 @@ public class HeroTests
     [Fact]
     public void HoldingFoodUpToTheLevelCapFeedsItOnce()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-feedcap");
+        GameServer.Account account = PlayerLikeTester("feedcap");
         Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
         knight.Level = 10;
         knight.Exp = 225;
@@ -107,7 +107,7 @@ public class HeroTests
     [Fact]
     public void ChangingAHerosWeaponForTheBagsPutsItOn()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-equip");
+        GameServer.Account account = PlayerLikeTester("equip");
         account.Heroes.Single(hero => hero.HeroID == 1).EquipList.Add(new Equip(911, EquipPosition.Weapon));
         account.Items.Add(new Item(2200, 1));
         GameSession.EnterTown(account.UserName, "secret");
@@ -149,7 +149,7 @@ public class HeroTests
     [Fact]
     public void WearingAFashionDraggedToChangesTheHerosLook()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-fashion");
+        GameServer.Account account = PlayerLikeTester("fashion");
         account.HeroData.FashionList.Add(new Fashion { HeroID = 1, FashionID = 1 });
         Hero held = account.Heroes.Single(hero => hero.HeroID == 1);
         // A list of its own (the clone shares the tester's).
@@ -196,7 +196,7 @@ public class HeroTests
     [Fact]
     public void AdvancingAHerosAbilityTakesTheMoneyAndBookShown()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-skill");
+        GameServer.Account account = PlayerLikeTester("skill");
         account.Heroes.Single(hero => hero.HeroID == 1).AbilityList = new System.Collections.Generic.List<Ability>
             { new Ability { AbilityID = 7200, Level = 1, Order = 1, LearnType = AbilityLearnType.Book } };
         account.Items.Add(new Item(7202, 1));
@@ -223,7 +223,7 @@ public class HeroTests
     [Fact]
     public void TurningAHerosNoticesOffIsKept()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-notice");
+        GameServer.Account account = PlayerLikeTester("notice");
         // The Knight's life chart a rank short of its last, and 8 of its fragments.
         Hero knight = account.Heroes.Single(hero => hero.HeroID == 1);
         knight.LifeChartLevel = 1;
@@ -272,7 +272,7 @@ public class HeroTests
     [Fact]
     public void RaisingAHerosStarsShortOfFragmentsIsRefused()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-star-short");
+        GameServer.Account account = PlayerLikeTester("star-short");
         account.Items.Add(new Item(2003, 1));
         GameSession.EnterTown(account.UserName, "secret");
         Player.Press(OpenHeroDetail(1).SummaryContent.StarBoard.BtnUpgrade);
@@ -286,7 +286,7 @@ public class HeroTests
     [Fact]
     public void AHeroShortOfFragmentsOpensItsDetailInstead()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-hero-short");
+        GameServer.Account account = PlayerLikeTester("hero-short");
         account.Items.Find(item => item.ItemID == 2002).Number = 5;
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
@@ -309,7 +309,7 @@ public class HeroTests
     [Fact]
     public void AHeroSetInAGroupStaysInIt()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-group");
+        GameServer.Account account = PlayerLikeTester("group");
         GameSession.EnterTown(account.UserName, "secret");
         Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnHero.gameObject));
         HeroGroupItem group = null;
@@ -331,7 +331,7 @@ public class HeroTests
     [Fact]
     public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-god");
+        GameServer.Account account = PlayerLikeTester("god");
         account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = 1300, Number = 1 });
         account.Money = 25000;
         account.RMB = 200;
@@ -409,7 +409,7 @@ public class HeroTests
     [Fact]
     public void EquippingACrystalPutsItOnTheHero()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-mojing");
+        GameServer.Account account = PlayerLikeTester("mojing");
         var second = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1 };
         account.HeroData.MoJingList.Add(second);
         // The Knight's own PvP setup (the clone shares the tester's), and the diamonds for the bag's extend.
@@ -467,7 +467,7 @@ public class HeroTests
     [Fact]
     public void UpgradingACrystalCostsTheMoneyShown()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-mojing-up");
+        GameServer.Account account = PlayerLikeTester("mojing-up");
         int money = account.Money = 500;
         account.RMB = 30;
         var keen = new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1, PrefixIDList = { 5101 } };
@@ -523,7 +523,7 @@ public class HeroTests
     [Fact]
     public void SellingACrystalGivesThePriceShown()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-mojing-sell");
+        GameServer.Account account = PlayerLikeTester("mojing-sell");
         int money = account.Money;
         GameSession.EnterTown(account.UserName, "secret");
         MoJingDetailContent detail = OpenMoJingDetail(OpenMoJingManager(), account.HeroData.MoJingList[0].UniqueID);
@@ -541,7 +541,7 @@ public class HeroTests
     [Fact]
     public void ForgingFourCrystalsGivesANewOne()
     {
-        GameServer.Account account = PlayerLikeTester("p6a-mojing-forge");
+        GameServer.Account account = PlayerLikeTester("mojing-forge");
         for (int i = 0; i < 3; i++) account.HeroData.MoJingList.Add(new MoJing { UniqueID = System.Guid.NewGuid(), MoJingID = 5001, Level = 1 });
         var rubies = account.HeroData.MoJingList.ToList();
         int money = account.Money = 500;
