@@ -2,7 +2,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J26: the HUD's adventure guide button opens the guide on its quests; a done quest's reward and then the guide's
+// The HUD's adventure guide button opens the guide on its quests; a done quest's reward and then the guide's
 // own reward (its money and items) are taken at the server.
 [Collection("Engine")]
 public class AdventureGuideTests

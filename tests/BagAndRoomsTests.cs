@@ -9,7 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class BagAndRoomsTests
 {
-    // J32: the HUD bag button lists the gamer's items; a token's use panel uses them up on the server; a material shows its sources.
+    // The HUD bag button lists the gamer's items; a token's use panel uses them up on the server; a material shows its sources.
     [Fact]
     public void TheBagButtonListsTheItemsAndUsingOneReachesTheServer()
     {
@@ -40,7 +40,7 @@ public class BagAndRoomsTests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
-    // J32: a material's source, from the bag, leads to the copy that drops it.
+    // A material's source, from the bag, leads to the copy that drops it.
     [Fact]
     public void AMaterialsSourceLeadsToTheCopyThatDropsIt()
     {
@@ -60,7 +60,7 @@ public class BagAndRoomsTests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
-    // J31: the tower's smithy room shows the melting queues from the server; a finished queue's product goes to the bag.
+    // The tower's smithy room shows the melting queues from the server; a finished queue's product goes to the bag.
     [Fact]
     public void TheSmithyRoomShowsTheMeltingQueuesAndAFinishedOneGivesItsProduct()
     {
@@ -80,7 +80,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J31: an idle melting queue takes the ore picked from the smithy's ore list and melts it, for the time and price the
+    // An idle melting queue takes the ore picked from the smithy's ore list and melts it, for the time and price the
     // list shows for the mode chosen (ten times the row's minute, five times its 10 money).
     [Fact]
     public void AnIdleMeltingQueueMeltsThePickedOre()
@@ -106,7 +106,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J31: the smithy's forging tab shows the heroes' equipment; a piece is forged into the one it upgrades to, for its 2 iron.
+    // The smithy's forging tab shows the heroes' equipment; a piece is forged into the one it upgrades to, for its 2 iron.
     [Fact]
     public void TheForgingTabForgesAHerosEquipmentIntoTheNext()
     {
@@ -136,7 +136,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J31: the equipment's detail, from the smithy's forging tab, refines the piece a level for the level's 5 forge coins.
+    // The equipment's detail, from the smithy's forging tab, refines the piece a level for the level's 5 forge coins.
     [Fact]
     public void TheEquipmentDetailRefinesAHerosEquipmentALevel()
     {
@@ -172,7 +172,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J31: the equipment's detail, from the smithy's forging tab, enchants a rare weapon: the enchanting offers the
+    // The equipment's detail, from the smithy's forging tab, enchants a rare weapon: the enchanting offers the
     // weapon enchants for the price its panel shows, and the one chosen is the weapon's.
     [Fact]
     public void TheEquipmentDetailEnchantsARareWeaponWithTheChosenOffer()
@@ -197,7 +197,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J31: a working melting queue, its price in diamonds confirmed, is done at once for that price.
+    // A working melting queue, its price in diamonds confirmed, is done at once for that price.
     [Fact]
     public void AWorkingMeltingQueueIsDoneAtOnceForDiamonds()
     {
@@ -221,7 +221,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J33: the canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
+    // The canteen room's kitchen shows the hearths the server holds; a done meal goes to the meal table.
     [Fact]
     public void TheCanteenKitchenShowsADoneMealAndReceivingItServesIt()
     {
@@ -242,7 +242,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J33: an idle hearth cooks the meal chosen from the recipes the gamer holds.
+    // An idle hearth cooks the meal chosen from the recipes the gamer holds.
     [Fact]
     public void AnIdleHearthCooksTheChosenMeal()
     {
@@ -264,7 +264,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J33: a cooking hearth, its price in diamonds confirmed, is done at once for that price.
+    // A cooking hearth, its price in diamonds confirmed, is done at once for that price.
     [Fact]
     public void ACookingHearthIsDoneAtOnceForDiamonds()
     {
@@ -288,7 +288,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J33: the meal table's tab lists the meals held; eating one fills the gamer by its row's fullness and gives its buff,
+    // The meal table's tab lists the meals held; eating one fills the gamer by its row's fullness and gives its buff,
     // counted by the HUD's buff button.
     [Fact]
     public void TheMealTableTabEatsAHeldMeal()
@@ -314,7 +314,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J33: the HUD's buff button lists the meal whose buff the gamer has among those eaten.
+    // The HUD's buff button lists the meal whose buff the gamer has among those eaten.
     [Fact]
     public void TheHudBuffButtonListsTheMealsWhoseBuffIsOn()
     {
@@ -335,7 +335,7 @@ public class BagAndRoomsTests
         WindowManager.CloseWindow(WindowType.CanteenBuffList);
     }
 
-    // J34: the hotel room lists the quests on offer and those taken (refreshed now); a completed one's rewards, its row's
+    // The hotel room lists the quests on offer and those taken (refreshed now); a completed one's rewards, its row's
     // drop and money, go to the gamer.
     [Fact]
     public void TheHotelListsTheQuestsAndACompletedOneGivesItsReward()
@@ -365,7 +365,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J34: a quest on offer, accepted with no hero chosen, is refused; it takes the hero chosen for its slot and sets out on the server.
+    // A quest on offer, accepted with no hero chosen, is refused; it takes the hero chosen for its slot and sets out on the server.
     [Fact]
     public void AnOfferedQuestTakesTheChosenHeroAndSetsOut()
     {
@@ -421,7 +421,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J36: the headquarters room lists the practice battles by kind; a battle's start opens its formation.
+    // The headquarters room lists the practice battles by kind; a battle's start opens its formation.
     [Fact]
     public void TheHeadquartersListsThePracticeBattlesAndOneOpensItsFormation()
     {
@@ -441,7 +441,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J36: a practice battle's formation starts its row's battle with the heroes chosen; once it is over the player is back in the headquarters.
+    // A practice battle's formation starts its row's battle with the heroes chosen; once it is over the player is back in the headquarters.
     [Fact]
     public void APracticeBattleIsFoughtAndLeadsBackToTheHeadquarters()
     {
@@ -466,7 +466,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J37: the money house room lists the houses held and those to unlock; a house's stored gold goes to the gamer.
+    // The money house room lists the houses held and those to unlock; a house's stored gold goes to the gamer.
     [Fact]
     public void TheMoneyHouseListsTheHousesAndAHousesGoldIsCollected()
     {
@@ -489,7 +489,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J37: a house with no hero at work (speed 0) shows no time left, not a garbled one.
+    // A house with no hero at work (speed 0) shows no time left, not a garbled one.
     [Fact]
     public void AnIdleHouseShowsNoTimeLeft()
     {
@@ -505,7 +505,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J37: a house to unlock, once confirmed, is unlocked on the server and listed among those held.
+    // A house to unlock, once confirmed, is unlocked on the server and listed among those held.
     [Fact]
     public void AHouseToUnlockIsUnlockedOnConfirm()
     {
@@ -527,7 +527,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J37: a house's detail sends the hero chosen for an empty slot to work there.
+    // A house's detail sends the hero chosen for an empty slot to work there.
     [Fact]
     public void AHousesDetailSendsTheChosenHeroToWork()
     {
@@ -578,7 +578,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J38: the academy room shows the module production lines the server holds; a done line's modules go to the gamer, toasted.
+    // The academy room shows the module production lines the server holds; a done line's modules go to the gamer, toasted.
     [Fact]
     public void TheAcademyShowsTheProductionLinesAndADoneLinesModulesAreTaken()
     {
@@ -596,13 +596,13 @@ public class BagAndRoomsTests
         Assert.True(Player.PressWired(normal.btnProcess.gameObject));
         Assert.True(Player.RunUntil(() => LocalCache.Gamer.TechModule == 5 && normal.rewardItem.TxtNumber.text == "0"));
         Assert.Equal(5, account.TechModule);
-        // J12: the modules gained are toasted.
+        // The modules gained are toasted.
         GainReward toast = null;
         Assert.True(Player.RunUntil(() => (toast = Object.FindObjectOfType<GainReward>()) != null && toast.TxtNum.text == "x5"));
         CloseRoom();
     }
 
-    // J38: an idle production line, given the time chosen, produces modules on the server.
+    // An idle production line, given the time chosen, produces modules on the server.
     [Fact]
     public void AnIdleProductionLineProducesForTheTimeChosen()
     {
@@ -624,7 +624,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J38: the academy's study tab lists the rank's technologies; one not learned yet is researched on the server, which
+    // The academy's study tab lists the rank's technologies; one not learned yet is researched on the server, which
     // raises the technology level (so there is something to reset).
     [Fact]
     public void TheStudyTabResearchesATechnology()
@@ -650,7 +650,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J38: the study tab's reset, confirmed, forgets the technologies learned.
+    // The study tab's reset, confirmed, forgets the technologies learned.
     [Fact]
     public void TheStudyTabsResetForgetsTheTechnologiesLearned()
     {
@@ -672,7 +672,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J38: the study tab's breakthrough reaches the next rank on the server; at its animation's end the tab shows that rank.
+    // The study tab's breakthrough reaches the next rank on the server; at its animation's end the tab shows that rank.
     [Fact]
     public void TheStudyTabsBreakthroughShowsTheNextRank()
     {
@@ -692,7 +692,7 @@ public class BagAndRoomsTests
         CloseRoom();
     }
 
-    // J39: the HUD wiki button opens the wiki on its stone page, its collection tab shown as the game's switch says; its
+    // The HUD wiki button opens the wiki on its stone page, its collection tab shown as the game's switch says; its
     // hero and food tabs show their pages instead; the stone page's tabs fill its grid with the table's stones in their
     // order, all of them or those of one gear.
     [Fact]
@@ -754,7 +754,7 @@ public class BagAndRoomsTests
         Assert.True(LocalCache.HasQueryData);
     }
 
-    // J31: the smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for their row's 2 forge coins each.
+    // The smithy's decompose tab lists the ores; the chosen ones, confirmed, are sold on the server for their row's 2 forge coins each.
     [Fact]
     public void TheSmithySellsTheChosenOresForForgeCoins()
     {

@@ -3,7 +3,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J15: the battle's HUD in a copy's battle: pause and go on, auto-fight, double speed, and leaving from the pause panel.
+// The battle's HUD in a copy's battle: pause and go on, auto-fight, double speed, and leaving from the pause panel.
 [Collection("Engine")]
 public class BattleHudTests
 {
@@ -82,7 +82,7 @@ public class BattleHudTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J17: the lost battle's statistics button shows the board of the battle's heroes in place of the lose screen; closing
+    // The lost battle's statistics button shows the board of the battle's heroes in place of the lose screen; closing
     // the board brings the screen back.
     [Fact]
     public void TheLoseScreenShowsTheBattlesStatistics()

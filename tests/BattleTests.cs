@@ -3,7 +3,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J14: a copy's battle from the town: the formation shows the gamer's god, the battle scene loads, the heroes and the
+// A copy's battle from the town: the formation shows the gamer's god, the battle scene loads, the heroes and the
 // goblins fight it out on the frame loop, the result reaches the server (the copy's win counted, its energy taken) and
 // the game goes back to the town.
 [Collection("Engine")]

@@ -3,7 +3,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J19: a campaign from the zone map: the town mark whose boss campaign is not yet won leads to the campaign's
+// A campaign from the zone map: the town mark whose boss campaign is not yet won leads to the campaign's
 // formation, its battle is fought, and the win counts in the campaign's history.
 [Collection("Engine")]
 public class CampaignTests

@@ -44,7 +44,7 @@ public class GameModeTests
         return window.TabFight.ListItems.Find(item => item.Type == type);
     }
 
-    // J59: the hub asks for the copies, arena, void tower and treasure maps and shows where the player stands.
+    // The hub asks for the copies, arena, void tower and treasure maps and shows where the player stands.
     [Fact]
     public void TheFightHubShowsWhereThePlayerStands()
     {
@@ -57,7 +57,7 @@ public class GameModeTests
         Assert.Equal("open", Item(window, FightActivityType.Copy).spItemBG.spriteName);
     }
 
-    // J60: the hub's copy item opens the chapter map; a copy cleared with three stars is swept for its energy: its times
+    // The hub's copy item opens the chapter map; a copy cleared with three stars is swept for its energy: its times
     // left go down and it drops the copy's items; its times used up, a reset bought gives them back. The chapter passed
     // with three stars and its first copy's keeper won, a relic's source leads to the chapter's chest, opened once.
     [Fact]
@@ -125,7 +125,7 @@ public class GameModeTests
         WindowManager.CloseAllWindow();
     }
 
-    // J61: a material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and
+    // A material's sources, from the bag, lead to a dungeon's detail; a dungeon won with three stars is swept, and
     // entered from its team setup: its battle is fought for its energy and drop, and the win leads back to the zone map.
     [Fact]
     public void AMaterialsDungeonOpensItsDetailAndIsSwept()
@@ -172,7 +172,7 @@ public class GameModeTests
         Assert.Equal(3, LocalCache.Gamer.ItemList.Single(item => item.ItemID == 504).Number);
     }
 
-    // J61: the walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
+    // The walking town's delver, pressed, opens the town's dungeon list (ExploreManager.GetSecretLand); a dungeon
     // of the list opens its detail.
     [Fact]
     public void TheTownsDelverListsItsDungeons()
@@ -198,7 +198,7 @@ public class GameModeTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J62: the hub's arena item opens the arena with the player's rank and its ladder; the cooldown is cleared for its
+    // The hub's arena item opens the arena with the player's rank and its ladder; the cooldown is cleared for its
     // RMB; a refresh brings the next opponents, and an opponent's detail leads to the challenge's formation, whose start
     // fights the opponent's heroes for the energy shown. Won, the player takes the opponent's rank, a new best; the
     // battle field lists the challenge, which is shared; the day's first chest and the best rank's waiting reward are
@@ -294,7 +294,7 @@ public class GameModeTests
         Assert.True(Player.RunUntil(() => rankReward.goGetted.activeSelf && !rankReward.BtnGet.activeSelf));
     }
 
-    // J62, the arena's defence: its formation, the heroes placed and saved, has them defend the gamer.
+    // The arena's defence: its formation, the heroes placed and saved, has them defend the gamer.
     [Fact]
     public void TheArenaDefenceIsSet()
     {
@@ -317,7 +317,7 @@ public class GameModeTests
         Player.RunUntil(() => false, 3);
     }
 
-    // J65: the hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
+    // The hub's treasure item opens the expeditions: the maps out and the idle queues, as the server lists them; a
     // finished one's row opens its report, whose confirm collects its finds; the window's map list leads to a map's
     // start, with a hero chosen, for the money shown; one under way opens its map, from which it is stopped or quick
     // finished.
@@ -404,7 +404,7 @@ public class GameModeTests
         return map;
     }
 
-    // J64: the hub's void item loads the void tower's scene, whose tower shows the floors about the player's
+    // The hub's void item loads the void tower's scene, whose tower shows the floors about the player's
     // and whose window the stars the server holds; the floor's guard is challenged, and the battle won, the player goes
     // up to the next floor, whose chest opens free with its coins.
     [Fact]
@@ -452,7 +452,7 @@ public class GameModeTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J63: with cross-server play on and the match open, the top bar's ranking button opens the ranking match with the
+    // With cross-server play on and the match open, the top bar's ranking button opens the ranking match with the
     // player's record; a search with no team is refused; the team button's formation saves the scuffle team, and a
     // search sends it and shows the wait, which the player cancels.
     [Fact]
@@ -514,7 +514,7 @@ public class GameModeTests
         }
     }
 
-    // J66: the top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
+    // The top bar's wanted button opens the board on its second tab, showing the mobs of the targets the server
     // lists (the top bar counts them) and the airship's trips left; one given up goes from the board and from the server;
     // the board's history.
     [Fact]
@@ -555,7 +555,7 @@ public class GameModeTests
         WindowManager.CloseAllWindow();
     }
 
-    // J66: the board's Go flies to the chosen target's town (TownManager.EnterToUnitByUnitTagInTown): the walking town
+    // The board's Go flies to the chosen target's town (TownManager.EnterToUnitByUnitTagInTown): the walking town
     // loads with the target at its place and the gamer's follower beside the hero, and the trip is one of the day's
     // airship trips; the target's detail shows its spoils, and its challenge fights the target's battle, won back to the
     // zone map.

@@ -1,4 +1,4 @@
-// Runs the start in-process for the job tests: the server stand-in on free ports, the host's scenes and settings,
+// Runs the start in-process for the tests: the server stand-in on free ports, the host's scenes and settings,
 // and the player's login through the login screen. Tests share the engine's state, so none run in parallel.
 using System.IO;
 using System.Net;

@@ -22,7 +22,7 @@ public class HeroTests
         return account;
     }
 
-    // J27: the hero list offers the hero whose fragments are all there; forging it uses them up and lists it as owned;
+    // The hero list offers the hero whose fragments are all there; forging it uses them up and lists it as owned;
     // the window's return button closes it.
     [Fact]
     public void ForgingAHeroFromItsFragmentsListsItAsOwned()
@@ -49,7 +49,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J27: the hero's detail feeds it exp food: a press eats the one potion and the hero rises a level there, the release
+    // The hero's detail feeds it exp food: a press eats the one potion and the hero rises a level there, the release
     // sends what was eaten, and the server keeps the hero's new level and takes the food.
     [Fact]
     public void FeedingAHeroExpFoodRaisesItsLevel()
@@ -78,7 +78,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J27: held on the potions, the hero eats until its level meets the gamer's; what it ate is sent once, and the
+    // Held on the potions, the hero eats until its level meets the gamer's; what it ate is sent once, and the
     // release sends nothing more.
     [Fact]
     public void HoldingFoodUpToTheLevelCapFeedsItOnce()
@@ -102,7 +102,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J27 equipping: the detail's weapon opens its equipment detail, whose change tab offers the bag's better blade;
+    // Equipping: the detail's weapon opens its equipment detail, whose change tab offers the bag's better blade;
     // confirmed, the hero wears it and the sword it replaces goes to the bag.
     [Fact]
     public void ChangingAHerosWeaponForTheBagsPutsItOn()
@@ -143,7 +143,7 @@ public class HeroTests
         return detail;
     }
 
-    // J27 fashion: the hero detail's fashion button opens the hero's fashions, its own look in the middle; the list dragged
+    // Fashion: the hero detail's fashion button opens the hero's fashions, its own look in the middle; the list dragged
     // to the fashion held shows the fashion's model, and its wear button pressed, the hero wears it: its detail, opened
     // again, shows its level and weapon on the fashion's model.
     [Fact]
@@ -191,7 +191,7 @@ public class HeroTests
     // The name of fashion 1's model as the preview builds it from its model row's path (its copies named after it).
     const string KnightFashionModel = "Knight_Model";
 
-    // J27 skills: the hero detail's skills tab opens an ability's detail, whose advance tab advances it to the next
+    // Skills: the hero detail's skills tab opens an ability's detail, whose advance tab advances it to the next
     // rarity's ability for the money and the book it shows.
     [Fact]
     public void AdvancingAHerosAbilityTakesTheMoneyAndBookShown()
@@ -218,7 +218,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J27: the hero detail's star board raises the hero's stars; its notice switch turns the hero's notices off; the
+    // The hero detail's star board raises the hero's stars; its notice switch turns the hero's notices off; the
     // server keeps it and the client says so.
     [Fact]
     public void TurningAHerosNoticesOffIsKept()
@@ -268,7 +268,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J27's rule: the star board's button with fewer fragments than the next rank takes is refused; nothing is taken.
+    // The star board's button with fewer fragments than the next rank takes is refused; nothing is taken.
     [Fact]
     public void RaisingAHerosStarsShortOfFragmentsIsRefused()
     {
@@ -281,7 +281,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J27's rule: a hero short of fragments is not offered for forging; its item shows how many there are and a
+    // A hero short of fragments is not offered for forging; its item shows how many there are and a
     // press opens its detail instead.
     [Fact]
     public void AHeroShortOfFragmentsOpensItsDetailInstead()
@@ -304,7 +304,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J28: the hero window's group list; the hero chosen for a group's slot in its editor stays in the group when
+    // The hero window's group list; the hero chosen for a group's slot in its editor stays in the group when
     // the editor closes.
     [Fact]
     public void AHeroSetInAGroupStaysInIt()
@@ -326,7 +326,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J29: the god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at
+    // The god window shows the god whose unlock items are all there; unlocking it uses them up and shows it at
     // level 1, feeding it god food raises it a level, and choosing its second stone configuration puts that in use.
     [Fact]
     public void AGodUnlockedWithItsItemsRisesALevelOnGodFood()
@@ -403,7 +403,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J30: the MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
+    // The MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
     // goes on the hero's slot of its kind and leaves the bag; a second one put on that slot sends the first back, and
     // taken off it returns to the bag.
     [Fact]
@@ -463,7 +463,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J30: the crystal's detail upgrades it for the money its button shows.
+    // The crystal's detail upgrades it for the money its button shows.
     [Fact]
     public void UpgradingACrystalCostsTheMoneyShown()
     {
@@ -519,7 +519,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J30: the crystal's detail sells it, after the confirm, for the price it shows.
+    // The crystal's detail sells it, after the confirm, for the price it shows.
     [Fact]
     public void SellingACrystalGivesThePriceShown()
     {
@@ -537,7 +537,7 @@ public class HeroTests
         GameSession.LogOut();
     }
 
-    // J30 forging: the manager's forge takes the four rubies picked and gives one new ruby for the money it shows.
+    // Forging: the manager's forge takes the four rubies picked and gives one new ruby for the money it shows.
     [Fact]
     public void ForgingFourCrystalsGivesANewOne()
     {

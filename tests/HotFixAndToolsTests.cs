@@ -13,7 +13,7 @@ public class HotFixAndToolsTests
         return drop == null ? null : drop.itemIcon.IconSprite.spriteName;
     }
 
-    // J69: the server's data version asks for an update that carries a luafix script; the start downloads it and runs
+    // The server's data version asks for an update that carries a luafix script; the start downloads it and runs
     // it, patching HeroUIHelper.GetDefaultHeroIcon: the copy detail's hero drop shows the Lua function's icon, and a nil
     // patch brings the C# body back.
     [Fact]
@@ -58,7 +58,7 @@ public class HotFixAndToolsTests
         Assert.NotEqual(300, Destiny.Game.RankingGameHelper.GetWeeklyMaxPoint(3));
     }
 
-    // J70: the developer login screen starts at this machine's address, logs in as the account typed in with
+    // The developer login screen starts at this machine's address, logs in as the account typed in with
     // GM_LOGIN_INFO and opens the town, whose systems' data is asked for; an account the server does not know is refused.
     [Fact]
     public void TheDeveloperLoginScreenLogsInTheAccountItNamesAndOpensTheTown()
@@ -89,7 +89,7 @@ public class HotFixAndToolsTests
         return screen;
     }
 
-    // J71: the editor's XClass edits an Xcode project's controller on disk as its methods say (a line written below a
+    // The editor's XClass edits an Xcode project's controller on disk as its methods say (a line written below a
     // marker, a call replaced); a marker the file lacks leaves it as it was. No post-build step calls it (README).
     [Fact]
     public void XClassEditsAnXcodeProjectsSource()

@@ -2,7 +2,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J10: the town's HUD, its top bar showing the gamer, its top bar and bottom bar buttons each opening their window, the avatar (a button the
+// The town's HUD, its top bar showing the gamer, its top bar and bottom bar buttons each opening their window, the avatar (a button the
 // prefab binds) opening the venture licence, the board switch showing the extra buttons, and a locked system's
 // button kept hidden; the setting and quest windows close with their own close button.
 [Collection("Engine")]

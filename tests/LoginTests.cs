@@ -47,7 +47,7 @@ public class LoginTests
         Assert.Equal("fresh", account.Password);
         // The server's Create is answered: the client asks for the character and takes the new gamer id.
         Assert.True(Player.RunUntil(() => account.GamerID != string.Empty && LocalCache.Gamer.GamerID == account.GamerID));
-        // Back to the login screen once the town (its naming is J4's) has loaded, so no test takes it for tester's.
+        // Back to the login screen once the town (its naming is RenameTests') has loaded, so no test takes it for tester's.
         Player.RunUntil(() => Player.InScene("Tower") && !LoadManager.HasLoadingProgress);
         GameSession.LoginScreen();
     }

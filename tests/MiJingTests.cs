@@ -33,7 +33,7 @@ public class MiJingTests
         return UnityEngine.Object.FindObjectOfType<MiJingListWindow>();
     }
 
-    // J67: the list shows a point for the open slot, named after its mijing; the point opens the mijing's detail.
+    // The list shows a point for the open slot, named after its mijing; the point opens the mijing's detail.
     [Fact]
     public void TheSecretLandListShowsTheSlots()
     {
@@ -63,7 +63,7 @@ public class MiJingTests
         Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FixedMessage>().Any(m => m.IsPlaying && m.GetComponentsInChildren<UILabel>().Any(l => l.text == text))));
     }
 
-    // J67: the fight hub's mijing item counts the open slots and opens the list; a closed slot takes a key from the
+    // The fight hub's mijing item counts the open slots and opens the list; a closed slot takes a key from the
     // bag (the key panel's use), and the server opens it on the key's mijing.
     [Fact]
     public void AKeyOpensAClosedSlotFromTheFightHub()
@@ -96,7 +96,7 @@ public class MiJingTests
         WindowManager.CloseAllWindow();
     }
 
-    // J67: the list's forge button lists the treasure keys; five keys of one kind, put in the forge's five places,
+    // The list's forge button lists the treasure keys; five keys of one kind, put in the forge's five places,
     // are forged on the server into the treasure key chosen.
     [Fact]
     public void FiveKeysAreForgedIntoATreasureKey()
@@ -129,7 +129,7 @@ public class MiJingTests
         WindowManager.CloseAllWindow();
     }
 
-    // J67: the list's ladder button shows the player's best record of each mijing with its ladder's leaders.
+    // The list's ladder button shows the player's best record of each mijing with its ladder's leaders.
     [Fact]
     public void TheLadderShowsTheBestRecordsAndTheLeaders()
     {
@@ -146,7 +146,7 @@ public class MiJingTests
         WindowManager.CloseAllWindow();
     }
 
-    // J68: from the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
+    // From the mijing's detail and the formation, the player goes into the mijing: the crawl scene shows its
     // first room and takes the player's touches, the server holds the player there with the formation's heroes, and
     // the result's ladder shows the player's own row. Its result shows the crawl's score as the new best; leaving
     // goes back to the town of the mijing's slot, where the crawl's controller has gone; home is the tower.
@@ -235,7 +235,7 @@ public class MiJingTests
         Assert.Null(UnityEngine.Object.FindObjectOfType<MijingController>());
     }
 
-    // J68: a player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
+    // A player who logged out inside a mijing is taken back to it at login: the crawl scene shows its room,
     // and the player's place there reaches the server; leaving it, through its result, goes back to the town.
     [Fact]
     public void AMijingRunningAtLoginIsResumed()
@@ -252,7 +252,7 @@ public class MiJingTests
         LeaveThroughTheResult(account, screen);
     }
 
-    // J68: the player presses an open door of the room: the hero walks to it and goes through, the server moves the
+    // The player presses an open door of the room: the hero walks to it and goes through, the server moves the
     // gamer to the door's next room, and the crawl shows that room.
     [Fact]
     public void AnOpenDoorLeadsToTheNextRoom()
@@ -270,7 +270,7 @@ public class MiJingTests
         LeaveThroughTheResult(account, screen);
     }
 
-    // J68 together: the secret-land list's team tab shows the mijing another gamer runs for its team; the player joins
+    // Together: the secret-land list's team tab shows the mijing another gamer runs for its team; the player joins
     // it from its detail and formation, and the crawl shows the other gamer, who moves (the server stand-in playing its
     // client's MiJingMove): the player sees it, named over its head, walk there.
     [Fact]
@@ -329,7 +329,7 @@ public class MiJingTests
         leader.MiJing = null;
     }
 
-    // J68: the guild's boss mijing on the secret-land list's team tab is entered from its detail and formation: a new one
+    // The guild's boss mijing on the secret-land list's team tab is entered from its detail and formation: a new one
     // opens, at its first room, with the player's heroes.
     [Fact]
     public void AGuildsBossMijingIsEntered()
@@ -373,7 +373,7 @@ public class MiJingTests
         return unit;
     }
 
-    // J68: the player presses a monster of the room: the hero walks up to it and the gamer, with its heroes, is its
+    // The player presses a monster of the room: the hero walks up to it and the gamer, with its heroes, is its
     // challenger; the team panel's confirm starts the monster's battle, fought to its end, and the crawl comes back.
     [Fact]
     public void AMonsterOfTheRoomIsFought()
@@ -414,7 +414,7 @@ public class MiJingTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
-    // J68: the player presses a chest of the room: the hero walks up to it and opens it, the items of its drop group
+    // The player presses a chest of the room: the hero walks up to it and opens it, the items of its drop group
     // reach the bag (a gain toast), and the chest, opened, goes from the room; the server holds the gamer as its picker.
     [Fact]
     public void AChestOfTheRoomIsOpened()
@@ -434,7 +434,7 @@ public class MiJingTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
-    // J68: in a room of NPCs, the player presses the healer: asked, it heals the hurt hero for the heal's money; then
+    // In a room of NPCs, the player presses the healer: asked, it heals the hurt hero for the heal's money; then
     // the trader: its item bought, for its price, reaches the bag, and the shop shows it sold out.
     [Fact]
     public void TheRoomsNpcsHealAndSell()
@@ -469,7 +469,7 @@ public class MiJingTests
         LeaveThroughTheResult(account, UnityEngine.Object.FindObjectOfType<MijingUIContent>());
     }
 
-    // J68: the player's auto run waits in the secret-land list with its cards: a card turned for the run's score shows
+    // The player's auto run waits in the secret-land list with its cards: a card turned for the run's score shows
     // its drop group's item, which reaches the bag; the turned cards dealt again for diamonds; the reward taken ends the run.
     [Fact]
     public void AnAutoRunsCardsArePicked()
@@ -500,7 +500,7 @@ public class MiJingTests
         Assert.Equal(0, account.MiJingData.AutoMiJingData.MiJingID);
     }
 
-    // J68: the player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
+    // The player's result offers its cards: the player turns one, its item reaches the bag and the card shows it;
     // then the player leaves the mijing from the cards.
     [Fact]
     public void ACardIsPickedFromTheResult()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J13: the novice guide's first steps for a new player in the town, from its table's rows: the guide's talk,
+// The novice guide's first steps for a new player in the town, from its table's rows: the guide's talk,
 // then the step reported to the server. A gamer who has created his character gets no guide.
 [Collection("Engine")]
 public class NoviceTests

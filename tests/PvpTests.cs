@@ -5,7 +5,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J63 and J16: a ranking match found on the cross server, its online battle synced by that server to its result, and
+// A ranking match found on the cross server, its online battle synced by that server to its result, and
 // back to the town; the ranking match's daily chest.
 [Collection("Engine")]
 public class PvpTests
@@ -39,7 +39,7 @@ public class PvpTests
         return account;
     }
 
-    // J63/J16: a search finds the rival searching too: the client goes to the cross server the search names, which
+    // A search finds the rival searching too: the client goes to the cross server the search names, which
     // starts the match; the battle loads with the rival's heroes as the enemy, its turns run as the server's sync
     // checks allow, the win is taken over the cross server and the win board leads back to the town's ranking match.
     [Fact]
@@ -79,7 +79,7 @@ public class PvpTests
         }
     }
 
-    // J17: in a ranking match the heroes' hits on the rival's heroes, and the rival's on them, are counted: the lost
+    // In a ranking match the heroes' hits on the rival's heroes, and the rival's on them, are counted: the lost
     // match's screen names the rival, and its statistics button shows each side's damage on its heroes' rows.
     [Fact]
     public void TheLostRankingMatchsStatisticsShowBothSidesDamage()
@@ -116,7 +116,7 @@ public class PvpTests
         }
     }
 
-    // J63: the day's chest of one win, that win reached, opens from the ranking match's reward row: the server holds it
+    // The day's chest of one win, that win reached, opens from the ranking match's reward row: the server holds it
     // opened and the row's button goes dark.
     [Fact]
     public void TheDaysChestOfAWinOpensOnce()

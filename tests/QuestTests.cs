@@ -5,7 +5,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J23: the HUD's quest button opens the quest window on the quests in progress, by zone; its second tab lists the
+// The HUD's quest button opens the quest window on the quests in progress, by zone; its second tab lists the
 // quests the player may take, and taking one reaches the server.
 [Collection("Engine")]
 public class QuestTests
@@ -89,7 +89,7 @@ public class QuestTests
         Assert.Equal(new[] { "Defeat the first boss", "Clear the first zone" },
             window.QuestAchievemetn.GetComponentsInChildren<QuestAchievementItem>().Select(item => item.txtName.text));
     }
-    // J25: the quest window's world tab shows the day's world quests by their slots; a finished one is claimed at once, its
+    // The quest window's world tab shows the day's world quests by their slots; a finished one is claimed at once, its
     // money gained.
     [Fact]
     public void TheWorldTabShowsTheWorldQuestsAndClaimsAFinishedOne()
@@ -116,7 +116,7 @@ public class QuestTests
         WindowManager.CloseWindow(WindowType.Quest);
     }
 
-    // J25: a world quest is changed, once a day, for the next the server offers; another's detail leads to its copy on the
+    // A world quest is changed, once a day, for the next the server offers; another's detail leads to its copy on the
     // chapter map, whose quest row's challenge enters the copy's battle as the quest's, left from the pause panel.
     [Fact]
     public void AWorldQuestIsChangedAndAnothersCopyBattleIsEntered()

@@ -3,7 +3,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J12: the red points the server's QueryRedPoint answer lights: the reputation reward lights the HUD's head; and the
+// The red points the server's QueryRedPoint answer lights: the reputation reward lights the HUD's head; and the
 // pop-ups a level-up brings.
 [Collection("Engine")]
 public class RedPointTests

@@ -2,7 +2,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J4: a new player's first naming (the quest board opens the naming window for a gamer not yet created)
+// A new player's first naming (the quest board opens the naming window for a gamer not yet created)
 // and a rename from the licence overview; each name reaches the server and the licence's name label.
 [Collection("Engine")]
 public class RenameTests

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J17: a battle's replay, from the arena's battle field: the replay the server holds is played in the battle scene
+// A battle's replay, from the arena's battle field: the replay the server holds is played in the battle scene
 // as a record, and the player goes back to the town; one it no longer holds is only told.
 [Collection("Engine")]
 public class ReplayTests

@@ -4,7 +4,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J5: the setting window from the HUD button, its volume kept through the saved settings, the
+// The setting window from the HUD button, its volume kept through the saved settings, the
 // language switch, its tabs (the information page, and the CD-key exchange on tab 2 while the server's setting has it
 // open), the CD-key exchange (reward, and the server's refusal) and the logout to FirstLoad.
 [Collection("Engine")]

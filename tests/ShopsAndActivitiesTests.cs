@@ -49,7 +49,7 @@ public class ShopsAndActivitiesTests
         GameSession.EnterTown(Name);
     }
 
-    // J56: the left column's sign button opens the sign window, which queries the week and signs the window of now.
+    // The left column's sign button opens the sign window, which queries the week and signs the window of now.
     // The day's windows (the settings at the login, of a gamer of its own) put now in the third: the two before it,
     // missed, are filled for their price in RMB.
     [Fact]
@@ -88,7 +88,7 @@ public class ShopsAndActivitiesTests
         }
     }
 
-    // J55: the top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the
+    // The top bar's RMB "+" opens the recharge shop with its packs; buying one creates an order that the
     // platform never pays, so the gamer's RMB stays as it was. The VIP packs show, too dear for a gamer without RMB.
     [Fact]
     public void RechargeEndsUnpaid()
@@ -116,7 +116,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.VIP);
     }
 
-    // J55: the top bar's energy "+" opens the energy buy, whose buy costs its RMB and gives its energy; the money "+"
+    // The top bar's energy "+" opens the energy buy, whose buy costs its RMB and gives its energy; the money "+"
     // opens the gold buy, which does the same for money.
     [Fact]
     public void BuysEnergyAndGold()
@@ -143,7 +143,7 @@ public class ShopsAndActivitiesTests
         Assert.Equal(0, account.RMB);
     }
 
-    // J57: the left column's activity button opens the activity hall; with recharge open its month-card tab shows,
+    // The left column's activity button opens the activity hall; with recharge open its month-card tab shows,
     // and a gamer without a card sees it unbought. The silver card bought for a month (its RMB price a month) shows
     // it had; the saving pot it fills, got, gives its RMB and is empty.
     [Fact]
@@ -177,7 +177,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J57 online reward: a minute online, the left column's online button opens the online reward, whose lights run to
+    // Online reward: a minute online, the left column's online button opens the online reward, whose lights run to
     // the reward won; got, it is the gamer's, and the button goes.
     [Fact]
     public void GetsTheOnlineReward()
@@ -197,7 +197,7 @@ public class ShopsAndActivitiesTests
         Assert.False(left.btnOnlineReward.gameObject.activeSelf);
     }
 
-    // J57 novice quests: the login's novice query (its days not over) shows the left column's novice button, whose window
+    // Novice quests: the login's novice query (its days not over) shows the left column's novice button, whose window
     // lists the first day's quest, done: got, its RMB is the gamer's; the milestone tab's reward, its one quest got, gives
     // the badge and shows it got.
     [Fact]
@@ -230,7 +230,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.NoviceReward);
     }
 
-    // J57 investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so,
+    // Investment: the activity hall's investment tab sells the level investment for its RMB; bought, it shows so,
     // and its first level's reward, got, gives its RMB and shows it got.
     [Fact]
     public void BuysTheLevelInvestment()
@@ -254,7 +254,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J57 activity reward: with the login total on, the activity hall opens on its tab; the three days' reward, done,
+    // Activity reward: with the login total on, the activity hall opens on its tab; the three days' reward, done,
     // got gives its RMB and shows it got. The loop gift's tab draws its gift: one draw more for the gamer.
     [Fact]
     public void GetsTheLoginTotalReward()
@@ -295,7 +295,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J57 wheel of RMB: with its activity on, the activity hall's wheel tab asks for its steps; a draw takes the step's
+    // Wheel of RMB: with its activity on, the activity hall's wheel tab asks for its steps; a draw takes the step's
     // RMB and, the wheel stopped, gives the RMB drawn, listed in the draws.
     [Fact]
     public void DrawsTheWheelOfRMB()
@@ -323,7 +323,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J53, a faction's level reward: the licence (the top bar's avatar) lists the factions on its third tab; the
+    // A faction's level reward: the licence (the top bar's avatar) lists the factions on its third tab; the
     // faction's detail shows its level rewards, and one the standing has reached, got, gives its items and shows it got.
     [Fact]
     public void GetsTheFactionsLevelReward()
@@ -348,7 +348,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
-    // J57 image notices: at login a gamer of the notices' level finds the day's image notice open in the town.
+    // Image notices: at login a gamer of the notices' level finds the day's image notice open in the town.
     [Fact]
     public void TheImageNoticeOpensAtLogin()
     {
@@ -362,7 +362,7 @@ public class ShopsAndActivitiesTests
         Assert.True(Player.RunUntil(() => !WindowManager.IsWindowOpened(WindowType.NoticeActivity)));
     }
 
-    // J52 special shop: the activity hall opens on its once gift, whose buy costs real money, so its order waits for the
+    // Special shop: the activity hall opens on its once gift, whose buy costs real money, so its order waits for the
     // platform, which never pays; with a special pack on offer its special shop tab lists the pack with the times left
     // after those bought; the pack, bought from its detail, costs real money too and ends unpaid.
     [Fact]
@@ -404,7 +404,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J58: the top bar's daily-activity button opens the window, which queries the day's activity and shows its buff,
+    // The top bar's daily-activity button opens the window, which queries the day's activity and shows its buff,
     // not yet active; the buff bought from its panel costs its RMB and is active.
     [Fact]
     public void DailyActivityShowsTheDayBuff()
@@ -434,7 +434,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.QuestDaily);
     }
 
-    // J58 theme: with a theme collection on, the left column's theme button opens its window, which queries the
+    // Theme: with a theme collection on, the left column's theme button opens its window, which queries the
     // collection and shows its dates and a tab for each of its activities; its shop's tab sells goods for the
     // collection's item, and its packs' tab packs for real money, which end unpaid.
     [Fact]
@@ -494,7 +494,7 @@ public class ShopsAndActivitiesTests
         }
     }
 
-    // J55: the left column's first-charge button shows the first-charge reward; a gamer who never charged is offered
+    // The left column's first-charge button shows the first-charge reward; a gamer who never charged is offered
     // the recharge shop instead of the reward.
     [Fact]
     public void FirstChargeLeadsToTheShop()
@@ -512,7 +512,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.FirstCharge);
     }
 
-    // J55: a gamer whose first charge's reward waits gets it from the first-charge window: its RMB is the gamer's and
+    // A gamer whose first charge's reward waits gets it from the first-charge window: its RMB is the gamer's and
     // the window shows it got.
     [Fact]
     public void GetsTheFirstChargeReward()
@@ -531,7 +531,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.FirstCharge);
     }
 
-    // J52: the tower's shop room, its goods tab pressed, shows the gamer's shop; a good bought through the confirm
+    // The tower's shop room, its goods tab pressed, shows the gamer's shop; a good bought through the confirm
     // panel costs its price and leaves one fewer in stock. Then the money left is short of the price: the confirm
     // button is disabled.
     [Fact]
@@ -561,7 +561,7 @@ public class ShopsAndActivitiesTests
         Assert.False(TowerManager.HasRoomOpen);
     }
 
-    // J52 refresh: the arena's exchange shop, refreshed for the day's first refresh's tokens, has its sold goods back.
+    // Refresh: the arena's exchange shop, refreshed for the day's first refresh's tokens, has its sold goods back.
     [Fact]
     public void RefreshesTheArenaShop()
     {
@@ -587,7 +587,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseAllWindow();
     }
 
-    // J54: the guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
+    // The guild window's lottery button shows the lotteries on offer; a board opens its draws, and a single draw
     // takes a ticket and shows the prize; the next draw waits until the box's and the prize's animations have played.
     // Its score exchanges a big prize.
     [Fact]
@@ -627,7 +627,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
-    // J53: a badge in the bag shows where it is found: the faction's shop, whose goods the gamer's standing opens or
+    // A badge in the bag shows where it is found: the faction's shop, whose goods the gamer's standing opens or
     // locks (ReputationQuery). An open good bought pays the faction's coins and is sold out.
     [Fact]
     public void BuysInTheReputationShopFromTheBag()
@@ -655,7 +655,7 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.Package);
     }
 
-    // J52, the town's goods pedlar: pressed in the walking town, he opens his shop (ExploreManager.OpenGoodsShop). A
+    // The town's goods pedlar: pressed in the walking town, he opens his shop (ExploreManager.OpenGoodsShop). A
     // good priced in an item is exchanged through the exchange panel.
     [Fact]
     public void ExchangesOreAtThePedlar()
@@ -681,7 +681,7 @@ public class ShopsAndActivitiesTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J53, the faction's repeat quest: the walking town's envoy who gives it, pressed, offers it (BattleQuestHelper,
+    // The faction's repeat quest: the walking town's envoy who gives it, pressed, offers it (BattleQuestHelper,
     // QuestRepeatFinish). Handing in what the quest requires raises the standing it rewards; with nothing left to hand
     // in, its button is disabled.
     [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class SocialTests
 {
-    // J40: the HUD chat bar opens the chat on the world channel, its hall with the gamer's own earlier line (a gamer in no
+    // The HUD chat bar opens the chat on the world channel, its hall with the gamer's own earlier line (a gamer in no
     // guild); a line the player says reaches the server and comes back; the chat closed, the HUD is back.
     [Fact]
     public void TheChatBarOpensTheWorldChatAndASaidLineComesBack()
@@ -41,7 +41,7 @@ public class SocialTests
         Assert.True(WindowManager.GamerChatCtx.gameObject.activeInHierarchy && WindowManager.GamerInfoContent.transHead.gameObject.activeSelf);
     }
 
-    // J40: a friend's detail, with the friend's slogan and heroes, opens the private chat with that friend, where a whispered
+    // A friend's detail, with the friend's slogan and heroes, opens the private chat with that friend, where a whispered
     // line comes back from the server (for a gamer in no guild, its line without a guild title); the friend reported from
     // there, the report goes in.
     [Fact]
@@ -106,7 +106,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J46: the HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
+    // The HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
     // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
     public void TheRankButtonShowsTheFightingLadder()
@@ -147,7 +147,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
-    // J46: the ladders' guild tab lists the server's guilds by their level.
+    // The ladders' guild tab lists the server's guilds by their level.
     [Fact]
     public void TheLaddersGuildTabListsTheGuilds()
     {
@@ -168,7 +168,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Rank);
     }
 
-    // J42: the chat bar's mail button opens the mail window on the gamer's mail; opening a mail reads it on the server.
+    // The chat bar's mail button opens the mail window on the gamer's mail; opening a mail reads it on the server.
     [Fact]
     public void TheMailButtonListsTheMailAndOpeningOneReadsIt()
     {
@@ -199,7 +199,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
-    // J42: a mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
+    // A mail's attachment, collected from its detail, gives its 300 gold to the state and the HUD; the mail is marked collected.
     // The window's collect-all takes the other mail's 200 gold; its delete-all deletes the read mail without a reward. The
     // rewards tab shows the reward waiting there, and its collect-all takes it.
     [Fact]
@@ -253,7 +253,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.MailWindow);
     }
 
-    // J41: a friend's point is taken and the full bar opens the friend-point chest; the apply tab lists the player who asked,
+    // A friend's point is taken and the full bar opens the friend-point chest; the apply tab lists the player who asked,
     // whose row's accept takes it in; a friend is removed.
     [Fact]
     public void AFriendRequestIsAcceptedAPointTakenAndAFriendRemoved()
@@ -301,7 +301,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J41: the HUD social button lists the gamer's friends from the server; friend points go to them, and a searched player is asked.
+    // The HUD social button lists the gamer's friends from the server; friend points go to them, and a searched player is asked.
     [Fact]
     public void TheSocialButtonListsTheFriendsAndAFriendPointReachesTheServer()
     {
@@ -336,7 +336,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
-    // J51: tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written
+    // Tapping the avatar on the top bar opens the venture licence on the gamer's overview, where the slogan is written
     // and a hero chosen for its shown heroes.
     [Fact]
     public void TheAvatarOpensTheLicenceOnTheGamersOverview()
@@ -368,7 +368,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
-    // J51: the licence's head picker lists the gamer's heads and auras; the archer's head, locked, is unlocked by the two fights
+    // The licence's head picker lists the gamer's heads and auras; the archer's head, locked, is unlocked by the two fights
     // with the goblin thief (wanted target 1) its row asks, won from the wanted board, its unlock board counting each; the
     // picked ones become its avatar and aura.
     [Fact]
@@ -430,7 +430,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.VentureLicence);
     }
 
-    // J43: the HUD guild button opens the association window, where a gamer without a guild founds one.
+    // The HUD guild button opens the association window, where a gamer without a guild founds one.
     [Fact]
     public void TheGuildButtonLetsAGamerWithoutAGuildFoundOne()
     {
@@ -461,7 +461,7 @@ public class SocialTests
         Assert.Equal(guild.GuildID, LocalCache.Gamer.GuildData.GuildID);
     }
 
-    // J43: the guild window's donation takes its price and gives its guild coins, once a day; the guild shop lists its goods.
+    // The guild window's donation takes its price and gives its guild coins, once a day; the guild shop lists its goods.
     [Fact]
     public void TheGuildsDonationGivesCoinsAndItsShopListsGoods()
     {
@@ -512,7 +512,7 @@ public class SocialTests
         WindowManager.CloseAllWindow();
     }
 
-    // J43: a gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.
+    // A gamer without a guild finds the guilds to join beside founding one; a guild open to all takes it in at once.
     [Fact]
     public void AGamerWithoutAGuildJoinsOneFromTheList()
     {
@@ -544,7 +544,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
-    // J45: a red packet on the server shows its button in the HUD's activity column; its window opens it for the gamer's share.
+    // A red packet on the server shows its button in the HUD's activity column; its window opens it for the gamer's share.
     [Fact]
     public void TheRedPacketButtonOpensThePacketForTheGamersShare()
     {
@@ -573,7 +573,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.RedPacket);
     }
 
-    // J49: a copy's detail opens its comments, where the gamer likes another's comment and writes its own.
+    // A copy's detail opens its comments, where the gamer likes another's comment and writes its own.
     [Fact]
     public void ACopysCommentsAreLikedAndWritten()
     {
@@ -606,7 +606,7 @@ public class SocialTests
         WindowManager.CloseAllWindow();
     }
 
-    // J48: the guild window's hero lending shows a slot for each role; the gamer lends its archer in the attack slot.
+    // The guild window's hero lending shows a slot for each role; the gamer lends its archer in the attack slot.
     [Fact]
     public void TheGuildWindowLendsAHeroForOthersToHire()
     {
@@ -637,7 +637,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
-    // J44: the guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
+    // The guild window's activities show the stronghold the guild holds (the guild's points fetched with the window);
     // its stronghold panel gives the guild's rank and dominion there, and builds it; its defence formation is set, its
     // leader has the guild change its guild point by itself, and shares a battle of its own from its members' battlefield.
     [Fact]
@@ -711,7 +711,7 @@ public class SocialTests
         WindowManager.CloseAllWindow();
     }
 
-    // J44 attack: the zone map marks the stronghold another guild holds; its window buys one more attack for diamonds,
+    // Attack: the zone map marks the stronghold another guild holds; its window buys one more attack for diamonds,
     // lists the holders' defenders, and one of them is fought and beaten: the reputation there goes to the attacker's guild.
     [Fact]
     public void AStrongholdOnTheZoneMapIsAttackedAndWon()
@@ -766,7 +766,7 @@ public class SocialTests
         WindowManager.CloseAllWindow();
     }
 
-    // J43 members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
+    // Members: the guild's detail lists its members, asked for from the server a page at a time, and the gamers asking
     // to join (the members hidden meanwhile); the leader manages the others but not itself: it makes a member governor, then
     // puts it out; it takes one gamer asking to join in, its row gone, and refuses another, sets the guild's announcement and
     // hands the guild to the new member, the rows showing both new titles.
@@ -846,7 +846,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
-    // J50: the activity hall's weekly share shares one of the gamer's heroes: its share card, with the gamer's name, is
+    // The activity hall's weekly share shares one of the gamer's heroes: its share card, with the gamer's name, is
     // captured to a picture for the platform, which is not here (off a phone), so no share is done and nothing is owed.
     [Fact]
     public void TheWeeklyShareCapturesAHerosCardForThePlatform()
@@ -874,7 +874,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J50: the activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward;
+    // The activity hall's invite tab shows the gamer's own code; another gamer's code bound gives the invite reward;
     // a gamer who bound the gamer's own code earns the reward for one friend who came.
     [Fact]
     public void TheInviteTabShowsTheCodeAndBindsAnothers()
@@ -907,7 +907,7 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
-    // J48 hiring: a copy's formation hires, from the world's list, a hero another gamer lent; the list drawn again for its
+    // Hiring: a copy's formation hires, from the world's list, a hero another gamer lent; the list drawn again for its
     // gold shows a hero lent since.
     [Fact]
     public void ACopysFormationHiresAHeroAnotherGamerLent()
@@ -942,7 +942,7 @@ public class SocialTests
         WindowManager.CloseAllWindow();
     }
 
-    // J47: a gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
+    // A gamer's follower has its button on the HUD, named from the follower table; a tap on it has the follower talk.
     [Fact]
     public void TheFollowersButtonShowsItAndItTalks()
     {
@@ -968,7 +968,7 @@ public class SocialTests
         }));
     }
 
-    // J41: a friend's challenge, sent from the friend's own client, is taken up: the fight's formation opens, the player's
+    // A friend's challenge, sent from the friend's own client, is taken up: the fight's formation opens, the player's
     // start waits for the friend's, whose start begins the fight; the fight is won and the win taken, back in the town.
     [Fact]
     public void AFriendsChallengeIsTakenUpAndTheFightWon()

@@ -3,7 +3,7 @@ using Destiny.Game;
 using UnityEngine;
 using Xunit;
 
-// J18: a battle's story: copy 3's battle opens with the goblin chief's line in the dialogue panel; once it is told
+// A battle's story: copy 3's battle opens with the goblin chief's line in the dialogue panel; once it is told
 // the panel closes and the story goes on to bring in the goblins.
 [Collection("Engine")]
 public class StoryTests

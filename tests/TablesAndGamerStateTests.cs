@@ -13,7 +13,7 @@ using Xunit;
 [Collection("Engine")]
 public class TablesAndGamerStateTests
 {
-    // J7: once the start has reached the town, every table holds the rows shipped in src/Resources/Tables, one the
+    // Once the start has reached the town, every table holds the rows shipped in src/Resources/Tables, one the
     // loader reads without rows is empty, and what is built from them is there: the HUD's experience bar reads the
     // gamer's curve (level 12 starts at 330 of it, level 13 at 390).
     [Fact]
@@ -60,7 +60,7 @@ public class TablesAndGamerStateTests
         FixDataManager.FixedCampaignData();
     }
 
-    // J8: what the account holds comes with the gamer's info at login, into LocalCache.Gamer and onto the HUD; the
+    // What the account holds comes with the gamer's info at login, into LocalCache.Gamer and onto the HUD; the
     // server's pushes then change both.
     [Fact]
     public void TheGamersStateAndItsPushesReachTheCacheAndTheHud()

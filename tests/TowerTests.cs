@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J20: the home tower's rooms open their buildings from the town, and the return button closes them.
+// The home tower's rooms open their buildings from the town, and the return button closes them.
 [Collection("Engine")]
 public class TowerTests
 {

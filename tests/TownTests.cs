@@ -77,7 +77,7 @@ public class TownTests
         Assert.Equal(0, BattleRuleManager.Instance.isWin);
     }
 
-    // J24: the quest board lists the town's drama quests; the one the player picks is guided to, and the harbour master
+    // The quest board lists the town's drama quests; the one the player picks is guided to, and the harbour master
     // gives it. A box of the board, as many branch chains done as it asks, gives its reward.
     [Fact]
     public void ADramaQuestOfTheBoardIsTakenFromItsNPC()
@@ -116,7 +116,7 @@ public class TownTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
-    // J21: the gamers standing in the town walk in it: Aria walks where the server says she went; the player's own walk
+    // The gamers standing in the town walk in it: Aria walks where the server says she went; the player's own walk
     // reaches the server.
     [Fact]
     public void AGamerOfTheTownWalksWhereTheServerSaysSheWent()

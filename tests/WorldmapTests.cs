@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J22: the HUD's boat button opens the world map; a zone the player may enter asks to fly there, and on yes the new
+// The HUD's boat button opens the world map; a zone the player may enter asks to fly there, and on yes the new
 // zone's map opens and the server keeps the zone; a zone not open is drawn dark and only says so.
 [Collection("Engine")]
 public class WorldmapTests

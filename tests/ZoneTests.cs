@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J21: the HUD's explore button (its click bound by the HUD's prefab) leaves the tower for the zone map, which shows
+// The HUD's explore button (its click bound by the HUD's prefab) leaves the tower for the zone map, which shows
 // its towns; the home button goes back to the tower. The Goblin fort's mark, pressed while its quest is held, walks the
 // party there and investigates the town: the quest's objective to investigate it is done. The map's chest, pressed,
 // gives what it holds, once. The ferryman, tapped on the map, opens his talk panel: his word heard and his lamp lit there
