@@ -37,31 +37,31 @@ public class AttributeExchangeLabel : MonoBehaviour, IDataFill
     private void _setAttrValue(AttributeType type, int value, int maxValue)
     {
         txtName.text = TranslationHelper.Translate(UnityHelper.EnumToString(type));
-        bool flag = false;
+        bool isPercent = false;
         // Values below 1, including zero and negatives, show as 1, so the before text never reads
         // 0; the max value is shown as given.
-        double num = Math.Max(1, value);
-        double num2 = maxValue;
+        double beforeValue = Math.Max(1, value);
+        double afterValue = maxValue;
 
         // Types whose name contains "Percent" hold hundredths, so 250 is shown as "2.50%".
         if (type.ToString().IndexOf("Percent") != -1)
         {
-            num /= 100.0;
-            num2 /= 100.0;
-            flag = true;
+            beforeValue /= 100.0;
+            afterValue /= 100.0;
+            isPercent = true;
         }
 
-        string text = toTxt(num, flag);
-        string text2 = toTxt(num2, flag);
+        string beforeText = toTxt(beforeValue, isPercent);
+        string afterText = toTxt(afterValue, isPercent);
 
         if (txtBefore != null)
         {
-            txtBefore.text = text;
+            txtBefore.text = beforeText;
         }
 
         if (txtAfter != null)
         {
-            txtAfter.text = text2;
+            txtAfter.text = afterText;
         }
     }
 
