@@ -123,8 +123,8 @@ public class DailyReportContent:EffectAnimator
             }
             else
             {
-                var temp1 = this._getItem(index, ListItemOuter.Get(index));
-                temp1.SetReward(item);
+                var icon = this._getItem(index, ListItemOuter.Get(index));
+                icon.SetReward(item);
                 index++;
                 // At most 12 icons are shown, matching the slots expected in ListItemOuter;
                 // further items are dropped.
@@ -138,11 +138,11 @@ public class DailyReportContent:EffectAnimator
 
     private ItemIcon _getItem(int index,Transform outer)
     {
-        var temp1 = UnityHelper.CreateComponent<ItemIcon>(this.list_item, index, "UI/Components/ItemIcon", outer);
-        temp1.transform.localScale = Vector3.one;
-        temp1.NeedNum = true;
-        temp1.ShowTip = true;
-        return temp1;
+        var icon = UnityHelper.CreateComponent<ItemIcon>(this.list_item, index, "UI/Components/ItemIcon", outer);
+        icon.transform.localScale = Vector3.one;
+        icon.NeedNum = true;
+        icon.ShowTip = true;
+        return icon;
     }
 
 
