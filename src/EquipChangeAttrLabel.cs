@@ -209,30 +209,30 @@ public class EquipChangeAttrLabel : MonoBehaviour, IDataFill
 
         if (NumberEffect != null) NumberEffect.SetNumber((int)extraValue, isPercent,true);
 
-        string result = UIHelper.GetAttributeValueTxt(newValue, isAllInt, isPercent);
+        string valueText = UIHelper.GetAttributeValueTxt(newValue, isAllInt, isPercent);
         if (TxtAttValue != null)
         {
-            TxtAttValue.text = string.Format("{0}", result);
+            TxtAttValue.text = string.Format("{0}", valueText);
         }
 
-        string result1 = UIHelper.GetAttributeValueTxt(newExtraValue, isAllInt, isPercent);
+        string extraText = UIHelper.GetAttributeValueTxt(newExtraValue, isAllInt, isPercent);
         if (TxtAttAddValue != null)
         {
-            TxtAttAddValue.text = string.Format("(+{0})", result1);
+            TxtAttAddValue.text = string.Format("(+{0})", extraText);
         }
 
-        string result2 = UIHelper.GetAttributeValueTxt(newMaxValue, isAllInt, isPercent);
+        string maxText = UIHelper.GetAttributeValueTxt(newMaxValue, isAllInt, isPercent);
         if (TxtAttMaxValue != null)
         {
             // With no separate bonus label, the bonus is folded into the cap label as
             // "cap（+bonus）".
             if (TxtAttAddValue == null)
             {
-                TxtAttMaxValue.text = string.Format("{0}（+{1}）", result2, result1);
+                TxtAttMaxValue.text = string.Format("{0}（+{1}）", maxText, extraText);
             }
             else
             {
-                TxtAttMaxValue.text = string.Format("{0}", result2);
+                TxtAttMaxValue.text = string.Format("{0}", maxText);
             }
         }
     }
