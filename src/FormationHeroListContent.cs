@@ -150,60 +150,60 @@ public class FormationHeroListContent : MonoBehaviour
 			}
 			if (source.RuleType == CampaignRuleType.Fixed)
 			{
-				List<int> list = source.RequireHeroList.ToList<int>();
-				// If more than five heroes are required, num is negative and nothing is padded.
-				int num = 5 - list.Count;
-				for (int i = 0; i < num; i++)
+				List<int> ruleHeros = source.RequireHeroList.ToList<int>();
+				// If more than five heroes are required, padCount is negative and nothing is padded.
+				int padCount = 5 - ruleHeros.Count;
+				for (int i = 0; i < padCount; i++)
 				{
-					list.Add(0);
+					ruleHeros.Add(0);
 				}
 				int count = formationHeroList.Count;
 				for (int j = 0; j < count; j++)
 				{
 					FormationHero_UI formationHero_UI = formationHeroList.Get(j);
-					if (list.IndexOf(formationHero_UI.HeroID) == -1)
+					if (ruleHeros.IndexOf(formationHero_UI.HeroID) == -1)
 					{
 						formationHero_UI.IsLocked = true;
 					}
 				}
-				this.formationController.formationHeroIDList = list;
+				this.formationController.formationHeroIDList = ruleHeros;
 				this.formationController.HasRuleHeros = true;
 			}
 			else if (source.RuleType == CampaignRuleType.IncludeAll)
 			{
-				List<int> list2 = source.RequireHeroList.ToList<int>();
-				int num2 = 5 - list2.Count;
-				for (int k = 0; k < num2; k++)
+				List<int> ruleHeros = source.RequireHeroList.ToList<int>();
+				int padCount = 5 - ruleHeros.Count;
+				for (int k = 0; k < padCount; k++)
 				{
-					list2.Add(0);
+					ruleHeros.Add(0);
 				}
-				this.formationController.formationHeroIDList = list2;
+				this.formationController.formationHeroIDList = ruleHeros;
 			}
 			else if (source.RuleType == CampaignRuleType.NotInclude)
 			{
 				List<int> ruleHeros = source.RequireHeroList.ToList<int>();
-				int num3 = 5 - ruleHeros.Count;
-				for (int l = 0; l < num3; l++)
+				int padCount = 5 - ruleHeros.Count;
+				for (int l = 0; l < padCount; l++)
 				{
 					ruleHeros.Add(0);
 				}
 				int j;
 				for (j = 0; j < formationHeroList.Count; j++)
 				{
-					FormationHero_UI formationHero_UI2 = formationHeroList.Get(j);
-					if (ruleHeros.IndexOf(formationHero_UI2.HeroID) != -1)
+					FormationHero_UI formationHero_UI = formationHeroList.Get(j);
+					if (ruleHeros.IndexOf(formationHero_UI.HeroID) != -1)
 					{
-						formationHero_UI2.IsLocked = true;
+						formationHero_UI.IsLocked = true;
 					}
 				}
 				for (int i = 0; i < ruleHeros.Count; i++)
 				{
 					// The padding zeros also match empty slots here; writing 0 over them changes
 					// nothing.
-					int num4 = this.formationController.formationHeroIDList.FindIndex((int t) => t == ruleHeros.Get(i));
-					if (num4 != -1)
+					int index = this.formationController.formationHeroIDList.FindIndex((int t) => t == ruleHeros.Get(i));
+					if (index != -1)
 					{
-						this.formationController.formationHeroIDList[num4] = 0;
+						this.formationController.formationHeroIDList[index] = 0;
 					}
 				}
 			}
