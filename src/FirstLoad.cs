@@ -419,11 +419,11 @@ public class FirstLoad : MonoBehaviour
     {
         LoadGlobalConfig(delegate ()
         {
-            int serverListVersihostion = (int)LocalStorage.Load<int>(LocalStorageType.ServerListVersion);
+            int serverListVersion = (int)LocalStorage.Load<int>(LocalStorageType.ServerListVersion);
             // A stored version of 0 counts as no cache; the cache is used only when it matches the
             // server version exactly. If the global config failed, serverSLVersion stays 0 and the
             // list is always fetched.
-            if (serverListVersihostion > 0 && serverListVersihostion == serverSLVersion)
+            if (serverListVersion > 0 && serverListVersion == serverSLVersion)
             {
                 //用本地缓存的服务器列表
                 string cacheText = (string)LocalStorage.Load<string>(LocalStorageType.LoginServerList);
@@ -786,8 +786,8 @@ public class FirstLoad : MonoBehaviour
         }
         else
         {
-            string notiremiUrl = this.noticeUrl;
-            StartCoroutine(sendHttpRequest(notiremiUrl,
+            string noticeRequestUrl = this.noticeUrl;
+            StartCoroutine(sendHttpRequest(noticeRequestUrl,
             (string data) =>
             {
                 if (string.IsNullOrEmpty(data))
