@@ -318,35 +318,35 @@ public class EquipEnchantContent : EffectAnimator
         int steelMoney = 10000 + equip.EnchantTimes * 5000;
         result.Add(new GameValue(GameValueType.Money, steelMoney, 0));
 
-        int fc1_1 = 0;
-        int fc2_1 = 0;
-        int fc3_1 = 0;
+        int forgeCoin = 0;
+        int forgeCoinBlue = 0;
+        int forgeCoinPurple = 0;
 
         // Common forge coin cost is (100 + level) × (times + 1); at level 20 after one enchant
         // this is 240.
-        fc1_1 = (100 + equip.Data.RequireLevel) * (equip.EnchantTimes + 1);
+        forgeCoin = (100 + equip.Data.RequireLevel) * (equip.EnchantTimes + 1);
         switch (equip.Data.Rarity)
         {
             case Rarity.Rare:
                 // Integer division applies after the multiply: at level 25 with 0 prior enchants
                 // the cost is 50 + 12 = 62.
-                fc2_1 = 50 + equip.Data.RequireLevel * (equip.EnchantTimes + 1) / 2;
+                forgeCoinBlue = 50 + equip.Data.RequireLevel * (equip.EnchantTimes + 1) / 2;
                 break;
             case Rarity.Epic:
                 // Only Rare and Epic add a second coin type; other rarities pay money and common
                 // coins only.
-                fc3_1 = 30 + equip.Data.RequireLevel * (equip.EnchantTimes + 1) / 2;
+                forgeCoinPurple = 30 + equip.Data.RequireLevel * (equip.EnchantTimes + 1) / 2;
                 break;
         }
 
-        if (fc1_1 > 0)
-            result.Add(new GameValue(GameValueType.ForgeCoin, fc1_1, 0));
+        if (forgeCoin > 0)
+            result.Add(new GameValue(GameValueType.ForgeCoin, forgeCoin, 0));
 
-        if (fc2_1 > 0)
-            result.Add(new GameValue(GameValueType.ForgeCoinBlue, fc2_1, 0));
+        if (forgeCoinBlue > 0)
+            result.Add(new GameValue(GameValueType.ForgeCoinBlue, forgeCoinBlue, 0));
 
-        if (fc3_1 > 0)
-            result.Add(new GameValue(GameValueType.ForgeCoinPurple, fc3_1, 0));
+        if (forgeCoinPurple > 0)
+            result.Add(new GameValue(GameValueType.ForgeCoinPurple, forgeCoinPurple, 0));
 
         return result;
     }
