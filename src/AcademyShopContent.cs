@@ -168,7 +168,7 @@ public class AcademyShopContent : MonoBehaviour {
         AcademyShopItem shopItemScript = list_saleList.GetOrCreateNewComponent<AcademyShopItem>(index, () => {
 
             GameObject prefab = AssetBundleLoader.getInstance().GetLoadGameObject("UI/Components/Academy/AcademyShopItem", null) as GameObject;
-            GameObject shopItemPrefab = GameObject.Instantiate(prefab) as GameObject;
+            GameObject shopItemPrefab = GameObject.Instantiate(prefab);
             shopItemPrefab.transform.parent = ItemListRoot;
             shopItemPrefab.transform.localScale = Vector3.one;
             shopItemPrefab.transform.localPosition = Vector3.zero;

@@ -33,7 +33,7 @@ public class BattleRulePasswordImgController : MonoBehaviour
         sprites = new UISprite[PasswordAmount];
         for (int i = 0; i < PasswordAmount;i++ )
         {
-            GameObject go = GameObject.Instantiate(imgPrefab) as GameObject;
+            GameObject go = GameObject.Instantiate(imgPrefab);
             go.transform.parent = this.transform;
             go.transform.localScale = Vector3.one;
 

@@ -91,15 +91,15 @@ public class ChatDailogShower : MonoBehaviour
 		GameObject dailog = null;
 		if (chatMsg.Mode == ChatMode.Text)
 		{
-			dailog = GameObject.Instantiate(textDailog) as GameObject;
+			dailog = GameObject.Instantiate(textDailog);
 		}
 		else if (chatMsg.Mode == ChatMode.OnlySound)
 		{
-			dailog = GameObject.Instantiate(voiceDailog) as GameObject;
+			dailog = GameObject.Instantiate(voiceDailog);
 		}
 		else if (chatMsg.Mode == ChatMode.Emoji)
 		{
-			dailog = GameObject.Instantiate(emojiDailog) as GameObject;
+			dailog = GameObject.Instantiate(emojiDailog);
 		}
 		// Modes other than Text, OnlySound and Emoji leave dailog null and throw here.
 		dailog.GetComponent<ChatDailog>().SetChatMsg(chatMsg);

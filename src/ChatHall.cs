@@ -197,7 +197,7 @@ public class ChatHall : MonoBehaviour {
             // after the last stamped one; lastTime starts at the local epoch, so the first dialog
             // always gets a stamp.
             if ((chatDailogCheck.GetChatMsg().CreateTime - lastTime).TotalSeconds > GlobalVar.ChatTimeStampTime) {
-                GameObject obj = GameObject.Instantiate(timeStamp) as GameObject;
+                GameObject obj = GameObject.Instantiate(timeStamp);
                 obj.SetActive(true);
                 obj.GetComponent<ChatTimeStamp>().SetTime(chatDailogCheck.GetChatMsg().CreateTime);
                 // The stamp is parented to the dialog 60 units above it, so it moves and is
@@ -244,28 +244,28 @@ public class ChatHall : MonoBehaviour {
         GameObject dailogItem = null;
         if (chatMsg.Mode == ChatMode.Text) {
             if (chatMsg.GamerID.ToString() == LocalCache.Gamer.GamerID) {
-                dailogItem = GameObject.Instantiate(textChatDailog_right) as GameObject;
+                dailogItem = GameObject.Instantiate(textChatDailog_right);
             }
             else {
-                dailogItem = GameObject.Instantiate(textChatDailog_left) as GameObject;
+                dailogItem = GameObject.Instantiate(textChatDailog_left);
             }
         }
         else if (chatMsg.Mode == ChatMode.OnlySound) {
             if (chatMsg.GamerID.ToString() == LocalCache.Gamer.GamerID) {
-                dailogItem = GameObject.Instantiate(voiceChatDailog_right) as GameObject;
+                dailogItem = GameObject.Instantiate(voiceChatDailog_right);
             }
             else {
-                dailogItem = GameObject.Instantiate(voiceChatDailog_left) as GameObject;
+                dailogItem = GameObject.Instantiate(voiceChatDailog_left);
             }
         }
         else if (chatMsg.Mode == ChatMode.Emoji) {
             // Emoji bubbles choose their side from IsMine, while text and voice compare GamerID
             // with the local gamer.
             if (chatMsg.IsMine) {
-                dailogItem = GameObject.Instantiate(emojiChatDailog_right) as GameObject;
+                dailogItem = GameObject.Instantiate(emojiChatDailog_right);
             }
             else {
-                dailogItem = GameObject.Instantiate(emojiChatDailog_left) as GameObject;
+                dailogItem = GameObject.Instantiate(emojiChatDailog_left);
             }
         }
 
@@ -287,10 +287,10 @@ public class ChatHall : MonoBehaviour {
     private GameObject GetGuildMsg(GuildTreasuremapDonateMessage message) {
         GameObject dailogItem = null;
         if (GuildUIHelper.IsMine(message)) {
-            dailogItem = GameObject.Instantiate(guildMsgItem_right) as GameObject;
+            dailogItem = GameObject.Instantiate(guildMsgItem_right);
         }
         else {
-            dailogItem = GameObject.Instantiate(guildMsgItem_left) as GameObject;
+            dailogItem = GameObject.Instantiate(guildMsgItem_left);
         }
         dailogItem.GetComponent<GuildMsgItem>().SetData(message);
         dailogItem.GetComponent<GuildMsgItem>().OnRemoveNotify = item => {
@@ -304,7 +304,7 @@ public class ChatHall : MonoBehaviour {
 
     private GameObject GetGuildMsg(GuildOperateMessage message) {
         GameObject dailogItem = null;
-        dailogItem = GameObject.Instantiate(guildSystemMsgItem) as GameObject;
+        dailogItem = GameObject.Instantiate(guildSystemMsgItem);
         dailogItem.GetComponent<GuildSystemMsgItem>().SetData(message);
 
         dailogItem.name = DateTimeHelper.GetTimeStamp(message.Date) + dailogItem.name;
@@ -315,10 +315,10 @@ public class ChatHall : MonoBehaviour {
 
         GameObject dailogItem = null;
         if (replay.GamerID.ToString() == LocalCache.Gamer.GamerID) {
-            dailogItem = GameObject.Instantiate(replayItem_right) as GameObject;
+            dailogItem = GameObject.Instantiate(replayItem_right);
         }
         else {
-            dailogItem = GameObject.Instantiate(replayItem_left) as GameObject;
+            dailogItem = GameObject.Instantiate(replayItem_left);
         }
         dailogItem.GetComponent<ChatReplayDailog>().SetData(replay);
         dailogItem.name = DateTimeHelper.GetTimeStamp(replay.Date) + dailogItem.name;

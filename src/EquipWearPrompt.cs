@@ -23,7 +23,7 @@ public class EquipWearPrompt : MonoBehaviour {
         // under ItemListRoot with a reset scale so NGUI sizes it correctly.
         ItemIcon itemIcon = UnityHelper.GetOrCreateNewComponent(list_Item, index, delegate() {
             GameObject itemPrefab = AssetBundleLoader.getInstance().GetLoadGameObject("UI/Components/ItemIcon", null) as UnityEngine.GameObject;
-            GameObject itemObj = GameObject.Instantiate(itemPrefab) as GameObject;
+            GameObject itemObj = GameObject.Instantiate(itemPrefab);
             itemObj.transform.parent = ItemListRoot;
             itemObj.transform.localScale = Vector3.one;
             itemObj.transform.localPosition = Vector3.zero;

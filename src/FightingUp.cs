@@ -65,7 +65,7 @@ public class FightingUp : MonoBehaviour
 
     void Heartbeat(int changeFighting)
     {
-        GameObject newAddFighting = UnityEngine.Object.Instantiate(AddFighting.gameObject) as GameObject;
+        GameObject newAddFighting = UnityEngine.Object.Instantiate(AddFighting.gameObject);
         newAddFighting.GetComponent<UILabel>().text = "+" + changeFighting.ToString();
         newAddFighting.transform.localPosition = AddFighting.transform.localPosition;
         newAddFighting.transform.localRotation = AddFighting.transform.localRotation;
