@@ -40,7 +40,7 @@ public class ArenaDailyWinChest : MonoBehaviour
         // showing the required win count shows only when both are false.
         UnityHelper.SetGOActive(RewardBtn, hasRewarded ? false : winEnough);
         UnityHelper.SetGOActive(Label, !hasRewarded && !winEnough);
-        Label.text = string.Format(TranslationHelper.Translate("Msg_QDNCSL"), (reward as RewardSource).CompareValue);
+        Label.text = string.Format(TranslationHelper.Translate("Msg_QDNCSL"), reward.CompareValue);
 
         if (hasRewarded)
             ChestSprite.spriteName = "rewarded";

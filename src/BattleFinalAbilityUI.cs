@@ -241,7 +241,7 @@ public class BattleFinalAbilityUI : MonoBehaviour,Destiny.Game.IExecutable
             BattleCache.GetInstance().FinalAbilityEnergy = Destiny2Manager.MainUnits[LocalCache.Gamer.GamerID].MobModel.GetAttribute(AttributeType.Rage);
             // The fill is the missing part of the rage, so it counts down: rage 30 of a max of 120
             // gives 1 - 0.25 = 0.75, and a full gauge gives 0.
-            float percent = 1 - (float)BattleCache.GetInstance().FinalAbilityEnergy / (float)maxRage;
+            float percent = 1 - BattleCache.GetInstance().FinalAbilityEnergy / maxRage;
             SpriteBg.fillAmount = percent;
             SliderIcon.value = percent;
             if (percent <= 0)

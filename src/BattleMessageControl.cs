@@ -271,7 +271,7 @@ public class BattleMessageControl : MonoBehaviour
                 // Guild point modes take the point from the cached display, so
                 // CurrentGuildPointDisplay must be set before the formation is confirmed.
                 int pointID = LocalCache.CurrentGuildPointDisplay.PointID;
-                ClientHelper.SendRequest(this, GameRequestType.GuildPointSetDefenderFormation, selectedHeroID, petID, attackIndex, defenseIndex, groupID, wantGroupID, (int)pointID);
+                ClientHelper.SendRequest(this, GameRequestType.GuildPointSetDefenderFormation, selectedHeroID, petID, attackIndex, defenseIndex, groupID, wantGroupID, pointID);
                 WindowManager.CloseWindow(WindowType.Formation, true, true);
                 break;
             case FormationType.GuildPointBattle:

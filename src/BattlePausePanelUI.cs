@@ -24,7 +24,7 @@ public class BattlePausePanelUI : MonoBehaviour
         {
             int value = (int)LocalStorage.Load<int>(LocalStorageType.SoundSetting);
             // Stored volumes are whole percents; 75 becomes 0.75 on the slider.
-            float sound = (float) value / 100f;
+            float sound = value / 100f;
             SliderSound.value = sound;
             SoundManager.Instance.SetSoundVolume(sound);
         }
@@ -32,7 +32,7 @@ public class BattlePausePanelUI : MonoBehaviour
         if (LocalStorage.HasKey(LocalStorageType.MusicSetting))
         {
             int value = (int)LocalStorage.Load<int>(LocalStorageType.MusicSetting);
-            float music = (float) value / 100f;
+            float music = value / 100f;
             SliderMusic.value = music;
             SoundManager.Instance.SetMusicVolume(music);
         }

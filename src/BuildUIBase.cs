@@ -29,7 +29,7 @@ public class BuildUIBase : MonoBehaviour {
     public virtual void Awake() {
         // NPCMob is read only here, so it must be set before Awake runs. Changing it later does
         // not refresh mobData.
-        mobData = SourceCache<MobSource>.GetSource((int)NPCMob);
+        mobData = SourceCache<MobSource>.GetSource(NPCMob);
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ public class CanteenMealContent : MonoBehaviour
         // Clamps to the maximum so the bar never gets a negative value. The bar shows the empty
         // part: with max 100 and FullValue 30 it is set to 70 of 100.
         var fullValue = Mathf.Min(maxFull, data.FullValue);
-        pbGamerFull.SetValue((float) (maxFull - fullValue), (float) maxFull);
+        pbGamerFull.SetValue(maxFull - fullValue, maxFull);
 
         // Start may not have run yet when this is first called, so the controller is looked up
         // again here.

@@ -137,7 +137,7 @@ public class Confirm
 			transform.gameObject.layer = layer;
 		}
 		confirmPanel.gameObject.layer = layer;
-		confirmPanel.transform.localPosition = new Vector3((float)targetX, 0f, (float)targetZ);
+		confirmPanel.transform.localPosition = new Vector3(targetX, 0f, targetZ);
 	}
 
 	private static void ResetConfirmLayer()

@@ -81,7 +81,7 @@ public class DailyActivityItem : MonoBehaviour, IDataFill
         {
             // Status is shown as its absolute value and capped at MaxStatus, so the bar never goes
             // over full. For example, a status of 12 with a max of 10 shows 10/10.
-            status = System.Math.Min((int)System.Math.Abs(ojb.Status), (int)ojb.MaxStatus);
+            status = System.Math.Min(System.Math.Abs(ojb.Status), ojb.MaxStatus);
            
 
             barProgress.SetValue(status, ojb.MaxStatus );

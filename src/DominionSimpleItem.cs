@@ -60,12 +60,12 @@ public class DominionSimpleItem : LoopItem, IDataFill
             // so the top guild is No.1.
             int index = guildSortList.IndexOf(data.display) + 1;
             txtDominionValue.text = string.Format(percentFormat,
-                                                  ((float)data.display.Reputation * 100f / source.InitDominance).ToString("f2"),
+                                                  (data.display.Reputation * 100f / source.InitDominance).ToString("f2"),
                                                   index);
         }
         else
         {
-            txtDominionValue.text = ((float)data.display.Reputation * 100f / source.InitDominance).ToString("f2") + "%";
+            txtDominionValue.text = (data.display.Reputation * 100f / source.InitDominance).ToString("f2") + "%";
         }
     }
 }

@@ -182,10 +182,10 @@ public class FormationHeroItem : MonoBehaviour, IDataFill
 		tableBlood.Reposition();
 		// HPRatio at or below zero counts as dead, which grays the entry and disables its
 		// collider.
-		SetDead((double)hpHero.HPRatio <= 0.0);
+		SetDead(hpHero.HPRatio <= 0.0);
 		if (myFormHero != null)
 		{
-			myFormHero.IsDead = ((double)hpHero.HPRatio <= 0.0);
+			myFormHero.IsDead = (hpHero.HPRatio <= 0.0);
 		}
 	}
 
