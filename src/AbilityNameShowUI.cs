@@ -16,9 +16,7 @@ public class Utils
 {
     public static string getGUID()
     {
-        System.Guid guid = new System.Guid();
-        guid = System.Guid.NewGuid();
-        return guid.ToString();
+        return System.Guid.NewGuid().ToString();
     }
 
     /// <summary>

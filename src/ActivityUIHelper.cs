@@ -198,8 +198,7 @@ public static class ActivityUIHelper
     /// <returns></returns>
     public static bool IsSpecialActivityOpen(SpecialActivityType type)
     {
-        bool flag = CollectionHelper.Has( LocalCache.Gamer.SpecialActivityList , s => s.Data.Type == type );
-        return flag;
+        return CollectionHelper.Has( LocalCache.Gamer.SpecialActivityList , s => s.Data.Type == type );
     }
 
     /// <summary>

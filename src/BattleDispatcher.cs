@@ -129,12 +129,10 @@ public static class BattleDispatcher
             }
            else
            {
-              List<string> args1=new List<string>();
-              args1.Add(LocalCache.Gamer.GamerID.ToString());
-              List<string> request_args = args1;
-              List<byte[]> args2=new List<byte[]>();
-              args2.Add(SerializationHelper.Serialize<object>(LocalCache.Gamer.Passport));
-              List<byte[]> request_obj = args2; 
+              List<string> request_args=new List<string>();
+              request_args.Add(LocalCache.Gamer.GamerID.ToString());
+              List<byte[]> request_obj=new List<byte[]>();
+              request_obj.Add(SerializationHelper.Serialize<object>(LocalCache.Gamer.Passport));
               // Sends the rejoin request to the cross server with the gamer ID and the serialized
               // passport.
               ClientHelper.SendRequestDataToCross(6154, request_args, request_obj);

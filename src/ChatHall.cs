@@ -303,8 +303,7 @@ public class ChatHall : MonoBehaviour {
     }
 
     private GameObject GetGuildMsg(GuildOperateMessage message) {
-        GameObject dailogItem = null;
-        dailogItem = GameObject.Instantiate(guildSystemMsgItem);
+        GameObject dailogItem = GameObject.Instantiate(guildSystemMsgItem);
         dailogItem.GetComponent<GuildSystemMsgItem>().SetData(message);
 
         dailogItem.name = DateTimeHelper.GetTimeStamp(message.Date) + dailogItem.name;
