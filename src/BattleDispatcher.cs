@@ -135,7 +135,7 @@ public static class BattleDispatcher
               request_obj.Add(SerializationHelper.Serialize<object>(LocalCache.Gamer.Passport));
               // Sends the rejoin request to the cross server with the gamer ID and the serialized
               // passport.
-              ClientHelper.SendRequestDataToCross(6154, request_args, request_obj);
+              ClientHelper.SendRequestDataToCross((int)GameRequestType.TryRejoinBattle_CrossServer, request_args, request_obj);
            }
 
         }

@@ -786,12 +786,12 @@ public class BattleMessageControl : MonoBehaviour
             //竞技场战斗
             if (type == 8)
             {
-                ClientHelper.SendRequestDataToCross(41218, tokens, datas);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.CrossServer_Join, tokens, datas);
             }
             //跨服pvp战斗
             else if (type == 13)
             {
-                ClientHelper.SendRequestDataToCross(41474, tokens, datas);
+                ClientHelper.SendRequestDataToCross((int)GameRequestType.CrossServer_RankingSearch, tokens, datas);
             }
         };
 

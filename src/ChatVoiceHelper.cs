@@ -149,7 +149,7 @@ public class ChatVoiceHelper : MonoBehaviour
                 SerializationHelper.Serialize<object>(LocalCache.Gamer.Passport),
                 SerializationHelper.Serialize(msg)
             };
-            ClientHelper.SendRequestData(772, path, data);
+            ClientHelper.SendRequestData((int)GameRequestType.ChatSendSoundMessage, path, data);
         }
     }
 
