@@ -40,10 +40,10 @@ public class ActivityFashionTab : MonoBehaviour
         switch (shopID)
         {
             case 999:
-                WindowManager.OpenWindow(WindowType.ActivityHall, false, 13, 2);
+                WindowManager.OpenWindow(WindowType.ActivityHall, false, (int)ActivityTabType.OnceRMBGift, 2);
                 break;
             case 998:
-                WindowManager.OpenWindow(WindowType.ActivityHall, false, 13, 1);
+                WindowManager.OpenWindow(WindowType.ActivityHall, false, (int)ActivityTabType.OnceRMBGift, 1);
                 break;
             default:
                 if (LocalCache.Gamer.CurrentSpecialActivityCollectionIDList.Count > 0)

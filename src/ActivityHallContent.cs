@@ -126,12 +126,12 @@ public class ActivityHallContent : WindowBase
         }
         // Some tabs take a second argument that points at an item inside the tab. A missing second
         // argument gives 0.
-        if (wantTab == 7)
+        if (wantTab == (int)ActivityTabType.SpecialShop)
         {
             var gid = vars.Length <= 1 ? 0 : (int)vars[1];
             TabSpecialShop.OpenItemDetail(gid);
         }
-        else if (wantTab == 13)
+        else if (wantTab == (int)ActivityTabType.OnceRMBGift)
         {
             var j = vars.Length <= 1 ? 0 : (int)vars[1];
             TabOnceRMBGift.RenewData(j);

@@ -98,8 +98,8 @@ public static class ActivityUIHelper
         // to parse.
         list.RemoveAll(l => l < 0);
         //时装商店处理
-        list.RemoveAll(l => l == 21);
-        list.RemoveAll(l => l == 22);
+        list.RemoveAll(l => l == (int)ActivityTabType.FashionSkin);
+        list.RemoveAll(l => l == (int)ActivityTabType.TimeFashionSkin);
 
         return list;
     }
@@ -128,7 +128,7 @@ public static class ActivityUIHelper
             }
             // Only tabs 21 and 22 belong to this list. GetSpecialActivityTabList drops those same
             // two values.
-            if (tab == 21 || tab == 22)
+            if (tab == (int)ActivityTabType.FashionSkin || tab == (int)ActivityTabType.TimeFashionSkin)
             {
                 int extraID = getSpecialActivityExtraID(current);
                 int shopID = getSpecialActivityShopID(current);
