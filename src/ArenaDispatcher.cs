@@ -89,23 +89,23 @@ public static class ArenaDispatcher
 
     public static void ArenaChallenge(Message msg)
     {
-        byte[] b1 = CollectionHelper.Get<byte[]>(msg.Obj, 0);
-        byte[] b2 = b1;
+        byte[] rawBattle = CollectionHelper.Get<byte[]>(msg.Obj, 0);
+        byte[] battleBytes = rawBattle;
         // Both payloads are decrypted only when encryption is on, using the same key and vector;
         // otherwise the raw bytes are deserialized.
         if(GlobalVar.EnableEncrypt)
         {
-           b2 = EncryptHelper.AESDecrypt(b1, LocalCache.EIXU_wno, LocalCache.MOE_howyCT);
+           battleBytes = EncryptHelper.AESDecrypt(rawBattle, LocalCache.EIXU_wno, LocalCache.MOE_howyCT);
         }
-        BattleInfo battleInfo = SerializationHelper.Deserialize<BattleInfo>(b2);
+        BattleInfo battleInfo = SerializationHelper.Deserialize<BattleInfo>(battleBytes);
 
-        byte[] b3 = CollectionHelper.Get<byte[]>(msg.Obj, 1);
-        byte[] b4 = b3;
+        byte[] rawArena = CollectionHelper.Get<byte[]>(msg.Obj, 1);
+        byte[] arenaBytes = rawArena;
         if(GlobalVar.EnableEncrypt)
         {
-           b4 = EncryptHelper.AESDecrypt(b3, LocalCache.EIXU_wno, LocalCache.MOE_howyCT);
+           arenaBytes = EncryptHelper.AESDecrypt(rawArena, LocalCache.EIXU_wno, LocalCache.MOE_howyCT);
         }
-        GamerArenaData arenaData = SerializationHelper.Deserialize<GamerArenaData>(b4);
+        GamerArenaData arenaData = SerializationHelper.Deserialize<GamerArenaData>(arenaBytes);
 
         LocalCache.Gamer.ArenaData = arenaData;
 
