@@ -12,11 +12,11 @@ public static class BattleDispatcher
 {
     public static void EnterCampaignBattle(Message msg)
     {
-        byte[] b1 = CollectionHelper.Get<byte[]>(msg.Obj, 0);
-        CampaignHistory campaignHistory = SerializationHelper.Deserialize<CampaignHistory>(b1);
+        byte[] historyBytes = CollectionHelper.Get<byte[]>(msg.Obj, 0);
+        CampaignHistory campaignHistory = SerializationHelper.Deserialize<CampaignHistory>(historyBytes);
 
-        byte[] b2 = CollectionHelper.Get<byte[]>(msg.Obj, 1);
-        BattleInfo battleInfo = SerializationHelper.Deserialize<BattleInfo>(b2);
+        byte[] battleBytes = CollectionHelper.Get<byte[]>(msg.Obj, 1);
+        BattleInfo battleInfo = SerializationHelper.Deserialize<BattleInfo>(battleBytes);
 
         GameEvent evt = new GameEvent();
         evt.addArgs(campaignHistory);
