@@ -357,8 +357,8 @@ public class BattleFinalAbilityUI : MonoBehaviour,Destiny.Game.IExecutable
                 List<BattleRecord> listRecord = new List<BattleRecord>();
                 // The record holds [id, level, group], which is the order LoadRecord and
                 // LoadSyncRecord read the values back in.
-                BattleRecord br1 = BattleRecordManager.Instance.PackageRecord(BattleRecordType.FinalAbility,new List<float>() { id, level, BattleCache.GetInstance().MyGroup });
-                listRecord.Add(br1);
+                BattleRecord br = BattleRecordManager.Instance.PackageRecord(BattleRecordType.FinalAbility,new List<float>() { id, level, BattleCache.GetInstance().MyGroup });
+                listRecord.Add(br);
 
                 // In multiplayer the cast only goes out to the sync channel. The actual cast
                 // happens when LoadSyncRecord gets it back, so every client casts at the same
@@ -374,7 +374,7 @@ public class BattleFinalAbilityUI : MonoBehaviour,Destiny.Game.IExecutable
                     CastFinalAbility(id, level, UnitContainer.Instance.DictGodUnit[LocalCache.Gamer.GamerID],LocalCache.Gamer.GamerID);
                     // Outside multiplayer the cast happens at once and is recorded for later
                     // replay.
-                    BattleRecordManager.Instance.Record(LocalCache.Gamer.GamerID, BattleRecordType.FinalAbility, br1.Value);
+                    BattleRecordManager.Instance.Record(LocalCache.Gamer.GamerID, BattleRecordType.FinalAbility, br.Value);
                 }
             }
             
