@@ -84,13 +84,13 @@ public class BattleGoalPanelUI : MonoBehaviour
             v.y--;
             // Each victory condition gets a pair of rows: uncompleted at index 2i and completed at
             // 2i+1. SetVictory depends on this layout.
-            Transform btn3 = BattleUIFactory.CreateBattleUI(BattleUIEnum.Victory_nocompleted, v, parent: conditionTable.transform); ;
-            SetVictoryContent(btn3, listVictory[i]);
-            listVictoryCondition.Add(btn3.gameObject);
+            Transform uncompletedRow = BattleUIFactory.CreateBattleUI(BattleUIEnum.Victory_nocompleted, v, parent: conditionTable.transform); ;
+            SetVictoryContent(uncompletedRow, listVictory[i]);
+            listVictoryCondition.Add(uncompletedRow.gameObject);
             		
-            Transform btn2 =BattleUIFactory.CreateBattleUI(BattleUIEnum.Victory_completed, v, parent: conditionTable.transform);
-            btn2.gameObject.SetActive(false);
-            listVictoryCondition.Add(btn2.gameObject);
+            Transform completedRow =BattleUIFactory.CreateBattleUI(BattleUIEnum.Victory_completed, v, parent: conditionTable.transform);
+            completedRow.gameObject.SetActive(false);
+            listVictoryCondition.Add(completedRow.gameObject);
         }
 
         
