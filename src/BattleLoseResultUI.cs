@@ -233,15 +233,15 @@ public class BattleLoseResultUI : MonoBehaviour
 
         // First group whose GamerID differs from the local gamer; the labels below read its fields
         // without a null check.
-        BattleGroupInfo enemyData2 = battleInfo.GroupList.Find(a => a.GamerID != LocalCache.Gamer.GamerID);
+        BattleGroupInfo enemyGroup = battleInfo.GroupList.Find(a => a.GamerID != LocalCache.Gamer.GamerID);
 
         UIHelper.SetGamerHead(RankingMatchGamerHead, gamerData.HeadIcon);
 
-        RankingMatchGamerName.text = enemyData2.ControllerName;
+        RankingMatchGamerName.text = enemyGroup.ControllerName;
 
-        RankingMatchGamerLevel.text = enemyData2.Level.ToString();
+        RankingMatchGamerLevel.text = enemyGroup.Level.ToString();
 
-        RankingMatchFighting.text = enemyData2.Fighting.ToString();
+        RankingMatchFighting.text = enemyGroup.Fighting.ToString();
 
         int score = 0;
 
@@ -387,8 +387,8 @@ public class BattleLoseResultUI : MonoBehaviour
             }
         }
 
-        Transform go2 = BattleUIFactory.CreateBattleUI(BattleUIEnum.Report, Vector3.zero);
-        ReportBattleWindow rwin = go2.GetComponent<ReportBattleWindow>();
+        Transform reportUI = BattleUIFactory.CreateBattleUI(BattleUIEnum.Report, Vector3.zero);
+        ReportBattleWindow rwin = reportUI.GetComponent<ReportBattleWindow>();
         // Outside Record mode the report carries the all-zero Guid string instead of a replay ID.
         string replayID = System.Guid.Empty.ToString();
 
