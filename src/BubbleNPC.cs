@@ -66,8 +66,8 @@ public class BubbleNPC : MonoBehaviour
         if (texture == null)
         {
             // Missing head images fall back to a default texture.
-            Texture2D texture2 = TextureLoadManager.GetTexture("HeadImg/U_H_10_Img");
-            npcTexture.mainTexture = texture2;
+            Texture2D defaultTexture = TextureLoadManager.GetTexture("HeadImg/U_H_10_Img");
+            npcTexture.mainTexture = defaultTexture;
         }
         else
         {
