@@ -72,8 +72,8 @@ public class BuyEnergyContent : EffectAnimator
 
         // The cost is recomputed at click time because the count of daily buys may have changed
         // since the labels were drawn.
-        int cost1 = Calculation.Instance().GetDailyBuyEnergyCost(LocalCache.Gamer.DailyBuyEnergyTimes);
-        if (!GamerValidateHelper.ValidateCost(LocalCache.Gamer, GameValueType.RMB, cost1))
+        int cost = Calculation.Instance().GetDailyBuyEnergyCost(LocalCache.Gamer.DailyBuyEnergyTimes);
+        if (!GamerValidateHelper.ValidateCost(LocalCache.Gamer, GameValueType.RMB, cost))
         {
             UIManager.OpenRMBShop();
             return;
