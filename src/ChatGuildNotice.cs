@@ -117,9 +117,9 @@ public class ChatGuildNotice : MonoBehaviour
       }
     }
 
-	var messages1 = GuildCache.Instance.ListMessage;
+	var guildMessages = GuildCache.Instance.ListMessage;
     IGuildMessage message;
-    foreach (var messages in messages1)
+    foreach (var messages in guildMessages)
     {
       message = messages;
       // Only messages newer than the last one shown are queued, so each notice is shown once
@@ -143,7 +143,7 @@ public class ChatGuildNotice : MonoBehaviour
 
       if (message.Type == GuildMessageType.GuildPointAttackWin)
       {
-        string message1 = TranslationHelper.Translate(
+        string notice = TranslationHelper.Translate(
           "MSG_GUILD_POINT_ATTACK_WIN");
         // Data is underscore-separated: guild point ID, then a percentage, then, for defence
         // losses, the attacking guild's name.
@@ -152,16 +152,16 @@ public class ChatGuildNotice : MonoBehaviour
         GuildPointSource guildPointSource = SourceCache<GuildPointSource>.GetSource(guildPointID);
         TownSource townSource = SourceCache<TownSource>.GetSource(guildPointSource.TownID);
         ZoneSource zoneSource = SourceCache<ZoneSource>.GetSource(townSource.ZoneID);
-        message1 = string.Format(message1,
+        notice = string.Format(notice,
           ((GuildOperateMessage)message).OperatorGamerName,
           zoneSource.Name, guildPointSource.Name,
           LinqHelper.GetString(datas, 1, string.Empty) + "%") +
                    "  [c09b6c]" + message.Date.ToString("yyyy-MM-dd HH:mm:ss") + "[-]";
-        notices.Enqueue(message1);
+        notices.Enqueue(notice);
       }
       if (message.Type == GuildMessageType.GuildPointDefenceLose)
       {
-        string message1 = TranslationHelper.Translate(
+        string notice = TranslationHelper.Translate(
           "MSG_GUILD_POINT_DEFENCE_LOSE");
         string[] datas = ((GuildOperateMessage)message).Data.Split('_');
         int guildPointID = LinqHelper.GetInt(datas, 0, 0);
@@ -169,12 +169,12 @@ public class ChatGuildNotice : MonoBehaviour
         GuildPointSource guildPointSource = SourceCache<GuildPointSource>.GetSource(guildPointID);
         TownSource townSource = SourceCache<TownSource>.GetSource(guildPointSource.TownID);
         ZoneSource zoneSource = SourceCache<ZoneSource>.GetSource(townSource.ZoneID);
-        message1 = string.Format(message1, guildName,
+        notice = string.Format(notice, guildName,
           ((GuildOperateMessage)message).OperatorGamerName,
           zoneSource.Name, guildPointSource.Name,
           LinqHelper.GetString(datas, 1, string.Empty) + "%") +
                    "  [c09b6c]" + message.Date.ToString("yyyy-MM-dd HH:mm:ss") + "[-]";
-        notices.Enqueue(message1);
+        notices.Enqueue(notice);
       }
     }
     // Saved with second precision, so messages within the same second as the mark are treated as
