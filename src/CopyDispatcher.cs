@@ -19,11 +19,11 @@ public static class CopyDispatcher
     }
     public static void CopyEnter(Message msg)
     {
-        byte[] data1 = CollectionHelper.Get<byte[]>(msg.Obj, 0);
+        byte[] rawData = CollectionHelper.Get<byte[]>(msg.Obj, 0);
         // When encryption is enabled the payload is decrypted with keys from the local cache
         // before it is deserialized; otherwise the raw bytes are used.
-        byte[] data2 = GlobalVar.EnableEncrypt ? EncryptHelper.AESDecrypt(data1, LocalCache.EIXU_wno, LocalCache.MOE_howyCT) : data1;
-        BattleInfo battle = data2.Deserialize<BattleInfo>();
+        byte[] data = GlobalVar.EnableEncrypt ? EncryptHelper.AESDecrypt(rawData, LocalCache.EIXU_wno, LocalCache.MOE_howyCT) : rawData;
+        BattleInfo battle = data.Deserialize<BattleInfo>();
         GameEvent e = new GameEvent();
         e.addArgs(battle);
         MessageHelper.NotifyAll(msg, e);
@@ -44,12 +44,12 @@ public static class CopyDispatcher
         if (gain && history.Data.DailyTimes > 0)
         {//如果是挑战，通知获取物品
             Message m = new Message(GameLogType.DepositGain);
-            GameEvent event2 = new GameEvent();
-            event2.addArgs(GameValueType.ChallengeTimes);
-            event2.addArgs(history.Data.DailyTimes);
-            event2.addArgs(new List<Item>());
-            event2.addArgs(DepositType.Unknown);
-            MessageHelper.NotifyAll(m, event2);
+            GameEvent gainEvent = new GameEvent();
+            gainEvent.addArgs(GameValueType.ChallengeTimes);
+            gainEvent.addArgs(history.Data.DailyTimes);
+            gainEvent.addArgs(new List<Item>());
+            gainEvent.addArgs(DepositType.Unknown);
+            MessageHelper.NotifyAll(m, gainEvent);
         }
     }
     public static void CopyAuto(Message msg)
