@@ -241,15 +241,15 @@ public static class CopyUIHelper
             // Level-1 copies and copies with RootID 0 count; an empty selection makes the chapter
             // count as passed.
             List<CopyData> mNormalCopyDataList = mChapter.CopyList.Where(t => (t.Data.RootID == 0 || t.Data.CopyLevel == 1)).ToList();// 暗雷普通关卡
-            bool hasPass2 = true;
+            bool hasPass = true;
             for (int i = 0; i < mNormalCopyDataList.Count; i++) {
                 CopyHistory copyHistory = CopyHelper.GetCopyHistory(mNormalCopyDataList.Get(i).CopyID);
                 if (copyHistory == null || copyHistory.StarLevel < 3) {
-                    hasPass2 = false;
+                    hasPass = false;
                     break;
                 }
             }
-            return hasPass2;
+            return hasPass;
         }
         return false;
     }
