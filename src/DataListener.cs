@@ -623,10 +623,10 @@ public class DataListener : MonoBehaviour
         // One second is added so the timer fires after the refresh time, not at it. For example,
         // 30.4 seconds left gives 30 + 1 = 31. If the refresh time has already passed by more than
         // a second, nothing is scheduled.
-        int time2 = (int)TimeHelper.GetRemainTime(nextRefreshTime)+1;
-        if (time2 > 0)
+        int delay = (int)TimeHelper.GetRemainTime(nextRefreshTime)+1;
+        if (delay > 0)
         {
-            TimerManager.AddTimeOutDo(time2, notifyShopRefresh);
+            TimerManager.AddTimeOutDo(delay, notifyShopRefresh);
         }
     }
 
@@ -665,7 +665,7 @@ public class DataListener : MonoBehaviour
             }
             return;
         }
-        DateTime time1 = DateTime.MaxValue;
+        DateTime nextFreeTime = DateTime.MaxValue;
 
         List<LotteryDisplay> list = LocalCache.Gamer.LotteryData.DisplayList;
         for (int i = 0; i < list.Count; i++)
@@ -675,28 +675,28 @@ public class DataListener : MonoBehaviour
             int dailyLeftTimes = display.Data.DailyFreeTimes<=0 ? 0 :display.Data.DailyFreeTimes - LotteryHelper.GetDailyFreeTimes(display.LotteryID);
             if (dailyLeftTimes > 0)
             {
-                DateTime time2 = LotteryHelper.GetNextFreeDrawTime(display.LotteryID,1);
+                DateTime freeTime = LotteryHelper.GetNextFreeDrawTime(display.LotteryID,1);
                 // >= keeps the earliest next-free time across all lotteries.
-                if (time1 >= time2)
+                if (nextFreeTime >= freeTime)
                 {
-                    time1 = time2;
+                    nextFreeTime = freeTime;
                 }
             }
         }
         // MaxValue means no lottery has a free draw left today, so the badge is removed.
-        if (time1 == DateTime.MaxValue)
+        if (nextFreeTime == DateTime.MaxValue)
         {
             NotifyManager.Instance.DispatchAction(NotifyType.Remove_Bubble, NotifyType.Shop_NormalLottery);
             return;
         }
-        else if (time1 == default(DateTime))
+        else if (nextFreeTime == default(DateTime))
         {
             NotifyManager.Instance.DispatchAction(NotifyType.Shop_NormalLottery, null);
         }
         else 
         {
             //判断时间间隔
-            int second = (int)TimeHelper.GetRemainTime(time1);
+            int second = (int)TimeHelper.GetRemainTime(nextFreeTime);
             if (second > 0)
             {
                 TimerManager.AddTimeOutDo(second, _refreshLottery);
