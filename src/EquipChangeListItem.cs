@@ -91,8 +91,8 @@ public class EquipChangeListItem : MonoBehaviour, IDataFill
         {
             if (myEquipUI != null)
             {
-                Equip_UI equip1 = new Equip_UI(new Equip(myEquipUI.ItemData.ItemID, myEquipUI.EquipData.EquipPosition), myEquipUI.EquipData.EquipPosition, EquipStatus.None, myEquipUI.Hero);
-                Tip.ShowEquipTip(equip1, go, TipPosition.Crosswise, true);
+                Equip_UI tipEquip = new Equip_UI(new Equip(myEquipUI.ItemData.ItemID, myEquipUI.EquipData.EquipPosition), myEquipUI.EquipData.EquipPosition, EquipStatus.None, myEquipUI.Hero);
+                Tip.ShowEquipTip(tipEquip, go, TipPosition.Crosswise, true);
             }
         }
         else
@@ -110,8 +110,8 @@ public class EquipChangeListItem : MonoBehaviour, IDataFill
 
         if (myEquipUI.Locked)
         {
-            Equip_UI equip1 = new Equip_UI(new Equip(myEquipUI.ItemData.ItemID, myEquipUI.EquipData.EquipPosition), myEquipUI.EquipData.EquipPosition, EquipStatus.None, myEquipUI.Hero);
-            Tip.ShowEquipTip(equip1, go, TipPosition.Crosswise, false);
+            Equip_UI tipEquip = new Equip_UI(new Equip(myEquipUI.ItemData.ItemID, myEquipUI.EquipData.EquipPosition), myEquipUI.EquipData.EquipPosition, EquipStatus.None, myEquipUI.Hero);
+            Tip.ShowEquipTip(tipEquip, go, TipPosition.Crosswise, false);
         }
         else
         {
