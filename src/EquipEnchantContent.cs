@@ -106,10 +106,10 @@ public class EquipEnchantContent : EffectAnimator
             // entry from listCost.
             if (listCost.Count > i)
             {
-                GameValue gv1 = listCost.Get(i);
+                GameValue gv = listCost.Get(i);
 
                 UnityHelper.SetGOActive(matItem, true);
-                matItem.SetGameValue(gv1);
+                matItem.SetGameValue(gv);
             }
             else
             {
