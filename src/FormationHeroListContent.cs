@@ -266,10 +266,10 @@ public class FormationHeroListContent : MonoBehaviour
 			int sameFormationHero = this.formationController.GetSameFormationHero(component.FormHeroID);
 			if (sameFormationHero > 1000 || component.FormHeroID > 1000)
 			{
-				Hero hero = HeroHelper.GetHero(LocalCache.Gamer, sameFormationHero, true);
-				Hero hero2 = HeroHelper.GetHero(LocalCache.Gamer, component.FormHeroID, true);
+				Hero placedHero = HeroHelper.GetHero(LocalCache.Gamer, sameFormationHero, true);
+				Hero clickedHero = HeroHelper.GetHero(LocalCache.Gamer, component.FormHeroID, true);
 				// Asks first only when the swap would lower power.
-				if (hero.Fighting > hero2.Fighting)
+				if (placedHero.Fighting > clickedHero.Fighting)
 				{
 					Confirm.Show(TranslationHelper.Translate("Msg_YXSZn"), TranslationHelper.Translate("Msg_GYYXSZTS"), delegate
 					{
