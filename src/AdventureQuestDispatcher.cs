@@ -30,21 +30,21 @@ public class AdventureQuestDispatcher
 
     public static void StartQuest(Message msg)
     {
-        var artoid = SerializationHelper.Deserialize<AdventureQuest>(CollectionHelper.Get<byte[]>(msg.Obj, 0));      
+        var quest = SerializationHelper.Deserialize<AdventureQuest>(CollectionHelper.Get<byte[]>(msg.Obj, 0));      
         // A quest is matched only by AdventureQuestID, so a reply for a known ID overwrites that
         // entry in place and keeps the list free of duplicates.
-        var index = LocalCache.Gamer.AdventureData.QuestList.FindIndex(a => a.AdventureQuestID == artoid.AdventureQuestID);     
+        var index = LocalCache.Gamer.AdventureData.QuestList.FindIndex(a => a.AdventureQuestID == quest.AdventureQuestID);     
         // An ID not yet cached is appended, so starting a new quest adds it instead of failing.
         if (index == -1)
         {       
-            LocalCache.Gamer.AdventureData.QuestList.Add(artoid);
+            LocalCache.Gamer.AdventureData.QuestList.Add(quest);
         }
         else
         {      
-            LocalCache.Gamer.AdventureData.QuestList[index] = artoid;
+            LocalCache.Gamer.AdventureData.QuestList[index] = quest;
         }     
         GameEvent evt = new GameEvent();
-        evt.addArgs(artoid.AdventureQuestID);
+        evt.addArgs(quest.AdventureQuestID);
         MessageHelper.NotifyAll(msg, evt);
     }
 
