@@ -500,11 +500,11 @@ public class ArenaChallengeContent : MonoBehaviour
             UIManager.ShowTransMessage(this, "Msg_ChanllengeInCD");
             return;
         }
-        ArenaOpponentItem ajustem = go.GetComponent<ArenaOpponentItem>();
-        int index = ajustem.Index;
-        string targetID = ajustem.TargetID;
+        ArenaOpponentItem opponentItem = go.GetComponent<ArenaOpponentItem>();
+        int index = opponentItem.Index;
+        string targetID = opponentItem.TargetID;
         string arenaGroupName = LocalCache.Gamer.ExtraData.ArenaGroupName;
-        EnemyDetailContent.ShowDetail(ajustem.GamerDisplayData, index, targetID, arenaGroupName);
+        EnemyDetailContent.ShowDetail(opponentItem.GamerDisplayData, index, targetID, arenaGroupName);
     }
 
     private void OnSelfClick(GameObject go)
