@@ -112,10 +112,10 @@ public class FriendListContent : MonoBehaviour
             UnityHelper.SetGOActive(txtReward, point >= GlobalVar.SocialFriendPointMax);
 
             //ＵＩボタンアニメーション
-            Animator weaponimator = btnReward.GetComponent<Animator>();
-            if (weaponimator)
+            Animator chestAnimator = btnReward.GetComponent<Animator>();
+            if (chestAnimator)
             {
-                weaponimator.Play(point < GlobalVar.SocialFriendPointMax ? "ChestJump_Idle" : "ChestJump_In");
+                chestAnimator.Play(point < GlobalVar.SocialFriendPointMax ? "ChestJump_Idle" : "ChestJump_In");
             }
         }
     }
