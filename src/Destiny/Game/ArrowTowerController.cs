@@ -8,7 +8,7 @@ namespace Destiny.Game
     public class ArrowTowerController : MobController ,ISoundPlay
     {
 
-        private enum fq
+        private enum DragState
         {
             Drag,
             Null
@@ -20,7 +20,7 @@ namespace Destiny.Game
         }
 
 
-        private ArrowTowerController.fq state;
+        private ArrowTowerController.DragState state;
 
         private ArrowTowerController.AnimateState animState;
 
@@ -72,7 +72,7 @@ namespace Destiny.Game
             // A unique name lets drag events be matched to this tower, since OnEvent compares
             // args[2] with it.
             base.name = Utils.getGUID();
-            state = fq.Null;
+            state = DragState.Null;
             animState = AnimateState.Idle;
             Range.SetActive(false);
             agent = GetComponent<NavMeshAgent>();
@@ -129,11 +129,11 @@ namespace Destiny.Game
             { return; }
 			// While dragged, the tower eases toward the drag point, with damping 5 giving a blend
 			// of about 0.17 per tick, and shows its range.
-			if (state == fq.Drag)
+			if (state == DragState.Drag)
 			{
-				Vector3 vector3 = hitPoint - myTransform.position;
-                vector3.y = 0;
-				Quaternion quaternion = Quaternion.LookRotation(vector3);
+				Vector3 direction = hitPoint - myTransform.position;
+                direction.y = 0;
+				Quaternion quaternion = Quaternion.LookRotation(direction);
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, quaternion, 0.03333f * damping);
 
 				Range.SetActive(true);
@@ -188,11 +188,11 @@ namespace Destiny.Game
                     return true;
                 }
                 hitPoint = (Vector3)evet.args[1];
-                state = fq.Drag;
+                state = DragState.Drag;
             }
             else if (evet.eventName == BattleEventEnum.RELEASE)
             {
-                state = fq.Null;
+                state = DragState.Null;
             }
             return true;
         }
