@@ -19,59 +19,59 @@ namespace Destiny.Game
 			List<Chest> chestList = BattleCache.GetInstance().BattleInfo.ChestList;
 			int count = chestList.Count;
 			List<Vector3> list = new List<Vector3>();
-			int num = 0;
+			int screenCount = 0;
 			BattleSource currentBattleSource = BattleCache.GetInstance().CurrentBattleSource;
 			int i = 0;
-			int count2 = currentBattleSource.BattleMapList.Count;
-			while (i < count2)
+			int mapCount = currentBattleSource.BattleMapList.Count;
+			while (i < mapCount)
 			{
-				int num2 = (int)currentBattleSource.BattleMapList[i].MapScreenCount;
-				num += num2;
+				int mapScreens = (int)currentBattleSource.BattleMapList[i].MapScreenCount;
+				screenCount += mapScreens;
 				Vector3 one = Vector3.one;
-				one.x = (float)i * 0f;
-				for (int j = 0; j < num2; j++)
+				one.x = i * 0f;
+				for (int j = 0; j < mapScreens; j++)
 				{
 					// One anchor per map screen, spaced WallRowSpace apart along z from the map's
 					// first screen.
-					one.z = MapFactory.wallStartPosZ + (currentBattleSource.BattleMapList[i].ScreenStart - 1f + (float)j) * MapFactory.WallRowSpace;
+					one.z = MapFactory.wallStartPosZ + (currentBattleSource.BattleMapList[i].ScreenStart - 1f + j) * MapFactory.WallRowSpace;
 					list.Add(one);
 				}
 				i++;
 			}
-			int num3 = 0;
-			for (int k = 0; k < num; k++)
+			int placed = 0;
+			for (int k = 0; k < screenCount; k++)
 			{
-				if (num3 >= count)
+				if (placed >= count)
 				{
 					break;
 				}
 				// Each screen gets a random number of chests; the last screen gets all that remain
 				// so every chest is placed.
-				int num4 = MathHelper.GetRandom(0, 4);
-				if (k == num - 1)
+				int screenChests = MathHelper.GetRandom(0, 4);
+				if (k == screenCount - 1)
 				{
-					num4 = count - num3;
+					screenChests = count - placed;
 				}
-				else if (num3 + num4 > count)
+				else if (placed + screenChests > count)
 				{
-					num4 = count - num3;
+					screenChests = count - placed;
 				}
-				for (int l = 0; l < num4; l++)
+				for (int l = 0; l < screenChests; l++)
 				{
-					int num5 = MathHelper.GetRandom(0, 1);
-					if (num5 == 0)
+					int side = MathHelper.GetRandom(0, 1);
+					if (side == 0)
 					{
-						num5 = -1;
+						side = -1;
 					}
 					Vector3 position = list[k];
 					// The side is chosen at random, and the chest is placed 2 units beyond
 					// FormationLeftStart on that side.
-					position.x += (float)(num5 * BattleCache.GetInstance().FormationLeftStart + num5 * 2);
+					position.x += side * BattleCache.GetInstance().FormationLeftStart + side * 2;
 					// The z offset stays 6 units short of the next row.
 					int random = MathHelper.GetRandom(0, (int)MapFactory.WallRowSpace - 6);
-					position.z += (float)random;
-					DropItemManager.DropChest(position, chestList[num3]);
-					num3++;
+					position.z += random;
+					DropItemManager.DropChest(position, chestList[placed]);
+					placed++;
 				}
 			}
 			UnityEngine.Object.Destroy(this);
