@@ -541,12 +541,12 @@ namespace Destiny.Game
                                         string[] strValueSub = strZoneTransferValue[k].Split('|');
                                         int zoneID = int.Parse(strValueSub[0]);
                                         ZoneSource zoneSource = SourceCache<ZoneSource>.GetSource(zoneID);
-                                        BattleTalkModel battletalk2 = new BattleTalkModel();
-                                        battletalk2.Type = BattleTalkType.Explore;
-                                        battletalk2.Index = ListBattleTalk.Count;
-                                        battletalk2.Value = ((int)listExplore[i].Type).ToString();
-                                        battletalk2.Content = string.Format(TextLocation.GetText("T0059"), zoneSource.Name);
-                                        ListBattleTalk.Add(battletalk2);
+                                        BattleTalkModel zoneTalk = new BattleTalkModel();
+                                        zoneTalk.Type = BattleTalkType.Explore;
+                                        zoneTalk.Index = ListBattleTalk.Count;
+                                        zoneTalk.Value = ((int)listExplore[i].Type).ToString();
+                                        zoneTalk.Content = string.Format(TextLocation.GetText("T0059"), zoneSource.Name);
+                                        ListBattleTalk.Add(zoneTalk);
                                         specailTalkAmount++;
                                     }
 
@@ -652,9 +652,9 @@ namespace Destiny.Game
                                 {
                                     // The quest id here has the form "quest:group", for example
                                     // "120:2".
-                                    string[] temp2 = StringHelper.SplitTrim(temp.QuestID, ":");
-                                    int questID = int.Parse(temp2[0]);
-                                    int group = int.Parse(temp2[1]);
+                                    string[] questAndGroup = StringHelper.SplitTrim(temp.QuestID, ":");
+                                    int questID = int.Parse(questAndGroup[0]);
+                                    int group = int.Parse(questAndGroup[1]);
                                     QuestProgress quest = QuestHelper.GetQuest(questID);
                                     if (quest == null)
                                     {
@@ -714,23 +714,23 @@ namespace Destiny.Game
         {
             List<string> listValue = new List<string>();
             Dictionary<int, List<string>> listframeID2Str = new Dictionary<int, List<string>>();
-            string[] str = StringHelper.SplitTrim(content, "|");
-            for (int index = 0; index < str.Length; index++)
+            string[] parts = StringHelper.SplitTrim(content, "|");
+            for (int index = 0; index < parts.Length; index++)
             {
-                if (str[index].IndexOf('_') >= 0)
+                if (parts[index].IndexOf('_') >= 0)
                 {
-                    string[] str1 = str[index].Split('_');
-                    string[] str2 = str1[1].Split('$');
-                    for (int i = 0; i < str2.Length; i++)
+                    string[] textAndFrames = parts[index].Split('_');
+                    string[] frameIDs = textAndFrames[1].Split('$');
+                    for (int i = 0; i < frameIDs.Length; i++)
                     {
                         // The third argument is passed to a custom Add overload on this map of
                         // lists, so one frame id can collect several texts.
-                        listframeID2Str.Add(int.Parse(str2[i]), str1[0], false);
+                        listframeID2Str.Add(int.Parse(frameIDs[i]), textAndFrames[0], false);
                     }
                 }
                 else
                 {
-                    listValue.Add(str[index]);
+                    listValue.Add(parts[index]);
                 }
             }
 
@@ -862,7 +862,7 @@ namespace Destiny.Game
                 talk.ListStep = new List<Step>();
                 string[] arrayTemp = text.Split('|');
                 int count = arrayTemp.Length;
-                string lastNickFlag = "0";
+                string nextNickFlag = "0";
                 for (int i = 0; i < count; i++)
                 {
                     bool bBreak = false;
@@ -871,27 +871,26 @@ namespace Destiny.Game
 
                     if (arrayTemp[i].IndexOf('#') >= 0)
                     {
-                        string[] talk2 = arrayTemp[i].Split('#');
-                        if (talk2[0] != "N")
+                        string[] curParts = arrayTemp[i].Split('#');
+                        if (curParts[0] != "N")
                         {
                             curNickFlag = "1";
                         }
-                        currentTalk = talk2[1];
+                        currentTalk = curParts[1];
 
-                        // lastNickFlag actually holds the next line's flag. A next line without
-                        // '#' counts as flag 0.
+                        // A next line without '#' counts as flag 0.
                         if (i < count - 1)
                         {
-                            lastNickFlag = "0";
+                            nextNickFlag = "0";
                             if (arrayTemp[i + 1].IndexOf('#') >= 0)
                             {
-                                string[] talk3 = arrayTemp[i + 1].Split('#');
-                                if (talk3[0] != "N")
+                                string[] nextParts = arrayTemp[i + 1].Split('#');
+                                if (nextParts[0] != "N")
                                 {
-                                    lastNickFlag = "1";
+                                    nextNickFlag = "1";
                                 }
                             }
-                            if (lastNickFlag == curNickFlag)
+                            if (nextNickFlag == curNickFlag)
                             {
                                 bBreak = true;
                             }
