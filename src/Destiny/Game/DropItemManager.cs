@@ -248,14 +248,14 @@ namespace Destiny.Game
 			}
 			if (dropChest)
 			{
-				GameObject gameObjectFromCache = AssetFactory.GetGameObjectFromCache("Battle/Common/Item/baoxiang", false);
-				GameObject chestObject = UnityEngine.Object.Instantiate<GameObject>(gameObjectFromCache);
-				DropItemController dropItemController = chestObject.AddComponent<DropItemController>();
+				GameObject chestPrefab = AssetFactory.GetGameObjectFromCache("Battle/Common/Item/baoxiang", false);
+				GameObject chestObject = UnityEngine.Object.Instantiate<GameObject>(chestPrefab);
+				DropItemController chestController = chestObject.AddComponent<DropItemController>();
 				chestObject.transform.localPosition = trans.position;
-				dropItemController.ItemType = DropItemType.Normal;
-				dropItemController.ListItem.Add(battleInfo.DropList[dropIndex]);
-				dropItemController.ListItemAmount.Add(battleInfo.DropList[dropIndex].Number);
-				dropList.Add(dropItemController);
+				chestController.ItemType = DropItemType.Normal;
+				chestController.ListItem.Add(battleInfo.DropList[dropIndex]);
+				chestController.ListItemAmount.Add(battleInfo.DropList[dropIndex].Number);
+				dropList.Add(chestController);
 				dropIndex++;
 				SoundManager.Instance.PlaySoundReturnUniqueByType(SoundTriggerType.ChestDrop, false, string.Empty, 1f, -1f, string.Empty);
 			}
@@ -265,43 +265,43 @@ namespace Destiny.Game
 				// 250, leaving 750 for later drops and the final chest.
 				int goldAmount = (int)(Destiny.Framework.MathHelper.GetRandom(0f, 0.6f) * gold);
 				gold -= goldAmount;
-				GameObject gameObjectFromCache2 = AssetFactory.GetGameObjectFromCache("Battle/Common/Item/C_Z_6_ef", false);
-				GameObject goldObject = UnityEngine.Object.Instantiate<GameObject>(gameObjectFromCache2);
-				DropItemController dropItemController2 = goldObject.AddComponent<DropItemController>();
-				dropItemController2.Hide();
+				GameObject goldPrefab = AssetFactory.GetGameObjectFromCache("Battle/Common/Item/C_Z_6_ef", false);
+				GameObject goldObject = UnityEngine.Object.Instantiate<GameObject>(goldPrefab);
+				DropItemController goldController = goldObject.AddComponent<DropItemController>();
+				goldController.Hide();
 				goldObject.transform.position = trans.position;
-				dropItemController2.Gold = goldAmount;
-				dropItemController2.ItemType = DropItemType.Gold;
-				dropList.Add(dropItemController2);
+				goldController.Gold = goldAmount;
+				goldController.ItemType = DropItemType.Gold;
+				dropList.Add(goldController);
 				SoundManager.Instance.PlaySoundReturnUniqueByType(SoundTriggerType.GoldDrop, false, string.Empty, 1f, -1f, string.Empty);
 			}
 			else if (dropHp)
 			{
-				GameObject gameObjectFromCache3 = AssetFactory.GetGameObjectFromCache("Battle/Common/Effect/life_ball", false);
-				GameObject lifeBallObject = UnityEngine.Object.Instantiate<GameObject>(gameObjectFromCache3);
-				DropItemController dropItemController3 = lifeBallObject.AddComponent<DropItemController>();
+				GameObject lifeBallPrefab = AssetFactory.GetGameObjectFromCache("Battle/Common/Effect/life_ball", false);
+				GameObject lifeBallObject = UnityEngine.Object.Instantiate<GameObject>(lifeBallPrefab);
+				DropItemController lifeBallController = lifeBallObject.AddComponent<DropItemController>();
 				Vector3 position = trans.position;
 				position.y = 2f;
 				lifeBallObject.transform.position = position;
 				// Each orb gives 1 and uses up one from the budget; the minimum amounts are not
 				// used here.
 				maxHpAmount--;
-				dropItemController3.HPValue = 1;
-				dropItemController3.ItemType = DropItemType.Ball;
-				dropList.Add(dropItemController3);
+				lifeBallController.HPValue = 1;
+				lifeBallController.ItemType = DropItemType.Ball;
+				dropList.Add(lifeBallController);
 			}
 			else if (dropEnergy)
 			{
-				GameObject gameObjectFromCache4 = AssetFactory.GetGameObjectFromCache("Battle/Common/Effect/energy_ball", false);
-				GameObject energyBallObject = UnityEngine.Object.Instantiate<GameObject>(gameObjectFromCache4);
-				DropItemController dropItemController4 = energyBallObject.AddComponent<DropItemController>();
-				Vector3 position2 = trans.position;
-				position2.y = 2f;
-				energyBallObject.transform.position = position2;
+				GameObject energyBallPrefab = AssetFactory.GetGameObjectFromCache("Battle/Common/Effect/energy_ball", false);
+				GameObject energyBallObject = UnityEngine.Object.Instantiate<GameObject>(energyBallPrefab);
+				DropItemController energyBallController = energyBallObject.AddComponent<DropItemController>();
+				Vector3 position = trans.position;
+				position.y = 2f;
+				energyBallObject.transform.position = position;
 				maxEnergyAmount--;
-				dropItemController4.EnergyValue = 1;
-				dropItemController4.ItemType = DropItemType.Ball;
-				dropList.Add(dropItemController4);
+				energyBallController.EnergyValue = 1;
+				energyBallController.ItemType = DropItemType.Ball;
+				dropList.Add(energyBallController);
 			}
 		}
 
