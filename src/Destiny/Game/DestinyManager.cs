@@ -204,11 +204,11 @@ namespace Destiny.Game
 					{
 						// The upper bound is the sum over the remaining candidates, so every roll
 						// lands on one of their totals.
-						int random2 = Destiny.Framework.MathHelper.GetRandom(1, chanceSum, DestinyRandom);
+						int roll = Destiny.Framework.MathHelper.GetRandom(1, chanceSum, DestinyRandom);
 						count = chanceList.Count;
 						for (int k = 0; k < count; k++)
 						{
-							if (random2 <= chanceList[k])
+							if (roll <= chanceList[k])
 							{
 								pick = k;
 								break;
@@ -270,12 +270,12 @@ namespace Destiny.Game
 					{
 						break;
 					}
-					int random3 = Destiny.Framework.MathHelper.GetRandom(1, chanceSum, DestinyRandom);
+					int roll = Destiny.Framework.MathHelper.GetRandom(1, chanceSum, DestinyRandom);
 					count = chanceList.Count;
 					int pick = 0;
 					for (int n = 0; n < count; n++)
 					{
-						if (random3 <= chanceList[n])
+						if (roll <= chanceList[n])
 						{
 							pick = n;
 							break;
@@ -567,31 +567,26 @@ namespace Destiny.Game
 		public static void CreateStoneForLayman(BattlePetInfo pet)
 		{
 			pet.StoneList.Clear();
-			List<PetStone> stoneList = pet.StoneList;
 			PetStone stone = new PetStone();
 			stone.Position = 1;
 			stone.StoneID = 1;
-			stoneList.Add(stone);
-			List<PetStone> list = pet.StoneList;
+			pet.StoneList.Add(stone);
 			stone = new PetStone();
 			stone.Position = 4;
 			stone.StoneID = 2;
-			list.Add(stone);
-			List<PetStone> list2 = pet.StoneList;
+			pet.StoneList.Add(stone);
 			stone = new PetStone();
 			stone.Position = 7;
 			stone.StoneID = 3;
-			list2.Add(stone);
-			List<PetStone> list3 = pet.StoneList;
+			pet.StoneList.Add(stone);
 			stone = new PetStone();
 			stone.Position = 10;
 			stone.StoneID = 4;
-			list3.Add(stone);
-			List<PetStone> list4 = pet.StoneList;
+			pet.StoneList.Add(stone);
 			stone = new PetStone();
 			stone.Position = 13;
 			stone.StoneID = 5;
-			list4.Add(stone);
+			pet.StoneList.Add(stone);
 		}
 
 		public static void Dispose()
