@@ -12,19 +12,19 @@ namespace Destiny.Game
         /// </summary>
         public static BattleEffectResult ApplyBattleEffect(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
         {
-            var type1 = LinqHelper.GetString(methodValues, 0, string.Empty);
-            var type2 = LinqHelper.GetString(methodValues, 1, string.Empty);
+            var endEffectPath = LinqHelper.GetString(methodValues, 0, string.Empty);
+            var lineEffectPath = LinqHelper.GetString(methodValues, 1, string.Empty);
 
             var ableCatg = LinqHelper.GetString(methodValues, 8, string.Empty);
 
             // When either effect path fails the level check, nothing is drawn and a default result
             // is returned.
-            if (Effect.CheckEffectLevel(type1))
+            if (Effect.CheckEffectLevel(endEffectPath))
             {
                 return new BattleEffectResult();
             }
 
-            if (Effect.CheckEffectLevel(type2))
+            if (Effect.CheckEffectLevel(lineEffectPath))
             {
                 return new BattleEffectResult();
             }
@@ -50,9 +50,9 @@ namespace Destiny.Game
 
         private static void CreateLeadEffectByTargetType(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
         {
-            var type1 = LinqHelper.GetString(methodValues, 0, string.Empty);
-            var type2 = LinqHelper.GetString(methodValues, 1, string.Empty);
-            var type3 = LinqHelper.GetInt(methodValues, 2);
+            var endEffectPath = LinqHelper.GetString(methodValues, 0, string.Empty);
+            var lineEffectPath = LinqHelper.GetString(methodValues, 1, string.Empty);
+            var turn = LinqHelper.GetInt(methodValues, 2);
             var posType = LinqHelper.GetInt(methodValues, 3);
             var ableCatg = LinqHelper.GetString(methodValues, 8, string.Empty);
             var fromPoint = LinqHelper.GetString(methodValues, 9, string.Empty);
@@ -88,17 +88,17 @@ namespace Destiny.Game
                     }
 
                     to = targets[i];
-                    var trans1 = GetTransformPosByPoint(from, fromPoint);
-                    var trans2 = GetTransformPosByPoint(to, toPoint);
-                    PlayEffect(instance, type1, type2, trans1, trans2, type3, Vector3.zero);
+                    var fromTrans = GetTransformPosByPoint(from, fromPoint);
+                    var toTrans = GetTransformPosByPoint(to, toPoint);
+                    PlayEffect(instance, endEffectPath, lineEffectPath, fromTrans, toTrans, turn, Vector3.zero);
                 }
             }
             else
             {
                 to = from;
-                var trans1 = GetTransformPosByPoint(from, fromPoint);
-                var trans2 = GetTransformPosByPoint(to, toPoint);
-                PlayEffect(instance, type1, type2, trans1, trans2, type3, Vector3.zero);
+                var fromTrans = GetTransformPosByPoint(from, fromPoint);
+                var toTrans = GetTransformPosByPoint(to, toPoint);
+                PlayEffect(instance, endEffectPath, lineEffectPath, fromTrans, toTrans, turn, Vector3.zero);
             }
         }
 
@@ -138,9 +138,9 @@ namespace Destiny.Game
 
         private static void CreateLeadEffectByPosType(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
         {
-            var type1 = LinqHelper.GetString(methodValues, 0, string.Empty);
-            var type2 = LinqHelper.GetString(methodValues, 1, string.Empty);
-            var type3 = LinqHelper.GetInt(methodValues, 2);
+            var endEffectPath = LinqHelper.GetString(methodValues, 0, string.Empty);
+            var lineEffectPath = LinqHelper.GetString(methodValues, 1, string.Empty);
+            var turn = LinqHelper.GetInt(methodValues, 2);
             var posType = LinqHelper.GetInt(methodValues, 3);
             var x = LinqHelper.GetFloat(methodValues, 4, 0);
             var y = LinqHelper.GetFloat(methodValues, 5, 0);
@@ -230,8 +230,8 @@ namespace Destiny.Game
 
                 var objCaster = instance.CasterUnit;
                 var objTaker = targets[i];
-                var trans1 = instance.CasterUnit.transform;
-                var trans2 = targets[i].transform;
+                var fromTrans = instance.CasterUnit.transform;
+                var toTrans = targets[i].transform;
                 switch (posType)
                 {
                     case 0:
@@ -243,10 +243,10 @@ namespace Destiny.Game
                         break;
                 }
 
-                trans1 = objCaster.transform;
-                trans2 = objTaker.transform;
+                fromTrans = objCaster.transform;
+                toTrans = objTaker.transform;
 
-                var offset1 = Vector3.zero;
+                var offset = Vector3.zero;
 
                 switch (posIndex)
                 {
@@ -258,12 +258,12 @@ namespace Destiny.Game
                     case 1:
                         if (objCaster.fire != null)
                         {
-                            trans1 = objCaster.fire;
+                            fromTrans = objCaster.fire;
                         }
 
                         if (objTaker.fire != null)
                         {
-                            trans2 = objTaker.fire;
+                            toTrans = objTaker.fire;
                         }
 
                         break;
@@ -271,7 +271,7 @@ namespace Destiny.Game
                     case 2:
                         if (objCaster.fire != null)
                         {
-                            trans1 = objCaster.fire;
+                            fromTrans = objCaster.fire;
                         }
 
                         break;
@@ -279,22 +279,22 @@ namespace Destiny.Game
                     case 3:
                         if (objCaster.fire != null)
                         {
-                            trans1 = objCaster.fire;
+                            fromTrans = objCaster.fire;
                         }
 
-                        trans2 = objTaker.TransformTakeAttack;
+                        toTrans = objTaker.TransformTakeAttack;
                         break;
 
                     case 4:
-                        trans1 = objCaster.TransformTakeAttack;
-                        trans2 = objTaker.TransformTakeAttack;
+                        fromTrans = objCaster.TransformTakeAttack;
+                        toTrans = objTaker.TransformTakeAttack;
                         break;
 
                     case 5:
                     case 9:
                     case 10:
-                        trans1 = selftSelfSpecialPosT;
-                        trans2 = objTaker.TransformTakeAttack;
+                        fromTrans = selftSelfSpecialPosT;
+                        toTrans = objTaker.TransformTakeAttack;
 
                         break;
 
@@ -306,19 +306,19 @@ namespace Destiny.Game
                     case 13:
                     case 14:
                     case 15:
-                        trans1 = selftSelfSpecialPosT;
-                        trans2 = toSelfSpecialPosT;
+                        fromTrans = selftSelfSpecialPosT;
+                        toTrans = toSelfSpecialPosT;
                         break;
                 }
 
                 // The offset applies only to the source end effect. For example, slots 4 to 6 of
                 // "0","1.5","0" raise that end by 1.5.
-                offset1 = new Vector3(x, y, z);
-                PlayEffect(instance, type1, type2, trans1, trans2, type3, offset1);
+                offset = new Vector3(x, y, z);
+                PlayEffect(instance, endEffectPath, lineEffectPath, fromTrans, toTrans, turn, offset);
             }
         }
 
-        private static void PlayEffect(BattleActionInstance instance, string path1, string path2, Transform from, Transform to, int turn, Vector3 offset1)
+        private static void PlayEffect(BattleActionInstance instance, string endEffectPath, string lineEffectPath, Transform from, Transform to, int turn, Vector3 offset)
         {
             // A link whose two ends are the same transform would be zero length, so nothing is
             // spawned.
@@ -327,17 +327,17 @@ namespace Destiny.Game
                 return;
             }
 
-            GameObject effect1 = null;
-            GameObject effect2 = null;
-            // The end effects are spawned only when path1 is non-empty, so Point1 and Point2 stay
+            GameObject fromEffect = null;
+            GameObject toEffect = null;
+            // The end effects are spawned only when endEffectPath is non-empty, so Point1 and Point2 stay
             // unset otherwise.
-            if (path1 != string.Empty)
+            if (endEffectPath != string.Empty)
             {
-                effect1 = AssetFactory.CreateEffectFromSpawn(path1, from, offset1.x, offset1.y, offset1.z);
-                effect2 = AssetFactory.CreateEffectFromSpawn(path1, to, 0, 0, 0);
+                fromEffect = AssetFactory.CreateEffectFromSpawn(endEffectPath, from, offset.x, offset.y, offset.z);
+                toEffect = AssetFactory.CreateEffectFromSpawn(endEffectPath, to, 0, 0, 0);
             }
 
-            var effect = AssetFactory.CreateEffectFromSpawn(path2, null, 0, 0, 0);
+            var effect = AssetFactory.CreateEffectFromSpawn(lineEffectPath, null, 0, 0, 0);
 
             if (effect)
             {
@@ -347,19 +347,19 @@ namespace Destiny.Game
                     lineEffect = effect.gameObject.AddComponent<LineEffect>();
                 }
 
-                if (null != effect1)
+                if (null != fromEffect)
                 {
-                    lineEffect.Point1 = effect1.transform;
+                    lineEffect.Point1 = fromEffect.transform;
                 }
 
-                if (null != effect2)
+                if (null != toEffect)
                 {
-                    lineEffect.Point2 = effect2.transform;
+                    lineEffect.Point2 = toEffect.transform;
                 }
 
                 lineEffect.Postion1 = from;
                 lineEffect.Postion2 = to;
-                lineEffect.Offset1 = offset1;
+                lineEffect.Offset1 = offset;
 
                 // Resize runs after both ends and the offset are assigned.
                 lineEffect.Resize();
@@ -369,14 +369,14 @@ namespace Destiny.Game
                 effect.GetComponent<CFX_AutoDestructShuriken>().ResetTurn(turn);
             }
 
-            if (effect1 != null)
+            if (fromEffect != null)
             {
-                effect1.GetComponent<CFX_AutoDestructShuriken>().ResetTurn(turn);
+                fromEffect.GetComponent<CFX_AutoDestructShuriken>().ResetTurn(turn);
             }
 
-            if (effect2 != null)
+            if (toEffect != null)
             {
-                effect2.GetComponent<CFX_AutoDestructShuriken>().ResetTurn(turn);
+                toEffect.GetComponent<CFX_AutoDestructShuriken>().ResetTurn(turn);
             }
 
             // The link is owned by the ability if present, otherwise by the status, so it is
