@@ -32,8 +32,8 @@ namespace Destiny.Game
 			}
 			else
 			{
-				int num2 = targets.Count;
-				for (int j = num2 - 1; j >= 0; j--)
+				int count = targets.Count;
+				for (int j = count - 1; j >= 0; j--)
 				{
 					if (targets[j].MobModel.EliteType == eliteType)
 					{

@@ -6,19 +6,19 @@ using System.Linq;
 namespace Destiny.Game
 {
 	/// <summary>
-	/// Keeps num targets ranked by one attribute chosen in the third parameter.
+	/// Keeps keepCount targets ranked by one attribute chosen in the third parameter.
 	/// </summary>
 	public class FilterTargetAttribute
     {
 		public static BattleEffectResult ApplyBattleEffect(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
 		{
-			int num = LinqHelper.GetInt(methodValues, 0, 1);
+			int keepCount = LinqHelper.GetInt(methodValues, 0, 1);
 			// 0 sorts ascending so the smallest values are kept; any other value keeps the
 			// largest.
-			int num2 = LinqHelper.GetInt(methodValues, 1, 0);
+			int sortOrder = LinqHelper.GetInt(methodValues, 1, 0);
 			AttributeType type = LinqHelper.GetEnum<AttributeType>(methodValues, 2);
 			List<MobController> list = null;
-			if (num2 == 0)
+			if (sortOrder == 0)
 			{
 				list = (from a in targets
 				orderby a.MobModel.GetAttribute(type)
@@ -32,7 +32,7 @@ namespace Destiny.Game
 			}
 			if (list != null)
 			{
-				list = list.Take(num).ToList<MobController>();
+				list = list.Take(keepCount).ToList<MobController>();
 				// The kept units remain in their original list order, not the sorted order.
 				targets.RemoveAll((MobController a) => !list.Contains(a));
 			}
