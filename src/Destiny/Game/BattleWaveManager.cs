@@ -57,8 +57,8 @@ namespace Destiny.Game
                 }
             }
 
-            float diff = 1;//默认的左移距离
-            float diff2 = 1.2f;//默认右移的距离
+            float leftShift = 1;//默认的左移距离
+            float rightShift = 1.2f;//默认右移的距离
             foreach (var value in colAmount)
             {
                 //同Camp，同Level，2人或3人无法出现数量规则错误的情况
@@ -67,8 +67,8 @@ namespace Destiny.Game
                     if (colSpace[value.Key][1].Count > 0)
                     {
                         int last = colSpace[value.Key][1].Count - 1;
-                        colSpace[value.Key][1][0] -= diff;
-                        colSpace[value.Key][1][last] += diff2;
+                        colSpace[value.Key][1][0] -= leftShift;
+                        colSpace[value.Key][1][last] += rightShift;
                     }
                 }
                 else
@@ -77,8 +77,8 @@ namespace Destiny.Game
                         if (colSpace[value.Key][0].Count > 0)
                         {
                             int last = colSpace[value.Key][0].Count - 1;
-                            colSpace[value.Key][0][0] -= diff;
-                            colSpace[value.Key][0][last] += diff2;
+                            colSpace[value.Key][0][0] -= leftShift;
+                            colSpace[value.Key][0][last] += rightShift;
                         }
                     }
             }
@@ -89,8 +89,8 @@ namespace Destiny.Game
         {
             // Per-row cursors take position slots in spawn list order, one slot per unit.
             int[] curIndex = new int[3];
-            int count2 = listMonsterSpawn.Count;
-            for (int i = 0; i < count2; i++)
+            int spawnCount = listMonsterSpawn.Count;
+            for (int i = 0; i < spawnCount; i++)
             {
                 MonsterSpawn ms = listMonsterSpawn[i];
                 if (ms.Wave == curWave)
@@ -147,7 +147,7 @@ namespace Destiny.Game
 
                     int row = (int)mobSource.Row;
                     // Row 0 is placed at z -7, row 1 at -3.5 and row 2 at 0.
-                    float playPosZ = (int)(row - 2) * 3.5f;
+                    float playPosZ = (row - 2) * 3.5f;
                     int count = ms.Amount;
                     for (int j = 0; j < count; j++)
                     {
