@@ -24,9 +24,8 @@ namespace Destiny.Game
                 BattleAbility ability = new BattleAbility(battleAbilityID);
                 ability.AnimateType = AnimateType.None;
                 ability.NormalAmount = 0;
-                BattleAbility ability2 = ability;
-                ability2.SetLevel(1);
-                ability2.TriggerStart(mob);
+                ability.SetLevel(1);
+                ability.TriggerStart(mob);
             }
             else
             {
