@@ -54,9 +54,9 @@ namespace Destiny.Game
             // list.
             builder.Append(this.ID).Append("$");
             builder.Append(this.AbilityID).Append("$");
-            foreach (AttributeValue value2 in this.AttributeTable)
+            foreach (AttributeValue attribute in this.AttributeTable)
             {
-                builder.Append(value2.Serialize()).Append("*");
+                builder.Append(attribute.Serialize()).Append("*");
             }
             builder.Append("$");
             return builder.ToString();
