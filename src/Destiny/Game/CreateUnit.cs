@@ -46,7 +46,7 @@ namespace Destiny.Game
             // The first target anchors placement for posType 2 and falls back to the caster. Its
             // position is saved before targets is cleared below.
             MobController tempTarget = targets != null && targets.Count > 0 && targets[0] != null ? targets[0] : instance.CasterUnit;
-            Vector3 temp1 = tempTarget.transform.position;
+            Vector3 anchorPos = tempTarget.transform.position;
             // The targets list is reused as output. A null list is replaced by a new one that the
             // caller never sees.
             if (targets != null)
@@ -188,7 +188,7 @@ namespace Destiny.Game
                         }
                     case 2:
                         {
-                            arg.position = temp1;
+                            arg.position = anchorPos;
                             if (tempTarget.Category == FacadeCategoryEnum.Enemy)
                             {
                                 arg.position.z -= distance;
@@ -579,10 +579,9 @@ namespace Destiny.Game
                         m.OwnerStoneID = instance.DestinyInfo != null ? instance.DestinyInfo.StoneID : 0;
                         m.OwnerStoneIndex = instance.DestinyInfo != null ? instance.DestinyInfo.Index : 0;
                         BattleSyncManager.LogD("summon duration from start ", m.CurDuration, "/", m.DestDuration, " ai:", arg.ai);
-                        var temp = sendGamerID;
                         // A gamer id of "0" is redirected to the local gamer for the operation
                         // lookup.
-                        if (temp == "0")
+                        if (sendGamerID == "0")
                         {
                             sendGamerID = LocalCache.Gamer.GamerID;
                         }
