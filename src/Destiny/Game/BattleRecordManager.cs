@@ -125,12 +125,12 @@ namespace Destiny.Game
             }
             else
             {
-                int turn2 = GameControl.Instance.CoreExecutor.GetTurn(true);
+                int currentTurn = GameControl.Instance.CoreExecutor.GetTurn(true);
                 // The last record of this type is extended only when it ended on this turn or the
                 // previous one and its gamer, value count, values and ArrPara fields all match.
                 // For example, a record spanning turns 10-10 that is repeated at turn 11 becomes
                 // 10-11. At turn 13 a new record starts instead.
-                if (listA[lA].EndTurn == turn2 - 1 || listA[lA].EndTurn == turn2)
+                if (listA[lA].EndTurn == currentTurn - 1 || listA[lA].EndTurn == currentTurn)
                 {
                     bool same = true;
                     int l2 = listA[lA].Value.Count;
@@ -191,7 +191,7 @@ namespace Destiny.Game
                     if (same)
                     {
                         addedA = false;
-                        listA[lA].EndTurn = turn2;
+                        listA[lA].EndTurn = currentTurn;
                     }
                 }
                 else
@@ -426,12 +426,12 @@ namespace Destiny.Game
         {
             if(!canSend)
             {
-                int turn2 = GameControl.Instance.CoreExecutor.GetTurn(true);
+                int currentTurn = GameControl.Instance.CoreExecutor.GetTurn(true);
                 // Sending reopens 300 turns after the last send. For example, a send at turn 120
                 // allows the next one at turn 420.
-                if (turn2 - waitTurn >= 300)
+                if (currentTurn - waitTurn >= 300)
                 {
-                    waitTurn = turn2;
+                    waitTurn = currentTurn;
                     canSend = true;
                 }
             }
