@@ -40,16 +40,16 @@ namespace Destiny.Game
             int count = 0;
             int countAll = behurt.DictAbilityIDToItem.Count;
             int percent = 0;
-            int flag1 = 0;
+            int normalAttackCount = 0;
             foreach (var i in behurt.DictAbilityIDToItem)
             {
                 int hurt = i.Value.Hurt;
                 int per = Mathf.FloorToInt(hurt * 100.0f / behurt.Hurt);
 
                 // Its percent still counts toward the running total used by the last ability row.
-                if (i.Value.AbilityID == 0&&flag1 == 0)
+                if (i.Value.AbilityID == 0&&normalAttackCount == 0)
                 {
-                    flag1 ++;
+                    normalAttackCount ++;
                     LabelNormalAttackNum.text = string.Format("{0}（{1}%）", hurt, per);
                     if (hurt > 0)
                     {
