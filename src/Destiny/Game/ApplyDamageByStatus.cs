@@ -135,12 +135,12 @@ namespace Destiny.Game
 
                         BattleStatus status = instance.CasterUnit.StatusList.Find(item => item.StatusID == statusID);
 
-                        int level2 = 0;
+                        int statusLevel = 0;
                         if (status != null)
                         {
-                            level2 = status.Level;
+                            statusLevel = status.Level;
                         }
-                        tempDamage.Damage = Mathf.RoundToInt(tempDamage.Damage + (targets.Count - 1) * newDamagePercent * level2);
+                        tempDamage.Damage = Mathf.RoundToInt(tempDamage.Damage + (targets.Count - 1) * newDamagePercent * statusLevel);
                     }
                     break;
                 default:
