@@ -382,10 +382,10 @@ namespace Destiny.Game
                     // MoveMode2 always reads a press at index 0.
                     if (len == 0)
                     {
-                        OperatorActionModel oam1 = new OperatorActionModel();
-                        oam1.MoveDir = 0;
-                        oam1.ActionType = OperatorActionType.MouseDown;
-                        list.Add(oam1);
+                        OperatorActionModel mouseDown = new OperatorActionModel();
+                        mouseDown.MoveDir = 0;
+                        mouseDown.ActionType = OperatorActionType.MouseDown;
+                        list.Add(mouseDown);
                         len++;
                     }
                     if (oam.MoveDir != 0)
@@ -404,10 +404,10 @@ namespace Destiny.Game
                     oam.ActionType = OperatorActionType.MouseUp;
                     if (len == 0)
                     {
-                        OperatorActionModel oam1 = new OperatorActionModel();
-                        oam1.MoveDir = 0;
-                        oam1.ActionType = OperatorActionType.MouseDown;
-                        list.Add(oam1);
+                        OperatorActionModel mouseDown = new OperatorActionModel();
+                        mouseDown.MoveDir = 0;
+                        mouseDown.ActionType = OperatorActionType.MouseDown;
+                        list.Add(mouseDown);
                         len++;
                     }
                     list.Add(oam);
