@@ -133,7 +133,7 @@ namespace Destiny.Game
         /// 预加载下标
         /// </summary>
         int nPreloadIndex = 0;
-        int nPreloadIndex2 = 0;
+        int nPreloadHeroIndex = 0;
         /// <summary>
         /// 每次预加载的进度
         /// 前15%共分60次预加载，此处为1预加载进度
@@ -195,7 +195,7 @@ namespace Destiny.Game
             listPreload = new List<BattleEffect>();
 
             nPreloadIndex = 0;
-            nPreloadIndex2 = 0;
+            nPreloadHeroIndex = 0;
             fDestStep = 0;
             Load();
         }
@@ -429,7 +429,7 @@ namespace Destiny.Game
             }
             // The two indexes are advanced by reference inside the call. The loop repeats until
             // the call reports that all hero assets are done.
-            while (!BattleManager.PreloadHeroAsset(listPreload, ref nPreloadIndex, ref nPreloadIndex2)) { }
+            while (!BattleManager.PreloadHeroAsset(listPreload, ref nPreloadIndex, ref nPreloadHeroIndex)) { }
             BattleManager.PreLoadBattleEffectList(listPreload);
             // The preload list is dropped after use. In one-step loading, case 23 never runs to
             // consume it.
@@ -2147,13 +2147,13 @@ namespace Destiny.Game
                     {
                         // All hero assets are gathered into the list in one frame. Case 23 then
                         // loads the effects one per call.
-                        while (!BattleManager.PreloadHeroAsset(listPreload, ref nPreloadIndex,ref nPreloadIndex2))
+                        while (!BattleManager.PreloadHeroAsset(listPreload, ref nPreloadIndex,ref nPreloadHeroIndex))
                         { }
                         step = 23;
                         destLoad = 60;
                         // The indexes are reset so that a later preload starts from the beginning.
                         nPreloadIndex = 0;
-                        nPreloadIndex2 = 0;
+                        nPreloadHeroIndex = 0;
                         if (listPreload.Count == 0)
                         {
                             // With an empty list, case 23 goes straight to step 21, so this value
