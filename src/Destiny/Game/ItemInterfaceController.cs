@@ -175,8 +175,7 @@ namespace Destiny.Game
                             string[] str = ListBattleTalk[talkCurIndex].Value.Split('|');
                             string name = str[0];
                             float persent = float.Parse(str[1]);
-                            Transform bartemp = BattleUIFactory.CreateBattleUI(BattleUIEnum.UIProgressBar);
-                            bar = bartemp.GetComponent<MapProgressBar>();
+                            bar = BattleUIFactory.CreateBattleUI(BattleUIEnum.UIProgressBar).GetComponent<MapProgressBar>();
                             bar.SetData(name, persent, -1);
                             // The story runs only when the bar times out, not as soon as the
                             // option is chosen.
