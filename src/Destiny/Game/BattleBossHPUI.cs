@@ -205,7 +205,7 @@ namespace Destiny.Game
             {
                 case 1://tween
                     // Drains half of the bar per second, e.g. 1.0 to 0.5 takes 1 second.
-                    SliderTween.value -= 0.5f * Time.deltaTime;
+                    SliderTween.value -= tweenSpeed * Time.deltaTime;
                     if (SliderTween.value <= SliderCurrent.value)
                     {
                         SliderTween.value = SliderCurrent.value;
