@@ -66,7 +66,7 @@ namespace Destiny.Game
             {
                 if (isShowDamageSchool)
                 {
-                    tempDamage = instance.Status.Damage.Clone() as BattleDamage;
+                    tempDamage = instance.Status.Damage.Clone();
                     tempDamage.Damage = (int)Mathf.Round(instance.Status.Damage.Damage * addDamagePercent * 0.01f + addDamage);
                     tempDamage.Type = damageType;
                 }
@@ -75,7 +75,7 @@ namespace Destiny.Game
                     // When the damage school is not shown, the cloned status damage has its
                     // critical, increase and penetration fields zeroed, so only the scaled base
                     // value carries over.
-                    tempDamage = instance.Status.Damage.Clone() as BattleDamage;
+                    tempDamage = instance.Status.Damage.Clone();
                     tempDamage.CriticalChance = 0;
                     tempDamage.IsCritical = false;
                     tempDamage.CriticalRatio = 0;

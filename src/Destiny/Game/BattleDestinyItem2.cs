@@ -210,10 +210,10 @@ namespace Destiny.Game
             }
             else
             {
-                // The label shows whole seconds truncated by the cast, while curTurn keeps the raw
+                // The label shows whole seconds truncated by the division, while curTurn keeps the raw
                 // turn count. For example, a CoolDown of 90 at 30 turns per second shows "3" and
                 // counts down 90 ticks.
-                int turn = (int)(pData.CoolDown / TurnManager.TurnPerSeconds);
+                int turn = pData.CoolDown / TurnManager.TurnPerSeconds;
                 LblCD.text = turn.ToString();
                 curTurn = pData.CoolDown;
                 // curTurn must be at least 1 so the first countdown tick can still hit 0 and fire

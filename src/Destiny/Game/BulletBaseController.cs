@@ -131,7 +131,7 @@ namespace Destiny.Game
             // TurnPerSeconds turns.
             if (type == BattleTriggerType.BulletHit && effectPath != string.Empty && targets != null)
             {
-                int n = (int)targets.Count;
+                int n = targets.Count;
                 for (int i = 0; i < n; i++)
                 {
                     if (targets[i] != null)

@@ -61,7 +61,7 @@ namespace Destiny.Game
                     if (addRage != 0)
                     {
                         // Max rage 1000 with 10 gives +100 rage; fractions are truncated.
-                        float ratio2 = (float)maxRage * addRage * 0.01f;
+                        float ratio2 = maxRage * addRage * 0.01f;
                         rage += (int)ratio2;
                     }
                     if (changeCDPercent != 0)

@@ -58,7 +58,7 @@ namespace Destiny.Game
                         int duration = mobController.StatusList[k].Duration;
                         // A duration of 300 at -50 gives 300 + (int)(-150) = 150; the result is
                         // not clamped, so below -100 it turns negative.
-                        float ration = (float)duration * changeStatusTimePercent * 0.01f;
+                        float ration = duration * changeStatusTimePercent * 0.01f;
 
                         duration += (int)ration;
                         mobController.StatusList[k].Duration = duration;

@@ -506,7 +506,7 @@ namespace Destiny.Game
                     {
                         if (UnitContainer.Instance.DictUseDestiny.ContainsKey(gameID + "_" + data.Index))
                         {
-                            mob = UnitContainer.Instance.DictUseDestiny[gameID + "_" + data.Index] as MobController;
+                            mob = UnitContainer.Instance.DictUseDestiny[gameID + "_" + data.Index];
                             mob.transform.position = vec;
                         }
 
@@ -517,17 +517,17 @@ namespace Destiny.Game
                     {
                         if (UnitContainer.Instance.DictUseDestiny.ContainsKey(record.GamerID + "_" + data.Index))
                         {
-                            mob = UnitContainer.Instance.DictUseDestiny[record.GamerID + "_" + data.Index] as MobController;
+                            mob = UnitContainer.Instance.DictUseDestiny[record.GamerID + "_" + data.Index];
                             mob.transform.position = vec;
                         }
                     }
                     else if (UnitContainer.Instance.DictDestinyUnit.ContainsKey(record.GamerID))
                     {
-                        mob = UnitContainer.Instance.DictDestinyUnit[record.GamerID] as MobController;
+                        mob = UnitContainer.Instance.DictDestinyUnit[record.GamerID];
                     }
                     else if (UnitContainer.Instance.DictEnemyDestinyUnit.ContainsKey(record.GamerID))
                     {
-                        mob = UnitContainer.Instance.DictEnemyDestinyUnit[record.GamerID] as MobController;
+                        mob = UnitContainer.Instance.DictEnemyDestinyUnit[record.GamerID];
                     }
                     else
                     {
@@ -615,17 +615,17 @@ namespace Destiny.Game
                 {
                     if (UnitContainer.Instance.DictUseDestiny.ContainsKey(record.GamerID + "_" + data.Index))
                     {
-                        mob = UnitContainer.Instance.DictUseDestiny[record.GamerID + "_" + data.Index] as MobController;
+                        mob = UnitContainer.Instance.DictUseDestiny[record.GamerID + "_" + data.Index];
                         mob.transform.position = vec;
                     }
                 }
                 else if (UnitContainer.Instance.DictDestinyUnit.ContainsKey(record.GamerID))
                 {
-                    mob = UnitContainer.Instance.DictDestinyUnit[record.GamerID] as MobController;
+                    mob = UnitContainer.Instance.DictDestinyUnit[record.GamerID];
                 }
                 else if (UnitContainer.Instance.DictEnemyDestinyUnit.ContainsKey(record.GamerID))
                 {
-                    mob = UnitContainer.Instance.DictEnemyDestinyUnit[record.GamerID] as MobController;
+                    mob = UnitContainer.Instance.DictEnemyDestinyUnit[record.GamerID];
                 }
                 else
                 {

@@ -363,7 +363,7 @@ namespace Destiny.Game
                 setTexture0.mainTexture = texture;
                 setTexture0.MakePixelPerfect();
 
-                setTexture0.transform.localPosition = new UnityEngine.Vector3((float)isRight * list[0].PosX, list[0].PosY, 0f);
+                setTexture0.transform.localPosition = new UnityEngine.Vector3(isRight * list[0].PosX, list[0].PosY, 0f);
                 if (list.Count == 2)
                 {
                     texture = TextureLoadManager.GetTexture(list[1].Path, false);
@@ -371,7 +371,7 @@ namespace Destiny.Game
                     setTexture1.mainTexture = texture;
                     setTexture1.MakePixelPerfect();
 
-                    setTexture1.transform.localPosition = new UnityEngine.Vector3((float)isRight * list[1].PosX, list[1].PosY, 0f);
+                    setTexture1.transform.localPosition = new UnityEngine.Vector3(isRight * list[1].PosX, list[1].PosY, 0f);
                 }
                 else
                 {
@@ -919,7 +919,7 @@ namespace Destiny.Game
         /// </summary>
         protected void DoNext()
         {
-            if ((UnityEngine.Object)this == (UnityEngine.Object)null) return;
+            if (this == null) return;
 
             if (this.Skipping) return;
 

@@ -19,7 +19,7 @@ namespace Destiny.Game
 			{
 				// The share is HitPoint divided by MaxHitPoint, so 30 of 120 ranks as 0.25.
 				List<MobController> list = (from a in targets
-				orderby (float)a.MobModel.GetAttribute(AttributeType.HitPoint) * 1f / (float)a.MobModel.GetAttribute(AttributeType.MaxHitPoint)
+				orderby a.MobModel.GetAttribute(AttributeType.HitPoint) * 1f / a.MobModel.GetAttribute(AttributeType.MaxHitPoint)
 				select a).ToList<MobController>();
 				list = list.Take(topnum).ToList<MobController>();
 				targets.RemoveAll((MobController a) => !list.Contains(a));
@@ -27,7 +27,7 @@ namespace Destiny.Game
 			else
 			{
 				List<MobController> list = (from a in targets
-				orderby (float)a.MobModel.GetAttribute(AttributeType.HitPoint) * 1f / (float)a.MobModel.GetAttribute(AttributeType.MaxHitPoint) descending
+				orderby a.MobModel.GetAttribute(AttributeType.HitPoint) * 1f / a.MobModel.GetAttribute(AttributeType.MaxHitPoint) descending
 				select a).ToList<MobController>();
 				list = list.Take(topnum).ToList<MobController>();
 				targets.RemoveAll((MobController a) => !list.Contains(a));

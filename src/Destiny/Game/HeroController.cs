@@ -295,7 +295,7 @@ namespace Destiny.Game
                     mob = (MobController)list[i];
                     if (mob.destTarget != null)
                     {
-                        MobController bc = (MobController)BattleHelper.GetMobController(mob.destTarget);
+                        MobController bc = BattleHelper.GetMobController(mob.destTarget);
                         if (bc != null && bc.State != MobActionState.Die && bc.State != MobActionState.Destroy)
                         {
                             findDest = true;
@@ -1538,7 +1538,7 @@ namespace Destiny.Game
             // blocked, during a skill, or while teleporting.
             if (evet.eventName == BattleEventEnum.DRAG)
             {
-                if ((int)BattleCache.GetInstance().moveFormation == (int)MoveFormationEnum.SmallAction)
+                if (BattleCache.GetInstance().moveFormation == (int)MoveFormationEnum.SmallAction)
                 {
                     return true;
                 }
