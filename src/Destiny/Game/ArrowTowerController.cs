@@ -134,7 +134,7 @@ namespace Destiny.Game
 				Vector3 direction = hitPoint - myTransform.position;
                 direction.y = 0;
 				Quaternion quaternion = Quaternion.LookRotation(direction);
-				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, quaternion, 0.03333f * damping);
+				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, quaternion, TurnManager.TIME_PERTURN * damping);
 
 				Range.SetActive(true);
 			}

@@ -200,7 +200,7 @@ namespace Destiny.Game
             {
                 // Turns are converted to seconds at about 30 turns per second, e.g. 45 turns shows
                 // "1.5".
-                LblTime.text = string.Format("{0:F1}", curTurn * 0.03333f);
+                LblTime.text = string.Format("{0:F1}", curTurn * TurnManager.TIME_PERTURN);
             }
             if (control.ShowNextAbility)
             {

@@ -160,7 +160,7 @@ namespace Destiny.Game
 
                 // Multiplies by about 1/30, converting turns to whole seconds and rounding up; 95
                 // seconds shows "01:35".
-                lastTime = Mathf.CeilToInt(BattleCache.GetInstance().TimeTurn * 0.03333f);
+                lastTime = Mathf.CeilToInt(BattleCache.GetInstance().TimeTurn * TurnManager.TIME_PERTURN);
 
                 strTime = (lastTime / 60).ToString("00") + ":" + (lastTime % 60).ToString("00");
                 LabelCount.text = strTime;

@@ -392,7 +392,7 @@ namespace Destiny.Game
         {
             // Turns are converted to seconds at roughly 30 per second and rounded up; 95 turns
             // gives 3.17, so 4.
-            BattleCache.GetInstance().battleResult.SpendTime = Mathf.CeilToInt(BattleCache.GetInstance().SpendTurn * 0.03333f);
+            BattleCache.GetInstance().battleResult.SpendTime = Mathf.CeilToInt(BattleCache.GetInstance().SpendTurn * TurnManager.TIME_PERTURN);
             List<MobController> listMobs = new List<MobController>();
             List<HPData> list = BattleCache.GetInstance().battleResult.HPList;
             if (list != null)

@@ -282,7 +282,7 @@ namespace Destiny.Game
             // Turns count is scaled by 0.03333 to give seconds, so one turn is taken as a
             // thirtieth of a second. Example: 600 damage over 90 turns is 600 / (90 * 0.03333) ≈
             // 600 / 3.0 = 200 per second, floored.
-            int dps = Mathf.FloorToInt(data * 1f / (spendTurn * 0.03333f));
+            int dps = Mathf.FloorToInt(data * 1f / (spendTurn * TurnManager.TIME_PERTURN));
             LabelNum.text = MathHelper.ToDigital(dps) + "/" + TextLocation.GetText("T0039");
             //数值显示
             LabelNumValue.text = MathHelper.ToDigital(data);
@@ -318,7 +318,7 @@ namespace Destiny.Game
             {
                 spendTurn = 1;
             }
-            int dps = Mathf.FloorToInt(data * 1f / (spendTurn * 0.03333f));
+            int dps = Mathf.FloorToInt(data * 1f / (spendTurn * TurnManager.TIME_PERTURN));
             LabelNum.text = MathHelper.ToDigital(dps) + "/" + TextLocation.GetText("T0039");
             //数值显示
             LabelNumValue.text = MathHelper.ToDigital(data);
@@ -549,7 +549,7 @@ namespace Destiny.Game
             int buffTime = godData.BuffTime;
             // Deity buff time is kept in turns and shown in seconds with the same 0.03333 factor.
             // Example: 300 turns shows as 10.00.
-            LabelNum.text = string.Format(TextLocation.GetText("T0046"), (buffTime * 0.03333f).ToString("f2"));
+            LabelNum.text = string.Format(TextLocation.GetText("T0046"), (buffTime * TurnManager.TIME_PERTURN).ToString("f2"));
             LabelNumValue.text = "";
 
             Progress.SetValue(buffTime, group.BuffTime);

@@ -570,7 +570,7 @@ namespace Destiny.Game
             }
 
             // Turns are converted to seconds at 0.03333 per turn, so 90 turns shows as 3.00.
-            lblNum1.text = string.Format("{0}" + TextLocation.GetText("T0039") + "({1}%)", ((float)(value * 0.03333f)).ToString("f2"), ratio.ToString("f2"));
+            lblNum1.text = string.Format("{0}" + TextLocation.GetText("T0039") + "({1}%)", ((float)(value * TurnManager.TIME_PERTURN)).ToString("f2"), ratio.ToString("f2"));
             lblNumValue.text = string.Empty;
 
             progress.SetValue(value, maxValue);

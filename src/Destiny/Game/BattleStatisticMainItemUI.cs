@@ -185,7 +185,7 @@ namespace Destiny.Game
 
             // DPS divides damage by live time converted to seconds at 0.03333 s per turn; e.g.
             // 3000 damage over 90 turns gives 3000 / 2.9997, floored to 1000.
-            int dps = Mathf.FloorToInt(damage * 1f / (liveTime * 0.03333f));
+            int dps = Mathf.FloorToInt(damage * 1f / (liveTime * TurnManager.TIME_PERTURN));
 			LabelNum.text = MathHelper.ToDigital(dps) + "/" + TextLocation.GetText("T0039");
             LabelNumValue.text = MathHelper.ToDigital(damage);
             this.numValue = damage;
@@ -209,7 +209,7 @@ namespace Destiny.Game
 
 			heroLiveTime = liveTime;
 
-            int dps = Mathf.FloorToInt(damage * 1f / (liveTime * 0.03333f));
+            int dps = Mathf.FloorToInt(damage * 1f / (liveTime * TurnManager.TIME_PERTURN));
             LabelNum.text = MathHelper.ToDigital(dps) + "/" + TextLocation.GetText("T0039");
             LabelNumValue.text = MathHelper.ToDigital(damage);
             this.numValue = damage;
@@ -343,7 +343,7 @@ namespace Destiny.Game
             LabelNum2.gameObject.SetActive(false);
             int buffTime = godData.BuffTime;
             // Buff time is in turns; e.g. 300 turns shows as 10.00 seconds.
-            LabelNum.text = string.Format(TextLocation.GetText("T0046"), (buffTime * 0.03333f).ToString("f2"));
+            LabelNum.text = string.Format(TextLocation.GetText("T0046"), (buffTime * TurnManager.TIME_PERTURN).ToString("f2"));
             this.numValue = buffTime;
             LabelNumValue.text = string.Empty;
 			Progress.SetValue(buffTime, maxValue);

@@ -93,7 +93,7 @@ namespace Destiny.Game
             {
                 BattleCache.GetInstance().TimeTurn -= timeScale;
                 BattleCache.GetInstance().TimeTurn = Mathf.Max(0, BattleCache.GetInstance().TimeTurn);
-                lastTime = Mathf.CeilToInt(BattleCache.GetInstance().TimeTurn * 0.03333f);
+                lastTime = Mathf.CeilToInt(BattleCache.GetInstance().TimeTurn * TurnManager.TIME_PERTURN);
 
                 if (this.ControlType == (int)BattleTypeControl.TextProgress)
                 {

@@ -109,7 +109,7 @@ namespace Destiny.Game
             }
 
             // 0.03333 is one 30 Hz turn; for example speed 20 moves about 0.67 units per turn.
-            tartgetPos = direction.normalized * speed * timeScale * 0.03333f;
+            tartgetPos = direction.normalized * speed * timeScale * TurnManager.TIME_PERTURN;
             tartgetPos.y = 0;
             myTransform.position += tartgetPos;
             curDistance += tartgetPos.magnitude;

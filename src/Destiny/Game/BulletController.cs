@@ -59,7 +59,7 @@ namespace Destiny.Game
 
             // One turn's step is the hit threshold, so the bullet cannot pass over the target
             // between turns.
-            if (distance < speed * timeScale * 0.03333f)
+            if (distance < speed * timeScale * TurnManager.TIME_PERTURN)
             {
                 // Target transform without a live mob: the ability is dropped so the destroy
                 // trigger has nothing to fire, then the bullet is removed.
@@ -93,7 +93,7 @@ namespace Destiny.Game
             else // 飞行过程中(范围相交)
             {
                 direction = tartgetPos - myTransform.position;
-                myTransform.position += direction.normalized * speed * timeScale * 0.03333f;
+                myTransform.position += direction.normalized * speed * timeScale * TurnManager.TIME_PERTURN;
                 myTransform.rotation = Quaternion.LookRotation(direction);
             }
         }

@@ -58,7 +58,7 @@ namespace Destiny.Game
 
             // The curve parameter is 0 to 1; for example speed 20 gives 0.0667 per turn, so about
             // 15 turns to arrive.
-            curTime += speed * 0.1f * 0.03333f * timeScale;
+            curTime += speed * 0.1f * TurnManager.TIME_PERTURN * timeScale;
             if (curTime >= 1)
             {
                 // No Die here: the bullet is removed by its own BULLET_HIT handler.

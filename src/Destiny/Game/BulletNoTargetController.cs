@@ -62,7 +62,7 @@ namespace Destiny.Game
                 gameObject.SetActive(true);
             }
 
-            Vector3 add = direction.normalized * speed * timeScale * 0.03333f;
+            Vector3 add = direction.normalized * speed * timeScale * TurnManager.TIME_PERTURN;
             myTransform.position +=add;
             curDistance += Vector3.Distance(add,Vector3.zero);
         }

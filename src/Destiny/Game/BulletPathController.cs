@@ -118,7 +118,7 @@ namespace Destiny.Game
 
             float distance = Vector3.Distance(targetPos, myPos);
 
-            if (distance < speed * timeScale * 0.03333f)
+            if (distance < speed * timeScale * TurnManager.TIME_PERTURN)
             {
                 // With AttackPath the final target is hit only if the path check reached it;
                 // otherwise it is hit here.
@@ -140,7 +140,7 @@ namespace Destiny.Game
                 direction = targetPos - myPos; 
                 direction.y = 0;
                 // Movement ignores y, so the bullet keeps its spawn height while homing.
-                myTransform.position += direction.normalized * speed * timeScale * 0.03333f;
+                myTransform.position += direction.normalized * speed * timeScale * TurnManager.TIME_PERTURN;
                 myTransform.rotation = Quaternion.LookRotation(direction);
             }
         }

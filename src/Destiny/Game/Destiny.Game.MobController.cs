@@ -458,7 +458,7 @@ namespace Destiny.Game
             dest.y = transform.position.y;
             Vector3 offset = dest - transform.position;
             if (!keepDirection) Turning(offset, true);
-            float step = speed * timeScale * 0.03333f;
+            float step = speed * timeScale * TurnManager.TIME_PERTURN;
             if (offset.magnitude <= step)
             {
                 transform.position = dest;

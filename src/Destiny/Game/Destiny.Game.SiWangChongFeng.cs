@@ -181,10 +181,10 @@ namespace Destiny.Game
 
                     // 0.03333 is the per-turn step: 20 units per second times about one thirtieth
                     // of a second gives about 0.67 units each turn.
-                    this.tranUnit.position += this.direction * speed * 0.03333f;
+                    this.tranUnit.position += this.direction * speed * TurnManager.TIME_PERTURN;
                     break;
                 case 1:
-                    this.tranUnit.position += this.direction * speed * 0.03333f;
+                    this.tranUnit.position += this.direction * speed * TurnManager.TIME_PERTURN;
                     break;
                 case 2:
                     this.Dispose();

@@ -49,7 +49,7 @@ namespace Destiny.Game
                 return;
             }
 
-            passTime += 0.03333f;
+            passTime += TurnManager.TIME_PERTURN;
 
             // Height is speed*t - 250*t*t with t in seconds; speed 500 lands at t = 2, reaching
             // 250 at the peak when t = 1.

@@ -296,7 +296,7 @@ namespace Destiny.Game
             while (step >= 0)
             {
                 Execute(0);
-                yield return new WaitForSeconds(0.03333f);
+                yield return new WaitForSeconds(TurnManager.TIME_PERTURN);
             }
         }
 

@@ -48,7 +48,7 @@ namespace Destiny.Game
             curTurn = 0;
             effectMoveState = 0;
             // Per-turn effect step, fixed at about a thirtieth of effectSpeed per second.
-            effectSpeedTurn = effectSpeed * 0.03333f;
+            effectSpeedTurn = effectSpeed * TurnManager.TIME_PERTURN;
             isGroupUp = false;
 
             durationTurn = (int)(duration * TurnManager.TurnPerSeconds);

@@ -736,7 +736,7 @@ namespace Destiny.Game
             {
                 // Each call adds about 1/30, so while moving a send is queued roughly every 30
                 // calls (about once a second at 30 frames per second).
-                MoveTime += 0.03333f;
+                MoveTime += TurnManager.TIME_PERTURN;
 
                 if (MoveTime >= 1)
                 {
@@ -1119,7 +1119,7 @@ namespace Destiny.Game
                     {
                         // Reach = AttackRange * 0.01 + both radii. For example, range 150 with
                         // radii 0.5 and 0.5 gives 2.5.
-                        if (TargetHelper.GetDistanceInBoundaryY(destTarget.position, myTransform.position) < MobModel.GetAttribute(AttributeType.AttackRange) * 0.01f + targetRadius + MobModel.radius - nav.speed * 0.03333f)//目标小于控制对象寻路逼近距离
+                        if (TargetHelper.GetDistanceInBoundaryY(destTarget.position, myTransform.position) < MobModel.GetAttribute(AttributeType.AttackRange) * 0.01f + targetRadius + MobModel.radius - nav.speed * TurnManager.TIME_PERTURN)//目标小于控制对象寻路逼近距离
                         {
                             curMoveDir = -1; //攻击方向
                         }
@@ -1314,7 +1314,7 @@ namespace Destiny.Game
                 nav.SetMoveDir(curMoveDir);
                 // The nav step is a fixed 1/30 second scaled by timeScale, not the frame delta, so
                 // speed follows frame count.
-                nav.DoMove(0.03333f * timeScale);
+                nav.DoMove(TurnManager.TIME_PERTURN * timeScale);
                 if (hitRun) //可以判断是否达到攻击距离
                 {
                     //可能会找不到目标
@@ -1395,7 +1395,7 @@ namespace Destiny.Game
                         nav.SetMoveDir(-1);
                     }
 
-                    nav.DoMove(0.03333f * timeScale);
+                    nav.DoMove(TurnManager.TIME_PERTURN * timeScale);
 
                     if (nav.isMoving)
                     {
