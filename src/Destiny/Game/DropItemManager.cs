@@ -385,12 +385,12 @@ namespace Destiny.Game
 				int goldAmount = gold;
 				GameObject gameObjectFromCache = AssetFactory.GetGameObjectFromCache("Battle/Common/Item/C_Z_6_ef", false);
 				GameObject goldObject = UnityEngine.Object.Instantiate<GameObject>(gameObjectFromCache);
-				DropItemController dropItemController2 = goldObject.AddComponent<DropItemController>();
-				dropItemController2.Hide();
+				DropItemController goldController = goldObject.AddComponent<DropItemController>();
+				goldController.Hide();
 				goldObject.transform.position = pos;
-				dropItemController2.Gold = goldAmount;
-				dropItemController2.ItemType = DropItemType.Gold;
-				dropList.Add(dropItemController2);
+				goldController.Gold = goldAmount;
+				goldController.ItemType = DropItemType.Gold;
+				dropList.Add(goldController);
 			}
 		}
 
