@@ -181,8 +181,7 @@ namespace Destiny.Game
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 case 8:
-                    Transform s1 = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S");
-                    transform = s1;
+                    transform = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S");
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 // Position 9 attaches to the side's destiny unit and uses its layer. modelSize
@@ -207,28 +206,23 @@ namespace Destiny.Game
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 case 12:
-                    Transform s2 = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S1");
-                    transform = s2;
+                    transform = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S1");
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 case 13:
-                    Transform s3 = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S2");
-                    transform = s3;
+                    transform = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S2");
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 case 14:
-                    Transform s4 = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S3");
-                    transform = s4;
+                    transform = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S3");
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 case 15:
-                    Transform s5 = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S4");
-                    transform = s5;
+                    transform = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S4");
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
                 case 16:
-                    Transform s6 = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S5");
-                    transform = s6;
+                    transform = ModelHelper.FindChindTransformByName(instance.CasterUnit.transform, "S5");
                     modelSize = instance.CasterUnit.MobModel.ModelSize;
                     break;
             }
