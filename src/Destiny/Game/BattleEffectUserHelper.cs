@@ -50,8 +50,8 @@ namespace Destiny.Game
                 effect.RightEffect = rightEffect;
             }
 
-            var g1 = effectList.GroupBy(g => g.Group);
-            foreach (var g in g1)
+            var groups = effectList.GroupBy(g => g.Group);
+            foreach (var g in groups)
             {
                 // Groups with no Order 1 effect get no entry in the table.
                 BattleEffect effect = g.FirstOrDefault(e => e.Order == 1);
