@@ -16,8 +16,8 @@ namespace Destiny.Game
         public static BattleEffectResult ApplyBattleEffect(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
         {
 
-            // Despite its name, this value is the push distance for type 0.
-            int byVampire = methodValues.GetInt(0);
+            // The push distance, used by type 0.
+            int pushDistance = methodValues.GetInt(0);
             int driveType= methodValues.GetInt(1);
             float speed = methodValues.GetFloat(2, 20);
             if (targets == null || instance.CasterUnit == null)
@@ -47,7 +47,7 @@ namespace Destiny.Game
                     case 0:
                         {
                             Vector3 dir = (targets[i].transform.position - instance.CasterUnit.transform.position).normalized;
-                            targets[i].DriveOffVector = targets[i].transform.position + dir * byVampire;
+                            targets[i].DriveOffVector = targets[i].transform.position + dir * pushDistance;
                             targets[i].DriveOffVector.y = 0.08332156f;
                             targets[i].DriveOffSpeed = speed;
                             break;
