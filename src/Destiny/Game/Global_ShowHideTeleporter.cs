@@ -13,11 +13,11 @@ namespace Destiny.Game
 			var list = story.curStep.ListData;
 			// The flag is inverted, so a true parameter 0 shows teleporters and a false one hides
 			// them.
-			var show    = !LinqHelper.GetBool(list, 0);
+			var hide    = !LinqHelper.GetBool(list, 0);
 			// Index -1, the default, affects every teleporter in the list.
 			var index   = LinqHelper.GetInt(list, 1, -1);
 
-			ShowHideTeleporter(show, index);
+			ShowHideTeleporter(hide, index);
 			story.StepFinish(story.curIndex);
 		}
 
