@@ -1579,8 +1579,7 @@ namespace Destiny.Game
         public void BattleEnter(int campaignID)
         {
             object[] parameter = { 0, 0, 0 };
-            var _var = parameter;
-            _var[1] = campaignID;
+            parameter[1] = campaignID;
 
             // The normal formation is saved to the cache before sending, so a later BattleAgain
             // reuses the same heroes, pet and indexes.
