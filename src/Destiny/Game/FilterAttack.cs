@@ -14,8 +14,8 @@ namespace Destiny.Game
 		{
 			// The defaults keep one target.
 			int topnum = LinqHelper.GetInt(methodValues, 0, 1);
-			bool less = LinqHelper.GetBool(methodValues, 1, false);
-			if (!less)
+			bool highest = LinqHelper.GetBool(methodValues, 1, false);
+			if (!highest)
 			{
 				// Each unit is ranked by its higher attack: physical 80 and spell 120 rank as 120.
 				List<MobController> list = (from a in targets
