@@ -280,34 +280,34 @@ public class HUDLabelText : MonoBehaviour
     /// </summary>
     private void OnValidate()
     {
-        Font x = this.trueTypeFont;
-        UIFont x2 = this.bitmapFont;
+        Font ttf = this.trueTypeFont;
+        UIFont fnt = this.bitmapFont;
         this.bitmapFont = null;
         this.trueTypeFont = null;
-        if (x != null && (x2 == null || !this.mUseDynamicFont))
+        if (ttf != null && (fnt == null || !this.mUseDynamicFont))
         {
             this.bitmapFont = null;
-            this.trueTypeFont = x;
+            this.trueTypeFont = ttf;
             this.mUseDynamicFont = true;
             return;
         }
-        if (x2 != null)
+        if (fnt != null)
         {
-            if (x2.isDynamic)
+            if (fnt.isDynamic)
             {
-                this.trueTypeFont = x2.dynamicFont;
-                this.fontStyle = x2.dynamicFontStyle;
-                this.fontSize = x2.defaultSize;
+                this.trueTypeFont = fnt.dynamicFont;
+                this.fontStyle = fnt.dynamicFontStyle;
+                this.fontSize = fnt.defaultSize;
                 this.mUseDynamicFont = true;
                 return;
             }
-            this.bitmapFont = x2;
+            this.bitmapFont = fnt;
             this.mUseDynamicFont = false;
             return;
         }
         else
         {
-            this.trueTypeFont = x;
+            this.trueTypeFont = ttf;
             this.mUseDynamicFont = true;
         }
     }
@@ -346,12 +346,12 @@ public class HUDLabelText : MonoBehaviour
     private void Update()//这里是主要是曲线的计算
     {
         float time = RealTime.time;
-        float num = this.offsets[this.offsets.Length - 1].time;
-        float num2 = this.alphas[this.alphas.Length - 1].time;
-        float num3 = this.scales[this.scales.Length - 1].time;
+        float offsetEnd = this.offsets[this.offsets.Length - 1].time;
+        float alphaEnd = this.alphas[this.alphas.Length - 1].time;
+        float scalesEnd = this.scales[this.scales.Length - 1].time;
         // An entry lives until the longest curve ends, e.g. the defaults 3, 3 and 0.25 give 3
         // seconds.
-        float num4 = Mathf.Max(num3, Mathf.Max(num, num2));
+        float totalEnd = Mathf.Max(scalesEnd, Mathf.Max(offsetEnd, alphaEnd));
         // Backwards, so Delete can remove the current entry without skipping the next one.
         for (int i = this.mList.Count; i > 0; )
         {
@@ -359,14 +359,14 @@ public class HUDLabelText : MonoBehaviour
             float t = time - entry.movementStart;
             entry.offset = this.offsetCurve.Evaluate(t);
             entry.label.alpha = this.alphaCurve.Evaluate(t);
-            float num5 = this.scaleCurve.Evaluate(time - entry.time);
+            float scale = this.scaleCurve.Evaluate(time - entry.time);
             // Floor at 0.001 so the transform never gets a zero scale.
-            if (num5 < 0.001f)
+            if (scale < 0.001f)
             {
-                num5 = 0.001f;
+                scale = 0.001f;
             }
-            entry.label.cachedTransform.localScale = new Vector3(num5, num5, num5);
-            if (t > num4)
+            entry.label.cachedTransform.localScale = new Vector3(scale, scale, scale);
+            if (t > totalEnd)
             {
                 this.Delete(entry);
             }
@@ -375,28 +375,28 @@ public class HUDLabelText : MonoBehaviour
                 entry.label.enabled = true;
             }
         }
-        float num6 = 0f;
+        float minOffset = 0f;
         for (int i = this.mList.Count; i > 0; )
         {
-            HUDLabelText.Entry entry2 = this.mList[--i];
-            float num7 = time - entry2.movementStart;
+            HUDLabelText.Entry entry = this.mList[--i];
+            float elapsed = time - entry.movementStart;
             // Hold phase: an entry not yet fading is pinned 0.3 s into its curves and builds up
             // stayTime. After 5 s of hold it is released to fade.
-            if (num7 > 0.3f && !entry2.fadeOut)
+            if (elapsed > 0.3f && !entry.fadeOut)
             {
-                entry2.movementStart = time - 0.3f;
-                entry2.stayTime += Time.deltaTime;
-                if (entry2.stayTime > 5f)
+                entry.movementStart = time - 0.3f;
+                entry.stayTime += Time.deltaTime;
+                if (entry.stayTime > 5f)
                 {
-                    entry2.fadeOut = true;
+                    entry.fadeOut = true;
                 }
             }
             // Over the first 0.3 s the random offsets ease in linearly, e.g. at 0.15 s half of
             // offsetRandomX, then stay at full value. Z is fixed at 20.
-            float x = (num7 <= 0.3f) ? (num7 / 0.3f * entry2.offsetRandomX) : entry2.offsetRandomX;
-            // num6 is 0, so negative curve offsets are clamped to 0.
-            float num8 = Mathf.Max(num6, entry2.offset) + ((num7 <= 0.3f) ? (num7 / 0.3f * entry2.offsetRandomY) : entry2.offsetRandomY);
-            entry2.label.cachedTransform.localPosition = new Vector3(x, num8, 20f);
+            float x = (elapsed <= 0.3f) ? (elapsed / 0.3f * entry.offsetRandomX) : entry.offsetRandomX;
+            // minOffset is 0, so negative curve offsets are clamped to 0.
+            float y = Mathf.Max(minOffset, entry.offset) + ((elapsed <= 0.3f) ? (elapsed / 0.3f * entry.offsetRandomY) : entry.offsetRandomY);
+            entry.label.cachedTransform.localPosition = new Vector3(x, y, 20f);
         }
     }
 }
