@@ -152,20 +152,20 @@ public class HeroFormationPosition : UIDragDropItem
 		{
 			return;
 		}
-		HeroFormationPosition component = surface.GetComponent<HeroFormationPosition>();
-		if (component != null)
+		HeroFormationPosition targetPosition = surface.GetComponent<HeroFormationPosition>();
+		if (targetPosition != null)
 		{
 			NGUITools.SetActive(sourcePosition.gameObject, true);
 			if (OnAttackOrDefenseChange != null)
 			{
 				// Reports source and target slot numbers so the window can swap them.
-				OnAttackOrDefenseChange(sourcePosition.Position, component.Position);
+				OnAttackOrDefenseChange(sourcePosition.Position, targetPosition.Position);
 			}
 		}
-		FormationHeroItem component2 = surface.GetComponent<FormationHeroItem>();
-		FormationListHeroCollier component3 = surface.GetComponent<FormationListHeroCollier>();
+		FormationHeroItem heroItem = surface.GetComponent<FormationHeroItem>();
+		FormationListHeroCollier listCollider = surface.GetComponent<FormationListHeroCollier>();
 		// Dropping onto the hero list removes the hero from the formation.
-		if (component2 != null || component3 != null)
+		if (heroItem != null || listCollider != null)
 		{
 			if (OnPositionExit != null)
 			{
