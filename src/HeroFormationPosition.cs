@@ -124,7 +124,7 @@ public class HeroFormationPosition : UIDragDropItem
 			return;
 		}
 		base.StartDragging();
-		if ((bool)UICamera.currentTouch.dragged)
+		if (UICamera.currentTouch.dragged)
 		{
 			HeroFormationPosition component = UICamera.currentTouch.dragged.GetComponent<HeroFormationPosition>();
 			if (component != null)
@@ -177,11 +177,11 @@ public class HeroFormationPosition : UIDragDropItem
 	protected override void OnDragEnd()
 	{
 		base.OnDragEnd();
-		if ((bool)UICamera.currentTouch.dragged)
+		if (UICamera.currentTouch.dragged)
 		{
 			HeroFormationPosition component = UICamera.currentTouch.dragged.GetComponent<HeroFormationPosition>();
 			// Shows the source slot again whether or not the drop landed anywhere.
-			if (component != null && (bool)component.sourcePosition)
+			if (component != null && component.sourcePosition)
 			{
 				NGUITools.SetActive(component.sourcePosition.gameObject, true);
 				component.sourcePosition.RefreshExitBtn();
