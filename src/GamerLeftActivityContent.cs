@@ -477,14 +477,14 @@ public class GamerLeftActivityContent : MonoBehaviour
         }
         transform.localScale = Vector3.one;
 
-        bool b = !SystemLockHelper.IsSystemLock(SystemType.SignDaily, false);
-        UnityHelper.SetGOActive(BtnSign, b);
+        bool signUnlocked = !SystemLockHelper.IsSystemLock(SystemType.SignDaily, false);
+        UnityHelper.SetGOActive(BtnSign, signUnlocked);
 
-        bool b2 = ActivityUIHelper.IsFirstChargeRewardGetted();
-        UnityHelper.SetGOActive(BtnFirstCharge, (!b2 && GlobalVar.IsChargeOpen == 1));
+        bool firstChargeRewardGot = ActivityUIHelper.IsFirstChargeRewardGetted();
+        UnityHelper.SetGOActive(BtnFirstCharge, (!firstChargeRewardGot && GlobalVar.IsChargeOpen == 1));
 
-        bool b3 = ActivityUIHelper.HasActivityOpen();
-        UnityHelper.SetGOActive(BtnActivity, b3);
+        bool activityOpen = ActivityUIHelper.HasActivityOpen();
+        UnityHelper.SetGOActive(BtnActivity, activityOpen);
 
         UnityHelper.SetGOActive(BtnNovice, !IsNoviceQuestExpired);
 
