@@ -587,8 +587,7 @@ public class GamerLeftActivityContent : MonoBehaviour
     {
         // Note that the VIP flag needs IsChargeOpen above 1, while the first-charge button checks
         // for exactly 1.
-        bool flag = GlobalVar.IsChargeOpen > 1 && LocalCache.HasVIPReward;
-        return flag;
+        return GlobalVar.IsChargeOpen > 1 && LocalCache.HasVIPReward;
     }
 
     private bool _refreshFristCharge()

@@ -288,7 +288,6 @@ public class HeroEatFoodContent : MonoBehaviour
             return originalDetail;
         };
 
-        var ret = UnityHelper.GetOrCreateNewComponent(this.list_foodList, index, createFunc);
-        return ret;
+        return UnityHelper.GetOrCreateNewComponent(this.list_foodList, index, createFunc);
     }
 }

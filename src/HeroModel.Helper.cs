@@ -245,8 +245,7 @@ public static class HeroUIHelper
         // Fraction of fragments held, scaled to 0..100 and rounded. For example, holding 30 of 60
         // fragments gives 50. Heroes already collectable return 200 plus their requirement
         // instead, so they always sort above partial progress.
-        int res = Convert.ToInt32(100.0 * (myNumber * 1.0 / totalNumber));
-        return res;
+        return Convert.ToInt32(100.0 * (myNumber * 1.0 / totalNumber));
     }
 
     /// <summary>
@@ -368,8 +367,7 @@ public static class HeroUIHelper
 	//------  Hotfix  ---
 	
 	
-	var res = $"{string.Empty}{TranslationHelper.Translate("Msg_YXSZ")}{roleAbility.Order}{TranslationHelper.Translate("Msg_JSJS")}{string.Empty}";
-        return res;
+	return $"{string.Empty}{TranslationHelper.Translate("Msg_YXSZ")}{roleAbility.Order}{TranslationHelper.Translate("Msg_JSJS")}{string.Empty}";
     }
 
     /// <summary>

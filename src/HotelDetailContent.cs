@@ -231,8 +231,7 @@ public class HotelDetailContent : MonoBehaviour
             obj.transform.parent = BuffListRoot;
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
-            BuffItem h = obj.GetComponent<BuffItem>();
-            return h;
+            return obj.GetComponent<BuffItem>();
         });
         return item;
     }

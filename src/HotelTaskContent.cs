@@ -143,8 +143,7 @@ public class HotelTaskContent : MonoBehaviour
             // The click handler is wired only when the item is created, and pooled items keep it
             // when reused.
             UIEventListener.Get(obj).onClick = OnQuestClick;
-            HotelItem h = obj.GetComponent<HotelItem>();
-            return h;
+            return obj.GetComponent<HotelItem>();
         }));
         return item;
     }
@@ -158,8 +157,7 @@ public class HotelTaskContent : MonoBehaviour
             obj.transform.parent = TaskListRoot;
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
-            HotelIdleItem h = obj.GetComponent<HotelIdleItem>();
-            return h;
+            return obj.GetComponent<HotelIdleItem>();
         }));
         return item;
     }

@@ -157,7 +157,6 @@ using Destiny.Game;
 
 	    private InviteFriendsItem _getItem(int index)
 	    {
-	        InviteFriendsItem rwcpn = UnityHelper.CreateComponent(listCacheItem, index, "UI/Components/Activity/Components/InviteFriendsItem", gridRewardOuter.transform);
-	        return rwcpn;
+	        return UnityHelper.CreateComponent(listCacheItem, index, "UI/Components/Activity/Components/InviteFriendsItem", gridRewardOuter.transform);
 	    }
 	}

@@ -73,8 +73,7 @@ public class LicenceHeroListContent : EffectAnimator
                 go.transform.parent = root;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;
-                HeroContentItem cpn = go.GetComponent<HeroContentItem>();
-                return cpn;
+                return go.GetComponent<HeroContentItem>();
             });
 
             Hero_UI data = new Hero_UI(h, HeroUIType.Normal);

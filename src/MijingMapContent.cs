@@ -169,8 +169,7 @@ public class MijingMapContent : EffectAnimator
 		obj.transform.parent = RoomRoot;
 		obj.transform.localScale = Vector3.one;
 		obj.transform.localPosition = Vector3.zero;
-		var cpn = obj.GetComponent<MJMiniRoom>();
-		return cpn;
+		return obj.GetComponent<MJMiniRoom>();
 	}
 
 	private MJMiniPath getPathCpn()
@@ -179,8 +178,7 @@ public class MijingMapContent : EffectAnimator
 		obj.transform.parent = PathRoot;
 		obj.transform.localScale = Vector3.one;
 		obj.transform.localPosition = Vector3.zero;
-		var cpn = obj.GetComponent<MJMiniPath>();
-		return cpn;
+		return obj.GetComponent<MJMiniPath>();
 	}
 
 	#endregion

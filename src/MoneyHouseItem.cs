@@ -187,8 +187,7 @@ public class MoneyHouseItem : MonoBehaviour, IDataFill
 					item_ins.transform.localPosition = Vector3.zero;
 					// Clicking a buff also opens the details.
 					UIEventListener.Get(item_ins).onClick = this._onDetailClick;
-					BuffItem tmp_item = item_ins.GetComponent<BuffItem>();
-					return tmp_item;
+					return item_ins.GetComponent<BuffItem>();
 				}
 				);
 

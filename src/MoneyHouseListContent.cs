@@ -104,8 +104,7 @@ public class MoneyHouseListContent : MonoBehaviour
 					item_ins.transform.localScale = Vector3.one;
 					item_ins.transform.localPosition = Vector3.zero;
 					UIEventListener.Get(item_ins).onClick = OnLockedItemClick;
-					MoneyHouseLockedItem tmp_item = item_ins.GetComponent<MoneyHouseLockedItem>();
-					return tmp_item;
+					return item_ins.GetComponent<MoneyHouseLockedItem>();
 				}
 				);
 
