@@ -151,24 +151,24 @@ public static class HeroUIHelper
 	//------  Hotfix  ---
 	
 	
-	var list = SourceCache<HeroSource>.GetSourceList()
+	var sources = SourceCache<HeroSource>.GetSourceList()
             .Where(s => s.SourceVersion == 0).ToList();
         // A tag of 0 or below keeps every role. A positive tag keeps only that BasicRoleID.
         if (tag > 0)
         {
-            list = list.Where(s => s.BasicRoleID == tag).ToList();
+            sources = sources.Where(s => s.BasicRoleID == tag).ToList();
         }
 
         // A source is dropped if any owned hero has the same HeroID. Owned heroes are filtered out
         // by id, not by role.
-        var list2 = list.Where(hs => !heroList.Has(h => h.HeroID == hs.HeroID)).ToList();
+        var ungetSources = sources.Where(hs => !heroList.Has(h => h.HeroID == hs.HeroID)).ToList();
         var itemList = LocalCache.Gamer.ItemList;
         // Sorts descending by GetUngetSourceOrder: collectable heroes first, then by how close the
         // player is to the requirement, then heroes with no fragment item.
-        list2 = list2.OrderByDescending(s => GetUngetSourceOrder(s, itemList)).ToList();
+        ungetSources = ungetSources.OrderByDescending(s => GetUngetSourceOrder(s, itemList)).ToList();
 	
 	
-	return list2;
+	return ungetSources;
     }
 
     /// <summary>
