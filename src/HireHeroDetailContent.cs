@@ -238,12 +238,11 @@ public class HireHeroDetailContent : EffectAnimator
 					PercentageValue = suit.PercentageValue
 				}
 			};
-			List<AttributeValue> list2 = list;
-			int count = list2.Count;
+			int count = list.Count;
 			string text = string.Empty;
 			for (int i = 0; i < count; i++)
 			{
-				AttributeValue attributeValue = CollectionHelper.Get<AttributeValue>(list2, i);
+				AttributeValue attributeValue = CollectionHelper.Get<AttributeValue>(list, i);
 				// Value takes precedence; the percentage is only shown when Value is exactly zero.
 				// With both zero the line ends in a bare "+".
 				text = TranslationHelper.Translate(UnityHelper.EnumToString<AttributeType>(attributeValue.Type)) + "+";
