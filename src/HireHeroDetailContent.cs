@@ -118,15 +118,15 @@ public class HireHeroDetailContent : EffectAnimator
 		List<MoJingSuit_UI> list = HeroUIHelper.ToSuiUIList(moJingSuitList);
 		// At most two set bonuses are shown; a second one is only read when a first exists,
 		// otherwise the translated placeholder stays.
-		MoJingSuit_UI moJingSuit_UI = CollectionHelper.Get<MoJingSuit_UI>(list, 0);
-		MoJingSuit_UI moJingSuit_UI2 = CollectionHelper.Get<MoJingSuit_UI>(list, 1);
+		MoJingSuit_UI firstSuit = CollectionHelper.Get<MoJingSuit_UI>(list, 0);
+		MoJingSuit_UI secondSuit = CollectionHelper.Get<MoJingSuit_UI>(list, 1);
 		string text = TranslationHelper.Translate("Msg_SWJHTZXG");
-		if (moJingSuit_UI != null)
+		if (firstSuit != null)
 		{
-			text = this.GetSuitString(moJingSuit_UI);
-			if (moJingSuit_UI2 != null)
+			text = this.GetSuitString(firstSuit);
+			if (secondSuit != null)
 			{
-				text = text + "\n" + this.GetSuitString(moJingSuit_UI2);
+				text = text + "\n" + this.GetSuitString(secondSuit);
 			}
 		}
 		this.txtSetProperties.text = text;
