@@ -719,24 +719,16 @@ public static class HeroUIHelper
 	switch (redirection.Type)
         {
             case RedirectionType.None:
-                var str1 = string.Empty;
-                str1 = $"{str1}{TranslationHelper.Translate("Msg_ZSWFHD")}{string.Empty}";
-                return str1;
+                return $"{TranslationHelper.Translate("Msg_ZSWFHD")}{string.Empty}";
             case RedirectionType.Campaign:
                 // The redirection ID is parsed as an integer campaign id. int.Parse throws on text
                 // that is not numeric.
                 var campaignName = SourceCache<CampaignSource>.GetSource(int.Parse(redirection.ID)).Name;
-                var str = string.Empty;
-                str = $"{str}{TranslationHelper.Translate("Msg_ZY")}{string.Empty}{campaignName}{string.Empty}{TranslationHelper.Translate("Msg_JLJS")}{string.Empty}";
-                return str;
+                return $"{TranslationHelper.Translate("Msg_ZY")}{string.Empty}{campaignName}{string.Empty}{TranslationHelper.Translate("Msg_JLJS")}{string.Empty}";
             case RedirectionType.Lottery:
-                var str2 = string.Empty;
-                str2 = $"{str2}{TranslationHelper.Translate("Msg_CJHD")}{string.Empty}";
-                return str2;
+                return $"{TranslationHelper.Translate("Msg_CJHD")}{string.Empty}";
             default:
-                var str3 = string.Empty;
-                str3 = $"{str3}{TranslationHelper.Translate("Msg_WSZLY")}{string.Empty}";
-                return str3;
+                return $"{TranslationHelper.Translate("Msg_WSZLY")}{string.Empty}";
         }
     }
 
