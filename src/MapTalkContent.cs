@@ -157,17 +157,17 @@ public class MapTalkContent : MonoBehaviour
                 (currentNpc.GuardState == NPCGuardState.AcceptWait ||
                 currentNpc.GuardState == NPCGuardState.Refuse))
             {
-                var item = GetMapTalkItem();
-                item.SetGuardStart(guardData.StartMenuText);
-                UIEventListener.Get(item.gameObject).onClick = g =>
+                var startItem = GetMapTalkItem();
+                startItem.SetGuardStart(guardData.StartMenuText);
+                UIEventListener.Get(startItem.gameObject).onClick = g =>
                 {
                     WindowManager.OpenWindow(WindowType.Formation, false, FormationType.GuardPrepare,guardData.SourceID);
                     Hide();
                 };
 
-                var item2 = GetMapTalkItem();
-                item2.SetGuardWait(guardData.RefuseMenuText);
-                UIEventListener.Get(item2.gameObject).onClick = g =>
+                var refuseItem = GetMapTalkItem();
+                refuseItem.SetGuardWait(guardData.RefuseMenuText);
+                UIEventListener.Get(refuseItem.gameObject).onClick = g =>
                 {
                     zoneContent.OnClickNPCGuard(npcID, NPCGuardState.Refuse, string.Empty,0);
                     Hide();
