@@ -87,17 +87,17 @@ public class MoneyHouseBuildingController : BuildUIBase
 	public void OpenChooseContent(int houseID)
 	{
 		MoneyHouseData houseData = MoneyHouseUIHelper.GetHouse(LocalCache.Gamer, houseID);
-		List<Hero> list = MoneyHouseUIHelper.GetHouseUnusedHeroList(LocalCache.Gamer);
+		List<Hero> unusedHeroes = MoneyHouseUIHelper.GetHouseUnusedHeroList(LocalCache.Gamer);
 
 		NGUITools.SetActive(HeroChooseContent.gameObject, true);
 		// The callback adds the picked hero to the house's current list and resends the full list,
 		// because SendHero replaces the assignment rather than appending to it.
-		HeroChooseContent.RenewData(list, delegate(int hid)
+		HeroChooseContent.RenewData(unusedHeroes, delegate(int hid)
 		{
-			List<int> list2 = (from h in houseData.HeroList
+			List<int> heroIDs = (from h in houseData.HeroList
 							   select h).ToList();
-			list2.Add(hid);
-			this.SendHero(houseData.HouseID, list2);
+			heroIDs.Add(hid);
+			this.SendHero(houseData.HouseID, heroIDs);
 		});
 	}
 
