@@ -191,8 +191,8 @@ public class GainHeroContent : EffectAnimator
     protected override void OnDisable()
     {
         base.OnDisable();
-        GameEvent evt3 = new GameEvent();
-        ClientNotifier.GetInstance().NotifyAll(GameLogType.LotterNotifyGainHeroReturn, evt3);
+        GameEvent evt = new GameEvent();
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.LotterNotifyGainHeroReturn, evt);
     }
 
     private void onShareClick(GameObject go)

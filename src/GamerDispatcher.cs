@@ -206,10 +206,10 @@ public class GamerDispatcher
         
 
         GameLogType type = (GameLogType)msg.Type;
-        GameEvent e2 = new GameEvent();
+        GameEvent evt = new GameEvent();
         // Listeners run last, after every cache field has been written, so the interface reads
         // only fully updated data.
-        MessageHelper.NotifyAll(msg, e2);
+        MessageHelper.NotifyAll(msg, evt);
         ClientLogManager.StartLog();
     }
     /// <summary>

@@ -189,9 +189,9 @@ static public class PetDispatcher
         {
             if (newHas)
             {
-                GameEvent ge1 = new GameEvent();
-                ge1.addArgs(stone);
-                ClientNotifier.GetInstance().NotifyAll(GameLogType.PetGainNewStone, ge1);
+                GameEvent newStoneEvent = new GameEvent();
+                newStoneEvent.addArgs(stone);
+                ClientNotifier.GetInstance().NotifyAll(GameLogType.PetGainNewStone, newStoneEvent);
                 RankClientCache.RenewStoneNumberLadder(LocalCache.Gamer);
             }
         }

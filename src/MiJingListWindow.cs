@@ -311,9 +311,9 @@ public class MiJingListWindow : WindowBase
                 var title = TranslationHelper.Translate("Msg_Alert");
                 var content = string.Format(TranslationHelper.Translate("Msg_JSCSBZ_Content"), data.Source.Name);
                 // The number 4 is passed into the reset tip text as it is.
-                var content2 = string.Format(TranslationHelper.Translate("Msg_JSJLYJCZSJTS_T"), 4);
+                var resetTips = string.Format(TranslationHelper.Translate("Msg_JSJLYJCZSJTS_T"), 4);
                 txtContent.text = content;
-                txtResetTips.text = content2;
+                txtResetTips.text = resetTips;
                 // The tip content is cloned, so the template object stays ready for the next
                 // dialog; its labels are filled just above, before cloning.
                 Confirm.Show(title, Instantiate(goMJTipContent).transform,
