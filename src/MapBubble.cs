@@ -151,9 +151,9 @@ public class MapBubble : MonoBehaviour {
         if (this._onClickAction != null) {
             // The callback is cleared before it is invoked, so it runs at most once even if it
             // triggers another Hide.
-            Action tm = this._onClickAction;
+            Action callback = this._onClickAction;
             this._onClickAction = null;
-            tm();
+            callback();
         }
         yield return new WaitForSeconds(0.2f);
         animator.enabled = false;
