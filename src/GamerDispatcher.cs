@@ -409,7 +409,7 @@ public class GamerDispatcher
         GameEvent e = new GameEvent();
         // The first argument is the change in fighting power. For example, old 5000 and new 5600
         // give +600. The old value is read before it is overwritten.
-        e.addArgs((int)(newValue - oldValue));
+        e.addArgs(newValue - oldValue);
         e.addArgs(oldValue);
         e.addArgs(triggerTip);
 

@@ -101,8 +101,8 @@ public class GuildPointAssociationContent : EffectAnimator
 		// Example: 2500 reputation against an InitDominance of 10000 gives 25.00.
 		double dominion = (float)guild.Reputation * 100 / pointSource.InitDominance;
 		var prosperity = pointDisplay.Prosperity;
-		// Supply comes from prosperity and is truncated to an int.
-		var supply = (int)FormulaHelper.GetGuildPointSupplyValue(pointDisplay.Prosperity);
+		// Supply comes from prosperity.
+		var supply = FormulaHelper.GetGuildPointSupplyValue(pointDisplay.Prosperity);
 		txtDominionRank.text = "No." + rank;
 		txtDominionValue.text = dominion.ToString("f2") + "%";
 		txtProsperityDegree.text = prosperity.ToString();

@@ -106,7 +106,7 @@ public class HeroDetailContent : EffectAnimator
         LocalCache.WinType = InterfaceType.HeroDetailContent;
         IsDisplay = true;
         // The idle check repeats every 20 timer units and is removed again in OnDisable.
-        TimerManager.AddTask((int)(5 * 4), onIdleCheck);
+        TimerManager.AddTask(5 * 4, onIdleCheck);
     }
     protected override void OnDisable()
     {

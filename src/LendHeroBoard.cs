@@ -86,7 +86,7 @@ public class LendHeroBoard : MonoBehaviour
 			uisprite.alpha = 0.4f;
 		}
 		List<LendHero_UI> allowLendHeroList = ShadowHeroHelper.GetAllowLendHeroList(this.RoleType);
-		this.txtNoneTips.alpha = (float)((allowLendHeroList.Count == 0) ? 1 : 0);
+		this.txtNoneTips.alpha = (allowLendHeroList.Count == 0) ? 1 : 0;
 		UnityHelper.ReShow<HireHeroContentItem, LendHero_UI>(this.listHeroItems, allowLendHeroList, new Func<int, HireHeroContentItem>(this._getHeroItem), null);
 		this.gridHeroOuter.Reposition();
 		this.mScroller.gameObject.SetActive(false);

@@ -36,7 +36,7 @@ public class MapDirectionArrow : MonoBehaviour {
             float b = (v1.x * v2.y - v1.y * v2.x) / (v1.x - v2.x);
 
             // Atan2 of the vector toward the player, plus 90°, gives the arrow's z rotation.
-            angle = (float)(Mathf.Atan2((v2.y - v1.y), (v2.x - v1.x)) / Mathf.PI * 180 + 90);
+            angle = Mathf.Atan2((v2.y - v1.y), (v2.x - v1.x)) / Mathf.PI * 180 + 90;
 
             if (v1.x > v2.x) {
                 x = maxW;
@@ -44,7 +44,7 @@ public class MapDirectionArrow : MonoBehaviour {
                 x = -maxW;
             }            
             // y is taken on the line through both points at the side edge x = ±maxW.
-            y = (float)(a * x + b);
+            y = a * x + b;
             // When the side edge is out of range, the arrow is clamped to the top or bottom and x
             // is solved on the same line.
             if (y < -maxH || y > maxH) {

@@ -815,7 +815,7 @@ public class MapNPC : MonoBehaviour
                 _MapNPCBlood.Progress.SetValue(0f, 1f);
                 // Shown health has a floor of 0.004 so the bar never draws fully empty while the
                 // mission is running. The SetValue(0) just above clears it first.
-                _MapNPCBlood.Progress.SetValue((float)Math.Max(0.004f, LocalCache.CurrentNPCGuardData.NPCHP), 1f);
+                _MapNPCBlood.Progress.SetValue(Math.Max(0.004f, LocalCache.CurrentNPCGuardData.NPCHP), 1f);
                 if (CurrentGuardData == null)
                 {
                     CurrentGuardData = SourceCache<NPCGuardSource>.GetSource(LocalCache.CurrentNPCGuardData.GuardID);
@@ -862,7 +862,7 @@ public class MapNPC : MonoBehaviour
                     blood.localOffset = new Vector3(0f, 60f, 0f);
                 }
                 _MapNPCBlood.Progress.SetValue(0f, 1f);
-                _MapNPCBlood.Progress.SetValue((float)Math.Max(0.004f, LocalCache.CurrentNPCGuardData.NPCHP), 1f);
+                _MapNPCBlood.Progress.SetValue(Math.Max(0.004f, LocalCache.CurrentNPCGuardData.NPCHP), 1f);
                 HeadIcon.enabled = true;
                 HeadIcon.spriteName = "fight";
                 HeadIcon.MakePixelPerfect();

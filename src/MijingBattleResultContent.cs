@@ -233,10 +233,10 @@ public class MijingBattleResultContent : MonoBehaviour
 			else
 			{
 				// The first segment starts at score 0.
-				int min = (int)((a == 0) ? 0 : usingBoxList[a-1].Score);
+				int min = (a == 0) ? 0 : usingBoxList[a-1].Score;
 				
-				int now =(int) (score - min);
-				int base1 =(int) (targetScore - min);
+				int now = score - min;
+				int base1 = targetScore - min;
 				
 				basePer += ((now*1f) * itemPer / base1);
 				

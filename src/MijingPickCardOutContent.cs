@@ -115,11 +115,11 @@ public class MijingPickCardOutContent : EffectAnimator {
 			// Unlike the Hero and Ability branches, this has no minimum, so a zero score rounds to
 			// 0. For example, a score of 100 at ratio 1.5 gives 100 * 1.5 * 75 = 11250.
 			int moneyValue = (int)Math.Round(remainScore * scoreRatio * 75);
-			MoneyIcon.SetGameValue((GameValue)new GameValue(GameValueType.Money, moneyValue));
+			MoneyIcon.SetGameValue(new GameValue(GameValueType.Money, moneyValue));
 			break;
 		case MiJingType.Equip:
 			int coinValue = (int)Math.Round(remainScore * scoreRatio);
-			MoneyIcon.SetGameValue((GameValue)new GameValue(GameValueType.ForgeCoin, coinValue));
+			MoneyIcon.SetGameValue(new GameValue(GameValueType.ForgeCoin, coinValue));
 			break;
 		case MiJingType.Ability:
 			int changeValue = Math.Max(1, (int)Math.Floor(remainScore * scoreRatio / 25));
@@ -130,10 +130,10 @@ public class MijingPickCardOutContent : EffectAnimator {
 		case MiJingType.Treasure:
 			if (mjID == 38) {
 				int smithyCoin = Math.Max(1, (int)Math.Floor(remainScore / 5d));
-				MoneyIcon.SetGameValue((GameValue)new GameValue(GameValueType.SmithyCoin, smithyCoin));
+				MoneyIcon.SetGameValue(new GameValue(GameValueType.SmithyCoin, smithyCoin));
 			} else {
 				int rmb = Math.Max(1, (int)Math.Floor(remainScore / 20d));
-				MoneyIcon.SetGameValue((GameValue)new GameValue(GameValueType.RMB, rmb));
+				MoneyIcon.SetGameValue(new GameValue(GameValueType.RMB, rmb));
 			}
 			break;
 		}
