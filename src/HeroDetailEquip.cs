@@ -90,7 +90,7 @@ public class HeroDetailEquip : MonoBehaviour
         if (spEnchant != null)
         {
             // The enchant sprite is hidden only for rarity below 5 when the item is not enchanted.
-            spEnchant.transform.localScale = ((int)currentEquip.Equip.Data.Rarity < 5 && !currentEquip.Equip.IsEnchant) ? Vector3.zero : Vector3.one;
+            spEnchant.transform.localScale = (currentEquip.Equip.Data.Rarity < Rarity.Legendary && !currentEquip.Equip.IsEnchant) ? Vector3.zero : Vector3.one;
         }
 
         if (transEnchant != null)
@@ -103,7 +103,7 @@ public class HeroDetailEquip : MonoBehaviour
             if (spWeaponFrame != null)
             {
                 // Rarity below 3 uses the plain frame.
-                spWeaponFrame.spriteName = (int)currentEquip.Equip.Data.Rarity < 3 ? "unEnchantFrame" : "enchantFrame";
+                spWeaponFrame.spriteName = currentEquip.Equip.Data.Rarity < Rarity.Rare ? "unEnchantFrame" : "enchantFrame";
             }
         }
 

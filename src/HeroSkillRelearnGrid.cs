@@ -168,7 +168,7 @@ public class HeroSkillRelearnGrid : MonoBehaviour
 
         // Rarities above 4 become Mythical; candidates are the version of each root at that
         // rarity, or null if none exists.
-        Rarity newRarity = (int)abilityUI.Data.Rarity > 4 ? Rarity.Legendary : (Rarity)(int)abilityUI.Data.Rarity;        
+        Rarity newRarity = abilityUI.Data.Rarity > Rarity.Epic ? Rarity.Legendary : abilityUI.Data.Rarity;        
         return needList.Select(t => SourceCache<AbilitySource>.GetSourceList().Find(s => s.RootID == t && s.Rarity == newRarity)).ToList();
     }
 }
