@@ -154,7 +154,7 @@ public class HeroListContent : MonoBehaviour
         // handled.
         if (toggle.value)
         {
-            this.currentTab = go.GetComponent<TabButtonBase>() as TabButtonBase;
+            this.currentTab = go.GetComponent<TabButtonBase>();
 
             UIToggledObjects bind = go.GetComponent<UIToggledObjects>();
             HeroListComponent = bind.activate[0].GetComponent<HeroList>();

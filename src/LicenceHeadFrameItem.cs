@@ -31,7 +31,7 @@ public class LicenceHeadFrameItem : MonoBehaviour, IDataFill
         Licence_UI data = obj as Licence_UI;
         if (data == null || data.Item == null) return;
         
-        DataItem = data.Item as ItemSource;
+        DataItem = data.Item;
         Frame = data.Item.AvatarID;
         UIHelper.SetIcon(spFrame, "txk_" + Frame, "txk_1", 0, 0);
 

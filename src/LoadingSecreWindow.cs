@@ -82,7 +82,7 @@ public class LoadingSecreWindow : MonoBehaviour
         // items 3 and 4 inactive.
         for (int i = 0; i < rankItemList.Count; i++)
         {
-            var item = rankItemList.Get(i) as SecretLandRankItem;
+            var item = rankItemList.Get(i);
             if (count <= i)
             {
                 item.SetGOActive(false);

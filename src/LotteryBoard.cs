@@ -199,7 +199,7 @@ public class LotteryBoard : MonoBehaviour, IDataFill
         if ( lb == null )
             return;
 
-        var display = lb.mDisplay as LotteryDisplay;
+        var display = lb.mDisplay;
         if ( display == null )
             return;
 

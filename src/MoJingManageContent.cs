@@ -508,7 +508,7 @@ public class MoJingManageContent : WindowBase {
         }
         else {
             UnityHelper.SetGOActive(DetailContent, true);
-            DetailContent.RenewData(mHero, _configType, (MoJing)listItem.myMojing, true);
+            DetailContent.RenewData(mHero, _configType, listItem.myMojing, true);
         }
     }
 
