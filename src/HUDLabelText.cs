@@ -188,25 +188,25 @@ public class HUDLabelText : MonoBehaviour
             this.mList.Add(entry);
             return entry;
         }
-        HUDLabelText.Entry entry2 = new HUDLabelText.Entry();
-        entry2.time = Time.realtimeSinceStartup;
-        entry2.label = NGUITools.AddWidget<UILabel>(base.gameObject, 2147483647);
-        entry2.label.name = this.counter.ToString();
-        entry2.label.ambigiousFont = this.ambigiousFont;
-        entry2.label.fontSize = this.fontSize;
-        entry2.label.fontStyle = this.fontStyle;
-        entry2.label.applyGradient = this.applyGradient;
-        entry2.label.gradientTop = this.gradientTop;
-        entry2.label.gradientBottom = this.gradienBottom;
-        entry2.label.effectStyle = this.effect;
-        entry2.label.effectColor = this.effectColor;
-        entry2.label.color = this.FontColor;
-        entry2.label.overflowMethod = UILabel.Overflow.ResizeFreely;
-        entry2.label.alignment = NGUIText.Alignment.Center;
-        entry2.label.text = str;
-        this.mList.Add(entry2);
+        HUDLabelText.Entry newEntry = new HUDLabelText.Entry();
+        newEntry.time = Time.realtimeSinceStartup;
+        newEntry.label = NGUITools.AddWidget<UILabel>(base.gameObject, 2147483647);
+        newEntry.label.name = this.counter.ToString();
+        newEntry.label.ambigiousFont = this.ambigiousFont;
+        newEntry.label.fontSize = this.fontSize;
+        newEntry.label.fontStyle = this.fontStyle;
+        newEntry.label.applyGradient = this.applyGradient;
+        newEntry.label.gradientTop = this.gradientTop;
+        newEntry.label.gradientBottom = this.gradienBottom;
+        newEntry.label.effectStyle = this.effect;
+        newEntry.label.effectColor = this.effectColor;
+        newEntry.label.color = this.FontColor;
+        newEntry.label.overflowMethod = UILabel.Overflow.ResizeFreely;
+        newEntry.label.alignment = NGUIText.Alignment.Center;
+        newEntry.label.text = str;
+        this.mList.Add(newEntry);
         this.counter++;
-        return entry2;
+        return newEntry;
     }
 
     /// <summary>
