@@ -190,7 +190,7 @@ public class HUDLabelText : MonoBehaviour
         }
         HUDLabelText.Entry newEntry = new HUDLabelText.Entry();
         newEntry.time = Time.realtimeSinceStartup;
-        newEntry.label = NGUITools.AddWidget<UILabel>(base.gameObject, 2147483647);
+        newEntry.label = NGUITools.AddWidget<UILabel>(base.gameObject, int.MaxValue);
         newEntry.label.name = this.counter.ToString();
         newEntry.label.ambigiousFont = this.ambigiousFont;
         newEntry.label.fontSize = this.fontSize;
