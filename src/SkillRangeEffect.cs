@@ -45,14 +45,14 @@ public class SkillRangeEffect : MonoBehaviour
 		// The quad's side is the diameter, so radius 10 gives corners at plus or minus 10.
 		raidus *= 2f;
 		Mesh mesh = new Mesh();
-		Vector3[] array = new Vector3[]
+		Vector3[] vertices = new Vector3[]
 		{
 			new Vector3(0.5f, 0f, 0.5f) * raidus,
 			new Vector3(0.5f, 0f, -0.5f) * raidus,
 			new Vector3(-0.5f, 0f, -0.5f) * raidus,
 			new Vector3(-0.5f, 0f, 0.5f) * raidus
 		};
-		Vector2[] array2 = new Vector2[]
+		Vector2[] uvs = new Vector2[]
 		{
 			new Vector2(1f, 1f),
 			new Vector2(1f, 0f),
@@ -70,48 +70,47 @@ public class SkillRangeEffect : MonoBehaviour
 		};
 		this.transCircle.localPosition = new Vector3(0f, 0f, 0f);
 		this.transCircle.rotation = this.myTransform.rotation;
-		mesh.vertices = array;
+		mesh.vertices = vertices;
 		mesh.triangles = triangles;
-		mesh.uv = array2;
+		mesh.uv = uvs;
 		this.filter.mesh = mesh;
 	}
 	private void DrawCircle(float raidus, float angle)
 	{
-		int num = 15;
+		int stepAngle = 15;
 		Mesh mesh = new Mesh();
 		// One fan step per 15 degrees plus the centre and the closing edge vertex; 90 degrees
 		// gives 6 steps and 8 vertices.
-		int num2 = (int)Mathf.Floor(angle / (float)num);
-		num2 += 2;
-		Vector3[] array = new Vector3[num2];
+		int vertexCount = (int)Mathf.Floor(angle / stepAngle);
+		vertexCount += 2;
+		Vector3[] vertices = new Vector3[vertexCount];
 		Matrix4x4 localToWorldMatrix = this.myTransform.localToWorldMatrix;
-		Vector2[] array2 = new Vector2[num2];
+		Vector2[] uvs = new Vector2[vertexCount];
 		// Translation column of the world matrix, the object's world position, used as the fan
 		// centre.
-		Vector3 vector = new Vector3(localToWorldMatrix.m03, localToWorldMatrix.m13, localToWorldMatrix.m23);
-		array[0] = vector;
-		array2[0] = vector;
-		array2[1] = new Vector2(1f, 1f);
-		for (int i = 2; i < num2; i++)
+		Vector3 center = new Vector3(localToWorldMatrix.m03, localToWorldMatrix.m13, localToWorldMatrix.m23);
+		vertices[0] = center;
+		uvs[0] = center;
+		uvs[1] = new Vector2(1f, 1f);
+		for (int i = 2; i < vertexCount; i++)
 		{
-			array2[i] = new Vector2(1f, 1f);
+			uvs[i] = new Vector2(1f, 1f);
 		}
-		for (int i = 1; i < num2; i++)
+		for (int i = 1; i < vertexCount; i++)
 		{
-			this.transCircle.position = vector;
+			this.transCircle.position = center;
 			this.transCircle.rotation = this.myTransform.rotation;
 			// The last vertex sits at the full angle, so a leftover under 15 degrees still closes
 			// the sector.
-			if (i != num2 - 1)
+			if (i != vertexCount - 1)
 			{
 				this.transCircle.Rotate(new Vector3
 				{
 					x = 0f,
-					y = (float)num * (float)(i - 1),
+					y = (float)stepAngle * (float)(i - 1),
 					z = 0f
 				});
-				Vector3 b = this.transCircle.position + this.transCircle.forward * raidus;
-				array[i] = b;
+				vertices[i] = this.transCircle.position + this.transCircle.forward * raidus;
 			}
 			else
 			{
@@ -121,25 +120,24 @@ public class SkillRangeEffect : MonoBehaviour
 					y = angle,
 					z = 0f
 				});
-				Vector3 b2 = this.transCircle.position + this.transCircle.forward * raidus;
-				array[i] = b2;
+				vertices[i] = this.transCircle.position + this.transCircle.forward * raidus;
 			}
 		}
 		// Angles under 15 give zero triangles and nothing visible.
-		int num3 = (int)Mathf.Floor(angle / (float)num);
-		int[] array3 = new int[num3 * 3];
-		for (int j = 0; j < num3; j++)
+		int triangleCount = (int)Mathf.Floor(angle / stepAngle);
+		int[] triangles = new int[triangleCount * 3];
+		for (int j = 0; j < triangleCount; j++)
 		{
-			array3[j * 3] = 0;
-			array3[j * 3 + 1] = j + 1;
-			array3[j * 3 + 2] = j + 2;
+			triangles[j * 3] = 0;
+			triangles[j * 3 + 1] = j + 1;
+			triangles[j * 3 + 2] = j + 2;
 		}
 		// Resets the helper transform, which was moved around while sampling edge points.
 		this.transCircle.localPosition = new Vector3(0f, 0f, 0f);
 		this.transCircle.rotation = this.myTransform.rotation;
-		mesh.vertices = array;
-		mesh.triangles = array3;
-		mesh.uv = array2;
+		mesh.vertices = vertices;
+		mesh.triangles = triangles;
+		mesh.uv = uvs;
 		this.filter.mesh = mesh;
 	}
 	public Material mat;
