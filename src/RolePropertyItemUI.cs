@@ -291,31 +291,30 @@ public class RolePropertyItemUI : MonoBehaviour {
                 }
                 if (gorupType == FacadeCategoryEnum.Enemy && control.MobModel.EliteType == EliteType.Boss)
                 {
-                    Transform siehs = roleItem.transform.FindChild("Power");
-                    roleRageItem = siehs.GetComponent<RoleItemUI>();
+                    Transform power = roleItem.transform.FindChild("Power");
+                    roleRageItem = power.GetComponent<RoleItemUI>();
                 }
                 else
                 {
                     if (isShowRage == true)
                     {
-                        UnityEngine.Object cache1 = AssetFactory.CreateUIFromCache("Region1/Battle/UI/RageSlider");
-                        GameObject obj1 = (GameObject)cache1;
-                        obj1.transform.localScale = Vector3.one;
-                        obj1.transform.parent = itemRoot.transform;
-                        UISprite fore = obj1.transform.Find("Foreground").GetComponent<UISprite>();
-                        UISprite hpBottom = obj1.transform.Find("ForegroundBottom").GetComponent<UISprite>();
-                        UISprite shield = obj1.transform.Find("Shield").GetComponent<UISprite>();
+                        GameObject rageSlider = AssetFactory.CreateUIFromCache("Region1/Battle/UI/RageSlider");
+                        rageSlider.transform.localScale = Vector3.one;
+                        rageSlider.transform.parent = itemRoot.transform;
+                        UISprite fore = rageSlider.transform.Find("Foreground").GetComponent<UISprite>();
+                        UISprite hpBottom = rageSlider.transform.Find("ForegroundBottom").GetComponent<UISprite>();
+                        UISprite shield = rageSlider.transform.Find("Shield").GetComponent<UISprite>();
                         fore.spriteName = "bu_dihuang2";
                         hpBottom.spriteName = "bu_dihuang2";
                         shield.spriteName = "bu_dihuang2";
-                        roleRageItem = obj1.GetComponent<RoleItemUI>();
+                        roleRageItem = rageSlider.GetComponent<RoleItemUI>();
                     }
                 }
                 if (roleRageItem != null)
                 {
                     roleRageItem.gameObject.SetActive(false);
                     // lastRage of -1 marks that no rage value has been shown yet.
-                    lastRage = (float)-1;
+                    lastRage = -1;
                     roleRageItem.ChangeValue(0);
                 }
             }
@@ -324,21 +323,20 @@ public class RolePropertyItemUI : MonoBehaviour {
         // Units with a running duration get a half-height white status bar, starting full.
         if (control.DestDuration > 0)
         {
-            UnityEngine.Object cache2 = AssetFactory.CreateUIFromCache("Region1/Battle/UI/RageSlider");
-            GameObject obj2 = (GameObject)cache2;
-            Vector3 size1 = scale;
-            size1.y = 0.5f;
-            obj2.transform.localScale = size1;
-            obj2.transform.parent = itemRoot.transform;
-            roleStatusItem = obj2.GetComponent<RoleItemUI>();
+            GameObject statusSlider = AssetFactory.CreateUIFromCache("Region1/Battle/UI/RageSlider");
+            Vector3 statusScale = scale;
+            statusScale.y = 0.5f;
+            statusSlider.transform.localScale = statusScale;
+            statusSlider.transform.parent = itemRoot.transform;
+            roleStatusItem = statusSlider.GetComponent<RoleItemUI>();
             roleStatusItem.gameObject.SetActive(false);
-            UISprite fore1 = obj2.transform.Find("Foreground").GetComponent<UISprite>();
-            UISprite hpBottom1 = obj2.transform.Find("ForegroundBottom").GetComponent<UISprite>();
-            UISprite shield1 = obj2.transform.Find("Shield").GetComponent<UISprite>();
+            UISprite fore1 = statusSlider.transform.Find("Foreground").GetComponent<UISprite>();
+            UISprite hpBottom1 = statusSlider.transform.Find("ForegroundBottom").GetComponent<UISprite>();
+            UISprite shield1 = statusSlider.transform.Find("Shield").GetComponent<UISprite>();
             fore1.spriteName = "ba_bai3";
             hpBottom1.spriteName = "ba_bai3";
             shield1.spriteName = "ba_bai3";
-            lastRage = (float)-1;
+            lastRage = -1;
             roleStatusItem.ChangeValue(1);
         }
 
@@ -382,7 +380,7 @@ public class RolePropertyItemUI : MonoBehaviour {
         directionVector =  this.transform.position - Camera.main.transform.position;
         angleValue = Vector3.Angle(directionVector, Camera.main.transform.forward);
 
-        float dist = (float)0;
+        float dist = 0;
         uiPosition = Vector3.zero;
         if (BattleCache.GetInstance().isNoBattleMode && BattleCache.GetInstance().BattleMode == (int)BattleMode.Normal)
         {
@@ -477,7 +475,7 @@ public class RolePropertyItemUI : MonoBehaviour {
             maxhp = control.MobModel.GetAttribute(AttributeType.MaxHitPoint);
 
             // maxhp of zero would give NaN or infinity here; nothing guards it.
-            hp = (float)curhp / (float)maxhp;
+            hp = curhp / maxhp;
             roleItem.ChangeValue(hp);
             if (roleRageItem != null && roleRageItem.gameObject.activeSelf) {
                 roleRageItem.gameObject.SetActive(false);
@@ -514,7 +512,7 @@ public class RolePropertyItemUI : MonoBehaviour {
                         return;
                     }
                     if (curhp > maxhp) curhp = maxhp;
-                    hp = (float)curhp / (float)maxhp;
+                    hp = curhp / maxhp;
 
                     // For example, itemWidth 82 at 50% HP gives a destWidth of 41 px.
                     destWidth = itemWidth * hp;
@@ -556,7 +554,7 @@ public class RolePropertyItemUI : MonoBehaviour {
                             shield.width = (int)itemWidth;
                             // For example, max 1000, HP 900 and absorb 300 give a full shield and
                             // HP drawn at 0.7.
-                            hp = (float)(maxhp - absorb) / (float)maxhp;
+                            hp = (maxhp - absorb) / maxhp;
                         }
                         else
                         {
@@ -571,7 +569,7 @@ public class RolePropertyItemUI : MonoBehaviour {
                         curRage = control.MobModel.GetAttribute(AttributeType.Rage);
                         maxRage = control.MobModel.GetAttribute(AttributeType.MaxRage);
                         if (curRage > maxRage) curRage = maxRage;
-                        rage = (float)curRage / (float)maxRage;
+                        rage = curRage / maxRage;
                     }
 
                     if (roleStatusItem != null) {
@@ -587,7 +585,7 @@ public class RolePropertyItemUI : MonoBehaviour {
                         }
 
                         if (curDuration <= 0) curDuration = 0;
-                        deadTime = (float)curDuration / (float)destDuration;
+                        deadTime = curDuration / destDuration;
                     }
             }
 
@@ -598,7 +596,7 @@ public class RolePropertyItemUI : MonoBehaviour {
             }
             // dist and uiPosition are always zero here, since the field-mode branch returned, so
             // both are recomputed from the head point.
-            if (dist == (float)0) {
+            if (dist == 0) {
                 dist = Vector3.Distance(this.transform.position, Camera.main.transform.position);
             }
             if (uiPosition.Equals(Vector3.zero)) {
