@@ -141,44 +141,44 @@ public class SecretLandKeyContent : WindowBase
 		this.DesLabel.text = source.Description;
 		// Prefers rare cards whose level range contains the player's level; a range of 0 to 0
 		// counts as applying at every level.
-		List<MiJingCardConfig> list = (from c in source.CardList
+		List<MiJingCardConfig> cards = (from c in source.CardList
 		where c.Type == MiJingCardType.Blingbling && (c.LevelMax == 0 && c.LevelMin == 0 || (c.LevelMin <= LocalCache.Gamer.Level && LocalCache.Gamer.Level <= c.LevelMax))
 		select c).ToList<MiJingCardConfig>();
-		List<int> list2 = new List<int>();
+		List<int> dropItemIDs = new List<int>();
 		// Key 1813 shows a fixed set of three item ids instead of reading drop groups.
 		if (key.ItemID != 1813)
 		{
-			if (list.Count > 0)
+			if (cards.Count > 0)
 			{
-				int dropGroupID = list.Get(0).DropGroupID;
-				list2 = ItemDropHelper.GetAllDropItemIDList(SourceCache<ItemDropGroupSource>.GetSource(dropGroupID));
+				int dropGroupID = cards.Get(0).DropGroupID;
+				dropItemIDs = ItemDropHelper.GetAllDropItemIDList(SourceCache<ItemDropGroupSource>.GetSource(dropGroupID));
 			}
 			else
 			{
-				list = (from c in source.CardList
+				cards = (from c in source.CardList
 				where c.Type == MiJingCardType.Blingbling
 				select c).ToList<MiJingCardConfig>();
-				if (list.Count > 0)
+				if (cards.Count > 0)
 				{
-					int dropGroupID2 = list.Get(0).DropGroupID;
-					list2 = ItemDropHelper.GetAllDropItemIDList(SourceCache<ItemDropGroupSource>.GetSource(dropGroupID2));
+					int dropGroupID = cards.Get(0).DropGroupID;
+					dropItemIDs = ItemDropHelper.GetAllDropItemIDList(SourceCache<ItemDropGroupSource>.GetSource(dropGroupID));
 				}
 			}
 		}
 		else
 		{
-			list2.Add(1806);
-			list2.Add(1805);
-			list2.Add(1736);
+			dropItemIDs.Add(1806);
+			dropItemIDs.Add(1805);
+			dropItemIDs.Add(1736);
 		}
 		// Keeps only Blue or higher rarity, highest first, at most six; for example nine
 		// qualifying drops show six.
-		List<Item> list3 = (from t in (from item in (from id in list2
+		List<Item> shownItems = (from t in (from item in (from id in dropItemIDs
 		select new Item(id, 1))
 		where item.Data.Rarity >= Rarity.Rare
 		select item).OrderByDescending((Item t) => t.Data.Rarity)
 		select t).Take(6).ToList<Item>();
-		UnityHelper.ReShow<DropItemIcon, Item>(this.list_drop, list3, new Func<int, DropItemIcon>(this._getItemDropIcon), null);
+		UnityHelper.ReShow<DropItemIcon, Item>(this.list_drop, shownItems, new Func<int, DropItemIcon>(this._getItemDropIcon), null);
 		UnityHelper.RepositionUITable(this.transItemOuter.gameObject);
 	}
 
