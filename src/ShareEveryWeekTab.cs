@@ -62,18 +62,18 @@ public class ShareEveryWeekTab : MonoBehaviour
 			List<Hero> heroList = LocalCache.Gamer.HeroList;
 			// Up to 100 random picks to find an owned fashion or hero that has a share entry; if
 			// none hit, nothing is shared.
-			int num = 100;
-			while (num > 0)
+			int triesLeft = 100;
+			while (triesLeft > 0)
 			{
-				num--;
+				triesLeft--;
 				// One index covers both lists: below the fashion count it picks a fashion,
 				// otherwise a hero. With both lists empty the range is 0 to 0 and the index is
 				// read from an empty list.
-				int num2 = UnityEngine.Random.Range(0, fashionList.Count + heroList.Count);
-				Debug.Log(num2);
-				if (num2 < fashionList.Count)
+				int pick = UnityEngine.Random.Range(0, fashionList.Count + heroList.Count);
+				Debug.Log(pick);
+				if (pick < fashionList.Count)
 				{
-					Fashion fashion = fashionList[num2];
+					Fashion fashion = fashionList[pick];
 					if (SourceCache<ShareSource>.GetSourceList().FirstOrDefault((ShareSource s) => s.ShareType == Destiny.Game.ShareType.GainFashion && s.FashionID == fashion.FashionID) != null)
 					{
 						ShareManager.Instance.Share(global::ShareType.Fashion, fashion.HeroID, fashion.FashionID);
@@ -82,7 +82,7 @@ public class ShareEveryWeekTab : MonoBehaviour
 				}
 				else
 				{
-					Hero hero = heroList[num2 - fashionList.Count];
+					Hero hero = heroList[pick - fashionList.Count];
 					if (SourceCache<ShareSource>.GetSourceList().FirstOrDefault((ShareSource s) => s.ShareType == Destiny.Game.ShareType.GainHero && s.HeroID == hero.HeroID) != null)
 					{
 						// Hero shares pass the star level where fashion shares pass the fashion
@@ -99,18 +99,18 @@ public class ShareEveryWeekTab : MonoBehaviour
 	{
 		RewardSource source = SourceCache<RewardSource>.GetSource(LocalCache.WeiXinShareRewardID);
 		// A missing reward source gives empty lists, so every icon ends up hidden.
-		List<Item> list = (source != null) ? source.RewardItemList : new List<Item>();
-		List<GameValue> list2 = (source != null) ? source.RewardValueList : new List<GameValue>();
+		List<Item> rewardItems = (source != null) ? source.RewardItemList : new List<Item>();
+		List<GameValue> rewardValues = (source != null) ? source.RewardValueList : new List<GameValue>();
 		// Game values fill icons first, then items, sharing one running index i2; filling stops
 		// when icons run out.
-		int count = list2.Count;
+		int count = rewardValues.Count;
 		int i2 = 0;
 		for (int i = 0; i < count; i++)
 		{
 			ItemIcon itemIcon = listItems.Get(i2);
 			if (!(itemIcon == null))
 			{
-				itemIcon.SetGameValue(list2.Get(i));
+				itemIcon.SetGameValue(rewardValues.Get(i));
 				itemIcon.NeedNum = true;
 				itemIcon.ShowTip = true;
 				UnityHelper.SetGOActive(itemIcon, true);
@@ -119,16 +119,16 @@ public class ShareEveryWeekTab : MonoBehaviour
 			}
 			break;
 		}
-		count = list.Count;
+		count = rewardItems.Count;
 		for (int j = 0; j < count; j++)
 		{
-			ItemIcon itemIcon2 = listItems.Get(i2);
-			if (!(itemIcon2 == null))
+			ItemIcon itemIcon = listItems.Get(i2);
+			if (!(itemIcon == null))
 			{
-				itemIcon2.SetData(list.Get(j));
-				itemIcon2.NeedNum = true;
-				itemIcon2.ShowTip = true;
-				UnityHelper.SetGOActive(itemIcon2, true);
+				itemIcon.SetData(rewardItems.Get(j));
+				itemIcon.NeedNum = true;
+				itemIcon.ShowTip = true;
+				UnityHelper.SetGOActive(itemIcon, true);
 				i2++;
 				continue;
 			}
@@ -138,12 +138,12 @@ public class ShareEveryWeekTab : MonoBehaviour
 		// Icons past the filled ones are hidden.
 		for (int k = i2; k < count; k++)
 		{
-			ItemIcon itemIcon3 = listItems.Get(k);
-			if (itemIcon3 == null)
+			ItemIcon itemIcon = listItems.Get(k);
+			if (itemIcon == null)
 			{
 				break;
 			}
-			UnityHelper.SetGOActive(itemIcon3, false);
+			UnityHelper.SetGOActive(itemIcon, false);
 		}
 		// All three buttons are hidden first so exactly one is shown below.
 		UnityHelper.SetGOActive(getBtn, false);
