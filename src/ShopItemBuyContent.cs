@@ -210,13 +210,12 @@ public class ShopItemBuyContent : EffectAnimator
         });
 
         var suitID = CollectionHelper.Get(LocalCache.HeroMoJingSuitTable, mojing.Data.RootID, 0);
-        var tmpList = suitID != 0 ? 
+        var suits = suitID != 0 ? 
             new List<MoJingSuit>() { new MoJingSuit() { MoJingSuitID = suitID, MaxLevel = 4, Rarity = mojing.Data.Rarity, Level = 4 } }
             : new List<MoJingSuit>();
         
-        List<MoJingSuit> list = tmpList;
         string str = string.Empty;
-        var suitUIList = HeroUIHelper.GetAllSuitList(list);
+        var suitUIList = HeroUIHelper.GetAllSuitList(suits);
         int count = suitUIList.Count;
         for (int i = 0; i < count; i++)
         {
@@ -239,7 +238,7 @@ public class ShopItemBuyContent : EffectAnimator
             }
             else
             {
-                List<AttributeValue> list2 = new List<AttributeValue>
+                List<AttributeValue> attributes = new List<AttributeValue>
                 {
                     new AttributeValue
                     {
@@ -249,7 +248,7 @@ public class ShopItemBuyContent : EffectAnimator
                     }
                 };
                 str += ":";
-                foreach (AttributeValue current in list2)
+                foreach (AttributeValue current in attributes)
                 {
                     str += TranslationHelper.Translate(suit.Type.EnumToString()) + "+" + current.Value + UIHelper.GetPercentageStrSymbol(current.PercentageValue);
                 }
