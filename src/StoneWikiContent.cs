@@ -41,13 +41,13 @@ public class StoneWikiContent : MonoBehaviour
     /// </summary>
     public void initData()
     {
-        List<Stone_UI> list1 = new List<Stone_UI>();
-        List<Stone_UI> list2 = new List<Stone_UI>();
-        List<Stone_UI> list3 = new List<Stone_UI>();
-        WikiUIHelper.GetStoneWikiList(list1, list2, list3);
-        listStoneData.AddRange(list1);
-        listStoneData.AddRange(list2);
-        listStoneData.AddRange(list3);
+        List<Stone_UI> getList = new List<Stone_UI>();
+        List<Stone_UI> collectList = new List<Stone_UI>();
+        List<Stone_UI> ungetList = new List<Stone_UI>();
+        WikiUIHelper.GetStoneWikiList(getList, collectList, ungetList);
+        listStoneData.AddRange(getList);
+        listStoneData.AddRange(collectList);
+        listStoneData.AddRange(ungetList);
         listStoneData = listStoneData.OrderBy(t => t.StoneSource.Order).ToList();
     }
 
