@@ -72,7 +72,7 @@ public class SmithyDecomposeConfirmContent : EffectAnimator
             // Only weapons of rarity 5 or more add the extra reward item, counted by each item's
             // Number; AddItem is given one list, so two such weapons of 3 and 2 would give one
             // entry of 5 if it merges.
-            if (el.IsEquip && el.Data.EquipPosition == EquipPosition.Weapon && (int)el.Data.Rarity >= 5)
+            if (el.IsEquip && el.Data.EquipPosition == EquipPosition.Weapon && el.Data.Rarity >= Rarity.Legendary)
             {
                 ItemHelper.AddItem(items, new Item(GlobalVar.PurpleEquipDecomposeGainItem, el.Number), null);
             }
@@ -81,22 +81,22 @@ public class SmithyDecomposeConfirmContent : EffectAnimator
         datas = SmithyUIHelper.GetDecomposeForgeValue(listSelectItems);
 
         // Each coin icon is shown only when the preview contains that coin type.
-        GameValue value = datas.Find(t => t.Type == GameValueType.ForgeCoin);
-        UnityHelper.SetGOActive(iconCoin, value != null);
-        iconCoin.SetData(value);
+        GameValue coin = datas.Find(t => t.Type == GameValueType.ForgeCoin);
+        UnityHelper.SetGOActive(iconCoin, coin != null);
+        iconCoin.SetData(coin);
 
-        GameValue value1 = datas.Find(t => t.Type == GameValueType.ForgeCoinBlue);
-        UnityHelper.SetGOActive(iconBlurCoin, value1 != null);
-        iconBlurCoin.SetData(value1);
+        GameValue blueCoin = datas.Find(t => t.Type == GameValueType.ForgeCoinBlue);
+        UnityHelper.SetGOActive(iconBlurCoin, blueCoin != null);
+        iconBlurCoin.SetData(blueCoin);
         
-        GameValue value2 = datas.Find(t => t.Type == GameValueType.ForgeCoinPurple);
-        UnityHelper.SetGOActive(iconPurpleCoin, value2 != null);
-        iconPurpleCoin.SetData(value2);
+        GameValue purpleCoin = datas.Find(t => t.Type == GameValueType.ForgeCoinPurple);
+        UnityHelper.SetGOActive(iconPurpleCoin, purpleCoin != null);
+        iconPurpleCoin.SetData(purpleCoin);
 
         // Only the first extra reward item is shown; the icon hides when there is none.
-        Item item1 = items.Get(0);
-        UnityHelper.SetGOActive(iconItemCoin, item1 != null);
-        iconItemCoin.SetData(item1);
+        Item extraItem = items.Get(0);
+        UnityHelper.SetGOActive(iconItemCoin, extraItem != null);
+        iconItemCoin.SetData(extraItem);
 
         gridCoinOuter.Reposition();
         GridItemOuter.Reposition();
