@@ -244,10 +244,10 @@ public class SmithyDecomposeContent : MonoBehaviour
 
 			// Equipped weapons of rarity 5 or above also show an extra gain item, counted at one
 			// per item being decomposed; it takes the next free icon slot.
-			if (CurrentEquip.itemData.IsEquip && CurrentEquip.itemData.Data.EquipPosition == EquipPosition.Weapon && (int)CurrentEquip.itemData.Data.Rarity >= 5) {
+			if (CurrentEquip.itemData.IsEquip && CurrentEquip.itemData.Data.EquipPosition == EquipPosition.Weapon && CurrentEquip.itemData.Data.Rarity >= Rarity.Legendary) {
 				var icon = CollectionHelper.Get(listGainCoin, length);
 				if(icon != null){
-                    icon.SetData(new Item(GlobalVar.PurpleEquipDecomposeGainItem,(int)CurrentEquip.DecomposeNum));
+                    icon.SetData(new Item(GlobalVar.PurpleEquipDecomposeGainItem,CurrentEquip.DecomposeNum));
 					length ++;
 				}
 			}
@@ -286,8 +286,8 @@ public class SmithyDecomposeContent : MonoBehaviour
             TxtSelectItemNum.text = string.Format("{0}/{1}", this.CurrentNum, CurrentEquip.itemData.Number);
             // Writing DecomposeNum on the row keeps the row's own display in step with the count
             // panel.
-            CurrentEquip.DecomposeNum = (int)this.CurrentNum;
-            UpdateSelectList(CurrentEquip.itemData, (int)CurrentNum);
+            CurrentEquip.DecomposeNum = this.CurrentNum;
+            UpdateSelectList(CurrentEquip.itemData, CurrentNum);
         }
 	}		  
 	public void OnInputChange()
@@ -300,7 +300,7 @@ public class SmithyDecomposeContent : MonoBehaviour
 			number = Mathf.Max(0, number);
 			// CurrentEquip is not null-checked here, so this assumes the input only fires while an
 			// item has focus.
-			number = Mathf.Min(number, (int)CurrentEquip.itemData.Number);
+			number = Mathf.Min(number, CurrentEquip.itemData.Number);
 			this.SetEquipNum(number);
 		}
 	}		  
@@ -316,7 +316,7 @@ public class SmithyDecomposeContent : MonoBehaviour
 	{
 		if (this.CurrentEquip != null)
 		{
-			this.CurrentNum = (int)this.CurrentEquip.itemData.Number;
+			this.CurrentNum = this.CurrentEquip.itemData.Number;
 			this.SetEquipNum(this.CurrentNum);
 		}
 	}
@@ -327,7 +327,7 @@ public class SmithyDecomposeContent : MonoBehaviour
 			this.CurrentNum ++;
 			// Clamped to the stack size; at the maximum, a further click leaves the count
 			// unchanged.
-			this.CurrentNum = Mathf.Min(this.CurrentNum, (int)this.CurrentEquip.itemData.Number);
+			this.CurrentNum = Mathf.Min(this.CurrentNum, this.CurrentEquip.itemData.Number);
 			this.SetEquipNum(this.CurrentNum);
 		}
 	}
