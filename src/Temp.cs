@@ -266,12 +266,12 @@ public class HeroAttrDetailContent : MonoBehaviour
             string abilityDesc = string.Empty;
             // Rarity 3 or higher starts with a translated placeholder text; an ability on the
             // weapon, or for rarity 5 and up a first potential with data, replaces it below.
-            abilityDesc = ((int)weapon.Data.Rarity >= 3) ? string.Empty + TranslationHelper.Translate("Msg_ZWFM") + string.Empty : abilityDesc;
+            abilityDesc = (weapon.Data.Rarity >= Rarity.Rare) ? string.Empty + TranslationHelper.Translate("Msg_ZWFM") + string.Empty : abilityDesc;
             if (weapon.Ability != null)
             {
                 abilityDesc = UIHelper.GetAbilityColorDescription(weapon.Ability.Data.Description, weapon.Ability.Level, 999, "[B69067]", "[ffc000]");
             }
-            else if ((int)weapon.Data.Rarity >= 5)
+            else if (weapon.Data.Rarity >= Rarity.Legendary)
             {
                 if (weapon.Data.PotentialList.Count > 0)
                 {
