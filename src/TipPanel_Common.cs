@@ -42,9 +42,8 @@ public class TipPanel_Common : MonoBehaviour
 			// ExpiredTime is multiplied by 60 before formatting, so a value of 3 becomes 180; zero
 			// or negative values skip this branch and keep the plain name.
 			int num = itemData.ExpiredTime * 60;
-			string text = UnityHelper.EncodeColor(UIHelper.GetColorByRarity(itemData.Rarity));
-			string text2 = string.Format(TranslationHelper.Translate("Msg_SZTIPSRQXD"), text, itemData.Name, TimeHelper.GetTimeText2(num));
-			txtName.text = text2;
+			string colorCode = UnityHelper.EncodeColor(UIHelper.GetColorByRarity(itemData.Rarity));
+			txtName.text = string.Format(TranslationHelper.Translate("Msg_SZTIPSRQXD"), colorCode, itemData.Name, TimeHelper.GetTimeText2(num));
 			// The formatted string carries its own rarity colour markup, so the label colour is
 			// reset to white to avoid tinting it twice.
 			txtName.color = Color.white;
@@ -117,13 +116,13 @@ public class TipPanel_Common : MonoBehaviour
 				txtText1.text = string.Format(TranslationHelper.Translate("Msg_XYTSDJXJ"), abilityUI.ReleaseLevel);
 				txtText1.color = Color.white;
 				txtText2.text = UIHelper.GetAbilityDescription(abilityUI.Data.Description, abilityUI.Level);
-				txtText2.color = (Color32)new Color32(120, 120, 120, byte.MaxValue);
+				txtText2.color = new Color32(120, 120, 120, byte.MaxValue);
 			}
 		}
-		bool flag = !string.IsNullOrEmpty(abilityUI.Data.Brief);
+		bool hasBrief = !string.IsNullOrEmpty(abilityUI.Data.Brief);
 		if (abilityUI.Data.LearnType != AbilityLearnType.Book)
 		{
-			if (flag)
+			if (hasBrief)
 			{
 				if (abilityUI.HasLearned)
 				{
@@ -165,9 +164,9 @@ public class TipPanel_Common : MonoBehaviour
 					txtText3.text = TranslationHelper.Translate("Msg_XYDJ") + "：" + UIHelper.GetAbilityDescription(abilityUI.Data.Brief, abilityUI.Level + 1);
 					txtText3.color = greenColor;
 				}
-				bool flag2 = abilityUI.Data.Energy >= 1000 && abilityUI.Hero != null;
-				UnityHelper.SetGOActive(txtText4, flag2);
-				if (flag2)
+				bool showCooldown = abilityUI.Data.Energy >= 1000 && abilityUI.Hero != null;
+				UnityHelper.SetGOActive(txtText4, showCooldown);
+				if (showCooldown)
 				{
 					RankAttributeValue rankAttributeValue = abilityUI.Hero.Mob.AttributeTable.Find((RankAttributeValue t) => t.Type == AttributeType.RageRecoverBefore);
 					if (rankAttributeValue != null)
@@ -214,14 +213,14 @@ public class TipPanel_Common : MonoBehaviour
 			}
 			// Only the first role in CanLearnBasicRoleList is shown; the text turns red when the
 			// player owns no hero of that role.
-			bool flag3 = abilityUI.Data.CanLearnBasicRoleList.Count > 0;
-			UnityHelper.SetGOActive(txtText2, flag3);
-			if (flag3)
+			bool hasRoleLimit = abilityUI.Data.CanLearnBasicRoleList.Count > 0;
+			UnityHelper.SetGOActive(txtText2, hasRoleLimit);
+			if (hasRoleLimit)
 			{
 				BasicRoleSource requireRole = SourceCache<BasicRoleSource>.GetSource(abilityUI.Data.CanLearnBasicRoleList.Get(0));
 				txtText2.text = TranslationHelper.Translate("Msg_ZYXD") + "：" + requireRole.Name;
-				bool flag4 = LocalCache.Gamer.HeroList.Has((Hero t) => t.BasicRole.BasicRoleID == requireRole.BasicRoleID);
-				txtText2.color = ((!flag4) ? redColor : Color.white);
+				bool ownsRole = LocalCache.Gamer.HeroList.Has((Hero t) => t.BasicRole.BasicRoleID == requireRole.BasicRoleID);
+				txtText2.color = ((!ownsRole) ? redColor : Color.white);
 			}
 			UnityHelper.SetGOActive(txtText3, false);
 			UnityHelper.SetGOActive(txtText4, false);
@@ -267,15 +266,15 @@ public class TipPanel_Common : MonoBehaviour
 		clean();
 		txtName.text = TranslationHelper.Translate(UnityHelper.EnumToString(mValueData.Type));
 		txtName.color = yellowColor;
-		string text = GamerHelper.ShowGameValueTips(mValueData);
-		string text2 = GamerHelper.ShowGameValueTips2(mValueData);
+		string tips = GamerHelper.ShowGameValueTips(mValueData);
+		string quoteText = GamerHelper.ShowGameValueTips2(mValueData);
 		UIHelper.SetTransText(txtType, "Common");
-		txtText1.text = text;
+		txtText1.text = tips;
 		txtText1.color = greenColor;
-		bool flag = !string.IsNullOrEmpty(text2);
-		UnityHelper.SetGOActive(txtDesc, flag);
-		// The quotes are added even when text2 is empty, but the label is hidden in that case.
-		txtDesc.text = string.Format("“{0}”", text2);
+		bool hasQuote = !string.IsNullOrEmpty(quoteText);
+		UnityHelper.SetGOActive(txtDesc, hasQuote);
+		// The quotes are added even when quoteText is empty, but the label is hidden in that case.
+		txtDesc.text = string.Format("“{0}”", quoteText);
 		UnityHelper.SetGOActive(txtText2, false);
 		UnityHelper.SetGOActive(txtText3, false);
 		UnityHelper.SetGOActive(txtText4, false);
