@@ -36,10 +36,10 @@ public class TipPanel_Equip : MonoBehaviour
 		ItemSource data = equipUI.Equip.Data;
 		txtName.text = data.Name;
 		txtName.color = UIHelper.GetColorByRarity(data.Rarity);
-		string text = TranslationHelper.Translate(UnityHelper.EnumToString(equip.Data.EquipPosition));
-		string text2 = data.EquipOrder + TranslationHelper.Translate("Msg_Jnn") + text;
+		string positionName = TranslationHelper.Translate(UnityHelper.EnumToString(equip.Data.EquipPosition));
+		string typeText = data.EquipOrder + TranslationHelper.Translate("Msg_Jnn") + positionName;
 		// A "+" suffix marks items with IsCopyDroped set.
-		txtType.text = ((!data.IsCopyDroped) ? text2 : (text2 + "+"));
+		txtType.text = ((!data.IsCopyDroped) ? typeText : (typeText + "+"));
 		txtDesc.text = data.Brief;
 		txtFighting.text = FightingHelper.GetFighting(equip).ToString();
 		int equipMaxRefineLevel = FormulaHelper.GetEquipMaxRefineLevel(equip);
@@ -52,24 +52,24 @@ public class TipPanel_Equip : MonoBehaviour
 			txtRefine.color = ((equip.RefineLevel < equipMaxRefineLevel) ? grayColor : greenColor);
 		}
 		// Only weapons of Silver rarity or above show the enchantment line.
-		bool flag = equip.Position == EquipPosition.Weapon && equip.Data.Rarity >= Rarity.Rare;
-		UnityHelper.SetGOActive(txtEnchantDesc, flag);
-		if (flag)
+		bool showEnchant = equip.Position == EquipPosition.Weapon && equip.Data.Rarity >= Rarity.Rare;
+		UnityHelper.SetGOActive(txtEnchantDesc, showEnchant);
+		if (showEnchant)
 		{
-			string text3 = TranslationHelper.Translate("Msg_ZWFM");
+			string enchantText = TranslationHelper.Translate("Msg_ZWFM");
 			if (equip.Ability != null)
 			{
-				text3 = TranslationHelper.Translate("Msg_FM") + ":" + UIHelper.GetAbilityDescription(equip.Ability.Data.Description, equip.Ability.Level);
+				enchantText = TranslationHelper.Translate("Msg_FM") + ":" + UIHelper.GetAbilityDescription(equip.Ability.Data.Description, equip.Ability.Level);
 			}
 			else if (equip.Data.Rarity >= Rarity.Legendary && equip.Data.PotentialList.Count > 0)
 			{
 				EquipPotential equipPotential = equip.Data.PotentialList.Get(0);
 				if (equipPotential.Data != null)
 				{
-					text3 = TranslationHelper.Translate("Msg_FM") + ":" + UIHelper.GetAbilityDescription(equipPotential.Data.Description);
+					enchantText = TranslationHelper.Translate("Msg_FM") + ":" + UIHelper.GetAbilityDescription(equipPotential.Data.Description);
 				}
 			}
-			txtEnchantDesc.text = text3;
+			txtEnchantDesc.text = enchantText;
 		}
 		txtRequire.text = string.Concat(new object[]
 		{
