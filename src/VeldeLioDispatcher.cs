@@ -42,10 +42,10 @@ public static class VeldeLioDispatcher
     /// </summary>
     public static void SpecialShopQuery(Destiny.Framework.Message msg)
     {
-        List<SpecialShop> list = SerializationHelper.Deserialize<List<SpecialShop>>(CollectionHelper.Get<byte[]>(msg.Obj, 0));
-        List<SpecialShopHistory> list2 = SerializationHelper.Deserialize<List<SpecialShopHistory>>(CollectionHelper.Get<byte[]>(msg.Obj, 1));
-        LocalCache.Gamer.SpecialShopList = list;
-        LocalCache.Gamer.SpecialActivityData.SpecialShopHistoryList = list2;
+        List<SpecialShop> shops = SerializationHelper.Deserialize<List<SpecialShop>>(CollectionHelper.Get<byte[]>(msg.Obj, 0));
+        List<SpecialShopHistory> histories = SerializationHelper.Deserialize<List<SpecialShopHistory>>(CollectionHelper.Get<byte[]>(msg.Obj, 1));
+        LocalCache.Gamer.SpecialShopList = shops;
+        LocalCache.Gamer.SpecialActivityData.SpecialShopHistoryList = histories;
         MessageHelper.NotifyAll(msg);
     }
 
