@@ -92,8 +92,7 @@ public static class PetUIHelper
 
     public static int GetShowTabIndex(Pet pet)
     {
-        int index = 0;
-        return index;
+        return 0;
     }
 
     public static string GetDefaultStoneIcon()

@@ -251,8 +251,7 @@ public class RedPointControl : MonoBehaviour
 
     public bool RefreshHeroFood(Hero hero)
     {
-        bool a = false;
-        return a;
+        return false;
     }
 	
     public void RefreshUnGetHero(bool hasAction)

@@ -92,8 +92,7 @@ public static class SmithyUIHelper
     private static int _GetRefineRarityK(Rarity rarity)
     {
         int k = 0;
-        Rarity temp = rarity;
-        switch (temp)
+        switch (rarity)
         {
             case Rarity.Common:
                 k = 1;

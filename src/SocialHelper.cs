@@ -51,8 +51,7 @@ public static class SocialHelper
             // The remaining time to a past date is negative, so it is negated to get the elapsed
             // time shown.
             int num = (int)TimeHelper.GetRemainTime(socialGamer.LastLogoutDate);
-            string text = string.Concat(string.Empty, TranslationHelper.Translate("Msg_LXn"), string.Empty, TimeHelper.GetRemainTimeStr7(-num));
-            return text;
+            return string.Concat(string.Empty, TranslationHelper.Translate("Msg_LXn"), string.Empty, TimeHelper.GetRemainTimeStr7(-num));
         }
     }
     public static string GetMJInviteGamerStatusText(GamerMiJingInviteDisplay inviteGamer)
@@ -68,8 +67,7 @@ public static class SocialHelper
                 return string.Concat(string.Empty, TranslationHelper.Translate("Msg_LXn"), 10, TranslationHelper.Translate("Msg_FZ"), string.Empty);
             }
             int num = (int)TimeHelper.GetRemainTime(inviteGamer.LastLogoutTime);
-            string text = string.Concat(string.Empty, TranslationHelper.Translate("Msg_LXn"), string.Empty, TimeHelper.GetRemainTimeStr7(-num));
-            return text;
+            return string.Concat(string.Empty, TranslationHelper.Translate("Msg_LXn"), string.Empty, TimeHelper.GetRemainTimeStr7(-num));
         }
     }
     /// <summary>

@@ -71,8 +71,7 @@ public class SpecialShopTab : MonoBehaviour
 		{
 			// Outside the start/end window the buy is refused on the client with a message, before
 			// any request goes out.
-			bool flag = shop.StartDate > TimeHelper.Now || shop.EndDate < TimeHelper.Now;
-			if (flag)
+			if (shop.StartDate > TimeHelper.Now || shop.EndDate < TimeHelper.Now)
 			{
 				UIManager.ShowMessage(this, TranslationHelper.Translate("Msg_LBZWKQ"), false);
 			}

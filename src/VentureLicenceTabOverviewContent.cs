@@ -118,8 +118,7 @@ public class VentureLicenceTabOverviewContent : MonoBehaviour {
             GuildNameLabel.text = GuildDetailDisplay != null ? GuildDetailDisplay.GuildName + " " + GuildDetailDisplay.Level + "" + TranslationHelper.Translate("Msg_J") + "" + TranslationHelper.Translate("Msg_GH") + "" : "" + TranslationHelper.Translate("Msg_ZWGH") + "";
             GuildTitleLabel.text = GuildGamerDisplay != null ? GuildUIHelper.GetTitleText(GuildGamerDisplay.Title) : "" + TranslationHelper.Translate("Msg_ZW") + "";
         } else {
-            bool flag = SystemLockHelper.IsSystemLock(SystemType.Guild);
-            if(flag) {
+            if(SystemLockHelper.IsSystemLock(SystemType.Guild)) {
                 // The unlock level comes from the Guild lock source. If that entry is missing, 27
                 // is shown as the fallback.
                 SystemLockSource sls = SourceCache<SystemLockSource>.GetSourceList().Find(a => { return a.Type == SystemType.Guild; });
