@@ -703,7 +703,7 @@ public static class NoviceHelper
 
                                     List<int> heroIDs = FormationHelper.GetFormationHeroList(LocalCache.Gamer, FormationType.Normal);
 
-                                    if (heroIDs.Contains((int)worldTable.HireHero.Hero.HeroID))
+                                    if (heroIDs.Contains(worldTable.HireHero.Hero.HeroID))
                                     {
                                         return false;
                                     }

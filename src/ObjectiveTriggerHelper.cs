@@ -201,7 +201,7 @@ public static class ObjectiveTriggerHelper {
             case ObjectiveTriggerType.PetLevelUp:
             case ObjectiveTriggerType.PetLevelUp_MaxLevel:
                 if (isExecute) {
-                    WindowManager.OpenWindow(WindowType.Pet, false, (Int32)(-1), 1);
+                    WindowManager.OpenWindow(WindowType.Pet, false, -1, 1);
                 }
                 return true;
             // 购买

@@ -61,7 +61,7 @@ public static class RankingMatchDispatcher
         LocalCache.Gamer.RankingMatchData.GamerRank = gamerRank;
         // The server sends a countdown in seconds, which is stored as an absolute time on the
         // realtimeSinceStartup clock. For example, 120 received at 50.0 gives 170.0.
-        LocalCache.Gamer.RankingMatchData.ScuffleOpenTime = (float)openTime + Time.realtimeSinceStartup;
+        LocalCache.Gamer.RankingMatchData.ScuffleOpenTime = openTime + Time.realtimeSinceStartup;
         LocalCache.Gamer.RankingMatchData.DailyScuffleID = dailyScuffleID;
         LocalCache.Gamer.RankingMatchData.Fighting = fighting;
         LocalCache.Gamer.RankingMatchData.FightingScuffle = fightingScuffle;

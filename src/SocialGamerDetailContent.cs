@@ -499,7 +499,7 @@ public class SocialGamerDetailContent : EffectAnimator
         var hero = evt.GetObj<Hero>(2);
         // The detail panel is activated before it is filled, so the first query also creates it
         // through the property.
-        UnityHelper.SetGOActive((MonoBehaviour)GamerHeroDetail, true);
+        UnityHelper.SetGOActive(GamerHeroDetail, true);
         GamerHeroDetail.RenewData(hero, key);
     }
     #endregion

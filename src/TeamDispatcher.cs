@@ -29,7 +29,7 @@ public static class TeamDispatcher
     /// </summary>
     public static void TeamRemove(Message msg)
     {
-        System.Guid teamID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
+        System.Guid teamID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
 
         // Removal only counts for the team this client holds. A message for any other team ID is
         // ignored and nothing is notified.
@@ -54,7 +54,7 @@ public static class TeamDispatcher
     public static void TeamMemberInvite(Message msg)
     {
         Team team = SerializationHelper.Deserialize<Team>(msg.Obj.Get<byte[]>(0));
-        System.Guid inviterID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(1));
+        System.Guid inviterID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(1));
         string inviter = msg.Str.Get<string>(0);
 
         // An invite overwrites the cached team with the inviting team before the player has
@@ -107,7 +107,7 @@ public static class TeamDispatcher
     /// </summary>
     public static void TeamMemberLeave(Message msg)
     {
-        System.Guid teamID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
+        System.Guid teamID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
         // The isKicked flag lets listeners tell a kick apart from a voluntary leave.
         bool isKicked = msg.Bool.Get<bool>(0);
 
@@ -129,8 +129,8 @@ public static class TeamDispatcher
     /// </summary>
     public static void TeamMemberHeroChange(Message msg)
     {
-        System.Guid teamID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
-        System.Guid memberID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(1));
+        System.Guid teamID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
+        System.Guid memberID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(1));
         List<int> heroIDList = SerializationHelper.Deserialize<List<int>>(msg.Obj.Get<byte[]>(2));
         int petID = msg.Int.Get<int>(0);
 
@@ -158,8 +158,8 @@ public static class TeamDispatcher
     /// </summary>
     public static void TeamMemberReady(Message msg)
     {
-        System.Guid teamID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
-        System.Guid memberID = (System.Guid)SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(1));
+        System.Guid teamID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(0));
+        System.Guid memberID = SerializationHelper.Deserialize<System.Guid>(msg.Obj.Get<byte[]>(1));
         bool isReady = msg.Bool.Get<bool>(0);
 
         if (LocalCache.Team != null && LocalCache.Team.TeamID == teamID)

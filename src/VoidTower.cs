@@ -237,10 +237,10 @@ public class VoidTower : MonoBehaviour
                     t1 = t = 0.5f;
                     // Each fade lasts half a second in frames. Example: a targetFrameRate of 60
                     // gives 30 frames.
-                    fadeOutTurn = (int)Mathf.FloorToInt(t * (float)Application.targetFrameRate);
+                    fadeOutTurn = Mathf.FloorToInt(t * Application.targetFrameRate);
                     float t2, t3;
                     t2 = t3 = 0.5f;
-                    fadeInTurn = (int)Mathf.FloorToInt(t3 * (float)Application.targetFrameRate);
+                    fadeInTurn = Mathf.FloorToInt(t3 * Application.targetFrameRate);
 
                     state = 1;
                 }

@@ -112,7 +112,7 @@ public static class WikiUIHelper
         // Only stones with a non-negative SourceVersion and no temporary type are listed, so
         // special stones that fail this filter appear only through pets.
         var stoneList = SourceCache<StoneSource>.GetSourceList()
-                .Where((Func<StoneSource, bool>)(t => t.SourceVersion >= 0 && t.TempType == StoneTempType.None)).ToList();
+                .Where(t => t.SourceVersion >= 0 && t.TempType == StoneTempType.None).ToList();
         len = stoneList.Count;
         for (int i = 0; i < len; i++)
         {
