@@ -155,7 +155,7 @@ public static class UIManager
                 _NoticeLayer.GetComponent<NoticeLayer>().StartCoroutine(AddToUIRoot(_NoticeLayer));
             }
 
-            return (Transform)_root;
+            return _root;
         }
     }
 
@@ -163,7 +163,7 @@ public static class UIManager
     {
         get
         {
-            return (Transform)_NoticeLayer;
+            return _NoticeLayer;
         }
     }
 
@@ -807,8 +807,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<BuyGoldContent>(AssetBundleLoader.getInstance(), "UI/Components/Activity/BuyGoldContent", transRoot);
-            return (BuyGoldContent)content;
+            return UnityHelper.CreateContent<BuyGoldContent>(AssetBundleLoader.getInstance(), "UI/Components/Activity/BuyGoldContent", transRoot);
         }
     }
 
@@ -820,8 +819,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<BuyEnergyContent>(AssetBundleLoader.getInstance(), "UI/Components/Activity/BuyEnergyContent", transRoot);
-            return (BuyEnergyContent)content;
+            return UnityHelper.CreateContent<BuyEnergyContent>(AssetBundleLoader.getInstance(), "UI/Components/Activity/BuyEnergyContent", transRoot);
         }
     }
 
@@ -833,8 +831,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<DescContent>(AssetBundleLoader.getInstance(), "UI/Components/Common/DescContent", transRoot);
-            return (DescContent)content;
+            return UnityHelper.CreateContent<DescContent>(AssetBundleLoader.getInstance(), "UI/Components/Common/DescContent", transRoot);
         }
     }
 
@@ -846,8 +843,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<GuildDonateContent>(AssetBundleLoader.getInstance(), "UI/Components/Guild/GuildDonateContent", transRoot);
-            return (GuildDonateContent)content;
+            return UnityHelper.CreateContent<GuildDonateContent>(AssetBundleLoader.getInstance(), "UI/Components/Guild/GuildDonateContent", transRoot);
         }
     }
 
@@ -859,8 +855,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<SocialGamerDetailContent>(AssetBundleLoader.getInstance(), "UI/Components/Social/SocialGamerDetailContent", transRoot);
-            return (SocialGamerDetailContent)content;
+            return UnityHelper.CreateContent<SocialGamerDetailContent>(AssetBundleLoader.getInstance(), "UI/Components/Social/SocialGamerDetailContent", transRoot);
         }
     }
 
@@ -872,8 +867,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<OtherHeroEquipDetailContent>(AssetBundleLoader.getInstance(), "UI/Components/Hero/OtherHeroEquipDetailContent", transRoot);
-            return (OtherHeroEquipDetailContent)content;
+            return UnityHelper.CreateContent<OtherHeroEquipDetailContent>(AssetBundleLoader.getInstance(), "UI/Components/Hero/OtherHeroEquipDetailContent", transRoot);
         }
     }
 
@@ -885,8 +879,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<OtherPlayerContent>(AssetBundleLoader.getInstance(), "UI/Components/Social/OtherPlayerContent", transRoot);
-            return (OtherPlayerContent)content;
+            return UnityHelper.CreateContent<OtherPlayerContent>(AssetBundleLoader.getInstance(), "UI/Components/Social/OtherPlayerContent", transRoot);
         }
     }
 
@@ -898,8 +891,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<MaterialFromListContent>(AssetBundleLoader.getInstance(), "UI/Components/Package/MaterialFromListContent", transRoot);
-            return (MaterialFromListContent)content;
+            return UnityHelper.CreateContent<MaterialFromListContent>(AssetBundleLoader.getInstance(), "UI/Components/Package/MaterialFromListContent", transRoot);
         }
     }
 
@@ -907,8 +899,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<EquipFromListContent>(AssetBundleLoader.getInstance(), "UI/Components/Package/EquipFromListContent", transRoot);
-            return (EquipFromListContent)content;
+            return UnityHelper.CreateContent<EquipFromListContent>(AssetBundleLoader.getInstance(), "UI/Components/Package/EquipFromListContent", transRoot);
         }
     }
 
@@ -920,8 +911,7 @@ public static class UIManager
     {
         get
         {
-            var content = UnityHelper.CreateContent<SystemOpenContent>(AssetBundleLoader.getInstance(), "UI/Components/Common/SystemOpenContent", transRoot);
-            return (SystemOpenContent)content;
+            return UnityHelper.CreateContent<SystemOpenContent>(AssetBundleLoader.getInstance(), "UI/Components/Common/SystemOpenContent", transRoot);
         }
     }
 
