@@ -267,7 +267,7 @@ public class QuestDailyItem : MonoBehaviour, IDataFill
             }
         }
 
-        int tempAlthioh = 0;
+        int requirementRows = 0;
 
         if (questSource.CompleteRequirement.Count > 0)
         {
@@ -278,7 +278,7 @@ public class QuestDailyItem : MonoBehaviour, IDataFill
                 if (itemReward.ItemID == 0 && itemReward.ValueType == 0)
                     continue;
 
-                tempAlthioh++;
+                requirementRows++;
                 UILabel tempObjective = _createQuestObjectiveText();
                 if (itemReward.ItemID > 0)
                 {
@@ -297,7 +297,7 @@ public class QuestDailyItem : MonoBehaviour, IDataFill
 
         UnityHelper.RepositionUITable(ObjectiveListParent.gameObject);
 
-        return questSource.ObjectiveList.Count + tempAlthioh;
+        return questSource.ObjectiveList.Count + requirementRows;
     }
 
     private void SetRewardList(QuestSource questSource)
