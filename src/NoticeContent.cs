@@ -47,7 +47,7 @@ public class NoticeContent : MonoBehaviour
     private void onStopMoveingHandler()
     {
         // The arrow hides once the scroll reaches 95% or more of the bottom.
-        bool showArrow = mScroller.verticalScrollBar.value >= 0.95f;
-        UnityHelper.SetGOActive(spArrow, !showArrow);
+        bool atBottom = mScroller.verticalScrollBar.value >= 0.95f;
+        UnityHelper.SetGOActive(spArrow, !atBottom);
     }
 }
