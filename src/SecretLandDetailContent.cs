@@ -106,7 +106,7 @@ public class SecretLandDetailContent : MonoBehaviour
         int difficulty = bestRecord != null ? bestRecord.EnableDifficulty : 0;
         // Treasure dungeons always use the sentinel difficulty 999, whatever the best record
         // allows; this hides the arrows and shows the fixed reward list.
-        if (mMiJingData.Data.Type == MiJingType.Treasure) difficulty = 999;
+        if (mMiJingData.Data.Type == MiJingType.Treasure) difficulty = GlobalVar.MiJingTreasureDiffculty;
 
         //更新显示
         renewDiffcultData(difficulty);
@@ -127,7 +127,7 @@ public class SecretLandDetailContent : MonoBehaviour
         DifficultyLabel.color = text_color;
         DifficultyLabel.effectColor = shadow_color;
         //推荐战力
-        int fightDiffcult = difficulty == 999 ? 0 : difficulty;
+        int fightDiffcult = difficulty == GlobalVar.MiJingTreasureDiffculty ? 0 : difficulty;
         var recomendFighting = mMiJingData.Data.AdvanceFighting.Find(t => t.DifficultyLevel == fightDiffcult);
         txtRecFighting.text = TranslationHelper.Translate("Msg_JYZL") + "：" + (recomendFighting == null ? "?????" : recomendFighting.Require.ToString());
         int diffLv = SecretLandUIHelper.getDifficultEnemyLv(fightDiffcult, LocalCache.Gamer.Level);
@@ -141,8 +141,8 @@ public class SecretLandDetailContent : MonoBehaviour
         // difficulty.
         LeftBtn.SetButtonEnable(difficulty > 0, false, false);
         RightBtn.SetButtonEnable(difficulty < 4, false, false);
-        UnityHelper.SetGOActive(LeftBtn, difficulty != 999);
-        UnityHelper.SetGOActive(RightBtn, difficulty != 999);
+        UnityHelper.SetGOActive(LeftBtn, difficulty != GlobalVar.MiJingTreasureDiffculty);
+        UnityHelper.SetGOActive(RightBtn, difficulty != GlobalVar.MiJingTreasureDiffculty);
 
         //判断难度是否可以进入
         bool cando_difficulty = MijingHelper.EnableChallengeMiJingDifficulty(MiJingID, difficulty);
@@ -185,7 +185,7 @@ public class SecretLandDetailContent : MonoBehaviour
 
         // The value 999 marks a dungeon without difficulty steps; it skips the tiered card lists
         // and shows a fixed reward list instead.
-        if (currentDiffcultLevel != 999)
+        if (currentDiffcultLevel != GlobalVar.MiJingTreasureDiffculty)
         {
             switch (currentDiffcultLevel)
             {

@@ -261,7 +261,7 @@ public class SecretLandDetailContentNew : MonoBehaviour
         }
         //秘境聚宝盆固定难度999
         if (mSource.Type == MiJingType.Treasure)
-            enableDiffLevel = 999;
+            enableDiffLevel = GlobalVar.MiJingTreasureDiffculty;
         renewDiffcultData(enableDiffLevel);
 
         // The battlefield stone table is loaded lazily. When it is empty, SetStoneBattle runs
@@ -307,8 +307,8 @@ public class SecretLandDetailContentNew : MonoBehaviour
         renewDropList(mSource);
         btnLeft.SetButtonEnable(difficulty > 0, false);
         btnRight.SetButtonEnable(difficulty < GlobalVar.MaxMijingDifficulty, false);
-        UnityHelper.SetGOActive(btnLeft, difficulty != 999);
-        UnityHelper.SetGOActive(btnRight, difficulty != 999);
+        UnityHelper.SetGOActive(btnLeft, difficulty != GlobalVar.MiJingTreasureDiffculty);
+        UnityHelper.SetGOActive(btnRight, difficulty != GlobalVar.MiJingTreasureDiffculty);
 
         var requireCanEnter = MijingHelper.EnableChallengeMiJingDifficulty(MiJingID, difficulty);
         if (!requireCanEnter)
@@ -363,7 +363,7 @@ public class SecretLandDetailContentNew : MonoBehaviour
         // pets" tip shows instead. The fixed 999 difficulty is also kept out, though 999 - 13
         // would otherwise count as a valid level.
         int diffLevel = currentDiffcultLevel - 13; //难度递减
-        if (diffLevel < 0 || currentDiffcultLevel == 999)
+        if (diffLevel < 0 || currentDiffcultLevel == GlobalVar.MiJingTreasureDiffculty)
         {
             UnityHelper.SetGOActive(petGrid, false);
             UnityHelper.SetGOActive(txtNoPetsTip, true);
@@ -464,7 +464,7 @@ public class SecretLandDetailContentNew : MonoBehaviour
         // any player level. Only the first matching card's drop group is shown.
         if (mDisplay == null || mDisplay.Mode != MiJingMode.Multiple)
         {
-            if (currentDiffcultLevel != 999)
+            if (currentDiffcultLevel != GlobalVar.MiJingTreasureDiffculty)
             {
                 if (currentDiffcultLevel == 0)
                 {
@@ -528,7 +528,7 @@ public class SecretLandDetailContentNew : MonoBehaviour
         }
         else
         {
-            if (currentDiffcultLevel == 999) //聚宝盆
+            if (currentDiffcultLevel == GlobalVar.MiJingTreasureDiffculty) //聚宝盆
             {
                 //32聚宝盆本身特性 所以另加
                 if (source.MiJingID == 32)
