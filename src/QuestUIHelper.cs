@@ -133,7 +133,7 @@ public static class QuestUIHelper
 				switch(source.Type)
 				{
 				case ShopType.SmithyCoinMarket:
-					TowerManager.OpenRoom(TowerRoomType.Smithy, 4);
+					TowerManager.OpenRoom(TowerRoomType.Smithy, (int)SmithyViewType.Shop);
 					break;
 				case ShopType.Canteen:
 					TowerManager.OpenRoom(TowerRoomType.Canteen , (int)Destiny.Tools.UI.CanteenWindowTabType.FoodShop);
@@ -188,7 +188,7 @@ public static class QuestUIHelper
 			WindowManager.OpenWindow(WindowType.Arena , false );
 			break;
 		case RedirectionType.EquipDecompose:
-			TowerManager.OpenRoom(TowerRoomType.Smithy, 3);
+			TowerManager.OpenRoom(TowerRoomType.Smithy, (int)SmithyViewType.Disenchant);
 			break;
 		case RedirectionType.Treasuremap:
 			if(SystemLockHelper.IsSystemLock(SystemType.Treasuremap))
@@ -430,7 +430,7 @@ public static class QuestUIHelper
 			{
 				return;
 			}
-			TowerManager.OpenRoom(TowerRoomType.Smithy, 5);
+			TowerManager.OpenRoom(TowerRoomType.Smithy, (int)SmithyViewType.Baptise);
 			break;
 		case RedirectionType.HeroUnlock:
 			if(SystemLockHelper.IsSystemLock(SystemType.Lottery))
