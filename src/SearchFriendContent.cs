@@ -88,8 +88,8 @@ public class SearchFriendContent : MonoBehaviour
         }
         else if (this.SearchResult != null)
         {
-            Func<SocialGamer, SocialGamer_UI> selector2 = (SocialGamer g) => new SocialGamer_UI(g, SocialGamerStatus.Search, !g.HasSendApply);
-            list = this.SearchResult.Select(selector2).ToList();
+            Func<SocialGamer, SocialGamer_UI> selector = (SocialGamer g) => new SocialGamer_UI(g, SocialGamerStatus.Search, !g.HasSendApply);
+            list = this.SearchResult.Select(selector).ToList();
         }
         // Rebuilding the view models picks up the updated HasSendApply for the target after a
         // request is sent.
