@@ -13,12 +13,12 @@ namespace Destiny.Game
     {
 		public static BattleEffectResult ApplyBattleEffect(BattleActionInstance instance, List<MobController> targets, List<string> methodValues)
 		{
-			float num = LinqHelper.GetFloat(methodValues, 0, 0f);
-			int num2 = LinqHelper.GetInt(methodValues, 1, 1);
+			float range = LinqHelper.GetFloat(methodValues, 0, 0f);
+			int campIndex = LinqHelper.GetInt(methodValues, 1, 1);
 			List<int> listInt = LinqHelper.GetListInt(methodValues, 2, ",");
-			int num3 = LinqHelper.GetInt(methodValues, 3, 0);
-			int num4 = LinqHelper.GetInt(methodValues, 4, 0);
-			int num5 = LinqHelper.GetInt(methodValues, 5, 0);
+			int maxCount = LinqHelper.GetInt(methodValues, 3, 0);
+			int effectCenterIndex = LinqHelper.GetInt(methodValues, 4, 0);
+			int excludeIndex = LinqHelper.GetInt(methodValues, 5, 0);
 			bool excludeBoss = LinqHelper.GetBool(methodValues, 6, false);
 			listInt.Remove(0);
 			listInt.Remove(0);
@@ -27,7 +27,7 @@ namespace Destiny.Game
 				targets = new List<MobController>();
 			}
 			// Camp 2 selects only the caster.
-			if (num2 == 2)
+			if (campIndex == 2)
 			{
 				targets.Clear();
 				targets.Add(instance.CasterUnit);
@@ -40,24 +40,23 @@ namespace Destiny.Game
 			}
 			// The configured value is a diameter and is halved to a radius; a range bonus of 20
 			// then widens it by 20%.
-			num *= 0.5f;
+			range *= 0.5f;
 			float value = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.RangePercent, instance, null);
-			num *= 1f + value * 0.01f;
+			range *= 1f + value * 0.01f;
 			List<MobController> targetBySelectTargetCamp;
 			// Camp 3 selects from the neutral categories only.
-			if (num2 == 3)
+			if (campIndex == 3)
 			{
-				List<FacadeCategoryEnum> list = new List<FacadeCategoryEnum>
+				List<FacadeCategoryEnum> lstCamp = new List<FacadeCategoryEnum>
 				{
 					FacadeCategoryEnum.Neutral,
 					FacadeCategoryEnum.Neutral3
 				};
-				List<FacadeCategoryEnum> lstCamp = list;
 				targetBySelectTargetCamp = UnitContainer.Instance.GetTargetBySelectTargetCamp(SelectTargerCampEnum.Enemy, lstCamp, lstCamp);
 			}
 			else
 			{
-				targetBySelectTargetCamp = UnitContainer.Instance.GetTargetBySelectTargetCamp((SelectTargerCampEnum)num2, instance.CasterUnit.listFriendCategory, instance.CasterUnit.listTargetCategory);
+				targetBySelectTargetCamp = UnitContainer.Instance.GetTargetBySelectTargetCamp((SelectTargerCampEnum)campIndex, instance.CasterUnit.listFriendCategory, instance.CasterUnit.listTargetCategory);
 				TargetHelper.TargetListFilter(targetBySelectTargetCamp);
 			}
 			if (null == targetBySelectTargetCamp)
@@ -66,21 +65,21 @@ namespace Destiny.Game
 				return new BattleEffectResult();
 			}
 			// The loop runs over a copy so removals do not skip entries.
-			List<MobController> list2 = new List<MobController>(targetBySelectTargetCamp);
+			List<MobController> campTargetsCopy = new List<MobController>(targetBySelectTargetCamp);
 			if (listInt.Count > 0)
 			{
-				for (int i = 0; i < list2.Count; i++)
+				for (int i = 0; i < campTargetsCopy.Count; i++)
 				{
-					if (!listInt.Contains(list2[i].MobModel.mobID))
+					if (!listInt.Contains(campTargetsCopy[i].MobModel.mobID))
 					{
-						targetBySelectTargetCamp.Remove(list2[i]);
+						targetBySelectTargetCamp.Remove(campTargetsCopy[i]);
 					}
 				}
 			}
 			MobController casterUnit = instance.CasterUnit;
 			// Centre mode 2 measures from the first incoming target, and centre mode 1 from the
 			// status owner.
-			if (num4 == 2 && targets.Count > 0)
+			if (effectCenterIndex == 2 && targets.Count > 0)
 			{
 				if (targets[0] == null)
 				{
@@ -91,9 +90,9 @@ namespace Destiny.Game
 			}
 			// The exclusion list is taken before the clear, because it is built from the incoming
 			// targets.
-			List<MobController> list3 = TargetHelper.ExcludeTarget(instance, targets, num5);
+			List<MobController> excludes = TargetHelper.ExcludeTarget(instance, targets, excludeIndex);
 			targets.Clear();
-			if (num4 == 1 && instance.Status != null)
+			if (effectCenterIndex == 1 && instance.Status != null)
 			{
 				casterUnit = instance.Status.Owner;
 			}
@@ -102,18 +101,18 @@ namespace Destiny.Game
 			{
 				if (targetBySelectTargetCamp[j] != null)
 				{
-					if (num5 == 0 || !list3.Contains(targetBySelectTargetCamp[j]))
+					if (excludeIndex == 0 || !excludes.Contains(targetBySelectTargetCamp[j]))
 					{
 						if (!excludeBoss || targetBySelectTargetCamp[j].MobModel.EliteType != EliteType.Boss)
 						{
 							// Distance is measured between edges, so each unit's radius is taken
 							// off the gap.
-							if (TargetHelper.GetDistanceInBoundaryY(casterUnit.transform.localPosition, targetBySelectTargetCamp[j].transform.localPosition) - targetBySelectTargetCamp[j].MobModel.radius - casterUnit.MobModel.radius < num)
+							if (TargetHelper.GetDistanceInBoundaryY(casterUnit.transform.localPosition, targetBySelectTargetCamp[j].transform.localPosition) - targetBySelectTargetCamp[j].MobModel.radius - casterUnit.MobModel.radius < range)
 							{
 								targets.Add(targetBySelectTargetCamp[j]);
-								// A positive num3 stops the search once that many units are found;
+								// A positive maxCount stops the search once that many units are found;
 								// 0 means no limit.
-								if (num3 > 0 && targets.Count >= num3)
+								if (maxCount > 0 && targets.Count >= maxCount)
 								{
 									break;
 								}
