@@ -15,21 +15,21 @@ namespace Destiny.Game
 			bool needEffect = LinqHelper.GetBool(methodValues, 0, false);
 			bool onlySummon = LinqHelper.GetBool(methodValues, 1, false);
 			// A count of 0 means no limit; otherwise at most this many units die, in list order.
-			int num = LinqHelper.GetInt(methodValues, 2, 0);
+			int maxDieCount = LinqHelper.GetInt(methodValues, 2, 0);
 			bool dropItem = LinqHelper.GetBool(methodValues, 3, false);
 			// The list is copied so later steps that change the targets list do not change who
 			// dies.
 			List<MobController> tar = targets.ToList<MobController>();
 			GameControl.Instance.CoreExecutor.FrameEndActions.Add(delegate
 			{
-				int num2 = 0;
+				int dieCount = 0;
 				for (int i = 0; i < tar.Count; i++)
 				{
 					// Null entries are skipped and do not count towards the limit.
-					if (tar[i] != null && (num2 < num || num == 0) && ((onlySummon && tar[i].IsSummon) || !onlySummon))
+					if (tar[i] != null && (dieCount < maxDieCount || maxDieCount == 0) && ((onlySummon && tar[i].IsSummon) || !onlySummon))
 					{
 						tar[i].Die(needEffect, dropItem);
-						num2++;
+						dieCount++;
 					}
 				}
 			});
