@@ -132,13 +132,12 @@ namespace Destiny.Game
 				// The expected format is "start_end;start_end". A missing or unreadable part
 				// becomes 0.
 				string rankingMatchTime = GlobalVar.RankingMatchTime;
-				string[] array = StringHelper.SplitTrim(rankingMatchTime, ";");
-				string[] array2 = array;
-				for (int i = 0; i < array2.Length; i++)
+				string[] spans = StringHelper.SplitTrim(rankingMatchTime, ";");
+				for (int i = 0; i < spans.Length; i++)
 				{
-					string value = array2[i];
-					string[] array3 = StringHelper.SplitTrim(value, "_");
-					list.Add(new TimeDurationSpan(LinqHelper.GetInt(array3, 0, 0), LinqHelper.GetInt(array3, 1, 0)));
+					string value = spans[i];
+					string[] startAndEnd = StringHelper.SplitTrim(value, "_");
+					list.Add(new TimeDurationSpan(LinqHelper.GetInt(startAndEnd, 0, 0), LinqHelper.GetInt(startAndEnd, 1, 0)));
 				}
 			}
 			catch (Exception ex)
@@ -170,19 +169,19 @@ namespace Destiny.Game
 			{
 				List<BasicRoleRequirement> forbiddenBasicRoleRequireList = quest.ForbiddenBasicRoleRequireList;
 				StringBuilder stringBuilder = new StringBuilder();
-				int num = 0;
-				foreach (BasicRoleRequirement current in forbiddenBasicRoleRequireList)
+				int index = 0;
+				foreach (BasicRoleRequirement requirement in forbiddenBasicRoleRequireList)
 				{
-					BasicRoleSource source = SourceCache<BasicRoleSource>.GetSource(current.BasicRoleID);
+					BasicRoleSource source = SourceCache<BasicRoleSource>.GetSource(requirement.BasicRoleID);
 					// Roles missing from the cache are shown with the "Msg_WZ" text, so the list
 					// length still matches the requirement count.
 					stringBuilder.Append((source != null) ? source.Name : (string.Empty + TranslationHelper.Translate("Msg_WZ") + string.Empty));
 					// A separator goes between entries only, with none after the last.
-					if (num < forbiddenBasicRoleRequireList.Count - 1)
+					if (index < forbiddenBasicRoleRequireList.Count - 1)
 					{
 						stringBuilder.Append(";");
 					}
-					num++;
+					index++;
 				}
 				condition = string.Format(string.Empty + TranslationHelper.Translate("Msg_CZYXZYBNBK") + "“{0}”", stringBuilder.ToString());
 				break;
@@ -190,20 +189,20 @@ namespace Destiny.Game
 			case RankingMatchScuffleMode.BasicRoleRequire:
 			{
 				List<BasicRoleRequirement> includeBasicRoleRequireList = quest.IncludeBasicRoleRequireList;
-				StringBuilder stringBuilder2 = new StringBuilder();
-				int num2 = 0;
-				foreach (BasicRoleRequirement current2 in includeBasicRoleRequireList)
+				StringBuilder stringBuilder = new StringBuilder();
+				int index = 0;
+				foreach (BasicRoleRequirement requirement in includeBasicRoleRequireList)
 				{
-					BasicRoleSource source2 = SourceCache<BasicRoleSource>.GetSource(current2.BasicRoleID);
+					BasicRoleSource source = SourceCache<BasicRoleSource>.GetSource(requirement.BasicRoleID);
 					// Each entry reads as name, "x", then the required count.
-					stringBuilder2.Append((source2 != null) ? source2.Name : (string.Empty + TranslationHelper.Translate("Msg_WZ") + string.Empty)).Append("x").Append(current2.Number);
-					if (num2 < includeBasicRoleRequireList.Count - 1)
+					stringBuilder.Append((source != null) ? source.Name : (string.Empty + TranslationHelper.Translate("Msg_WZ") + string.Empty)).Append("x").Append(requirement.Number);
+					if (index < includeBasicRoleRequireList.Count - 1)
 					{
-						stringBuilder2.Append(";");
+						stringBuilder.Append(";");
 					}
-					num2++;
+					index++;
 				}
-				condition = string.Format(string.Empty + TranslationHelper.Translate("Msg_CZYXZYXQBK") + "“{0}”", stringBuilder2.ToString());
+				condition = string.Format(string.Empty + TranslationHelper.Translate("Msg_CZYXZYXQBK") + "“{0}”", stringBuilder.ToString());
 				break;
 			}
 			case RankingMatchScuffleMode.FemaleRequire:
@@ -215,19 +214,19 @@ namespace Destiny.Game
 			case RankingMatchScuffleMode.HeroRequire:
 			{
 				List<int> includeHeroRequireList = quest.IncludeHeroRequireList;
-				StringBuilder stringBuilder3 = new StringBuilder();
-				int num3 = 0;
-				foreach (int current3 in includeHeroRequireList)
+				StringBuilder stringBuilder = new StringBuilder();
+				int index = 0;
+				foreach (int heroID in includeHeroRequireList)
 				{
-					HeroSource source3 = SourceCache<HeroSource>.GetSource(current3);
-					stringBuilder3.Append((source3 != null) ? source3.Name : (string.Empty + TranslationHelper.Translate("Msg_WZ") + string.Empty));
-					if (num3 < includeHeroRequireList.Count - 1)
+					HeroSource source = SourceCache<HeroSource>.GetSource(heroID);
+					stringBuilder.Append((source != null) ? source.Name : (string.Empty + TranslationHelper.Translate("Msg_WZ") + string.Empty));
+					if (index < includeHeroRequireList.Count - 1)
 					{
-						stringBuilder3.Append(";");
+						stringBuilder.Append(";");
 					}
-					num3++;
+					index++;
 				}
-				condition = string.Format(string.Empty + TranslationHelper.Translate("Msg_CZYXXQBK") + "“{0}”", stringBuilder3.ToString());
+				condition = string.Format(string.Empty + TranslationHelper.Translate("Msg_CZYXXQBK") + "“{0}”", stringBuilder.ToString());
 				break;
 			}
 			case RankingMatchScuffleMode.AbilityCoolDownDouble:
@@ -248,8 +247,8 @@ namespace Destiny.Game
 			int length = condition.Length;
 			// The break count comes from the length before any newline is inserted, so it never
 			// grows as breaks are added.
-			int num4 = length / 20;
-			for (int i = 0; i < num4; i++)
+			int lineBreakCount = length / 20;
+			for (int i = 0; i < lineBreakCount; i++)
 			{
 				// Each insert lengthens the string by one, so the first line holds 20 characters
 				// and later lines 19. A 45-character text breaks at 20 and 40, giving lines of 20,
