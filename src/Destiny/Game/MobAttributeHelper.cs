@@ -118,44 +118,44 @@ namespace Destiny.Game
 			{
 				// Hit points follow a rise in max HP by the same amount (max 100 to 120 with HP 80
 				// gives HP 100); on a drop HP is kept and only clamped to the new max.
-				int attribute = user.GetAttribute(type);
+				int oldMaxHitPoint = user.GetAttribute(type);
 				attributeValue.Value += value;
 				attributeValue.PercentageValue += percentageValue;
-				int attribute2 = user.GetAttribute(AttributeType.MaxHitPoint);
-				int attributeValue2 = user.GetAttributeValue(AttributeType.HitPoint, 0.0);
-				int num = attribute2 - attribute;
-				int num2 = attributeValue2 + num;
-				if (num < 0)
+				int newMaxHitPoint = user.GetAttribute(AttributeType.MaxHitPoint);
+				int hitPoint = user.GetAttributeValue(AttributeType.HitPoint, 0.0);
+				int maxHitPointChange = newMaxHitPoint - oldMaxHitPoint;
+				int newHitPoint = hitPoint + maxHitPointChange;
+				if (maxHitPointChange < 0)
 				{
-					num2 = attributeValue2;
+					newHitPoint = hitPoint;
 				}
-				if (num2 > attribute2)
+				if (newHitPoint > newMaxHitPoint)
 				{
-					user.SetAttributeValue(AttributeType.HitPoint, attribute2);
+					user.SetAttributeValue(AttributeType.HitPoint, newMaxHitPoint);
 				}
 				else
 				{
-					user.SetAttributeValue(AttributeType.HitPoint, num2);
+					user.SetAttributeValue(AttributeType.HitPoint, newHitPoint);
 				}
 				break;
 			}
 			case AttributeType.AbsorbDamage:
 			{
-				int attribute3 = user.GetAttribute(type);
+				int oldAbsorbDamage = user.GetAttribute(type);
 				// Non-negative inputs replace the shield rather than add to it; if the new total
 				// is positive but smaller, the old total is kept.
 				if (value >= 0.0 && percentageValue >= 0.0)
 				{
 					attributeValue.Value = value;
 					attributeValue.PercentageValue = percentageValue;
-					int attribute4 = user.GetAttribute(type);
-					if (attribute4 > 0 && attribute4 < attribute3)
+					int newAbsorbDamage = user.GetAttribute(type);
+					if (newAbsorbDamage > 0 && newAbsorbDamage < oldAbsorbDamage)
 					{
-						user.SetAttributeValue(AttributeType.AbsorbDamage, attribute3);
+						user.SetAttributeValue(AttributeType.AbsorbDamage, oldAbsorbDamage);
 					}
 					else
 					{
-						user.CacheAbsorbDamage = attribute4;
+						user.CacheAbsorbDamage = newAbsorbDamage;
 					}
 				}
 				else
@@ -165,8 +165,8 @@ namespace Destiny.Game
 					attributeValue.Value += value;
 					attributeValue.PercentageValue += percentageValue;
 				}
-				int attribute5 = user.GetAttribute(type);
-				if (attribute5 < 0)
+				int absorbDamage = user.GetAttribute(type);
+				if (absorbDamage < 0)
 				{
 					user.SetAttributeValue(AttributeType.AbsorbDamage, 0);
 				}
