@@ -55,8 +55,8 @@ namespace Destiny.Game
         public double GetValue(AttributeType type)
         {
             // The first attribute of the type wins; an absent type counts as 0.
-            AttributeValue value2 = this.AttributeList.Find((AttributeValue t) => (t.Type == type));
-            return ((value2 == null) ? 0.0 : value2.Value);
+            AttributeValue attribute = this.AttributeList.Find((AttributeValue t) => (t.Type == type));
+            return ((attribute == null) ? 0.0 : attribute.Value);
         }
 
         public string Serialize()
@@ -69,9 +69,9 @@ namespace Destiny.Game
             builder.Append(this.FeatureID).Append("$");
             // No '$' follows the attribute list, unlike EquipPotential; the trailing '*' leaves an
             // empty last entry.
-            foreach (AttributeValue value2 in this.AttributeList)
+            foreach (AttributeValue attribute in this.AttributeList)
             {
-                builder.Append(value2.Serialize()).Append("*");
+                builder.Append(attribute.Serialize()).Append("*");
             }
             return builder.ToString();
         }
