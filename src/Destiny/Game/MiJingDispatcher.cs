@@ -171,8 +171,8 @@ namespace Destiny.Game
             // When GlobalVar.EnableEncrypt is set, the payload goes through
             // EncryptHelper.AESDecrypt with the two LocalCache values before it is deserialized.
             // When it is clear, the bytes are deserialized as they arrive.
-            byte[] data2 = GlobalVar.EnableEncrypt ? EncryptHelper.AESDecrypt(data, LocalCache.EIXU_wno, LocalCache.MOE_howyCT) : data;
-            BattleInfo info = SerializationHelper.Deserialize<BattleInfo>(data2);
+            byte[] plainData = GlobalVar.EnableEncrypt ? EncryptHelper.AESDecrypt(data, LocalCache.EIXU_wno, LocalCache.MOE_howyCT) : data;
+            BattleInfo info = SerializationHelper.Deserialize<BattleInfo>(plainData);
             LocalCache.CurrentBattleID = info.UniqueID;
             LocalCache.BattleUniqueID = info.UniqueID;
             BattleCache.GetInstance().BattleInfo = info;
