@@ -30,12 +30,12 @@ namespace Destiny.Game.Novice
             // A fresh GUID tag makes the mask target only this hero item, even when other tagged
             // objects exist.
             c.Tag = System.Guid.NewGuid().ToString();
-            NoviceAction a2 = new NoviceAction();
-            a2.Type = NoviceActionType.MaskUI;
-            a2.Param1 = c.Tag;
-            a2.Param2 = "0";
-            a2.Param3 = "1";
-            NoviceHelper.Action_MaskUI(a2);
+            NoviceAction act = new NoviceAction();
+            act.Type = NoviceActionType.MaskUI;
+            act.Param1 = c.Tag;
+            act.Param2 = "0";
+            act.Param3 = "1";
+            NoviceHelper.Action_MaskUI(act);
         }
     }
 }

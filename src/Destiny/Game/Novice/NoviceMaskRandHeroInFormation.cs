@@ -29,12 +29,12 @@ namespace Destiny.Game.Novice
             c.Tag = System.Guid.NewGuid().ToString();
 
 
-            NoviceAction a2 = new NoviceAction();
-            a2.Type = NoviceActionType.MaskUI;
-            a2.Param1 = c.Tag;
-            a2.Param2 = "0";
-            a2.Param3 = "1";
-            NoviceHelper.Action_MaskUI(a2);
+            NoviceAction act = new NoviceAction();
+            act.Type = NoviceActionType.MaskUI;
+            act.Param1 = c.Tag;
+            act.Param2 = "0";
+            act.Param3 = "1";
+            NoviceHelper.Action_MaskUI(act);
         }
     }
 }
