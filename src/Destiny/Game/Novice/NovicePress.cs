@@ -9,7 +9,7 @@ namespace Destiny.Game.Novice
         {
             // Param1 is the tag or object name, param2 is the 0-based match index, and param3 is
             // the press move time. Unparsable numbers count as 0.
-            var objs2 = NoviceClickTag.AllTagList;
+            var clickTagList = NoviceClickTag.AllTagList;
 
             int index = 0;
             int.TryParse(param2, out index);
@@ -19,9 +19,9 @@ namespace Destiny.Game.Novice
 
             bool foundout = false;
 
-            for (int i = 0; i < objs2.Count; i++)
+            for (int i = 0; i < clickTagList.Count; i++)
             {
-                NoviceClickTag c = objs2[i];
+                NoviceClickTag c = clickTagList[i];
 
                 if (c == null)
                 {
