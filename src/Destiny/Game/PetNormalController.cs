@@ -329,8 +329,8 @@ namespace Destiny.Game
                 // The pet faces the drop point at once, and bullet time is ended so Do runs at
                 // normal speed.
                 TurnImmediately(targetPos-myTransform.position);
-                var camera1 = GameControl.Instance.CoreExecutor;
-                camera1.SetBulletEnd();
+                var coreExecutor = GameControl.Instance.CoreExecutor;
+                coreExecutor.SetBulletEnd();
             }
         }
         protected virtual void Do() { }
@@ -431,8 +431,8 @@ namespace Destiny.Game
                 {
                     return true;
                 }
-                var camera = GameControl.Instance.CoreExecutor;
-                camera.SetBulletTime(90, new List<IExecutable> { this });
+                var coreExecutor = GameControl.Instance.CoreExecutor;
+                coreExecutor.SetBulletTime(90, new List<IExecutable> { this });
                 //OPEN 开启背景变黑设置
                 SetBackgroundBlack();
                 prepared = true;
