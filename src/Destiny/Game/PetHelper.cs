@@ -83,17 +83,17 @@ namespace Destiny.Game
             }
             // Owned gems of the socket's rarity come first, ordered by descending index in
             // stoneList; gems not in stoneList get index -1 and so fall after the equipped ones.
-            List<Stone> list1 = LocalCache.Gamer.PetData.StoneList
+            List<Stone> sameRarityStones = LocalCache.Gamer.PetData.StoneList
                 .Where((s) => { return (s.Data.Type != StoneType.Special) && (s.Data.Rarity == rarity); })
                 .OrderByDescending((s) => { return stoneList.FindIndex((ps) => { return ps.StoneID == s.StoneID; }); })
                 .ToList();
             // Owned gems of other rarities follow, ordered by ascending rarity, so the combined
             // list is same-rarity first, then the rest.
-            List<Stone> list2 = LocalCache.Gamer.PetData.StoneList
+            List<Stone> otherRarityStones = LocalCache.Gamer.PetData.StoneList
                 .Where((s) => { return (s.Data.Type != StoneType.Special) && (s.Data.Rarity != rarity); })
                 .OrderBy((s) => { return s.Data.Rarity; })
                 .ToList();
-            List<Stone> stoneList1 = list1.Concat(list2).ToList();
+            List<Stone> stoneList1 = sameRarityStones.Concat(otherRarityStones).ToList();
             if (petStone != null)
             {
                 // The gem already in this socket was added at the head of getList above, so it is
@@ -110,15 +110,15 @@ namespace Destiny.Game
                 }).ToList();
             // Missing gems of the socket's rarity are listed first, those with the most fragments
             // leading.
-            List<StoneSource> getList1 = list.Where((s) => { return s.Rarity == rarity; })
+            List<StoneSource> sameRarityUngetList = list.Where((s) => { return s.Rarity == rarity; })
                 .OrderByDescending((s) => { return GetStoneFragmentNum(LocalCache.Gamer, s.StoneID); })
                 .ToList();
             // Other rarities are ordered by fragment count first; rarity only breaks ties.
-            List<StoneSource> getList2 = list.Where((s) => { return s.Rarity != rarity; })
+            List<StoneSource> otherRarityUngetList = list.Where((s) => { return s.Rarity != rarity; })
                 .OrderByDescending((s) => { return GetStoneFragmentNum(LocalCache.Gamer, s.StoneID); })
                 .ThenBy((s) => { return s.Rarity; })
                 .ToList();
-            List<StoneSource> ungetList1 = getList1.Concat(getList2).ToList();
+            List<StoneSource> ungetList1 = sameRarityUngetList.Concat(otherRarityUngetList).ToList();
             // Anything already owned is removed, so a gem appears in getList or ungetList but
             // never in both.
             ungetList1.RemoveAll((st) => { return stoneList1.Has((s) => { return s.StoneID == st.StoneID; }); });
