@@ -214,10 +214,10 @@ namespace Destiny.Game
 		/// </summary>
 		public BattleDamage CastAttack(DamageType type)
 		{
-			int attack1 = GetAttribute(AttributeType.PhysicalAttack);
-			int attack2 = GetAttribute(AttributeType.SpellAttack);
+			int physicalAttack = GetAttribute(AttributeType.PhysicalAttack);
+			int spellAttack = GetAttribute(AttributeType.SpellAttack);
 			// Uses the higher of physical and spell attack, whatever the damage type passed in.
-			int attack = attack1 <= attack2 ? attack2 : attack1;
+			int attack = physicalAttack <= spellAttack ? spellAttack : physicalAttack;
 			
 			// Hit and crit are on different scales. Hit starts at 10000, crit at 100, and both are
 			// passed to MathHelper.HasChance later. Ratings are divided by ReductionCoefficient,
@@ -523,9 +523,9 @@ namespace Destiny.Game
 			// added.
 			if (!noCalAttack)
 			{
-				int attack1 = GetAttribute(AttributeType.PhysicalAttack);
-				int attack2 = GetAttribute(AttributeType.SpellAttack);
-				int attack = attack1 <= attack2 ? attack2 : attack1;
+				int physicalAttack = GetAttribute(AttributeType.PhysicalAttack);
+				int spellAttack = GetAttribute(AttributeType.SpellAttack);
+				int attack = physicalAttack <= spellAttack ? spellAttack : physicalAttack;
 				healHp += attack;
 				healHp += GetAttribute(AttributeType.IncreaseHealing);
 			}
