@@ -286,44 +286,44 @@ namespace Destiny.Game
         public static float GetModelRadius(GameObject model, float colliderModify)
         {
             //优先半径
-            SkinnedMeshRenderer[] list = model.GetComponentsInChildren<SkinnedMeshRenderer>();
-            if (list != null && list.Length > 0)
+            SkinnedMeshRenderer[] skinnedRenderers = model.GetComponentsInChildren<SkinnedMeshRenderer>();
+            if (skinnedRenderers != null && skinnedRenderers.Length > 0)
             {
-                int index = 0;
-                float temp = 0;
-                int i = 0, j = list.Length;
+                int maxIndex = 0;
+                float maxExtent = 0;
+                int i = 0, j = skinnedRenderers.Length;
                 for (; i < j; i++)
                 {
                     // Offscreen updating is turned on so the bounds hold real values even when the
                     // model is not visible.
-                    list[i].updateWhenOffscreen = true;
-                    if (temp < list[i].bounds.extents.x)
+                    skinnedRenderers[i].updateWhenOffscreen = true;
+                    if (maxExtent < skinnedRenderers[i].bounds.extents.x)
                     {
-                        temp = list[i].bounds.extents.x;
-                        index = i;
+                        maxExtent = skinnedRenderers[i].bounds.extents.x;
+                        maxIndex = i;
                     }
                 }
                 // Skinned meshes take priority; the widest x half-extent plus colliderModify is
                 // the radius.
-                return list[index].bounds.extents.x + colliderModify;
+                return skinnedRenderers[maxIndex].bounds.extents.x + colliderModify;
             }
 
-            MeshFilter[] list1 = model.GetComponentsInChildren<MeshFilter>();
-            if (list1 != null && list1.Length > 0)
+            MeshFilter[] meshFilters = model.GetComponentsInChildren<MeshFilter>();
+            if (meshFilters != null && meshFilters.Length > 0)
             {
-                int index1 = 0;
-                float temp1 = 0;
-                int k = 0, l = list1.Length;
+                int maxIndex = 0;
+                float maxExtent = 0;
+                int k = 0, l = meshFilters.Length;
                 for (; k < l; k++)
                 {
-                    if (temp1 < list1[k].mesh.bounds.extents.x)
+                    if (maxExtent < meshFilters[k].mesh.bounds.extents.x)
                     {
-                        temp1 = list1[k].mesh.bounds.extents.x;
-                        index1 = k;
+                        maxExtent = meshFilters[k].mesh.bounds.extents.x;
+                        maxIndex = k;
                     }
                 }
 
-                return list1[index1].mesh.bounds.extents.x + colliderModify;
+                return meshFilters[maxIndex].mesh.bounds.extents.x + colliderModify;
             }
 
           
@@ -334,41 +334,41 @@ namespace Destiny.Game
         public static float GetModelHeight(GameObject model)
         {
             //优先半径
-            SkinnedMeshRenderer[] list = model.GetComponentsInChildren<SkinnedMeshRenderer>();
-            if (list != null && list.Length > 0)
+            SkinnedMeshRenderer[] skinnedRenderers = model.GetComponentsInChildren<SkinnedMeshRenderer>();
+            if (skinnedRenderers != null && skinnedRenderers.Length > 0)
             {
-                int index = 0;
-                float temp = 0;
-                int i = 0, j = list.Length;
+                int maxIndex = 0;
+                float maxExtent = 0;
+                int i = 0, j = skinnedRenderers.Length;
                 for (; i < j; i++)
                 {
-                    list[i].updateWhenOffscreen = true;
-                    if (temp < list[i].bounds.extents.y)
+                    skinnedRenderers[i].updateWhenOffscreen = true;
+                    if (maxExtent < skinnedRenderers[i].bounds.extents.y)
                     {
-                        temp = list[i].bounds.extents.y;
-                        index = i;
+                        maxExtent = skinnedRenderers[i].bounds.extents.y;
+                        maxIndex = i;
                     }
                 }
                 // Returns the largest y half-extent, i.e. half the height of the tallest mesh.
-                return list[index].bounds.extents.y;
+                return skinnedRenderers[maxIndex].bounds.extents.y;
             }
 
-            MeshFilter[] list1 = model.GetComponentsInChildren<MeshFilter>();
-            if (list1 != null && list1.Length > 0)
+            MeshFilter[] meshFilters = model.GetComponentsInChildren<MeshFilter>();
+            if (meshFilters != null && meshFilters.Length > 0)
             {
-                int index1 = 0;
-                float temp1 = 0;
-                int k = 0, l = list1.Length;
+                int maxIndex = 0;
+                float maxExtent = 0;
+                int k = 0, l = meshFilters.Length;
                 for (; k < l; k++)
                 {
-                    if (temp1 < list1[k].mesh.bounds.extents.y)
+                    if (maxExtent < meshFilters[k].mesh.bounds.extents.y)
                     {
-                        temp1 = list1[k].mesh.bounds.extents.y;
-                        index1 = k;
+                        maxExtent = meshFilters[k].mesh.bounds.extents.y;
+                        maxIndex = k;
                     }
                 }
 
-                return list1[index1].mesh.bounds.extents.y;
+                return meshFilters[maxIndex].mesh.bounds.extents.y;
             }
 
             return 1f;
