@@ -48,12 +48,12 @@ namespace Destiny.Game
                 {
                     // In PVP the non-hero side uses this fixed position string instead of the
                     // player's start position.
-                    string pos2 = "0|20|180|1";
+                    string nonHeroPos = "0|20|180|1";
 
                     Vector3 position = UnitContainer.Instance.GetPosition(BattleCache.GetInstance().PlayerStartPos).Position;
-                    Vector3 position1 = UnitContainer.Instance.GetPosition(pos2).Position;
+                    Vector3 nonHeroPosition = UnitContainer.Instance.GetPosition(nonHeroPos).Position;
 
-                    myTransform.position = Category != FacadeCategoryEnum.Hero ? position1 : position;
+                    myTransform.position = Category != FacadeCategoryEnum.Hero ? nonHeroPosition : position;
                 }
                 else
                 {
