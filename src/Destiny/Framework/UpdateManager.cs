@@ -87,10 +87,10 @@ namespace Destiny.Framework
 
                 Notify.Show(progress, true);
 
-                Action<string, string, int, int> updateTips = (text, text1, current, max) =>
+                Action<string, string, int, int> updateTips = (progressText, stateText, current, max) =>
                 {
-                    progress.lblProgress.text = text;
-                    progress.lblState.text = text1;
+                    progress.lblProgress.text = progressText;
+                    progress.lblState.text = stateText;
                     progress.slider.value = (current * 1.0f) / max;
                 };
 
