@@ -400,10 +400,9 @@ namespace Destiny.Game
 
         if (!useNewWay)
         {
-            string path1 = "Data/";
-            string path = path1 + name;
-            var bytes1 = UpdateManager.GetUpdateFileData(path);
-            if (bytes1 == null)
+            string path = "Data/" + name;
+            var bytes = UpdateManager.GetUpdateFileData(path);
+            if (bytes == null)
             {
                 Logger.Log(path + " is null");
                 // When the file is missing in the old format too, the method returns before
@@ -415,12 +414,12 @@ namespace Destiny.Game
 #if UNITY_EDITOR
             if (name == "AbilityCastAISource")
             {
-                File.WriteAllBytes(Application.dataPath + "/../2.bytes", bytes1);
+                File.WriteAllBytes(Application.dataPath + "/../2.bytes", bytes);
             }
 #endif
 
             //先一次性全部加载进来
-            result = SerializationHelper.Deserialize<List<T>>(bytes1);
+            result = SerializationHelper.Deserialize<List<T>>(bytes);
         }
 
 
@@ -451,8 +450,7 @@ namespace Destiny.Game
     public static List<T> LoadProtoSourceFromBytes<T>(byte[] bytes) where T : ISource, new()
     {
         // The bytes must hold a serialized List<T> in the same form that the Data path uses.
-        List<T> result = SerializationHelper.Deserialize<List<T>>(bytes);
-        return result;
+        return SerializationHelper.Deserialize<List<T>>(bytes);
     }
 }
 }
