@@ -54,8 +54,7 @@ namespace Destiny.Mijing
                 go.transform.localScale = Vector3.one;
                 go.transform.localEulerAngles = Vector3.zero;
 
-                MijingUIItemIcon script1 = go.GetComponent<MijingUIItemIcon>();
-                return script1;
+                return go.GetComponent<MijingUIItemIcon>();
             });
             return script;
         }
