@@ -92,7 +92,7 @@ namespace Destiny.Game
 
         public GameValue ToGameValue()
         {
-            return new GameValue(this.ValueType, (double) this.Number, 0.0);
+            return new GameValue(this.ValueType, this.Number, 0.0);
         }
     }
 }

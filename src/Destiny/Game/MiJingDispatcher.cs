@@ -1483,7 +1483,7 @@ namespace Destiny.Game
                 int index = LocalCache.Gamer.MiJingData.BestRecordList.FindIndex((MiJingBestRecord t) => t.MiJingID == bestRecord.MiJingID);
                 if (index >= 0)
                 {
-                    CollectionHelper.Set<MiJingBestRecord>(LocalCache.Gamer.MiJingData.BestRecordList, index, bestRecord, (MiJingBestRecord)null, true);
+                    CollectionHelper.Set<MiJingBestRecord>(LocalCache.Gamer.MiJingData.BestRecordList, index, bestRecord, null, true);
                 }
                 else
                 {

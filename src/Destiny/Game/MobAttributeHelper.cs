@@ -21,12 +21,12 @@ namespace Destiny.Game
 
 		public static void SetAttributeValue(this MobModel user, AttributeType attributeType, int value)
 		{
-			CollectionHelper.Set<int, AttributeValue>(user.AttributeTable, (int)attributeType, new AttributeValue(attributeType, (double)value, 0.0, 0));
+			CollectionHelper.Set<int, AttributeValue>(user.AttributeTable, (int)attributeType, new AttributeValue(attributeType, value, 0.0, 0));
 		}
 
 		public static void SetAttributeValue(this MobModel user, int attributeType, int value)
 		{
-			CollectionHelper.Set<int, AttributeValue>(user.AttributeTable, attributeType, new AttributeValue((AttributeType)attributeType, (double)value, 0.0, 0));
+			CollectionHelper.Set<int, AttributeValue>(user.AttributeTable, attributeType, new AttributeValue((AttributeType)attributeType, value, 0.0, 0));
 		}
 
 		/// <summary>
@@ -80,8 +80,8 @@ namespace Destiny.Game
 				AttributeValue attributeValue = new AttributeValue
 				{
 					Type = type,
-					Value = value * (double)stackNumber,
-					PercentageValue = percentageValue * (double)stackNumber
+					Value = value * stackNumber,
+					PercentageValue = percentageValue * stackNumber
 				};
 				attributeValue.ChangeEncrypt(true);
 				CollectionHelper.Set<int, AttributeValue>(user.AttributeTable, (int)type, attributeValue);
@@ -93,7 +93,7 @@ namespace Destiny.Game
 			}
 			else
 			{
-				user.RenewAttribute(type, value * (double)stackNumber, percentageValue * (double)stackNumber);
+				user.RenewAttribute(type, value * stackNumber, percentageValue * stackNumber);
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace Destiny.Game
 			{
 				return;
 			}
-			user.RenewAttribute(value.Type, value.Value * (double)stackNumber * -1.0, value.PercentageValue * (double)stackNumber * -1.0);
+			user.RenewAttribute(value.Type, value.Value * stackNumber * -1.0, value.PercentageValue * stackNumber * -1.0);
 		}
 
 		private static void RenewAttribute(this MobModel user, AttributeType type, double value, double percentageValue)

@@ -157,7 +157,7 @@ namespace Destiny.Game
 			// Rage and the per-turn gain are truncated to int. The dropped fraction of the gain
 			// accumulates in rageDecimal. Example: 1.3 per turn adds 1, then on the fourth turn
 			// rageDecimal reaches 1.2, adding 2 and leaving 0.2.
-			int oldValue = (int)GetAttribute(AttributeType.Rage);
+			int oldValue = GetAttribute(AttributeType.Rage);
 			int newValue = (int)RageAddPerTurn;
 			rageDecimal += RageAddPerTurn - newValue;
 

@@ -132,7 +132,7 @@ namespace Destiny.Game
                     continue;
                 }
 
-                targetMobCon = targetController[i] as MobController;
+                targetMobCon = targetController[i];
                 if (targetMobCon != null)
                 {
                     // 目标死亡跳过

@@ -114,7 +114,7 @@ namespace Destiny.Game
                         tv = targets[i].transform.position;
                         if (targets[i] is MobController)
                         {
-                            MobController target = targets[i] as MobController;
+                            MobController target = targets[i];
                             if (null != target.TransformTakeAttack)
                             {
                                 tv = targets[i].TransformTakeAttack.position;
@@ -165,7 +165,7 @@ namespace Destiny.Game
                         tv = targets[i].transform.position;
                         if (targets[i] is MobController)
                         {
-                            Vector3 v3 = (targets[i] as MobController).roleHpFloatUp.head.position;
+                            Vector3 v3 = targets[i].roleHpFloatUp.head.position;
                             tv.y = v3.y;
                             scale = targets[i].initChildScale * targets[i].transform.localScale.x;
                         }

@@ -78,7 +78,7 @@ namespace Destiny.Game
 			{
 				// The buff is in ten-thousandths. A buff of 2500 gives a factor of 1.25, so a win
 				// is worth 160 × 1.25 = 200 points.
-				num = 1.0 + (double)buffValue / 10000.0;
+				num = 1.0 + buffValue / 10000.0;
 			}
 			// The gain never exceeds what is left under the weekly cap. With a cap of 6000 and
 			// 5900 already earned, at most 100 is returned.
@@ -99,7 +99,7 @@ namespace Destiny.Game
 			int buffValue = ThemeActivityHelper.GetBuffValue(LocalCache.Gamer, DailyActivityBuffType.PvPRewardUp);
 			if (buffValue > 0)
 			{
-				num = 1.0 + (double)buffValue / 10000.0;
+				num = 1.0 + buffValue / 10000.0;
 			}
 			// The base loss of 40 is scaled by the same buff and is also bounded by the room left
 			// under the weekly cap.

@@ -125,7 +125,7 @@ namespace Destiny.Game
                     listSprite[i].alpha -= 0.03f; 
                     if (listSprite[i].alpha <= 0)
                     {
-                        Destroy(listSprite[i].gameObject as UnityEngine.Object);
+                        Destroy(listSprite[i].gameObject);
                         listRemove.Add(i);
                         grid.Reposition(); 
                     } 
