@@ -449,7 +449,7 @@ namespace Destiny.Mijing
         /// <summary>
         /// The message now playing, held in CacheManager; null means the queue is idle.
         /// </summary>
-        static MiJingMessage _currentEvtMessage { get { return (MiJingMessage)CacheManager.MijingHelper__currentEvtMessage; } set { CacheManager.MijingHelper__currentEvtMessage = value; } }
+        static MiJingMessage _currentEvtMessage { get { return CacheManager.MijingHelper__currentEvtMessage; } set { CacheManager.MijingHelper__currentEvtMessage = value; } }
 
         public static void ClearEvtMessage()
         {

@@ -195,7 +195,7 @@ namespace Destiny.Mijing
             // total and 250 killed gives 0.75. Otherwise the server's HPRatio is used.
             if (monster.TotalHP > 0)
             {
-                progress = (long)(monster.TotalHP - monster.KillHP) * 1.0f / (long)monster.TotalHP;
+                progress = (monster.TotalHP - monster.KillHP) * 1.0f / monster.TotalHP;
             }
             headProperty.ShowProperty(progress, headIcon, score);
 

@@ -74,7 +74,7 @@ namespace Destiny.Mijing
             {
                 if (mMijing.Mode == MiJingMode.GuildBoss)
                 {
-                    ((MonoBehaviour)MyScoreLabel).SetGOActive(false);
+                    MyScoreLabel.SetGOActive(false);
                 }
                 else
                 {

@@ -212,7 +212,7 @@ namespace Destiny.Mijing
             if (card.CostType == GameValueType.RMB)
             {
                 string msg = string.Format(TranslationHelper.Translate("Msg_ConfirmCostToPickCard"), TranslationHelper.Translate(UnityHelper.EnumToString(card.CostType)));
-                Confirm.Show(TranslationHelper.Translate("Msg_GMQR"), (object)msg, card.CostType, card.CostValue, () =>
+                Confirm.Show(TranslationHelper.Translate("Msg_GMQR"), msg, card.CostType, card.CostValue, () =>
                 {
                     _controller.PickCard(card.Index);
                 }, null);

@@ -186,7 +186,7 @@ namespace Destiny.Mijing
 
 				// In battle mode 1 the capsule radius is raised to at least 1, after the scale has
 				// already been set from the smaller radius.
-				if ((int)BattleCache.GetInstance ().BattleMode == 1
+				if (BattleCache.GetInstance ().BattleMode == 1
 				    && cc.radius < 1) {
 					cc.radius = 1;
 				}
