@@ -711,7 +711,7 @@ namespace Destiny.Framework
                     }
                 }
 
-                var route = CollectionHelper.Get(this.MessageRouteTable, msg.Type, (MessageRoute)null);
+                var route = CollectionHelper.Get(this.MessageRouteTable, msg.Type, null);
                 if (route != null)
                 {
                     // Exceptions from a handler are caught below, so later messages in the batch

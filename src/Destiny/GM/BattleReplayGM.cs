@@ -68,7 +68,7 @@ namespace Destiny.GM
         {
             // The replay is handed to BattleMessageControl as the single argument of a GameEvent,
             // as if it were a normal load callback.
-            BattleReplay replay = (BattleReplay)SerializationHelper.Deserialize<BattleReplay>(b);
+            BattleReplay replay = SerializationHelper.Deserialize<BattleReplay>(b);
             GameEvent ge = new GameEvent();
             ge.addArgs(replay);
             BattleMessageControl.GetInstance().LoadReplayCallback(ge);
