@@ -431,7 +431,7 @@ namespace Destiny.Game
                 lvl = level;
             }
             // A difficulty of 999 is treated as difficulty 0 here and in GetMiJingDifficultyText.
-            difficulty = difficulty == 999 ? 0 : difficulty;
+            difficulty = difficulty == GlobalVar.MiJingTreasureDiffculty ? 0 : difficulty;
 
             // Only the DifficultyLevel 0 entry is used as the base; the other difficulties are
             // derived from it by the multipliers below.
@@ -462,7 +462,7 @@ namespace Destiny.Game
 
         public static string GetMiJingDifficultyText(this int difficulty)
         {
-            difficulty = difficulty == 999 ? 0 : difficulty;
+            difficulty = difficulty == GlobalVar.MiJingTreasureDiffculty ? 0 : difficulty;
             string str = string.Empty;
             List<string> diffStrList = new List<string>()
             {

@@ -545,7 +545,7 @@ namespace Destiny.Mijing
             {
                 // 999 shares difficulty 0's colour; anything above 4 uses difficulty 4's colour.
                 case 0:
-                case 999:
+                case GlobalVar.MiJingTreasureDiffculty:
                     return new Color(162f / 255, 1, 0);
                 case 1:
                     return new Color(1, 1, 1);
@@ -614,7 +614,7 @@ namespace Destiny.Mijing
         {
             // Difficulties 0 and 999 are always open; others need a best record whose
             // EnableDifficulty reaches them.
-            if (difficulty == 0 || difficulty == 999) { return true; }
+            if (difficulty == 0 || difficulty == GlobalVar.MiJingTreasureDiffculty) { return true; }
             var bestRecord = LocalCache.Gamer.MiJingData.BestRecordList.Find(r => r.MiJingID == mijingID);
             return bestRecord != null && bestRecord.EnableDifficulty >= difficulty;
 
@@ -736,8 +736,8 @@ namespace Destiny.Mijing
             // Treasure dungeons sweep only at 999 and only if 999 was completed.
             if (bestRecord.Data.Type == MiJingType.Treasure)
             {
-                if (difficulty != 999) { return false; }
-                if (bestRecord.CompleteDifficulty != 999) { return false; }
+                if (difficulty != GlobalVar.MiJingTreasureDiffculty) { return false; }
+                if (bestRecord.CompleteDifficulty != GlobalVar.MiJingTreasureDiffculty) { return false; }
             }
             else
             {
