@@ -318,7 +318,7 @@ namespace Destiny.Game
             
             //唯一有个不太好的地方他会无条件取消stoppind 
             nav.speed = speed;
-            nav.DoMove(0.03333f * timeScale,true);
+            nav.DoMove(TurnManager.TIME_PERTURN * timeScale,true);
             if (nav.isMoving)
             {   return true;    }
             return false;

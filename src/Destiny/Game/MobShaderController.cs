@@ -117,7 +117,7 @@ namespace Destiny.Game
 				bool needDel = false;
 				bool finshMainColor = false;
 				
-				float need = speedMainColor * 0.03333f;
+				float need = speedMainColor * TurnManager.TIME_PERTURN;
 				float distance = Vector3.Distance(destMainColor, curMainColor);
 				// The outline snaps to its target whenever the main colour arrives, even if the
 				// outline was still short of it.
@@ -130,13 +130,13 @@ namespace Destiny.Game
 				else
 				{
 					Vector3 deltaMainColor = (destMainColor - curMainColor).normalized * need;
-					Vector3 deltaOutColor = ((destOutColor - curOutColor).normalized * 0.03333f) * speedOutColor;
+					Vector3 deltaOutColor = ((destOutColor - curOutColor).normalized * TurnManager.TIME_PERTURN) * speedOutColor;
 					curMainColor += deltaMainColor;
 					curOutColor += deltaOutColor;
 				}
 				
 				bool finishAlpha = false;
-				need = speedAlpha * 0.03333f;
+				need = speedAlpha * TurnManager.TIME_PERTURN;
 				distance = alpha - curAlpha;
 				if (Mathf.Abs(distance) <= Mathf.Abs(need)) 
 				{
@@ -149,7 +149,7 @@ namespace Destiny.Game
 				}
 
 				bool finshBrightness = false;
-				need = speedBrightness * 0.03333f;
+				need = speedBrightness * TurnManager.TIME_PERTURN;
 				distance = destBrightness - curBrightness;
 				if (Mathf.Abs(distance) <= Mathf.Abs(need))
 				{

@@ -104,7 +104,7 @@ namespace Destiny.Game
             }
 
             // 0.03333 is one step of a 30-per-second tick.
-            nav.DoMove(0.03333f, true);
+            nav.DoMove(TurnManager.TIME_PERTURN, true);
             if (nav.isMoving)
             {
                 lastState = State;

@@ -105,7 +105,7 @@ namespace Destiny.Game
             }
 
             // Advances one 1/30 second step; Walk or Idle follows whether nav is still moving.
-            nav.DoMove(0.03333f, true);
+            nav.DoMove(TurnManager.TIME_PERTURN, true);
             if (nav.isMoving)
             {
                 lastState = State;

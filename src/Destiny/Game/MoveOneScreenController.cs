@@ -61,13 +61,13 @@ namespace Destiny.Game
                 nav.SetVector(_Destination, false);
                 // Colliders are off so other units cannot stop the unit short of its exit point.
                 nav.SetNeedCollider(false);
-                nav.DoMove(0.03333f, true);
+                nav.DoMove(TurnManager.TIME_PERTURN, true);
 
 
                 var distance = TargetHelper.GetDistanceInBoundaryY(_Destination, myTransform.position);
                 // Dies when within one step's travel of the destination, so it cannot overshoot
                 // and never arrive.
-                var d = nav.speed * 0.03333f;
+                var d = nav.speed * TurnManager.TIME_PERTURN;
                 if (distance <= d)
                 {
                     Die();

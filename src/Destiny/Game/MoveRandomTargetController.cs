@@ -93,7 +93,7 @@ namespace Destiny.Game
             nav.Pause();
             // The destination is refreshed each step so the unit chases a moving target.
             nav.SetVector(destMob.transform.position, false, true);
-            nav.DoMove(0.03333f, true);
+            nav.DoMove(TurnManager.TIME_PERTURN, true);
             
             if (nav.isMoving)
             {

@@ -97,7 +97,7 @@ namespace Destiny.Game
             // Marching pace matches the hero anchor rather than the unit's own speed.
             nav.speed = GameControl.Instance.heroAnchor.Speed;
             ResetDest();
-            nav.DoMove(0.03333f, true);
+            nav.DoMove(TurnManager.TIME_PERTURN, true);
             if (nav.isMoving)
             {
                 lastState = State;

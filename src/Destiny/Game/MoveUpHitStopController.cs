@@ -90,7 +90,7 @@ namespace Destiny.Game
             // Marching speed follows the hero anchor.
             nav.speed = GameControl.Instance.heroAnchor.Speed;
             ResetDest();
-            nav.DoMove(0.03333f, true);
+            nav.DoMove(TurnManager.TIME_PERTURN, true);
             if (nav.isMoving)
             {
                 lastState = State;

@@ -999,7 +999,7 @@ namespace Destiny.Game
             nav.Pause();
             nav.SetVector(this.destPos, false);
             // 0.03333 is one 30 fps frame, scaled by timeScale.
-            nav.DoMove(0.03333f * timeScale, true);
+            nav.DoMove(TurnManager.TIME_PERTURN * timeScale, true);
             if (nav.isMoving)
             {
                 State = MobActionState.Walk;

@@ -89,7 +89,7 @@ namespace Destiny.Game
             this.nav.speed = 8;
             // Fixed step of 1/30 s scaled by timeScale, so the walk speed follows timeScale rather
             // than frame time.
-            this.nav.DoMove(0.03333f * this.timeScale, false);
+            this.nav.DoMove(TurnManager.TIME_PERTURN * this.timeScale, false);
             if (this.nav.isMoving)
             {
                 this.State = MobActionState.Walk;

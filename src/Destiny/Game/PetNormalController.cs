@@ -100,7 +100,7 @@ namespace Destiny.Game
             mobid = pmobid;
             speed = 12f;
             // 0.03333 is about one 30 Hz tick, so a speed of 12 gives about 0.4 units per turn.
-            speedPerTurn = speed * 0.03333f;
+            speedPerTurn = speed * TurnManager.TIME_PERTURN;
         }
 
         private void AddEvent()

@@ -114,7 +114,7 @@ namespace Destiny.Game
             float range = Vector3.Distance(position, myTransform.position);
             // Arrival means being within one step; 0.03333 is the seconds per turn, so the step is
             // speed times timeScale over one turn.
-            if (range < speed * timeScale * 0.03333f)
+            if (range < speed * timeScale * TurnManager.TIME_PERTURN)
             {
                 // A piercing bullet has already hit along its path, so it skips the separate hit
                 // on arrival.
@@ -176,7 +176,7 @@ namespace Destiny.Game
                 direction = position - myTransform.position;
                 // The bullet moves by normalised direction times the turn step, so the distance
                 // covered per turn does not depend on how far away the target is.
-                myTransform.position += direction.normalized * speed * timeScale * 0.03333f;
+                myTransform.position += direction.normalized * speed * timeScale * TurnManager.TIME_PERTURN;
                 myTransform.rotation = Quaternion.LookRotation(direction);   // 子弹指向目标
             }
         }

@@ -85,7 +85,7 @@ namespace Destiny.Game
                 // Each turn it turns a share of 0.03333 * 5, about one sixth, of the remaining
                 // angle toward the target, easing the rotation.
                 myTransform.rotation = Quaternion.Slerp(myTransform.rotation, headTilt,
-                    0.03333f * damping);
+                    TurnManager.TIME_PERTURN * damping);
             }
 
              lineRenderer.SetPosition(0, shootPos.position);

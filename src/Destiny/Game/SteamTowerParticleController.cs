@@ -73,7 +73,7 @@ namespace Destiny.Game
                 Quaternion rotation = Quaternion.LookRotation(dir);
                 // Moves 0.03333 * 5 ≈ 0.17 of the remaining angle each turn, easing in rather than
                 // snapping.
-                myTransform.rotation = Quaternion.Slerp(myTransform.rotation, rotation, 0.03333f * damping);
+                myTransform.rotation = Quaternion.Slerp(myTransform.rotation, rotation, TurnManager.TIME_PERTURN * damping);
             }
 
             if (Physics.Raycast(shootPos.position, shootPos.forward, out hit, 10, mask))

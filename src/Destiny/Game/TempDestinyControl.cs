@@ -133,7 +133,7 @@ namespace Destiny.Game
         {
             // Turns are converted to seconds, roughly 30 turns to a second: 45 turns gives
             // ceil(1.5) = 2.
-            return UnityEngine.Mathf.CeilToInt(readyTurn * 0.03333f);
+            return UnityEngine.Mathf.CeilToInt(readyTurn * TurnManager.TIME_PERTURN);
         }        public  void ReplaceDestinyData()
         {
             if (listReplaceDestinyData.Count > 0)
