@@ -245,7 +245,7 @@ namespace Destiny.Mijing
             for (int i = 0, Max = member.RewardItemList.Count; i < Max; i++)
             {
                 // Revive is allowed only if the gamer's reward list holds item 1217.
-                if (member.RewardItemList[i].ItemID == 1217)
+                if (member.RewardItemList[i].ItemID == MijingConfig.ReviveItemID)
                 {
                     return true;
                 }

@@ -60,7 +60,7 @@ namespace Destiny.Mijing
 					{
 						// The revive item ID, also used for the icon below. The first matching
 						// entry wins.
-						if (gamer.RewardItemList[j].ItemID == 1217)
+						if (gamer.RewardItemList[j].ItemID == MijingConfig.ReviveItemID)
 						{
 							reviveItemAmount = gamer.RewardItemList[j].Number;
 							break;
@@ -79,7 +79,7 @@ namespace Destiny.Mijing
 			// Reposition after toggling slots so the hidden ones leave no gaps in the grid.
 			Grid.Reposition();
 
-			Item item = new Item(1217, needAmount);
+			Item item = new Item(MijingConfig.ReviveItemID, needAmount);
 			ItemIconCom.SetData(item);
 			ItemIconCom.ShowTip = true;
 			ItemIconCom.NeedNum = true;
