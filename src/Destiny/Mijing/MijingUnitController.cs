@@ -44,7 +44,7 @@ namespace Destiny.Mijing
         {
             state = MijingUnitEnum.Story;
             animateState = MijingAnimateEnum.Idle;
-            this.nav.speed = 8f;
+            this.nav.speed = MijingConfig.MoveSpeed;
 
             radius = MijingUnitHelper.GetRadius(this.gameObject);
         }
