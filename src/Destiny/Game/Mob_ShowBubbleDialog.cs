@@ -152,7 +152,7 @@ namespace Destiny.Game
 				{
 					// The mob tag parameter is passed to the factory whatever source the units
 					// came from.
-					var t = DialogueFactory.CreateDialogue(1, listBase[i], mobTag, text, listBase[i].transform.position, toplimit, false);
+					var t = DialogueFactory.CreateDialogue(DialogType.Bubble, listBase[i], mobTag, text, listBase[i].transform.position, toplimit, false);
 					var noticeController = t.GetComponent<BubbleDialogueControl>();
 					noticeController.ShowTime = interval;
 					noticeController.SetNeedClick(clickNext);

@@ -35,7 +35,7 @@ namespace Destiny.Game
             {
                 if (GameControl.Instance.state != GameState.Story)
                 {
-                    Transform tf = DialogueFactory.CreateDialogue(1, control, slogan, 0, control.transform.position, 30.0f, false);
+                    Transform tf = DialogueFactory.CreateDialogue(DialogType.Bubble, control, slogan, 0, control.transform.position, 30.0f, false);
                     BubbleDialogueControl bd = tf.GetComponent<BubbleDialogueControl>();
                     bd.ShowTime = 4.0f;
                     bd.SetNeedClick(false);

@@ -396,7 +396,7 @@ namespace Destiny.Game  {
 					{
 						var fixTime = float.Parse(listData[2]);
 
-						var eff = DialogueFactory.CreateDialogue(3, mobs[i], String.Empty, int.Parse(listData[1]), new Vector3(0,0,0), fixTime);
+						var eff = DialogueFactory.CreateDialogue(DialogType.Expression, mobs[i], String.Empty, int.Parse(listData[1]), new Vector3(0,0,0), fixTime);
 						if(i == 0)
 						{
 							var controller = eff.GetComponent<BubbleExpressionControl>();
@@ -445,7 +445,7 @@ namespace Destiny.Game  {
 					}
 					    var fixTime = float.Parse(listData[2]);
 
-					    var eff = DialogueFactory.CreateDialogue(3, heros[j] as MobController, String.Empty, int.Parse(listData[1]), new Vector3(0,0,0), fixTime);
+					    var eff = DialogueFactory.CreateDialogue(DialogType.Expression, heros[j] as MobController, String.Empty, int.Parse(listData[1]), new Vector3(0,0,0), fixTime);
 					    if(!registered)
 					    {
 						    var controller = eff.GetComponent<BubbleExpressionControl>();
