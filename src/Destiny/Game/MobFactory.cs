@@ -375,8 +375,7 @@ namespace Destiny.Game
         /// </summary>
         private static MobController SetBossAIController(GameObject mob, int mobid)
         {
-            MobController ret = mob.AddComponent<EnemyController>();
-            return ret;
+            return mob.AddComponent<EnemyController>();
         }
         #endregion
     }
