@@ -1298,17 +1298,17 @@ namespace Destiny.Mijing
 			}
 
 			member.TotalTime = time;
-			// time2 starts as MaxTime minus TotalTime; when MaxTime is not positive it is replaced by
-			// the time left until EndDate, and gof is set.
-			double time2 = member.MaxTime - member.TotalTime;
-			bool gof = false;
+			// remainTime starts as MaxTime minus TotalTime; when MaxTime is not positive it is replaced by
+			// the time left until EndDate, and auto is set.
+			double remainTime = member.MaxTime - member.TotalTime;
+			bool auto = false;
 			if (member.MaxTime <= 0)
 			{
-				time2 = TimeHelper.GetRemainTime(pMiJing.EndDate);
-				gof = true;
+				remainTime = TimeHelper.GetRemainTime(pMiJing.EndDate);
+				auto = true;
 			}
 
-			UIContent.RenewMiJingRemainTime((int)time2, gof);
+			UIContent.RenewMiJingRemainTime((int)remainTime, auto);
 
 		}
 		[Observer(GameLogType.Fail)]
