@@ -571,7 +571,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
                 var pSpeed = LinqHelper.GetFloat(curStep.ListData, 5, 0.0f);
                 // The rotate speed is scaled here to a per-turn Slerp fraction that TurningInStory
                 // adds up to 1.
-                speedRotate = pSpeed * 0.03333f * 0.1f;
+                speedRotate = pSpeed * TurnManager.TIME_PERTURN * 0.1f;
             }
 
             bStoryMoveOK = false;
@@ -582,10 +582,10 @@ public class CameraFollow : MonoBehaviour,IExecutable
             }
             // Speeds are given per second and converted to per-turn steps at 1/30. The default of
             // 20 becomes about 0.67 units per turn.
-            speedMove *= 0.03333f;
+            speedMove *= TurnManager.TIME_PERTURN;
 
             var a = LinqHelper.GetFloat(curStep.ListData, 6, 0.0f);
-            aSpeedMove = a * 0.03333f;
+            aSpeedMove = a * TurnManager.TIME_PERTURN;
 
             float dis = UnityEngine.Vector3.Distance(storyRotation.eulerAngles, myTransform.eulerAngles);
             if (dis > 1)
@@ -608,7 +608,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
                 {
                     speedFOV = 15;
                 }
-                speedFOV *= 0.03333f;
+                speedFOV *= TurnManager.TIME_PERTURN;
                 bStoryFOVOK = false;
             }
             int isFullScreen = LinqHelper.GetInt(curStep.ListData, 7, 0);
@@ -641,7 +641,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
             {
                 speedMove = 20;
             }
-            speedMove *= 0.03333f;
+            speedMove *= TurnManager.TIME_PERTURN;
             aSpeedMove = 0;
 
             float dis = UnityEngine.Vector3.Distance(storyRotation.eulerAngles, myTransform.eulerAngles);
@@ -703,7 +703,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
             {
                 speedMove = 20;
             }
-            speedMove *= 0.03333f;
+            speedMove *= TurnManager.TIME_PERTURN;
         }
         else if (curStep.Type == StepType.Camera_ChangeFieldOfView)
         {
@@ -714,7 +714,7 @@ public class CameraFollow : MonoBehaviour,IExecutable
                 speedFOV = 0.5f;
             }
 
-            speedFOV *= 0.03333f;
+            speedFOV *= TurnManager.TIME_PERTURN;
             bStoryFOVOK = false;
         }
     }

@@ -100,7 +100,7 @@ public class TimeSpanUI : MonoBehaviour, IExecutable
             turnTime = Mathf.CeilToInt(BattleCache.GetInstance().TimeTurn);
 
 
-            lastTime = Mathf.CeilToInt(turnTime * 0.03333f);
+            lastTime = Mathf.CeilToInt(turnTime * TurnManager.TIME_PERTURN);
 
 
             timeNum1 = lastTime / 60;
