@@ -118,9 +118,12 @@ public class SocialTests
         account.RankingMatchData.Score = 5000;
         for (int stone = 1; stone <= 5; stone++)
             account.PetData.StoneFragmentList.Add(new StoneFragment { StoneID = stone, Number = 1 });
-        // The ranking match's tab opens only with cross-server play on (setting 40), which the login brings.
+        // The ranking match's tab opens only with cross-server play on (setting 40), which the login brings, with the
+        // match's open times (text 1, all day) as the ranking match's tests set them: the client reads those once a run.
         GameSession.Server.State.GlobalVar[40] = 1;
-        try { GameSession.EnterTown("ranker"); } finally { GameSession.Server.State.GlobalVar[40] = 0; }
+        GameSession.Server.State.GlobalVarText.Add("0_1440");
+        try { GameSession.EnterTown("ranker"); }
+        finally { GameSession.Server.State.GlobalVar[40] = 0; GameSession.Server.State.GlobalVarText.RemoveAt(1); }
         // The ladders are asked for once in five minutes: an earlier login of this run may have used the turn.
         RankCache.Instance.NeedQuery = true;
         Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnRank.gameObject));
