@@ -977,12 +977,12 @@ public class SocialTests
     public void AFriendsChallengeIsTakenUpAndTheFightWon()
     {
         var account = NewGamer("challenged");
-        var friend = NewGamer("challenger");
+        var friend = NewGamer("dueller");
         foreach (GameServer.Account gamer in new[] { account, friend })
             if (gamer.Heroes.Count == 0) gamer.Heroes.AddRange(GameSession.Server.State.Find("tester").Heroes);
         GameSession.EnterTown("challenged");
         // The friend's client: a connection of its own, logged in; what the server sends it is read and let go.
-        friend.Token = "challenger";
+        friend.Token = "dueller";
         using var friendClient = new System.Net.Sockets.TcpClient("127.0.0.1", GameSession.Server.TcpPort);
         new System.Threading.Thread(() => { try { friendClient.GetStream().CopyTo(System.IO.Stream.Null); } catch (Exception) { } }) { IsBackground = true }.Start();
         Action<GameRequestType, string[]> friendSends = (type, vars) =>
