@@ -223,13 +223,13 @@ public class GodStoneItem : UIDragDropItem
 
     protected override void OnDragDropRelease(GameObject surface)
     {
-        // A release over nothing returns before base handling and leaves DragRoot in place.
-        if (surface == null) return;
         base.OnDragDropRelease(surface);
         if (DragRoot != null)
         {
             UnityEngine.Object.DestroyImmediate(DragRoot);
         }
+        // A release over nothing only puts the stone back in its grid.
+        if (surface == null) return;
         GodStoneItem dropItem = surface.GetComponent<GodStoneItem>();
         if (dropItem != null && sourceItem != null && sourceItem._isLocked == false && dropItem._isLocked == false)
         {

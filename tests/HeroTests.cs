@@ -403,6 +403,27 @@ public class HeroTests
         GameSession.LogOut();
     }
 
+    // A god's stone dragged and let go over nothing leaves no place-holder among its slots.
+    [Fact]
+    public void AGodStoneLetGoOverNothingLeavesItsGridAsItWas()
+    {
+        GameServer.Account account = PlayerLikeTester("godstone");
+        account.PetData.PetList.Add(GameServer.Server.NewPet(2));
+        GameSession.EnterTown(account.UserName, "secret");
+        Assert.True(Player.PressWired(UnityEngine.Object.FindObjectOfType<SystemButtonContent>().BtnGod.gameObject));
+        GodDetailContent detail = null;
+        Assert.True(Player.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<GodWindowController>()?.GodDetailContent)?.SkillTabContent.gameObject.activeInHierarchy == true));
+        GodStoneItem stone = detail.SkillTabContent.ListSkillItem1.Single();
+        // The stone has started (its Start wires its skill icon's click).
+        Assert.True(Player.RunUntil(() => stone.GodSkillItem.OnStoneClick != null));
+        int slots = stone.transform.parent.childCount;
+
+        UICamera.Notify(stone.gameObject, "OnDragStart", null);
+        UICamera.Notify(stone.gameObject, "OnDragEnd", null);
+        Assert.Equal(slots, stone.transform.parent.childCount);
+        GameSession.LogOut();
+    }
+
     // The MoJing manager opens on the first hero with the bag's crystals; one equipped from its detail view
     // goes on the hero's slot of its kind and leaves the bag; a second one put on that slot sends the first back, and
     // taken off it returns to the bag.
