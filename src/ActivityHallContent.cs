@@ -743,7 +743,8 @@ public class ActivityHallContent : WindowBase
 
     /// <summary>
     /// Returns the button for a code, creating it under the grid on first use. A new button routes
-    /// its change events to OnTabChange and starts active. A cached button is returned as it is.
+    /// its change events to OnTabChange. The button is made active, as a cached one may have been
+    /// hidden by an earlier refresh.
     /// </summary>
     private ActivityTabButton _getTabBtn(int indexValue)
     {
@@ -756,8 +757,8 @@ public class ActivityHallContent : WindowBase
                     "UI/Components/Activity/Components/ActivityTabButton",gridTabOuter.transform);
             dicCacheTab.Add(indexValue, tabBtn);
             tabBtn.tabButton.TabChangeAction = OnTabChange;
-            tabBtn.SetGOActive(true);
         }
+        tabBtn.SetGOActive(true);
         return tabBtn;
     }
     /// <summary>

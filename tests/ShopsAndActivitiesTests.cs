@@ -295,6 +295,29 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // An activity's tab goes from the activity hall when the activity is off at a renewed list, and shows again when
+    // a later list has it on again.
+    [Fact]
+    public void AnActivitysTabShowsAgainWhenItIsOnAgain()
+    {
+        GameServer.Account account = GameSession.NewGamer("returner");
+        System.DateTime start = System.DateTime.Today.AddDays(-1);
+        SpecialActivity activity = new SpecialActivity { UniqueID = System.Guid.NewGuid(), SpecialActivityID = 7650, StartTime = start, EndTime = start.AddDays(7), RemoveTime = start.AddDays(7) };
+        account.SpecialActivityList = new System.Collections.Generic.List<SpecialActivity> { activity };
+        GameSession.EnterTown("returner");
+        Assert.True(Player.PressWired(WindowManager.GamerInfoContent.leftBtnContent.BtnActivity.gameObject));
+        Assert.True(Player.RunUntil(() => WindowManager.IsWindowOpened(WindowType.ActivityHall)));
+        GameObject tab = Object.FindObjectOfType<ActivityHallContent>().dicCacheTab[(int)ActivityTabType.LoginSum].gameObject;
+        account.SpecialActivityList.Clear();
+        ClientHelper.SendRequest(GameRequestType.QuerySpecialActivityList);
+        Assert.True(Player.RunUntil(() => !tab.activeSelf));
+        account.SpecialActivityList.Add(activity);
+        ClientHelper.SendRequest(GameRequestType.QuerySpecialActivityList);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.SpecialActivityList.Count == 1));
+        Assert.True(tab.activeSelf);
+        WindowManager.CloseWindow(WindowType.ActivityHall);
+    }
+
     // Wheel of RMB: with its activity on, the activity hall's wheel tab asks for its steps; a draw takes the step's
     // RMB and, the wheel stopped, gives the RMB drawn, listed in the draws.
     [Fact]
