@@ -346,6 +346,14 @@ public class ShopsAndActivitiesTests
         WindowManager.CloseWindow(WindowType.ActivityHall);
     }
 
+    // A wheel step's rewards, as the wheel's query carries them, keep their range: the most is read back as sent.
+    [Fact]
+    public void AWheelStepKeepsItsMostReward()
+    {
+        var step = new RMBBuyRMBStep { Step = 1, RequireValue = 10, RewardMin = 10, RewardMax = 50, RewardDisplay = 50 };
+        Assert.Equal(50, Destiny.Framework.SerializationHelper.Deserialize<RMBBuyRMBStep>(Destiny.Framework.SerializationHelper.Serialize(step)).RewardMax);
+    }
+
     // A faction's level reward: the licence (the top bar's avatar) lists the factions on its third tab; the
     // faction's detail shows its level rewards, and one the standing has reached, got, gives its items and shows it got.
     [Fact]

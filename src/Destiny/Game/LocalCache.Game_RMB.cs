@@ -57,10 +57,7 @@ namespace Destiny.Game
         public int RequireValue;
         [ProtoBuf.ProtoMember(3)]
         public int RewardMin;
-        /// <summary>
-        /// Without a ProtoMember attribute this field is not serialized, so it is only set by the
-        /// varTable constructor and stays 0 after deserialization.
-        /// </summary>
+        [ProtoBuf.ProtoMember(4)]
         public int RewardMax;
         [ProtoBuf.ProtoMember(5)]
         public int RequireVIPCard;
