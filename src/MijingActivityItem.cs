@@ -66,6 +66,12 @@ public class MijingActivityItem : MonoBehaviour, IDataFill {
 	/// enter target. Any other type leaves the view as it was.
 	/// </summary>
 	public void SetData(object obj) {
+        // A countdown goes on only when the same display is bound again; any other binding stops
+        // it, so a newly bound display counts from its own RemainSeconds.
+        if (obj != mData) {
+            remainTime = -1;
+            TimerManager.RemoveTask(RenewRemainTime);
+        }
         mData = null;
 		mBoss = null;
 		mSource = null;
@@ -260,8 +266,9 @@ public class MijingActivityItem : MonoBehaviour, IDataFill {
 		if (mData.Mode == MiJingMode.GuildBoss) {
 			txtDiscoverer.text = string.Format("[559100]" + TranslationHelper.Translate("Msg_JINDU") + "：{0}[-]", Destiny.Game.UIHelper.GetAttributeValueTxt(mData.ProgressPercent * 100, true, true));
             // The countdown is started only while remainTime is not positive, so refreshing an
-            // already counting item does not add a second timer task that would tick twice a
-            // second. The value is seeded from RemainSeconds once and then counted down locally.
+            // already counting item with the same display does not add a second timer task that
+            // would tick twice a second. The value is seeded from RemainSeconds once a display is
+            // bound and then counted down locally.
             if (remainTime <= 0) {
                 remainTime = mData.RemainSeconds;
                 // This is called once straight away so the label is filled before the first timer

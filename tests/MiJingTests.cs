@@ -363,6 +363,28 @@ public class MiJingTests
         Assert.True(Player.RunUntil(() => Player.InTown() && account.MiJing == null));
     }
 
+    // The team tab's guild boss mijing counts down its time left; a renewed list that holds another one shows that
+    // one's time left.
+    [Fact]
+    public void ARenewedGuildBossMijingShowsItsOwnTimeLeft()
+    {
+        GameServer.Account account = Account("bosswatcher");
+        account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(),
+            Mode = MiJingMode.GuildBoss, CreateGamerName = "guildmaster", RemainSeconds = 600 } };
+        MiJingListWindow window = OpenList("bosswatcher");
+        Assert.True(Player.RunUntil(() => window.tabList[1].TabChangeAction != null));
+        Player.Press(window.tabList[1]);
+        MijingActivityItem item = null;
+        Assert.True(Player.RunUntil(() => (item = window.activityContent.GetComponentsInChildren<MijingActivityItem>().FirstOrDefault()) != null
+            && item.txtState.text.Contains("00:09:")));
+        account.MiJingDisplayList = new List<MiJingDisplay> { new MiJingDisplay { MiJingID = 1, UniqueID = Guid.NewGuid(),
+            Mode = MiJingMode.GuildBoss, CreateGamerName = "guildmaster", RemainSeconds = 100 } };
+        ClientHelper.SendRequest(GameRequestType.QueryMultipleMiJingList);
+        Assert.True(Player.RunUntil(() => LocalCache.Gamer.MiJingDisplayList.Single().RemainSeconds == 100));
+        Assert.Contains("00:01:", item.txtState.text);
+        WindowManager.CloseWindow(WindowType.SecretLand);
+    }
+
     // The player presses a thing of the room (a door, a monster, a chest) where it stands.
     static GameObject PressInTheRoom(string tag)
     {
