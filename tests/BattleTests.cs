@@ -75,6 +75,32 @@ public class BattleTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
+    // A neutral unit that has run to the top and stays there counts once as escaped, however many turns the rule runs.
+    [Fact]
+    public void ANeutralUnitStayingAtTheTopCountsOnceAsEscaped()
+    {
+        MobController villager = new GameObject("Villager").AddComponent<MobController>();
+        villager.transform.position = new Vector3(0, 0, 10);
+        UnitContainer.Instance.AddControllerToCategory(villager, FacadeCategoryEnum.Neutral);
+        RunTopRule rule = new RunTopRule { UnitType = FacadeCategoryEnum.Neutral };
+        rule.Init(new BattleRuleCondition { CounterID = BattleRuleEnum.NPCRunTopCount, Number = 3, Parameter = 5 });
+        BattleCache.GetInstance().CurrentRunMonsterAmount = 0;
+        for (int turn = 0; turn < 3; turn++)
+            rule.RunTurn();
+        UnitContainer.Instance.DicController[(int)FacadeCategoryEnum.Neutral].Remove(villager);
+        Object.Destroy(villager.gameObject);
+        Assert.Equal(1, BattleCache.GetInstance().CurrentRunMonsterAmount);
+    }
+
+    // The rule's turn as the battle's executor runs it once the battle has loaded.
+    class RunTopRule : BattleRuleRunTopUnit
+    {
+        public void RunTurn()
+        {
+            DoRule();
+        }
+    }
+
     // The battle's enemies cut down: the win reaches the server, and the win board's exit is pressed.
     internal static void WinAndLeave(GameServer.Account account)
     {
