@@ -62,7 +62,11 @@ public class BattleRuleMagicController : MonoBehaviour, IObserver<BattleEvent>
                 return true;
             }
         }
-        // Events other than DRAG also reach this line and count as the click.
+        else
+        {
+            return true;
+        }
+        // Only a drag on this object reaches this line and counts as the click.
         hasClicked = true;
         BattleCache.GetInstance().RuleCorrectCount = 1;
         return true;

@@ -92,6 +92,20 @@ public class BattleTests
         Assert.Equal(1, BattleCache.GetInstance().CurrentRunMonsterAmount);
     }
 
+    // The magic circle takes a drag on itself as its one click: a release of the pointer elsewhere is no click.
+    [Fact]
+    public void TheMagicCircleCountsOnlyADragOnItselfAsItsClick()
+    {
+        BattleRuleMagicController circle = new GameObject("MagicCircle").AddComponent<BattleRuleMagicController>();
+        BattleCache.GetInstance().RuleCorrectCount = 0;
+        circle.OnEvent(BattleFacade.GetInstance(), new BattleEvent(BattleEventEnum.RELEASE));
+        int afterRelease = BattleCache.GetInstance().RuleCorrectCount;
+        circle.OnEvent(BattleFacade.GetInstance(), new BattleEvent(BattleEventEnum.DRAG, Vector3.zero, Vector3.zero, "MagicCircle"));
+        Object.DestroyImmediate(circle.gameObject);
+        Assert.Equal(0, afterRelease);
+        Assert.Equal(1, BattleCache.GetInstance().RuleCorrectCount);
+    }
+
     // The rule's turn as the battle's executor runs it once the battle has loaded.
     class RunTopRule : BattleRuleRunTopUnit
     {
