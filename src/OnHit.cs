@@ -28,7 +28,7 @@ public class OnHit : MonoBehaviour
 		// The tint reaches 1 after five steps; because of float steps it may skip exactly 1 and
 		// stay slightly pink.
 		color += 0.1f;
-		if(!forward)
+		if(forward)
 			shake -= 0.01f;
 		if(color <= 1)
 		{
@@ -39,8 +39,8 @@ public class OnHit : MonoBehaviour
 		}
 		if(shake > 0)
 		{
-			// Moves in alternating directions on each step, and shake shrinks by 0.01 on every
-			// return step, so the motion fades to nothing.
+			// Moves in alternating directions on each step, and shake shrinks by 0.01 before every
+			// outward step, so each return undoes its outward move and the motion fades to nothing.
 			transform.Translate(direction.x *shake*( !forward ?-1:1), 0, direction.z*shake*(!forward?-1:1));
 			forward = !forward;
 		}
