@@ -25,12 +25,12 @@ public class OnHit : MonoBehaviour
 	
 	void FixedUpdate () 
 	{
-		// The tint reaches 1 after five steps; because of float steps it may skip exactly 1 and
-		// stay slightly pink.
+		// The tint reaches 1 after five steps; half a step of slack lets the fifth step, a float
+		// error above 1, still set it to white.
 		color += 0.1f;
 		if(forward)
 			shake -= 0.01f;
-		if(color <= 1)
+		if(color < 1.05f)
 		{
 			for(int i = 0; i < renderers.Length; i++)
 			{

@@ -106,17 +106,21 @@ public class BattleTests
         Assert.Equal(1, BattleCache.GetInstance().RuleCorrectCount);
     }
 
-    // A hit's reaction shakes the unit to and fro and leaves it where it stood.
+    // A hit's reaction tints the unit and shakes it to and fro, and leaves it where it stood, its colour white again.
     [Fact]
     public void AHitsShakeLeavesTheUnitWhereItStood()
     {
         GameObject unit = new GameObject("Struck");
         unit.transform.position = new Vector3(1, 0, 2);
+        GameObject skin = new GameObject("Skin");
+        skin.transform.parent = unit.transform;
+        Material material = skin.AddComponent<SkinnedMeshRenderer>().material;
         unit.AddComponent<OnHit>();
         Assert.True(Player.RunUntil(() => unit.GetComponent<OnHit>() == null, 5));
         Vector3 end = unit.transform.position;
         Object.DestroyImmediate(unit);
         Assert.Equal(0f, Vector3.Distance(new Vector3(1, 0, 2), end), 3);
+        Assert.Equal(1f, material.GetColor("_Color").g, 3);
     }
 
     // The rule's turn as the battle's executor runs it once the battle has loaded.
