@@ -116,6 +116,37 @@ public class PvpTests
         }
     }
 
+    // The cross server falls silent in the match: five seconds on, the lost-connection warning shows and stays; thirty
+    // seconds on, the player is asked to leave, and leaving takes the game back to the town.
+    [Fact]
+    public void ASilentCrossServerWarnsAndThenOffersToLeaveTheMatch()
+    {
+        GameServer.Account account = Gamer("unheard");
+        account.FormationList.Add(new Formation { Type = FormationType.RankingMatchScuffle, HeroList = { 1, 2, 0, 0, 0 } });
+        GameServer.Account rival = Gamer("silent");
+        rival.RankingMatchSearchHeroes = "1,2";
+        try
+        {
+            Assert.True(Player.PressWired(OpenRankingMatch("unheard").RankingGameContent.BtnSearch));
+            Assert.True(Player.RunUntil(() => Player.InScene("Battle") && GameControl.Instance != null && GameControl.Instance.LoadFinished));
+            Assert.True(Player.RunUntil(() => GameControl.Instance.CoreExecutor.GetTurn(true) > 20));
+            // The server's sync checks end with the battle it holds.
+            account.Battle = null;
+            UISprite warning = BattleSignalUI.Instance.SpriteMsg;
+            Assert.True(Player.RunUntil(() => warning.alpha == 1, 10));
+            ConfirmPanel confirm = null;
+            Assert.True(Player.RunUntil(() => (confirm = Object.FindObjectOfType<ConfirmPanel>()) != null && confirm.gameObject.activeInHierarchy, 30));
+            Assert.Equal(0, warning.alpha);
+            Assert.True(Player.PressWired(confirm.BtnConfirm));
+            Assert.True(Player.RunUntil(Player.InTown));
+        }
+        finally
+        {
+            rival.RankingMatchSearchHeroes = null;
+            CloseRankingMatch();
+        }
+    }
+
     // The day's chest of one win, that win reached, opens from the ranking match's reward row: the server holds it
     // opened and the row's button goes dark.
     [Fact]

@@ -109,9 +109,9 @@ namespace Destiny.Game
 				{
 					state = 1;
 				}
-				// Reset so the 30-second check is not reached by the same gap; a silence must
-				// persist past another window while the warning is showing.
-				lastReceiveTime = Time.realtimeSinceStartup;
+				// Notes when the silence was last seen; the gap itself keeps growing, so the warning
+				// stays and the 30-second check is reached if no message comes.
+				lastReconnectTime = Time.realtimeSinceStartup;
 			}
 			else
 			{
