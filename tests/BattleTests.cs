@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Destiny.Game;
 using UnityEngine;
@@ -130,6 +131,26 @@ public class BattleTests
         {
             DoRule();
         }
+    }
+
+    // A toxic mist cast with no target starts at its caster and ends after its eight seconds, the battle going on.
+    [Fact]
+    public void AMistCastWithNoTargetStartsAtItsCasterAndEnds()
+    {
+        BattleHudTests.EnterCopyBattle();
+        MobController knight = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 1);
+        // Effects are run by their handler's name, as the battle's effect table names them.
+        typeof(FeiCuiMiWu).Assembly.GetType("Destiny.Game.AddMono").GetMethod("ApplyBattleEffect")
+            .Invoke(null, new object[] { new BattleActionInstance { CasterUnit = knight }, null, new List<string> { "FeiCuiMiWu", "9001", "1" } });
+        FeiCuiMiWu mist = Object.FindObjectOfType<FeiCuiMiWu>();
+        Assert.Equal(knight.transform.position, mist.transform.position);
+        Assert.True(Player.RunUntil(() => mist == null));
+        // The heroes win the fight by themselves; the win board's exit leads back to the town.
+        Assert.True(Player.RunUntil(() => GameSession.Server.State.Find("battlehud").Battle == null, 60));
+        BattleExitUI exit = null;
+        Assert.True(Player.RunUntil(() => (exit = Object.FindObjectOfType<BattleExitUI>()) != null && exit.GetComponent<ButtonBase>().PressFunc != null));
+        UICamera.Notify(exit.gameObject, "OnPress", false);
+        Assert.True(Player.RunUntil(Player.InTown));
     }
 
     // The battle's enemies cut down: the win reaches the server, and the win board's exit is pressed.

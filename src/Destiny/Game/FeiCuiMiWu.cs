@@ -98,8 +98,12 @@ namespace Destiny.Game
 
         private void SelectDest()
         {
-            // targets is reused as the list of new victims for this pulse only.
-            targets.Clear();
+            // targets is reused as the list of new victims for this pulse only; a cast with no
+            // target list gets its own.
+            if (targets != null)
+                targets.Clear();
+            else
+                targets = new List<MobController>();
             List<BaseController> listTemp = UnitContainer.Instance.GetControllerFromCategorys(ActionInstance.CasterUnit.listTargetCategory);
             List<MobController> listMob = new List<MobController>();
             listTemp.ForEach((BaseController a) => listMob.Add(a as MobController));
