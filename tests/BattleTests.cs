@@ -153,6 +153,23 @@ public class BattleTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
+    // A unit grown by one status goes back to its size on a scale of 1 from another status, the grown one being the only one left.
+    [Fact]
+    public void AScaleOfOneBringsAUnitGrownByItsOnlyStatusBackToItsSize()
+    {
+        BattleHudTests.EnterCopyBattle();
+        MobController knight = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 1);
+        float size = knight.transform.localScale.x;
+        MobScaleController scale = knight.gameObject.AddComponent<MobScaleController>();
+        scale.SetData(2f, 9001);
+        Assert.True(Player.RunUntil(() => knight.transform.localScale.x == size * 2));
+        scale.SetData(1f, 9002);
+        Assert.True(Player.RunUntil(() => scale == null));
+        Assert.Equal(size, knight.transform.localScale.x);
+        WinAndLeave(GameSession.Server.State.Find("battlehud"));
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     // The battle's enemies cut down: the win reaches the server, and the win board's exit is pressed.
     internal static void WinAndLeave(GameServer.Account account)
     {

@@ -54,9 +54,8 @@ namespace Destiny.Game
         /// <param name="statusID"></param>
         public void SetData(float pDestScale, int statusID)
         {
-            // A scale of 1 means removal. An unknown ID is removed only when it is the single
-            // entry, and the dictionary's Remove does nothing in that case, so the target stays
-            // unchanged.
+            // A scale of 1 means removal. An unknown ID clears the single remaining entry, and is
+            // ignored while several remain.
             if (pDestScale == 1)
             {
                 if (dictStatusIDToScales.Count == 0)
@@ -72,7 +71,7 @@ namespace Destiny.Game
                 {
                     if (dictStatusIDToScales.Count == 1)
                     {
-                        dictStatusIDToScales.Remove(statusID);
+                        dictStatusIDToScales.Clear();
                     }
                     else
                     {
