@@ -170,6 +170,23 @@ public class BattleTests
         Assert.True(Player.RunUntil(Player.InTown));
     }
 
+    // Units around a centre unit are taken by their gap to the centre's edge: a big caster six away from the knight is
+    // out of a two-wide range around him (6 - 3 - 0.5), whatever the caster's own size.
+    [Fact]
+    public void AnAreaAroundAUnitIsMeasuredFromThatUnitsEdge()
+    {
+        BattleHudTests.EnterCopyBattle();
+        MobController knight = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 1);
+        MobController archer = UnitContainer.Instance.GetControllerFromCategory(FacadeCategoryEnum.Hero).Cast<MobController>().First(hero => hero.MobModel.mobID == 2);
+        archer.MobModel.radius = 3f;
+        archer.transform.position = knight.transform.position + new Vector3(0, 0, 6);
+        List<MobController> targets = new List<MobController> { knight };
+        SelectTargetsByTargetInRange.ApplyBattleEffect(new BattleActionInstance { CasterUnit = archer }, targets, new List<string> { "4" });
+        Assert.Equal(new[] { knight }, targets);
+        WinAndLeave(GameSession.Server.State.Find("battlehud"));
+        Assert.True(Player.RunUntil(Player.InTown));
+    }
+
     // The battle's enemies cut down: the win reaches the server, and the win board's exit is pressed.
     internal static void WinAndLeave(GameServer.Account account)
     {

@@ -67,8 +67,9 @@ namespace Destiny.Game
                 {
                     continue;
                 }
-                // The caster's radius is subtracted here, not the centre unit's.
-                if (TargetHelper.GetDistanceInBoundaryY(list[i].transform.position, originPosition) - list[i].MobModel.radius - instance.CasterUnit.MobModel.radius <= dist)
+                // The gap is measured edge to edge: the candidate's and the centre unit's radii are
+                // both subtracted.
+                if (TargetHelper.GetDistanceInBoundaryY(list[i].transform.position, originPosition) - list[i].MobModel.radius - mobController.MobModel.radius <= dist)
                 {
                     if (exclude && list[i] == mobController)
                     {
