@@ -69,7 +69,7 @@ public class FightingUp : MonoBehaviour
         newAddFighting.GetComponent<UILabel>().text = "+" + changeFighting.ToString();
         newAddFighting.transform.localPosition = AddFighting.transform.localPosition;
         newAddFighting.transform.localRotation = AddFighting.transform.localRotation;
-        newAddFighting.transform.parent = AddFighting.transform.parent;
+        newAddFighting.transform.SetParent(AddFighting.transform.parent, false);
         newAddFighting.SetActive(true);
         if (m_Animator == null)
         {
