@@ -15,8 +15,8 @@ namespace Destiny.Game.Novice
         {
             if (WindowManager.BottomButtonContent == null)
             {
-                // Without an NGUI root only the root and its camera are created here; the button
-                // content is loaded only when a root already exists.
+                // Without an NGUI root, the root is created with the button content under it;
+                // with one, the button content is loaded under it here.
                 if (UIContainer.Instance.NGUIRoot == null)
                 {
                     NGUIRoot root = WindowManager.CreateNUUIRoot(-40);
