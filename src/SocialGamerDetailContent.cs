@@ -113,7 +113,7 @@ public class SocialGamerDetailContent : EffectAnimator
     public void OpenFriendDetailContent(SocialGamer socialGamer)
     {
         var isFriend = SocialHelper.IsFriend(LocalCache.Gamer, socialGamer.GamerID.ToString());
-        this.RenewData(socialGamer, isFriend);
+        this.RenewData(socialGamer, !isFriend);
     }
 
     /// <summary>

@@ -106,6 +106,27 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
+    // A friend's detail opened from the detail panel itself offers the friend a message and a challenge, not a friend request.
+    [Fact]
+    public void AFriendsDetailOffersAMessageAndAChallenge()
+    {
+        GameSession.Start();
+        var account = NewGamer("detailer");
+        GameServer.OtherGamer aria = GameSession.Server.State.OtherGamers.Find(g => g.Name == "Aria");
+        account.Friends.Add(aria.GamerID);
+        GameSession.EnterTown("detailer");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null
+            && LocalCache.Gamer.SocialData.FriendList.Exists(each => each.GamerID == aria.GamerID)));
+        SocialGamerDetailContent detail = window.SocialGamerDetailContent;
+        detail.OpenFriendDetailContent(LocalCache.Gamer.SocialData.FriendList.Single(each => each.GamerID == aria.GamerID));
+        Assert.True(detail.SendMessageBtn.gameObject.activeSelf);
+        Assert.Equal(TranslationHelper.Translate("Msg_FriendChallenge"), detail.AddFriendBtn.Text);
+        WindowManager.CloseWindow(WindowType.Social);
+    }
+
     // The HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
     // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
