@@ -46,6 +46,7 @@ public class AdvanceFriendContent : MonoBehaviour
             // request.
             list_ui.Add(new SocialGamer_UI(v, SocialGamerStatus.Search, !v.HasSendApply));
         }
+        list_friend.ReShow(list_ui, _getFriendItem);
     }
 
     private FriendItem _getFriendItem(int index)

@@ -127,6 +127,29 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
+    // A suggested friend taken from the social window's suggestions is shown in the suggestion list.
+    [Fact]
+    public void ASuggestedFriendIsShown()
+    {
+        GameSession.Start();
+        NewGamer("suggested");
+        GameSession.EnterTown("suggested");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnSocial.gameObject));
+        SocialWindowController window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<SocialWindowController>()) != null));
+        // The suggestions as the window's Initialize asks for them.
+        window.QueryAdvanceFriend();
+        Assert.True(Player.RunUntil(() => LocalCache.AdvanceFriendList.Count > 0));
+        string suggestedID = LocalCache.AdvanceFriendList[0].GamerID.ToString();
+        var advance = Destiny.Framework.AssetBundleLoader.getInstance().CreateGameObject("UI/Components/Social/AdvanceFriendContent").GetComponent<AdvanceFriendContent>();
+        advance.SetController(window);
+        advance.RenewList();
+        Assert.Contains(advance.FriendListRoot.GetComponentsInChildren<FriendItem>(), each => each.gameObject.activeSelf && each.GamerID == suggestedID);
+        Object.Destroy(advance.gameObject);
+        WindowManager.CloseWindow(WindowType.Social);
+    }
+
     // The HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
     // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
