@@ -70,7 +70,7 @@ public class ChatMsgItem: MonoBehaviour, IDataFill
         renewChat(data);
     }
 
-    private void renewChat(ChatMessage msg)
+    protected virtual void renewChat(ChatMessage msg)
     {
         chatMsg = msg;
 

@@ -25,10 +25,9 @@ public class ChatSoundMsgItem : ChatMsgItem
 
     #region 设置数据
     /// <summary>
-    /// Hides the base renewChat, which SetData keeps calling, so this version only runs if called
-    /// from this class.
+    /// Replaces the base renewChat, so SetData fills the voice bubble instead of a text line.
     /// </summary>
-    private void renewChat(ChatMessage msg)
+    protected override void renewChat(ChatMessage msg)
     {
         chatMsg = msg;
 

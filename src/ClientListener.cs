@@ -57,6 +57,10 @@ public class ClientListener : MonoBehaviour
         NotificationMananger mananger = clientListenerObj.AddComponent <NotificationMananger>();
         ShareManager share = clientListenerObj.AddComponent<ShareManager>();
         ImageNoticeController imc = clientListenerObj.AddComponent<ImageNoticeController>();
+        // Chat voice is recorded, decoded and played on an object of its own.
+        audioToTextObj = new GameObject("AudioToText");
+        audioToTextObj.AddComponent<AudioSource>();
+        audioToTextObj.AddComponent<AudioToText>();
         // Bugly crash reporting is configured, with debug mode on, before the SDK component is
         // added last.
         BuglyAgent.ConfigDebugMode (true);

@@ -150,6 +150,21 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Social);
     }
 
+    // A voice message given to a voice bubble the way every chat item is filled sets the bubble's width and seconds.
+    [Fact]
+    public void AVoiceBubbleTakesTheMessagesLength()
+    {
+        GameSession.Start();
+        NewGamer("voicer");
+        GameSession.EnterTown("voicer");
+
+        var bubble = Destiny.Framework.AssetBundleLoader.getInstance().CreateGameObject("UI/Components/Chat/ChatSoundMsgItem").GetComponent<ChatSoundMsgItem>();
+        ((IDataFill)bubble).SetData(new ChatMessage { GamerName = "Aria", Time = 10, CreateTime = DateTime.Now, Mode = ChatMode.OnlySound });
+        Assert.Equal(325, bubble.soundItem.width);
+        Assert.Equal("10''", bubble.txtVoiceTime.text);
+        Object.Destroy(bubble.gameObject);
+    }
+
     // The HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
     // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
