@@ -125,7 +125,8 @@ public static class SocialHelper
         // The first load fixes the reset day to tomorrow, so stored names survive until then.
         clearDay = TodayIndex() + 1;
         string text = (string)LocalStorage.Load<string>(LocalStorageType.FriendWithGift, LocalCache.Gamer.GamerID);
-        if (text == null)
+        // Names saved on an earlier day are past their reset, so they are not loaded.
+        if (text == null || (int)LocalStorage.Load<int>(LocalStorageType.FriendWithGift, LocalCache.Gamer.GamerID + "Day") != TodayIndex())
         {
             // Nothing is cached here, so the next call reads storage again.
             return new List<string>();
@@ -151,6 +152,8 @@ public static class SocialHelper
             giveStr = string.Join("|", friendHasGiveToMe.ToArray());
         }
         LocalStorage.Save<string>(LocalStorageType.FriendWithGift, giveStr, LocalCache.Gamer.GamerID);
+        // The day of the save, so that a later start can tell an earlier day's names.
+        LocalStorage.Save<int>(LocalStorageType.FriendWithGift, TodayIndex(), LocalCache.Gamer.GamerID + "Day");
     }
 
     // An arena lineup hero as the hero cards show it.

@@ -165,6 +165,21 @@ public class SocialTests
         Object.Destroy(bubble.gameObject);
     }
 
+    // The friends who sent a gift, saved on an earlier day, are not read back by a later start.
+    [Fact]
+    public void GiftSendersSavedOnAnEarlierDayAreNotKept()
+    {
+        GameSession.Start();
+        int yesterday = (int)(DateTime.Today.AddDays(-1).Ticks / TimeSpan.TicksPerDay);
+        LocalStorage.Save<string>(LocalStorageType.FriendWithGift, "Aria", LocalCache.Gamer.GamerID);
+        LocalStorage.Save<int>(LocalStorageType.FriendWithGift, yesterday, LocalCache.Gamer.GamerID + "Day");
+        // A later start has read nothing yet.
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(SocialHelper).GetField("friendHasGiveToMe", flags).SetValue(null, null);
+        typeof(SocialHelper).GetField("clearDay", flags).SetValue(null, -1);
+        Assert.False(SocialHelper.HasGiveToMe("Aria"));
+    }
+
     // The HUD rank button opens the ladders on the fighting ladder, the server's players in order; its guild tab turns to the guild ladder;
     // the void, stone and ranking match tabs rank the server's gamers by their floors, stones and scores.
     [Fact]
