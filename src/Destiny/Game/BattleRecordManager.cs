@@ -278,9 +278,12 @@ namespace Destiny.Game
             }
             List<BattleRecord> list = dicBattleRecord[type];
             int l = list.Count;
-            // currentDialogueIndex advances on every call regardless of type, and only init and
-            // Destroy reset it. Each call jumps the turn to the end of the next record in
-            // sequence.
+            // currentDialogueIndex advances on every call, of any type, and only init and Destroy
+            // reset it; past the end of this type's records there is no turn to jump to.
+            if (currentDialogueIndex >= l)
+            {
+                return false;
+            }
             GameControl.Instance.CoreExecutor.SetTurn(list[currentDialogueIndex].EndTurn);
             currentDialogueIndex++;
             return true;
