@@ -161,12 +161,11 @@ namespace Destiny.Game
                 {
                     BattleItemController _item = (BattleItemController)_instanceObject;
                     // The timed lifetime adds the enhancement bonus in seconds before
-                    // floor-converting to turns.
+                    // floor-converting to turns, once for each item.
                     if (_timeDeadDuration > 0)
                     {
                         float destScale = DestinyAbilityEnhanceManager.GetValue(DestinyEnhanceType.SummonItemDuration, instance, null);
-                        _timeDeadDuration += destScale;
-                        _deadDuration = Mathf.FloorToInt(_timeDeadDuration*TurnManager.TurnPerSeconds);
+                        _deadDuration = Mathf.FloorToInt((_timeDeadDuration + destScale)*TurnManager.TurnPerSeconds);
                     }
                     // Without a timed duration, DeadDuration keeps the value from an earlier loop
                     // pass, or 0 on the first pass.
