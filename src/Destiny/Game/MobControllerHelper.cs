@@ -206,15 +206,17 @@ namespace Destiny.Game
                             }
                         }
 
-                        // MeshFilter bounds are local and unscaled, so diameter here is not
-                        // multiplied back by scale like the skinned branch.
+                        // MeshFilter bounds are local and unscaled, so they size the collider as
+                        // they are; the returned width is scaled back to world units like the
+                        // skinned branch's.
                         diameter = meshFilter[meshIdx].sharedMesh.bounds.extents.x * 0.5f;
-                        collider.radius = diameter / goScale + colliderModify;
+                        collider.radius = diameter + colliderModify;
                         if (collider.radius < size)
                         {
                             collider.radius = size;
                         }
-                        collider.height = meshFilter[meshIdx].sharedMesh.bounds.extents.y * 2 / goScale;
+                        diameter = collider.radius * goScale;
+                        collider.height = meshFilter[meshIdx].sharedMesh.bounds.extents.y * 2;
 
                         if (collider.height < 4)
                         {
