@@ -952,7 +952,9 @@ public class UnitContainer
         {
             pV.z = 116f;
         }
-        else if (pV.z > BattleCache.GetInstance().Boundary.y)
+        // The drag's top bound is 116, which the battle's top edge (capped at 116 by SetBoundary)
+        // never passes: a z between that edge and 116 is kept.
+        else if (pV.z > Mathf.Max(116f, BattleCache.GetInstance().Boundary.y))
         {
             pV.z = BattleCache.GetInstance().Boundary.y;
         }
