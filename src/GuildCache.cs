@@ -89,8 +89,10 @@ public class GuildCache
     void clearGamerCache()
     {
         // Keeps only the local player's own entry, so the record behind MyGuildGamer survives
-        // while other members are dropped.
+        // while other members are dropped; their guilds are no longer marked as queried, so
+        // QueryGuildGamerList asks for them again.
         ListCacheGuildGamer.RemoveAll(t => t.GamerID.ToString() != LocalCache.Gamer.GamerID);
+        ListCacheQueryMemberGuildIDs.Clear();
 
     }
 
@@ -137,7 +139,7 @@ public class GuildCache
     public void RenewGamerDisplay(Guid guildID, List<GuildGamerDisplay> displayList, int lastIndex)
     {
         // Marks the guild as queried before adding members, so QueryGuildGamerList serves it from
-        // cache from now on.
+        // cache until the next prune.
         ListCacheQueryMemberGuildIDs.Add(guildID);
         for (int i = 0, max = displayList.Count; i < max; i++)
         {

@@ -621,6 +621,41 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // Another guild's members, viewed from the guild list, are asked for again when viewed after the member cache's
+    // ten-minute prune, and show.
+    [Fact]
+    public void AnotherGuildsMembersShowAgainAfterTheCachePrune()
+    {
+        GameSession.Start();
+        NewGamer("guildbrowser");
+        var watcher = NewGamer("guildwatcher");
+        var other = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Watchers", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(other);
+        watcher.GuildData.GuildID = other.GuildID;
+        GameSession.EnterTown("guildbrowser");
+
+        Assert.True(Player.PressWired(WindowManager.BottomButtonContent.BtnGuild.gameObject));
+        AssociationWindow window = null;
+        Assert.True(Player.RunUntil(() => (window = Object.FindObjectOfType<AssociationWindow>()) != null && window.btnGuild.gameObject.activeSelf));
+        Assert.True(Player.PressWired(window.btnGuild.gameObject));
+        GuildListItem item = null;
+        Assert.True(Player.RunUntil(() => (item = Object.FindObjectOfType<GuildCreateContent>().GuildList.ListTab.listItems.Find(each => each.GuildID == other.GuildID)) != null));
+        // The guild's row pressed until its info panel lists the member (the panel draws the members cached when pressed).
+        GuildInfoContent info = GuildUI.Content.InfoContent;
+        Func<bool> viewed = () => Player.RunUntil(() =>
+        {
+            Player.Press(item);
+            return info.transOuter.GetComponentsInChildren<GuildPlayerItem>(true).Any(each => each.gameObject.activeSelf && each.txtName.text == "guildwatcher");
+        });
+        Assert.True(viewed());
+        info.Close();
+        // Ten minutes on, the prune drops the member; viewed again, it is asked for and shown.
+        EngineHost.RunFrame(600f);
+        Assert.Null(GuildCache.Instance.GetGamerDisplay(Guid.Parse(watcher.GamerID)));
+        Assert.True(viewed());
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
     // A red packet on the server shows its button in the HUD's activity column; its window opens it for the gamer's share.
     [Fact]
     public void TheRedPacketButtonOpensThePacketForTheGamersShare()
