@@ -280,11 +280,12 @@ public class GuildChatTab : ChatTabBase
 
     private GuildSystemMsgItem _getSystemItem(int index)
     {
-        // Indices from 30 wrap back by 30, so a system slot is reused; e.g. index 32 becomes slot
-        // 2.
-        if (index >= 30)
+        // From 30 notices on, the oldest is destroyed and dropped, so the new one is added at the
+        // bottom.
+        if (listSystemItem.Count >= 30)
         {
-            index -= 30;
+            Destroy(listSystemItem.Get(0).gameObject);
+            listSystemItem.RemoveAt(0);
         }
         GuildSystemMsgItem model = UnityHelper.CreateComponent<GuildSystemMsgItem>(listSystemItem, index, "UI/Components/Guild/GuildSystemMsgItem", this.transOuter);
         lastItem = model.transform;

@@ -948,10 +948,12 @@ public class GuildMsgTab : MonoBehaviour
 
     GuildSystemMsgItem _getSystemItem(int index)
     {
-        // System item slots wrap after 30, e.g. index 32 reuses slot 2.
-        if (index >= MaxMsgNum)
+        // From 30 notices on, the oldest is destroyed and dropped, so the new one is added at the
+        // bottom.
+        if (listSystemItem.Count >= MaxMsgNum)
         {
-            index -= MaxMsgNum;
+            Destroy(listSystemItem.Get(0).gameObject);
+            listSystemItem.RemoveAt(0);
         }
         GuildSystemMsgItem item = UnityHelper.CreateComponent<GuildSystemMsgItem>(listSystemItem,
             index, "UI/Components/Guild/GuildSystemMsgItem", transOuter);

@@ -656,6 +656,41 @@ public class SocialTests
         WindowManager.CloseWindow(WindowType.Association);
     }
 
+    // The chat's guild tab keeps the newest 30 guild notices: one more after 30 is added at the bottom, the oldest dropped.
+    [Fact]
+    public void TheGuildChatAddsANoticePastThirtyAtTheBottom()
+    {
+        GameSession.Start();
+        var account = NewGamer("guildherald");
+        var guild = new GuildDetailDisplay { GuildID = Guid.NewGuid(), GuildName = "Heralds", Icon = "1", Level = 2, MemberNumber = 1, MaxMemberNumber = 30 };
+        lock (GameSession.Server.State.Guilds) GameSession.Server.State.Guilds.Add(guild);
+        account.GuildData.GuildID = guild.GuildID;
+        account.GuildTitle = Title.Leader;
+        GameSession.EnterTown("guildherald");
+
+        Assert.True(Player.PressWired(WindowManager.GamerChatCtx.btnChat));
+        ChatWindowController chat = null;
+        Assert.True(Player.RunUntil(() => (chat = Object.FindObjectOfType<ChatWindowController>()) != null
+            && UIEventListener.Get(chat.ChatContent.BtnMsg.gameObject).onClick != null && Destiny.Framework.GameClient.Instance().UnResponsedRequestTable.Count == 0));
+        Player.Press(chat.ChatContent.listTabs[1]);
+        Assert.True(Player.RunUntil(() => chat.ChatContent.listTabs[1].Checked && !GuildCache.Instance.IsQueryGuildEvent));
+        // The guild's notices of the last 31 days come as the guild's events do, 30 first, then one more.
+        Func<int, GuildOperateMessage> notice = day => new GuildOperateMessage { Type = GuildMessageType.MemberJoin, Date = DateTime.Today.AddDays(day - 31),
+            GamerID = Guid.Parse(account.GamerID), OperatorGamerName = "guildherald" };
+        GuildCache.Instance.AddGuildEvent(Enumerable.Range(0, 30).Select(notice).ToList(), new System.Collections.Generic.List<GuildTreasuremapDonateMessage>(),
+            new System.Collections.Generic.List<GuildReplayMessage>());
+        GuildCache.Instance.AddGuildEvent(new System.Collections.Generic.List<GuildOperateMessage> { notice(30) }, new System.Collections.Generic.List<GuildTreasuremapDonateMessage>(),
+            new System.Collections.Generic.List<GuildReplayMessage>());
+        string oldest = DateTime.Today.AddDays(-31).ToString("yyyy-MM-dd"), newest = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+        GuildSystemMsgItem[] notices = null;
+        Assert.True(Player.RunUntil(() => (notices = chat.ChatContent.TabGuild.transOuter.GetComponentsInChildren<GuildSystemMsgItem>()).Length == 30
+            && notices.Any(each => each.txtTime.text == newest)));
+        // The table lays its items out in their order under it: the newest is the last.
+        Assert.DoesNotContain(notices, each => each.txtTime.text == oldest);
+        Assert.Equal(newest, notices.Last().txtTime.text);
+        WindowManager.CloseWindow(WindowType.Association);
+    }
+
     // A red packet on the server shows its button in the HUD's activity column; its window opens it for the gamer's share.
     [Fact]
     public void TheRedPacketButtonOpensThePacketForTheGamersShare()
