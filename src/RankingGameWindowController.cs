@@ -205,9 +205,10 @@ public class RankingGameWindowController : WindowBase
     {
         int group = evt.GetInt(0);
         int score = evt.GetInt(1);
-        int win = evt.GetInt(2);
-        int lose = evt.GetInt(3);
-        int dailyWin = evt.GetInt(4);
+        // The reward carries score changes and an item, not the record: wins and losses are the cached ones.
+        int win = LocalCache.Gamer.RankingMatchData.TotalWin;
+        int lose = LocalCache.Gamer.RankingMatchData.TotalLose;
+        int dailyWin = LocalCache.Gamer.RankingMatchData.DailyWin;
         int weeklyRankingPoint = evt.GetInt(5);
         RankingGameContent.SetData(group, score, win, lose, dailyWin, weeklyRankingPoint);
     }
