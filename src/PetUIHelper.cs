@@ -406,7 +406,7 @@ public static class PetUIHelper
     {
         List<StoneSource> list = new List<StoneSource>();
         List<StoneSource> sourceList = SourceCache<StoneSource>.GetSourceList()
-            .Where(s => s.RootID > 0 && s.Type == StoneType.Battlefield && s.GearType != StoneGearType.None)
+            .Where(s => s.RootID > 0 && s.Type == type && s.GearType != StoneGearType.None)
             .ToList();
         for (int i = 0; i < listBaseID.Count; i++)
         {
