@@ -127,14 +127,14 @@ public enum GameLogType
     GamerToogleNovice = 550,
 
     /// <summary>
-    /// GamerSimpleDisplayRenew shares 665 with MapSpeedUpNotify, so the two cannot be distinguished
-    /// once converted to a number.
+    /// GamerSimpleDisplayRenew (chat's gamer displays renewed) and MapSpeedUpNotify (a story sped up)
+    /// are client-side notices with values of their own.
     /// </summary>
     GamerSimpleDisplayRenew = 665,
 	
     GamerInfoDataNotify = 664,
     
-    MapSpeedUpNotify = 665,
+    MapSpeedUpNotify = 663,
     CrossBattleNotInBattle = 666,
     
     SettingChange = 667,

@@ -325,7 +325,7 @@ public class MapBubble : MonoBehaviour {
         Hide();
     }
 
-    [Observer(GameLogType.GamerSimpleDisplayRenew)]
+    [Observer(GameLogType.MapSpeedUpNotify)]
     public void OnMapSpeedUpNotify(GameEvent evt) {        
         // A speed-up event only shortens bubbles that can still be clicked away and are not
         // already hiding.

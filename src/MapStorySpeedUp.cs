@@ -124,7 +124,7 @@ public class MapStorySpeedUp : MonoBehaviour
         }     
 
         // Tells other listeners the game is running at a new speed.
-        ClientNotifier.GetInstance().NotifyAll(GameLogType.GamerSimpleDisplayRenew, null);
+        ClientNotifier.GetInstance().NotifyAll(GameLogType.MapSpeedUpNotify, null);
 
         if(GlobalVar.StoryTalkControl==1)
             GoSpeedUpContainer.SetActive(true);
